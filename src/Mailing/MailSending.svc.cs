@@ -1,0 +1,17 @@
+using DevExpress.XtraReports.Service;
+using FenraTo.Web.Helper;
+using System.ServiceModel;
+using BLL;
+using FenraTo.Model;
+
+
+namespace FenraTo.Web.Mailing
+{
+    public class MailSending : ReportService
+    {
+        public MailSending ()
+		{
+
+		}
+    }
+}
