@@ -1,0 +1,206 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using Model;
+using Oracle.ManagedDataAccess.Client;
+
+namespace BLL
+{
+    /// <summary>What the business classes share: settings, paths, logs, the user's connection, queries and packing results.</summary>
+    public class bllBase : IDisposable
+    {
+        protected modUser User;
+
+        public bllBase(modUser user)
+        {
+            User = user;
+        }
+
+        public static string WebConfigVal(modUser user, string key)
+        {
+            return ConfigurationManager.AppSettings[key];
+        }
+
+        /// <summary>The download folder (a setting, else App_Data/Download under the site), ending with a separator, with the file name after it.</summary>
+        public static string getDownloadPath(string fileName = "", bool createFolder = true)
+        {
+            string folder = WebConfigVal(null, "DownloadPath");
+            if (string.IsNullOrWhiteSpace(folder))
+                folder = PathCombine(AppDomain.CurrentDomain.BaseDirectory, "App_Data/Download");
+            if (!folder.EndsWith("/") && !folder.EndsWith("\\"))
+                folder += Path.DirectorySeparatorChar;
+            if (createFolder || !Directory.Exists(folder))
+                Directory.CreateDirectory(folder);
+            return folder + fileName;
+        }
+
+        public static string PathCombine(string path1, string path2)
+        {
+            return Path.Combine(path1, path2.TrimStart('/', '\\'));
+        }
+
+        /// <summary>The financial year (April to March) that today falls in, as "2026-2027".</summary>
+        public static string getCurFinYear()
+        {
+            int start = DateTime.Today.Month >= 4 ? DateTime.Today.Year : DateTime.Today.Year - 1;
+            return start + "-" + (start + 1);
+        }
+
+        /// <summary>Appends a line to today's log in the folder under the site; only when logging is on or the write is forced.</summary>
+        public static bool WriteLog(string folder, string text, string textFileName = ".txt", bool blnstacktrace = false, bool isForceWrite = false)
+        {
+            if (!isForceWrite && WebConfigVal(null, "WriteLog") != "true")
+                return false;
+            try
+            {
+                string dir = PathCombine(AppDomain.CurrentDomain.BaseDirectory, folder);
+                Directory.CreateDirectory(dir);
+                string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + text + (blnstacktrace ? Environment.NewLine + Environment.StackTrace : "");
+                File.AppendAllText(Path.Combine(dir, DateTime.Today.ToString("yyyyMMdd") + textFileName), line + Environment.NewLine);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+        }
+
+        public static bool WriteErrorLog(Exception error, string message, string className, string methodName)
+        {
+            return WriteLog("App_Data/ErrorLog/", string.Join(" | ", message, className, methodName, error.ToString()), isForceWrite: true);
+        }
+
+        /// <summary>Uses the login that a call names instead of the session's, where it names one.</summary>
+        protected void UseLogin(string userName, string password, string dataString)
+        {
+            if (string.IsNullOrWhiteSpace(userName))
+                return;
+            User = new modUser
+            {
+                UserName = userName,
+                Password = password,
+                DataString = string.IsNullOrWhiteSpace(dataString) ? User?.DataString : dataString,
+                FirmNumber = User?.FirmNumber,
+                FinancialYear = User?.FinancialYear,
+                BranchID = User?.BranchID
+            };
+        }
+
+        /// <summary>An open connection with the user's database login; without a user, the site's own login from the settings.</summary>
+        protected OracleConnection GetConnection()
+        {
+            string dataString = User != null ? User.DataString : WebConfigVal(null, "DataString");
+            string userName = User != null ? User.UserName : WebConfigVal(null, "UserName");
+            string password = User != null ? User.Password : WebConfigVal(null, "Password");
+            if (string.IsNullOrWhiteSpace(dataString))
+                dataString = WebConfigVal(null, "DataString");
+            var connection = new OracleConnection(string.Format("Data Source={0};User Id={1};Password={2}", dataString, userName, password));
+            connection.Open();
+            return connection;
+        }
+
+        protected static OracleParameter Param(string name, object value)
+        {
+            return new OracleParameter(name, value);
+        }
+
+        static OracleCommand Command(OracleConnection connection, string sql, OracleParameter[] parameters)
+        {
+            var command = new OracleCommand(sql, connection) { BindByName = true };
+            foreach (OracleParameter parameter in parameters)
+                command.Parameters.Add(parameter);
+            return command;
+        }
+
+        protected DataTable GetDataTable(string sql, params OracleParameter[] parameters)
+        {
+            var table = new DataTable("Table");
+            using (OracleConnection connection = GetConnection())
+            using (OracleCommand command = Command(connection, sql, parameters))
+            using (var adapter = new OracleDataAdapter(command))
+                adapter.Fill(table);
+            return table;
+        }
+
+        protected DataSet GetDataSet(string sql, params OracleParameter[] parameters)
+        {
+            var dataSet = new DataSet();
+            using (OracleConnection connection = GetConnection())
+            using (OracleCommand command = Command(connection, sql, parameters))
+            using (var adapter = new OracleDataAdapter(command))
+                adapter.Fill(dataSet);
+            return dataSet;
+        }
+
+        /// <summary>The rows of a query as objects, each column set on the property of the same name.</summary>
+        protected List<T> GetList<T>(string sql, params OracleParameter[] parameters) where T : new()
+        {
+            var list = new List<T>();
+            DataTable table = GetDataTable(sql, parameters);
+            foreach (DataRow row in table.Rows)
+            {
+                var item = new T();
+                foreach (DataColumn column in table.Columns)
+                {
+                    PropertyInfo property = typeof(T).GetProperty(column.ColumnName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                    if (property == null || row.IsNull(column))
+                        continue;
+                    Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+                    property.SetValue(item, Convert.ChangeType(row[column], type));
+                }
+                list.Add(item);
+            }
+            return list;
+        }
+
+        protected int ExecuteNonQuery(string sql, params OracleParameter[] parameters)
+        {
+            using (OracleConnection connection = GetConnection())
+            using (OracleCommand command = Command(connection, sql, parameters))
+                return command.ExecuteNonQuery();
+        }
+
+        protected object ExecuteScalar(string sql, params OracleParameter[] parameters)
+        {
+            using (OracleConnection connection = GetConnection())
+            using (OracleCommand command = Command(connection, sql, parameters))
+                return command.ExecuteScalar();
+        }
+
+        /// <summary>Writes the result compressed into the download folder; null when there are no rows.</summary>
+        protected static clsZipFile ToZipFile(object data)
+        {
+            if (data == null || (data is DataTable && ((DataTable)data).Rows.Count == 0) || (data is ICollection && ((ICollection)data).Count == 0))
+                return null;
+            string zipName = Guid.NewGuid().ToString("N") + ".zip";
+            File.WriteAllBytes(getDownloadPath(zipName), Compressor.getCompressByteArray(Serialization.Server.Serialize(data), ""));
+            return new clsZipFile { ZipName = zipName };
+        }
+
+        /// <summary>Writes rows to a delimited text file in the download folder and names it in a clsZipFile.</summary>
+        protected static clsZipFile WriteExportFile(string fileName, DataTable table, string separator, bool header)
+        {
+            var lines = new List<string>();
+            if (header)
+            {
+                var names = new List<string>();
+                foreach (DataColumn column in table.Columns)
+                    names.Add(column.ColumnName);
+                lines.Add(string.Join(separator, names));
+            }
+            foreach (DataRow row in table.Rows)
+                lines.Add(string.Join(separator, row.ItemArray));
+            File.WriteAllLines(getDownloadPath(fileName), lines);
+            return new clsZipFile { ZipName = fileName };
+        }
+
+        public void Dispose()
+        {
+            User = null;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Model
+{
+    /// <summary>Names a file in the download folder that holds a compressed result.</summary>
+    [Serializable, DataContract]
+    public class clsZipFile
+    {
+        [DataMember] public string ZipName { get; set; }
+    }
+}

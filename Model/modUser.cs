@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Model
+{
+    /// <summary>The logged-in user as the client sends it in the AppUser header: database login, firm and year.</summary>
+    [Serializable, DataContract]
+    public class modUser : IDisposable
+    {
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public string Password { get; set; }
+        [DataMember] public string DataString { get; set; }
+        [DataMember] public string FirmNumber { get; set; }
+        [DataMember] public string FinancialYear { get; set; }
+        [DataMember] public string BranchID { get; set; }
+        [DataMember] public bool OleClass { get; set; }
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,151 @@
+-- Tables of the back office. PostgreSQL stands in for the Oracle server: the shared tables live in
+-- schema ACCOUNT, which comes after each login's own schema on the search path.
+DROP SCHEMA IF EXISTS account CASCADE;
+CREATE SCHEMA account;
+DO $$ BEGIN EXECUTE format('ALTER DATABASE %I SET search_path = "$user", account, public', current_database()); END $$;
+SET search_path = account, public;
+
+CREATE VIEW dual AS SELECT 'X'::varchar(1) AS dummy;
+
+CREATE TABLE multicompany (
+    firmnumber      varchar(10) PRIMARY KEY,
+    firmname        varchar(100) NOT NULL,
+    password        varchar(100),
+    financialyear   varchar(9),
+    oleclass        boolean NOT NULL DEFAULT false,
+    hologinipfilter varchar(200),
+    passgracedays   integer NOT NULL DEFAULT 30,
+    disclaimer      text
+);
+
+CREATE TABLE usermaster (
+    username       varchar(50) PRIMARY KEY,
+    firmnumber     varchar(10) NOT NULL REFERENCES multicompany,
+    employeeid     varchar(50),
+    employeepass   varchar(100),
+    lastlogin      timestamp,
+    passchangedate date NOT NULL DEFAULT current_date
+);
+
+CREATE TABLE firmrights (
+    firmnumber  varchar(10) NOT NULL,
+    username    varchar(50) NOT NULL,
+    menuname    varchar(100) NOT NULL,
+    allowview   boolean NOT NULL DEFAULT true,
+    allowadd    boolean NOT NULL DEFAULT false,
+    allowedit   boolean NOT NULL DEFAULT false,
+    allowdelete boolean NOT NULL DEFAULT false,
+    PRIMARY KEY (firmnumber, username, menuname)
+);
+
+CREATE TABLE softwareinstall (
+    username     varchar(50) NOT NULL,
+    computername varchar(100) NOT NULL,
+    ipaddress    varchar(50),
+    installdate  timestamp NOT NULL DEFAULT now(),
+    otpverified  varchar(1) NOT NULL DEFAULT 'N'
+);
+
+CREATE TABLE versionmaster (
+    versionno   varchar(20) NOT NULL,
+    versiondate timestamp NOT NULL DEFAULT now(),
+    remarks     varchar(500)
+);
+
+CREATE TABLE branchmaster (
+    firmnumber varchar(10) NOT NULL,
+    branchcode varchar(20) NOT NULL,
+    branchname varchar(100),
+    regioncode varchar(20),
+    PRIMARY KEY (firmnumber, branchcode)
+);
+
+CREATE TABLE clientmaster (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    clientname   varchar(100) NOT NULL,
+    branchcode   varchar(20),
+    familycode   varchar(20),
+    regioncode   varchar(20),
+    category     integer NOT NULL DEFAULT 0,
+    email        varchar(100),
+    pan          varchar(10),
+    bankcode     varchar(20),
+    bankaccount  varchar(30),
+    isnri        boolean NOT NULL DEFAULT false,
+    nroaccount   boolean NOT NULL DEFAULT false,
+    active       boolean NOT NULL DEFAULT true,
+    createddate  date NOT NULL DEFAULT current_date,
+    modifieddate date,
+    PRIMARY KEY (firmnumber, clientcode)
+);
+
+-- one row a trade; quantity is negative for a sale
+CREATE TABLE trades (
+    tradeid        serial PRIMARY KEY,
+    firmnumber     varchar(10) NOT NULL,
+    financialyear  varchar(9),
+    exchangecode   varchar(10) NOT NULL,
+    segment        varchar(10) NOT NULL DEFAULT 'CM',
+    booktypecode   varchar(10),
+    settlementno   integer,
+    tradedate      date NOT NULL,
+    clientcode     varchar(20) NOT NULL,
+    branchcode     varchar(20),
+    productcode    varchar(20),
+    terminalcode   varchar(20),
+    scripcode      varchar(20) NOT NULL,
+    quantity       numeric(18,4) NOT NULL,
+    rate           numeric(18,4) NOT NULL,
+    brokerage      numeric(18,4) NOT NULL DEFAULT 0,
+    servicetax     numeric(18,4) NOT NULL DEFAULT 0,
+    trxcharges     numeric(18,4) NOT NULL DEFAULT 0,
+    sebifees       numeric(18,4) NOT NULL DEFAULT 0,
+    stampduty      numeric(18,4) NOT NULL DEFAULT 0,
+    online         boolean NOT NULL DEFAULT false
+);
+
+-- one row a ledger posting; amount is positive for a debit, negative for a credit
+CREATE TABLE ledger (
+    entryid       serial PRIMARY KEY,
+    firmnumber    varchar(10) NOT NULL,
+    financialyear varchar(9),
+    voucherno     varchar(30),
+    vouchertype   varchar(10),
+    voucherdate   date NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    exchangecode  varchar(10),
+    booktypecode  varchar(10),
+    settlementno  integer,
+    amount        numeric(18,4) NOT NULL,
+    narration     varchar(500),
+    reconciled    boolean NOT NULL DEFAULT false,
+    bounced       boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE settlementmaster (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    booktypecode varchar(10) NOT NULL,
+    settlementno integer NOT NULL,
+    startdate    date NOT NULL,
+    enddate      date NOT NULL,
+    payindate    date,
+    payoutdate   date,
+    PRIMARY KEY (firmnumber, exchangecode, booktypecode, settlementno)
+);
+
+CREATE TABLE holidaymaster (
+    exchangecode varchar(10) NOT NULL,
+    holidaydate  date NOT NULL,
+    description  varchar(100),
+    PRIMARY KEY (exchangecode, holidaydate)
+);
+
+CREATE TABLE setupparameters (
+    firmnumber     varchar(10) NOT NULL,
+    financialyear  varchar(9) NOT NULL,
+    parametername  varchar(100) NOT NULL,
+    parametervalue varchar(500),
+    PRIMARY KEY (firmnumber, financialyear, parametername)
+);

@@ -1,0 +1,19 @@
+-- Rows the start needs: one firm and one login (a database role with its own schema, as in Oracle).
+DO $$ BEGIN
+    IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'fenra') THEN
+        CREATE ROLE fenra LOGIN PASSWORD 'Fenra#2026';
+    END IF;
+END $$;
+CREATE SCHEMA IF NOT EXISTS fenra AUTHORIZATION fenra;
+GRANT USAGE ON SCHEMA account TO fenra;
+GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA account TO fenra;
+GRANT USAGE, SELECT ON ALL SEQUENCES IN SCHEMA account TO fenra;
+GRANT EXECUTE ON ALL FUNCTIONS IN SCHEMA account TO fenra;
+
+INSERT INTO account.multicompany (firmnumber, firmname, password, financialyear, oleclass, hologinipfilter, passgracedays, disclaimer)
+VALUES ('01', 'Fenra Securities', 'Fenra#2026', '2026-2027', false, '127.0.0.1', 30, 'Trading in securities is subject to market risk.');
+INSERT INTO account.usermaster (username, firmnumber, employeeid, employeepass, passchangedate)
+VALUES ('fenra', '01', 'EMP001', 'Fenra#2026', current_date);
+INSERT INTO account.firmrights (firmnumber, username, menuname, allowview, allowadd, allowedit, allowdelete)
+VALUES ('01', 'fenra', 'Masters', true, true, true, true);
+INSERT INTO account.versionmaster (versionno, remarks) VALUES ('1.0.0', 'First release');

@@ -1,0 +1,125 @@
+// Stand-in for the Oracle managed client (Oracle.ManagedDataAccess.Client): only the members the
+// project calls. Every call is handed on to Npgsql, so a PostgreSQL server stands in for Oracle.
+// "Data Source=host:port/database" becomes Npgsql's Host, Port and Database.
+using System;
+using System.Data;
+using System.Data.Common;
+using Npgsql;
+
+namespace Oracle.ManagedDataAccess.Client
+{
+    public class OracleConnection : IDisposable
+    {
+        internal readonly NpgsqlConnection Inner;
+
+        public OracleConnection(string connectionString)
+        {
+            Inner = new NpgsqlConnection(ToNpgsql(connectionString));
+        }
+
+        public ConnectionState State { get { return Inner.State; } }
+
+        public void Open() { Inner.Open(); }
+
+        public void Close() { Inner.Close(); }
+
+        public void Dispose() { Inner.Dispose(); }
+
+        public OracleTransaction BeginTransaction() { return new OracleTransaction(Inner.BeginTransaction()); }
+
+        static string ToNpgsql(string connectionString)
+        {
+            var oracle = new DbConnectionStringBuilder { ConnectionString = connectionString };
+            var npgsql = new NpgsqlConnectionStringBuilder();
+            string source = Convert.ToString(oracle["Data Source"]);
+            string[] hostAndDb = source.Split('/');
+            string[] hostAndPort = hostAndDb[0].Split(':');
+            npgsql.Host = hostAndPort[0];
+            if (hostAndPort.Length > 1)
+                npgsql.Port = int.Parse(hostAndPort[1]);
+            if (hostAndDb.Length > 1)
+                npgsql.Database = hostAndDb[1];
+            npgsql.Username = Convert.ToString(oracle["User Id"]);
+            npgsql.Password = Convert.ToString(oracle["Password"]);
+            return npgsql.ConnectionString;
+        }
+    }
+
+    public class OracleTransaction : IDisposable
+    {
+        internal readonly NpgsqlTransaction Inner;
+
+        internal OracleTransaction(NpgsqlTransaction inner) { Inner = inner; }
+
+        public void Commit() { Inner.Commit(); }
+
+        public void Rollback() { Inner.Rollback(); }
+
+        public void Dispose() { Inner.Dispose(); }
+    }
+
+    public class OracleParameter
+    {
+        internal readonly NpgsqlParameter Inner;
+
+        public OracleParameter(string parameterName, object value)
+        {
+            Inner = new NpgsqlParameter(parameterName.TrimStart(':'), value ?? DBNull.Value);
+        }
+    }
+
+    public class OracleParameterCollection
+    {
+        readonly NpgsqlParameterCollection inner;
+
+        internal OracleParameterCollection(NpgsqlParameterCollection inner) { this.inner = inner; }
+
+        public OracleParameter Add(OracleParameter parameter)
+        {
+            inner.Add(parameter.Inner);
+            return parameter;
+        }
+    }
+
+    public class OracleCommand : IDisposable
+    {
+        internal readonly NpgsqlCommand Inner;
+
+        public OracleCommand(string commandText, OracleConnection connection)
+        {
+            Inner = new NpgsqlCommand(commandText, connection.Inner);
+            Parameters = new OracleParameterCollection(Inner.Parameters);
+        }
+
+        public OracleParameterCollection Parameters { get; private set; }
+
+        public bool BindByName { get; set; }
+
+        public OracleTransaction Transaction
+        {
+            set { Inner.Transaction = value == null ? null : value.Inner; }
+        }
+
+        public int ExecuteNonQuery() { return Inner.ExecuteNonQuery(); }
+
+        public object ExecuteScalar() { return Inner.ExecuteScalar(); }
+
+        public void Dispose() { Inner.Dispose(); }
+    }
+
+    public class OracleDataAdapter : IDisposable
+    {
+        readonly NpgsqlDataAdapter inner;
+
+        public OracleDataAdapter(OracleCommand command)
+        {
+            inner = new NpgsqlDataAdapter(command.Inner);
+        }
+
+        public int Fill(DataTable table) { return inner.Fill(table); }
+
+        public int Fill(DataSet dataSet) { return inner.Fill(dataSet); }
+
+        public void Dispose() { inner.Dispose(); }
+    }
+}
