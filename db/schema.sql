@@ -149,3 +149,114 @@ CREATE TABLE setupparameters (
     parametervalue varchar(500),
     PRIMARY KEY (firmnumber, financialyear, parametername)
 );
+
+CREATE TABLE reportlayout (
+    reportid   integer NOT NULL,
+    reportname varchar(100) NOT NULL,
+    username   varchar(50) NOT NULL,
+    layoutdata text,
+    saveddate  timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (reportid, reportname, username)
+);
+
+CREATE TABLE auditmenu (
+    auditdate     timestamp NOT NULL DEFAULT now(),
+    firmnumber    varchar(10),
+    financialyear varchar(9),
+    operator      varchar(50),
+    menuname      varchar(100),
+    operation     varchar(20)
+);
+
+CREATE TABLE auditdatabase (
+    auditdate timestamp NOT NULL DEFAULT now(),
+    operator  varchar(50),
+    tablename varchar(100),
+    operation varchar(20),
+    oldvalue  text,
+    newvalue  text
+);
+
+CREATE TABLE auditbranchmaster (
+    auditdate  timestamp NOT NULL DEFAULT now(),
+    operator   varchar(50),
+    branchcode varchar(20),
+    fieldname  varchar(100),
+    oldvalue   varchar(500),
+    newvalue   varchar(500)
+);
+
+-- status: P pending, A processed
+CREATE TABLE paymentrequest (
+    requestid     serial PRIMARY KEY,
+    firmnumber    varchar(10) NOT NULL,
+    financialyear varchar(9),
+    clientcode    varchar(20) NOT NULL,
+    productcode   integer NOT NULL DEFAULT 0,
+    amount        numeric(18,4) NOT NULL,
+    remarks       varchar(500),
+    entrydoneat   varchar(50),
+    optioncalled  varchar(50),
+    requestdate   timestamp NOT NULL DEFAULT now(),
+    status        varchar(1) NOT NULL DEFAULT 'P',
+    processdate   timestamp
+);
+
+CREATE TABLE jobscheduler (
+    jobname    varchar(100) PRIMARY KEY,
+    joburl     varchar(500) NOT NULL,
+    startdate  date,
+    jobhour    integer,
+    jobminute  integer,
+    username   varchar(50),
+    password   varchar(100),
+    datastring varchar(100),
+    frequency  varchar(20)
+);
+
+
+-- Margin funding rows saved by LD_MarginFundingSave: one row a client and scrip funded on a date under a product group.
+CREATE TABLE marginfunding (
+    firmnumber    varchar(10) NOT NULL,
+    financialyear varchar(9),
+    fundingdate   date NOT NULL,
+    productgroup  integer NOT NULL DEFAULT 0,
+    clientcode    varchar(20) NOT NULL,
+    scripcode     varchar(20) NOT NULL,
+    quantity      numeric(18,4) NOT NULL,
+    rate          numeric(18,4) NOT NULL DEFAULT 0,
+    fundedamount  numeric(18,4) NOT NULL DEFAULT 0,
+    optiontype    varchar(20),
+    createdby     varchar(50),
+    createdon     timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (firmnumber, fundingdate, productgroup, clientcode, scripcode)
+);
+
+-- One row a run of the automatic ledger interface (LD_AutoPSGLInterface): the file written and whom to mail it to.
+CREATE TABLE psglinterfacerun (
+    runid         serial PRIMARY KEY,
+    firmnumber    varchar(10),
+    fromdate      date,
+    todate        date,
+    filename      varchar(200),
+    totalrows     integer NOT NULL DEFAULT 0,
+    sendemaildet  varchar(1000),
+    runby         varchar(50),
+    runon         timestamp NOT NULL DEFAULT now()
+);
+
+-- Reports (bllService1.Reports.cs): the debit/credit analysis rows that LD_DebtCrdtSave keeps,
+-- one row a firm, analysis date and client; saving the same client and date again replaces the row.
+CREATE TABLE debtcrdtanalysis (
+    firmnumber      varchar(10) NOT NULL,
+    financialyear   varchar(9),
+    transactiondate date NOT NULL,
+    clientcode      varchar(20) NOT NULL,
+    amount          numeric(18,4) NOT NULL,
+    remarks         varchar(500),
+    datacriteria    varchar(200),
+    sebiage         integer NOT NULL DEFAULT 0,
+    savedby         varchar(50),
+    saveddate       timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (firmnumber, transactiondate, clientcode)
+);

@@ -20,6 +20,7 @@ namespace FenraTo.Web {
 	[ServiceContract(Namespace = "")]
 	[SilverlightFaultBehavior]
 	[AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
+	[ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
 	public class Service1 {
 		modUser Session2 = null;
 

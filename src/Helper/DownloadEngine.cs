@@ -5,7 +5,7 @@ using System.Net;
 using System.Web;
 using System.ServiceModel;
 using BLL;
-using FenraTo.Model;
+using Model;
 
 namespace FenraTo.Web.Helper
 {

@@ -1,0 +1,85 @@
+using System;
+using System.Data;
+using System.IO;
+using Model;
+
+namespace BLL
+{
+    /// <summary>Shared back-office queries: accrued against realized amounts, SEBI purchase blocking.</summary>
+    public class bllLDClassLibrary : bllBase
+    {
+        public bllLDClassLibrary(modUser user) : base(user)
+        {
+        }
+
+        /// <summary>
+        /// Accrued against realized, per client of the user's firm: the ledger's debits (accrued) and credits (realized)
+        /// posted between the dates, and what is still open. The exchange and book type codes (comma-separated lists, empty
+        /// meaning all) filter unless their "entire" switch is 1; a settlement range applies when tnEndvallan is above 0.
+        /// Null when there are no postings.
+        /// </summary>
+        public clsZipFile Accruedrealized(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartvallan, int tnEndvallan, DateTime tdStartdate, DateTime tdEnddate, string tcDatacriteria, string tcExchangeoperation)
+        {
+            DataTable table = GetDataTable(
+                "select l.firmnumber, l.clientcode, max(c.clientname) as clientname, max(c.branchcode) as branchcode, " +
+                "sum(case when l.amount > 0 then l.amount else 0 end) as accrued, " +
+                "sum(case when l.amount < 0 then -l.amount else 0 end) as realized, " +
+                "sum(l.amount) as outstanding " +
+                "from ledger l " +
+                "left join clientmaster c on c.firmnumber = l.firmnumber and c.clientcode = l.clientcode " +
+                "where l.voucherdate between :startdate and :enddate " +
+                "and (:firm = '' or l.firmnumber = :firm) " +
+                "and (:entireexchange = 1 or :exchanges = '' or l.exchangecode = any(string_to_array(:exchanges, ','))) " +
+                "and (:entirebooktype = 1 or :booktypes = '' or l.booktypecode = any(string_to_array(:booktypes, ','))) " +
+                "and (:endvallan <= 0 or l.settlementno between :startvallan and :endvallan) " +
+                "group by l.firmnumber, l.clientcode " +
+                "order by l.firmnumber, l.clientcode",
+                Param(":startdate", tdStartdate.Date),
+                Param(":enddate", tdEnddate.Date),
+                Param(":firm", User?.FirmNumber ?? ""),
+                Param(":entireexchange", tnEntireexchange),
+                Param(":exchanges", tcExchangecode ?? ""),
+                Param(":entirebooktype", tnEntirebooktype),
+                Param(":booktypes", tcBooktypecode ?? ""),
+                Param(":startvallan", tnStartvallan),
+                Param(":endvallan", tnEndvallan));
+            return ToZipFile(table);
+        }
+
+        /// <summary>
+        /// Clients to be blocked from new purchases (SEBI): those whose ledger debit from before the finance date is not yet
+        /// cleared, i.e. their balance before tdFinancedate and their balance now are both debits; the block amount is the
+        /// smaller of the two. tcFirmfilter is a comma-separated firm list (empty: all firms). The rows are written to the
+        /// download folder as lcXmlFileName (its file-name part; XML when it ends in .xml, else comma-separated with a header)
+        /// and that file is returned; without a file name the rows come packed. Null when no client is to be blocked.
+        /// </summary>
+        public clsZipFile Sebiblocknewpurchase(string tcFirmfilter, string lcXmlFileName, string OptionName, int tnIgnoreprovider, DateTime tdFinancedate)
+        {
+            DataTable table = GetDataTable(
+                "select l.firmnumber, l.clientcode, max(c.clientname) as clientname, max(c.branchcode) as branchcode, " +
+                "sum(case when l.voucherdate < :financedate then l.amount else 0 end) as olddebit, " +
+                "sum(l.amount) as currentbalance, " +
+                "least(sum(case when l.voucherdate < :financedate then l.amount else 0 end), sum(l.amount)) as blockamount " +
+                "from ledger l " +
+                "left join clientmaster c on c.firmnumber = l.firmnumber and c.clientcode = l.clientcode " +
+                "where (:firms = '' or l.firmnumber = any(string_to_array(:firms, ','))) " +
+                "group by l.firmnumber, l.clientcode " +
+                "having sum(case when l.voucherdate < :financedate then l.amount else 0 end) > 0 and sum(l.amount) > 0 " +
+                "order by l.firmnumber, l.clientcode",
+                Param(":financedate", tdFinancedate.Date),
+                Param(":firms", tcFirmfilter ?? ""));
+            if (table.Rows.Count == 0)
+                return null;
+            string fileName = Path.GetFileName((lcXmlFileName ?? "").Replace('\\', '/'));
+            if (string.IsNullOrWhiteSpace(fileName))
+                return ToZipFile(table);
+            if (fileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
+            {
+                table.TableName = "Row";
+                table.WriteXml(getDownloadPath(fileName));
+                return new clsZipFile { ZipName = fileName };
+            }
+            return WriteExportFile(fileName, table, ",", true);
+        }
+    }
+}

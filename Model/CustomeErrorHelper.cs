@@ -1,0 +1,11 @@
+using System;
+
+namespace Model
+{
+    /// <summary>Marks a service operation with the error message its client is shown.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public class CustomeErrorHelper : Attribute
+    {
+        public string ErrorMessage { get; set; }
+    }
+}

@@ -1,0 +1,74 @@
+#!/bin/bash
+# Starts or stops the site: PostgreSQL with db/schema.sql and db/seed.sql, then fastcgi-mono-server4
+# behind nginx, both on 127.0.0.1. Usage: scripts/site.sh start|stop
+set -e
+ROOT="$(cd "$(dirname "$0")/.." && pwd)"
+RUN="$ROOT/.run"
+PORT="${SITE_PORT:-8080}"
+FCGI_PORT="${FCGI_PORT:-9000}"
+export MONO_IOMAP=all
+
+stop() {
+    [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
+    [ -f "$RUN/mono.pid" ] && kill "$(cat "$RUN/mono.pid")" 2>/dev/null || true
+    [ -f "$RUN/smtp.pid" ] && kill "$(cat "$RUN/smtp.pid")" 2>/dev/null || true
+    rm -f "$RUN"/*.pid
+}
+
+start() {
+    stop
+    mkdir -p "$RUN"
+    pg_ctlcluster 15 main start 2>/dev/null || true
+    until runuser -u postgres -- pg_isready -q -h 127.0.0.1; do sleep 1; done
+    runuser -u postgres -- psql -q -c "DROP DATABASE IF EXISTS fenrato" -c "CREATE DATABASE fenrato"
+    for f in schema seed; do
+        runuser -u postgres -- psql -q -d fenrato -v ON_ERROR_STOP=1 -f "$ROOT/db/$f.sql" >/dev/null
+    done
+    # mail stand-in for the mail jobs (stubs/smtp)
+    python3 "$ROOT/stubs/smtp/smtp_sink.py" 127.0.0.1 2525 "$RUN/mail" > "$RUN/smtp.log" 2>&1 &
+    echo $! > "$RUN/smtp.pid"
+    mkdir -p "$ROOT/src/App_Data"
+    fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/mono.log" 2>&1 &
+    echo $! > "$RUN/mono.pid"
+    cat > "$RUN/nginx.conf" <<CONF
+worker_processes 1;
+pid $RUN/nginx.pid;
+error_log $RUN/nginx-error.log;
+events { worker_connections 64; }
+http {
+    access_log off;
+    client_max_body_size 200m;
+    client_body_temp_path $RUN/body;
+    fastcgi_temp_path $RUN/fastcgi;
+    proxy_temp_path $RUN/proxy;
+    uwsgi_temp_path $RUN/uwsgi;
+    scgi_temp_path $RUN/scgi;
+    fastcgi_read_timeout 600s;
+    server {
+        listen 127.0.0.1:$PORT;
+        server_name 127.0.0.1 localhost;
+        root $ROOT/src;
+        location / {
+            fastcgi_pass 127.0.0.1:$FCGI_PORT;
+            include /etc/nginx/fastcgi_params;
+            fastcgi_param PATH_INFO "";
+            fastcgi_param SERVER_NAME \$host;
+            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+        }
+    }
+}
+CONF
+    nginx -c "$RUN/nginx.conf"
+    for i in $(seq 1 60); do
+        code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/Service1.svc" || true)
+        [ "$code" = "200" ] && break
+        sleep 2
+    done
+    echo "site: http://127.0.0.1:$PORT/ (Service1: http://127.0.0.1:$PORT/Service1.svc, status $code)"
+}
+
+case "$1" in
+    start) start ;;
+    stop) stop ;;
+    *) echo "usage: $0 start|stop"; exit 2 ;;
+esac

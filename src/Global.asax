@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="FenraTo.Web.Global" Language="C#" %>
