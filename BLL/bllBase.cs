@@ -3,8 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text;
 using Model;
 using Oracle.ManagedDataAccess.Client;
 
@@ -181,7 +184,10 @@ namespace BLL
             return new clsZipFile { ZipName = zipName };
         }
 
-        /// <summary>Writes rows to a delimited text file in the download folder and names it in a clsZipFile.</summary>
+        /// <summary>
+        /// Writes rows to a delimited text file in the download folder and names it in a clsZipFile: dates as dd/MM/yyyy,
+        /// numbers with '.' for decimals, a value holding the separator or a quote quoted.
+        /// </summary>
         protected static clsZipFile WriteExportFile(string fileName, DataTable table, string separator, bool header)
         {
             var lines = new List<string>();
@@ -193,8 +199,48 @@ namespace BLL
                 lines.Add(string.Join(separator, names));
             }
             foreach (DataRow row in table.Rows)
-                lines.Add(string.Join(separator, row.ItemArray));
+            {
+                var values = new List<string>();
+                foreach (object value in row.ItemArray)
+                {
+                    string text = value is DateTime ? ((DateTime)value).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture)
+                        : value is IFormattable ? ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture)
+                        : Convert.ToString(value);
+                    values.Add(text.Contains(separator) || text.Contains("\"") ? "\"" + text.Replace("\"", "\"\"") + "\"" : text);
+                }
+                lines.Add(string.Join(separator, values));
+            }
             File.WriteAllLines(getDownloadPath(fileName), lines);
+            return new clsZipFile { ZipName = fileName };
+        }
+
+        /// <summary>A file name for the download folder: only letters, digits, '.', '_' and '-' (others become '_'), no folder part; fallback when empty.</summary>
+        protected static string SafeFileName(string name, string fallback)
+        {
+            if (string.IsNullOrWhiteSpace(name))
+                return fallback;
+            var safe = new StringBuilder();
+            foreach (char c in Path.GetFileName(name.Replace('\\', '/')).Trim())
+                safe.Append(char.IsLetterOrDigit(c) || c == '.' || c == '_' || c == '-' ? c : '_');
+            string result = safe.ToString().TrimStart('.');
+            return result == "" ? fallback : result;
+        }
+
+        /// <summary>Writes the rows into the download folder under the file-name part of requestedName (defaultName when it
+        /// has none): XML when it ends in .xml, else comma-separated with a header row, whose captions come from the
+        /// comma-separated captions when their count matches the columns. Returns the file; null when there are no rows.</summary>
+        protected static clsZipFile WriteReportFile(DataTable table, string requestedName, string defaultName, string captions)
+        {
+            if (table.Rows.Count == 0)
+                return null;
+            string fileName = SafeFileName(requestedName, defaultName);
+            string[] names = (captions ?? "").Split(',').Select(n => n.Trim()).ToArray();
+            if (!string.IsNullOrWhiteSpace(captions) && names.Length == table.Columns.Count && names.Distinct().Count() == names.Length)
+                for (int i = 0; i < names.Length; i++)
+                    table.Columns[i].ColumnName = names[i];
+            if (!fileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
+                return WriteExportFile(fileName, table, ",", true);
+            table.WriteXml(getDownloadPath(fileName));
             return new clsZipFile { ZipName = fileName };
         }
 

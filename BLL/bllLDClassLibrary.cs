@@ -70,16 +70,9 @@ namespace BLL
                 Param(":firms", tcFirmfilter ?? ""));
             if (table.Rows.Count == 0)
                 return null;
-            string fileName = Path.GetFileName((lcXmlFileName ?? "").Replace('\\', '/'));
-            if (string.IsNullOrWhiteSpace(fileName))
+            if (SafeFileName(lcXmlFileName, "") == "")
                 return ToZipFile(table);
-            if (fileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
-            {
-                table.TableName = "Row";
-                table.WriteXml(getDownloadPath(fileName));
-                return new clsZipFile { ZipName = fileName };
-            }
-            return WriteExportFile(fileName, table, ",", true);
+            return WriteReportFile(table, lcXmlFileName, "", "");
         }
     }
 }

@@ -785,18 +785,6 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
                 .Select(v => v.Trim().Trim('\'', '"').Trim()).Where(v => v != ""));
         }
 
-        /// <summary>A file name for the download folder: only letters, digits, '.', '_' and '-' (others become '_'), no folder part; fallback when empty.</summary>
-        static string SafeFileName(string name, string fallback)
-        {
-            if (string.IsNullOrWhiteSpace(name))
-                return fallback;
-            var safe = new StringBuilder();
-            foreach (char c in Path.GetFileName(name.Replace('\\', '/')).Trim())
-                safe.Append(char.IsLetterOrDigit(c) || c == '.' || c == '_' || c == '-' ? c : '_');
-            string result = safe.ToString().TrimStart('.');
-            return result == "" ? fallback : result;
-        }
-
         /// <summary>Brokerage per client from the trades between the dates, split into online and offline trades. tcFirmfilter,
         /// tcBranchFilter and tcProductFilter are comma-separated lists (empty: all). When lcXmlFileName has a file name the
         /// rows are written there (download folder; XML for .xml, else comma-separated) and that file is returned, else the
@@ -827,9 +815,9 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
                     Param(":firms", tcFirmfilter ?? ""),
                     Param(":branches", tcBranchFilter ?? ""),
                     Param(":products", tcProductFilter ?? ""));
-                if (string.IsNullOrEmpty(ReportsFileName(lcXmlFileName)))
+                if (SafeFileName(lcXmlFileName, "") == "")
                     return ToZipFile(table);
-                return ReportsWriteFile(table, lcXmlFileName, "", "");
+                return WriteReportFile(table, lcXmlFileName, "", "");
             }
             catch (Exception ex)
             {
@@ -918,7 +906,7 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
                     Param(":startdate", tdStartdate.Date),
                     Param(":enddate", tdEnddate.Date));
                 if (string.Equals((tcOperationType ?? "").Trim(), "EXPORT", StringComparison.OrdinalIgnoreCase))
-                    return ReportsWriteFile(table, tcFilePath, "ClientInactive_" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + ".csv", tcColCaption);
+                    return WriteReportFile(table, tcFilePath, "ClientInactive_" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + ".csv", tcColCaption);
                 return ToZipFile(table);
             }
             catch (Exception ex)
@@ -958,7 +946,7 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
                     Param(":acrosssegment", tnAcrosssegment),
                     Param(":segment", tcSegment ?? ""));
                 if (string.Equals((tcOperationType ?? "").Trim(), "EXPORT", StringComparison.OrdinalIgnoreCase))
-                    return ReportsWriteFile(table, tcFilePath, "TradingStatistics_" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + ".csv", tcColCaption);
+                    return WriteReportFile(table, tcFilePath, "TradingStatistics_" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + ".csv", tcColCaption);
                 return ToZipFile(table);
             }
             catch (Exception ex)
@@ -987,7 +975,7 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
                 int[] days = { tnTotaldays1, tnTotaldays2, tnTotaldays3, tnTotaldays4, tnTotaldays5, tnTotaldays6, tnTotaldays7, tnTotaldays8, tnTotaldays9, tnTotaldays10, tnTotaldays11, tnTotaldays12 };
                 DataTable table = ReportsAgeing(tdTransactiondate, days, tnAmount, tnIgnorefirmnumber, tcFirmfilter, tcFirmnumber, tcFinancialyear, tnIncludepreviousyear, tcBranchcode, tcClientcode, tnIgnorebounced, tnonlyReconciledentries, out tcSebiageingdate);
                 GridData = ToZipFile(table);
-                ExportFile = ReportsWriteFile(table, lcXmlFileName, "DebtCredtAnalysis_" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + ".csv", tcColumnHeader);
+                ExportFile = WriteReportFile(table, lcXmlFileName, "DebtCredtAnalysis_" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + ".csv", tcColumnHeader);
                 new bllPaymentDeterminationReport(User).GetDate(tdTransactiondate, out tcCashpayindate, out tcFopayindate);
                 tcSebiageingdateMalphodo = tcSebiageingdate;
                 tcCashpayindateMalphodo = tcCashpayindate;
@@ -1002,34 +990,10 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
             }
         }
 
-        /// <summary>The same debit/credit ageing as getDebtCredtAnalysis for the Malphodo run, with the same outs; its export
-        /// file defaults to Malphodo_...csv.</summary>
+        /// <summary>The same debit/credit ageing as getDebtCredtAnalysis for the Malphodo run, with the same outs.</summary>
         public clsZipFile Malphodo(int tnDatasessionid, DateTime tdTransactiondate, string tcDatacriteria, int tnTotaldays1, int tnTotaldays2, int tnTotaldays3, string tcDbfalias, int tnAngleselection, double tnAmount, string tcBackend, int tnIgnorefirmnumber, string tcMainstring, string tcSubstring, int tnTotaldays4, int tnTotaldays5, int tnTotaldays6, int tnTotaldays7, int tnTotaldays8, int tnTotaldays9, int tnTotaldays10, int tnTotaldays11, int tnTotaldays12, DateTime tdMarketDate, DateTime tdPoadate, string tcDatastring, string p_UserName, string p_Password, string tcFirmnumber, string tcFinancialyear, int tnAgeingasperLD, string tcOption, string tcBranchcode, string tcProductcode, string tcSegment, string lcXmlFileName, string tcFirmfilter, ref string p_Error, int tnIncludepreviousyear, out clsZipFile ExportFile, int tnIgnorebounced, int tnSebiAgeing, int tnExcludeInstitution, int tnonlyReconciledentries, int tnTerminalcodejoin, out clsZipFile GridData, out string tcCashpayindate, out string tcFopayindate, int tnIncludesetupaccount, int tnAgeingonTransactiondate, out string tcSebiageingdate, string tcBeneficiarydpid, string tcBeneficiarydpcode, out string tcSebiageingdateMalphodo, out string tcCashpayindateMalphodo, out string tcFopayindateMalphodo, out string tcMalphodoExpFile, string tcColumnHeader = "", string tcClientcode = "", int tnTplus2days = 0, int tnCreatedate = 0, int tnDefSqOff = 0)
         {
-            ExportFile = null;
-            GridData = null;
-            tcCashpayindate = tcFopayindate = tcSebiageingdate = string.Empty;
-            tcSebiageingdateMalphodo = tcCashpayindateMalphodo = tcFopayindateMalphodo = tcMalphodoExpFile = string.Empty;
-            try
-            {
-                UseLogin(p_UserName, p_Password, tcDatastring);
-                p_Error = string.Empty;
-                int[] days = { tnTotaldays1, tnTotaldays2, tnTotaldays3, tnTotaldays4, tnTotaldays5, tnTotaldays6, tnTotaldays7, tnTotaldays8, tnTotaldays9, tnTotaldays10, tnTotaldays11, tnTotaldays12 };
-                DataTable table = ReportsAgeing(tdTransactiondate, days, tnAmount, tnIgnorefirmnumber, tcFirmfilter, tcFirmnumber, tcFinancialyear, tnIncludepreviousyear, tcBranchcode, tcClientcode, tnIgnorebounced, tnonlyReconciledentries, out tcSebiageingdate);
-                GridData = ToZipFile(table);
-                ExportFile = ReportsWriteFile(table, lcXmlFileName, "Malphodo_" + DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + ".csv", tcColumnHeader);
-                new bllPaymentDeterminationReport(User).GetDate(tdTransactiondate, out tcCashpayindate, out tcFopayindate);
-                tcSebiageingdateMalphodo = tcSebiageingdate;
-                tcCashpayindateMalphodo = tcCashpayindate;
-                tcFopayindateMalphodo = tcFopayindate;
-                tcMalphodoExpFile = ExportFile != null ? ExportFile.ZipName : string.Empty;
-                return GridData;
-            }
-            catch (Exception ex)
-            {
-                p_Error = ex.Message;
-                return null;
-            }
+            return getDebtCredtAnalysis(tnDatasessionid, tdTransactiondate, tcDatacriteria, tnTotaldays1, tnTotaldays2, tnTotaldays3, tcDbfalias, tnAngleselection, tnAmount, tcBackend, tnIgnorefirmnumber, tcMainstring, tcSubstring, tnTotaldays4, tnTotaldays5, tnTotaldays6, tnTotaldays7, tnTotaldays8, tnTotaldays9, tnTotaldays10, tnTotaldays11, tnTotaldays12, tdMarketDate, tdPoadate, tcDatastring, p_UserName, p_Password, tcFirmnumber, tcFinancialyear, tnAgeingasperLD, tcOption, tcBranchcode, tcProductcode, tcSegment, lcXmlFileName, tcFirmfilter, ref p_Error, tnIncludepreviousyear, out ExportFile, tnIgnorebounced, tnSebiAgeing, tnExcludeInstitution, tnonlyReconciledentries, tnTerminalcodejoin, out GridData, out tcCashpayindate, out tcFopayindate, tnIncludesetupaccount, tnAgeingonTransactiondate, out tcSebiageingdate, tcBeneficiarydpid, tcBeneficiarydpcode, out tcSebiageingdateMalphodo, out tcCashpayindateMalphodo, out tcFopayindateMalphodo, out tcMalphodoExpFile, tcColumnHeader, tcClientcode, tnTplus2days, tnCreatedate, 0, 0, 0, 0, 0, 0);
         }
 
         /// <summary>Saves debit/credit analysis rows for the firm (tcFirmnumber, else the user's) and dtTrans into
@@ -1243,52 +1207,6 @@ ON CONFLICT (firmnumber, transactiondate, clientcode) DO UPDATE
         {
             string flag = (value ?? "").Trim().ToUpperInvariant();
             return flag.Length > 0 && flag != "0" && flag != "N" && flag != "NO" && flag != "F" && flag != "FALSE" && flag != ".F.";
-        }
-
-        /// <summary>The file-name part of a name the client gives (which may be a Windows path).</summary>
-        static string ReportsFileName(string requestedName)
-        {
-            return Path.GetFileName((requestedName ?? "").Trim().Replace('\\', '/'));
-        }
-
-        /// <summary>Writes the rows into the download folder under the file-name part of requestedName (defaultName when it
-        /// has none): XML when it ends in .xml, else comma-separated with a header row (a value holding a comma or quote is
-        /// quoted), whose captions come from the comma-separated captions when their count matches the columns. Dates are
-        /// written dd/MM/yyyy and numbers with '.' for decimals. Returns the file; null when there are no rows.</summary>
-        static clsZipFile ReportsWriteFile(DataTable table, string requestedName, string defaultName, string captions)
-        {
-            if (table.Rows.Count == 0)
-                return null;
-            string fileName = ReportsFileName(requestedName);
-            if (fileName.Length == 0)
-                fileName = defaultName;
-            bool xml = fileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase);
-            string[] names = (captions ?? "").Split(',').Select(n => n.Trim()).ToArray();
-            bool useCaptions = !string.IsNullOrWhiteSpace(captions) && names.Length == table.Columns.Count && names.Distinct().Count() == names.Length;
-            var copy = new DataTable("Row");
-            for (int i = 0; i < table.Columns.Count; i++)
-                copy.Columns.Add(useCaptions ? names[i] : table.Columns[i].ColumnName, typeof(string));
-            foreach (DataRow row in table.Rows)
-            {
-                object[] values = new object[table.Columns.Count];
-                for (int i = 0; i < values.Length; i++)
-                {
-                    object value = row[i];
-                    string text = value is DateTime ? ((DateTime)value).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture)
-                        : value is IFormattable ? ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture)
-                        : Convert.ToString(value);
-                    if (!xml && (text.Contains(",") || text.Contains("\"")))
-                        text = "\"" + text.Replace("\"", "\"\"") + "\"";
-                    values[i] = text;
-                }
-                copy.Rows.Add(values);
-            }
-            if (xml)
-            {
-                copy.WriteXml(getDownloadPath(fileName));
-                return new clsZipFile { ZipName = fileName };
-            }
-            return WriteExportFile(fileName, copy, ",", true);
         }
     }
 }

@@ -11,8 +11,39 @@ export MONO_IOMAP=all
 stop() {
     [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
     [ -f "$RUN/mono.pid" ] && kill "$(cat "$RUN/mono.pid")" 2>/dev/null || true
+    [ -f "$RUN/mono-ad.pid" ] && kill "$(cat "$RUN/mono-ad.pid")" 2>/dev/null || true
     [ -f "$RUN/smtp.pid" ] && kill "$(cat "$RUN/smtp.pid")" 2>/dev/null || true
+    [ -f "$RUN/ad.pid" ] && kill "$(cat "$RUN/ad.pid")" 2>/dev/null || true
     rm -f "$RUN"/*.pid
+}
+
+# With WITH_AD_SITE set, the same site is also served on $AD_PORT with the AD login on (BradeLinAD), from
+# .run/adsite (links to src/ and a web.config pointing at the AD stand-in, stubs/BradeLinAD, on 127.0.0.1:8091).
+start_ad_site() {
+    AD_PORT="${AD_PORT:-8081}"
+    rm -rf "$RUN/adsite" && mkdir -p "$RUN/adsite"
+    for f in "$ROOT"/src/*; do [ "$(basename "$f")" != web.config ] && ln -s "$f" "$RUN/adsite/"; done
+    sed -e 's|<add key="BradeLinAD" value="false" />|<add key="BradeLinAD" value="true" />|' \
+        -e 's|<add key="BradeLinService" value="" />|<add key="BradeLinService" value="http://127.0.0.1:8091/" />|' "$ROOT/src/web.config" > "$RUN/adsite/web.config"
+    key=$(sed -n 's/.*<add key="AdityCydatixKey" value="\([^"]*\)".*/\1/p' "$ROOT/src/web.config")
+    mono "$ROOT/stubs/BradeLinAD/bin/Debug/net48/BradeLinAD.exe" http://127.0.0.1:8091/ "$key" "$ROOT/stubs/BradeLinAD/accounts.txt" > "$RUN/ad.log" 2>&1 &
+    echo $! > "$RUN/ad.pid"
+    fastcgi-mono-server4 /applications=/:"$RUN/adsite/" /socket=tcp:127.0.0.1:$((FCGI_PORT + 1)) /printlog=false > "$RUN/mono-ad.log" 2>&1 &
+    echo $! > "$RUN/mono-ad.pid"
+    cat > "$RUN/ad-site.conf" <<CONF
+server {
+    listen 127.0.0.1:$AD_PORT;
+    server_name 127.0.0.1 localhost;
+    root $RUN/adsite;
+    location / {
+        fastcgi_pass 127.0.0.1:$((FCGI_PORT + 1));
+        include /etc/nginx/fastcgi_params;
+        fastcgi_param PATH_INFO "";
+        fastcgi_param SERVER_NAME \$host;
+        fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+    }
+}
+CONF
 }
 
 start() {
@@ -20,7 +51,7 @@ start() {
     mkdir -p "$RUN"
     pg_ctlcluster 15 main start 2>/dev/null || true
     until runuser -u postgres -- pg_isready -q -h 127.0.0.1; do sleep 1; done
-    runuser -u postgres -- psql -q -c "DROP DATABASE IF EXISTS fenrato" -c "CREATE DATABASE fenrato"
+    runuser -u postgres -- psql -q -c "DROP DATABASE IF EXISTS fenrato WITH (FORCE)" -c "CREATE DATABASE fenrato"
     for f in schema seed; do
         runuser -u postgres -- psql -q -d fenrato -v ON_ERROR_STOP=1 -f "$ROOT/db/$f.sql" >/dev/null
     done
@@ -56,8 +87,11 @@ http {
             fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
         }
     }
+    include $RUN/ad-site.conf;
 }
 CONF
+    : > "$RUN/ad-site.conf"
+    [ -n "$WITH_AD_SITE" ] && start_ad_site
     nginx -c "$RUN/nginx.conf"
     for i in $(seq 1 60); do
         code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/Service1.svc" || true)

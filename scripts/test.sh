@@ -5,7 +5,7 @@ ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 cd "$ROOT"
 export MONO_IOMAP=all
 dotnet build FenraTo.slnx -nologo -v q
-bash scripts/site.sh start
+WITH_AD_SITE=1 bash scripts/site.sh start
 set +e
 dotnet test tests/Tests.csproj --no-build -nologo
 status=$?

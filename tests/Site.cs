@@ -43,7 +43,7 @@ namespace Tests
                 header.Add(new XElement(XName.Get("AppUser", "http://tempuri.org"), new XElement(XName.Get("ListItem", "http://schemas.datacontract.org/2004/07/Model"), Convert.ToBase64String(login))));
             }
             var envelope = new XElement(Soap + "Envelope", header, new XElement(Soap + "Body", body));
-            var request = new HttpRequestMessage(HttpMethod.Post, Url + service) { Content = new StringContent(envelope.ToString(), Encoding.UTF8, "text/xml") };
+            var request = new HttpRequestMessage(HttpMethod.Post, service.StartsWith("http") ? service : Url + service) { Content = new StringContent(envelope.ToString(), Encoding.UTF8, "text/xml") };
             request.Headers.Add("SOAPAction", "\"urn:" + Path.GetFileNameWithoutExtension(service) + "/" + operation + "\"");
             string reply = Http.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
             XElement result = XDocument.Parse(reply).Root.Element(Soap + "Body").Elements().First();
