@@ -17,15 +17,9 @@ namespace Oracle.ManagedDataAccess.Client
             Inner = new NpgsqlConnection(ToNpgsql(connectionString));
         }
 
-        public ConnectionState State { get { return Inner.State; } }
-
         public void Open() { Inner.Open(); }
 
-        public void Close() { Inner.Close(); }
-
         public void Dispose() { Inner.Dispose(); }
-
-        public OracleTransaction BeginTransaction() { return new OracleTransaction(Inner.BeginTransaction()); }
 
         static string ToNpgsql(string connectionString)
         {
@@ -43,19 +37,6 @@ namespace Oracle.ManagedDataAccess.Client
             npgsql.Password = Convert.ToString(oracle["Password"]);
             return npgsql.ConnectionString;
         }
-    }
-
-    public class OracleTransaction : IDisposable
-    {
-        internal readonly NpgsqlTransaction Inner;
-
-        internal OracleTransaction(NpgsqlTransaction inner) { Inner = inner; }
-
-        public void Commit() { Inner.Commit(); }
-
-        public void Rollback() { Inner.Rollback(); }
-
-        public void Dispose() { Inner.Dispose(); }
     }
 
     public class OracleParameter
@@ -94,11 +75,6 @@ namespace Oracle.ManagedDataAccess.Client
         public OracleParameterCollection Parameters { get; private set; }
 
         public bool BindByName { get; set; }
-
-        public OracleTransaction Transaction
-        {
-            set { Inner.Transaction = value == null ? null : value.Inner; }
-        }
 
         public int ExecuteNonQuery() { return Inner.ExecuteNonQuery(); }
 
