@@ -35,6 +35,9 @@ namespace Oracle.ManagedDataAccess.Client
                 npgsql.Database = hostAndDb[1];
             npgsql.Username = Convert.ToString(oracle["User Id"]);
             npgsql.Password = Convert.ToString(oracle["Password"]);
+            // Mono can leave a System.Transactions transaction current on a pooled thread; the project
+            // uses none, so a connection enlists in none (else it stays open in that transaction).
+            npgsql.Enlist = false;
             return npgsql.ConnectionString;
         }
     }
