@@ -35,8 +35,8 @@ namespace Oracle.ManagedDataAccess.Client
                 npgsql.Database = hostAndDb[1];
             npgsql.Username = Convert.ToString(oracle["User Id"]);
             npgsql.Password = Convert.ToString(oracle["Password"]);
-            // Mono can leave a System.Transactions transaction current on a pooled thread; the project
-            // uses none, so a connection enlists in none (else it stays open in that transaction).
+            // Under Mono the site's connections were seen enlisting in an ambient transaction that nothing
+            // ends, and staying open in it; the project uses no ambient transaction, so none is joined.
             npgsql.Enlist = false;
             return npgsql.ConnectionString;
         }
