@@ -244,6 +244,41 @@ namespace BLL
             return new clsZipFile { ZipName = fileName };
         }
 
+        /// <summary>The user's rights on a screen (its firmrights row, menuname = screen): the buttons allowed, of View, Add, Edit, Delete.</summary>
+        protected string[] RoleButtons(string screen)
+        {
+            DataTable rights = GetDataTable("select allowview, allowadd, allowedit, allowdelete from firmrights where firmnumber = :firm and username = :usr and menuname = :screen",
+                Param(":firm", User?.FirmNumber), Param(":usr", User?.UserName), Param(":screen", screen ?? ""));
+            var buttons = new List<string>();
+            if (rights.Rows.Count == 1)
+                foreach (string button in new[] { "View", "Add", "Edit", "Delete" })
+                    if (Convert.ToBoolean(rights.Rows[0]["allow" + button]))
+                        buttons.Add(button);
+            return buttons.ToArray();
+        }
+
+        /// <summary>A master's paged load: all its rows, or (allRecords false) only the one at the 1-based record number (the first when none);
+        /// count is the number of rows in all.</summary>
+        protected static clsZipFile PagedLoad(DataTable rows, int? recordNumber, bool allRecords, out int count)
+        {
+            count = rows.Rows.Count;
+            if (!allRecords)
+            {
+                int index = (recordNumber ?? 1) - 1;
+                for (int i = rows.Rows.Count - 1; i >= 0; i--)
+                    if (i != index)
+                        rows.Rows.RemoveAt(i);
+            }
+            return ToZipFile(rows);
+        }
+
+        /// <summary>What a UserAction asks for: 'A' add (Add, Insert, New, Save), 'E' change (Edit, Modify, Update, Change), 'D' delete; ' ' for anything else.</summary>
+        protected static char UserActionOf(string userAction)
+        {
+            char first = char.ToUpperInvariant((userAction ?? "").Trim().FirstOrDefault());
+            return "AINS".IndexOf(first) >= 0 ? 'A' : "EMUC".IndexOf(first) >= 0 ? 'E' : first == 'D' ? 'D' : ' ';
+        }
+
         public void Dispose()
         {
             User = null;

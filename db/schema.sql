@@ -260,3 +260,24 @@ CREATE TABLE debtcrdtanalysis (
     saveddate       timestamp NOT NULL DEFAULT now(),
     PRIMARY KEY (firmnumber, transactiondate, clientcode)
 );
+
+-- MasterService masters, part h1 (tables below this line)
+-- end of part h1
+
+-- MasterService masters, part h2 (tables below this line)
+-- end of part h2
+
+-- MasterService masters, part h3 (tables below this line)
+-- end of part h3
+
+-- MasterService masters, part h4 (tables below this line)
+-- end of part h4
+
+-- MasterService masters, part h5 (tables below this line)
+-- end of part h5
+
+-- MasterService masters, part h6 (tables below this line)
+-- end of part h6
+
+-- MasterService masters, part h7 (tables below this line)
+-- end of part h7

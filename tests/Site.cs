@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Xml.Linq;
 using BLL;
@@ -60,9 +61,20 @@ namespace Tests
                 return (bool)value ? "true" : "false";
             if (value is byte[])
                 return Convert.ToBase64String((byte[])value);
+            if (value.GetType().Namespace.StartsWith("Model") || value is IEnumerable && value.GetType().GetGenericArguments().Any(t => t.Namespace.StartsWith("Model")))
+                return DataContract(value);
             if (value is IEnumerable && !(value is string))
                 return ((IEnumerable)value).Cast<object>().Select(item => new XElement(Arrays + "string", item));
             return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A Model object, or a list of them, as the data contract serializer writes it: its members, with their namespace declarations.</summary>
+        static object[] DataContract(object value)
+        {
+            var document = new XDocument();
+            using (var writer = document.CreateWriter())
+                new DataContractSerializer(value.GetType()).WriteObject(writer, value);
+            return document.Root.Attributes().Where(a => a.Name != "xmlns").Cast<object>().Concat(document.Root.Nodes()).ToArray();
         }
 
         /// <summary>The text of a result or out value of a response.</summary>

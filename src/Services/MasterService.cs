@@ -9,12 +9,9 @@ using System.Xml.Schema;
 using System.ServiceModel;
 using FenraTo.Web;
 using BLL;
-using BLL.Exceptions;
 using FenraTo.Web.Services;
 using Model;
 using Model.Paramaters;
-using Resx = Model.Resources;
-using BLL.Common;
 
 
 namespace FenraTo.Web.Services
