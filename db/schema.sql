@@ -261,6 +261,42 @@ CREATE TABLE debtcrdtanalysis (
     PRIMARY KEY (firmnumber, transactiondate, clientcode)
 );
 
+-- MasterService: masters that several of its parts read. Each is added to by the part named beside it.
+-- (h1) exchanges
+CREATE TABLE exchangemaster (
+    exchangecode varchar(10) PRIMARY KEY,
+    exchangename varchar(100),
+    segment      varchar(10) NOT NULL DEFAULT 'CM'
+);
+-- (h1) products
+CREATE TABLE productmaster (
+    productcode integer PRIMARY KEY,
+    productname varchar(100) NOT NULL
+);
+-- (h5) securities
+CREATE TABLE scripmaster (
+    scripcode    varchar(20) PRIMARY KEY,
+    scripname    varchar(100) NOT NULL,
+    isin         varchar(12),
+    exchangecode varchar(10)
+);
+-- (h6) the firm's banks
+CREATE TABLE bankmaster (
+    firmnumber varchar(10) NOT NULL,
+    bankcode   varchar(20) NOT NULL,
+    bankname   varchar(100),
+    PRIMARY KEY (firmnumber, bankcode)
+);
+-- (h7) clients' bank accounts
+CREATE TABLE clientbankaccount (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    bankcode   varchar(20) NOT NULL,
+    accountno  varchar(30) NOT NULL,
+    ifsccode   varchar(11),
+    PRIMARY KEY (firmnumber, clientcode, accountno)
+);
+
 -- MasterService masters, part h1 (tables below this line)
 -- end of part h1
 
