@@ -12,11 +12,12 @@ namespace BLL
         {
         }
 
-        // TODO getBranchCTCLimit (MasterService.getBranchCTCLimit in MasterService.2.svc.cs)
         public clsZipFile getBranchCTCLimit(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Branch CTCL Limit");
+            return ToZipFile(GetDataTable("select l.branchcode, b.branchname, l.exchangecode, l.segment, l.buylimit, l.selllimit, l.netlimit, l.effectivedate from branchctcllimit l"
+                + " left join branchmaster b on b.firmnumber = l.firmnumber and b.branchcode = l.branchcode where l.firmnumber = :firm order by l.branchcode, l.exchangecode, l.segment",
+                Param(":firm", User?.FirmNumber)));
         }
     }
 }

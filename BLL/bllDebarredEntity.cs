@@ -12,24 +12,35 @@ namespace BLL
         {
         }
 
-        // TODO GetDebarredAccCriteria (MasterService.getDebarredAccCriteria in MasterService.2.svc.cs)
+        DataTable Rows(string search)
+        {
+            return GetDataTable("select pan, entityname, orderno, orderdate, debarreduntil from debarredentity where firmnumber = :firm and (pan ilike :s or entityname ilike :s or orderno ilike :s) order by pan",
+                Param(":firm", User?.FirmNumber), Param(":s", "%" + (search ?? "").Trim() + "%"));
+        }
+
         public clsZipFile GetDebarredAccCriteria(string searchCriteria)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Rows(searchCriteria));
         }
 
-        // TODO GetDebarredDetails (MasterService.GetDebarredEntity in MasterService.2.svc.cs)
         public clsZipFile GetDebarredDetails(int? vRecordnumber, bool AllRecords, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "Debarred Entity");
+            return PagedLoad(Rows(""), vRecordnumber, AllRecords, out vCount);
         }
 
-        // TODO UpdateDebarredEntity (MasterService.UpdateDebarredEntity in MasterService.2.svc.cs)
         public string UpdateDebarredEntity(DebarredEntityParam vDebarredEntity, string useraction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(useraction);
+            string sql = action == 'A' ? "insert into debarredentity (firmnumber, pan, entityname, orderno, orderdate, debarreduntil) values (:firm, :pan, :name, :ord, :odate, :until) on conflict do nothing"
+                : action == 'E' ? "update debarredentity set entityname = :name, orderno = :ord, orderdate = :odate, debarreduntil = :until where firmnumber = :firm and pan = :pan"
+                : action == 'D' ? "delete from debarredentity where firmnumber = :firm and pan = :pan" : null;
+            string what = "Debarred entity " + vDebarredEntity.Pan;
+            if (sql == null)
+                return what + ": unknown action " + useraction;
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":pan", vDebarredEntity.Pan), Param(":name", vDebarredEntity.EntityName),
+                Param(":ord", vDebarredEntity.OrderNo), Param(":odate", vDebarredEntity.OrderDate), Param(":until", vDebarredEntity.DebarredUntil));
+            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
     }
 }

@@ -6,74 +6,99 @@ using Model.Paramaters;
 
 namespace BLL
 {
+    /// <summary>Depository participants (kind 'D') and brokers (kind 'B'), kept in one table, dpmaster.</summary>
     public class bllDpMaster : bllBase
     {
+        const string Columns = "select dpcode, dpname, depository, dpid, sebiregno from dpmaster where firmnumber = :firm and kind = :kind";
+
         public bllDpMaster(modUser user) : base(user)
         {
         }
 
-        // TODO GetBrokerAccCriteria (MasterService.getBrokerAccCriteria in MasterService.cs)
+        DataTable Rows(string kind, string search)
+        {
+            return GetDataTable(Columns + " and (dpcode ilike :s or dpname ilike :s or dpid ilike :s) order by dpcode",
+                Param(":firm", User?.FirmNumber), Param(":kind", kind), Param(":s", "%" + (search ?? "").Trim() + "%"));
+        }
+
+        clsZipFile Load(string kind, int? recordNumber, bool allRecords, string screen, out int count, out string[] roleButton)
+        {
+            roleButton = RoleButtons(screen);
+            return PagedLoad(Rows(kind, ""), recordNumber, allRecords, out count);
+        }
+
+        string Save(string kind, DpMasterParam dp, string userAction)
+        {
+            char action = UserActionOf(userAction);
+            string sql = action == 'A' ? "insert into dpmaster (firmnumber, kind, dpcode, dpname, depository, dpid, sebiregno) values (:firm, :kind, :code, :name, :dep, :dpid, :sebi) on conflict do nothing"
+                : action == 'E' ? "update dpmaster set dpname = :name, depository = :dep, dpid = :dpid, sebiregno = :sebi where firmnumber = :firm and kind = :kind and dpcode = :code"
+                : action == 'D' ? "delete from dpmaster where firmnumber = :firm and kind = :kind and dpcode = :code" : null;
+            string what = (kind == "B" ? "Broker " : "DP ") + dp.DpCode;
+            if (sql == null)
+                return what + ": unknown action " + userAction;
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":kind", kind), Param(":code", dp.DpCode), Param(":name", dp.DpName),
+                Param(":dep", dp.Depository), Param(":dpid", dp.DpId), Param(":sebi", dp.SebiRegNo));
+            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+        }
+
+        clsZipFile Print(string kind, string search, string outputFileName, string defaultName)
+        {
+            return WriteReportFile(Rows(kind, search), outputFileName, defaultName, "Code,Name,Depository,DP Id,SEBI Reg No");
+        }
+
         public clsZipFile GetBrokerAccCriteria(string searchCriteria)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Rows("B", searchCriteria));
         }
 
-        // TODO GetBrokerDetails (MasterService.GetBrokerMaster in MasterService.cs)
         public clsZipFile GetBrokerDetails(int? vRecordnumber, bool AllRecords, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            return Load("B", vRecordnumber, AllRecords, tcOptionType ?? "Broker Master", out vCount, out RoleButton);
         }
 
-        // TODO GetDpAccCriteria (MasterService.getDpAccCriteria in MasterService.2.svc.cs)
         public clsZipFile GetDpAccCriteria(string searchCriteria)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Rows("D", searchCriteria));
         }
 
-        // TODO GetDpDetails (MasterService.GetDpMaster in MasterService.2.svc.cs)
         public clsZipFile GetDpDetails(int? vRecordnumber, bool AllRecords, string tcOptiontype, out int vCount, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            return Load("D", vRecordnumber, AllRecords, tcOptiontype ?? "DP Master", out vCount, out RoleButton);
         }
 
-        // TODO GetDpLookupDetails (MasterService.GetDpLookup in MasterService.2.svc.cs)
+        /// <summary>The DPs to pick from: DP id, name and depository.</summary>
         public clsZipFile GetDpLookupDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select dpid, dpname, depository from dpmaster where firmnumber = :firm and kind = 'D' order by dpname", Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO GetInternalCode (MasterService.GetInternalCodes in MasterService.2.svc.cs)
+        /// <summary>The firm's own codes of the master the option names (brokers when it names a broker, else DPs).</summary>
         public clsZipFile GetInternalCode(string tcOptionName)
         {
-            throw new NotImplementedException();
+            string kind = (tcOptionName ?? "").IndexOf("broker", StringComparison.OrdinalIgnoreCase) >= 0 ? "B" : "D";
+            return ToZipFile(GetDataTable("select dpcode, dpname from dpmaster where firmnumber = :firm and kind = :kind order by dpcode", Param(":firm", User?.FirmNumber), Param(":kind", kind)));
         }
 
-        // TODO UpdateBrokerMaster (MasterService.UpdateBrokerMaster in MasterService.cs)
         public string UpdateBrokerMaster(DpMasterParam vDpMaster, string useraction)
         {
-            throw new NotImplementedException();
+            return Save("B", vDpMaster, useraction);
         }
 
-        // TODO UpdateDpMaster (MasterService.UpdateDpMaster in MasterService.2.svc.cs)
         public string UpdateDpMaster(DpMasterParam vDpMaster, string useraction)
         {
-            throw new NotImplementedException();
+            return Save("D", vDpMaster, useraction);
         }
 
-        // TODO getBrokerDetails (MasterService.getBrokerDetails in MasterService.cs)
+        /// <summary>Print file of the brokers matching tcMainString (all when blank).</summary>
         public clsZipFile getBrokerDetails(string tcMainString, string tcOutputFileName, int tnNoOfCopies, string tcCompnayName, string tcAction)
         {
-            throw new NotImplementedException();
+            return Print("B", tcMainString, tcOutputFileName, "BrokerMaster.csv");
         }
 
-        // TODO getDpDetails (MasterService.getDpDetails in MasterService.2.svc.cs)
+        /// <summary>Print file of the DPs matching tcMainString (all when blank).</summary>
         public clsZipFile getDpDetails(string tcMainString, string tcOutputFileName, int tnNoOfCopies, string tcCompnayName, string tcAction)
         {
-            throw new NotImplementedException();
+            return Print("D", tcMainString, tcOutputFileName, "DpMaster.csv");
         }
     }
 }

@@ -1,41 +1,67 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Linq;
 using Model;
 using Model.Paramaters;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
     public class bllISINMaster : bllBase
     {
+        const string Columns = "select isin, companyname, securitytype, facevalue from isinmaster";
+
         public bllISINMaster(modUser user) : base(user)
         {
         }
 
-        // TODO ExProcISINMast (MasterService.GetExProcISINMast in MasterService.2.svc.cs)
         public string ExProcISINMast(ISINMasterParam vGetProcISINMasterParam, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into isinmaster (isin, companyname, securitytype, facevalue) values (:isin, :name, :type, :fv) on conflict do nothing"
+                : action == 'E' ? "update isinmaster set companyname = :name, securitytype = :type, facevalue = :fv where isin = :isin"
+                : action == 'D' ? "delete from isinmaster where isin = :isin" : null;
+            string what = "ISIN " + vGetProcISINMasterParam.Isin;
+            if (sql == null)
+                return what + ": unknown action " + UserAction;
+            int rows = ExecuteNonQuery(sql, Param(":isin", vGetProcISINMasterParam.Isin), Param(":name", vGetProcISINMasterParam.CompanyName),
+                Param(":type", vGetProcISINMasterParam.SecurityType), Param(":fv", vGetProcISINMasterParam.FaceValue));
+            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO GetDosISINMaster (MasterService.GetDosISINMaster in MasterService.2.svc.cs)
+        /// <summary>Print file of the ISINs selected: all (chkEntAcc 1), company names starting with a letter from ctxtAlphaSelFrom to ctxtAlphaSelTo (redAlpha 1),
+        /// names from ctxtCompNamFrom to ctxtCompNamTo (redRange 1), or the ISINs listed comma-separated in UDSstr (redUds 1); ordered by name when chkAlphaSel is 1,
+        /// else by ISIN. tnFileType 2 writes XML, else CSV; p_OutputType says which.</summary>
         public clsZipFile GetDosISINMaster(string tcfilename, string ctxtAlphaSelFrom, string ctxtAlphaSelTo, string ctxtCompNamFrom, string ctxtCompNamTo, string UDSstr, int tncopies, int tnFileType, int redAlpha, int redRange, int redUds, int chkEntAcc, int chkAlphaSel, string tcFirmname, out string p_OutputType)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            string[] uds = (UDSstr ?? "").Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var binds = new List<OracleParameter> { Param(":lo", redAlpha == 1 ? ctxtAlphaSelFrom : ctxtCompNamFrom), Param(":hi", redAlpha == 1 ? ctxtAlphaSelTo : ctxtCompNamTo) };
+            binds.AddRange(uds.Select((isin, i) => Param(":u" + i, isin)));
+            string where = chkEntAcc == 1 ? "true"
+                : redAlpha == 1 ? "upper(left(companyname, 1)) between upper(:lo) and upper(:hi)"
+                : redRange == 1 ? "upper(companyname) >= upper(:lo) and upper(left(companyname, length(:hi))) <= upper(:hi)"
+                : redUds == 1 && uds.Length > 0 ? "isin in (" + string.Join(", ", uds.Select((isin, i) => ":u" + i)) + ")" : "false";
+            DataTable rows = GetDataTable(Columns + " where " + where + (chkAlphaSel == 1 ? " order by companyname" : " order by isin"), binds.ToArray());
+            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "IsinMaster"), ".xml") : tcfilename;
+            clsZipFile file = WriteReportFile(rows, name, "IsinMaster.csv", "ISIN,Company,Security Type,Face Value");
+            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
+            return file;
         }
 
-        // TODO GetISINMasterDetails (MasterService.GetISINMasterDetails in MasterService.2.svc.cs)
+        /// <summary>The ISINs whose code or company name holds tcMainstring (all when blank).</summary>
         public clsZipFile GetISINMasterDetails(string tcMainstring, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("ISIN Master");
+            return ToZipFile(GetDataTable(Columns + " where isin ilike :s or companyname ilike :s order by isin", Param(":s", "%" + (tcMainstring ?? "").Trim() + "%")));
         }
 
-        // TODO Getcompanylisttbl (MasterService.Getcompanylisttbl in MasterService.2.svc.cs)
+        /// <summary>Companies to pick from: names starting with tcMainstring when tnAngleselection is 1, else names holding it.</summary>
         public clsZipFile Getcompanylisttbl(int tnAngleselection, string tcMainstring)
         {
-            throw new NotImplementedException();
+            string pattern = (tnAngleselection == 1 ? "" : "%") + (tcMainstring ?? "").Trim() + "%";
+            return ToZipFile(GetDataTable("select companyname, isin from isinmaster where companyname ilike :s order by companyname, isin", Param(":s", pattern)));
         }
     }
 }

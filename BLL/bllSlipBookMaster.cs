@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using Model;
 using Model.Paramaters;
 
@@ -8,28 +9,45 @@ namespace BLL
 {
     public class bllSlipBookMaster : bllBase
     {
+        const string Columns = "select depository, booktype, bookno, slipfrom, slipto, clientcode from slipbookmaster where firmnumber = :firm";
+
         public bllSlipBookMaster(modUser user) : base(user)
         {
         }
 
-        // TODO ExProcSlipBookMast (MasterService.GetExProcSlipBookMast in MasterService.2.svc.cs)
         public string ExProcSlipBookMast(slipbookdetailsParam vGetProcSlipBookExeParm, string UserAction)
         {
-            throw new NotImplementedException();
+            slipbookdetailsParam b = vGetProcSlipBookExeParm;
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into slipbookmaster (firmnumber, depository, booktype, bookno, slipfrom, slipto, clientcode) values (:firm, :dep, :type, :book, :sfrom, :sto, :client) on conflict do nothing"
+                : action == 'E' ? "update slipbookmaster set booktype = :type, slipfrom = :sfrom, slipto = :sto, clientcode = :client where firmnumber = :firm and depository = :dep and bookno = :book"
+                : action == 'D' ? "delete from slipbookmaster where firmnumber = :firm and depository = :dep and bookno = :book" : null;
+            string what = "Slip book " + b.Depository + " " + b.BookNo;
+            if (sql == null)
+                return what + ": unknown action " + UserAction;
+            if (action != 'D' && b.SlipTo < b.SlipFrom)
+                return what + ": the last slip comes before the first";
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":dep", b.Depository), Param(":type", b.BookType), Param(":book", b.BookNo),
+                Param(":sfrom", b.SlipFrom), Param(":sto", b.SlipTo), Param(":client", b.ClientCode));
+            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO GetDosSlipMaster (MasterService.GetDosSlipMaster in MasterService.2.svc.cs)
+        /// <summary>Print file of the slip books of the depository (all when nchkentDepo is 1) and book type (all when nchkentSliptype is 1).
+        /// tnFileType 2 writes XML, else CSV; p_OutputType says which.</summary>
         public clsZipFile GetDosSlipMaster(string ccboDepository, string ccboDepositoryBooktype, string tcfilename, int tncopies, int tnFileType, int nchkentDepo, int nchkentSliptype, string tcFirmname, out string p_OutputType)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable(Columns + " and (:alldep = 1 or depository = :dep) and (:alltype = 1 or booktype = :type) order by depository, bookno",
+                Param(":firm", User?.FirmNumber), Param(":alldep", nchkentDepo), Param(":dep", ccboDepository), Param(":alltype", nchkentSliptype), Param(":type", ccboDepositoryBooktype));
+            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "SlipBookMaster"), ".xml") : tcfilename;
+            clsZipFile file = WriteReportFile(rows, name, "SlipBookMaster.csv", "Depository,Book Type,Book No,Slip From,Slip To,Client");
+            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
+            return file;
         }
 
-        // TODO getslipbook (MasterService.getSlipBookMaster in MasterService.2.svc.cs)
         public clsZipFile getslipbook(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Slip Book Master");
+            return ToZipFile(GetDataTable(Columns + " order by depository, bookno", Param(":firm", User?.FirmNumber)));
         }
     }
 }

@@ -6,29 +6,40 @@ using Model.Paramaters;
 
 namespace BLL
 {
+    /// <summary>The voucher number series each of the firm's banks uses for a voucher type.</summary>
     public class bllVoucharSeriesMaster : bllBase
     {
         public bllVoucharSeriesMaster(modUser user) : base(user)
         {
         }
 
-        // TODO ExProcVovSeriesMast (MasterService.GetExProcVovSeriesMast in MasterService.2.svc.cs)
         public string ExProcVovSeriesMast(GetVoucharSeriesParam vGetProcVovSeriesMastExeParm, string UserAction)
         {
-            throw new NotImplementedException();
+            GetVoucharSeriesParam v = vGetProcVovSeriesMastExeParm;
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into voucherseries (firmnumber, bankcode, vouchertype, prefix, startno, endno) values (:firm, :bank, :type, :prefix, :sno, :eno) on conflict do nothing"
+                : action == 'E' ? "update voucherseries set prefix = :prefix, startno = :sno, endno = :eno where firmnumber = :firm and bankcode = :bank and vouchertype = :type"
+                : action == 'D' ? "delete from voucherseries where firmnumber = :firm and bankcode = :bank and vouchertype = :type" : null;
+            string what = "Voucher series " + v.BankCode + " " + v.VoucherType;
+            if (sql == null)
+                return what + ": unknown action " + UserAction;
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":bank", v.BankCode), Param(":type", v.VoucherType), Param(":prefix", v.Prefix),
+                Param(":sno", v.StartNo), Param(":eno", v.EndNo));
+            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO getClientlisttable (MasterService.getClientlisttable in MasterService.2.svc.cs)
+        /// <summary>The clients holding an account at the bank.</summary>
         public clsZipFile getClientlisttable(string lcBankcode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select distinct c.clientcode, c.clientname from clientmaster c join clientbankaccount a on a.firmnumber = c.firmnumber and a.clientcode = c.clientcode"
+                + " where c.firmnumber = :firm and a.bankcode = :bank order by c.clientcode", Param(":firm", User?.FirmNumber), Param(":bank", lcBankcode)));
         }
 
-        // TODO getVovSeriesMaster (MasterService.getVovSeriesMaster in MasterService.2.svc.cs)
         public clsZipFile getVovSeriesMaster(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Voucher Series Master");
+            return ToZipFile(GetDataTable("select v.bankcode, b.bankname, v.vouchertype, v.prefix, v.startno, v.endno from voucherseries v left join bankmaster b on b.firmnumber = v.firmnumber and b.bankcode = v.bankcode"
+                + " where v.firmnumber = :firm order by v.bankcode, v.vouchertype", Param(":firm", User?.FirmNumber)));
         }
     }
 }

@@ -6,5 +6,9 @@ namespace Model
     [Serializable, DataContract]
     public class ClientBankDetails
     {
+        [DataMember]
+        public string ClientCode { get; set; }
+        [DataMember]
+        public string DefaultAccountNo { get; set; }
     }
 }

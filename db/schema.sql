@@ -294,6 +294,8 @@ CREATE TABLE clientbankaccount (
     bankcode   varchar(20) NOT NULL,
     accountno  varchar(30) NOT NULL,
     ifsccode   varchar(11),
+    accounttype varchar(10),
+    isdefault  boolean NOT NULL DEFAULT false,
     PRIMARY KEY (firmnumber, clientcode, accountno)
 );
 
@@ -316,4 +318,61 @@ CREATE TABLE clientbankaccount (
 -- end of part h6
 
 -- MasterService masters, part h7 (tables below this line)
+-- depository participants (kind 'D') and brokers (kind 'B')
+CREATE TABLE dpmaster (
+    firmnumber varchar(10) NOT NULL,
+    kind       varchar(1) NOT NULL,
+    dpcode     varchar(20) NOT NULL,
+    dpname     varchar(100) NOT NULL,
+    depository varchar(10),
+    dpid       varchar(20),
+    sebiregno  varchar(30),
+    PRIMARY KEY (firmnumber, kind, dpcode)
+);
+CREATE TABLE debarredentity (
+    firmnumber   varchar(10) NOT NULL,
+    pan          varchar(10) NOT NULL,
+    entityname   varchar(100) NOT NULL,
+    orderno      varchar(50),
+    orderdate    date,
+    debarreduntil date,
+    PRIMARY KEY (firmnumber, pan)
+);
+CREATE TABLE isinmaster (
+    isin         varchar(12) PRIMARY KEY,
+    companyname  varchar(100) NOT NULL,
+    securitytype varchar(20),
+    facevalue    numeric(18,4)
+);
+-- delivery instruction slip books issued to clients
+CREATE TABLE slipbookmaster (
+    firmnumber varchar(10) NOT NULL,
+    depository varchar(10) NOT NULL,
+    booktype   varchar(10) NOT NULL,
+    bookno     varchar(20) NOT NULL,
+    slipfrom   integer NOT NULL,
+    slipto     integer NOT NULL,
+    clientcode varchar(20),
+    PRIMARY KEY (firmnumber, depository, bookno)
+);
+CREATE TABLE voucherseries (
+    firmnumber  varchar(10) NOT NULL,
+    bankcode    varchar(20) NOT NULL,
+    vouchertype varchar(10) NOT NULL,
+    prefix      varchar(10) NOT NULL,
+    startno     integer NOT NULL,
+    endno       integer,
+    PRIMARY KEY (firmnumber, bankcode, vouchertype)
+);
+CREATE TABLE branchctcllimit (
+    firmnumber    varchar(10) NOT NULL,
+    branchcode    varchar(20) NOT NULL,
+    exchangecode  varchar(10) NOT NULL,
+    segment       varchar(10) NOT NULL DEFAULT 'CM',
+    buylimit      numeric(18,4) NOT NULL DEFAULT 0,
+    selllimit     numeric(18,4) NOT NULL DEFAULT 0,
+    netlimit      numeric(18,4) NOT NULL DEFAULT 0,
+    effectivedate date NOT NULL DEFAULT current_date,
+    PRIMARY KEY (firmnumber, branchcode, exchangecode, segment)
+);
 -- end of part h7
