@@ -14,17 +14,17 @@ namespace BLL
         }
 
         /// <summary>Replaces the client's accounts with the grid's rows: rows split by '~' or a line break, each bankcode|accountno|ifsccode|accounttype;
-        /// the account numbered o.DefaultAccountNo is the default. A row without bank code or account number saves nothing.</summary>
+        /// the account numbered o.DefaultAccountNo is the default. A row without bank code or account number, or an account number twice, saves nothing.</summary>
         public string UpdateBankDetails(ClientBankDetails o, string strGridRows)
         {
             string[][] rows = (strGridRows ?? "").Split(new[] { '~', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(r => r.Split('|').Select(f => f.Trim()).Concat(new[] { "", "", "" }).ToArray()).ToArray();
-            if (string.IsNullOrWhiteSpace(o.ClientCode) || rows.Any(r => r[0] == "" || r[1] == ""))
-                return "Nothing saved: each row needs a bank code and an account number";
+            if (string.IsNullOrWhiteSpace(o.ClientCode) || rows.Any(r => r[0] == "" || r[1] == "") || rows.Select(r => r[1]).Distinct().Count() < rows.Length)
+                return "Nothing saved: each row needs a bank code and an account number of its own";
             ExecuteNonQuery("delete from clientbankaccount where firmnumber = :firm and clientcode = :client", Param(":firm", User?.FirmNumber), Param(":client", o.ClientCode));
             foreach (string[] r in rows)
                 ExecuteNonQuery("insert into clientbankaccount (firmnumber, clientcode, bankcode, accountno, ifsccode, accounttype, isdefault) values (:firm, :client, :bank, :acc, :ifsc, :type, :def)",
-                    Param(":firm", User?.FirmNumber), Param(":client", o.ClientCode), Param(":bank", r[0]), Param(":acc", r[1]), Param(":ifsc", r[2]), Param(":type", r[3]), Param(":def", r[1] == o.DefaultAccountNo));
+                    Param(":firm", User?.FirmNumber), Param(":client", o.ClientCode), Param(":bank", r[0]), Param(":acc", r[1]), Param(":ifsc", r[2] == "" ? null : r[2]), Param(":type", r[3] == "" ? null : r[3]), Param(":def", r[1] == o.DefaultAccountNo));
             return rows.Length + " bank account(s) saved for client " + o.ClientCode;
         }
 
