@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,16 +9,18 @@ namespace BLL
         {
         }
 
-        // TODO GetClientListTable (MasterService.GetClientListTableAccount in MasterService.2.svc.cs)
+        /// <summary>The clients opened (clientmaster.createddate) between the dates.</summary>
         public clsZipFile GetClientListTable(DateTime StartDate, DateTime EndDate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname, branchcode, email, createddate from clientmaster where firmnumber = :firm and createddate between :from and :to order by createddate, clientcode",
+                Param(":firm", User?.FirmNumber), Param(":from", StartDate.Date), Param(":to", EndDate.Date)));
         }
 
-        // TODO getDocument (MasterService.getDocument in MasterService.2.svc.cs)
+        /// <summary>The firm's name and the text of its account opening letter.</summary>
         public clsZipFile getDocument()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select m.firmname, l.document from multicompany m join accountletter l on l.firmnumber = m.firmnumber where m.firmnumber = :firm",
+                Param(":firm", User?.FirmNumber)));
         }
     }
 }

@@ -1,35 +1,47 @@
-using System;
 using System.Collections.Generic;
-using System.Data;
+using System.Linq;
 using Model;
-using Model.Paramaters;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
     public class bllBankMaster : bllBase
     {
+        const string Columns = "bankname,fibsacct,address1,address2,address3,city,pincode,accountnolength,paymentmode,odinbankcode,clientcode,mapping,dualmapping,atombank,atombankcode,commonifsccode,alphaacc,asbabank,rtgsamount";
+
         public bllBankMaster(modUser user) : base(user)
         {
         }
 
-        // TODO GetNotesPrefix (MasterService.GetBankMasterLoad in MasterService.2.svc.cs)
+        /// <summary>The bank master's paged load (the service's GetBankMasterLoad).</summary>
         public clsZipFile GetNotesPrefix(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrWhiteSpace(tcOptionType) ? "BankMaster" : tcOptionType);
+            return PagedLoad(GetDataTable("select bankcode, " + Columns + " from bankmaster where firmnumber = :firm order by bankcode", Param(":firm", User?.FirmNumber)),
+                RecordNum, AllRecords, out count);
         }
 
-        // TODO SetBankMaster (MasterService.SetBankMaster in MasterService.2.svc.cs)
+        /// <summary>Adds, changes or deletes the bank Oowncode; RTGSBankName is its name.</summary>
         public string SetBankMaster(string Oowncode, string Fibsacct, string Address1, string Address2, string Address3, string City, int Pincode, int AccountNoLength, string RTGSBankName, string PaymentMode, string UserAction, string CODINBANKCODE, string CLIENCODE, int NMAPPING, int NDUALMAPPING, int NATOMBANK, string CATOMBANKCODE, string CCOMMONIFSCCODE, string CALPHACC, string CASBABANK, int nrtgsamount)
         {
-            throw new NotImplementedException();
+            object[] values = { RTGSBankName, Fibsacct, Address1, Address2, Address3, City, Pincode, AccountNoLength, PaymentMode, CODINBANKCODE, CLIENCODE, NMAPPING, NDUALMAPPING, NATOMBANK, CATOMBANKCODE, CCOMMONIFSCCODE, CALPHACC, CASBABANK, nrtgsamount };
+            string[] names = Columns.Split(',');
+            var binds = new List<OracleParameter> { Param(":firm", User?.FirmNumber), Param(":code", Oowncode) };
+            binds.AddRange(values.Select((value, i) => Param(":p" + i, value)));
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into bankmaster (firmnumber, bankcode, " + Columns + ") values (:firm, :code, " + string.Join(", ", names.Select((n, i) => ":p" + i)) + ") on conflict do nothing"
+                : action == 'E' ? "update bankmaster set " + string.Join(", ", names.Select((n, i) => n + " = :p" + i)) + " where firmnumber = :firm and bankcode = :code"
+                : action == 'D' ? "delete from bankmaster where firmnumber = :firm and bankcode = :code" : null;
+            if (sql == null)
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(sql, binds.ToArray());
+            return "Bank " + Oowncode + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO getBankSearch (MasterService.getBankSearch in MasterService.2.svc.cs)
         public clsZipFile getBankSearch(string lcSearchFilter)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select bankcode, bankname, city, commonifsccode from bankmaster where firmnumber = :firm and (bankcode ilike :f or bankname ilike :f) order by bankcode",
+                Param(":firm", User?.FirmNumber), Param(":f", "%" + lcSearchFilter + "%")));
         }
     }
 }

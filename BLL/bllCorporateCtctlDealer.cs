@@ -1,35 +1,39 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
+    /// <summary>CTCL dealers grouped under a corporate CTCL group code.</summary>
     public class bllCorporateCtctlDealer : bllBase
     {
         public bllCorporateCtctlDealer(modUser user) : base(user)
         {
         }
 
-        // TODO GetBranchDealerCode (MasterService.getBranchDealerCode in MasterService.2.svc.cs)
+        /// <summary>The branch codes that serve as dealer codes.</summary>
         public clsZipFile GetBranchDealerCode()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select branchcode as dealercode, branchname from branchmaster where firmnumber = :firm order by branchcode", Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO GetCorporateCTCLDealer (MasterService.GetCorporateCTCLDealer in MasterService.2.svc.cs)
         public clsZipFile GetCorporateCTCLDealer(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrWhiteSpace(tcOptionType) ? "CorporateCTCLDealer" : tcOptionType);
+            return PagedLoad(GetDataTable("select groupcode, dealercode from corporatectcldealer where firmnumber = :firm order by groupcode, dealercode", Param(":firm", User?.FirmNumber)),
+                RecordNum, AllRecords, out count);
         }
 
-        // TODO SetCorporateCTCLDealer (MasterService.SetCorporateCTCLDealer in MasterService.2.svc.cs)
+        /// <summary>Adds the dealer to the group; a change moves the row of the current dealer code to the group and dealer code given; a delete removes the current (else the given) dealer.</summary>
         public string SetCorporateCTCLDealer(string CTCLGroupCode, string CTCLDealerCode, string CTCLCurrDealerCode, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into corporatectcldealer values (:firm, :dealer, :grp) on conflict do nothing"
+                : action == 'E' ? "update corporatectcldealer set groupcode = :grp, dealercode = :dealer where firmnumber = :firm and dealercode = :cur"
+                : action == 'D' ? "delete from corporatectcldealer where firmnumber = :firm and dealercode = :cur" : null;
+            if (sql == null)
+                return "Unknown action " + UserAction;
+            string current = string.IsNullOrWhiteSpace(CTCLCurrDealerCode) ? CTCLDealerCode : CTCLCurrDealerCode;
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":dealer", CTCLDealerCode), Param(":grp", CTCLGroupCode), Param(":cur", current));
+            return "Dealer " + (action == 'A' ? CTCLDealerCode : current) + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
     }
 }

@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,23 +8,30 @@ namespace BLL
         {
         }
 
-        // TODO CheckConcateString (MasterService.CheckConcateString in MasterService.2.svc.cs)
+        /// <summary>The saved templates whose preference string is the one given.</summary>
         public clsZipFile CheckConcateString(string ConcateString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetList<ModFTPrefRiskTemplate>("select templatecode, templatename, concatestring from ftprefrisktemplate where firmnumber = :firm and concatestring = :s",
+                Param(":firm", User?.FirmNumber), Param(":s", ConcateString)));
         }
 
-        // TODO GetFTPrefrenceRiskTempMaster (MasterService.GetFTPrefrenceRiskTempMaster in MasterService.2.svc.cs)
         public clsZipFile GetFTPrefrenceRiskTempMaster(string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrWhiteSpace(tcOptionType) ? "FTPrefrenceRiskTemplate" : tcOptionType);
+            return ToZipFile(GetList<ModFTPrefRiskTemplate>("select templatecode, templatename, concatestring from ftprefrisktemplate where firmnumber = :firm order by templatecode",
+                Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO SetFTPrefrenceRiskTempMaster (MasterService.SetFTPrefrenceRiskTempMaster in MasterService.2.svc.cs)
         public string SetFTPrefrenceRiskTempMaster(ModFTPrefRiskTemplate vFTParam, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into ftprefrisktemplate values (:firm, :code, :name, :s) on conflict do nothing"
+                : action == 'E' ? "update ftprefrisktemplate set templatename = :name, concatestring = :s where firmnumber = :firm and templatecode = :code"
+                : action == 'D' ? "delete from ftprefrisktemplate where firmnumber = :firm and templatecode = :code" : null;
+            if (sql == null)
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":code", vFTParam.TemplateCode), Param(":name", vFTParam.TemplateName), Param(":s", vFTParam.ConcateString ?? ""));
+            return "Template " + vFTParam.TemplateCode + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
     }
 }

@@ -1,35 +1,38 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
     public class bllInvestorGroupMaster : bllBase
     {
+        const string Select = "select groupid, groupname, address, city, pincode, state, country, telephone, fax, email, pan, mobile from investorgroup where firmnumber = :firm order by groupid";
+
         public bllInvestorGroupMaster(modUser user) : base(user)
         {
         }
 
-        // TODO GetInvestorGroup (MasterService.GetInvestorGroup in MasterService.2.svc.cs)
         public clsZipFile GetInvestorGroup(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrWhiteSpace(tcOptionType) ? "InvestorGroupMaster" : tcOptionType);
+            return PagedLoad(GetDataTable(Select, Param(":firm", User?.FirmNumber)), RecordNum, AllRecords, out count);
         }
 
-        // TODO SetInvestorGroup (MasterService.SetInvestorGroup in MasterService.2.svc.cs)
         public string SetInvestorGroup(string InvestorGroupID, string InvestorGroupName, string Address, string City, int Pincode, string State, string Country, string Telephone, string Fax, string EmailID, string PanGir, string Mobile, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into investorgroup values (:firm, :id, :name, :address, :city, :pin, :state, :country, :tel, :fax, :email, :pan, :mobile) on conflict do nothing"
+                : action == 'E' ? "update investorgroup set groupname = :name, address = :address, city = :city, pincode = :pin, state = :state, country = :country, telephone = :tel, fax = :fax, email = :email, pan = :pan, mobile = :mobile where firmnumber = :firm and groupid = :id"
+                : action == 'D' ? "delete from investorgroup where firmnumber = :firm and groupid = :id" : null;
+            if (sql == null)
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":id", InvestorGroupID), Param(":name", InvestorGroupName), Param(":address", Address), Param(":city", City),
+                Param(":pin", Pincode), Param(":state", State), Param(":country", Country), Param(":tel", Telephone), Param(":fax", Fax), Param(":email", EmailID), Param(":pan", PanGir), Param(":mobile", Mobile));
+            return "Investor group " + InvestorGroupID + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO getInvestorDosFile (MasterService.getInvestorDosFile in MasterService.2.svc.cs)
         public clsZipFile getInvestorDosFile(string tcOutputFileName, int tnNoOfCopies, string tcCompnayName, string tcAction)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(GetDataTable(Select, Param(":firm", User?.FirmNumber)), tcOutputFileName, "InvestorGroupMaster.csv",
+                "Group ID,Group Name,Address,City,Pincode,State,Country,Telephone,Fax,Email,PAN,Mobile");
         }
     }
 }

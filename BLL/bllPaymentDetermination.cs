@@ -1,61 +1,70 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
+    /// <summary>Payment determination (the bank a branch or the head office pays from) and exceptional dealer branches.</summary>
     public class bllPaymentDetermination : bllBase
     {
+        const string Payments = "select p.branchcode, p.bankcode, b.bankname from paymentdetermination p left join bankmaster b on b.firmnumber = p.firmnumber and b.bankcode = p.bankcode where p.firmnumber = :firm";
+
         public bllPaymentDetermination(modUser user) : base(user)
         {
         }
 
-        // TODO GetExceptionalDealerBranch (MasterService.GetExceptionalDealerBranch in MasterService.2.svc.cs)
         public clsZipFile GetExceptionalDealerBranch(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrWhiteSpace(tcOptionType) ? "ExceptionalDealerBranch" : tcOptionType);
+            return PagedLoad(GetDataTable("select frombranch, tobranch, validitydate from exceptionaldealerbranch where firmnumber = :firm order by frombranch, tobranch", Param(":firm", User?.FirmNumber)),
+                RecordNum, AllRecords, out count);
         }
 
-        // TODO GetPaymentDetermination (MasterService.GetPaymentDetermination in MasterService.2.svc.cs)
         public clsZipFile GetPaymentDetermination(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrWhiteSpace(tcOptionType) ? "PaymentDetermination" : tcOptionType);
+            return PagedLoad(GetDataTable(Payments + " order by p.branchcode", Param(":firm", User?.FirmNumber)), RecordNum, AllRecords, out count);
         }
 
-        // TODO SetExceptionalDealerBranch (MasterService.SetExceptionalDealerBranch in MasterService.2.svc.cs)
+        /// <summary>Adds, changes (the validity date) or deletes the from-branch and to-branch pair.</summary>
         public string SetExceptionalDealerBranch(string FromBranch, string ToBranch, DateTime ValidityDate, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into exceptionaldealerbranch values (:firm, :from, :to, :valid) on conflict do nothing"
+                : action == 'E' ? "update exceptionaldealerbranch set validitydate = :valid where firmnumber = :firm and frombranch = :from and tobranch = :to"
+                : action == 'D' ? "delete from exceptionaldealerbranch where firmnumber = :firm and frombranch = :from and tobranch = :to" : null;
+            if (sql == null)
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":from", FromBranch), Param(":to", ToBranch), Param(":valid", ValidityDate.Date));
+            return "Branch " + FromBranch + " to " + ToBranch + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO SetPaymentDetermiantion (MasterService.SetPaymentDetermination in MasterService.2.svc.cs)
+        /// <summary>Adds, changes (the bank) or deletes the branch or head-office code's bank.</summary>
         public string SetPaymentDetermiantion(string BranchHOCode, string BankCode, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into paymentdetermination values (:firm, :branch, :bank) on conflict do nothing"
+                : action == 'E' ? "update paymentdetermination set bankcode = :bank where firmnumber = :firm and branchcode = :branch"
+                : action == 'D' ? "delete from paymentdetermination where firmnumber = :firm and branchcode = :branch" : null;
+            if (sql == null)
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":branch", BranchHOCode), Param(":bank", BankCode));
+            return "Payment determination of " + BranchHOCode + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO getBranchCodes (MasterService.getBranchCodes in MasterService.2.svc.cs)
         public clsZipFile getBranchCodes()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select branchcode, branchname from branchmaster where firmnumber = :firm order by branchcode", Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO getPaymentDosFile (MasterService.getPaymentDosFile in MasterService.2.svc.cs)
         public clsZipFile getPaymentDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(GetDataTable(Payments + " order by p.branchcode", Param(":firm", User?.FirmNumber)), tcOutputFileName, "PaymentDetermination.csv", "Branch/HO Code,Bank Code,Bank Name");
         }
 
-        // TODO getPaymentSearch (MasterService.getPaymentSearch in MasterService.2.svc.cs)
         public clsZipFile getPaymentSearch(string lcSearchFilter)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(Payments + " and (p.branchcode ilike :f or p.bankcode ilike :f or b.bankname ilike :f) order by p.branchcode",
+                Param(":firm", User?.FirmNumber), Param(":f", "%" + lcSearchFilter + "%")));
         }
     }
 }

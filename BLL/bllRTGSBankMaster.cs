@@ -1,41 +1,43 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
     public class bllRTGSBankMaster : bllBase
     {
+        const string Select = "select ifsccode, bankname, branch, city, state, address, micrcode from rtgsbankmaster";
+
         public bllRTGSBankMaster(modUser user) : base(user)
         {
         }
 
-        // TODO GetRTGSBankMaster (MasterService.GetRTGSBankMaster in MasterService.2.svc.cs)
         public clsZipFile GetRTGSBankMaster(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrWhiteSpace(tcOptionType) ? "RTGSBankMaster" : tcOptionType);
+            return PagedLoad(GetDataTable(Select + " order by ifsccode"), RecordNum, AllRecords, out count);
         }
 
-        // TODO SetRTGSBankMaster (MasterService.SetRTGSBankMaster in MasterService.2.svc.cs)
+        /// <summary>Adds, changes or deletes the bank branch the IFSC code names.</summary>
         public string SetRTGSBankMaster(string RTGSBankName, string IFSCCode, string Branch, string City, string State, string RTGSBankAddress, string MICRcode, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into rtgsbankmaster values (:ifsc, :name, :branch, :city, :state, :address, :micr) on conflict do nothing"
+                : action == 'E' ? "update rtgsbankmaster set bankname = :name, branch = :branch, city = :city, state = :state, address = :address, micrcode = :micr where ifsccode = :ifsc"
+                : action == 'D' ? "delete from rtgsbankmaster where ifsccode = :ifsc" : null;
+            if (sql == null)
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(sql, Param(":ifsc", IFSCCode), Param(":name", RTGSBankName), Param(":branch", Branch), Param(":city", City),
+                Param(":state", State), Param(":address", RTGSBankAddress), Param(":micr", MICRcode));
+            return "IFSC " + IFSCCode + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO getBankSearch (MasterService.getRTGSBankSearch in MasterService.2.svc.cs)
         public clsZipFile getBankSearch(string lcSearchFilter)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(Select + " where ifsccode ilike :f or bankname ilike :f or branch ilike :f or city ilike :f order by ifsccode", Param(":f", "%" + lcSearchFilter + "%")));
         }
 
-        // TODO getRTGSBankDosFile (MasterService.getRTGSBankDosFile in MasterService.2.svc.cs)
         public clsZipFile getRTGSBankDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(GetDataTable(Select + " order by ifsccode"), tcOutputFileName, "RTGSBankMaster.csv", "IFSC Code,Bank Name,Branch,City,State,Address,MICR Code");
         }
     }
 }

@@ -285,6 +285,10 @@ CREATE TABLE bankmaster (
     firmnumber varchar(10) NOT NULL,
     bankcode   varchar(20) NOT NULL,
     bankname   varchar(100),
+    fibsacct varchar(20), address1 varchar(100), address2 varchar(100), address3 varchar(100), city varchar(50),
+    pincode integer, accountnolength integer, paymentmode varchar(20), odinbankcode varchar(20), clientcode varchar(20),
+    mapping integer, dualmapping integer, atombank integer, atombankcode varchar(20), commonifsccode varchar(11),
+    alphaacc varchar(1), asbabank varchar(1), rtgsamount integer,
     PRIMARY KEY (firmnumber, bankcode)
 );
 -- (h7) clients' bank accounts
@@ -313,6 +317,98 @@ CREATE TABLE clientbankaccount (
 -- end of part h5
 
 -- MasterService masters, part h6 (tables below this line)
+CREATE TABLE rtgsbankmaster (
+    ifsccode varchar(11) PRIMARY KEY,
+    bankname varchar(100) NOT NULL,
+    branch   varchar(100),
+    city     varchar(50),
+    state    varchar(50),
+    address  varchar(300),
+    micrcode varchar(9)
+);
+-- the bank that pays out for a branch (or the head office)
+CREATE TABLE paymentdetermination (
+    firmnumber varchar(10) NOT NULL,
+    branchcode varchar(20) NOT NULL,
+    bankcode   varchar(20) NOT NULL,
+    PRIMARY KEY (firmnumber, branchcode)
+);
+-- dealers of the from-branch may deal for the to-branch until the validity date
+CREATE TABLE exceptionaldealerbranch (
+    firmnumber   varchar(10) NOT NULL,
+    frombranch   varchar(20) NOT NULL,
+    tobranch     varchar(20) NOT NULL,
+    validitydate date NOT NULL,
+    PRIMARY KEY (firmnumber, frombranch, tobranch)
+);
+CREATE TABLE investorgroup (
+    firmnumber varchar(10) NOT NULL,
+    groupid    varchar(20) NOT NULL,
+    groupname  varchar(100) NOT NULL,
+    address    varchar(300),
+    city       varchar(50),
+    pincode    integer,
+    state      varchar(50),
+    country    varchar(50),
+    telephone  varchar(30),
+    fax        varchar(30),
+    email      varchar(100),
+    pan        varchar(10),
+    mobile     varchar(20),
+    PRIMARY KEY (firmnumber, groupid)
+);
+-- SetExcWiseSetupParam's values, one row a firm, exchange and operation; columns named as its arguments
+CREATE TABLE exchangesetup (
+    firmnumber varchar(10) NOT NULL,
+    cexchangecode varchar(10) NOT NULL, coperation varchar(20) NOT NULL, creinitializedcontracton text, creinitializedbill text,
+    cmainmember text, cmembershipcode text, cauthorizedsignatory1 text, cauthorizedsignatory2 text, csebiregistrationnumber text,
+    nservicetax numeric(18,4), ndeliveryturnovertax numeric(18,4), njobbingturnovertax numeric(18,4), nothercharges numeric(18,4), cstampon text,
+    njobstampcharges numeric(18,4), ccarryforwardtaxes text, cservicetaxheader text, cturnoverjobtaxheader text,
+    cturnoverdeltaxheader text, cotherheader text, cstampheader text, cnsdlclientid text, croundofftax text, cfayear text,
+    cfuturesclearingcode text, cdadlaonrealized text, cnsdldccode text, ccdsldpid text, ccdsldpcode text,
+    cbrokerageservtaxincl text, cclubtrade text, cclublevel text, npreftouse integer, cparentbrokerclubtrade text,
+    nderivativesothercharges numeric(18,4), nderivativesstampcharges numeric(18,4), nfuturescharges numeric(18,4), cotherchargesinrs text,
+    cstampchargesinrs text, ctochargesinrs text, ccbbldpid text, cenableaddition text, ndeliverystampcharges numeric(18,4),
+    ccontractbillcombine text, cautocreateseries text, ctochargeonstkprem text, cprintbalance text, cautocreatescrip text,
+    ccdslprincipalaccount text, cnsdlcmbpid text, cothercmbpid text, ctaxesonmarketrate text, callowcustodianmarkup text,
+    cservicetaxregistrationnumber text, cearlypayinaccountnumber text, cinternalterminal text, cignoretaxesoncloseout text,
+    nbatid integer, ccdslclearingmemberid text, nsttexcashjob numeric(18,4), nsttexcashdel numeric(18,4), nsttexfutjob numeric(18,4),
+    csttcashdelheader text, csttcashjobheader text, csttderjobheader text, coddlotdelcharge text, ntminus integer,
+    cglobalmarginseperate text, cmapinid text, cdirector1 text, cdirector2 text, cdirector3 text, cdirector4 text,
+    cdirector5 text, cauthorizedsignatory3 text, cauthorizedsignatory4 text, njobstampocharges numeric(18,4),
+    ndeliverystampocharges numeric(18,4), nfuturesowncharges numeric(18,4), cignorebillcharges text, nopttot numeric(18,4),
+    cbookequalbrokerage text, cfmcmembership text, ctradingmemberexist text, ncesscharges numeric(18,4), nservtaxonturn integer,
+    nservtaxonothers integer, ccomplianceofficer text, ccomplianceemailid text, ccompliancecontact text,
+    cexchangeemailid text, dverifieddate date, nverified integer, nvatcharges numeric(18,4), cvatheader text,
+    PRIMARY KEY (firmnumber, cexchangecode, coperation)
+);
+-- a security's own valuation rate and haircut; rowid stands for Oracle's ROWID, which UpDelDistinctValuation names
+CREATE TABLE distinctvaluation (
+    rowid         serial PRIMARY KEY,
+    firmnumber    varchar(10) NOT NULL,
+    scripcode     varchar(20) NOT NULL,
+    valuationrate numeric(18,4) NOT NULL DEFAULT 0,
+    haircut       numeric(18,4) NOT NULL DEFAULT 0
+);
+CREATE TABLE corporatectcldealer (
+    firmnumber varchar(10) NOT NULL,
+    dealercode varchar(20) NOT NULL,
+    groupcode  varchar(20) NOT NULL,
+    PRIMARY KEY (firmnumber, dealercode)
+);
+-- concatestring: the template's risk preferences in one string, which CheckConcateString looks up
+CREATE TABLE ftprefrisktemplate (
+    firmnumber   varchar(10) NOT NULL,
+    templatecode varchar(20) NOT NULL,
+    templatename varchar(100),
+    concatestring varchar(1000) NOT NULL,
+    PRIMARY KEY (firmnumber, templatecode)
+);
+-- the text of a firm's account opening letter
+CREATE TABLE accountletter (
+    firmnumber varchar(10) PRIMARY KEY,
+    document   text
+);
 -- end of part h6
 
 -- MasterService masters, part h7 (tables below this line)
