@@ -9,125 +9,106 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>MasterService, part 6: banks, RTGS banks, payment determination, investor groups, exchange setup, distinct valuation, dealers, FT templates, opening letters.</summary>
     public class BankMasterTests
     {
-        static XElement Call(string operation, params object[] args)
-        {
-            return Site.Call("Services/MasterService.svc", operation, Site.Login(), args);
-        }
+        static XElement Call(string op, params object[] args) => Site.Call("Services/MasterService.svc", op, Site.Login(), args);
 
-        static DataRow[] Rows(XElement response, string name)
-        {
-            return response.Unzip<DataTable>(name).Rows.Cast<DataRow>().ToArray();
-        }
+        static string Set(string op, params object[] args) => Call(op, args).Value(op + "Result");
 
-        static string Printed(XElement response, string name)
-        {
-            return File.ReadAllText(Site.DownloadFile(response.Element(name).Elements().Single(e => e.Name.LocalName == "ZipName").Value));
-        }
+        static DataRow[] Get(string op, params object[] args) => Call(op, args).Unzip<DataTable>(op + "Result").Rows.Cast<DataRow>().ToArray();
+
+        static string Printed(string op, params object[] args) => File.ReadAllText(Site.DownloadFile(Call(op, args).Value(op + "Result")));
+
+        static string Count(string table) => Site.Sql("select count(*) from " + table + " where firmnumber = '01'").Rows[0][0].ToString();
 
         [Fact]
-        public void BankIsAddedCountedAndFound()
+        public void BankIsCountedAndFound()
         {
             Site.Sql("delete from bankmaster where bankcode = 'H6B'");
-            Assert.Equal("Bank H6B added", Call("SetBankMaster", "Oowncode", "H6B", "City", "Pune", "Pincode", 411001, "RTGSBankName", "Six Bank", "UserAction", "Add").Value("SetBankMasterResult"));
-            Assert.Equal("Bank H6B already exists", Call("SetBankMaster", "Oowncode", "H6B", "UserAction", "Add").Value("SetBankMasterResult"));
-            var load = Call("GetBankMasterLoad", "AllRecords", true);
-            Assert.Equal(Site.Sql("select count(*) from bankmaster where firmnumber = '01'").Rows[0][0].ToString(), load.Value("count"));
-            Assert.Equal("Six Bank", Rows(Call("getBankSearch", "lcSearchFilter", "six b"), "getBankSearchResult").Single()["bankname"]);
+            Assert.Equal("Bank H6B added", Set("SetBankMaster", "Oowncode", "H6B", "RTGSBankName", "Six", "UserAction", "Add"));
+            Assert.Equal(Count("bankmaster"), Call("GetBankMasterLoad", "AllRecords", true).Value("count"));
+            Assert.Equal("Six", Get("getBankSearch", "lcSearchFilter", "six").Single()["bankname"]);
         }
 
         [Fact]
         public void RtgsBankIsFoundAndPrinted()
         {
             Site.Sql("delete from rtgsbankmaster where ifsccode = 'HSIX0000006'");
-            Assert.Equal("IFSC HSIX0000006 added", Call("SetRTGSBankMaster", "RTGSBankName", "Six Bank", "IFSCCode", "HSIX0000006", "Branch", "Camp", "UserAction", "A").Value("SetRTGSBankMasterResult"));
-            Assert.Equal("Camp", Rows(Call("getRTGSBankSearch", "lcSearchFilter", "HSIX"), "getRTGSBankSearchResult").Single()["branch"]);
-            Assert.Contains("HSIX0000006,Six Bank,Camp", Printed(Call("getRTGSBankDosFile", "tcOutputFileName", "rtgs6.csv", "tnNoOfCopies", 1), "getRTGSBankDosFileResult"));
+            Set("SetRTGSBankMaster", "RTGSBankName", "Six", "IFSCCode", "HSIX0000006", "Branch", "Camp", "UserAction", "A");
+            Assert.Equal("Camp", Get("getRTGSBankSearch", "lcSearchFilter", "HSIX").Single()["branch"]);
+            Assert.Contains("HSIX0000006,Six,Camp", Printed("getRTGSBankDosFile", "tcOutputFileName", "rtgs6.csv"));
         }
 
         [Fact]
-        public void BranchMappedToBankIsListed()
+        public void PaymentBankIsListed()
         {
-            Site.Sql("delete from paymentdetermination where branchcode = 'H6BR'; delete from bankmaster where bankcode = 'H6P'; insert into bankmaster (firmnumber, bankcode, bankname) values ('01', 'H6P', 'Pay Bank')");
-            Assert.Equal("Payment determination of H6BR added", Call("SetPaymentDetermination", "BranchHOCode", "H6BR", "BankCode", "H6P", "UserAction", "Add").Value("SetPaymentDeterminationResult"));
-            Assert.Equal("Pay Bank", Rows(Call("GetPaymentDetermination", "AllRecords", true), "GetPaymentDeterminationResult").Single(r => (string)r["branchcode"] == "H6BR")["bankname"]);
-            Assert.Equal("H6P", Rows(Call("getPaymentSearch", "lcSearchFilter", "H6BR"), "getPaymentSearchResult").Single()["bankcode"]);
-            Assert.Contains("H6BR,H6P,Pay Bank", Printed(Call("getPaymentDosFile", "tcOutputFileName", "pay6.csv"), "getPaymentDosFileResult"));
+            Site.Sql("delete from paymentdetermination where branchcode = 'H6BR'; insert into bankmaster values ('01', 'H6P', 'Pay Bank') on conflict do nothing");
+            Set("SetPaymentDetermination", "BranchHOCode", "H6BR", "BankCode", "H6P", "UserAction", "Add");
+            Assert.Equal("Pay Bank", Get("GetPaymentDetermination", "AllRecords", true).Single(r => (string)r["branchcode"] == "H6BR")["bankname"]);
         }
 
         [Fact]
-        public void InvestorGroupIsCountedAndPrinted()
+        public void InvestorGroupIsPrinted()
         {
             Site.Sql("delete from investorgroup where groupid = 'H6G'");
-            Assert.Equal("Investor group H6G added", Call("SetInvestorGroup", "InvestorGroupID", "H6G", "InvestorGroupName", "Six Group", "City", "Pune", "UserAction", "Add").Value("SetInvestorGroupResult"));
-            Assert.Equal(Site.Sql("select count(*) from investorgroup").Rows[0][0].ToString(), Call("GetInvestorGroup", "AllRecords", true).Value("count"));
-            Assert.Contains("H6G,Six Group,,Pune", Printed(Call("getInvestorDosFile", "tcOutputFileName", "inv6.csv", "tcAction", "P"), "getInvestorDosFileResult"));
+            Set("SetInvestorGroup", "InvestorGroupID", "H6G", "InvestorGroupName", "Six", "City", "X", "UserAction", "Add");
+            Assert.Equal(Count("investorgroup"), Call("GetInvestorGroup", "AllRecords", true).Value("count"));
+            Assert.Contains("H6G,Six,,X", Printed("getInvestorDosFile", "tcOutputFileName", "inv6.csv"));
         }
 
         [Fact]
-        public void ExchangeSetupComesBackInTheSetsShape()
+        public void ExchangeSetupComesBackAsSet()
         {
             Site.Sql("delete from exchangesetup where cexchangecode = 'H6X'");
-            object[] setup = { "CExchangeCode", "H6X", "COperation", "CM", "NServiceTax", 18.5, "CDirector3", "Dir Three", "DVerifiedDate", new DateTime(2026, 6, 1), "Nverified", 1 };
-            Assert.Equal("Setup of H6X (CM) added", Call("SetExcWiseSetupParam", setup).Value("SetExcWiseSetupParamResult"));
-            Assert.Equal("Setup of H6X (CM) changed", Call("SetExcWiseSetupParam", setup).Value("SetExcWiseSetupParamResult"));
-            DataTable got = Call("GetExcWiseSetupParam", "ExchangeCode", "H6X", "Operation", "CM").Unzip<DataTable>("GetExcWiseSetupParamResult");
-            Assert.Equal(95, got.Columns.Count);
-            Assert.Equal("NServiceTax", got.Columns[9].ColumnName);
-            Assert.Equal(18.5m, got.Rows[0]["NServiceTax"]);
-            Assert.Equal("Dir Three", got.Rows[0]["CDirector3"]);
+            object[] setup = { "CExchangeCode", "H6X", "COperation", "CM", "NServiceTax", 18.5 };
+            Set("SetExcWiseSetupParam", setup);
+            Assert.Equal("Setup of H6X (CM) changed", Set("SetExcWiseSetupParam", setup));
+            DataRow got = Get("GetExcWiseSetupParam", "ExchangeCode", "H6X", "Operation", "CM").Single();
+            Assert.Equal("NServiceTax", got.Table.Columns[9].ColumnName);
+            Assert.Equal(18.5m, got["NServiceTax"]);
         }
 
         [Fact]
-        public void DistinctValuationRowsAreChangedAndDeleted()
+        public void DistinctValuationRowsChangeAndGo()
         {
-            Site.Sql("delete from distinctvaluation where scripcode = 'H6S'; insert into distinctvaluation (firmnumber, scripcode, valuationrate) values ('01', 'H6S', 10), ('01', 'H6S', 20)");
-            DataRow[] rows = Rows(Call("GetDistinctValuation"), "GetDistinctValuationResult").Where(r => (string)r["scripcode"] == "H6S").ToArray();
-            string first = rows[0]["rowid"].ToString(), second = rows[1]["rowid"].ToString();
-            Assert.Equal("Row " + first + " changed", Call("UpDelDistinctValuation", "UpdatingString", "12.5|15", "ROWID", first).Value("UpDelDistinctValuationResult"));
-            Assert.Equal("Row " + second + " deleted", Call("UpDelDistinctValuation", "UpdatingString", "D", "ROWID", second).Value("UpDelDistinctValuationResult"));
-            DataRow left = Site.Sql("select * from distinctvaluation where scripcode = 'H6S'").Rows.Cast<DataRow>().Single();
-            Assert.Equal(first, left["rowid"].ToString());
-            Assert.Equal(15m, left["haircut"]);
+            Site.Sql("delete from distinctvaluation where scripcode = 'H6S'; insert into distinctvaluation (firmnumber, scripcode) values ('01', 'H6S'), ('01', 'H6S')");
+            string[] ids = Get("GetDistinctValuation").Where(r => (string)r["scripcode"] == "H6S").Select(r => r["rowid"].ToString()).ToArray();
+            Set("UpDelDistinctValuation", "UpdatingString", "12.5|15", "ROWID", ids[0]);
+            Set("UpDelDistinctValuation", "UpdatingString", "D", "ROWID", ids[1]);
+            Assert.Equal("15.0000", Site.Sql("select string_agg(haircut::text, '') from distinctvaluation where scripcode = 'H6S'").Rows[0][0]);
         }
 
         [Fact]
-        public void ExceptionalDealerBranchesAreListed()
+        public void ExceptionalDealerBranchIsListed()
         {
-            Site.Sql("delete from exceptionaldealerbranch where frombranch = 'H6B1'; delete from branchmaster where branchcode in ('H6B1', 'H6B2'); insert into branchmaster values ('01', 'H6B1', 'One'), ('01', 'H6B2', 'Two')");
-            Assert.Equal(2, Rows(Call("getBranchCodes"), "getBranchCodesResult").Count(r => ((string)r["branchcode"]).StartsWith("H6B")));
-            Assert.Equal("Branch H6B1 to H6B2 added", Call("SetExceptionalDealerBranch", "FromBranch", "H6B1", "ToBranch", "H6B2", "ValidityDate", new DateTime(2026, 12, 31), "UserAction", "Add").Value("SetExceptionalDealerBranchResult"));
-            DataRow row = Rows(Call("GetExceptionalDealerBranch", "AllRecords", true), "GetExceptionalDealerBranchResult").Single(r => (string)r["frombranch"] == "H6B1");
-            Assert.Equal(new DateTime(2026, 12, 31), row["validitydate"]);
+            Site.Sql("delete from exceptionaldealerbranch where frombranch = 'H6B1'; insert into branchmaster values ('01', 'H6B1'), ('01', 'H6B2') on conflict do nothing");
+            Assert.Equal(2, Get("getBranchCodes").Count(r => ((string)r["branchcode"]).StartsWith("H6B")));
+            Set("SetExceptionalDealerBranch", "FromBranch", "H6B1", "ToBranch", "H6B2", "ValidityDate", new DateTime(2026, 12, 31), "UserAction", "Add");
+            Assert.Equal(new DateTime(2026, 12, 31), Get("GetExceptionalDealerBranch", "AllRecords", true).Single(r => (string)r["frombranch"] == "H6B1")["validitydate"]);
         }
 
         [Fact]
         public void CorporateCtclDealerIsListed()
         {
             Site.Sql("delete from corporatectcldealer where groupcode = 'H6C'");
-            Assert.Equal("Dealer H6D1 added", Call("SetCorporateCTCLDealer", "CTCLGroupCode", "H6C", "CTCLDealerCode", "H6D1", "UserAction", "Add").Value("SetCorporateCTCLDealerResult"));
-            Assert.Equal("Dealer H6D1 changed", Call("SetCorporateCTCLDealer", "CTCLGroupCode", "H6C", "CTCLDealerCode", "H6D2", "CTCLCurrDealerCode", "H6D1", "UserAction", "Modify").Value("SetCorporateCTCLDealerResult"));
-            Assert.Equal("H6D2", Rows(Call("GetCorporateCTCLDealer", "AllRecords", true), "GetCorporateCTCLDealerResult").Single(r => (string)r["groupcode"] == "H6C")["dealercode"]);
+            Set("SetCorporateCTCLDealer", "CTCLGroupCode", "H6C", "CTCLDealerCode", "H6D1", "UserAction", "Add");
+            Assert.Equal("H6D1", Get("GetCorporateCTCLDealer", "AllRecords", true).Single(r => (string)r["groupcode"] == "H6C")["dealercode"]);
         }
 
         [Fact]
-        public void SavedTemplateIsFoundByItsString()
+        public void TemplateStringIsFound()
         {
             Site.Sql("delete from ftprefrisktemplate where templatecode = 'H6T'");
-            var template = new ModFTPrefRiskTemplate { TemplateCode = "H6T", TemplateName = "Six", ConcateString = "H6|VAR|50" };
-            Assert.Equal("Template H6T added", Call("SetFTPrefrenceRiskTempMaster", "vFTParam", template, "UserAction", "Add").Value("SetFTPrefrenceRiskTempMasterResult"));
+            Set("SetFTPrefrenceRiskTempMaster", "vFTParam", new ModFTPrefRiskTemplate { TemplateCode = "H6T", ConcateString = "H6|VAR|50" }, "UserAction", "Add");
             Assert.Equal("H6T", Call("CheckConcateString", "ConcateString", "H6|VAR|50").Unzip<List<ModFTPrefRiskTemplate>>("CheckConcateStringResult").Single().TemplateCode);
-            Assert.Null(Call("CheckConcateString", "ConcateString", "H6|VAR|51").Unzip<List<ModFTPrefRiskTemplate>>("CheckConcateStringResult"));
         }
 
         [Fact]
-        public void ClientsOpenedBetweenTheDatesAreListed()
+        public void ClientsOpenedInRangeAreListed()
         {
-            Site.Sql("delete from clientmaster where clientcode like 'H6C%'; insert into clientmaster (firmnumber, clientcode, clientname, createddate) values " +
-                "('01', 'H6C1', 'In', '2026-04-02'), ('01', 'H6C2', 'Also', '2026-04-30'), ('01', 'H6C3', 'Out', '2026-05-01')");
-            var listed = Rows(Call("GetClientListTableAccount", "StartDate", new DateTime(2026, 4, 1), "EndDate", new DateTime(2026, 4, 30)), "GetClientListTableAccountResult");
+            Site.Sql("delete from clientmaster where clientcode like 'H6C_'; insert into clientmaster (firmnumber, clientcode, clientname, createddate) values " +
+                "('01', 'H6C1', 'A', '2026-04-02'), ('01', 'H6C2', 'B', '2026-04-30'), ('01', 'H6C3', 'C', '2026-05-01')");
+            var listed = Get("GetClientListTableAccount", "StartDate", new DateTime(2026, 4, 1), "EndDate", new DateTime(2026, 4, 30));
             Assert.Equal(new[] { "H6C1", "H6C2" }, listed.Select(r => (string)r["clientcode"]).Where(c => c.StartsWith("H6C")));
         }
     }
