@@ -1,8 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,41 +12,56 @@ namespace BLL
         {
         }
 
-        // TODO SaveBrokVariatn (MasterService.SaveBrokVariatn in MasterService.cs)
         public string SaveBrokVariatn(string fileName)
         {
-            throw new NotImplementedException();
+            return SaveVariations(fileName, "B");
         }
 
-        // TODO SaveExtraVariatn (MasterService.SaveExtraVariatn in MasterService.cs)
         public string SaveExtraVariatn(string fileName)
         {
-            throw new NotImplementedException();
+            return SaveVariations(fileName, "E");
         }
 
-        // TODO getBrokCode (MasterService.getBrokCode in MasterService.cs)
+        /// <summary>Saves the uploaded file's rows, one a line: client code|product code|charge code|from date (dd/MM/yyyy, today when none),
+        /// replacing the client's code of that type for the product; a line whose code is not a charge code of the type is skipped.</summary>
+        string SaveVariations(string fileName, string chargeType)
+        {
+            string[][] lines = File.ReadAllLines(getDownloadPath(SafeFileName(fileName, ""))).Where(line => line.Trim() != "").Select(line => line.Split('|')).ToArray();
+            int saved = 0;
+            foreach (string[] field in lines)
+                saved += ExecuteNonQuery("insert into brokeragevariation select :firm, :client, :product, chargetype, chargecode, :from from chargemaster where chargecode = :code and chargetype = :type " +
+                    "on conflict (firmnumber, clientcode, productcode, chargetype) do update set chargecode = excluded.chargecode, fromdate = excluded.fromdate",
+                    Param(":firm", User?.FirmNumber), Param(":client", field[0].Trim()), Param(":product", int.Parse(field[1])), Param(":code", field[2].Trim()), Param(":type", chargeType),
+                    Param(":from", field.Length > 3 ? DateTime.ParseExact(field[3].Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture) : DateTime.Today));
+            return string.Format("{0} of {1} variation(s) saved", saved, lines.Length);
+        }
+
         public clsZipFile getBrokCode()
         {
-            throw new NotImplementedException();
+            return ChargeCodes("B");
         }
 
-        // TODO getClientBrokDetails (MasterService.getClientBrokDetails in MasterService.cs)
-        public clsZipFile getClientBrokDetails(modBrokerageVariation param)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO getExtraChargesCode (MasterService.getExtraChargesCode in MasterService.cs)
         public clsZipFile getExtraChargesCode()
         {
-            throw new NotImplementedException();
+            return ChargeCodes("E");
         }
 
-        // TODO getproductCode (MasterService.getpoductCode in MasterService.cs)
+        clsZipFile ChargeCodes(string chargeType)
+        {
+            return ToZipFile(GetDataTable("select chargecode, chargename from chargemaster where chargetype = :type order by 1", Param(":type", chargeType)));
+        }
+
+        /// <summary>The client's brokerage ('B') and extra charges ('E') codes by product.</summary>
+        public clsZipFile getClientBrokDetails(modBrokerageVariation param)
+        {
+            return ToZipFile(GetDataTable("select v.productcode, p.productname, v.chargetype, v.chargecode, c.chargename, v.fromdate from brokeragevariation v left join productmaster p using (productcode) " +
+                "left join chargemaster c using (chargecode) where v.firmnumber = :firm and v.clientcode = :client order by 1, 3", Param(":firm", User?.FirmNumber), Param(":client", param.ClientCode)));
+        }
+
         public clsZipFile getproductCode(string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "Brokerage Variation");
+            return ToZipFile(GetDataTable("select productcode, productname from productmaster order by 1"));
         }
     }
 }

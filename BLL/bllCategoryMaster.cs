@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,16 +8,30 @@ namespace BLL
         {
         }
 
-        // TODO InsertUpdateAppPerson (MasterService.InsertUpdateAppPerson in MasterService.cs)
+        /// <summary>Adds ('A'), changes ('E') or deletes ('D') the firm's approving persons of the option provider.</summary>
         public string InsertUpdateAppPerson(int Noptionprovider, string Cregionhead, string Crmchead, string Cceohead, string Cstockhead, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            if (action == ' ')
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(action == 'A' ? "insert into approvingperson values (:firm, :op, :region, :rmc, :ceo, :stock) on conflict do nothing"
+                : action == 'E' ? "update approvingperson set regionhead = :region, rmchead = :rmc, ceohead = :ceo, stockhead = :stock where firmnumber = :firm and optionprovider = :op"
+                : "delete from approvingperson where firmnumber = :firm and optionprovider = :op",
+                Param(":firm", User?.FirmNumber), Param(":op", Noptionprovider), Param(":region", Cregionhead), Param(":rmc", Crmchead), Param(":ceo", Cceohead), Param(":stock", Cstockhead));
+            return rows + " approving person row(s) " + "added changed deleted".Split()["AED".IndexOf(action)];
         }
 
-        // TODO InsertUpdateChqRetMaster (MasterService.InsertUpdateChqRetMaster in MasterService.cs)
+        /// <summary>Adds ('A'), changes ('E') or deletes ('D') a cheque return code.</summary>
         public string InsertUpdateChqRetMaster(string returncode, string statusI, string statusII, string statusIII, string Finalstatus, int DefaultStatus, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            if (action == ' ')
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(action == 'A' ? "insert into chequereturncode values (:code, :s1, :s2, :s3, :final, :def) on conflict do nothing"
+                : action == 'E' ? "update chequereturncode set statusi = :s1, statusii = :s2, statusiii = :s3, finalstatus = :final, defaultstatus = :def where returncode = :code"
+                : "delete from chequereturncode where returncode = :code",
+                Param(":code", returncode), Param(":s1", statusI), Param(":s2", statusII), Param(":s3", statusIII), Param(":final", Finalstatus), Param(":def", DefaultStatus));
+            return rows + " return code(s) " + "added changed deleted".Split()["AED".IndexOf(action)];
         }
     }
 }

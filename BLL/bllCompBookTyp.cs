@@ -1,8 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,22 +12,29 @@ namespace BLL
         {
         }
 
-        // TODO InsertUpCorierDispatch (MasterService.InsertUpCorierDispatch in MasterService.cs)
+        /// <summary>Saves the dispatches of the uploaded file that CourierFile names, one a line: courier code|POD number|date (dd/MM/yyyy)|client code;
+        /// a POD number the courier already has is changed.</summary>
         public string InsertUpCorierDispatch(string CourierFile)
         {
-            throw new NotImplementedException();
+            int saved = 0;
+            foreach (string[] field in File.ReadAllLines(getDownloadPath(SafeFileName(CourierFile, ""))).Where(line => line.Trim() != "").Select(line => line.Split('|')))
+                saved += ExecuteNonQuery("insert into courierdispatch values (:firm, :courier, :pod, :dt, :client) on conflict (firmnumber, couriercode, podnumber) do update set dispatchdate = :dt, clientcode = :client",
+                    Param(":firm", User?.FirmNumber), Param(":courier", field[0].Trim()), Param(":pod", field[1].Trim()),
+                    Param(":dt", DateTime.ParseExact(field[2].Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture)), Param(":client", field.Length > 3 ? field[3].Trim() : null));
+            return saved + " dispatch(es) saved";
         }
 
-        // TODO getCourierGridDetails (MasterService.getCourierGridDetails in MasterService.cs)
         public clsZipFile getCourierGridDetails(string tcCourierCode, DateTime tdCourierdate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select d.podnumber, d.dispatchdate, d.clientcode, c.clientname from courierdispatch d left join clientmaster c using (firmnumber, clientcode) " +
+                "where d.firmnumber = :firm and d.couriercode = :courier and d.dispatchdate = :dt order by 1", Param(":firm", User?.FirmNumber), Param(":courier", tcCourierCode), Param(":dt", tdCourierdate.Date)));
         }
 
-        // TODO getCouriermaster (MasterService.getCouriermasterdaytoday in MasterService.cs)
+        /// <summary>The couriers whose code or name holds tcMainstring, by name when tcOrdercriteria says "name", else by code.</summary>
         public clsZipFile getCouriermaster(string tcOrdercriteria, string tcMainstring)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select couriercode, couriername from couriermaster where couriercode ilike :s or couriername ilike :s " +
+                "order by case when :o ilike '%name%' then couriername else couriercode end", Param(":s", "%" + tcMainstring + "%"), Param(":o", tcOrdercriteria ?? "")));
         }
     }
 }

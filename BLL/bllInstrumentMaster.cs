@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,17 +8,23 @@ namespace BLL
         {
         }
 
-        // TODO InsertUpdateChqBox (MasterService.InsertUpdateChqBox in MasterService.cs)
+        /// <summary>Adds ('A'), changes ('E') or deletes ('D') one of the firm's cheque bounce box series.</summary>
         public string InsertUpdateChqBox(string cboxseries, int nboxfull, int ntotalentriesallowed, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            if (action == ' ')
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(action == 'A' ? "insert into chequebouncebox values (:firm, :series, :full, :total) on conflict do nothing"
+                : action == 'E' ? "update chequebouncebox set boxfull = :full, totalentriesallowed = :total where firmnumber = :firm and boxseries = :series"
+                : "delete from chequebouncebox where firmnumber = :firm and boxseries = :series",
+                Param(":firm", User?.FirmNumber), Param(":series", cboxseries), Param(":full", nboxfull), Param(":total", ntotalentriesallowed));
+            return rows + " box series " + "added changed deleted".Split()["AED".IndexOf(action)];
         }
 
-        // TODO getChequeBounceBoxMaster (MasterService.getChequeBounceBoxMaster in MasterService.cs)
         public clsZipFile getChequeBounceBoxMaster(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Cheque Bounce Box Master");
+            return ToZipFile(GetDataTable("select boxseries, boxfull, totalentriesallowed from chequebouncebox where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
     }
 }

@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,18 +8,24 @@ namespace BLL
         {
         }
 
-        // TODO GetSubProductDetails (MasterService.GetSubProductDetails in MasterService.cs)
+        /// <summary>Adds ('A', under a product of productmaster), changes ('E') or deletes ('D') one of the firm's sub-products.</summary>
         public string GetSubProductDetails(SubProductMasterSC vSubProductParam, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            if (action == ' ')
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(action == 'A' ? "insert into subproductmaster select :firm, productcode, :code, :name from productmaster where productcode = :product on conflict do nothing"
+                : action == 'E' ? "update subproductmaster set subproductname = :name where firmnumber = :firm and productcode = :product and subproductcode = :code"
+                : "delete from subproductmaster where firmnumber = :firm and productcode = :product and subproductcode = :code",
+                Param(":firm", User?.FirmNumber), Param(":product", vSubProductParam.ProductCode), Param(":code", vSubProductParam.SubProductCode), Param(":name", vSubProductParam.SubProductName));
+            return rows + " sub-product(s) " + "added changed deleted".Split()["AED".IndexOf(action)];
         }
 
-        // TODO GetSubProductMaster (MasterService.getSubProductMaster in MasterService.cs)
         public clsZipFile GetSubProductMaster(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "Sub Product Master");
+            return PagedLoad(GetDataTable("select s.productcode, p.productname, s.subproductcode, s.subproductname from subproductmaster s left join productmaster p using (productcode) " +
+                "where s.firmnumber = :firm order by 1, 3", Param(":firm", User?.FirmNumber)), RecordNum, AllRecords, out count);
         }
     }
 }

@@ -1,54 +1,60 @@
-using System;
 using System.Collections.Generic;
-using System.Data;
+using System.Linq;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
     public class bllSpanPickupMaster : bllBase
     {
+        const string Rows = "select p.chargecode, p.exchangecode, e.exchangename, p.percentage from spanpickup p left join exchangemaster e using (exchangecode) ";
+
         public bllSpanPickupMaster(modUser user) : base(user)
         {
         }
 
-        // TODO ChargeCodeSearch (MasterService.ChargeCodeSearch in MasterService.cs)
+        /// <summary>The margin charge codes whose code or name holds the string.</summary>
         public clsZipFile ChargeCodeSearch(string tcmainstring)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select chargecode, chargename from chargemaster where chargetype = 'M' and (chargecode ilike :s or chargename ilike :s) order by 1",
+                Param(":s", "%" + tcmainstring + "%")));
         }
 
-        // TODO ModifySpanData (MasterService.ModifySpanData in MasterService.cs)
+        /// <summary>Adds the rows ('A'); changes ('E') the rows of oldChargCode into those given, under their own charge code; deletes ('D') the rows of oldChargCode.</summary>
         public string ModifySpanData(List<SpanPickup> _lstSpanData, string UserOperation, string oldChargCode)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserOperation);
+            if (action == ' ')
+                return "Unknown action " + UserOperation;
+            int deleted = action == 'A' ? 0 : ExecuteNonQuery("delete from spanpickup where chargecode = :old", Param(":old", oldChargCode ?? _lstSpanData?.FirstOrDefault()?.ChargeCode));
+            if (action == 'D')
+                return deleted + " SPAN pick-up row(s) deleted";
+            int saved = 0;
+            foreach (SpanPickup row in _lstSpanData ?? new List<SpanPickup>())
+                saved += ExecuteNonQuery("insert into spanpickup values (:code, :exchange, :pct) on conflict (chargecode, exchangecode) do update set percentage = :pct",
+                    Param(":code", row.ChargeCode), Param(":exchange", row.ExchangeCode), Param(":pct", row.Percentage));
+            return saved + " SPAN pick-up row(s) saved";
         }
 
-        // TODO SpanPickupData (MasterService.SpanPickup in MasterService.cs)
         public clsZipFile SpanPickupData(int? vRecordnumber, bool AllRecords, out int Count)
         {
-            Count = default(int);
-            throw new NotImplementedException();
+            return PagedLoad(GetDataTable(Rows + "order by 1, 2"), vRecordnumber, AllRecords, out Count);
         }
 
-        // TODO SpanPickupExcel (MasterService.SpanPickupExcelSc in MasterService.cs)
         public clsZipFile SpanPickupExcel(int? vRecordnumber, bool AllRecords, out int Count)
         {
-            Count = default(int);
-            throw new NotImplementedException();
+            return SpanPickupData(vRecordnumber, AllRecords, out Count);
         }
 
-        // TODO getSpanPickUpDetails (MasterService.getSpanPickUpDetails in MasterService.cs)
+        /// <summary>Each charge code that picks up SPAN margin, with its name and how many exchanges it picks up from.</summary>
         public clsZipFile getSpanPickUpDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select p.chargecode, c.chargename, count(*) as exchanges from spanpickup p left join chargemaster c using (chargecode) group by 1, 2 order by 1"));
         }
 
-        // TODO getSpanPickup (MasterService.getSExchangeDetails in MasterService.cs)
         public clsZipFile getSpanPickup(string tcChargeCode, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("SPAN Pick-up Master");
+            return ToZipFile(GetDataTable(Rows + "where p.chargecode = :code order by 2", Param(":code", tcChargeCode)));
         }
     }
 }

@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class SpanPickup
     {
+        [DataMember] public string ChargeCode { get; set; }
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public decimal Percentage { get; set; }
     }
 }

@@ -309,6 +309,86 @@ CREATE TABLE clientbankaccount (
 -- end of part h3
 
 -- MasterService masters, part h4 (tables below this line)
+-- who approves for each option provider
+CREATE TABLE approvingperson (
+    firmnumber     varchar(10) NOT NULL,
+    optionprovider integer NOT NULL,
+    regionhead     varchar(50),
+    rmchead        varchar(50),
+    ceohead        varchar(50),
+    stockhead      varchar(50),
+    PRIMARY KEY (firmnumber, optionprovider)
+);
+-- cheque return reasons: the status after each presentation, the final one
+CREATE TABLE chequereturncode (
+    returncode    varchar(10) PRIMARY KEY,
+    statusi       varchar(50),
+    statusii      varchar(50),
+    statusiii     varchar(50),
+    finalstatus   varchar(50),
+    defaultstatus integer NOT NULL DEFAULT 0
+);
+CREATE TABLE chequebouncebox (
+    firmnumber          varchar(10) NOT NULL,
+    boxseries           varchar(20) NOT NULL,
+    boxfull             integer NOT NULL DEFAULT 0,
+    totalentriesallowed integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, boxseries)
+);
+CREATE TABLE subproductmaster (
+    firmnumber     varchar(10) NOT NULL,
+    productcode    integer NOT NULL,
+    subproductcode varchar(20) NOT NULL,
+    subproductname varchar(100),
+    PRIMARY KEY (firmnumber, productcode, subproductcode)
+);
+CREATE TABLE couriermaster (
+    couriercode varchar(20) PRIMARY KEY,
+    couriername varchar(100) NOT NULL
+);
+CREATE TABLE courierdispatch (
+    firmnumber   varchar(10) NOT NULL,
+    couriercode  varchar(20) NOT NULL,
+    podnumber    varchar(30) NOT NULL,
+    dispatchdate date NOT NULL,
+    clientcode   varchar(20),
+    PRIMARY KEY (firmnumber, couriercode, podnumber)
+);
+-- charge codes by type: 'B' brokerage, 'E' extra charges, 'M' margin
+CREATE TABLE chargemaster (
+    chargecode varchar(20) PRIMARY KEY,
+    chargename varchar(100),
+    chargetype varchar(1) NOT NULL DEFAULT 'M'
+);
+-- the percentage of each exchange's SPAN margin that a charge code picks up
+CREATE TABLE spanpickup (
+    chargecode   varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    percentage   numeric(9,4) NOT NULL DEFAULT 100,
+    PRIMARY KEY (chargecode, exchangecode)
+);
+CREATE TABLE spanshortfall (
+    chargecode       varchar(20) PRIMARY KEY,
+    shortfallpercent numeric(9,4) NOT NULL
+);
+-- a client's own valuation percentage of a scrip
+CREATE TABLE scripvaluation (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    scripcode  varchar(20) NOT NULL,
+    valuation  numeric(9,4) NOT NULL,
+    PRIMARY KEY (firmnumber, clientcode, scripcode)
+);
+-- a client's brokerage ('B') or extra charges ('E') code for a product, from a date
+CREATE TABLE brokeragevariation (
+    firmnumber  varchar(10) NOT NULL,
+    clientcode  varchar(20) NOT NULL,
+    productcode integer NOT NULL,
+    chargetype  varchar(1) NOT NULL,
+    chargecode  varchar(20) NOT NULL,
+    fromdate    date,
+    PRIMARY KEY (firmnumber, clientcode, productcode, chargetype)
+);
 -- end of part h4
 
 -- MasterService masters, part h5 (tables below this line)
