@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,35 +12,50 @@ namespace BLL
         {
         }
 
-        // TODO CheckVolBrokCode (MasterService.CheckVolBrokCode in MasterService.cs)
+        /// <summary>"" when no client of the firm holds the value as its broker code (vCheckFor starting with B) or volume code, else who does.</summary>
         public string CheckVolBrokCode(string vDuplicateValue, string vCheckFor)
         {
-            throw new NotImplementedException();
+            string column = (vCheckFor ?? "").StartsWith("B", StringComparison.OrdinalIgnoreCase) ? "brokercode" : "volumecode";
+            object holder = ExecuteScalar("select clientcode from clientuserdefined where firmnumber = :firm and " + column + " = :val limit 1",
+                Param(":firm", User?.FirmNumber), Param(":val", vDuplicateValue));
+            return holder == null ? "" : string.Format("{0} {1} is already held by client {2}", column, vDuplicateValue, holder);
         }
 
-        // TODO GetClientGuardianDetails (MasterService.GetClientGuardianDetails in MasterService.cs)
+        /// <summary>A minor's guardian: the record at RecordNo (1-based) of all, or, with RecordNo 0, the one of Clientcode; Clientcode and the client's name come back.</summary>
         public clsZipFile GetClientGuardianDetails(int RecordNo, ref string Clientcode, out string tcClientName)
         {
-            tcClientName = default(string);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable("select g.clientcode, c.clientname, g.guardianname, g.relation, g.guardianpan from clientguardian g " +
+                "join clientmaster c using (firmnumber, clientcode) where g.firmnumber = :firm and (:rec > 0 or g.clientcode = :code) order by g.clientcode",
+                Param(":firm", User?.FirmNumber), Param(":rec", RecordNo), Param(":code", Clientcode ?? ""));
+            int count;
+            clsZipFile result = PagedLoad(rows, Math.Max(RecordNo, 1), false, out count);
+            tcClientName = rows.Rows.Count == 0 ? "" : (string)rows.Rows[0]["clientname"];
+            if (rows.Rows.Count > 0)
+                Clientcode = (string)rows.Rows[0]["clientcode"];
+            return result;
         }
 
-        // TODO UpdateCluserdefined (MasterService.UpdateCluserdefined in MasterService.cs)
         public string UpdateCluserdefined(string tcClientcode, UserdefinedDetailsSC mUserDefine)
         {
-            throw new NotImplementedException();
+            ExecuteNonQuery("insert into clientuserdefined values (:firm, :code, :f1, :f2, :f3, :vol, :brok) on conflict (firmnumber, clientcode) do update set " +
+                "field1 = :f1, field2 = :f2, field3 = :f3, volumecode = :vol, brokercode = :brok",
+                Param(":firm", User?.FirmNumber), Param(":code", tcClientcode), Param(":f1", mUserDefine.Field1), Param(":f2", mUserDefine.Field2),
+                Param(":f3", mUserDefine.Field3), Param(":vol", mUserDefine.VolumeCode), Param(":brok", mUserDefine.BrokerCode));
+            return "User-defined fields of client " + tcClientcode + " saved";
         }
 
-        // TODO getBulkBankandDpDetails (MasterService.getBulkBankandDpDetails in MasterService.cs)
+        /// <summary>The listed clients' bank accounts (kind BANK: bank, account, IFSC) and DP accounts (kind DP: DP id, beneficiary id).</summary>
         public clsZipFile getBulkBankandDpDetails(List<CLDetMasterSC> _list)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, 'BANK' as kind, bankcode as code, accountno as account, ifsccode from clientbankaccount where firmnumber = :firm and clientcode = any(:codes) " +
+                "union all select clientcode, 'DP', dpid, beneficiaryid, null from clientdpaccount where firmnumber = :firm and clientcode = any(:codes) order by 1, 2, 3",
+                Param(":firm", User?.FirmNumber), Param(":codes", _list.Select(c => c.ClientCode).ToArray())));
         }
 
-        // TODO getUserdefinedModirec (MasterService.getUserdefinedModirec in MasterService.cs)
         public clsZipFile getUserdefinedModirec(string tcClientcode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select * from clientuserdefined where firmnumber = :firm and clientcode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", tcClientcode)));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Model;
 using Model.Paramaters;
 
@@ -12,46 +13,66 @@ namespace BLL
         {
         }
 
-        // TODO FillBrowseDetailsExchanges (MasterService.GetBrowseExchangeDetails in MasterService.2.svc.cs)
+        const string Columns = "internalcode, scripname, scripcode, demat, instrutype, multiplier, expirydate, foperiod, cashsearchcode, baseunit, unitofmeasurement, " +
+            "unitoftrading, tradeablelot, pricenumerator, pricedenominator, generalnumerator, generaldenominator, bloombergcode, cusipcode, seedolcode, reuterscode, " +
+            "commodityt2t, excludestt, exchstockdetail, rssfee, agricommodity, commoditygroup, physical, shortscripname, exchangetoken, clearingcode, bseftradingcode";
+
+        /// <summary>The contract's whole row.</summary>
         public clsZipFile FillBrowseDetailsExchanges(string code)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select * from derivativemaster where internalcode = :code", Param(":code", code)));
         }
 
-        // TODO GetbllInstrumentName (MasterService.getInstrument in MasterService.2.svc.cs)
         public clsZipFile GetbllInstrumentName()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select distinct instrutype from derivativemaster where instrutype is not null order by 1"));
         }
 
-        // TODO SearchDerivativeMarket (MasterService.SearchDerivativeMarket in MasterService.2.svc.cs)
+        /// <summary>Contracts whose internal code, scrip code or name holds lcSearchstring, of instrument type lcSubString (any when empty).</summary>
         public clsZipFile SearchDerivativeMarket(string lcSearchstring, string lcSubString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Find("*", lcSearchstring, lcSubString));
         }
 
-        // TODO SetbllDerivativeMarketOpr (MasterService.SetDerivativeMarketOpr in MasterService.2.svc.cs)
+        DataTable Find(string columns, string text, string instrument)
+        {
+            return GetDataTable("select " + columns + " from derivativemaster where concat_ws(' ', internalcode, scripcode, scripname) ilike '%' || :text || '%' " +
+                "and (:instr = '' or instrutype = :instr) order by internalcode", Param(":text", text ?? ""), Param(":instr", instrument ?? ""));
+        }
+
+        /// <summary>Adds, changes or deletes (by UserAction) the contract of icinternalcode, with the values in the order of Columns.</summary>
         public string SetbllDerivativeMarketOpr(string icinternalcode, string icscripname, string icscripcode, string icdemat, string icinstrutype, int inmultiplier, DateTime idexpirydate, int infoperiod, string iccashsearchcode, int inbaseunit, string icunitofmeasurement, string icunitoftrading, long intradeablelot, double inpricenumerator, double inpricedenominator, double inGeneralnumerator, double inGeneraldenominator, string icBloombergcode, string icCusipcode, string icSeedolcode, string icReuterscode, int inCommodityT2T, string icExcludeSTT, string icExchstockdetail, int inRssFee, int inagricommodity, string icnowcommoditygroup, int inphysical, string icshortscripname, string icexchangetoken, string icclearingcode, string icbseftradingcode, string UserAction)
         {
-            throw new NotImplementedException();
+            object[] values = { icinternalcode, icscripname, icscripcode, icdemat, icinstrutype, inmultiplier, idexpirydate.Date, infoperiod, iccashsearchcode, inbaseunit,
+                icunitofmeasurement, icunitoftrading, intradeablelot, inpricenumerator, inpricedenominator, inGeneralnumerator, inGeneraldenominator, icBloombergcode,
+                icCusipcode, icSeedolcode, icReuterscode, inCommodityT2T, icExcludeSTT, icExchstockdetail, inRssFee, inagricommodity, icnowcommoditygroup, inphysical,
+                icshortscripname, icexchangetoken, icclearingcode, icbseftradingcode };
+            string[] names = Columns.Split(new[] { ", " }, StringSplitOptions.None);
+            char action = UserActionOf(UserAction);
+            if (action == ' ')
+                return "Unknown action " + UserAction;
+            string sql = action == 'D' ? "delete from derivativemaster where internalcode = :p0"
+                : action == 'A' ? "insert into derivativemaster (" + Columns + ") values (:p" + string.Join(", :p", Enumerable.Range(0, names.Length)) + ")"
+                : "update derivativemaster set " + string.Join(", ", names.Select((n, i) => n + " = :p" + i)) + " where internalcode = :p0";
+            int rows = ExecuteNonQuery(sql, (action == 'D' ? values.Take(1) : values).Select((v, i) => Param(":p" + i, v)).ToArray());
+            return rows == 0 ? "No contract " + icinternalcode : "Contract " + icinternalcode + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO getExchangeSecurityCode (MasterService.getExchangeSecurityCode in MasterService.2.svc.cs)
+        /// <summary>The securities a contract's cash search code can name.</summary>
         public clsZipFile getExchangeSecurityCode()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select scripcode, scripname, exchangecode from scripmaster order by scripcode"));
         }
 
-        // TODO getbllDerivativeDosFile (MasterService.getDerivativeDosFile in MasterService.2.svc.cs)
+        /// <summary>Prints the contracts that lcMainString finds to the file named.</summary>
         public clsZipFile getbllDerivativeDosFile(string ctxtFilename, string p_OutputType, int tnCopies, string companyName, string lcMainString, int tnFileType)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(Find(Columns, lcMainString, ""), ctxtFilename, "Derivative.csv", null);
         }
 
-        // TODO getbllDerivativeSearch (MasterService.getDerivativeSearch in MasterService.2.svc.cs)
         public clsZipFile getbllDerivativeSearch(string lcFilter)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Find("internalcode, scripcode, scripname, instrutype, expirydate", lcFilter, ""));
         }
     }
 }

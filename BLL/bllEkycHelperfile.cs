@@ -12,16 +12,17 @@ namespace BLL
         {
         }
 
-        // TODO GetEkychelperfile (MasterService.GetEkychelperfile in MasterService.cs)
         public clsZipFile GetEkychelperfile()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetList<Ekychelperfiledetails>("select filetype, filename, remarks from ekychelperfile where firmnumber = :firm order by filetype", Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO saveEkychelperfiledetails (MasterService.saveEkychelperfiledetails in MasterService.cs)
+        /// <summary>Adds the firm's helper file of that type, or changes the one there.</summary>
         public string saveEkychelperfiledetails(Ekychelperfiledetails param)
         {
-            throw new NotImplementedException();
+            ExecuteNonQuery("insert into ekychelperfile values (:firm, :type, :name, :remarks) on conflict (firmnumber, filetype) do update set filename = :name, remarks = :remarks",
+                Param(":firm", User?.FirmNumber), Param(":type", param.FileType), Param(":name", param.FileName), Param(":remarks", param.Remarks));
+            return "eKYC helper file " + param.FileType + " saved";
         }
     }
 }

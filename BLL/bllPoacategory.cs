@@ -12,11 +12,12 @@ namespace BLL
         {
         }
 
-        // TODO getContentBranchFamily (MasterService.getContentBranchFamily in MasterService.cs)
+        /// <summary>The firm's branches (kind B) and families (kind F, with their branch): the combo list is all of them, else a paged load.</summary>
         public clsZipFile getContentBranchFamily(int? vRecordnumber, bool AllRecords, bool Combo, out int Count)
         {
-            Count = default(int);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable("select 'B' as kind, branchcode as code, branchname as name, null as branchcode from branchmaster where firmnumber = :firm " +
+                "union all select 'F', familycode, familyname, branchcode from familymaster where firmnumber = :firm order by 1, 2", Param(":firm", User?.FirmNumber));
+            return PagedLoad(rows, vRecordnumber, AllRecords || Combo, out Count);
         }
     }
 }

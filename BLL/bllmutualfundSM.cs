@@ -12,10 +12,11 @@ namespace BLL
         {
         }
 
-        // TODO getMFscripexchange (MasterService.getMFscripexchange in MasterService.cs)
+        /// <summary>The exchanges the scrip is listed on: the scrips sharing its ISIN, with their exchange.</summary>
         public clsZipFile getMFscripexchange(modmutualfundSM vmutualfsm)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select s.scripcode, s.scripname, s.isin, s.exchangecode, e.exchangename from scripmaster m join scripmaster s on s.isin = m.isin " +
+                "left join exchangemaster e on e.exchangecode = s.exchangecode where m.scripcode = :scrip order by s.exchangecode", Param(":scrip", vmutualfsm.ScripCode)));
         }
     }
 }

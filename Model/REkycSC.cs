@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class REkycSC
     {
+        [DataMember] public int RequestNo { get; set; }
+        [DataMember] public string ClientCode { get; set; }
     }
 }

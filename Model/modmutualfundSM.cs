@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class modmutualfundSM
     {
+        [DataMember] public string ScripCode { get; set; }
     }
 }

@@ -312,6 +312,97 @@ CREATE TABLE clientbankaccount (
 -- end of part h4
 
 -- MasterService masters, part h5 (tables below this line)
+-- a client's user-defined fields, with its volume and broker codes
+CREATE TABLE clientuserdefined (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    field1     varchar(100),
+    field2     varchar(100),
+    field3     varchar(100),
+    volumecode varchar(20),
+    brokercode varchar(20),
+    PRIMARY KEY (firmnumber, clientcode)
+);
+CREATE TABLE clientdpaccount (
+    firmnumber    varchar(10) NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    dpid          varchar(20) NOT NULL,
+    beneficiaryid varchar(20) NOT NULL,
+    PRIMARY KEY (firmnumber, clientcode, dpid, beneficiaryid)
+);
+CREATE TABLE clientguardian (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    guardianname varchar(100) NOT NULL,
+    relation     varchar(30),
+    guardianpan  varchar(10),
+    PRIMARY KEY (firmnumber, clientcode)
+);
+CREATE TABLE familymaster (
+    firmnumber varchar(10) NOT NULL,
+    familycode varchar(20) NOT NULL,
+    familyname varchar(100),
+    branchcode varchar(20),
+    PRIMARY KEY (firmnumber, familycode)
+);
+-- status P pending, A approved, R rejected; esignedstatus Y/N
+CREATE TABLE rekycrequest (
+    requestno       serial PRIMARY KEY,
+    firmnumber      varchar(10) NOT NULL,
+    clientcode      varchar(20) NOT NULL,
+    requesttype     varchar(20) NOT NULL,
+    requestdate     date NOT NULL DEFAULT current_date,
+    requeststatus   char(1) NOT NULL DEFAULT 'P',
+    esignedstatus   char(1) NOT NULL DEFAULT 'N',
+    mobile          varchar(15),
+    email           varchar(100),
+    addresstype     varchar(10),
+    address         varchar(200),
+    city            varchar(50),
+    pincode         varchar(10),
+    bankcode        varchar(20),
+    accountno       varchar(30),
+    ifsccode        varchar(11),
+    dpid            varchar(20),
+    beneficiaryid   varchar(20),
+    rejectionreason varchar(200),
+    actionby        varchar(30),
+    actiondate      timestamp
+);
+CREATE TABLE rekycdocument (
+    requestno integer NOT NULL REFERENCES rekycrequest ON DELETE CASCADE,
+    docno     integer NOT NULL,
+    doctype   varchar(20) NOT NULL,
+    filename  varchar(100),
+    content   bytea,
+    PRIMARY KEY (requestno, docno)
+);
+CREATE TABLE ekychelperfile (
+    firmnumber varchar(10) NOT NULL,
+    filetype   varchar(20) NOT NULL,
+    filename   varchar(200),
+    remarks    varchar(200),
+    PRIMARY KEY (firmnumber, filetype)
+);
+CREATE TABLE clientspectemplate (
+    firmnumber    varchar(10) NOT NULL,
+    templatecode  varchar(20) NOT NULL,
+    templatename  varchar(100),
+    exchangecode  varchar(10),
+    brokerageperc numeric(10,4),
+    minbrokerage  numeric(12,2),
+    PRIMARY KEY (firmnumber, templatecode)
+);
+CREATE TABLE derivativemaster (
+    internalcode varchar(20) PRIMARY KEY, scripname varchar(100), scripcode varchar(20), demat varchar(1),
+    instrutype varchar(10), multiplier integer, expirydate date, foperiod integer, cashsearchcode varchar(20),
+    baseunit integer, unitofmeasurement varchar(20), unitoftrading varchar(20), tradeablelot bigint,
+    pricenumerator numeric, pricedenominator numeric, generalnumerator numeric, generaldenominator numeric,
+    bloombergcode varchar(30), cusipcode varchar(30), seedolcode varchar(30), reuterscode varchar(30),
+    commodityt2t integer, excludestt varchar(1), exchstockdetail varchar(50), rssfee integer, agricommodity integer,
+    commoditygroup varchar(20), physical integer, shortscripname varchar(30), exchangetoken varchar(20),
+    clearingcode varchar(20), bseftradingcode varchar(20)
+);
 -- end of part h5
 
 -- MasterService masters, part h6 (tables below this line)
