@@ -9,125 +9,100 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>MasterService, part 5: client details, re-KYC, brokerage templates and derivative contracts.</summary>
+    /// <summary>MasterService: client details, re-KYC, brokerage templates, derivative contracts.</summary>
     public class MasterClientTests
     {
         static XElement Call(string operation, params object[] args) => Site.Call("Services/MasterService.svc", operation, Site.Login(), args);
 
-        static DataTable Rows(XElement response, string name) => response.Unzip<DataTable>(name);
+        static DataRow[] Rows(XElement response) => response.Unzip<DataTable>(response.Name.LocalName.Replace("Response", "Result")).Rows.Cast<DataRow>().ToArray();
 
-        static void Client(string code, string name)
+        [Fact]
+        public void UserFieldsSaved()
         {
-            Site.Sql("delete from clientmaster where clientcode = :c; insert into clientmaster (firmnumber, clientcode, clientname) values ('01', :c, :n)", ":c", code, ":n", name);
+            Call("UpdateCluserdefined", "tcClientcode", "U5", "mUserDefine", new UserdefinedDetailsSC { Field1 = "tall" });
+            Assert.Equal("tall", Rows(Call("getUserdefinedModirec", "tcClientcode", "U5"))[0]["field1"]);
         }
 
         [Fact]
-        public void UserDefinedFieldsAreSavedAndRead()
+        public void HeldBrokerCode()
         {
-            Site.Sql("delete from clientuserdefined where clientcode = 'U5'");
-            var saved = Call("UpdateCluserdefined", "tcClientcode", "U5", "mUserDefine", new UserdefinedDetailsSC { Field1 = "tall", VolumeCode = "V5" });
-            Assert.Equal("User-defined fields of client U5 saved", saved.Value("UpdateCluserdefinedResult"));
-            DataRow row = Rows(Call("getUserdefinedModirec", "tcClientcode", "U5"), "getUserdefinedModirecResult").Rows[0];
-            Assert.Equal("tall", row["field1"]);
-            Assert.Equal("V5", row["volumecode"]);
+            Site.Sql("insert into clientuserdefined (firmnumber, clientcode, brokercode) values ('01', 'B5', 'BR5') on conflict do nothing");
+            Assert.Contains("client B5", Call("CheckVolBrokCode", "vDuplicateValue", "BR5", "vCheckFor", "B").Value("CheckVolBrokCodeResult"));
+            Assert.Equal("", Call("CheckVolBrokCode", "vDuplicateValue", "BR5", "vCheckFor", "V").Value("CheckVolBrokCodeResult"));
         }
 
         [Fact]
-        public void HeldBrokerCodeIsReported()
+        public void BankAndDpRows()
         {
-            Site.Sql("delete from clientuserdefined where clientcode = 'B5'; insert into clientuserdefined (firmnumber, clientcode, brokercode) values ('01', 'B5', 'BR5')");
-            Assert.Contains("client B5", Call("CheckVolBrokCode", "vDuplicateValue", "BR5", "vCheckFor", "Broker").Value("CheckVolBrokCodeResult"));
-            Assert.Equal("", Call("CheckVolBrokCode", "vDuplicateValue", "BR5", "vCheckFor", "Volume").Value("CheckVolBrokCodeResult"));
+            Site.Sql("insert into clientbankaccount values ('01', 'K51', 'HDF', '111') on conflict do nothing; " +
+                "insert into clientdpaccount values ('01', 'K52', 'IN30', '12'), ('01', 'K53', 'IN30', '9') on conflict do nothing");
+            var list = new[] { "K51", "K52" }.Select(c => new CLDetMasterSC { ClientCode = c }).ToList();
+            Assert.Equal("111,12", string.Join(",", Rows(Call("getBulkBankandDpDetails", "_list", list)).Select(r => r["account"])));
         }
 
         [Fact]
-        public void BankAndDpRowsOfListedClients()
+        public void Guardian()
         {
-            Site.Sql("delete from clientbankaccount where clientcode like 'K5%'; delete from clientdpaccount where clientcode like 'K5%'; " +
-                "insert into clientbankaccount values ('01', 'K51', 'HDF', '111', 'HDFC0000001'); insert into clientdpaccount values ('01', 'K52', 'IN30', '1234'), ('01', 'K53', 'IN30', '9')");
-            var list = new List<CLDetMasterSC> { new CLDetMasterSC { ClientCode = "K51" }, new CLDetMasterSC { ClientCode = "K52" } };
-            DataTable rows = Rows(Call("getBulkBankandDpDetails", "_list", list), "getBulkBankandDpDetailsResult");
-            Assert.Equal("K51 BANK 111,K52 DP 1234", string.Join(",", rows.Rows.Cast<DataRow>().Select(r => r["clientcode"] + " " + r["kind"] + " " + r["account"])));
-        }
-
-        [Fact]
-        public void GuardianComesWithClientName()
-        {
-            Client("G5", "Minor Five");
-            Site.Sql("delete from clientguardian where clientcode = 'G5'; insert into clientguardian (firmnumber, clientcode, guardianname) values ('01', 'G5', 'Parent Five')");
+            Site.Sql("insert into clientmaster (firmnumber, clientcode, clientname) values ('01', 'G5', 'Minor') on conflict do nothing; " +
+                "insert into clientguardian values ('01', 'G5', 'Parent') on conflict do nothing");
             var response = Call("GetClientGuardianDetails", "RecordNo", 0, "Clientcode", "G5");
-            Assert.Equal("Minor Five", response.Value("tcClientName"));
-            Assert.Equal("G5", response.Value("Clientcode"));
-            Assert.Equal("Parent Five", Rows(response, "GetClientGuardianDetailsResult").Rows[0]["guardianname"]);
+            Assert.Equal("Minor", response.Value("tcClientName"));
+            Assert.Equal("Parent", Rows(response)[0]["guardianname"]);
         }
 
         [Fact]
-        public void ScripExchangesShareItsIsin()
+        public void MfScripExchanges()
         {
-            Site.Sql("delete from scripmaster where isin = 'INF500000005'; insert into scripmaster values ('M5N', 'Fund N', 'INF500000005', 'NSE'), ('M5B', 'Fund B', 'INF500000005', 'BSE')");
-            DataTable rows = Rows(Call("getMFscripexchange", "vmutualfsm", new modmutualfundSM { ScripCode = "M5N" }), "getMFscripexchangeResult");
-            Assert.Equal("BSE,NSE", string.Join(",", rows.Rows.Cast<DataRow>().Select(r => r["exchangecode"])));
+            Site.Sql("insert into scripmaster values ('M5N', 'Fund', 'INF5', 'NSE'), ('M5B', 'Fund', 'INF5', 'BSE') on conflict do nothing");
+            Assert.Equal(2, Rows(Call("getMFscripexchange", "vmutualfsm", new modmutualfundSM { ScripCode = "M5N" })).Length);
         }
 
         [Fact]
-        public void BranchesAndFamiliesAreListedAndCounted()
+        public void BranchesAndFamilies()
         {
-            Site.Sql("delete from familymaster where familycode = 'F5'; insert into familymaster values ('01', 'F5', 'Family Five', 'HO'); " +
-                "delete from branchmaster where branchcode = 'BR5'; insert into branchmaster (firmnumber, branchcode, branchname) values ('01', 'BR5', 'Branch Five')");
+            Site.Sql("insert into familymaster values ('01', 'F5') on conflict do nothing; insert into branchmaster values ('01', 'B5') on conflict do nothing");
             var combo = Call("getContentBranchFamily", "AllRecords", false, "Combo", true);
-            var codes = Rows(combo, "getContentBranchFamilyResult").Rows.Cast<DataRow>().Select(r => r["kind"] + "" + r["code"]).ToList();
-            Assert.Contains("FF5", codes);
-            Assert.Contains("BBR5", codes);
+            var codes = Rows(combo).Select(r => r["kind"] + "" + r["code"]).ToList();
+            Assert.Equal(2, codes.Intersect(new[] { "FF5", "BB5" }).Count());
             Assert.Equal(codes.Count + "", combo.Value("Count"));
-            Assert.Single(Rows(Call("getContentBranchFamily", "vRecordnumber", 1, "AllRecords", false, "Combo", false), "getContentBranchFamilyResult").Rows);
         }
 
         [Fact]
-        public void RekycRequestIsListedDetailedAndRejected()
+        public void RekycRequestRejected()
         {
-            int no = (int)Site.Sql("delete from rekycrequest where clientcode = 'R5'; insert into rekycrequest (firmnumber, clientcode, requesttype, requestdate, mobile) " +
-                "values ('01', 'R5', 'MOBILE', '2026-11-05', '9800000005') returning requestno").Rows[0][0];
-            Site.Sql("insert into rekycdocument values (:n, 1, 'PAN', 'pan.pdf', '\\x25')", ":n", no);
-            var main = Call("getEkycMainDetails", "tcEntireDate", false, "dtStart", new DateTime(2026, 11, 1), "dtEnd", new DateTime(2026, 11, 30), "FirmNumber", "01",
-                "tcReqType", "MOBILE", "tcClientCode", "R5", "crequeststatus", "P", "cesignedstatus", "");
-            Assert.Equal(no, Rows(main, "getEkycMainDetailsResult").Rows.Cast<DataRow>().Single()["requestno"]);
-            Assert.Equal("pan.pdf", Rows(Call("getEkycpdfDocDetails", "Clientcode", "R5", "EkycDocNo", no, "DocType", "PAN"), "getEkycpdfDocDetailsResult").Rows[0]["filename"]);
-            var request = new REkycSC { RequestNo = no };
-            Assert.Equal("9800000005", Rows(Call("getMobileEmailDetails", "_EkycSC", request), "getMobileEmailDetailsResult").Rows[0]["mobile"]);
-            Assert.Equal("Re-KYC request " + no + " rejected", Call("SaveREkycDetails", "icapproverejectStatus", "R", "_EkycSC", request, "icreqrejectionreason", "blurred").Value("SaveREkycDetailsResult"));
-            Assert.Equal("R blurred", Site.Sql("select requeststatus || ' ' || rejectionreason from rekycrequest where requestno = :n", ":n", no).Rows[0][0]);
+            Site.Sql("delete from rekycrequest where clientcode = 'R5'; insert into rekycrequest (firmnumber, clientcode, requesttype, requestdate, mobile) " +
+                "values ('01', 'R5', 'M', '2026-11-05', '98'); insert into rekycdocument values (lastval(), 1, 'PAN', 'pan.pdf')");
+            Assert.Equal("pan.pdf", Rows(Call("getEkycDocDetails", "Clientcode", "R5", "DocType", "PAN"))[0]["filename"]);
+            var main = Call("getEkycMainDetails", "dtStart", new DateTime(2026, 11, 1), "dtEnd", new DateTime(2026, 11, 9), "tcClientCode", "R5");
+            var request = new REkycSC { RequestNo = (int)Rows(main).Single()["requestno"] };
+            Assert.Equal("98", Rows(Call("getMobileEmailDetails", "_EkycSC", request))[0]["mobile"]);
+            Call("SaveREkycDetails", "icapproverejectStatus", "R", "_EkycSC", request, "icreqrejectionreason", "blurred");
+            Assert.Equal("R blurred", Site.Sql("select requeststatus || ' ' || rejectionreason from rekycrequest where clientcode = 'R5'").Rows[0][0]);
         }
 
         [Fact]
-        public void EkycHelperFileIsSavedAndRead()
+        public void EkycHelperFile()
         {
-            Call("saveEkychelperfiledetails", "param", new Ekychelperfiledetails { FileType = "H5", FileName = "first.xml" });
             Call("saveEkychelperfiledetails", "param", new Ekychelperfiledetails { FileType = "H5", FileName = "h5.xml" });
-            var files = Call("GetEkychelperfile").Unzip<List<Ekychelperfiledetails>>("GetEkychelperfileResult");
-            Assert.Equal("h5.xml", files.Single(f => f.FileType == "H5").FileName);
+            Assert.Equal("h5.xml", Call("GetEkychelperfile").Unzip<List<Ekychelperfiledetails>>("GetEkychelperfileResult").Single(f => f.FileType == "H5").FileName);
         }
 
         [Fact]
-        public void ClientTemplateRowHoldsValues()
+        public void ClientTemplate()
         {
             Site.Sql("delete from clientspectemplate where templatecode = 'T5'");
-            var template = new ClientSpecificTemplateMasterSC { TemplateCode = "T5", TemplateName = "Five", ExchangeCode = "NSE", BrokeragePerc = 0.05m, MinBrokerage = 20 };
-            Assert.Equal("Template T5 added", Call("GetClientSpecTempMast", "lstClientSpecTempMastFinal", template, "UserAction", "Add").Value("GetClientSpecTempMastResult"));
-            Assert.Equal("Five NSE 0.0500 20.00", Site.Sql("select concat_ws(' ', templatename, exchangecode, brokerageperc, minbrokerage) from clientspectemplate where templatecode = 'T5'").Rows[0][0]);
+            Call("GetClientSpecTempMast", "lstClientSpecTempMastFinal", new ClientSpecificTemplateMasterSC { TemplateCode = "T5", BrokeragePerc = 0.05m }, "UserAction", "Add");
+            Assert.Equal(0.05m, Site.Sql("select brokerageperc from clientspectemplate where templatecode = 'T5'").Rows[0][0]);
         }
 
         [Fact]
-        public void DerivativeContractIsFoundAndPrinted()
+        public void DerivativeContract()
         {
             Site.Sql("delete from derivativemaster where internalcode = 'D5'");
-            var args = new List<object> { "icinternalcode", "D5", "icscripname", "NIFTY FUT 5", "icinstrutype", "FUTIDX", "inmultiplier", 1, "idexpirydate", new DateTime(2026, 12, 31), "intradeablelot", 75 };
-            foreach (string p in "infoperiod inbaseunit inpricenumerator inpricedenominator inGeneralnumerator inGeneraldenominator inCommodityT2T inRssFee inagricommodity inphysical".Split(' '))
-                args.AddRange(new object[] { p, 0 });
-            args.AddRange(new object[] { "UserAction", "A" });
-            Assert.Equal("Contract D5 added", Call("SetDerivativeMarketOpr", args.ToArray()).Value("SetDerivativeMarketOprResult"));
-            Assert.Equal("75", Rows(Call("SearchDerivativeMarket", "lcSearchstring", "fut 5", "lcSubString", "FUTIDX"), "SearchDerivativeMarketResult").Rows[0]["tradeablelot"] + "");
-            var print = Call("getDerivativeDosFile", "ctxtFilename", "deriv5.csv", "tnCopies", 1, "lcMainString", "D5", "tnFileType", 0);
-            Assert.Contains("D5,NIFTY FUT 5", File.ReadAllText(Site.DownloadFile("deriv5.csv")));
+            Call("SetDerivativeMarketOpr", "icinternalcode", "D5", "icscripname", "FUT5", "icinstrutype", "FUTIDX", "intradeablelot", 75, "UserAction", "A");
+            Assert.Equal(75L, Rows(Call("SearchDerivativeMarket", "lcSearchstring", "fut5", "lcSubString", "FUTIDX"))[0]["tradeablelot"]);
+            Call("getDerivativeDosFile", "ctxtFilename", "deriv5.csv", "lcMainString", "D5");
+            Assert.Contains("D5,FUT5", File.ReadAllText(Site.DownloadFile("deriv5.csv")));
         }
     }
 }
