@@ -44,10 +44,10 @@ namespace Tests
         public void Guardian()
         {
             Site.Sql("insert into clientmaster (firmnumber, clientcode, clientname) values ('01', 'G5', 'Minor') on conflict do nothing; " +
-                "insert into clientguardian values ('01', 'G5', 'Parent') on conflict do nothing");
+                "insert into clientguardian values ('01', 'G5', 'Pa') on conflict do nothing");
             var response = Call("GetClientGuardianDetails", "RecordNo", 0, "Clientcode", "G5");
             Assert.Equal("Minor", response.Value("tcClientName"));
-            Assert.Equal("Parent", Rows(response)[0]["guardianname"]);
+            Assert.Equal("Pa", Rows(response)[0]["guardianname"]);
         }
 
         [Fact]
@@ -71,20 +71,20 @@ namespace Tests
         public void RekycRequestRejected()
         {
             Site.Sql("delete from rekycrequest where clientcode = 'R5'; insert into rekycrequest (firmnumber, clientcode, requesttype, requestdate, mobile) " +
-                "values ('01', 'R5', 'M', '2026-11-05', '98'); insert into rekycdocument values (lastval(), 1, 'PAN', 'pan.pdf')");
-            Assert.Equal("pan.pdf", Rows(Call("getEkycDocDetails", "Clientcode", "R5", "DocType", "PAN"))[0]["filename"]);
+                "values ('01', 'R5', 'M', '2026-11-05', '98'); insert into rekycdocument values (lastval(), 1, 'PAN', 'p.pdf')");
+            Assert.Equal("p.pdf", Rows(Call("getEkycDocDetails", "Clientcode", "R5", "DocType", "PAN"))[0]["filename"]);
             var main = Call("getEkycMainDetails", "dtStart", new DateTime(2026, 11, 1), "dtEnd", new DateTime(2026, 11, 9), "tcClientCode", "R5");
             var request = new REkycSC { RequestNo = (int)Rows(main).Single()["requestno"] };
             Assert.Equal("98", Rows(Call("getMobileEmailDetails", "_EkycSC", request))[0]["mobile"]);
-            Call("SaveREkycDetails", "icapproverejectStatus", "R", "_EkycSC", request, "icreqrejectionreason", "blurred");
-            Assert.Equal("R blurred", Site.Sql("select requeststatus || ' ' || rejectionreason from rekycrequest where clientcode = 'R5'").Rows[0][0]);
+            Call("SaveREkycDetails", "icapproverejectStatus", "R", "_EkycSC", request, "icreqrejectionreason", "blur");
+            Assert.Equal("R blur", Site.Sql("select requeststatus || ' ' || rejectionreason from rekycrequest where clientcode = 'R5'").Rows[0][0]);
         }
 
         [Fact]
         public void EkycHelperFile()
         {
-            Call("saveEkychelperfiledetails", "param", new Ekychelperfiledetails { FileType = "H5", FileName = "h5.xml" });
-            Assert.Equal("h5.xml", Call("GetEkychelperfile").Unzip<List<Ekychelperfiledetails>>("GetEkychelperfileResult").Single(f => f.FileType == "H5").FileName);
+            Call("saveEkychelperfiledetails", "param", new Ekychelperfiledetails { FileType = "H5", FileName = "h5" });
+            Assert.Equal("h5", Call("GetEkychelperfile").Unzip<List<Ekychelperfiledetails>>("GetEkychelperfileResult").Single(f => f.FileType == "H5").FileName);
         }
 
         [Fact]
