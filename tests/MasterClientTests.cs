@@ -96,6 +96,13 @@ namespace Tests
         }
 
         [Fact]
+        public void EkycHelperFileSaved()
+        {
+            Call("saveEkychelperfiledetails", "param", new Ekychelperfiledetails { FileType = "PAN5", FileName = "pan5.pdf" });
+            Assert.Contains(Call("GetEkychelperfile").Unzip<List<Ekychelperfiledetails>>("GetEkychelperfileResult"), f => f.FileType == "PAN5" && f.FileName == "pan5.pdf");
+        }
+
+        [Fact]
         public void DerivativeContract()
         {
             Site.Sql("delete from derivativemaster where internalcode = 'D5'");
