@@ -1,35 +1,35 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
     public class bllAMLProfileMaster : bllBase
     {
+        const string Rows = "select profilecode, description, risklevel from amlprofile ";
+
         public bllAMLProfileMaster(modUser user) : base(user)
         {
         }
 
-        // TODO GetbllAMLLoad (MasterService.GetAMLLoad in MasterService.svc.cs)
         public clsZipFile GetbllAMLLoad(int? RecordNum, bool AllRecords, string tcCalledFor, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcCalledFor) ? "AML Profile" : tcCalledFor);
+            return PagedLoad(GetDataTable(Rows + "order by profilecode"), RecordNum, AllRecords, out count);
         }
 
-        // TODO GetbllAMLProfileOpr (MasterService.GetAMLProfileCodeeOpr in MasterService.svc.cs)
+        /// <summary>Adds, changes or deletes (by UserAction) the profile; gives its row as it then stands (null once deleted).</summary>
         public clsZipFile GetbllAMLProfileOpr(GetAMLProfileCode vAMLParam, string UserAction)
         {
-            throw new NotImplementedException();
+            int action = "AED".IndexOf(UserActionOf(UserAction));
+            if (action >= 0)
+                ExecuteNonQuery(new[] { "insert into amlprofile values (:code, :descr, :risk) on conflict do nothing",
+                    "update amlprofile set description = :descr, risklevel = :risk where profilecode = :code", "delete from amlprofile where profilecode = :code" }[action],
+                    Param(":code", vAMLParam.ProfileCode), Param(":descr", vAMLParam.Description), Param(":risk", vAMLParam.RiskLevel));
+            return ToZipFile(GetDataTable(Rows + "where profilecode = :code", Param(":code", vAMLParam.ProfileCode)));
         }
 
-        // TODO getAMLDosFile (MasterService.getAMLDosFile in MasterService.svc.cs)
         public clsZipFile getAMLDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(GetDataTable(Rows + "order by profilecode"), tcOutputFileName, "AMLProfile.csv", "Profile Code,Description,Risk Level");
         }
     }
 }

@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,22 +8,23 @@ namespace BLL
         {
         }
 
-        // TODO CreateFirm (MasterService.CreateFirm in MasterService.svc.cs)
+        /// <summary>Adds the firm to multicompany; false when its number is already there.</summary>
         public bool CreateFirm(AppendInformationSC mAppendInformationSC)
         {
-            throw new NotImplementedException();
+            return ExecuteNonQuery("insert into multicompany (firmnumber, firmname, financialyear) values (:firm, :name, :finyear) on conflict do nothing",
+                Param(":firm", mAppendInformationSC.FirmNumber), Param(":name", mAppendInformationSC.FirmName), Param(":finyear", mAppendInformationSC.FinancialYear)) == 1;
         }
 
-        // TODO GetFirmList (MasterService.GetFirmList in MasterService.svc.cs)
         public clsZipFile GetFirmList()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select firmnumber, firmname, financialyear from multicompany order by firmnumber"));
         }
 
-        // TODO SaveFirmList (MasterService.SaveFirmList in MasterService.svc.cs)
         public string SaveFirmList(AppendInformationSC mData)
         {
-            throw new NotImplementedException();
+            int saved = ExecuteNonQuery("update multicompany set firmname = :name, financialyear = coalesce(:finyear, financialyear) where firmnumber = :firm",
+                Param(":firm", mData.FirmNumber), Param(":name", mData.FirmName), Param(":finyear", mData.FinancialYear));
+            return "Firm " + mData.FirmNumber + (saved == 0 ? " not found" : " saved");
         }
     }
 }

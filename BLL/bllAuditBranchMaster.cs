@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,10 +9,10 @@ namespace BLL
         {
         }
 
-        // TODO getAuditBranchMaster (MasterService.AuditBranchMaster in MasterService.svc.cs)
         public clsZipFile getAuditBranchMaster(DateTime tdStartdate, DateTime tdEnddate, string tcOperator, int tnSelectioncriteria)
         {
-            throw new NotImplementedException();
+            string error = null;
+            return new bllService1(User).AuditBranchMaster(tdStartdate, tdEnddate, tcOperator, null, tnSelectioncriteria, null, null, null, null, ref error);
         }
     }
 }

@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,16 +8,16 @@ namespace BLL
         {
         }
 
-        // TODO getExchangeDetails (MasterService.getExchangeDetails in MasterService.svc.cs)
         public clsZipFile getExchangeDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select exchangecode, exchangename, segment from exchangemaster order by exchangecode"));
         }
 
-        // TODO getProductMaster (MasterService.getProductMaster in MasterService.svc.cs)
+        /// <summary>The products offered on the option type (all when it is empty).</summary>
         public clsZipFile getProductMaster(string tcOptionType)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select productcode, productname from productmaster where :type = '' or optiontype is null or optiontype = :type order by productcode",
+                Param(":type", tcOptionType ?? "")));
         }
     }
 }

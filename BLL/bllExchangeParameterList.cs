@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,25 +8,29 @@ namespace BLL
         {
         }
 
-        // TODO GetExchangeCode (MasterService.GetExchangeCode in MasterService.svc.cs)
+        /// <summary>The exchanges of the segment tcOptionType names (all when empty); mResult counts them.</summary>
         public clsZipFile GetExchangeCode(out string mResult, string tcOptionType, out string[] RoleButton)
         {
-            mResult = default(string);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Exchange Parameter");
+            var codes = GetDataTable("select exchangecode, exchangename, segment from exchangemaster where :type = '' or segment = :type order by exchangecode", Param(":type", tcOptionType ?? ""));
+            mResult = codes.Rows.Count + " exchange(s)";
+            return ToZipFile(codes);
         }
 
-        // TODO SetExchangeParameter (MasterService.SetExchangeParameter in MasterService.svc.cs)
         public string SetExchangeParameter(getExchangeParameterList vExchangeParameterList, out string gMessage)
         {
-            gMessage = default(string);
-            throw new NotImplementedException();
+            ExecuteNonQuery("insert into exchangeparameter (exchangecode, parametername, parametervalue) values (:exch, :name, :value) " +
+                "on conflict (exchangecode, parametername) do update set parametervalue = excluded.parametervalue",
+                Param(":exch", vExchangeParameterList.ExchangeCode), Param(":name", vExchangeParameterList.ParameterName), Param(":value", vExchangeParameterList.ParameterValue));
+            return gMessage = "Parameter " + vExchangeParameterList.ParameterName + " of " + vExchangeParameterList.ExchangeCode + " saved";
         }
 
-        // TODO getExchangeparameterchkmkr (MasterService.getExchangeparameterchkmkr in MasterService.svc.cs)
+        /// <summary>The exchange's parameters whose names hold tcMainstring and values hold tcSubstring.</summary>
         public clsZipFile getExchangeparameterchkmkr(int tnAngleselection, int tnDatasessionid, string tcMainstring, string tcSubstring, string tcBackend, string tcDbfalias, string tcExchangecode, string tcOperation, string OptionCheck)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select exchangecode, parametername, parametervalue, pendingvalue from exchangeparameter where exchangecode = :exch " +
+                "and strpos(lower(parametername), lower(:main)) > 0 and strpos(lower(coalesce(parametervalue, '')), lower(:sub)) > 0 order by parametername",
+                Param(":exch", tcExchangecode), Param(":main", tcMainstring ?? ""), Param(":sub", tcSubstring ?? "")));
         }
     }
 }

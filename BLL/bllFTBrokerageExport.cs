@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,12 +9,15 @@ namespace BLL
         {
         }
 
-        // TODO GetFTBrokerageExport (MasterService.GetFTBrokerageExport in MasterService.svc.cs)
+        /// <summary>The firm's trades of the product between the dates with their brokerage, written to the export file (vFileDetail) and returned.</summary>
         public clsZipFile GetFTBrokerageExport(DateTime tdStartdate, DateTime tdEnddate, out string lcBrokerageOutputFilename, int tnProducttype, string tcOptionName, out clsZipFile vFileDetail)
         {
-            lcBrokerageOutputFilename = default(string);
-            vFileDetail = default(clsZipFile);
-            throw new NotImplementedException();
+            var trades = GetDataTable("select tradedate, clientcode, exchangecode, scripcode, quantity, rate, brokerage from trades " +
+                "where firmnumber = :firm and productcode = :product and tradedate between :startdate and :enddate order by tradedate, tradeid",
+                Param(":firm", User?.FirmNumber), Param(":product", tnProducttype.ToString()), Param(":startdate", tdStartdate.Date), Param(":enddate", tdEnddate.Date));
+            lcBrokerageOutputFilename = SafeFileName(tcOptionName, "FTBrokerage") + tdStartdate.ToString("_yyyyMMdd") + tdEnddate.ToString("_yyyyMMdd") + ".csv";
+            vFileDetail = trades.Rows.Count == 0 ? null : WriteExportFile(lcBrokerageOutputFilename, trades, ",", true);
+            return ToZipFile(trades);
         }
     }
 }

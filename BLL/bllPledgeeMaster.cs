@@ -1,35 +1,36 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
     public class bllPledgeeMaster : bllBase
     {
+        const string Rows = "select pledgeecode, pledgeename, dpid, boid from pledgeemaster order by pledgeecode";
+
         public bllPledgeeMaster(modUser user) : base(user)
         {
         }
 
-        // TODO GetPledgeeDetails (MasterService.GetPledgeeDetails in MasterService.svc.cs)
+        /// <summary>Adds, changes or deletes (by UserAction) the pledgee.</summary>
         public string GetPledgeeDetails(SCGetPledgeeMaster vPledgeeParam, string UserAction)
         {
-            throw new NotImplementedException();
+            int action = "AED".IndexOf(UserActionOf(UserAction));
+            if (action < 0)
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(new[] { "insert into pledgeemaster (pledgeecode, pledgeename, dpid, boid) values (:code, :name, :dpid, :boid) on conflict do nothing",
+                "update pledgeemaster set pledgeename = :name, dpid = :dpid, boid = :boid where pledgeecode = :code", "delete from pledgeemaster where pledgeecode = :code" }[action],
+                Param(":code", vPledgeeParam.PledgeeCode), Param(":name", vPledgeeParam.PledgeeName), Param(":dpid", vPledgeeParam.DpId), Param(":boid", vPledgeeParam.BoId));
+            return "Pledgee " + vPledgeeParam.PledgeeCode + (rows == 0 ? (action == 0 ? " already exists" : " not found") : new[] { " added", " changed", " deleted" }[action]);
         }
 
-        // TODO GetPledgeeMaster (MasterService.getPledgeeMaster in MasterService.svc.cs)
         public clsZipFile GetPledgeeMaster(int? RecordNum, bool AllRecords, string tcCalledFor, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcCalledFor) ? "Pledgee Master" : tcCalledFor);
+            return PagedLoad(GetDataTable(Rows), RecordNum, AllRecords, out count);
         }
 
-        // TODO getPledgeeDosFile (MasterService.getPledgeeDosFile in MasterService.svc.cs)
         public clsZipFile getPledgeeDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(GetDataTable(Rows), tcOutputFileName, "PledgeeMaster.csv", "Pledgee Code,Pledgee Name,DP ID,BO ID");
         }
     }
 }

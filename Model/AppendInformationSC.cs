@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class AppendInformationSC
     {
+        [DataMember] public string FirmNumber { get; set; }
+        [DataMember] public string FirmName { get; set; }
+        [DataMember] public string FinancialYear { get; set; }
     }
 }

@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class GetAMLProfileCode
     {
+        [DataMember] public string ProfileCode { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public int RiskLevel { get; set; }
     }
 }

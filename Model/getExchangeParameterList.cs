@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class getExchangeParameterList
     {
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public string ParameterName { get; set; }
+        [DataMember] public string ParameterValue { get; set; }
     }
 }

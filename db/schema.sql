@@ -271,7 +271,8 @@ CREATE TABLE exchangemaster (
 -- (h1) products
 CREATE TABLE productmaster (
     productcode integer PRIMARY KEY,
-    productname varchar(100) NOT NULL
+    productname varchar(100) NOT NULL,
+    optiontype  varchar(20) -- the option type (screen) it is offered on; null for all
 );
 -- (h5) securities
 CREATE TABLE scripmaster (
@@ -298,6 +299,72 @@ CREATE TABLE clientbankaccount (
 );
 
 -- MasterService masters, part h1 (tables below this line)
+-- an exchange's parameters; pendingvalue is a maker's change awaiting the checker
+CREATE TABLE exchangeparameter (
+    exchangecode   varchar(10) NOT NULL,
+    parametername  varchar(100) NOT NULL,
+    parametervalue varchar(500),
+    pendingvalue   varchar(500),
+    makerid        integer,
+    madeby         varchar(50),
+    PRIMARY KEY (exchangecode, parametername)
+);
+CREATE TABLE pledgeemaster (
+    pledgeecode varchar(20) PRIMARY KEY,
+    pledgeename varchar(100) NOT NULL,
+    dpid        varchar(20),
+    boid        varchar(20)
+);
+-- a derivative's margins from appdate on
+CREATE TABLE derivativemvm (
+    exchangecode    varchar(10) NOT NULL,
+    securitycode    varchar(20) NOT NULL,
+    appdate         date NOT NULL,
+    margin          numeric(18,4) NOT NULL DEFAULT 0,
+    additionallong  numeric(18,4) NOT NULL DEFAULT 0,
+    additionalshort numeric(18,4) NOT NULL DEFAULT 0,
+    speciallong     numeric(18,4) NOT NULL DEFAULT 0,
+    specialshort    numeric(18,4) NOT NULL DEFAULT 0,
+    expirydate      date,
+    asmmargin       numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (exchangecode, securitycode, appdate)
+);
+CREATE TABLE amlprofile (
+    profilecode varchar(20) PRIMARY KEY,
+    description varchar(100),
+    risklevel   integer NOT NULL DEFAULT 0
+);
+-- one row a firm: SetSoftwareBehaviour's values, each in the column its parameter names
+CREATE TABLE softwarebehaviour (
+    firmnumber varchar(10) PRIMARY KEY,
+    pancompulsory integer, thirdpartycheque integer, checkduplicatereceiptcheque integer, currencyminimum integer,
+    derivativesminimum integer, incdecmarketrate numeric(18,4), incdecbrokerage numeric(18,4),
+    incdecnetrate numeric(18,4), htmlpassword integer, turnbrokminimum integer, usepanaspassword integer,
+    institutionrateupdate integer, disallowcashinstrate integer, disallowfoinstrate integer,
+    flashzerobrokerage integer, bseautocustodian integer, runturnforinstitution integer,
+    clientexternalinterface integer, restrictacctaccess integer, chkmakerreceiptatho integer,
+    chkmakerpaymentatho integer, statestampcharges integer, graceonrunning integer, maxbrokallowed numeric(18,4),
+    checkerallowdelete integer, dratleastavg integer, promarkup numeric(18,4), includebf integer,
+    panconfirmation integer, inclglobbrok integer, foallownegative integer, generateclientcode integer,
+    financedrcolorindicator varchar(200), financecrcolorindicator varchar(200), pancategorywise integer,
+    printreceiptvoucher integer, printpaymentvoucher integer, printjournalvoucher integer,
+    chkmakerjournalatho integer, exchangelogooptional integer, generatefamilycode integer, hostname varchar(200),
+    loginuser varchar(200), loginpassword varchar(200), portnumber integer, splitspanmvm integer,
+    ignorepostingofcharges integer, ignorefirmname integer, kycnumberofdays integer, ccmcheckermaker integer,
+    daysbeforevalidity integer, runsepformut integer, smtpserver varchar(200), smtploginname varchar(200),
+    smtploginpassword varchar(200), smtpportnumber integer, unrealizedcredit numeric(18,4),
+    contractautosequencenumber integer, useinldftptransfer integer, globalbentopoolchg numeric(18,4),
+    offmarketchg numeric(18,4), intsettlechg numeric(18,4), panverifaddr varchar(200),
+    globalproductcharge integer, jvsegment integer, nallowotherincomeinmis integer, hostname1 varchar(200),
+    loginuser1 varchar(200), loginpassword1 varchar(200), portnumber1 integer, ntplus2ageing integer,
+    ntdspercentage numeric(18,4), dclientvalidcutoffdate date, ncclposting integer, nsplclicustodian integer,
+    cqrcodeprovider varchar(200), nmultidpotp integer, nmfsttdisplay integer, nglobalsubposting integer,
+    nrunlotforinstitution integer, ncoomclrcccashfo integer, nsameonlineintrabrok integer,
+    nprofeeonsubbrok integer, nproductmtfpledge integer, ndayduplicateutrno integer, ninterestsubbrok integer,
+    nonetoonejv integer, ninstshortcodefield integer, nfastpaymentimport integer, nignorebrokonzerorate integer,
+    nbilltriggerdisable integer, nprocfeeacross integer, nignorezerofinposting integer,
+    norderbrokacrosstran integer, ndpcasperccvaluation integer, nonesidetimewise integer
+);
 -- end of part h1
 
 -- MasterService masters, part h2 (tables below this line)
