@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Model;
-using Model.Paramaters;
 using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
