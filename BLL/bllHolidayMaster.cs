@@ -12,24 +12,34 @@ namespace BLL
         {
         }
 
-        // TODO GetHoliday (MasterService.GetHoliday in MasterService.svc.cs)
+        DataTable Holidays()
+        {
+            return GetDataTable("select exchangecode, holidaydate, description from holidaymaster order by holidaydate, exchangecode");
+        }
+
         public clsZipFile GetHoliday(int? RecordNum, bool AllRecords, string cALLEDfOR, string OptionName, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(OptionName) ? "Holiday Master" : OptionName);
+            return PagedLoad(Holidays(), RecordNum, AllRecords, out count);
         }
 
-        // TODO SetHoliday (MasterService.SetHoliday in MasterService.svc.cs)
+        /// <summary>Adds, changes (the description) or deletes the market's holiday on the date; a date the market already has is not added again.</summary>
         public string SetHoliday(DateTime HoliDate, string HoliDesc, string HoliMarket, string UserAction, string OptionName)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into holidaymaster values (:market, :hdate, :descr) on conflict do nothing"
+                : action == 'E' ? "update holidaymaster set description = :descr where exchangecode = :market and holidaydate = :hdate"
+                : action == 'D' ? "delete from holidaymaster where exchangecode = :market and holidaydate = :hdate" : null;
+            if (sql == null)
+                return "Unknown action " + UserAction;
+            string what = "Holiday of " + HoliMarket + " on " + HoliDate.ToString("dd/MM/yyyy");
+            int rows = ExecuteNonQuery(sql, Param(":market", HoliMarket), Param(":hdate", HoliDate.Date), Param(":descr", HoliDesc));
+            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO getHolidayDosFile (MasterService.getHolidayDosFile in MasterService.svc.cs)
         public clsZipFile getHolidayDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName, string OptionName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(Holidays(), tcOutputFileName, "holidays.csv", null);
         }
     }
 }

@@ -12,30 +12,46 @@ namespace BLL
         {
         }
 
-        // TODO GetNotesPrefix (MasterService.GetNotesPrefix in MasterService.svc.cs)
+        DataTable NotesPrefixes()
+        {
+            return GetDataTable(@"select exchangecode, booktypecode, groupcode, settlementno, billprefix, contractprefix, deliveryprefix from notesprefixmaster
+ where firmnumber = :firm order by exchangecode, booktypecode, groupcode, settlementno", Param(":firm", User?.FirmNumber ?? ""));
+        }
+
         public clsZipFile GetNotesPrefix(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Notes Prefix Master" : tcOptionType);
+            return PagedLoad(NotesPrefixes(), RecordNum, AllRecords, out count);
         }
 
-        // TODO GetSettlementDetails (MasterService.getSettlementDetails in MasterService.svc.cs)
+        /// <summary>The firm's settlements of the exchange and book type (settlement 0: all of them), as Service1's getSettlementmaster gives them.</summary>
         public clsZipFile GetSettlementDetails(string tcExchangecode, string tcBooktypecode, int tnSettlement)
         {
-            throw new NotImplementedException();
+            string error = "";
+            clsZipFile result = new bllService1(User).getSettlementmaster(0, 0, "", null, null, null, null, null, tcExchangecode, tcBooktypecode, tnSettlement, DateTime.MinValue, ref error);
+            if (error != "")
+                throw new Exception(error);
+            return result;
         }
 
-        // TODO SetNotesPrefix (MasterService.SetNotesPrefix in MasterService.svc.cs)
         public string SetNotesPrefix(string exchange, string booktype, string groupcode, int settlement, string billprefix, string contprefix, string deliprefix, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            string sql = action == 'A' ? "insert into notesprefixmaster values (:firm, :exch, :book, :grp, :sett, :bill, :cont, :deli) on conflict do nothing"
+                : action == 'E' ? @"update notesprefixmaster set billprefix = :bill, contractprefix = :cont, deliveryprefix = :deli
+ where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and groupcode = :grp and settlementno = :sett"
+                : action == 'D' ? "delete from notesprefixmaster where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and groupcode = :grp and settlementno = :sett" : null;
+            if (sql == null)
+                return "Unknown action " + UserAction;
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber ?? ""), Param(":exch", exchange), Param(":book", booktype), Param(":grp", groupcode),
+                Param(":sett", settlement), Param(":bill", billprefix), Param(":cont", contprefix), Param(":deli", deliprefix));
+            string what = "Notes prefix of " + string.Join("/", exchange, booktype, groupcode, settlement);
+            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
-        // TODO getNotesDosFile (MasterService.getNotesDosFile in MasterService.svc.cs)
         public clsZipFile getNotesDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(NotesPrefixes(), tcOutputFileName, "notesprefix.csv", null);
         }
     }
 }

@@ -1,140 +1,198 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Model;
 using Model.Paramaters;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
     public class bllTerminal : bllBase
     {
+        const string Screen = "Terminal Master";
+
         public bllTerminal(modUser user) : base(user)
         {
         }
 
-        // TODO DeleteTerminal (MasterService.DeleteTerminal in MasterService.svc.cs)
+        string Firm => User?.FirmNumber ?? "";
+
+        /// <summary>The firm's terminals: the one code (empty: all), of the exchange (empty: all), whose code or name holds match.</summary>
+        DataTable Terminals(string code = "", string match = "", string exchange = "")
+        {
+            return GetDataTable(@"select terminalcode, terminalname, exchangecode, branchcode, clientcode, splitterminal, splitpercent, loginmessage
+  from terminalmaster
+ where firmnumber = :firm and (:code = '' or terminalcode = :code) and (:exch = '' or exchangecode = :exch)
+   and terminalcode || ' ' || coalesce(terminalname, '') ilike '%' || :match || '%'
+ order by terminalcode", Param(":firm", Firm), Param(":code", code ?? ""), Param(":exch", exchange ?? ""), Param(":match", match ?? ""));
+        }
+
+        /// <summary>The firm's clients of the branch (empty: all) whose code and name, joined by a space, are like pattern.</summary>
+        clsZipFile Clients(string firm, string pattern, string branch = "")
+        {
+            return ToZipFile(GetDataTable(@"select clientcode, clientname, branchcode from clientmaster
+ where firmnumber = :firm and (:branch = '' or branchcode = :branch) and clientcode || ' ' || clientname ilike :pattern order by clientcode",
+                Param(":firm", firm ?? ""), Param(":branch", branch ?? ""), Param(":pattern", pattern)));
+        }
+
+        /// <summary>Runs the add, change or delete statement that the UserAction picks; says what it did to what.</summary>
+        string Save(string what, string userAction, string add, string change, string delete, params OracleParameter[] values)
+        {
+            char action = UserActionOf(userAction);
+            string sql = action == 'A' ? add : action == 'E' ? change : action == 'D' ? delete : null;
+            if (sql == null)
+                return "Unknown action " + userAction;
+            int rows = ExecuteNonQuery(sql, values);
+            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+        }
+
+        /// <summary>Saves a terminal; a change keeps the split and message it has when none is given.</summary>
+        string SaveTerminal(TerminalEntity o, string userAction, generalsplitmodify split = null, LoginMessageMaster message = null)
+        {
+            return Save("Terminal " + o.TerminalCode, userAction,
+                "insert into terminalmaster values (:firm, :code, :name, :exch, :branch, :client, :split, :pct, :msg) on conflict do nothing",
+                @"update terminalmaster set terminalname = :name, exchangecode = :exch, branchcode = :branch, clientcode = :client, splitterminal = coalesce(:split, splitterminal),
+       splitpercent = coalesce(:pct, splitpercent), loginmessage = coalesce(:msg, loginmessage) where firmnumber = :firm and terminalcode = :code",
+                "delete from terminalmaster where firmnumber = :firm and terminalcode = :code",
+                Param(":firm", Firm), Param(":code", o.TerminalCode), Param(":name", o.TerminalName), Param(":exch", o.ExchangeCode), Param(":branch", o.BranchCode),
+                Param(":client", o.ClientCode), Param(":split", split?.SplitTerminal), Param(":pct", split?.SplitPercent), Param(":msg", message?.LoginMessage));
+        }
+
         public string DeleteTerminal(TerminalEntity o)
         {
-            throw new NotImplementedException();
+            return SaveTerminal(o, "D");
         }
 
-        // TODO InsertTerminal (MasterService.InsertTerminal in MasterService.svc.cs)
         public string InsertTerminal(TerminalEntity o)
         {
-            throw new NotImplementedException();
+            return SaveTerminal(o, "A");
         }
 
-        // TODO UpdateTerminal (MasterService.UpdateTerminal in MasterService.svc.cs)
         public string UpdateTerminal(TerminalEntity o)
         {
-            throw new NotImplementedException();
+            return SaveTerminal(o, "E");
         }
 
-        // TODO getClientNames (MasterService.getClientNames in MasterService.svc.cs)
+        /// <summary>The clients of the terminal's branch.</summary>
         public clsZipFile getClientNames(TerminalEntity o)
         {
-            throw new NotImplementedException();
+            return Clients(Firm, "%", o.BranchCode);
         }
 
-        // TODO getClientsForDeletion (MasterService.getClientsForDeletion in MasterService.svc.cs)
+        /// <summary>The clients that terminals are mapped to, with their terminal.</summary>
         public clsZipFile getClientsForDeletion()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select t.terminalcode, t.clientcode, c.clientname from terminalmaster t
+  join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode where t.firmnumber = :firm order by t.terminalcode", Param(":firm", Firm)));
         }
 
-        // TODO getMatchingClientNames (MasterService.getClientDetials in MasterService.svc.cs)
+        /// <summary>The clients of the firm whose code starts with ClientCode.</summary>
         public clsZipFile getMatchingClientNames(string ClientCode, string FirmNumber, string lcOptionName)
         {
-            throw new NotImplementedException();
+            return Clients(FirmNumber, ClientCode + "%");
         }
 
-        // TODO getPoatoNonPoa (MasterService.getPoatoNonPoa in MasterService.cs)
+        /// <summary>The listed clients' holdings as of the date: their net quantity of each scrip traded up to it.</summary>
         public clsZipFile getPoatoNonPoa(List<CLDetMasterSC> listpoatononpoa, DateTime tdtransactiondate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select t.clientcode, c.clientname, t.scripcode, sum(t.quantity) as quantity
+  from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
+ where t.firmnumber = :firm and t.tradedate <= :trandate and t.clientcode = any(string_to_array(:clients, ','))
+ group by t.clientcode, c.clientname, t.scripcode having sum(t.quantity) <> 0 order by t.clientcode, t.scripcode",
+                Param(":firm", Firm), Param(":trandate", tdtransactiondate.Date), Param(":clients", string.Join(",", (listpoatononpoa ?? new List<CLDetMasterSC>()).Select(c => c.ClientCode)))));
         }
 
-        // TODO getSearchWindow (MasterService.getClientDataForSearch in MasterService.svc.cs)
+        /// <summary>The firm's clients whose code or name holds the criteria.</summary>
         public clsZipFile getSearchWindow(string strFilterCriteria)
         {
-            throw new NotImplementedException();
+            return Clients(Firm, "%" + strFilterCriteria + "%");
         }
 
-        // TODO getTerm (MasterService.getTerm in MasterService.cs)
+        /// <summary>The terminal of the code (empty: all), with its split and login message; only the one at lnRecNo when that is above 0.</summary>
         public clsZipFile getTerm(string tcterminalcode, double lnRecNo, string tcCalledfor, out string[] RoleButton, string tcoptname)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcoptname) ? Screen : tcoptname);
+            return PagedLoad(Terminals(tcterminalcode), (int)lnRecNo, lnRecNo <= 0, out int count);
         }
 
-        // TODO getTerminalAccCriteria (MasterService.getTerminalAccCriteria in MasterService.svc.cs)
+        /// <summary>The terminals whose code or name holds the condition.</summary>
         public clsZipFile getTerminalAccCriteria(string strCondition)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Terminals(match: strCondition));
         }
 
-        // TODO getTerminalDetails (MasterService.getWholeTerminalList in MasterService.svc.cs)
         public clsZipFile getTerminalDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(Terminals());
         }
 
-        // TODO getTerminalDetails (MasterService.getTerminalDetails in MasterService.svc.cs)
         public clsZipFile getTerminalDetails(int? vRecordnumber, bool AllRecords, out int TotalCount, out string[] RoleButton)
         {
-            TotalCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(Screen);
+            return PagedLoad(Terminals(), vRecordnumber, AllRecords, out TotalCount);
         }
 
-        // TODO getTerminalDosFile (MasterService.getTerminalDosFile in MasterService.svc.cs)
+        /// <summary>Prints the terminals of the exchange (empty: all).</summary>
         public clsZipFile getTerminalDosFile(string ctxtFilename, string p_OutputType, int tnCopies, string companyName, string strExchange)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(Terminals(exchange: strExchange), ctxtFilename, "terminals.csv", null);
         }
 
-        // TODO getrmscatlookup (MasterService.getrmscatlookup in MasterService.cs)
+        /// <summary>The category's rows, one for each selected lookup value (no category code: every category's).</summary>
         public clsZipFile getrmscatlookup(rmscatlookup rmscat, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(Screen);
+            return ToZipFile(GetDataTable(@"select categorycode, categoryname, lookupcode from rmscatlookup
+ where firmnumber = :firm and (:cat = '' or categorycode = :cat) order by categorycode, lookupcode", Param(":firm", Firm), Param(":cat", rmscat?.CategoryCode ?? "")));
         }
 
-        // TODO getrmschildcat (MasterService.getrmschildcat in MasterService.cs)
         public clsZipFile getrmschildcat()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select categorycode, childcode, childname from rmschildcat where firmnumber = :firm order by categorycode, childcode", Param(":firm", Firm)));
         }
 
-        // TODO insertfiledirect (MasterService.insertfiledirect in MasterService.cs)
         public string insertfiledirect(filedirectory filedirec, string UserAction)
         {
-            throw new NotImplementedException();
+            return Save("File directory " + filedirec.FileType, UserAction,
+                "insert into filedirectory values (:firm, :type, :path) on conflict do nothing",
+                "update filedirectory set directorypath = :path where firmnumber = :firm and filetype = :type",
+                "delete from filedirectory where firmnumber = :firm and filetype = :type",
+                Param(":firm", Firm), Param(":type", filedirec.FileType), Param(":path", filedirec.DirectoryPath));
         }
 
-        // TODO insertfilefetch (MasterService.insertfilefetch in MasterService.cs)
+        /// <summary>The file directory entries; only the one at lnRecNo when that is above 0.</summary>
         public clsZipFile insertfilefetch(double lnRecNo, string tcCalledfor, out string[] RoleButton, string CurrCRUDState)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(Screen);
+            return PagedLoad(GetDataTable("select filetype, directorypath from filedirectory where firmnumber = :firm order by filetype", Param(":firm", Firm)),
+                (int)lnRecNo, lnRecNo <= 0, out int count);
         }
 
-        // TODO setTerm (MasterService.setTerm in MasterService.cs)
+        /// <summary>Saves the terminal with its split and login message.</summary>
         public string setTerm(TerminalEntity o, string tcUseraction, string tcoptname, generalsplitmodify splitmodify, LoginMessageMaster _LoginMessageMaster)
         {
-            throw new NotImplementedException();
+            return SaveTerminal(o, tcUseraction, splitmodify, _LoginMessageMaster);
         }
 
-        // TODO setrmscatlookup (MasterService.setrmscatlookup in MasterService.cs)
+        /// <summary>Replaces the category's rows with one for each selected lookup value (one with none when none is), or deletes them.</summary>
         public string setrmscatlookup(rmscatlookup rmscat, string tcUseraction, List<rmscatlookup> listselected)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(tcUseraction);
+            string codes = string.Join(",", (listselected ?? new List<rmscatlookup>()).Select(r => r.LookupCode));
+            ExecuteNonQuery(@"delete from rmscatlookup where firmnumber = :firm and categorycode = :cat;
+insert into rmscatlookup select :firm, :cat, :name, regexp_split_to_table(:codes, ',') where :keep = 1",
+                Param(":firm", Firm), Param(":cat", rmscat.CategoryCode), Param(":name", rmscat.CategoryName), Param(":codes", codes), Param(":keep", action == 'D' ? 0 : 1));
+            return "Category " + rmscat.CategoryCode + (action == 'D' ? " deleted" : " saved with " + (listselected?.Count ?? 0) + " selected row(s)");
         }
 
-        // TODO setrmschildcat (MasterService.setrmschildcat in MasterService.cs)
         public string setrmschildcat(rmschildcat rmschild, string tcUseraction)
         {
-            throw new NotImplementedException();
+            return Save("Child category " + rmschild.ChildCode, tcUseraction,
+                "insert into rmschildcat values (:firm, :child, :cat, :name) on conflict do nothing",
+                "update rmschildcat set categorycode = :cat, childname = :name where firmnumber = :firm and childcode = :child",
+                "delete from rmschildcat where firmnumber = :firm and childcode = :child",
+                Param(":firm", Firm), Param(":child", rmschild.ChildCode), Param(":cat", rmschild.CategoryCode), Param(":name", rmschild.ChildName));
         }
     }
 }

@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class LoginMessageMaster
     {
+        [DataMember] public string LoginMessage { get; set; }
     }
 }

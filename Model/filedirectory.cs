@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class filedirectory
     {
+        [DataMember] public string FileType { get; set; }
+        [DataMember] public string DirectoryPath { get; set; }
     }
 }

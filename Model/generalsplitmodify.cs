@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class generalsplitmodify
     {
+        [DataMember] public string SplitTerminal { get; set; }
+        [DataMember] public decimal SplitPercent { get; set; }
     }
 }

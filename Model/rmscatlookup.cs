@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class rmscatlookup
     {
+        [DataMember] public string CategoryCode { get; set; }
+        [DataMember] public string CategoryName { get; set; }
+        [DataMember] public string LookupCode { get; set; }
     }
 }

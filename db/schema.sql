@@ -301,6 +301,55 @@ CREATE TABLE clientbankaccount (
 -- end of part h1
 
 -- MasterService masters, part h2 (tables below this line)
+-- terminals, with the split and login message that setTerm saves
+CREATE TABLE terminalmaster (
+    firmnumber    varchar(10) NOT NULL,
+    terminalcode  varchar(20) NOT NULL,
+    terminalname  varchar(100),
+    exchangecode  varchar(10),
+    branchcode    varchar(20),
+    clientcode    varchar(20),
+    splitterminal varchar(20),
+    splitpercent  numeric(18,4),
+    loginmessage  varchar(500),
+    PRIMARY KEY (firmnumber, terminalcode)
+);
+
+CREATE TABLE filedirectory (
+    firmnumber    varchar(10) NOT NULL,
+    filetype      varchar(50) NOT NULL,
+    directorypath varchar(500),
+    PRIMARY KEY (firmnumber, filetype)
+);
+
+-- one row for each lookup value selected for a category ('' when none is)
+CREATE TABLE rmscatlookup (
+    firmnumber   varchar(10) NOT NULL,
+    categorycode varchar(20) NOT NULL,
+    categoryname varchar(100),
+    lookupcode   varchar(20) NOT NULL DEFAULT '',
+    PRIMARY KEY (firmnumber, categorycode, lookupcode)
+);
+
+CREATE TABLE rmschildcat (
+    firmnumber   varchar(10) NOT NULL,
+    childcode    varchar(20) NOT NULL,
+    categorycode varchar(20) NOT NULL,
+    childname    varchar(100),
+    PRIMARY KEY (firmnumber, childcode)
+);
+
+CREATE TABLE notesprefixmaster (
+    firmnumber     varchar(10) NOT NULL,
+    exchangecode   varchar(10) NOT NULL,
+    booktypecode   varchar(10) NOT NULL,
+    groupcode      varchar(10) NOT NULL,
+    settlementno   integer NOT NULL,
+    billprefix     varchar(10),
+    contractprefix varchar(10),
+    deliveryprefix varchar(10),
+    PRIMARY KEY (firmnumber, exchangecode, booktypecode, groupcode, settlementno)
+);
 -- end of part h2
 
 -- MasterService masters, part h3 (tables below this line)
