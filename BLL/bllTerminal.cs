@@ -96,10 +96,9 @@ namespace BLL
         /// <summary>The listed clients' holdings as of the date: their net quantity of each scrip traded up to it.</summary>
         public clsZipFile getPoatoNonPoa(List<CLDetMasterSC> listpoatononpoa, DateTime tdtransactiondate)
         {
-            return ToZipFile(GetDataTable(@"select t.clientcode, c.clientname, t.scripcode, sum(t.quantity) as quantity
-  from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
- where t.firmnumber = :firm and t.tradedate <= :trandate and t.clientcode = any(string_to_array(:clients, ','))
- group by t.clientcode, c.clientname, t.scripcode having sum(t.quantity) <> 0 order by t.clientcode, t.scripcode",
+            return ToZipFile(GetDataTable(@"select clientcode, scripcode, sum(quantity) as quantity from trades
+ where firmnumber = :firm and tradedate <= :trandate and clientcode = any(string_to_array(:clients, ','))
+ group by clientcode, scripcode having sum(quantity) <> 0 order by clientcode, scripcode",
                 Param(":firm", Firm), Param(":trandate", tdtransactiondate.Date), Param(":clients", string.Join(",", (listpoatononpoa ?? new List<CLDetMasterSC>()).Select(c => c.ClientCode)))));
         }
 
@@ -113,7 +112,7 @@ namespace BLL
         public clsZipFile getTerm(string tcterminalcode, double lnRecNo, string tcCalledfor, out string[] RoleButton, string tcoptname)
         {
             RoleButton = RoleButtons(string.IsNullOrEmpty(tcoptname) ? Screen : tcoptname);
-            return PagedLoad(Terminals(tcterminalcode), (int)lnRecNo, lnRecNo <= 0, out int count);
+            return PagedLoad(Terminals(tcterminalcode), (int)lnRecNo, lnRecNo <= 0, out _);
         }
 
         /// <summary>The terminals whose code or name holds the condition.</summary>
@@ -166,7 +165,7 @@ namespace BLL
         {
             RoleButton = RoleButtons(Screen);
             return PagedLoad(GetDataTable("select filetype, directorypath from filedirectory where firmnumber = :firm order by filetype", Param(":firm", Firm)),
-                (int)lnRecNo, lnRecNo <= 0, out int count);
+                (int)lnRecNo, lnRecNo <= 0, out _);
         }
 
         /// <summary>Saves the terminal with its split and login message.</summary>
