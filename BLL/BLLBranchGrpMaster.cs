@@ -1,8 +1,5 @@
-using System;
-using System.Collections.Generic;
 using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,24 +9,32 @@ namespace BLL
         {
         }
 
-        // TODO DelBranchGrp (MasterService.DelBranchGrp in MasterService.cs)
         public string DelBranchGrp(string tcCtclBrCode, string OptionName)
         {
-            throw new NotImplementedException();
+            int rows = ExecuteNonQuery("delete from branchgroup where firmnumber = :firm and ctclbranchcode = :branch", Param(":firm", User?.FirmNumber), Param(":branch", tcCtclBrCode));
+            return bllCtclTerminalMaster.Outcome("Branch group " + tcCtclBrCode, 'D', rows);
         }
 
-        // TODO InsertBrGroup (MasterService.InsertBrGroup in MasterService.cs)
+        /// <summary>Puts the CTCL branch in the admin group: a new row (add) or a change of its group (change).</summary>
         public string InsertBrGroup(string tcCtclBrCode, string tcAdminGrpCode, string OptionName, string tcAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(tcAction);
+            if (action != 'A' && action != 'E')
+                return "Unknown action " + tcAction;
+            int rows = ExecuteNonQuery(action == 'A' ? "insert into branchgroup values (:firm, :branch, :grp) on conflict do nothing"
+                : "update branchgroup set admingroupcode = :grp where firmnumber = :firm and ctclbranchcode = :branch",
+                Param(":firm", User?.FirmNumber), Param(":branch", tcCtclBrCode), Param(":grp", tcAdminGrpCode));
+            return bllCtclTerminalMaster.Outcome("Branch group " + tcCtclBrCode, action, rows);
         }
 
-        // TODO getBranchGrpMaster (MasterService.getBranchGrpMaster in MasterService.cs)
+        /// <summary>The firm's branch groups, with the branch names; lcResult says how many.</summary>
         public clsZipFile getBranchGrpMaster(string OptionName, out string[] RoleButton, out string lcResult)
         {
-            RoleButton = default(string[]);
-            lcResult = default(string);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(OptionName ?? "Branch Group Master");
+            DataTable rows = GetDataTable("select g.ctclbranchcode, b.branchname, g.admingroupcode from branchgroup g left join branchmaster b on b.firmnumber = g.firmnumber " +
+                "and b.branchcode = g.ctclbranchcode where g.firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber));
+            lcResult = rows.Rows.Count + " branch group(s)";
+            return ToZipFile(rows);
         }
     }
 }

@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,16 +8,23 @@ namespace BLL
         {
         }
 
-        // TODO SaveCTCLIPMast (MasterService.SaveCTCLIPMast in MasterService.cs)
+        /// <summary>Adds the IP for the branch, moves it to the branch (change) or deletes it, by tcAction.</summary>
         public string SaveCTCLIPMast(string tcOptionName, string tcAction, string tcIpAddr, string tcBranchCode)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(tcAction);
+            if (action == ' ')
+                return "Unknown action " + tcAction;
+            string sql = action == 'A' ? "insert into ctclip values (:firm, :branch, :ip) on conflict do nothing"
+                : action == 'E' ? "update ctclip set branchcode = :branch where firmnumber = :firm and ipaddress = :ip"
+                : "delete from ctclip where firmnumber = :firm and ipaddress = :ip";
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":branch", tcBranchCode), Param(":ip", tcIpAddr));
+            return bllCtclTerminalMaster.Outcome("CTCL IP " + tcIpAddr, action, rows);
         }
 
-        // TODO getCTCLIPMaster (MasterService.getCTCLIPMaster in MasterService.cs)
         public clsZipFile getCTCLIPMaster(string tcOptionName)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select i.branchcode, b.branchname, i.ipaddress from ctclip i left join branchmaster b on b.firmnumber = i.firmnumber " +
+                "and b.branchcode = i.branchcode where i.firmnumber = :firm order by 1, 3", Param(":firm", User?.FirmNumber)));
         }
     }
 }

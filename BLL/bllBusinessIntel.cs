@@ -1,8 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,28 +11,48 @@ namespace BLL
         {
         }
 
-        // TODO SaveModifyPledgeeCode (MasterService.SaveModifyPledgeeCode in MasterService.cs)
+        static bool On(string flag)
+        {
+            return new[] { "1", "Y", "YES", "TRUE" }.Contains((flag ?? "").Trim().ToUpperInvariant());
+        }
+
+        /// <summary>Stock still pledged to the pledgee; empty client or scrip means any; margin-account rows only when asked, and
+        /// with clear set only rows with quantity left.</summary>
+        DataTable Pledged(string pledge, string client, string scrip, bool margin, bool clear)
+        {
+            return GetDataTable("select pledgeid, pledgecode, clientcode, scripcode, quantity, marginaccount from pledgestock where firmnumber = :firm and not unmarked " +
+                "and pledgecode = :pledge and (clientcode = :client or :client = '') and (scripcode = :scrip or :scrip = '') and (:margin or not marginaccount) " +
+                "and (quantity > 0 or not :clear) order by pledgeid", Param(":firm", User?.FirmNumber), Param(":pledge", pledge), Param(":client", client ?? ""),
+                Param(":scrip", scrip ?? ""), Param(":margin", margin), Param(":clear", clear));
+        }
+
+        /// <summary>Moves each row (PledgeId) to its NewPledgeCode.</summary>
         public string SaveModifyPledgeeCode(List<modUnMkPledgeStk> lstUnMkPledgeStk)
         {
-            throw new NotImplementedException();
+            int rows = lstUnMkPledgeStk.Sum(row => ExecuteNonQuery("update pledgestock set pledgecode = :newcode where firmnumber = :firm and pledgeid = :id",
+                Param(":newcode", row.NewPledgeCode), Param(":firm", User?.FirmNumber), Param(":id", row.PledgeId)));
+            return rows + " pledge row(s) moved";
         }
 
-        // TODO SaveUnMarkPledgeStock (MasterService.SaveUnMarkPledgeStock in MasterService.cs)
         public string SaveUnMarkPledgeStock(List<modUnMkPledgeStk> lstUnMkPledgeStk)
         {
-            throw new NotImplementedException();
+            int rows = lstUnMkPledgeStk.Sum(row => ExecuteNonQuery("update pledgestock set unmarked = true where firmnumber = :firm and pledgeid = :id and not unmarked",
+                Param(":firm", User?.FirmNumber), Param(":id", row.PledgeId)));
+            return rows + " pledge row(s) unmarked";
         }
 
-        // TODO getUnMarkPledgeStock (MasterService.getUnMarkPledgeStock in MasterService.cs)
         public clsZipFile getUnMarkPledgeStock(string tcPledgeCode, string tcScripCode, string tcincludemarginacc, string tcclearbalance)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Pledged(tcPledgeCode, "", tcScripCode, On(tcincludemarginacc), On(tcclearbalance)));
         }
 
-        // TODO submodifyPledge (MasterService.submodifyPledge in MasterService.cs)
+        /// <summary>The pledged rows of each pledgee (and client and scrip, where given) the list names.</summary>
         public clsZipFile submodifyPledge(List<modUnMkPledgeStk> lstsubmodifypledge)
         {
-            throw new NotImplementedException();
+            var rows = new DataTable();
+            foreach (modUnMkPledgeStk row in lstsubmodifypledge)
+                rows.Merge(Pledged(row.PledgeCode, row.ClientCode, row.ScripCode, true, false));
+            return ToZipFile(rows);
         }
     }
 }

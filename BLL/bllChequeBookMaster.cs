@@ -1,8 +1,5 @@
-using System;
-using System.Collections.Generic;
 using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,42 +9,51 @@ namespace BLL
         {
         }
 
-        // TODO GetChqBookDetails (MasterService.GetChqBookDetails in MasterService.svc.cs)
+        DataTable Books()
+        {
+            return GetDataTable("select c.bankcode, b.bankname, c.fromchequeno, c.tochequeno from chequebook c left join bankmaster b on b.firmnumber = c.firmnumber " +
+                "and b.bankcode = c.bankcode where c.firmnumber = :firm order by 1, 3", Param(":firm", User?.FirmNumber));
+        }
+
+        /// <summary>Saves the book a bank's cheques from FromChequeNo to ToChequeNo make, by UserAction.</summary>
         public string GetChqBookDetails(GetChequeBookMaster param, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            if (action == ' ')
+                return "Unknown action " + UserAction;
+            string sql = action == 'A' ? "insert into chequebook values (:firm, :bank, :fromno, :tono) on conflict do nothing"
+                : action == 'E' ? "update chequebook set tochequeno = :tono where firmnumber = :firm and bankcode = :bank and fromchequeno = :fromno"
+                : "delete from chequebook where firmnumber = :firm and bankcode = :bank and fromchequeno = :fromno";
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":bank", param.BankCode), Param(":fromno", param.FromChequeNo), Param(":tono", param.ToChequeNo));
+            return bllCtclTerminalMaster.Outcome("Cheque book", action, rows);
         }
 
-        // TODO GetbllChqBookLoad (MasterService.GetbllChqBookLoad in MasterService.svc.cs)
         public clsZipFile GetbllChqBookLoad(int? RecordNum, bool AllRecords, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Cheque Book Master");
+            return PagedLoad(Books(), RecordNum, AllRecords, out count);
         }
 
-        // TODO getBankListSearch (MasterService.getBankListTableSearch in MasterService.svc.cs)
+        /// <summary>The firm's banks whose code or name holds str2.</summary>
         public clsZipFile getBankListSearch(string str2)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select bankcode, bankname from bankmaster where firmnumber = :firm and bankcode || ' ' || coalesce(bankname, '') ilike '%' || :s || '%' order by 1",
+                Param(":firm", User?.FirmNumber), Param(":s", str2 ?? "")));
         }
 
-        // TODO getBankName (MasterService.getBankName in MasterService.svc.cs)
         public clsZipFile getBankName()
         {
-            throw new NotImplementedException();
+            return getBankListSearch("");
         }
 
-        // TODO getChequeDosFile (MasterService.getChequeDosFile in MasterService.svc.cs)
         public clsZipFile getChequeDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(Books(), tcOutputFileName, "chequebook.csv", "Bank,Bank Name,From Cheque,To Cheque");
         }
 
-        // TODO getWholeChequeBookbll (MasterService.getWholeChequeBook in MasterService.svc.cs)
         public clsZipFile getWholeChequeBookbll(string tcOptionType)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Books());
         }
     }
 }

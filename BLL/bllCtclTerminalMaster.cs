@@ -1,59 +1,78 @@
-using System;
-using System.Collections.Generic;
 using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
     public class bllCtclTerminalMaster : bllBase
     {
+        const string Rows = "select t.exchangecode, t.terminal, t.terminalid, t.clientcode, c.clientname, t.dealercode from ctclterminal t " +
+            "left join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode where t.firmnumber = :firm order by 1, 2";
+
         public bllCtclTerminalMaster(modUser user) : base(user)
         {
         }
 
-        // TODO CtclTermMappingUpdate (MasterService.CtclTermMappingUpdate in MasterService.svc.cs)
+        /// <summary>A save's message: what was added, changed or deleted, or why no row was.</summary>
+        internal static string Outcome(string what, char action, int rows)
+        {
+            if (rows == 0)
+                return what + (action == 'A' ? " already exists" : " not found");
+            return what + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+        }
+
+        DataTable Terminals()
+        {
+            return GetDataTable(Rows, Param(":firm", User?.FirmNumber));
+        }
+
+        /// <summary>Maps an exchange terminal to its terminal id and dealer.</summary>
         public string CtclTermMappingUpdate(string tcOptionType, string tcExchange, string tcTerminal, string tcTerminalID, string tcDealercode, string lcOptionType)
         {
-            throw new NotImplementedException();
+            int rows = ExecuteNonQuery("update ctclterminal set terminalid = :tid, dealercode = :dealer where firmnumber = :firm and exchangecode = :exch and terminal = :term",
+                Param(":tid", tcTerminalID), Param(":dealer", tcDealercode), Param(":firm", User?.FirmNumber), Param(":exch", tcExchange), Param(":term", tcTerminal));
+            return Outcome("CTCL terminal mapping", 'E', rows);
         }
 
-        // TODO GetCTCLTerminalOprbll (MasterService.GetCTCLTerminalOpr in MasterService.svc.cs)
         public string GetCTCLTerminalOprbll(GetCtclTerminalMaster vCTCLParam, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            if (action == ' ')
+                return "Unknown action " + UserAction;
+            string sql = action == 'A' ? "insert into ctclterminal values (:firm, :exch, :term, :tid, :client, :dealer) on conflict do nothing"
+                : action == 'E' ? "update ctclterminal set terminalid = :tid, clientcode = :client, dealercode = :dealer where firmnumber = :firm and exchangecode = :exch and terminal = :term"
+                : "delete from ctclterminal where firmnumber = :firm and exchangecode = :exch and terminal = :term";
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":exch", vCTCLParam.ExchangeCode), Param(":term", vCTCLParam.Terminal),
+                Param(":tid", vCTCLParam.TerminalId), Param(":client", vCTCLParam.ClientCode), Param(":dealer", vCTCLParam.DealerCode));
+            return Outcome("CTCL terminal", action, rows);
         }
 
-        // TODO GetbllCtclTerminalLoad (MasterService.getCTCLTerminalLoad in MasterService.svc.cs)
         public clsZipFile GetbllCtclTerminalLoad(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "CTCL Terminal Master");
+            return PagedLoad(Terminals(), RecordNum, AllRecords, out count);
         }
 
-        // TODO getCTCLDosFile (MasterService.getCTCLDosFile in MasterService.svc.cs)
         public clsZipFile getCTCLDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(Terminals(), tcOutputFileName, "ctclterminal.csv", "Exchange,Terminal,Terminal ID,Client,Client Name,Dealer");
         }
 
-        // TODO getClientListSearch (MasterService.getClientListTableCTCL in MasterService.svc.cs)
+        /// <summary>The firm's clients whose name (angle 1) or code (else) holds str2.</summary>
         public clsZipFile getClientListSearch(int angle, string str2)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname from clientmaster where firmnumber = :firm and " + (angle == 1 ? "clientname" : "clientcode") +
+                " ilike '%' || :s || '%' order by 1", Param(":firm", User?.FirmNumber), Param(":s", str2 ?? "")));
         }
 
-        // TODO getClientName (MasterService.getClientName in MasterService.svc.cs)
         public clsZipFile getClientName(GetCtclTerminalMaster client)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname from clientmaster where firmnumber = :firm and clientcode = :client",
+                Param(":firm", User?.FirmNumber), Param(":client", client?.ClientCode)));
         }
 
-        // TODO getWholeCTCLDetailsbll (MasterService.getWholeCTCLTerminal in MasterService.svc.cs)
         public clsZipFile getWholeCTCLDetailsbll(string tcOptionName, string tcOptionType)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Terminals());
         }
     }
 }

@@ -1,8 +1,5 @@
-using System;
-using System.Collections.Generic;
 using System.Data;
 using Model;
-using Model.Paramaters;
 
 namespace BLL
 {
@@ -12,24 +9,35 @@ namespace BLL
         {
         }
 
-        // TODO GetRiskProfile (MasterService.GetRiskProfile in MasterService.svc.cs)
+        DataTable Profiles()
+        {
+            return GetDataTable("select riskprofilecode, bhaircutlevel1, bhaircutlevel2, bhaircutlevel3, ahaircutlevel1, ahaircutlevel2, ahaircutlevel3 " +
+                "from riskprofile where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber));
+        }
+
         public clsZipFile GetRiskProfile(int? RecordNum, bool AllRecords, string tcCalledFor, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcCalledFor ?? "Risk Profile Master");
+            return PagedLoad(Profiles(), RecordNum, AllRecords, out count);
         }
 
-        // TODO SetRiskProfile (MasterService.SetRiskProfile in MasterService.svc.cs)
+        /// <summary>Saves a profile's haircut levels (B and A, three each) by UserAction.</summary>
         public string SetRiskProfile(int RiskProfileCode, double BHairCutlevel1, double BHairCutlevel2, double BHairCutlevel3, double AHairCutlevel1, double AHairCutlevel2, double AHairCutlevel3, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            if (action == ' ')
+                return "Unknown action " + UserAction;
+            string sql = action == 'A' ? "insert into riskprofile values (:firm, :code, :b1, :b2, :b3, :a1, :a2, :a3) on conflict do nothing"
+                : action == 'E' ? "update riskprofile set bhaircutlevel1 = :b1, bhaircutlevel2 = :b2, bhaircutlevel3 = :b3, ahaircutlevel1 = :a1, ahaircutlevel2 = :a2, ahaircutlevel3 = :a3 where firmnumber = :firm and riskprofilecode = :code"
+                : "delete from riskprofile where firmnumber = :firm and riskprofilecode = :code";
+            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":code", RiskProfileCode), Param(":b1", BHairCutlevel1), Param(":b2", BHairCutlevel2),
+                Param(":b3", BHairCutlevel3), Param(":a1", AHairCutlevel1), Param(":a2", AHairCutlevel2), Param(":a3", AHairCutlevel3));
+            return bllCtclTerminalMaster.Outcome("Risk profile " + RiskProfileCode, action, rows);
         }
 
-        // TODO getRiskProfileDosFile (MasterService.getRiskProfileDosFile in MasterService.svc.cs)
         public clsZipFile getRiskProfileDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(Profiles(), tcOutputFileName, "riskprofile.csv", "Profile,Before Level 1,Before Level 2,Before Level 3,After Level 1,After Level 2,After Level 3");
         }
     }
 }

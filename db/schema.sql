@@ -377,6 +377,83 @@ CREATE TABLE softwarebehaviour (
 -- end of part h2
 
 -- MasterService masters, part h3 (tables below this line)
+CREATE TABLE ctclterminal (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    terminal     varchar(20) NOT NULL,
+    terminalid   varchar(20),
+    clientcode   varchar(20),
+    dealercode   varchar(20),
+    PRIMARY KEY (firmnumber, exchangecode, terminal)
+);
+CREATE TABLE riskprofile (
+    firmnumber       varchar(10) NOT NULL,
+    riskprofilecode  integer NOT NULL,
+    bhaircutlevel1   numeric(18,4) NOT NULL DEFAULT 0,
+    bhaircutlevel2   numeric(18,4) NOT NULL DEFAULT 0,
+    bhaircutlevel3   numeric(18,4) NOT NULL DEFAULT 0,
+    ahaircutlevel1   numeric(18,4) NOT NULL DEFAULT 0,
+    ahaircutlevel2   numeric(18,4) NOT NULL DEFAULT 0,
+    ahaircutlevel3   numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, riskprofilecode)
+);
+CREATE TABLE chequebook (
+    firmnumber   varchar(10) NOT NULL,
+    bankcode     varchar(20) NOT NULL,
+    fromchequeno integer NOT NULL,
+    tochequeno   integer NOT NULL,
+    PRIMARY KEY (firmnumber, bankcode, fromchequeno)
+);
+CREATE TABLE commoditystamp (
+    firmnumber    varchar(10) NOT NULL,
+    exchangecode  varchar(10) NOT NULL,
+    statecode     varchar(10) NOT NULL,
+    commoditycode varchar(20) NOT NULL,
+    stamprate     numeric(18,6) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, exchangecode, statecode, commoditycode)
+);
+-- clientcode '' holds an exchange's rates for all clients
+CREATE TABLE statestamp (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL DEFAULT '',
+    statecode    varchar(10) NOT NULL,
+    stamprate    numeric(18,6) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, exchangecode, clientcode, statecode)
+);
+-- journal vouchers billed in a state; invoiceno is set when they are numbered
+CREATE TABLE jvinvoice (
+    firmnumber  varchar(10) NOT NULL,
+    voucherno   varchar(30) NOT NULL,
+    voucherdate date NOT NULL,
+    statecode   varchar(10) NOT NULL,
+    amount      numeric(18,4) NOT NULL DEFAULT 0,
+    invoiceno   integer,
+    PRIMARY KEY (firmnumber, voucherno)
+);
+-- stock pledged to a pledgee; unmarked once released
+CREATE TABLE pledgestock (
+    pledgeid      serial PRIMARY KEY,
+    firmnumber    varchar(10) NOT NULL,
+    pledgecode    varchar(20) NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    scripcode     varchar(20) NOT NULL,
+    quantity      numeric(18,4) NOT NULL,
+    marginaccount boolean NOT NULL DEFAULT false,
+    unmarked      boolean NOT NULL DEFAULT false
+);
+CREATE TABLE branchgroup (
+    firmnumber     varchar(10) NOT NULL,
+    ctclbranchcode varchar(20) NOT NULL,
+    admingroupcode varchar(20) NOT NULL,
+    PRIMARY KEY (firmnumber, ctclbranchcode)
+);
+CREATE TABLE ctclip (
+    firmnumber varchar(10) NOT NULL,
+    branchcode varchar(20) NOT NULL,
+    ipaddress  varchar(45) NOT NULL,
+    PRIMARY KEY (firmnumber, ipaddress)
+);
 -- end of part h3
 
 -- MasterService masters, part h4 (tables below this line)
