@@ -6,7 +6,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>MasterService, part 3: CTCL, risk profile, cheque book, stamp duty, JV, pledge and branch group masters.</summary>
     public class MasterPart3Tests
     {
         const string Svc = "Services/MasterService.svc", Branch = "insert into branchmaster values ('01', '3BR', 'Third') on conflict do nothing; ";
@@ -16,7 +15,6 @@ namespace Tests
             return Site.Call(Svc, op, Site.Login(), args).Value(op + "Result");
         }
 
-        /// <summary>The rows of a clsZipFile result: values joined by spaces, rows by '|'.</summary>
         static string Rows(string op, params object[] args)
         {
             DataTable rows = Site.Call(Svc, op, Site.Login(), args).Unzip<DataTable>(op + "Result");
@@ -24,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CtclTerminalIsAddedAndMapped()
+        public void CtclTerminal()
         {
             Site.Sql("delete from ctclterminal where terminal = '3T1'; insert into clientmaster values ('01', '3C1', 'Three') on conflict do nothing");
             var term = new GetCtclTerminalMaster { ExchangeCode = "NSE", Terminal = "3T1", ClientCode = "3C1" };
@@ -35,7 +33,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RiskProfileKeepsItsSixLevels()
+        public void RiskProfile()
         {
             Site.Sql("delete from riskprofile where riskprofilecode = 3001");
             Value("SetRiskProfile", "RiskProfileCode", 3001, "BHairCutlevel1", 1, "BHairCutlevel2", 2, "BHairCutlevel3", 3, "AHairCutlevel1", 4, "AHairCutlevel2", 5, "AHairCutlevel3", 6.5, "UserAction", "Add");
@@ -43,13 +41,13 @@ namespace Tests
         }
 
         [Fact]
-        public void ChequeBookIsListedAndItsBankFound()
+        public void ChequeBook()
         {
-            Site.Sql("delete from chequebook where bankcode = '3B1'; insert into bankmaster values ('01', '3B1', 'Third Bank') on conflict do nothing");
+            Site.Sql("delete from chequebook where bankcode = '3B1'; insert into bankmaster values ('01', '3B1', 'Bank3') on conflict do nothing");
             var book = new GetChequeBookMaster { BankCode = "3B1", FromChequeNo = 1001, ToChequeNo = 1050 };
             Assert.Equal("Cheque book added", Value("GetChqBookDetails", "param", book, "UserAction", "Add"));
-            Assert.Contains("3B1 Third Bank 1001 1050", Rows("GetbllChqBookLoad", "AllRecords", true));
-            Assert.Equal("3B1 Third Bank", Rows("getBankListTableSearch", "str2", "third"));
+            Assert.Contains("3B1 Bank3 1001 1050", Rows("GetbllChqBookLoad", "AllRecords", true));
+            Assert.Equal("3B1 Bank3", Rows("getBankListTableSearch", "str2", "bank3"));
         }
 
         static StateWiseStampSC Stamp(string state, string code, decimal rate)
@@ -58,7 +56,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CommodityStampRowsComeBack()
+        public void CommodityStamp()
         {
             Site.Sql("delete from commoditystamp where exchangecode = '3X'");
             Value("InsertUpdateComDet", "lstDetails", new List<StateWiseStampSC> { Stamp("MH", "3GOLD", 0.002m), Stamp("MH", "3ZINC", 0.003m) });
@@ -66,17 +64,16 @@ namespace Tests
         }
 
         [Fact]
-        public void StateStampRatesComeBackForTheExchange()
+        public void StateStamp()
         {
             Value("SetStateWiseStamp", "lstState", new List<StateWiseStampSC> { Stamp("MH", null, 0.015m), Stamp("KA", null, 0.01m) }, "ExchCode", "3X");
             Assert.Equal("KA 0.010000|MH 0.015000", Rows("getStateWiseStamp", "ExchCode", "3X"));
         }
 
         [Fact]
-        public void JvInvoicesAreNumberedInDateOrder()
+        public void JvInvoiceNumbers()
         {
-            Site.Sql("delete from jvinvoice where statecode = '3S'; insert into jvinvoice values " +
-                "('01', '3V1', '2026-04-02', '3S'), ('01', '3V2', '2026-04-01', '3S'), ('01', '3V3', '2026-05-10', '3S')");
+            Site.Sql("delete from jvinvoice where statecode = '3S'; insert into jvinvoice values ('01', '3V1', '2026-04-02', '3S'), ('01', '3V2', '2026-04-01', '3S'), ('01', '3V3', '2026-05-10', '3S')");
             Assert.Equal("2 voucher(s) numbered", Value("getGenerateJvInvoicenumber", "tcState", "3S", "tcFromDate", "01/04/2026", "tcToDate", "30/04/2026"));
             Assert.Matches(@"^3V2 .* 1\|3V1 .* 2\|3V3 .* $", Rows("getDisplayJvInvoicenumber", "tcState", "3S", "tcFromDate", "01/04/2026", "tcToDate", "31/05/2026"));
         }
@@ -88,24 +85,24 @@ namespace Tests
         }
 
         [Fact]
-        public void UnmarkedStockLeavesThePledgedList()
+        public void UnmarkPledge()
         {
             var rows = Pledge("3P1", "");
-            Assert.Matches(@"3P1 3C1 3SC 10.0000 False\|\d+ 3P1 3C2", Rows("getUnMarkPledgeStock", "tcPledgeCode", "3P1", "tcScripCode", "3SC"));
-            Assert.Equal("1 pledge row(s) unmarked", Value("SaveUnMarkPledgeStock", "lstUnMkPledgeStk", rows.Take(1).ToList()));
+            Assert.Matches(@"3P1 3C1 3SC 10.0000 False\|\d+ 3P1 3C2", Rows("getUnMarkPledgeStock", "tcPledgeCode", "3P1"));
+            Assert.Equal("1 pledge row(s) unmarked", Value("SaveUnMarkPledgeStock", "lstUnMkPledgeStk", rows.GetRange(0, 1)));
             Assert.Matches(@"^\d+ 3P1 3C2 [^|]*$", Rows("getUnMarkPledgeStock", "tcPledgeCode", "3P1"));
         }
 
         [Fact]
-        public void ChangedPledgeeTakesTheRows()
+        public void ChangePledgee()
         {
             var rows = Pledge("3P2", "3P3");
             Assert.Equal("2 pledge row(s) moved", Value("SaveModifyPledgeeCode", "lstUnMkPledgeStk", rows));
-            Assert.Matches(@"^\d+ 3P3 3C1 .*\|\d+ 3P3 3C2 [^|]*$", Rows("submodifyPledge", "lstsubmodifypledge", rows.Take(1).ToList()));
+            Assert.Matches(@"^\d+ 3P3 3C1 .*\|\d+ 3P3 3C2 [^|]*$", Rows("submodifyPledge", "lstsubmodifypledge", rows.GetRange(0, 1)));
         }
 
         [Fact]
-        public void BranchGroupIsAddedChangedAndDeleted()
+        public void BranchGroup()
         {
             Site.Sql(Branch + "delete from branchgroup where ctclbranchcode = '3BR'");
             Value("InsertBrGroup", "tcCtclBrCode", "3BR", "tcAdminGrpCode", "3G1", "tcAction", "A");
@@ -116,7 +113,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CtclIpIsListedForItsBranch()
+        public void CtclIp()
         {
             Site.Sql(Branch + "delete from ctclip where ipaddress = '10.3.0.1'");
             Value("SaveCTCLIPMast", "tcAction", "Add", "tcIpAddr", "10.3.0.1", "tcBranchCode", "3BR");
