@@ -37,7 +37,7 @@ namespace BLL
 
         public clsZipFile getRiskProfileDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(Profiles(), tcOutputFileName, "riskprofile.csv", "Profile,Before Level 1,Before Level 2,Before Level 3,After Level 1,After Level 2,After Level 3");
+            return WriteReportFile(Profiles(), tcOutputFileName, "riskprofile.csv", "Profile,B Haircut 1,B Haircut 2,B Haircut 3,A Haircut 1,A Haircut 2,A Haircut 3");
         }
     }
 }
