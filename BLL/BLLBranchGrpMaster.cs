@@ -12,7 +12,7 @@ namespace BLL
         public string DelBranchGrp(string tcCtclBrCode, string OptionName)
         {
             int rows = ExecuteNonQuery("delete from branchgroup where firmnumber = :firm and ctclbranchcode = :branch", Param(":firm", User?.FirmNumber), Param(":branch", tcCtclBrCode));
-            return bllCtclTerminalMaster.Outcome("Branch group " + tcCtclBrCode, 'D', rows);
+            return Outcome("Branch group " + tcCtclBrCode, 'D', rows);
         }
 
         /// <summary>Puts the CTCL branch in the admin group: a new row (add) or a change of its group (change).</summary>
@@ -24,7 +24,7 @@ namespace BLL
             int rows = ExecuteNonQuery(action == 'A' ? "insert into branchgroup values (:firm, :branch, :grp) on conflict do nothing"
                 : "update branchgroup set admingroupcode = :grp where firmnumber = :firm and ctclbranchcode = :branch",
                 Param(":firm", User?.FirmNumber), Param(":branch", tcCtclBrCode), Param(":grp", tcAdminGrpCode));
-            return bllCtclTerminalMaster.Outcome("Branch group " + tcCtclBrCode, action, rows);
+            return Outcome("Branch group " + tcCtclBrCode, action, rows);
         }
 
         /// <summary>The firm's branch groups, with the branch names; lcResult says how many.</summary>

@@ -18,7 +18,7 @@ namespace BLL
                 : action == 'E' ? "update ctclip set branchcode = :branch where firmnumber = :firm and ipaddress = :ip"
                 : "delete from ctclip where firmnumber = :firm and ipaddress = :ip";
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":branch", tcBranchCode), Param(":ip", tcIpAddr));
-            return bllCtclTerminalMaster.Outcome("CTCL IP " + tcIpAddr, action, rows);
+            return Outcome("CTCL IP " + tcIpAddr, action, rows);
         }
 
         public clsZipFile getCTCLIPMaster(string tcOptionName)

@@ -35,7 +35,7 @@ namespace BLL
             if (sql == null)
                 return "Unknown action " + UserAction;
             int rows = ExecuteNonQuery(sql, binds.ToArray());
-            return "Bank " + Oowncode + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome("Bank " + Oowncode, action, rows);
         }
 
         public clsZipFile getBankSearch(string lcSearchFilter)

@@ -279,6 +279,14 @@ namespace BLL
             return "AINS".IndexOf(first) >= 0 ? 'A' : "EMUC".IndexOf(first) >= 0 ? 'E' : first == 'D' ? 'D' : ' ';
         }
 
+        /// <summary>A save's message: what was added, changed or deleted (action 'A', 'E', 'D'), or, when no row was, why.</summary>
+        protected static string Outcome(string what, char action, int rows)
+        {
+            if (rows == 0)
+                return what + (action == 'A' ? " already exists" : " not found");
+            return what + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+        }
+
         public void Dispose()
         {
             User = null;

@@ -25,7 +25,7 @@ namespace BLL
                 : action == 'E' ? "update chequebook set tochequeno = :tono where firmnumber = :firm and bankcode = :bank and fromchequeno = :fromno"
                 : "delete from chequebook where firmnumber = :firm and bankcode = :bank and fromchequeno = :fromno";
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":bank", param.BankCode), Param(":fromno", param.FromChequeNo), Param(":tono", param.ToChequeNo));
-            return bllCtclTerminalMaster.Outcome("Cheque book", action, rows);
+            return Outcome("Cheque book", action, rows);
         }
 
         public clsZipFile GetbllChqBookLoad(int? RecordNum, bool AllRecords, out int count, out string[] RoleButton)

@@ -33,7 +33,7 @@ namespace BLL
                 return "Unknown action " + UserAction;
             string current = string.IsNullOrWhiteSpace(CTCLCurrDealerCode) ? CTCLDealerCode : CTCLCurrDealerCode;
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":dealer", CTCLDealerCode), Param(":grp", CTCLGroupCode), Param(":cur", current));
-            return "Dealer " + (action == 'A' ? CTCLDealerCode : current) + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome("Dealer " + (action == 'A' ? CTCLDealerCode : current), action, rows);
         }
     }
 }

@@ -12,14 +12,6 @@ namespace BLL
         {
         }
 
-        /// <summary>A save's message: what was added, changed or deleted, or why no row was.</summary>
-        internal static string Outcome(string what, char action, int rows)
-        {
-            if (rows == 0)
-                return what + (action == 'A' ? " already exists" : " not found");
-            return what + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
-        }
-
         DataTable Terminals()
         {
             return GetDataTable(Rows, Param(":firm", User?.FirmNumber));

@@ -39,7 +39,7 @@ namespace BLL
                 return what + ": unknown action " + useraction;
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":pan", vDebarredEntity.Pan), Param(":name", vDebarredEntity.EntityName),
                 Param(":ord", vDebarredEntity.OrderNo), Param(":odate", vDebarredEntity.OrderDate), Param(":until", vDebarredEntity.DebarredUntil));
-            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome(what, action, rows);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace BLL
                 return what + ": unknown action " + userAction;
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":kind", kind), Param(":code", dp.DpCode), Param(":name", dp.DpName),
                 Param(":dep", dp.Depository), Param(":dpid", dp.DpId), Param(":sebi", dp.SebiRegNo));
-            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome(what, action, rows);
         }
 
         clsZipFile Print(string kind, string search, string outputFileName, string defaultName)

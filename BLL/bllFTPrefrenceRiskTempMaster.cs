@@ -31,7 +31,7 @@ namespace BLL
             if (sql == null)
                 return "Unknown action " + UserAction;
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":code", vFTParam.TemplateCode), Param(":name", vFTParam.TemplateName), Param(":s", vFTParam.ConcateString ?? ""));
-            return "Template " + vFTParam.TemplateCode + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome("Template " + vFTParam.TemplateCode, action, rows);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace BLL
                 return "Unknown action " + UserAction;
             string what = "Holiday of " + HoliMarket + " on " + HoliDate.ToString("dd/MM/yyyy");
             int rows = ExecuteNonQuery(sql, Param(":market", HoliMarket), Param(":hdate", HoliDate.Date), Param(":descr", HoliDesc));
-            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome(what, action, rows);
         }
 
         public clsZipFile getHolidayDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName, string OptionName)

@@ -27,7 +27,7 @@ namespace BLL
                 return what + ": unknown action " + UserAction;
             int rows = ExecuteNonQuery(sql, Param(":isin", vGetProcISINMasterParam.Isin), Param(":name", vGetProcISINMasterParam.CompanyName),
                 Param(":type", vGetProcISINMasterParam.SecurityType), Param(":fv", vGetProcISINMasterParam.FaceValue));
-            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome(what, action, rows);
         }
 
         /// <summary>Print file of the ISINs selected: all (chkEntAcc 1), company names starting with a letter from ctxtAlphaSelFrom to ctxtAlphaSelTo (redAlpha 1),

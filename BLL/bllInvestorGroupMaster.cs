@@ -26,7 +26,7 @@ namespace BLL
                 return "Unknown action " + UserAction;
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":id", InvestorGroupID), Param(":name", InvestorGroupName), Param(":address", Address), Param(":city", City),
                 Param(":pin", Pincode), Param(":state", State), Param(":country", Country), Param(":tel", Telephone), Param(":fax", Fax), Param(":email", EmailID), Param(":pan", PanGir), Param(":mobile", Mobile));
-            return "Investor group " + InvestorGroupID + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome("Investor group " + InvestorGroupID, action, rows);
         }
 
         public clsZipFile getInvestorDosFile(string tcOutputFileName, int tnNoOfCopies, string tcCompnayName, string tcAction)

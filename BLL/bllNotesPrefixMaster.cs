@@ -46,7 +46,7 @@ namespace BLL
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber ?? ""), Param(":exch", exchange), Param(":book", booktype), Param(":grp", groupcode),
                 Param(":sett", settlement), Param(":bill", billprefix), Param(":cont", contprefix), Param(":deli", deliprefix));
             string what = "Notes prefix of " + string.Join("/", exchange, booktype, groupcode, settlement);
-            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome(what, action, rows);
         }
 
         public clsZipFile getNotesDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)

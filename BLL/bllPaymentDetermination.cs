@@ -35,7 +35,7 @@ namespace BLL
             if (sql == null)
                 return "Unknown action " + UserAction;
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":from", FromBranch), Param(":to", ToBranch), Param(":valid", ValidityDate.Date));
-            return "Branch " + FromBranch + " to " + ToBranch + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome("Branch " + FromBranch + " to " + ToBranch, action, rows);
         }
 
         /// <summary>Adds, changes (the bank) or deletes the branch or head-office code's bank.</summary>
@@ -48,7 +48,7 @@ namespace BLL
             if (sql == null)
                 return "Unknown action " + UserAction;
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":branch", BranchHOCode), Param(":bank", BankCode));
-            return "Payment determination of " + BranchHOCode + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome("Payment determination of " + BranchHOCode, action, rows);
         }
 
         public clsZipFile getBranchCodes()

@@ -19,7 +19,7 @@ namespace BLL
             int rows = ExecuteNonQuery(new[] { "insert into pledgeemaster (pledgeecode, pledgeename, dpid, boid) values (:code, :name, :dpid, :boid) on conflict do nothing",
                 "update pledgeemaster set pledgeename = :name, dpid = :dpid, boid = :boid where pledgeecode = :code", "delete from pledgeemaster where pledgeecode = :code" }[action],
                 Param(":code", vPledgeeParam.PledgeeCode), Param(":name", vPledgeeParam.PledgeeName), Param(":dpid", vPledgeeParam.DpId), Param(":boid", vPledgeeParam.BoId));
-            return "Pledgee " + vPledgeeParam.PledgeeCode + (rows == 0 ? (action == 0 ? " already exists" : " not found") : new[] { " added", " changed", " deleted" }[action]);
+            return Outcome("Pledgee " + vPledgeeParam.PledgeeCode, "AED"[action], rows);
         }
 
         public clsZipFile GetPledgeeMaster(int? RecordNum, bool AllRecords, string tcCalledFor, out int count, out string[] RoleButton)

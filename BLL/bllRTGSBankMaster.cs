@@ -27,7 +27,7 @@ namespace BLL
                 return "Unknown action " + UserAction;
             int rows = ExecuteNonQuery(sql, Param(":ifsc", IFSCCode), Param(":name", RTGSBankName), Param(":branch", Branch), Param(":city", City),
                 Param(":state", State), Param(":address", RTGSBankAddress), Param(":micr", MICRcode));
-            return "IFSC " + IFSCCode + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome("IFSC " + IFSCCode, action, rows);
         }
 
         public clsZipFile getBankSearch(string lcSearchFilter)

@@ -32,7 +32,7 @@ namespace BLL
                 : "delete from riskprofile where firmnumber = :firm and riskprofilecode = :code";
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":code", RiskProfileCode), Param(":b1", BHairCutlevel1), Param(":b2", BHairCutlevel2),
                 Param(":b3", BHairCutlevel3), Param(":a1", AHairCutlevel1), Param(":a2", AHairCutlevel2), Param(":a3", AHairCutlevel3));
-            return bllCtclTerminalMaster.Outcome("Risk profile " + RiskProfileCode, action, rows);
+            return Outcome("Risk profile " + RiskProfileCode, action, rows);
         }
 
         public clsZipFile getRiskProfileDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)

@@ -27,7 +27,7 @@ namespace BLL
                 return what + ": the last slip comes before the first";
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":dep", b.Depository), Param(":type", b.BookType), Param(":book", b.BookNo),
                 Param(":sfrom", b.SlipFrom), Param(":sto", b.SlipTo), Param(":client", b.ClientCode));
-            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome(what, action, rows);
         }
 
         /// <summary>Print file of the slip books of the depository (all when nchkentDepo is 1) and book type (all when nchkentSliptype is 1).

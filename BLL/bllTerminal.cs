@@ -44,7 +44,7 @@ namespace BLL
             if (sql == null)
                 return "Unknown action " + userAction;
             int rows = ExecuteNonQuery(sql, values);
-            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome(what, action, rows);
         }
 
         /// <summary>Saves a terminal; a change keeps the split and message it has when none is given.</summary>

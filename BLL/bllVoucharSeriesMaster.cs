@@ -22,7 +22,7 @@ namespace BLL
                 return what + ": unknown action " + UserAction;
             int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":bank", v.BankCode), Param(":type", v.VoucherType), Param(":prefix", v.Prefix),
                 Param(":sno", v.StartNo), Param(":eno", v.EndNo));
-            return what + (rows == 0 ? (action == 'A' ? " already exists" : " not found") : action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return Outcome(what, action, rows);
         }
 
         /// <summary>The clients holding an account at the bank.</summary>
