@@ -279,6 +279,12 @@ namespace BLL
             return "AINS".IndexOf(first) >= 0 ? 'A' : "EMUC".IndexOf(first) >= 0 ? 'E' : first == 'D' ? 'D' : ' ';
         }
 
+        /// <summary>The lines of a file the client uploaded into the download folder, each split at '|'; blank lines left out.</summary>
+        protected static List<string[]> ReadUpload(string fileName)
+        {
+            return File.ReadAllLines(getDownloadPath(SafeFileName(fileName, ""))).Where(line => line.Trim() != "").Select(line => line.Split('|')).ToList();
+        }
+
         /// <summary>A save's message: what was added, changed or deleted (action 'A', 'E', 'D'), or, when no row was, why.</summary>
         protected static string Outcome(string what, char action, int rows)
         {

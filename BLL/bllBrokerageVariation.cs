@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using Model;
 
@@ -26,14 +25,14 @@ namespace BLL
         /// replacing the client's code of that type for the product; a line whose code is not a charge code of the type is skipped.</summary>
         string SaveVariations(string fileName, string chargeType)
         {
-            string[][] lines = File.ReadAllLines(getDownloadPath(SafeFileName(fileName, ""))).Where(line => line.Trim() != "").Select(line => line.Split('|')).ToArray();
+            var lines = ReadUpload(fileName);
             int saved = 0;
             foreach (string[] field in lines)
                 saved += ExecuteNonQuery("insert into brokeragevariation select :firm, :client, :product, chargetype, chargecode, :from from chargemaster where chargecode = :code and chargetype = :type " +
                     "on conflict (firmnumber, clientcode, productcode, chargetype) do update set chargecode = excluded.chargecode, fromdate = excluded.fromdate",
                     Param(":firm", User?.FirmNumber), Param(":client", field[0].Trim()), Param(":product", int.Parse(field[1])), Param(":code", field[2].Trim()), Param(":type", chargeType),
                     Param(":from", field.Length > 3 ? DateTime.ParseExact(field[3].Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture) : DateTime.Today));
-            return string.Format("{0} of {1} variation(s) saved", saved, lines.Length);
+            return string.Format("{0} of {1} variation(s) saved", saved, lines.Count);
         }
 
         public clsZipFile getBrokCode()

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using Model;
 
@@ -17,7 +16,7 @@ namespace BLL
         public string InsertUpCorierDispatch(string CourierFile)
         {
             int saved = 0;
-            foreach (string[] field in File.ReadAllLines(getDownloadPath(SafeFileName(CourierFile, ""))).Where(line => line.Trim() != "").Select(line => line.Split('|')))
+            foreach (string[] field in ReadUpload(CourierFile))
                 saved += ExecuteNonQuery("insert into courierdispatch values (:firm, :courier, :pod, :dt, :client) on conflict (firmnumber, couriercode, podnumber) do update set dispatchdate = :dt, clientcode = :client",
                     Param(":firm", User?.FirmNumber), Param(":courier", field[0].Trim()), Param(":pod", field[1].Trim()),
                     Param(":dt", DateTime.ParseExact(field[2].Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture)), Param(":client", field.Length > 3 ? field[3].Trim() : null));

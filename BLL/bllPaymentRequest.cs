@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Model;
 
@@ -14,11 +13,6 @@ namespace BLL
     {
         public bllPaymentRequest(modUser user) : base(user)
         {
-        }
-
-        static List<string[]> ReadUpload(string fileName)
-        {
-            return File.ReadAllLines(getDownloadPath(fileName)).Where(line => line.Trim() != "").Select(line => line.Split('|')).ToList();
         }
 
         /// <summary>Saves the uploaded requests: a pending request of the same client and product is changed, any other is added.</summary>

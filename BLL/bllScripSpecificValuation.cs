@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using Model;
 
@@ -15,8 +14,7 @@ namespace BLL
         /// <summary>Saves the valuations of the uploaded file that fileName names, one a line: client code|scrip code|valuation percentage.</summary>
         public string ImportScripFile(string fileName)
         {
-            return Saveclientscripval(File.ReadAllLines(getDownloadPath(SafeFileName(fileName, ""))).Where(line => line.Trim() != "").Select(line => line.Split('|'))
-                .Select(field => new ScripValuationGrid { ClientCode = field[0].Trim(), ScripCode = field[1].Trim(), Valuation = decimal.Parse(field[2], CultureInfo.InvariantCulture) }).ToList());
+            return Saveclientscripval(ReadUpload(fileName).Select(field => new ScripValuationGrid { ClientCode = field[0].Trim(), ScripCode = field[1].Trim(), Valuation = decimal.Parse(field[2], CultureInfo.InvariantCulture) }).ToList());
         }
 
         /// <summary>Saves each client's valuation of a scrip, changing one already saved.</summary>
