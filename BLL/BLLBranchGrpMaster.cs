@@ -18,13 +18,9 @@ namespace BLL
         /// <summary>Puts the CTCL branch in the admin group: a new row (add) or a change of its group (change).</summary>
         public string InsertBrGroup(string tcCtclBrCode, string tcAdminGrpCode, string OptionName, string tcAction)
         {
-            char action = UserActionOf(tcAction);
-            if (action != 'A' && action != 'E')
-                return "Unknown action " + tcAction;
-            int rows = ExecuteNonQuery(action == 'A' ? "insert into branchgroup values (:firm, :branch, :grp) on conflict do nothing"
-                : "update branchgroup set admingroupcode = :grp where firmnumber = :firm and ctclbranchcode = :branch",
+            return SaveByAction("Branch group " + tcCtclBrCode, tcAction, "insert into branchgroup values (:firm, :branch, :grp) on conflict do nothing",
+                "update branchgroup set admingroupcode = :grp where firmnumber = :firm and ctclbranchcode = :branch", null,
                 Param(":firm", User?.FirmNumber), Param(":branch", tcCtclBrCode), Param(":grp", tcAdminGrpCode));
-            return Outcome("Branch group " + tcCtclBrCode, action, rows);
         }
 
         /// <summary>The firm's branch groups, with the branch names; lcResult says how many.</summary>

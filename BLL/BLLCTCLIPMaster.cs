@@ -11,14 +11,10 @@ namespace BLL
         /// <summary>Adds the IP for the branch, moves it to the branch (change) or deletes it, by tcAction.</summary>
         public string SaveCTCLIPMast(string tcOptionName, string tcAction, string tcIpAddr, string tcBranchCode)
         {
-            char action = UserActionOf(tcAction);
-            if (action == ' ')
-                return "Unknown action " + tcAction;
-            string sql = action == 'A' ? "insert into ctclip values (:firm, :branch, :ip) on conflict do nothing"
-                : action == 'E' ? "update ctclip set branchcode = :branch where firmnumber = :firm and ipaddress = :ip"
-                : "delete from ctclip where firmnumber = :firm and ipaddress = :ip";
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":branch", tcBranchCode), Param(":ip", tcIpAddr));
-            return Outcome("CTCL IP " + tcIpAddr, action, rows);
+            return SaveByAction("CTCL IP " + tcIpAddr, tcAction, "insert into ctclip values (:firm, :branch, :ip) on conflict do nothing",
+                "update ctclip set branchcode = :branch where firmnumber = :firm and ipaddress = :ip",
+                "delete from ctclip where firmnumber = :firm and ipaddress = :ip",
+                Param(":firm", User?.FirmNumber), Param(":branch", tcBranchCode), Param(":ip", tcIpAddr));
         }
 
         public clsZipFile getCTCLIPMaster(string tcOptionName)

@@ -28,14 +28,10 @@ namespace BLL
             string[] names = Columns.Split(',');
             var binds = new List<OracleParameter> { Param(":firm", User?.FirmNumber), Param(":code", Oowncode) };
             binds.AddRange(values.Select((value, i) => Param(":p" + i, value)));
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into bankmaster (firmnumber, bankcode, " + Columns + ") values (:firm, :code, " + string.Join(", ", names.Select((n, i) => ":p" + i)) + ") on conflict do nothing"
-                : action == 'E' ? "update bankmaster set " + string.Join(", ", names.Select((n, i) => n + " = :p" + i)) + " where firmnumber = :firm and bankcode = :code"
-                : action == 'D' ? "delete from bankmaster where firmnumber = :firm and bankcode = :code" : null;
-            if (sql == null)
-                return "Unknown action " + UserAction;
-            int rows = ExecuteNonQuery(sql, binds.ToArray());
-            return Outcome("Bank " + Oowncode, action, rows);
+            return SaveByAction("Bank " + Oowncode, UserAction,
+                "insert into bankmaster (firmnumber, bankcode, " + Columns + ") values (:firm, :code, " + string.Join(", ", names.Select((n, i) => ":p" + i)) + ") on conflict do nothing",
+                "update bankmaster set " + string.Join(", ", names.Select((n, i) => n + " = :p" + i)) + " where firmnumber = :firm and bankcode = :code",
+                "delete from bankmaster where firmnumber = :firm and bankcode = :code", binds.ToArray());
         }
 
         public clsZipFile getBankSearch(string lcSearchFilter)

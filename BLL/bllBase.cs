@@ -293,6 +293,14 @@ namespace BLL
             return what + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
+        /// <summary>Runs the add, change or delete statement that the UserAction asks for, with the values; its message, as Outcome gives it.</summary>
+        protected string SaveByAction(string what, string userAction, string add, string change, string delete, params OracleParameter[] values)
+        {
+            char action = UserActionOf(userAction);
+            string sql = action == 'A' ? add : action == 'E' ? change : action == 'D' ? delete : null;
+            return sql == null ? what + ": unknown action " + userAction : Outcome(what, action, ExecuteNonQuery(sql, values));
+        }
+
         public void Dispose()
         {
             User = null;

@@ -18,14 +18,10 @@ namespace BLL
         /// <summary>Saves the book a bank's cheques from FromChequeNo to ToChequeNo make, by UserAction.</summary>
         public string GetChqBookDetails(GetChequeBookMaster param, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            if (action == ' ')
-                return "Unknown action " + UserAction;
-            string sql = action == 'A' ? "insert into chequebook values (:firm, :bank, :fromno, :tono) on conflict do nothing"
-                : action == 'E' ? "update chequebook set tochequeno = :tono where firmnumber = :firm and bankcode = :bank and fromchequeno = :fromno"
-                : "delete from chequebook where firmnumber = :firm and bankcode = :bank and fromchequeno = :fromno";
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":bank", param.BankCode), Param(":fromno", param.FromChequeNo), Param(":tono", param.ToChequeNo));
-            return Outcome("Cheque book", action, rows);
+            return SaveByAction("Cheque book", UserAction, "insert into chequebook values (:firm, :bank, :fromno, :tono) on conflict do nothing",
+                "update chequebook set tochequeno = :tono where firmnumber = :firm and bankcode = :bank and fromchequeno = :fromno",
+                "delete from chequebook where firmnumber = :firm and bankcode = :bank and fromchequeno = :fromno",
+                Param(":firm", User?.FirmNumber), Param(":bank", param.BankCode), Param(":fromno", param.FromChequeNo), Param(":tono", param.ToChequeNo));
         }
 
         public clsZipFile GetbllChqBookLoad(int? RecordNum, bool AllRecords, out int count, out string[] RoleButton)

@@ -25,15 +25,12 @@ namespace BLL
         /// <summary>Adds the dealer to the group; a change moves the row of the current dealer code to the group and dealer code given; a delete removes the current (else the given) dealer.</summary>
         public string SetCorporateCTCLDealer(string CTCLGroupCode, string CTCLDealerCode, string CTCLCurrDealerCode, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into corporatectcldealer values (:firm, :dealer, :grp) on conflict do nothing"
-                : action == 'E' ? "update corporatectcldealer set groupcode = :grp, dealercode = :dealer where firmnumber = :firm and dealercode = :cur"
-                : action == 'D' ? "delete from corporatectcldealer where firmnumber = :firm and dealercode = :cur" : null;
-            if (sql == null)
-                return "Unknown action " + UserAction;
             string current = string.IsNullOrWhiteSpace(CTCLCurrDealerCode) ? CTCLDealerCode : CTCLCurrDealerCode;
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":dealer", CTCLDealerCode), Param(":grp", CTCLGroupCode), Param(":cur", current));
-            return Outcome("Dealer " + (action == 'A' ? CTCLDealerCode : current), action, rows);
+            return SaveByAction("Dealer " + (UserActionOf(UserAction) == 'A' ? CTCLDealerCode : current), UserAction,
+                "insert into corporatectcldealer values (:firm, :dealer, :grp) on conflict do nothing",
+                "update corporatectcldealer set groupcode = :grp, dealercode = :dealer where firmnumber = :firm and dealercode = :cur",
+                "delete from corporatectcldealer where firmnumber = :firm and dealercode = :cur",
+                Param(":firm", User?.FirmNumber), Param(":dealer", CTCLDealerCode), Param(":grp", CTCLGroupCode), Param(":cur", current));
         }
     }
 }

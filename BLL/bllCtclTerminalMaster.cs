@@ -27,15 +27,11 @@ namespace BLL
 
         public string GetCTCLTerminalOprbll(GetCtclTerminalMaster vCTCLParam, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            if (action == ' ')
-                return "Unknown action " + UserAction;
-            string sql = action == 'A' ? "insert into ctclterminal values (:firm, :exch, :term, :tid, :client, :dealer) on conflict do nothing"
-                : action == 'E' ? "update ctclterminal set terminalid = :tid, clientcode = :client, dealercode = :dealer where firmnumber = :firm and exchangecode = :exch and terminal = :term"
-                : "delete from ctclterminal where firmnumber = :firm and exchangecode = :exch and terminal = :term";
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":exch", vCTCLParam.ExchangeCode), Param(":term", vCTCLParam.Terminal),
+            return SaveByAction("CTCL terminal", UserAction, "insert into ctclterminal values (:firm, :exch, :term, :tid, :client, :dealer) on conflict do nothing",
+                "update ctclterminal set terminalid = :tid, clientcode = :client, dealercode = :dealer where firmnumber = :firm and exchangecode = :exch and terminal = :term",
+                "delete from ctclterminal where firmnumber = :firm and exchangecode = :exch and terminal = :term",
+                Param(":firm", User?.FirmNumber), Param(":exch", vCTCLParam.ExchangeCode), Param(":term", vCTCLParam.Terminal),
                 Param(":tid", vCTCLParam.TerminalId), Param(":client", vCTCLParam.ClientCode), Param(":dealer", vCTCLParam.DealerCode));
-            return Outcome("CTCL terminal", action, rows);
         }
 
         public clsZipFile GetbllCtclTerminalLoad(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)

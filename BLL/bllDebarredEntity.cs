@@ -30,16 +30,12 @@ namespace BLL
 
         public string UpdateDebarredEntity(DebarredEntityParam vDebarredEntity, string useraction)
         {
-            char action = UserActionOf(useraction);
-            string sql = action == 'A' ? "insert into debarredentity (firmnumber, pan, entityname, orderno, orderdate, debarreduntil) values (:firm, :pan, :name, :ord, :odate, :until) on conflict do nothing"
-                : action == 'E' ? "update debarredentity set entityname = :name, orderno = :ord, orderdate = :odate, debarreduntil = :until where firmnumber = :firm and pan = :pan"
-                : action == 'D' ? "delete from debarredentity where firmnumber = :firm and pan = :pan" : null;
-            string what = "Debarred entity " + vDebarredEntity.Pan;
-            if (sql == null)
-                return what + ": unknown action " + useraction;
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":pan", vDebarredEntity.Pan), Param(":name", vDebarredEntity.EntityName),
+            return SaveByAction("Debarred entity " + vDebarredEntity.Pan, useraction,
+                "insert into debarredentity (firmnumber, pan, entityname, orderno, orderdate, debarreduntil) values (:firm, :pan, :name, :ord, :odate, :until) on conflict do nothing",
+                "update debarredentity set entityname = :name, orderno = :ord, orderdate = :odate, debarreduntil = :until where firmnumber = :firm and pan = :pan",
+                "delete from debarredentity where firmnumber = :firm and pan = :pan",
+                Param(":firm", User?.FirmNumber), Param(":pan", vDebarredEntity.Pan), Param(":name", vDebarredEntity.EntityName),
                 Param(":ord", vDebarredEntity.OrderNo), Param(":odate", vDebarredEntity.OrderDate), Param(":until", vDebarredEntity.DebarredUntil));
-            return Outcome(what, action, rows);
         }
     }
 }

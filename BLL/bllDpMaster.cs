@@ -28,16 +28,12 @@ namespace BLL
 
         string Save(string kind, DpMasterParam dp, string userAction)
         {
-            char action = UserActionOf(userAction);
-            string sql = action == 'A' ? "insert into dpmaster (firmnumber, kind, dpcode, dpname, depository, dpid, sebiregno) values (:firm, :kind, :code, :name, :dep, :dpid, :sebi) on conflict do nothing"
-                : action == 'E' ? "update dpmaster set dpname = :name, depository = :dep, dpid = :dpid, sebiregno = :sebi where firmnumber = :firm and kind = :kind and dpcode = :code"
-                : action == 'D' ? "delete from dpmaster where firmnumber = :firm and kind = :kind and dpcode = :code" : null;
-            string what = (kind == "B" ? "Broker " : "DP ") + dp.DpCode;
-            if (sql == null)
-                return what + ": unknown action " + userAction;
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":kind", kind), Param(":code", dp.DpCode), Param(":name", dp.DpName),
+            return SaveByAction((kind == "B" ? "Broker " : "DP ") + dp.DpCode, userAction,
+                "insert into dpmaster (firmnumber, kind, dpcode, dpname, depository, dpid, sebiregno) values (:firm, :kind, :code, :name, :dep, :dpid, :sebi) on conflict do nothing",
+                "update dpmaster set dpname = :name, depository = :dep, dpid = :dpid, sebiregno = :sebi where firmnumber = :firm and kind = :kind and dpcode = :code",
+                "delete from dpmaster where firmnumber = :firm and kind = :kind and dpcode = :code",
+                Param(":firm", User?.FirmNumber), Param(":kind", kind), Param(":code", dp.DpCode), Param(":name", dp.DpName),
                 Param(":dep", dp.Depository), Param(":dpid", dp.DpId), Param(":sebi", dp.SebiRegNo));
-            return Outcome(what, action, rows);
         }
 
         clsZipFile Print(string kind, string search, string outputFileName, string defaultName)

@@ -24,14 +24,10 @@ namespace BLL
 
         public string SetFTPrefrenceRiskTempMaster(ModFTPrefRiskTemplate vFTParam, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into ftprefrisktemplate values (:firm, :code, :name, :s) on conflict do nothing"
-                : action == 'E' ? "update ftprefrisktemplate set templatename = :name, concatestring = :s where firmnumber = :firm and templatecode = :code"
-                : action == 'D' ? "delete from ftprefrisktemplate where firmnumber = :firm and templatecode = :code" : null;
-            if (sql == null)
-                return "Unknown action " + UserAction;
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":code", vFTParam.TemplateCode), Param(":name", vFTParam.TemplateName), Param(":s", vFTParam.ConcateString ?? ""));
-            return Outcome("Template " + vFTParam.TemplateCode, action, rows);
+            return SaveByAction("Template " + vFTParam.TemplateCode, UserAction, "insert into ftprefrisktemplate values (:firm, :code, :name, :s) on conflict do nothing",
+                "update ftprefrisktemplate set templatename = :name, concatestring = :s where firmnumber = :firm and templatecode = :code",
+                "delete from ftprefrisktemplate where firmnumber = :firm and templatecode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", vFTParam.TemplateCode), Param(":name", vFTParam.TemplateName), Param(":s", vFTParam.ConcateString ?? ""));
         }
     }
 }

@@ -26,15 +26,11 @@ namespace BLL
         /// <summary>Adds, changes (the description) or deletes the market's holiday on the date; a date the market already has is not added again.</summary>
         public string SetHoliday(DateTime HoliDate, string HoliDesc, string HoliMarket, string UserAction, string OptionName)
         {
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into holidaymaster values (:market, :hdate, :descr) on conflict do nothing"
-                : action == 'E' ? "update holidaymaster set description = :descr where exchangecode = :market and holidaydate = :hdate"
-                : action == 'D' ? "delete from holidaymaster where exchangecode = :market and holidaydate = :hdate" : null;
-            if (sql == null)
-                return "Unknown action " + UserAction;
-            string what = "Holiday of " + HoliMarket + " on " + HoliDate.ToString("dd/MM/yyyy");
-            int rows = ExecuteNonQuery(sql, Param(":market", HoliMarket), Param(":hdate", HoliDate.Date), Param(":descr", HoliDesc));
-            return Outcome(what, action, rows);
+            return SaveByAction("Holiday of " + HoliMarket + " on " + HoliDate.ToString("dd/MM/yyyy"), UserAction,
+                "insert into holidaymaster values (:market, :hdate, :descr) on conflict do nothing",
+                "update holidaymaster set description = :descr where exchangecode = :market and holidaydate = :hdate",
+                "delete from holidaymaster where exchangecode = :market and holidaydate = :hdate",
+                Param(":market", HoliMarket), Param(":hdate", HoliDate.Date), Param(":descr", HoliDesc));
         }
 
         public clsZipFile getHolidayDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName, string OptionName)

@@ -18,16 +18,12 @@ namespace BLL
 
         public string ExProcISINMast(ISINMasterParam vGetProcISINMasterParam, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into isinmaster (isin, companyname, securitytype, facevalue) values (:isin, :name, :type, :fv) on conflict do nothing"
-                : action == 'E' ? "update isinmaster set companyname = :name, securitytype = :type, facevalue = :fv where isin = :isin"
-                : action == 'D' ? "delete from isinmaster where isin = :isin" : null;
-            string what = "ISIN " + vGetProcISINMasterParam.Isin;
-            if (sql == null)
-                return what + ": unknown action " + UserAction;
-            int rows = ExecuteNonQuery(sql, Param(":isin", vGetProcISINMasterParam.Isin), Param(":name", vGetProcISINMasterParam.CompanyName),
+            return SaveByAction("ISIN " + vGetProcISINMasterParam.Isin, UserAction,
+                "insert into isinmaster (isin, companyname, securitytype, facevalue) values (:isin, :name, :type, :fv) on conflict do nothing",
+                "update isinmaster set companyname = :name, securitytype = :type, facevalue = :fv where isin = :isin",
+                "delete from isinmaster where isin = :isin",
+                Param(":isin", vGetProcISINMasterParam.Isin), Param(":name", vGetProcISINMasterParam.CompanyName),
                 Param(":type", vGetProcISINMasterParam.SecurityType), Param(":fv", vGetProcISINMasterParam.FaceValue));
-            return Outcome(what, action, rows);
         }
 
         /// <summary>Print file of the ISINs selected: all (chkEntAcc 1), company names starting with a letter from ctxtAlphaSelFrom to ctxtAlphaSelTo (redAlpha 1),

@@ -18,15 +18,12 @@ namespace BLL
 
         public string SetInvestorGroup(string InvestorGroupID, string InvestorGroupName, string Address, string City, int Pincode, string State, string Country, string Telephone, string Fax, string EmailID, string PanGir, string Mobile, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into investorgroup values (:firm, :id, :name, :address, :city, :pin, :state, :country, :tel, :fax, :email, :pan, :mobile) on conflict do nothing"
-                : action == 'E' ? "update investorgroup set groupname = :name, address = :address, city = :city, pincode = :pin, state = :state, country = :country, telephone = :tel, fax = :fax, email = :email, pan = :pan, mobile = :mobile where firmnumber = :firm and groupid = :id"
-                : action == 'D' ? "delete from investorgroup where firmnumber = :firm and groupid = :id" : null;
-            if (sql == null)
-                return "Unknown action " + UserAction;
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":id", InvestorGroupID), Param(":name", InvestorGroupName), Param(":address", Address), Param(":city", City),
+            return SaveByAction("Investor group " + InvestorGroupID, UserAction,
+                "insert into investorgroup values (:firm, :id, :name, :address, :city, :pin, :state, :country, :tel, :fax, :email, :pan, :mobile) on conflict do nothing",
+                "update investorgroup set groupname = :name, address = :address, city = :city, pincode = :pin, state = :state, country = :country, telephone = :tel, fax = :fax, email = :email, pan = :pan, mobile = :mobile where firmnumber = :firm and groupid = :id",
+                "delete from investorgroup where firmnumber = :firm and groupid = :id",
+                Param(":firm", User?.FirmNumber), Param(":id", InvestorGroupID), Param(":name", InvestorGroupName), Param(":address", Address), Param(":city", City),
                 Param(":pin", Pincode), Param(":state", State), Param(":country", Country), Param(":tel", Telephone), Param(":fax", Fax), Param(":email", EmailID), Param(":pan", PanGir), Param(":mobile", Mobile));
-            return Outcome("Investor group " + InvestorGroupID, action, rows);
         }
 
         public clsZipFile getInvestorDosFile(string tcOutputFileName, int tnNoOfCopies, string tcCompnayName, string tcAction)

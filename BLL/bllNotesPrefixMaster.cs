@@ -36,17 +36,13 @@ namespace BLL
 
         public string SetNotesPrefix(string exchange, string booktype, string groupcode, int settlement, string billprefix, string contprefix, string deliprefix, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into notesprefixmaster values (:firm, :exch, :book, :grp, :sett, :bill, :cont, :deli) on conflict do nothing"
-                : action == 'E' ? @"update notesprefixmaster set billprefix = :bill, contractprefix = :cont, deliveryprefix = :deli
- where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and groupcode = :grp and settlementno = :sett"
-                : action == 'D' ? "delete from notesprefixmaster where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and groupcode = :grp and settlementno = :sett" : null;
-            if (sql == null)
-                return "Unknown action " + UserAction;
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber ?? ""), Param(":exch", exchange), Param(":book", booktype), Param(":grp", groupcode),
+            return SaveByAction("Notes prefix of " + string.Join("/", exchange, booktype, groupcode, settlement), UserAction,
+                "insert into notesprefixmaster values (:firm, :exch, :book, :grp, :sett, :bill, :cont, :deli) on conflict do nothing",
+                @"update notesprefixmaster set billprefix = :bill, contractprefix = :cont, deliveryprefix = :deli
+ where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and groupcode = :grp and settlementno = :sett",
+                "delete from notesprefixmaster where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and groupcode = :grp and settlementno = :sett",
+                Param(":firm", User?.FirmNumber ?? ""), Param(":exch", exchange), Param(":book", booktype), Param(":grp", groupcode),
                 Param(":sett", settlement), Param(":bill", billprefix), Param(":cont", contprefix), Param(":deli", deliprefix));
-            string what = "Notes prefix of " + string.Join("/", exchange, booktype, groupcode, settlement);
-            return Outcome(what, action, rows);
         }
 
         public clsZipFile getNotesDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)

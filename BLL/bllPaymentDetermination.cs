@@ -28,27 +28,19 @@ namespace BLL
         /// <summary>Adds, changes (the validity date) or deletes the from-branch and to-branch pair.</summary>
         public string SetExceptionalDealerBranch(string FromBranch, string ToBranch, DateTime ValidityDate, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into exceptionaldealerbranch values (:firm, :from, :to, :valid) on conflict do nothing"
-                : action == 'E' ? "update exceptionaldealerbranch set validitydate = :valid where firmnumber = :firm and frombranch = :from and tobranch = :to"
-                : action == 'D' ? "delete from exceptionaldealerbranch where firmnumber = :firm and frombranch = :from and tobranch = :to" : null;
-            if (sql == null)
-                return "Unknown action " + UserAction;
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":from", FromBranch), Param(":to", ToBranch), Param(":valid", ValidityDate.Date));
-            return Outcome("Branch " + FromBranch + " to " + ToBranch, action, rows);
+            return SaveByAction("Branch " + FromBranch + " to " + ToBranch, UserAction, "insert into exceptionaldealerbranch values (:firm, :from, :to, :valid) on conflict do nothing",
+                "update exceptionaldealerbranch set validitydate = :valid where firmnumber = :firm and frombranch = :from and tobranch = :to",
+                "delete from exceptionaldealerbranch where firmnumber = :firm and frombranch = :from and tobranch = :to",
+                Param(":firm", User?.FirmNumber), Param(":from", FromBranch), Param(":to", ToBranch), Param(":valid", ValidityDate.Date));
         }
 
         /// <summary>Adds, changes (the bank) or deletes the branch or head-office code's bank.</summary>
         public string SetPaymentDetermiantion(string BranchHOCode, string BankCode, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into paymentdetermination values (:firm, :branch, :bank) on conflict do nothing"
-                : action == 'E' ? "update paymentdetermination set bankcode = :bank where firmnumber = :firm and branchcode = :branch"
-                : action == 'D' ? "delete from paymentdetermination where firmnumber = :firm and branchcode = :branch" : null;
-            if (sql == null)
-                return "Unknown action " + UserAction;
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":branch", BranchHOCode), Param(":bank", BankCode));
-            return Outcome("Payment determination of " + BranchHOCode, action, rows);
+            return SaveByAction("Payment determination of " + BranchHOCode, UserAction, "insert into paymentdetermination values (:firm, :branch, :bank) on conflict do nothing",
+                "update paymentdetermination set bankcode = :bank where firmnumber = :firm and branchcode = :branch",
+                "delete from paymentdetermination where firmnumber = :firm and branchcode = :branch",
+                Param(":firm", User?.FirmNumber), Param(":branch", BranchHOCode), Param(":bank", BankCode));
         }
 
         public clsZipFile getBranchCodes()

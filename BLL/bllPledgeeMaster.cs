@@ -13,13 +13,9 @@ namespace BLL
         /// <summary>Adds, changes or deletes (by UserAction) the pledgee.</summary>
         public string GetPledgeeDetails(SCGetPledgeeMaster vPledgeeParam, string UserAction)
         {
-            int action = "AED".IndexOf(UserActionOf(UserAction));
-            if (action < 0)
-                return "Unknown action " + UserAction;
-            int rows = ExecuteNonQuery(new[] { "insert into pledgeemaster (pledgeecode, pledgeename, dpid, boid) values (:code, :name, :dpid, :boid) on conflict do nothing",
-                "update pledgeemaster set pledgeename = :name, dpid = :dpid, boid = :boid where pledgeecode = :code", "delete from pledgeemaster where pledgeecode = :code" }[action],
+            return SaveByAction("Pledgee " + vPledgeeParam.PledgeeCode, UserAction, "insert into pledgeemaster (pledgeecode, pledgeename, dpid, boid) values (:code, :name, :dpid, :boid) on conflict do nothing",
+                "update pledgeemaster set pledgeename = :name, dpid = :dpid, boid = :boid where pledgeecode = :code", "delete from pledgeemaster where pledgeecode = :code",
                 Param(":code", vPledgeeParam.PledgeeCode), Param(":name", vPledgeeParam.PledgeeName), Param(":dpid", vPledgeeParam.DpId), Param(":boid", vPledgeeParam.BoId));
-            return Outcome("Pledgee " + vPledgeeParam.PledgeeCode, "AED"[action], rows);
         }
 
         public clsZipFile GetPledgeeMaster(int? RecordNum, bool AllRecords, string tcCalledFor, out int count, out string[] RoleButton)

@@ -19,15 +19,11 @@ namespace BLL
         /// <summary>Adds, changes or deletes the bank branch the IFSC code names.</summary>
         public string SetRTGSBankMaster(string RTGSBankName, string IFSCCode, string Branch, string City, string State, string RTGSBankAddress, string MICRcode, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into rtgsbankmaster values (:ifsc, :name, :branch, :city, :state, :address, :micr) on conflict do nothing"
-                : action == 'E' ? "update rtgsbankmaster set bankname = :name, branch = :branch, city = :city, state = :state, address = :address, micrcode = :micr where ifsccode = :ifsc"
-                : action == 'D' ? "delete from rtgsbankmaster where ifsccode = :ifsc" : null;
-            if (sql == null)
-                return "Unknown action " + UserAction;
-            int rows = ExecuteNonQuery(sql, Param(":ifsc", IFSCCode), Param(":name", RTGSBankName), Param(":branch", Branch), Param(":city", City),
+            return SaveByAction("IFSC " + IFSCCode, UserAction, "insert into rtgsbankmaster values (:ifsc, :name, :branch, :city, :state, :address, :micr) on conflict do nothing",
+                "update rtgsbankmaster set bankname = :name, branch = :branch, city = :city, state = :state, address = :address, micrcode = :micr where ifsccode = :ifsc",
+                "delete from rtgsbankmaster where ifsccode = :ifsc",
+                Param(":ifsc", IFSCCode), Param(":name", RTGSBankName), Param(":branch", Branch), Param(":city", City),
                 Param(":state", State), Param(":address", RTGSBankAddress), Param(":micr", MICRcode));
-            return Outcome("IFSC " + IFSCCode, action, rows);
         }
 
         public clsZipFile getBankSearch(string lcSearchFilter)

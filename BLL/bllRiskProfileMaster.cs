@@ -24,15 +24,11 @@ namespace BLL
         /// <summary>Saves a profile's haircut levels (B and A, three each) by UserAction.</summary>
         public string SetRiskProfile(int RiskProfileCode, double BHairCutlevel1, double BHairCutlevel2, double BHairCutlevel3, double AHairCutlevel1, double AHairCutlevel2, double AHairCutlevel3, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            if (action == ' ')
-                return "Unknown action " + UserAction;
-            string sql = action == 'A' ? "insert into riskprofile values (:firm, :code, :b1, :b2, :b3, :a1, :a2, :a3) on conflict do nothing"
-                : action == 'E' ? "update riskprofile set bhaircutlevel1 = :b1, bhaircutlevel2 = :b2, bhaircutlevel3 = :b3, ahaircutlevel1 = :a1, ahaircutlevel2 = :a2, ahaircutlevel3 = :a3 where firmnumber = :firm and riskprofilecode = :code"
-                : "delete from riskprofile where firmnumber = :firm and riskprofilecode = :code";
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":code", RiskProfileCode), Param(":b1", BHairCutlevel1), Param(":b2", BHairCutlevel2),
+            return SaveByAction("Risk profile " + RiskProfileCode, UserAction, "insert into riskprofile values (:firm, :code, :b1, :b2, :b3, :a1, :a2, :a3) on conflict do nothing",
+                "update riskprofile set bhaircutlevel1 = :b1, bhaircutlevel2 = :b2, bhaircutlevel3 = :b3, ahaircutlevel1 = :a1, ahaircutlevel2 = :a2, ahaircutlevel3 = :a3 where firmnumber = :firm and riskprofilecode = :code",
+                "delete from riskprofile where firmnumber = :firm and riskprofilecode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", RiskProfileCode), Param(":b1", BHairCutlevel1), Param(":b2", BHairCutlevel2),
                 Param(":b3", BHairCutlevel3), Param(":a1", AHairCutlevel1), Param(":a2", AHairCutlevel2), Param(":a3", AHairCutlevel3));
-            return Outcome("Risk profile " + RiskProfileCode, action, rows);
         }
 
         public clsZipFile getRiskProfileDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)

@@ -17,17 +17,15 @@ namespace BLL
         {
             slipbookdetailsParam b = vGetProcSlipBookExeParm;
             char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into slipbookmaster (firmnumber, depository, booktype, bookno, slipfrom, slipto, clientcode) values (:firm, :dep, :type, :book, :sfrom, :sto, :client) on conflict do nothing"
-                : action == 'E' ? "update slipbookmaster set booktype = :type, slipfrom = :sfrom, slipto = :sto, clientcode = :client where firmnumber = :firm and depository = :dep and bookno = :book"
-                : action == 'D' ? "delete from slipbookmaster where firmnumber = :firm and depository = :dep and bookno = :book" : null;
             string what = "Slip book " + b.Depository + " " + b.BookNo;
-            if (sql == null)
-                return what + ": unknown action " + UserAction;
-            if (action != 'D' && b.SlipTo < b.SlipFrom)
+            if ((action == 'A' || action == 'E') && b.SlipTo < b.SlipFrom)
                 return what + ": the last slip comes before the first";
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":dep", b.Depository), Param(":type", b.BookType), Param(":book", b.BookNo),
+            return SaveByAction(what, UserAction,
+                "insert into slipbookmaster (firmnumber, depository, booktype, bookno, slipfrom, slipto, clientcode) values (:firm, :dep, :type, :book, :sfrom, :sto, :client) on conflict do nothing",
+                "update slipbookmaster set booktype = :type, slipfrom = :sfrom, slipto = :sto, clientcode = :client where firmnumber = :firm and depository = :dep and bookno = :book",
+                "delete from slipbookmaster where firmnumber = :firm and depository = :dep and bookno = :book",
+                Param(":firm", User?.FirmNumber), Param(":dep", b.Depository), Param(":type", b.BookType), Param(":book", b.BookNo),
                 Param(":sfrom", b.SlipFrom), Param(":sto", b.SlipTo), Param(":client", b.ClientCode));
-            return Outcome(what, action, rows);
         }
 
         /// <summary>Print file of the slip books of the depository (all when nchkentDepo is 1) and book type (all when nchkentSliptype is 1).

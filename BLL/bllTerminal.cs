@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using Model;
 using Model.Paramaters;
-using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
@@ -36,21 +35,10 @@ namespace BLL
                 Param(":firm", firm ?? ""), Param(":branch", branch ?? ""), Param(":pattern", pattern)));
         }
 
-        /// <summary>Runs the add, change or delete statement that the UserAction picks; says what it did to what.</summary>
-        string Save(string what, string userAction, string add, string change, string delete, params OracleParameter[] values)
-        {
-            char action = UserActionOf(userAction);
-            string sql = action == 'A' ? add : action == 'E' ? change : action == 'D' ? delete : null;
-            if (sql == null)
-                return "Unknown action " + userAction;
-            int rows = ExecuteNonQuery(sql, values);
-            return Outcome(what, action, rows);
-        }
-
         /// <summary>Saves a terminal; a change keeps the split and message it has when none is given.</summary>
         string SaveTerminal(TerminalEntity o, string userAction, generalsplitmodify split = null, LoginMessageMaster message = null)
         {
-            return Save("Terminal " + o.TerminalCode, userAction,
+            return SaveByAction("Terminal " + o.TerminalCode, userAction,
                 "insert into terminalmaster values (:firm, :code, :name, :exch, :branch, :client, :split, :pct, :msg) on conflict do nothing",
                 @"update terminalmaster set terminalname = :name, exchangecode = :exch, branchcode = :branch, clientcode = :client, splitterminal = coalesce(:split, splitterminal),
        splitpercent = coalesce(:pct, splitpercent), loginmessage = coalesce(:msg, loginmessage) where firmnumber = :firm and terminalcode = :code",
@@ -153,7 +141,7 @@ namespace BLL
 
         public string insertfiledirect(filedirectory filedirec, string UserAction)
         {
-            return Save("File directory " + filedirec.FileType, UserAction,
+            return SaveByAction("File directory " + filedirec.FileType, UserAction,
                 "insert into filedirectory values (:firm, :type, :path) on conflict do nothing",
                 "update filedirectory set directorypath = :path where firmnumber = :firm and filetype = :type",
                 "delete from filedirectory where firmnumber = :firm and filetype = :type",
@@ -187,7 +175,7 @@ insert into rmscatlookup select :firm, :cat, :name, regexp_split_to_table(:codes
 
         public string setrmschildcat(rmschildcat rmschild, string tcUseraction)
         {
-            return Save("Child category " + rmschild.ChildCode, tcUseraction,
+            return SaveByAction("Child category " + rmschild.ChildCode, tcUseraction,
                 "insert into rmschildcat values (:firm, :child, :cat, :name) on conflict do nothing",
                 "update rmschildcat set categorycode = :cat, childname = :name where firmnumber = :firm and childcode = :child",
                 "delete from rmschildcat where firmnumber = :firm and childcode = :child",

@@ -13,16 +13,12 @@ namespace BLL
         public string ExProcVovSeriesMast(GetVoucharSeriesParam vGetProcVovSeriesMastExeParm, string UserAction)
         {
             GetVoucharSeriesParam v = vGetProcVovSeriesMastExeParm;
-            char action = UserActionOf(UserAction);
-            string sql = action == 'A' ? "insert into voucherseries (firmnumber, bankcode, vouchertype, prefix, startno, endno) values (:firm, :bank, :type, :prefix, :sno, :eno) on conflict do nothing"
-                : action == 'E' ? "update voucherseries set prefix = :prefix, startno = :sno, endno = :eno where firmnumber = :firm and bankcode = :bank and vouchertype = :type"
-                : action == 'D' ? "delete from voucherseries where firmnumber = :firm and bankcode = :bank and vouchertype = :type" : null;
-            string what = "Voucher series " + v.BankCode + " " + v.VoucherType;
-            if (sql == null)
-                return what + ": unknown action " + UserAction;
-            int rows = ExecuteNonQuery(sql, Param(":firm", User?.FirmNumber), Param(":bank", v.BankCode), Param(":type", v.VoucherType), Param(":prefix", v.Prefix),
+            return SaveByAction("Voucher series " + v.BankCode + " " + v.VoucherType, UserAction,
+                "insert into voucherseries (firmnumber, bankcode, vouchertype, prefix, startno, endno) values (:firm, :bank, :type, :prefix, :sno, :eno) on conflict do nothing",
+                "update voucherseries set prefix = :prefix, startno = :sno, endno = :eno where firmnumber = :firm and bankcode = :bank and vouchertype = :type",
+                "delete from voucherseries where firmnumber = :firm and bankcode = :bank and vouchertype = :type",
+                Param(":firm", User?.FirmNumber), Param(":bank", v.BankCode), Param(":type", v.VoucherType), Param(":prefix", v.Prefix),
                 Param(":sno", v.StartNo), Param(":eno", v.EndNo));
-            return Outcome(what, action, rows);
         }
 
         /// <summary>The clients holding an account at the bank.</summary>
