@@ -285,6 +285,12 @@ namespace BLL
             return File.ReadAllLines(getDownloadPath(SafeFileName(fileName, ""))).Where(line => line.Trim() != "").Select(line => line.Split('|')).ToList();
         }
 
+        /// <summary>The highest brokerage the firm allows (MaxBrokAllowed of its software behaviour); 0 when none is saved.</summary>
+        protected double MaxBrokerage()
+        {
+            return Convert.ToDouble(ExecuteScalar("select coalesce(max(maxbrokallowed), 0) from softwarebehaviour where firmnumber = :firm", Param(":firm", User?.FirmNumber)));
+        }
+
         /// <summary>A save's message: what was added, changed or deleted (action 'A', 'E', 'D'), or, when no row was, why.</summary>
         protected static string Outcome(string what, char action, int rows)
         {

@@ -16,5 +16,11 @@ namespace BLL
                 + " left join branchmaster b on b.firmnumber = l.firmnumber and b.branchcode = l.branchcode where l.firmnumber = :firm order by l.branchcode, l.exchangecode, l.segment",
                 Param(":firm", User?.FirmNumber)));
         }
+
+        // TODO ExProcBranchCTCLimit (MasterService.ExProcBranchCTCLimit in MasterService.3.svc.cs)
+        public string ExProcBranchCTCLimit(BranchCTCLimitParam vGetProcBranchCTCLimit, string UserAction)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

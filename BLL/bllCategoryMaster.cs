@@ -1,3 +1,4 @@
+using System;
 using Model;
 
 namespace BLL
@@ -32,6 +33,19 @@ namespace BLL
                 : "delete from chequereturncode where returncode = :code",
                 Param(":code", returncode), Param(":s1", statusI), Param(":s2", statusII), Param(":s3", statusIII), Param(":final", Finalstatus), Param(":def", DefaultStatus));
             return rows + " return code(s) " + "added changed deleted".Split()["AED".IndexOf(action)];
+        }
+
+        // TODO ExProcCategoryMast (MasterService.ExProcCategoryMast in MasterService.3.svc.cs)
+        public string ExProcCategoryMast(CategoryParam vGetProcCategoryParam, string UserAction)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO getCategoryDetails (MasterService.getCategoryDetails in MasterService.3.svc.cs)
+        public clsZipFile getCategoryDetails(string Option, out string[] RoleButton)
+        {
+            RoleButton = default(string[]);
+            throw new NotImplementedException();
         }
     }
 }

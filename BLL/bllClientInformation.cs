@@ -6,7 +6,7 @@ using Model;
 
 namespace BLL
 {
-    public class bllClientInformation : bllBase
+    public class bllClientInformation : bllBase, BllDisposable
     {
         public bllClientInformation(modUser user) : base(user)
         {
@@ -56,6 +56,24 @@ namespace BLL
         {
             return ToZipFile(GetDataTable("select * from clientuserdefined where firmnumber = :firm and clientcode = :code",
                 Param(":firm", User?.FirmNumber), Param(":code", tcClientcode)));
+        }
+
+        // TODO CheckDuplicateValue (MasterService.CheckDuplicateValue in MasterService.4.svc.cs)
+        public string CheckDuplicateValue(string vDuplicateValue, string vCheckFor)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO IgnorePanVerification (MasterService.IgnorePanVerification in MasterService.4.svc.cs)
+        public string IgnorePanVerification()
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO VerifyPANNo (MasterService.VerifyPANNo in MasterService.4.svc.cs)
+        public string VerifyPANNo(string vClientCode, string vPanNo)
+        {
+            throw new NotImplementedException();
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using Model;
 
 namespace BLL
@@ -25,6 +26,39 @@ namespace BLL
         {
             RoleButton = RoleButtons("Cheque Bounce Box Master");
             return ToZipFile(GetDataTable("select boxseries, boxfull, totalentriesallowed from chequebouncebox where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
+        }
+
+        // TODO ExProcInstrumentMast (MasterService.ExProcInstrumentMast in MasterService.3.svc.cs)
+        public string ExProcInstrumentMast(InstrumentMaterParam vGetProcsInstruMastParam, string UserAction)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO InsertHSNDetails (MasterService.InsertHSNDetails in MasterService.3.svc.cs)
+        public string InsertHSNDetails(double nHSNCode, double nSACCode, double nCGSTPercent, double nSGSTPercent, double nIGSTPercent, double nUGSTPercent, string UserAction)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO getDosInstMast (MasterService.getDosInstMast in MasterService.3.svc.cs)
+        public clsZipFile getDosInstMast(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
+        {
+            p_OutputType = default(string);
+            throw new NotImplementedException();
+        }
+
+        // TODO getHSNDetails (MasterService.getHSNDetails in MasterService.3.svc.cs)
+        public clsZipFile getHSNDetails(out string[] RoleButton)
+        {
+            RoleButton = default(string[]);
+            throw new NotImplementedException();
+        }
+
+        // TODO getInstrumentDetails (MasterService.getInstrumentDetails in MasterService.3.svc.cs)
+        public clsZipFile getInstrumentDetails(out string[] RoleButton)
+        {
+            RoleButton = default(string[]);
+            throw new NotImplementedException();
         }
     }
 }

@@ -17,5 +17,18 @@ namespace BLL
                 "union all select 'F', familycode, familyname, branchcode from familymaster where firmnumber = :firm order by 1, 2", Param(":firm", User?.FirmNumber));
             return PagedLoad(rows, vRecordnumber, AllRecords || Combo, out Count);
         }
+
+        // TODO ExProcPoacatMast (MasterService.ExProcPoacatMast in MasterService.3.svc.cs)
+        public string ExProcPoacatMast(PoacategoryParam vGetProcPoacatParam, string UserAction)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO getPoacategory (MasterService.getPoacategory in MasterService.3.svc.cs)
+        public clsZipFile getPoacategory(out string[] RoleButton)
+        {
+            RoleButton = default(string[]);
+            throw new NotImplementedException();
+        }
     }
 }

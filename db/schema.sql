@@ -836,3 +836,24 @@ CREATE TABLE branchctcllimit (
     PRIMARY KEY (firmnumber, branchcode, exchangecode, segment)
 );
 -- end of part h7
+
+-- MasterService masters, part 2, g1 (tables below this line)
+-- end of part 2, g1
+
+-- MasterService masters, part 2, g2 (tables below this line)
+-- end of part 2, g2
+
+-- MasterService masters, part 2, g3 (tables below this line)
+-- end of part 2, g3
+
+-- MasterService masters, part 2, g4 (tables below this line)
+-- end of part 2, g4
+
+-- MasterService masters, part 2, g5 (tables below this line)
+-- end of part 2, g5
+
+-- MasterService masters, part 2, g6 (tables below this line)
+-- end of part 2, g6
+
+-- MasterService masters, part 2, g7 (tables below this line)
+-- end of part 2, g7

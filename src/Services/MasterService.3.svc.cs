@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.Web.Caching;
-using SharpZipLib.Zip;
-using SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Checksum;
 using System.Data.SqlClient;
 using Oracle.ManagedDataAccess.Client;
 
