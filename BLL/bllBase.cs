@@ -272,6 +272,23 @@ namespace BLL
             return ToZipFile(rows);
         }
 
+        /// <summary>A master's View: with searchRecord, only the rows whose first column is the code, else as PagedLoad gives them;
+        /// count is the number of rows in all, searchRecNo the 1-based number of the code's first row (0 when it has none).</summary>
+        protected static clsZipFile ViewLoad(DataTable rows, int? recordNumber, bool allRecords, bool searchRecord, string code, out int count, out int searchRecNo)
+        {
+            searchRecNo = 0;
+            for (int i = 0; i < rows.Rows.Count && searchRecNo == 0; i++)
+                if (Convert.ToString(rows.Rows[i][0]) == code)
+                    searchRecNo = i + 1;
+            if (!searchRecord)
+                return PagedLoad(rows, recordNumber, allRecords, out count);
+            count = rows.Rows.Count;
+            for (int i = rows.Rows.Count - 1; i >= 0; i--)
+                if (Convert.ToString(rows.Rows[i][0]) != code)
+                    rows.Rows.RemoveAt(i);
+            return ToZipFile(rows);
+        }
+
         /// <summary>What a UserAction asks for: 'A' add (Add, Insert, New, Save), 'E' change (Edit, Modify, Update, Change), 'D' delete; ' ' for anything else.</summary>
         protected static char UserActionOf(string userAction)
         {
