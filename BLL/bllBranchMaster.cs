@@ -1,5 +1,4 @@
-using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -10,24 +9,31 @@ namespace BLL
         {
         }
 
-        // TODO GetBranchMasterDetails (MasterService.GetBranchMasterDetails in MasterService.4.svc.cs)
+        DataTable Branches()
+        {
+            return GetDataTable("select branchcode, branchname, regioncode from branchmaster where firmnumber = :firm order by branchcode", Param(":firm", User?.FirmNumber));
+        }
+
         public clsZipFile GetBranchMasterDetails(string OptionType, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(OptionType) ? "Branch Master" : OptionType);
+            return ToZipFile(Branches());
         }
 
-        // TODO GetBranchMasterUpdate (MasterService.GetBranchMasterUpdate in MasterService.4.svc.cs)
+        /// <summary>Adds, changes or deletes a branch; adding a code the firm already has is refused ("... already exists") and leaves its row.</summary>
         public string GetBranchMasterUpdate(BranchMasterParam vBranchMasterParam, string UserAction)
         {
-            throw new NotImplementedException();
+            return SaveByAction("Branch " + vBranchMasterParam.BranchCode, UserAction,
+                "insert into branchmaster (firmnumber, branchcode, branchname, regioncode) values (:firm, :code, :name, :region) on conflict do nothing",
+                "update branchmaster set branchname = :name, regioncode = :region where firmnumber = :firm and branchcode = :code",
+                "delete from branchmaster where firmnumber = :firm and branchcode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", vBranchMasterParam.BranchCode), Param(":name", vBranchMasterParam.BranchName), Param(":region", vBranchMasterParam.RegionCode));
         }
 
-        // TODO GetBranchMasterView (MasterService.GetBranchMasterView in MasterService.4.svc.cs)
         public clsZipFile GetBranchMasterView(int? vRecordnumber, bool AllRecords, string tcOptionType, out int vCount, bool SearchRecord, string lcOownCode)
         {
-            vCount = default(int);
-            throw new NotImplementedException();
+            int searchRecNo;
+            return ViewLoad(Branches(), vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out searchRecNo);
         }
     }
 }

@@ -1,47 +1,65 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using Model;
 
 namespace BLL
 {
     public class bllCashCompanyMaster : bllBase
     {
+        const string Columns = "select companycode, companyname, city from cashcompanymaster where firmnumber = :firm";
+
         public bllCashCompanyMaster(modUser user) : base(user)
         {
         }
 
-        // TODO GetCashCompanyMasterDetails (MasterService.GetCashCompanyMasterDetails in MasterService.4.svc.cs)
+        /// <summary>The firm's companies whose code and name, joined by a space, hold both strings.</summary>
+        DataTable Companies(string main = "", string sub = "")
+        {
+            return GetDataTable(Columns + " and companycode || ' ' || coalesce(companyname, '') ilike '%' || :main || '%' and companycode || ' ' || coalesce(companyname, '') ilike '%' || :sub || '%' order by companycode",
+                Param(":firm", User?.FirmNumber), Param(":main", main ?? ""), Param(":sub", sub ?? ""));
+        }
+
         public clsZipFile GetCashCompanyMasterDetails(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Cash Company Master");
+            return ToZipFile(Companies());
         }
 
-        // TODO GetCashCompanyMasterUpdate (MasterService.GetCashCompanyMasterUpdate in MasterService.4.svc.cs)
         public string GetCashCompanyMasterUpdate(CashCompanyMasterParam vCashCompanyMasterParam, string UserAction)
         {
-            throw new NotImplementedException();
+            return SaveByAction("Company " + vCashCompanyMasterParam.CompanyCode, UserAction,
+                "insert into cashcompanymaster values (:firm, :code, :name, :city) on conflict do nothing",
+                "update cashcompanymaster set companyname = :name, city = :city where firmnumber = :firm and companycode = :code",
+                "delete from cashcompanymaster where firmnumber = :firm and companycode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", vCashCompanyMasterParam.CompanyCode), Param(":name", vCashCompanyMasterParam.CompanyName), Param(":city", vCashCompanyMasterParam.City));
         }
 
-        // TODO GetCashCompanyMasterView (MasterService.GetCashCompanyMasterView in MasterService.4.svc.cs)
         public clsZipFile GetCashCompanyMasterView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string tcOptionType, out int SearchRecNo)
         {
-            vCount = default(int);
-            SearchRecNo = default(int);
-            throw new NotImplementedException();
+            return ViewLoad(Companies(), vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out SearchRecNo);
         }
 
-        // TODO GetDosCashCompanyMaster (MasterService.GetDosCashCompanyMaster in MasterService.4.svc.cs)
+        /// <summary>Print file of the companies holding lcMainString whose code is from lcStartCode to lcEndCode and name from lcStartName to lcEndName
+        /// (a blank bound is open; a name bound compares as many letters as it has), ordered by name when tcOrderBy names it, else by code.
+        /// tnFileType 2 writes XML, else CSV; p_OutputType says which.</summary>
         public clsZipFile GetDosCashCompanyMaster(string lcMainString, string tcfilename, int tncopies, int tnFileType, string tcFirmname, string tcOrderBy, string lcStartCode, string lcEndCode, string lcStartName, string lcEndName, out string p_OutputType)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable(Columns + @" and companycode || ' ' || coalesce(companyname, '') ilike '%' || :main || '%'
+   and (:c1 = '' or companycode >= :c1) and (:c2 = '' or companycode <= :c2)
+   and (:n1 = '' or upper(companyname) >= upper(:n1)) and (:n2 = '' or upper(left(companyname, length(:n2))) <= upper(:n2))
+ order by case when :o ilike '%name%' then companyname else companycode end, companycode",
+                Param(":firm", User?.FirmNumber), Param(":main", lcMainString ?? ""), Param(":c1", lcStartCode ?? ""), Param(":c2", lcEndCode ?? ""),
+                Param(":n1", lcStartName ?? ""), Param(":n2", lcEndName ?? ""), Param(":o", tcOrderBy ?? ""));
+            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "CashCompanyMaster"), ".xml") : tcfilename;
+            clsZipFile file = WriteReportFile(rows, name, "CashCompanyMaster.csv", "Code,Company,City");
+            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
+            return file;
         }
 
-        // TODO SearchCashCompanyMaster (MasterService.SearchCashCompanyMaster in MasterService.4.svc.cs)
         public clsZipFile SearchCashCompanyMaster(string lcSearchstring, string lcSubString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Companies(lcSearchstring, lcSubString));
         }
     }
 }

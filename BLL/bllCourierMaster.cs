@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,19 +8,23 @@ namespace BLL
         {
         }
 
-        // TODO GetCourierMaster (MasterService.GetCourierMaster in MasterService.5.svc.cs)
+        /// <summary>The couriers (only vCourierCode's when given), paged; RoleButton from the option type's rights.</summary>
         public clsZipFile GetCourierMaster(int? vRecordnumber, bool AllRecords, string vCourierCode, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Courier Master" : tcOptionType);
+            return PagedLoad(GetDataTable("select couriercode, couriername from couriermaster where coalesce(:code, '') in ('', couriercode) order by couriercode",
+                Param(":code", vCourierCode)), vRecordnumber, AllRecords, out vCount);
         }
 
-        // TODO SetCourierMaster (MasterService.SetCourierMaster in MasterService.5.svc.cs)
+        /// <summary>Saves a courier by UserAction; gMessage and the result both say what was done.</summary>
         public string SetCourierMaster(getCourierMaster vCourierParam, string UserAction, out string gMessage)
         {
-            gMessage = default(string);
-            throw new NotImplementedException();
+            gMessage = SaveByAction("Courier " + vCourierParam.CourierCode, UserAction,
+                "insert into couriermaster values (:code, :name) on conflict do nothing",
+                "update couriermaster set couriername = :name where couriercode = :code",
+                "delete from couriermaster where couriercode = :code",
+                Param(":code", vCourierParam.CourierCode), Param(":name", vCourierParam.CourierName));
+            return gMessage;
         }
     }
 }

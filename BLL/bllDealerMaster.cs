@@ -1,5 +1,4 @@
-using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -10,31 +9,38 @@ namespace BLL
         {
         }
 
-        // TODO GetDealerMasterDetails (MasterService.GetDealerMasterDetails in MasterService.4.svc.cs)
+        /// <summary>The firm's dealers whose code and name, joined by a space, hold both strings.</summary>
+        DataTable Dealers(string main = "", string sub = "")
+        {
+            return GetDataTable(@"select dealercode, dealername, branchcode, mobileno from dealermaster
+ where firmnumber = :firm and dealercode || ' ' || coalesce(dealername, '') ilike '%' || :main || '%' and dealercode || ' ' || coalesce(dealername, '') ilike '%' || :sub || '%'
+ order by dealercode", Param(":firm", User?.FirmNumber), Param(":main", main ?? ""), Param(":sub", sub ?? ""));
+        }
+
         public clsZipFile GetDealerMasterDetails(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Dealer Master");
+            return ToZipFile(Dealers());
         }
 
-        // TODO GetDealerMasterUpdate (MasterService.GetDealerMasterUpdate in MasterService.4.svc.cs)
         public string GetDealerMasterUpdate(DealerMasterParam vDealerMasterParam, string UserAction)
         {
-            throw new NotImplementedException();
+            return SaveByAction("Dealer " + vDealerMasterParam.DealerCode, UserAction,
+                "insert into dealermaster values (:firm, :code, :name, :branch, :mobile) on conflict do nothing",
+                "update dealermaster set dealername = :name, branchcode = :branch, mobileno = :mobile where firmnumber = :firm and dealercode = :code",
+                "delete from dealermaster where firmnumber = :firm and dealercode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", vDealerMasterParam.DealerCode), Param(":name", vDealerMasterParam.DealerName),
+                Param(":branch", vDealerMasterParam.BranchCode), Param(":mobile", vDealerMasterParam.MobileNo));
         }
 
-        // TODO GetDealerMasterView (MasterService.GetDealerMasterView in MasterService.4.svc.cs)
         public clsZipFile GetDealerMasterView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string lcOptionType, out int SearchRecNo)
         {
-            vCount = default(int);
-            SearchRecNo = default(int);
-            throw new NotImplementedException();
+            return ViewLoad(Dealers(), vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out SearchRecNo);
         }
 
-        // TODO SearchDealerMaster (MasterService.SearchDealerMaster in MasterService.4.svc.cs)
         public clsZipFile SearchDealerMaster(string lcSearchstring, string lcSubString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Dealers(lcSearchstring, lcSubString));
         }
     }
 }

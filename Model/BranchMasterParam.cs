@@ -6,5 +6,11 @@ namespace Model
     [Serializable, DataContract]
     public class BranchMasterParam
     {
+        [DataMember]
+        public string BranchCode { get; set; }
+        [DataMember]
+        public string BranchName { get; set; }
+        [DataMember]
+        public string RegionCode { get; set; }
     }
 }

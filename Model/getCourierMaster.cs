@@ -6,5 +6,9 @@ namespace Model
     [Serializable, DataContract]
     public class getCourierMaster
     {
+        [DataMember]
+        public string CourierCode { get; set; }
+        [DataMember]
+        public string CourierName { get; set; }
     }
 }

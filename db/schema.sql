@@ -847,6 +847,43 @@ CREATE TABLE branchctcllimit (
 -- end of part 2, g3
 
 -- MasterService masters, part 2, g4 (tables below this line)
+-- brokerage agreed for a client in one exchange, book type, settlement, scrip and product
+CREATE TABLE specialbrokerage (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    booktypecode varchar(10) NOT NULL,
+    settlementno integer NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    scripcode    varchar(20) NOT NULL,
+    productcode  integer NOT NULL,
+    brokerage    numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode, productcode)
+);
+CREATE TABLE dealermaster (
+    firmnumber varchar(10) NOT NULL,
+    dealercode varchar(20) NOT NULL,
+    dealername varchar(100),
+    branchcode varchar(20),
+    mobileno   varchar(20),
+    PRIMARY KEY (firmnumber, dealercode)
+);
+-- the firm's own ledger and bank accounts; uniqueno numbers its bank accounts
+CREATE TABLE setupaccounts (
+    firmnumber    varchar(10) NOT NULL,
+    accountcode   varchar(20) NOT NULL,
+    accountname   varchar(100),
+    bankcode      varchar(20),
+    bankaccountno varchar(30),
+    uniqueno      integer,
+    PRIMARY KEY (firmnumber, accountcode)
+);
+CREATE TABLE cashcompanymaster (
+    firmnumber  varchar(10) NOT NULL,
+    companycode varchar(20) NOT NULL,
+    companyname varchar(100),
+    city        varchar(50),
+    PRIMARY KEY (firmnumber, companycode)
+);
 -- end of part 2, g4
 
 -- MasterService masters, part 2, g5 (tables below this line)
