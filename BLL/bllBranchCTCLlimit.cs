@@ -1,4 +1,3 @@
-using System;
 using Model;
 
 namespace BLL
@@ -17,10 +16,15 @@ namespace BLL
                 Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO ExProcBranchCTCLimit (MasterService.ExProcBranchCTCLimit in MasterService.3.svc.cs)
         public string ExProcBranchCTCLimit(BranchCTCLimitParam vGetProcBranchCTCLimit, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcBranchCTCLimit;
+            return SaveByAction("CTCL limit of branch " + o.BranchCode, UserAction,
+                "insert into branchctcllimit values (:firm, :branch, :exch, :seg, :buy, :sell, :net) on conflict do nothing",
+                "update branchctcllimit set buylimit = :buy, selllimit = :sell, netlimit = :net where firmnumber = :firm and branchcode = :branch and exchangecode = :exch and segment = :seg",
+                "delete from branchctcllimit where firmnumber = :firm and branchcode = :branch and exchangecode = :exch and segment = :seg",
+                Param(":firm", User?.FirmNumber), Param(":branch", o.BranchCode), Param(":exch", o.ExchangeCode), Param(":seg", o.Segment ?? "CM"),
+                Param(":buy", o.BuyLimit), Param(":sell", o.SellLimit), Param(":net", o.NetLimit));
         }
     }
 }

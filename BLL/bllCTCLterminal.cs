@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -10,24 +10,33 @@ namespace BLL
         {
         }
 
-        // TODO ExProcCTCLterminal (MasterService.ExProcCTCLterminal in MasterService.3.svc.cs)
         public string ExProcCTCLterminal(CTCLterminalParam vGetProcCTCLtermParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcCTCLtermParam;
+            return SaveByAction("CTCL terminal " + o.TerminalId, UserAction,
+                "insert into nbfcctclterminal values (:firm, :exch, :term, :branch, :client) on conflict do nothing",
+                "update nbfcctclterminal set branchcode = :branch, clientcode = :client where firmnumber = :firm and exchangecode = :exch and terminalid = :term",
+                "delete from nbfcctclterminal where firmnumber = :firm and exchangecode = :exch and terminalid = :term",
+                Param(":firm", User?.FirmNumber), Param(":exch", o.ExchangeCode), Param(":term", o.TerminalId), Param(":branch", o.BranchCode), Param(":client", o.ClientCode));
         }
 
-        // TODO GetDosCTCLTerminal (MasterService.GetDosCTCLTerminal in MasterService.3.svc.cs)
+        /// <summary>Prints the terminals to tcfilename; p_OutputType is the file's kind, XML or CSV (empty when there are none).</summary>
         public clsZipFile GetDosCTCLTerminal(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            clsZipFile file = WriteReportFile(Terminals(), tcfilename, "ctclterminals.csv", "Exchange,Terminal,Branch,Client");
+            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
+            return file;
         }
 
-        // TODO getCTCLterminal (MasterService.getCTCLterminalDetails in MasterService.3.svc.cs)
         public clsZipFile getCTCLterminal(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("NBFC CTCL Terminal Master");
+            return ToZipFile(Terminals());
+        }
+
+        DataTable Terminals()
+        {
+            return GetDataTable("select exchangecode, terminalid, branchcode, clientcode from nbfcctclterminal where firmnumber = :firm order by 1, 2", Param(":firm", User?.FirmNumber));
         }
     }
 }

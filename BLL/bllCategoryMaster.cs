@@ -1,4 +1,3 @@
-using System;
 using Model;
 
 namespace BLL
@@ -35,17 +34,21 @@ namespace BLL
             return rows + " return code(s) " + "added changed deleted".Split()["AED".IndexOf(action)];
         }
 
-        // TODO ExProcCategoryMast (MasterService.ExProcCategoryMast in MasterService.3.svc.cs)
         public string ExProcCategoryMast(CategoryParam vGetProcCategoryParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcCategoryParam;
+            return SaveByAction("Category " + o.CategoryCode, UserAction,
+                "insert into categorymaster values (:firm, :opt, :code, :name) on conflict do nothing",
+                "update categorymaster set categoryname = :name where firmnumber = :firm and optiontype = :opt and categorycode = :code",
+                "delete from categorymaster where firmnumber = :firm and optiontype = :opt and categorycode = :code",
+                Param(":firm", User?.FirmNumber), Param(":opt", o.OptionType ?? ""), Param(":code", o.CategoryCode), Param(":name", o.CategoryName));
         }
 
-        // TODO getCategoryDetails (MasterService.getCategoryDetails in MasterService.3.svc.cs)
         public clsZipFile getCategoryDetails(string Option, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Category Master");
+            return ToZipFile(GetDataTable("select categorycode, categoryname from categorymaster where firmnumber = :firm and optiontype = :opt order by 1",
+                Param(":firm", User?.FirmNumber), Param(":opt", Option ?? "")));
         }
     }
 }

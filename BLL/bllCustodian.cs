@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,23 +8,26 @@ namespace BLL
         {
         }
 
-        // TODO ExProcCustdionMast (MasterService.ExProcCustdionMast in MasterService.3.svc.cs)
         public string ExProcCustdionMast(CustodianParam vGetProcCustodianParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcCustodianParam;
+            return SaveByAction("Custodian " + o.CustodianCode, UserAction,
+                "insert into custodianmaster values (:firm, :code, :name, :sebi, :client) on conflict do nothing",
+                "update custodianmaster set custodianname = :name, sebiregno = :sebi, clientcode = :client where firmnumber = :firm and custodiancode = :code",
+                "delete from custodianmaster where firmnumber = :firm and custodiancode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", o.CustodianCode), Param(":name", o.CustodianName), Param(":sebi", o.SebiRegNo), Param(":client", o.ClientCode));
         }
 
-        // TODO getClientList (MasterService.getClientList in MasterService.3.svc.cs)
+        /// <summary>The clients whose code or name holds tcMainstring, for a custodian's client.</summary>
         public clsZipFile getClientList(string tcMainstring)
         {
-            throw new NotImplementedException();
+            return new bllNBFCPoaClientSlipBMast(User).getClientMaster(tcMainstring);
         }
 
-        // TODO getCustodian (MasterService.getCustodian in MasterService.3.svc.cs)
         public clsZipFile getCustodian(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Custodian Master");
+            return ToZipFile(GetDataTable("select custodiancode, custodianname, sebiregno, clientcode from custodianmaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
     }
 }

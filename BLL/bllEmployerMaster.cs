@@ -1,5 +1,4 @@
-using System;
-using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,17 +9,23 @@ namespace BLL
         {
         }
 
-        // TODO ExProcEmpMast (MasterService.ExProcEmpMast in MasterService.3.svc.cs)
         public string ExProcEmpMast(EmployerParam vGetProcEmpParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcEmpParam;
+            return SaveByAction("Employer " + o.EmployerCode, UserAction,
+                "insert into employermaster values (:firm, :code, :name, :addr) on conflict do nothing",
+                "update employermaster set employername = :name, address = :addr where firmnumber = :firm and employercode = :code",
+                "delete from employermaster where firmnumber = :firm and employercode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", o.EmployerCode), Param(":name", o.EmployerName), Param(":addr", o.Address));
         }
 
-        // TODO getEmployer (MasterService.getEmployer in MasterService.3.svc.cs)
+        /// <summary>The employers, for the action the user asks to take (tcUseraction: add, change, delete, else view); none when the user's rights don't allow it.</summary>
         public clsZipFile getEmployer(out string[] RoleButton, string tcUseraction)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Employer Master");
+            if (!RoleButton.Contains("View Add Edit Delete".Split()[" AED".IndexOf(UserActionOf(tcUseraction))]))
+                return null;
+            return ToZipFile(GetDataTable("select employercode, employername, address from employermaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
     }
 }

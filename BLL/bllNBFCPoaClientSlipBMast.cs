@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,23 +8,28 @@ namespace BLL
         {
         }
 
-        // TODO ExProcNbfcpoaSlipMast (MasterService.ExProcNbfcpoaSlipMast in MasterService.3.svc.cs)
         public string ExProcNbfcpoaSlipMast(getNBFCpoaslipParam vGetProcsNbfcpoaParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcsNbfcpoaParam;
+            return SaveByAction("Slip book " + o.BookNo + " of client " + o.ClientCode, UserAction,
+                "insert into nbfcpoaslipbook values (:firm, :client, :book, :from, :to) on conflict do nothing",
+                "update nbfcpoaslipbook set fromslip = :from, toslip = :to where firmnumber = :firm and clientcode = :client and bookno = :book",
+                "delete from nbfcpoaslipbook where firmnumber = :firm and clientcode = :client and bookno = :book",
+                Param(":firm", User?.FirmNumber), Param(":client", o.ClientCode), Param(":book", o.BookNo), Param(":from", o.FromSlip), Param(":to", o.ToSlip));
         }
 
-        // TODO getClientMaster (MasterService.getClientMaster in MasterService.3.svc.cs)
+        /// <summary>The firm's clients whose code or name holds tcMainstring.</summary>
         public clsZipFile getClientMaster(string tcMainstring)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname, branchcode from clientmaster where firmnumber = :firm and clientcode || ' ' || clientname ilike :s order by 1",
+                Param(":firm", User?.FirmNumber), Param(":s", "%" + tcMainstring + "%")));
         }
 
-        // TODO getNBFCPoaClientSlipBookMaster (MasterService.getNBFCPoaClientSlipBookMaster in MasterService.3.svc.cs)
         public clsZipFile getNBFCPoaClientSlipBookMaster(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("NBFC POA Client Slip Book Master");
+            return ToZipFile(GetDataTable("select s.clientcode, c.clientname, s.bookno, s.fromslip, s.toslip, s.issuedate from nbfcpoaslipbook s " +
+                "left join clientmaster c using (firmnumber, clientcode) where s.firmnumber = :firm order by 1, 3", Param(":firm", User?.FirmNumber)));
         }
     }
 }

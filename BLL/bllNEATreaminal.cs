@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,17 +8,20 @@ namespace BLL
         {
         }
 
-        // TODO ExProcNeatMast (MasterService.ExProcNeatMast in MasterService.3.svc.cs)
         public string ExProcNeatMast(NEATerminalParam vGetProcNeatParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcNeatParam;
+            return SaveByAction("NEAT terminal " + o.TerminalId, UserAction,
+                "insert into neatterminal values (:firm, :exch, :term, :branch, :usr) on conflict do nothing",
+                "update neatterminal set branchcode = :branch, userid = :usr where firmnumber = :firm and exchangecode = :exch and terminalid = :term",
+                "delete from neatterminal where firmnumber = :firm and exchangecode = :exch and terminalid = :term",
+                Param(":firm", User?.FirmNumber), Param(":exch", o.ExchangeCode), Param(":term", o.TerminalId), Param(":branch", o.BranchCode), Param(":usr", o.UserId));
         }
 
-        // TODO getNEATeminalreg (MasterService.getNEATeminalreg in MasterService.3.svc.cs)
         public clsZipFile getNEATeminalreg(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("NEAT Terminal Registration");
+            return ToZipFile(GetDataTable("select exchangecode, terminalid, branchcode, userid from neatterminal where firmnumber = :firm order by 1, 2", Param(":firm", User?.FirmNumber)));
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using Model;
 
@@ -18,17 +17,20 @@ namespace BLL
             return PagedLoad(rows, vRecordnumber, AllRecords || Combo, out Count);
         }
 
-        // TODO ExProcPoacatMast (MasterService.ExProcPoacatMast in MasterService.3.svc.cs)
         public string ExProcPoacatMast(PoacategoryParam vGetProcPoacatParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcPoacatParam;
+            return SaveByAction("POA category " + o.CategoryCode, UserAction,
+                "insert into poacategory values (:firm, :code, :name) on conflict do nothing",
+                "update poacategory set categoryname = :name where firmnumber = :firm and categorycode = :code",
+                "delete from poacategory where firmnumber = :firm and categorycode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", o.CategoryCode), Param(":name", o.CategoryName));
         }
 
-        // TODO getPoacategory (MasterService.getPoacategory in MasterService.3.svc.cs)
         public clsZipFile getPoacategory(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("POA Category Master");
+            return ToZipFile(GetDataTable("select categorycode, categoryname from poacategory where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,17 +8,21 @@ namespace BLL
         {
         }
 
-        // TODO ExProcProsClientMast (MasterService.ExProcProsClientMast in MasterService.3.svc.cs)
         public string ExProcProsClientMast(ProspClientMastParam vGetProcPrClientParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcPrClientParam;
+            return SaveByAction("Prospect " + o.ProspectCode, UserAction,
+                "insert into prospectclient values (:firm, :code, :name, :branch, :mobile, :email) on conflict do nothing",
+                "update prospectclient set prospectname = :name, branchcode = :branch, mobile = :mobile, email = :email where firmnumber = :firm and prospectcode = :code",
+                "delete from prospectclient where firmnumber = :firm and prospectcode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", o.ProspectCode), Param(":name", o.ProspectName), Param(":branch", o.BranchCode), Param(":mobile", o.Mobile), Param(":email", o.Email));
         }
 
-        // TODO getProspClientDetails (MasterService.getProspClientDetails in MasterService.3.svc.cs)
         public clsZipFile getProspClientDetails(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Prospect Client Master");
+            return ToZipFile(GetDataTable("select p.prospectcode, p.prospectname, p.branchcode, b.branchname, p.mobile, p.email from prospectclient p " +
+                "left join branchmaster b using (firmnumber, branchcode) where p.firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
     }
 }

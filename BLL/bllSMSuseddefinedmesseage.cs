@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Model;
 
@@ -10,16 +9,21 @@ namespace BLL
         {
         }
 
-        // TODO SMSuseddefinedSave (MasterService.SMSuseddefinedSave in MasterService.3.svc.cs)
+        /// <summary>Puts the messages of the uploaded file (one a line: message code|text) in place of the option type's messages.</summary>
         public string SMSuseddefinedSave(string SaveFileName, string OptTyp)
         {
-            throw new NotImplementedException();
+            List<string[]> lines = ReadUpload(SaveFileName);
+            ExecuteNonQuery("delete from smsmessage where firmnumber = :firm and optiontype = :opt", Param(":firm", User?.FirmNumber), Param(":opt", OptTyp));
+            foreach (string[] field in lines)
+                ExecuteNonQuery("insert into smsmessage values (:firm, :opt, :code, :msg) on conflict (firmnumber, optiontype, messagecode) do update set message = :msg",
+                    Param(":firm", User?.FirmNumber), Param(":opt", OptTyp), Param(":code", field[0].Trim()), Param(":msg", field.Length > 1 ? field[1].Trim() : ""));
+            return lines.Count + " message(s) saved for " + OptTyp;
         }
 
-        // TODO getSMSUseddefinedmessage (MasterService.getSMSUseddefinedmessage in MasterService.3.svc.cs)
         public clsZipFile getSMSUseddefinedmessage(string OptionTyp)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select messagecode, message from smsmessage where firmnumber = :firm and optiontype = :opt order by 1",
+                Param(":firm", User?.FirmNumber), Param(":opt", OptionTyp ?? "")));
         }
     }
 }

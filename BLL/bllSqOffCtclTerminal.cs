@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,17 +8,23 @@ namespace BLL
         {
         }
 
-        // TODO ExProcSqOffTermMast (MasterService.ExProcSqOffTermMast in MasterService.3.svc.cs)
+        /// <summary>Saves a terminal of the OptionTyp list (square-off or SBU), as the terminal's UserAction asks.</summary>
         public string ExProcSqOffTermMast(SqOffCtclTerminalParam vGetProcSqOffTermParam, string OptionTyp)
         {
-            throw new NotImplementedException();
+            var o = vGetProcSqOffTermParam;
+            return SaveByAction("CTCL terminal " + o.TerminalId, o.UserAction,
+                "insert into sqoffctclterminal values (:firm, :opt, :exch, :term, :branch) on conflict do nothing",
+                "update sqoffctclterminal set branchcode = :branch where firmnumber = :firm and optiontype = :opt and exchangecode = :exch and terminalid = :term",
+                "delete from sqoffctclterminal where firmnumber = :firm and optiontype = :opt and exchangecode = :exch and terminalid = :term",
+                Param(":firm", User?.FirmNumber), Param(":opt", OptionTyp ?? ""), Param(":exch", o.ExchangeCode), Param(":term", o.TerminalId), Param(":branch", o.BranchCode));
         }
 
-        // TODO getSqOffCtclTerminalDetails (MasterService.getSqOffCtclTerminalDetails in MasterService.3.svc.cs)
+        /// <summary>The terminals of the Optiontyp list (square-off or SBU).</summary>
         public clsZipFile getSqOffCtclTerminalDetails(string Optiontyp, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("SBU CTCL Terminal Master");
+            return ToZipFile(GetDataTable("select exchangecode, terminalid, branchcode from sqoffctclterminal where firmnumber = :firm and optiontype = :opt order by 1, 2",
+                Param(":firm", User?.FirmNumber), Param(":opt", Optiontyp ?? "")));
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,23 +8,27 @@ namespace BLL
         {
         }
 
-        // TODO ExProcTradingmemberMast (MasterService.ExProcTradingmemberMast in MasterService.3.svc.cs)
         public string ExProcTradingmemberMast(TradingMemberParam vGetProcsTradingMemParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vGetProcsTradingMemParam;
+            return SaveByAction("Trading member " + o.MemberCode, UserAction,
+                "insert into tradingmember values (:firm, :code, :name, :exch, :client) on conflict do nothing",
+                "update tradingmember set membername = :name, exchangecode = :exch, clientcode = :client where firmnumber = :firm and membercode = :code",
+                "delete from tradingmember where firmnumber = :firm and membercode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", o.MemberCode), Param(":name", o.MemberName), Param(":exch", o.ExchangeCode), Param(":client", o.ClientCode));
         }
 
-        // TODO getTradingmemberMaster (MasterService.getTradingmemberdetails in MasterService.3.svc.cs)
         public clsZipFile getTradingmemberMaster(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Trading Member Master");
+            return ToZipFile(GetDataTable("select t.membercode, t.membername, t.exchangecode, t.clientcode, c.clientname from tradingmember t " +
+                "left join clientmaster c using (firmnumber, clientcode) where t.firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO getTraidingClientDetails (MasterService.getTraidingClientDetails in MasterService.3.svc.cs)
+        /// <summary>The clients whose code or name holds tcMainstring, for a member's client account.</summary>
         public clsZipFile getTraidingClientDetails(string tcMainstring)
         {
-            throw new NotImplementedException();
+            return new bllNBFCPoaClientSlipBMast(User).getClientMaster(tcMainstring);
         }
     }
 }

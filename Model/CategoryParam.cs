@@ -6,5 +6,11 @@ namespace Model
     [Serializable, DataContract]
     public class CategoryParam
     {
+        [DataMember]
+        public string OptionType { get; set; }
+        [DataMember]
+        public string CategoryCode { get; set; }
+        [DataMember]
+        public string CategoryName { get; set; }
     }
 }

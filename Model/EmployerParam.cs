@@ -6,5 +6,11 @@ namespace Model
     [Serializable, DataContract]
     public class EmployerParam
     {
+        [DataMember]
+        public string EmployerCode { get; set; }
+        [DataMember]
+        public string EmployerName { get; set; }
+        [DataMember]
+        public string Address { get; set; }
     }
 }

@@ -6,5 +6,9 @@ namespace Model
     [Serializable, DataContract]
     public class PoacategoryParam
     {
+        [DataMember]
+        public string CategoryCode { get; set; }
+        [DataMember]
+        public string CategoryName { get; set; }
     }
 }

@@ -838,6 +838,93 @@ CREATE TABLE branchctcllimit (
 -- end of part h7
 
 -- MasterService masters, part 2, g1 (tables below this line)
+CREATE TABLE neatterminal (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    terminalid   varchar(20) NOT NULL,
+    branchcode   varchar(20),
+    userid       varchar(20),
+    PRIMARY KEY (firmnumber, exchangecode, terminalid)
+);
+CREATE TABLE nbfcpoaslipbook (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    bookno     varchar(20) NOT NULL,
+    fromslip   integer NOT NULL DEFAULT 0,
+    toslip     integer NOT NULL DEFAULT 0,
+    issuedate  date NOT NULL DEFAULT current_date,
+    PRIMARY KEY (firmnumber, clientcode, bookno)
+);
+-- clientcode: the client account the member trades through
+CREATE TABLE tradingmember (
+    firmnumber   varchar(10) NOT NULL,
+    membercode   varchar(20) NOT NULL,
+    membername   varchar(100),
+    exchangecode varchar(10),
+    clientcode   varchar(20),
+    PRIMARY KEY (firmnumber, membercode)
+);
+CREATE TABLE smsmessage (
+    firmnumber  varchar(10) NOT NULL,
+    optiontype  varchar(20) NOT NULL,
+    messagecode varchar(20) NOT NULL,
+    message     varchar(500),
+    PRIMARY KEY (firmnumber, optiontype, messagecode)
+);
+CREATE TABLE custodianmaster (
+    firmnumber    varchar(10) NOT NULL,
+    custodiancode varchar(20) NOT NULL,
+    custodianname varchar(100),
+    sebiregno     varchar(20),
+    clientcode    varchar(20),
+    PRIMARY KEY (firmnumber, custodiancode)
+);
+CREATE TABLE poacategory (
+    firmnumber   varchar(10) NOT NULL,
+    categorycode varchar(20) NOT NULL,
+    categoryname varchar(100),
+    PRIMARY KEY (firmnumber, categorycode)
+);
+CREATE TABLE employermaster (
+    firmnumber   varchar(10) NOT NULL,
+    employercode varchar(20) NOT NULL,
+    employername varchar(100),
+    address      varchar(200),
+    PRIMARY KEY (firmnumber, employercode)
+);
+CREATE TABLE prospectclient (
+    firmnumber   varchar(10) NOT NULL,
+    prospectcode varchar(20) NOT NULL,
+    prospectname varchar(100),
+    branchcode   varchar(20),
+    mobile       varchar(20),
+    email        varchar(100),
+    PRIMARY KEY (firmnumber, prospectcode)
+);
+CREATE TABLE categorymaster (
+    firmnumber   varchar(10) NOT NULL,
+    optiontype   varchar(20) NOT NULL,
+    categorycode varchar(20) NOT NULL,
+    categoryname varchar(100),
+    PRIMARY KEY (firmnumber, optiontype, categorycode)
+);
+-- optiontype: the list the terminal belongs to (square-off or SBU)
+CREATE TABLE sqoffctclterminal (
+    firmnumber   varchar(10) NOT NULL,
+    optiontype   varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    terminalid   varchar(20) NOT NULL,
+    branchcode   varchar(20),
+    PRIMARY KEY (firmnumber, optiontype, exchangecode, terminalid)
+);
+CREATE TABLE nbfcctclterminal (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    terminalid   varchar(20) NOT NULL,
+    branchcode   varchar(20),
+    clientcode   varchar(20),
+    PRIMARY KEY (firmnumber, exchangecode, terminalid)
+);
 -- end of part 2, g1
 
 -- MasterService masters, part 2, g2 (tables below this line)
