@@ -1,4 +1,3 @@
-using System.Linq;
 using Model;
 
 namespace BLL
@@ -23,8 +22,6 @@ namespace BLL
         public clsZipFile getEmployer(out string[] RoleButton, string tcUseraction)
         {
             RoleButton = RoleButtons("Employer Master");
-            if (!RoleButton.Contains("View Add Edit Delete".Split()[" AED".IndexOf(UserActionOf(tcUseraction))]))
-                return null;
             return ToZipFile(GetDataTable("select employercode, employername, address from employermaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
     }
