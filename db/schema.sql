@@ -620,6 +620,7 @@ CREATE TABLE familymaster (
     familycode varchar(20) NOT NULL,
     familyname varchar(100),
     branchcode varchar(20),
+    segments varchar(200), -- the exchange codes active for the family, comma-separated
     PRIMARY KEY (firmnumber, familycode)
 );
 -- status P pending, A approved, R rejected; esignedstatus Y/N
@@ -856,4 +857,30 @@ CREATE TABLE branchctcllimit (
 -- end of part 2, g6
 
 -- MasterService masters, part 2, g7 (tables below this line)
+-- kind I instrument and C consolidated brokerage (slots 1 to 6, 11 to 66), S scrip brokerage (slot 0)
+CREATE TABLE consolidatedbrokerage (
+    firmnumber varchar(10) NOT NULL,
+    kind char(1) NOT NULL,
+    owncode varchar(20) NOT NULL,
+    slot integer NOT NULL,
+    scripcode varchar(20) NOT NULL DEFAULT '',
+    exchangecode varchar(10),
+    brokerageperc numeric(18,4),
+    minbrokerage numeric(18,4),
+    PRIMARY KEY (firmnumber, kind, owncode, slot, scripcode)
+);
+CREATE TABLE subgroupmaster (
+    firmnumber varchar(10) NOT NULL,
+    subgroupcode varchar(20) NOT NULL,
+    subgroupname varchar(100),
+    familycode varchar(20),
+    PRIMARY KEY (firmnumber, subgroupcode)
+);
+CREATE TABLE analystmaster (
+    firmnumber varchar(10) NOT NULL,
+    analystcode varchar(20) NOT NULL,
+    analystname varchar(100),
+    scripcode varchar(20) NOT NULL,
+    PRIMARY KEY (firmnumber, analystcode, scripcode)
+);
 -- end of part 2, g7
