@@ -1,36 +1,39 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
 {
+    /// <summary>Analysts and the scrips each covers: one analystmaster row an analyst's scrip.</summary>
     public class bllAnalystMaster : bllBase
     {
         public bllAnalystMaster(modUser user) : base(user)
         {
         }
 
-        // TODO GetAnalystMaster (MasterService.GetAnalystMaster in MasterService.5.svc.cs)
+        /// <summary>The analysts (with vAnalystCode, that one's row).</summary>
         public clsZipFile GetAnalystMaster(int? vRecordnumber, bool AllRecords, string vAnalystCode, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "Analyst Master");
+            return ViewLoad(GetDataTable("select analystcode, min(analystname) as analystname, count(*) as scrips from analystmaster where firmnumber = :firm group by 1 order by 1",
+                Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vAnalystCode), vAnalystCode, out vCount, out int _);
         }
 
-        // TODO GetScripAnalystMaster (MasterService.GetScripAnalystMaster in MasterService.5.svc.cs)
+        /// <summary>The analysts' scrips with their names (with vAnalystCode, that analyst's).</summary>
         public clsZipFile GetScripAnalystMaster(int? vRecordnumber, bool AllRecords, string vAnalystCode, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "Analyst Master");
+            return ViewLoad(GetDataTable("select a.analystcode, a.scripcode, s.scripname from analystmaster a left join scripmaster s on s.scripcode = a.scripcode where a.firmnumber = :firm order by 1, 2",
+                Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vAnalystCode), vAnalystCode, out vCount, out int _);
         }
 
-        // TODO SetAnalystMaster (MasterService.SetAnalystMaster in MasterService.5.svc.cs)
+        /// <summary>Adds the analyst's scrip, renames the analyst, or deletes the scrip (all the analyst's when ScripCode is blank), by UserAction; gMessage is the message returned.</summary>
         public string SetAnalystMaster(getAnalystMaster vAnalystParam, string UserAction, out string gMessage)
         {
-            gMessage = default(string);
-            throw new NotImplementedException();
+            getAnalystMaster a = vAnalystParam;
+            return gMessage = SaveByAction("Analyst " + a.AnalystCode, UserAction,
+                "insert into analystmaster values (:firm, :code, :name, :scrip) on conflict do nothing",
+                "update analystmaster set analystname = :name where firmnumber = :firm and analystcode = :code",
+                "delete from analystmaster where firmnumber = :firm and analystcode = :code and :scrip in ('', scripcode)",
+                Param(":firm", User?.FirmNumber), Param(":code", a.AnalystCode), Param(":name", a.AnalystName), Param(":scrip", a.ScripCode ?? ""));
         }
     }
 }

@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class getAnalystMaster
     {
+        [DataMember] public string AnalystCode { get; set; }
+        [DataMember] public string AnalystName { get; set; }
+        [DataMember] public string ScripCode { get; set; }
     }
 }
