@@ -1,39 +1,36 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
 {
+    /// <summary>Carry-forward brokerage: the 'C' rates of the brokerage rate table that bllNormalBrokerage keeps.</summary>
     public class bllCarryForwardBrokerage : bllBase
     {
         public bllCarryForwardBrokerage(modUser user) : base(user)
         {
         }
 
-        // TODO GetCarryForwardBrokerageBrowse (MasterService.GetCarryForwardBrokerageBrowse in MasterService.5.svc.cs)
+        bllNormalBrokerage Rates => new bllNormalBrokerage(User);
+
         public clsZipFile GetCarryForwardBrokerageBrowse(string tcMainstring, string tcSubstring, string tcOptionType, ref string p_Error)
         {
-            throw new NotImplementedException();
+            return Rates.Browse("C", tcMainstring, tcSubstring, ref p_Error);
         }
 
-        // TODO GetCarryForwardBrokerageUpdate (MasterService.GetCarryForwardBrokerageUpdate in MasterService.5.svc.cs)
         public string GetCarryForwardBrokerageUpdate(CarryForwardBrokerageParam vCarryForwardBrokerageParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vCarryForwardBrokerageParam ?? new CarryForwardBrokerageParam();
+            return Rates.SaveRate("C", 1, o.ClientCode, o.ExchangeCode, o.Brokerage, o.MinBrokerage, UserAction);
         }
 
-        // TODO GetCarryForwardBrokerageView (MasterService.GetCarryForwardBrokerageView in MasterService.5.svc.cs)
         public clsZipFile GetCarryForwardBrokerageView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string tcOptionType, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Carry Forward Brokerage" : tcOptionType);
+            return Rates.View("C", vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out double _);
         }
 
-        // TODO GetDosCarryForwardBrokerage (MasterService.GetDosCarryForwardBrokerage in MasterService.5.svc.cs)
         public clsZipFile GetDosCarryForwardBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
-            throw new NotImplementedException();
+            return Rates.Print("C", tcMainstring, tcfilename, "CarryForwardBrokerage.csv", tcStartCode, tcEndCode, ref p_OutputType);
         }
     }
 }

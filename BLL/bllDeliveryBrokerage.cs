@@ -1,40 +1,36 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
 {
+    /// <summary>Delivery brokerage: the 'D' rates of the brokerage rate table that bllNormalBrokerage keeps.</summary>
     public class bllDeliveryBrokerage : bllBase
     {
         public bllDeliveryBrokerage(modUser user) : base(user)
         {
         }
 
-        // TODO GetDeliveryBrokerageBrowse (MasterService.GetDeliveryBrokerageBrowse in MasterService.4.svc.cs)
+        bllNormalBrokerage Rates => new bllNormalBrokerage(User);
+
         public clsZipFile GetDeliveryBrokerageBrowse(string tcMainstring, string tcSubstring, string tcOptionType, string tcCalledFor, ref string p_Error)
         {
-            throw new NotImplementedException();
+            return Rates.Browse("D", tcMainstring, tcSubstring, ref p_Error);
         }
 
-        // TODO GetDeliveryBrokerageUpdate (MasterService.GetDeliveryBrokerageUpdate in MasterService.4.svc.cs)
         public string GetDeliveryBrokerageUpdate(DeliveryBrokerageParam vDeliveryBrokerageParam, string UserAction, string lcOptionType)
         {
-            throw new NotImplementedException();
+            var o = vDeliveryBrokerageParam ?? new DeliveryBrokerageParam();
+            return Rates.SaveRate("D", 1, o.ClientCode, o.ExchangeCode, o.Brokerage, o.MinBrokerage, UserAction);
         }
 
-        // TODO GetDeliveryBrokerageView (MasterService.GetDeliveryBrokerageView in MasterService.4.svc.cs)
         public clsZipFile GetDeliveryBrokerageView(int? vRecordnumber, bool AllRecords, bool SearchRecord, string lcOownCode, string lcDevice, string lcOptionType, string lcCalledFor, out int vCount, out double vMaxBrok, out string[] RoleButton)
         {
-            vCount = default(int);
-            vMaxBrok = default(double);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(lcOptionType) ? "Delivery Brokerage" : lcOptionType);
+            return Rates.View("D", vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out vMaxBrok);
         }
 
-        // TODO GetDosDeliveryBrokerage (MasterService.GetDosDeliveryBrokerage in MasterService.4.svc.cs)
         public clsZipFile GetDosDeliveryBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
-            throw new NotImplementedException();
+            return Rates.Print("D", tcMainstring, tcfilename, "DeliveryBrokerage.csv", tcStartCode, tcEndCode, ref p_OutputType);
         }
     }
 }

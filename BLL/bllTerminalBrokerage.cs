@@ -1,39 +1,36 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
 {
+    /// <summary>Terminal brokerage: the 'T' rates, by terminal code, of the brokerage rate table that bllNormalBrokerage keeps.</summary>
     public class bllTerminalBrokerage : bllBase
     {
         public bllTerminalBrokerage(modUser user) : base(user)
         {
         }
 
-        // TODO GetDosTerminalBrokerage (MasterService.GetDosTerminalBrokerage in MasterService.5.svc.cs)
+        bllNormalBrokerage Rates => new bllNormalBrokerage(User);
+
         public clsZipFile GetDosTerminalBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
-            throw new NotImplementedException();
+            return Rates.Print("T", tcMainstring, tcfilename, "TerminalBrokerage.csv", tcStartCode, tcEndCode, ref p_OutputType);
         }
 
-        // TODO GetTerminalBrokerageBrowse (MasterService.GetTerminalBrokerageBrowse in MasterService.5.svc.cs)
         public clsZipFile GetTerminalBrokerageBrowse(string tcMainstring, string tcSubstring, string tcOptionType, ref string p_Error)
         {
-            throw new NotImplementedException();
+            return Rates.Browse("T", tcMainstring, tcSubstring, ref p_Error);
         }
 
-        // TODO GetTerminalBrokerageUpdate (MasterService.GetTerminalBrokerageUpdate in MasterService.5.svc.cs)
         public string GetTerminalBrokerageUpdate(TerminalBrokerageParam vTerminalBrokerageParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var o = vTerminalBrokerageParam ?? new TerminalBrokerageParam();
+            return Rates.SaveRate("T", 1, o.TerminalCode, o.ExchangeCode, o.Brokerage, o.MinBrokerage, UserAction);
         }
 
-        // TODO GetTerminalBrokerageView (MasterService.GetTerminalBrokerageView in MasterService.4.svc.cs)
         public clsZipFile GetTerminalBrokerageView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string tcOptionType, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Terminal Brokerage" : tcOptionType);
+            return Rates.View("T", vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out double _);
         }
     }
 }

@@ -6,5 +6,9 @@ namespace Model
     [Serializable, DataContract]
     public class SourceNormalBrokerageParam
     {
+        [DataMember] public string SourceCode { get; set; }
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public decimal? Brokerage { get; set; }
+        [DataMember] public decimal? MinBrokerage { get; set; }
     }
 }

@@ -850,6 +850,18 @@ CREATE TABLE branchctcllimit (
 -- end of part 2, g4
 
 -- MasterService masters, part 2, g5 (tables below this line)
+-- brokerage rates by kind: 'N' normal, 'D' delivery, 'SN'/'SD' a source's normal/delivery, 'Q' square-off additional,
+-- 'T' a terminal's, 'C' carry-forward; slot numbers the records that one screen saves together
+CREATE TABLE brokeragerate (
+    firmnumber   varchar(10) NOT NULL,
+    kind         varchar(2) NOT NULL,
+    code         varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    slot         integer NOT NULL DEFAULT 1,
+    brokerage    numeric(18,4),
+    minbrokerage numeric(18,4),
+    PRIMARY KEY (firmnumber, kind, code, exchangecode, slot)
+);
 -- end of part 2, g5
 
 -- MasterService masters, part 2, g6 (tables below this line)
