@@ -10,10 +10,11 @@ namespace BLL
         {
         }
 
-        // TODO GetLiqLetterExtraDetails (MasterService.GetLiqLetterExtraDetails in MasterService.4.svc.cs)
+        /// <summary>The letter's detail lines that start on the date, for the user state.</summary>
         public clsZipFile GetLiqLetterExtraDetails(DateTime tdStartDate, string tcLetterName, string tcUserState)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select lineno, detail from liqletterdetail where firmnumber = :firm and lettername = :letter and startdate = cast(:d as date) and userstate = :state order by lineno",
+                Param(":firm", User.FirmNumber), Param(":letter", tcLetterName ?? ""), Param(":d", tdStartDate), Param(":state", tcUserState ?? "")));
         }
     }
 }

@@ -6,34 +6,42 @@ namespace BLL
 {
     public class bllBeneficiaryMaster : bllBase
     {
+        const string Columns = "select dpid, dpcode, beneficiaryname, clientcode from beneficiarymaster b";
+
         public bllBeneficiaryMaster(modUser user) : base(user)
         {
         }
 
-        // TODO BeneficiaryMasterDetails (MasterService.BeneficiaryMasterDetails in MasterService.3.svc.cs)
+        /// <summary>The accounts with the name of their DP (dpmaster).</summary>
         public clsZipFile BeneficiaryMasterDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(Columns.Replace(" from", ", d.dpname from") + " left join dpmaster d on d.firmnumber = b.firmnumber and d.kind = 'D' and d.dpid = b.dpid " +
+                "where b.firmnumber = :firm order by b.dpid, b.dpcode", Param(":firm", User.FirmNumber)));
         }
 
-        // TODO GetBeneficiaryDetails (MasterService.GetBeneficiaryDetails in MasterService.3.svc.cs)
         public string GetBeneficiaryDetails(BeneficiaryMasterParam vBeneficiaryMasterParam, string UserAction)
         {
-            throw new NotImplementedException();
+            BeneficiaryMasterParam b = vBeneficiaryMasterParam;
+            return SaveByAction("Beneficiary " + b.DpId + " " + b.DpCode, UserAction,
+                "insert into beneficiarymaster values (:firm, :id, :code, :name, :client) on conflict do nothing",
+                "update beneficiarymaster set beneficiaryname = :name, clientcode = :client where firmnumber = :firm and dpid = :id and dpcode = :code",
+                "delete from beneficiarymaster where firmnumber = :firm and dpid = :id and dpcode = :code",
+                Param(":firm", User.FirmNumber), Param(":id", b.DpId), Param(":code", b.DpCode), Param(":name", b.BeneficiaryName), Param(":client", b.ClientCode));
         }
 
-        // TODO GetBeneficiaryMaster (MasterService.GetBeneficiaryMaster in MasterService.3.svc.cs)
+        /// <summary>The accounts, or with SearchRecord the one of the DP id and code, paged.</summary>
         public clsZipFile GetBeneficiaryMaster(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcBendpid, string lcBendpcode, string tcOptionType, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Beneficiary Master" : tcOptionType);
+            return PagedLoad(GetDataTable(Columns + " where firmnumber = :firm and (not :search or dpid = :id and dpcode = :code) order by dpid, dpcode",
+                Param(":firm", User.FirmNumber), Param(":search", SearchRecord), Param(":id", lcBendpid), Param(":code", lcBendpcode)), vRecordnumber, AllRecords, out vCount);
         }
 
-        // TODO SearchBeneficiaryMaster (MasterService.SearchBeneficiaryMaster in MasterService.3.svc.cs)
+        /// <summary>Accounts whose DP id, code or name holds lcSearchstring, of client lcSubString (any when empty).</summary>
         public clsZipFile SearchBeneficiaryMaster(string lcSearchstring, string lcSubString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(Columns + " where firmnumber = :firm and concat_ws(' ', dpid, dpcode, beneficiaryname) ilike '%' || :text || '%' " +
+                "and (:client = '' or clientcode = :client) order by dpid, dpcode", Param(":firm", User.FirmNumber), Param(":text", lcSearchstring ?? ""), Param(":client", lcSubString ?? "")));
         }
     }
 }

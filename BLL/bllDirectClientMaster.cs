@@ -1,51 +1,75 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
     public class bllDirectClientMaster : bllBase
     {
+        const string Columns = "select clientcode, clientname, mainclientcode, dpcode, institutional from directclientmaster where firmnumber = :firm";
+
         public bllDirectClientMaster(modUser user) : base(user)
         {
         }
 
-        // TODO ExProcDirectClientMast (MasterService.ExProcDirectClientMast in MasterService.3.svc.cs)
         public string ExProcDirectClientMast(DirectClientMParam vGetProcsDirectclientParam, string UserAction)
         {
-            throw new NotImplementedException();
+            DirectClientMParam c = vGetProcsDirectclientParam;
+            return SaveByAction("Direct client " + c.ClientCode, UserAction,
+                "insert into directclientmaster values (:firm, :code, :name, :main, :dp, :inst) on conflict do nothing",
+                "update directclientmaster set clientname = :name, mainclientcode = :main, dpcode = :dp, institutional = :inst where firmnumber = :firm and clientcode = :code",
+                "delete from directclientmaster where firmnumber = :firm and clientcode = :code",
+                Param(":firm", User.FirmNumber), Param(":code", c.ClientCode), Param(":name", c.ClientName), Param(":main", c.MainClientCode), Param(":dp", c.DpCode), Param(":inst", c.Institutional));
         }
 
-        // TODO GetDiectDPmaster (MasterService.GetDiectDPmaster in MasterService.3.svc.cs)
+        /// <summary>DPs (dpmaster) whose code, name or DP id holds the string.</summary>
         public clsZipFile GetDiectDPmaster(string DPMainString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select dpcode, dpname, dpid from dpmaster where firmnumber = :firm and kind = 'D' and concat_ws(' ', dpcode, dpname, dpid) ilike '%' || :s || '%' order by dpcode",
+                Param(":firm", User.FirmNumber), Param(":s", DPMainString ?? "")));
         }
 
-        // TODO GetDirectClientMasterDetails (MasterService.getDirectClientMasterDetails in MasterService.3.svc.cs)
         public clsZipFile GetDirectClientMasterDetails(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Direct Client Master");
+            return ToZipFile(GetDataTable(Columns + " order by clientcode", Param(":firm", User.FirmNumber)));
         }
 
-        // TODO GetDosDirectClientMaster (MasterService.GetDosDirectClientMaster in MasterService.4.svc.cs)
+        /// <summary>Print file of the direct clients selected: all (chkEntAcc 1), codes from ctxtAlphaSelFrom to ctxtAlphaSelTo (redAlpha 1), names from ctxtCompNamFrom
+        /// to ctxtCompNamTo (redRange 1), or the codes listed comma-separated in UDSstr (redUds 1); ordered by name when chkAlphaSel is 1, else by code.
+        /// tnFileType 2 writes XML, else CSV; p_OutputType says which.</summary>
         public clsZipFile GetDosDirectClientMaster(string tcfilename, string ctxtAlphaSelFrom, string ctxtAlphaSelTo, string ctxtCompNamFrom, string ctxtCompNamTo, string UDSstr, int tncopies, int tnFileType, int redAlpha, int redRange, int redUds, int chkEntAcc, int chkAlphaSel, string tcFirmname, out string p_OutputType)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            string[] uds = (UDSstr ?? "").Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber), Param(":lo", redAlpha == 1 ? ctxtAlphaSelFrom : ctxtCompNamFrom), Param(":hi", redAlpha == 1 ? ctxtAlphaSelTo : ctxtCompNamTo) };
+            binds.AddRange(uds.Select((code, i) => Param(":u" + i, code)));
+            string where = chkEntAcc == 1 ? "true"
+                : redAlpha == 1 ? "upper(clientcode) between upper(:lo) and upper(:hi)"
+                : redRange == 1 ? "upper(clientname) >= upper(:lo) and upper(left(clientname, length(:hi))) <= upper(:hi)"
+                : redUds == 1 && uds.Length > 0 ? "clientcode in (" + string.Join(", ", uds.Select((code, i) => ":u" + i)) + ")" : "false";
+            DataTable rows = GetDataTable(Columns + " and " + where + (chkAlphaSel == 1 ? " order by clientname" : " order by clientcode"), binds.ToArray());
+            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "DirectClientMaster"), ".xml") : tcfilename;
+            clsZipFile file = WriteReportFile(rows, name, "DirectClientMaster.csv", "Code,Name,Main Client,DP,Institutional");
+            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
+            return file;
         }
 
-        // TODO GetInstitutionalClient (MasterService.GetInstitutionalClient in MasterService.3.svc.cs)
+        /// <summary>Institutional direct clients whose code or name holds the string.</summary>
         public clsZipFile GetInstitutionalClient(string ClientMainString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(Columns + " and institutional and concat_ws(' ', clientcode, clientname) ilike '%' || :s || '%' order by clientcode",
+                Param(":firm", User.FirmNumber), Param(":s", ClientMainString ?? "")));
         }
 
-        // TODO GetMainClient (MasterService.GetMainClient in MasterService.3.svc.cs)
+        /// <summary>Clients (clientmaster) whose code or name holds the string.</summary>
         public clsZipFile GetMainClient(string ClientMainString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname from clientmaster where firmnumber = :firm and concat_ws(' ', clientcode, clientname) ilike '%' || :s || '%' order by clientcode",
+                Param(":firm", User.FirmNumber), Param(":s", ClientMainString ?? "")));
         }
     }
 }

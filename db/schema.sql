@@ -844,6 +844,71 @@ CREATE TABLE branchctcllimit (
 -- end of part 2, g2
 
 -- MasterService masters, part 2, g3 (tables below this line)
+CREATE TABLE beneficiarymaster (
+    firmnumber      varchar(10) NOT NULL,
+    dpid            varchar(20) NOT NULL,
+    dpcode          varchar(20) NOT NULL,
+    beneficiaryname varchar(100),
+    clientcode      varchar(20),
+    PRIMARY KEY (firmnumber, dpid, dpcode)
+);
+CREATE TABLE directclientmaster (
+    firmnumber     varchar(10) NOT NULL,
+    clientcode     varchar(20) NOT NULL,
+    clientname     varchar(100) NOT NULL,
+    mainclientcode varchar(20),
+    dpcode         varchar(20),
+    institutional  boolean NOT NULL DEFAULT false,
+    PRIMARY KEY (firmnumber, clientcode)
+);
+-- a turnover charge rate of a commodity exchange, one set an option type (screen)
+CREATE TABLE commodityturnover (
+    firmnumber   varchar(10) NOT NULL,
+    optiontype   varchar(20) NOT NULL DEFAULT '',
+    chargecode   varchar(20) NOT NULL,
+    exchangecode varchar(10),
+    startdate    date,
+    rate         numeric(18,6) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, optiontype, chargecode)
+);
+CREATE TABLE commodityspecific (
+    firmnumber    varchar(10) NOT NULL,
+    commoditycode varchar(20) NOT NULL,
+    exchangecode  varchar(10),
+    ratetype      varchar(20) NOT NULL DEFAULT '',
+    rate          numeric(18,6) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, commoditycode)
+);
+CREATE TABLE liqletterdetail (
+    firmnumber varchar(10) NOT NULL,
+    lettername varchar(50) NOT NULL,
+    startdate  date NOT NULL,
+    userstate  varchar(20) NOT NULL DEFAULT '',
+    lineno     integer NOT NULL,
+    detail     varchar(500),
+    PRIMARY KEY (firmnumber, lettername, startdate, userstate, lineno)
+);
+-- optiontype is the kind of exception (the caller's tcOption)
+CREATE TABLE scripchargesexception (
+    firmnumber   varchar(10) NOT NULL,
+    optiontype   varchar(20) NOT NULL DEFAULT '',
+    exchangecode varchar(10) NOT NULL,
+    scripcode    varchar(20) NOT NULL,
+    startdate    date NOT NULL,
+    trxcharges   numeric(18,6) NOT NULL DEFAULT 0,
+    stampduty    numeric(18,6) NOT NULL DEFAULT 0,
+    stt          numeric(18,6) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, optiontype, exchangecode, scripcode, startdate)
+);
+-- the ledger account a charge of a module posts to; cashbank marks cash and bank accounts
+CREATE TABLE postingaccount (
+    firmnumber  varchar(10) NOT NULL,
+    module      varchar(20) NOT NULL,
+    chargecode  varchar(20) NOT NULL,
+    accountcode varchar(20) NOT NULL,
+    cashbank    boolean NOT NULL DEFAULT false,
+    PRIMARY KEY (firmnumber, module, chargecode)
+);
 -- end of part 2, g3
 
 -- MasterService masters, part 2, g4 (tables below this line)
