@@ -25,13 +25,10 @@ namespace BLL
                 "group by k.table_name having count(*) = 2 order by 1");
         }
 
-        /// <summary>Moves the client to the new code in every keyed table at once, when the user may edit on the OptionName screen,
-        /// the old code is in clientmaster and the new one is not.</summary>
+        /// <summary>Moves the client to the new code in every keyed table at once, when the old code is in clientmaster and the new one is not.</summary>
         public string GetCodeChangeUpdate(ModClientCodeChange vCodeChangeParam, string OptionName)
         {
             string oldCode = vCodeChangeParam.OldClientCode, newCode = vCodeChangeParam.NewClientCode;
-            if (!RoleButtons(OptionName).Contains("Edit"))
-                return "No right to change client codes on " + OptionName;
             DataRow held = GetDataTable("select count(*) filter (where clientcode = :old) as old, count(*) filter (where clientcode = :new) as new from clientmaster where firmnumber = :firm",
                 Param(":firm", User.FirmNumber), Param(":old", oldCode ?? ""), Param(":new", newCode ?? "")).Rows[0];
             if (Convert.ToInt32(held["old"]) == 0)
