@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Model;
 
 namespace BLL
@@ -15,10 +16,7 @@ namespace BLL
         /// <summary>"" when no client of the firm holds the value as its broker code (vCheckFor starting with B) or volume code, else who does.</summary>
         public string CheckVolBrokCode(string vDuplicateValue, string vCheckFor)
         {
-            string column = (vCheckFor ?? "").StartsWith("B", StringComparison.OrdinalIgnoreCase) ? "brokercode" : "volumecode";
-            object holder = ExecuteScalar("select clientcode from clientuserdefined where firmnumber = :firm and " + column + " = :val limit 1",
-                Param(":firm", User?.FirmNumber), Param(":val", vDuplicateValue));
-            return holder == null ? "" : string.Format("{0} {1} is already held by client {2}", column, vDuplicateValue, holder);
+            return CheckDuplicateValue(vDuplicateValue, (vCheckFor ?? "").StartsWith("B", StringComparison.OrdinalIgnoreCase) ? "brokercode" : "volumecode");
         }
 
         /// <summary>A minor's guardian: the record at RecordNo (1-based) of all, or, with RecordNo 0, the one of Clientcode; Clientcode and the client's name come back.</summary>
@@ -58,22 +56,36 @@ namespace BLL
                 Param(":firm", User?.FirmNumber), Param(":code", tcClientcode)));
         }
 
-        // TODO CheckDuplicateValue (MasterService.CheckDuplicateValue in MasterService.4.svc.cs)
+        /// <summary>"" when no client of the firm holds the value as what vCheckFor names (PAN, email, bank account, client, broker or volume code), else who does.</summary>
         public string CheckDuplicateValue(string vDuplicateValue, string vCheckFor)
         {
-            throw new NotImplementedException();
+            return HeldBy(vDuplicateValue, vCheckFor, "");
         }
 
-        // TODO IgnorePanVerification (MasterService.IgnorePanVerification in MasterService.4.svc.cs)
+        string HeldBy(string vDuplicateValue, string vCheckFor, string vExceptClient)
+        {
+            string column = (vCheckFor ?? "").ToLowerInvariant();
+            if (!new[] { "pan", "email", "bankaccount", "clientcode", "brokercode", "volumecode" }.Contains(column))
+                return "Unknown check " + vCheckFor;
+            string table = column.EndsWith("code") && column != "clientcode" ? "clientuserdefined" : "clientmaster";
+            object holder = ExecuteScalar("select clientcode from " + table + " where firmnumber = :firm and " + column + " = :val and clientcode <> :except order by 1 limit 1",
+                Param(":firm", User?.FirmNumber), Param(":val", vDuplicateValue), Param(":except", vExceptClient ?? ""));
+            return holder == null ? "" : string.Format("{0} {1} is already held by client {2}", column, vDuplicateValue, holder);
+        }
+
+        /// <summary>The CIGNOREPANVERIFICATION setup parameter of the firm and year; "" when none is saved.</summary>
         public string IgnorePanVerification()
         {
-            throw new NotImplementedException();
+            return Convert.ToString(ExecuteScalar("select parametervalue from setupparameters where firmnumber = :firm and financialyear = :year and parametername = 'CIGNOREPANVERIFICATION'",
+                Param(":firm", User?.FirmNumber), Param(":year", User?.FinancialYear)));
         }
 
-        // TODO VerifyPANNo (MasterService.VerifyPANNo in MasterService.4.svc.cs)
+        /// <summary>"" when the PAN is well formed (five letters, four digits, a letter) and no other client holds it, else why not.</summary>
         public string VerifyPANNo(string vClientCode, string vPanNo)
         {
-            throw new NotImplementedException();
+            if (!Regex.IsMatch(vPanNo ?? "", "^[A-Z]{5}[0-9]{4}[A-Z]$"))
+                return "PAN " + vPanNo + " is not valid";
+            return HeldBy(vPanNo, "pan", vClientCode);
         }
     }
 }

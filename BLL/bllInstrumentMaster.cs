@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.IO;
 using Model;
 
 namespace BLL
@@ -28,37 +30,51 @@ namespace BLL
             return ToZipFile(GetDataTable("select boxseries, boxfull, totalentriesallowed from chequebouncebox where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO ExProcInstrumentMast (MasterService.ExProcInstrumentMast in MasterService.3.svc.cs)
         public string ExProcInstrumentMast(InstrumentMaterParam vGetProcsInstruMastParam, string UserAction)
         {
-            throw new NotImplementedException();
+            InstrumentMaterParam p = vGetProcsInstruMastParam;
+            return SaveByAction("Instrument " + p.InstrumentCode, UserAction,
+                "insert into instrumentmaster values (:firm, :code, :name) on conflict do nothing",
+                "update instrumentmaster set instrumentname = :name where firmnumber = :firm and instrumentcode = :code",
+                "delete from instrumentmaster where firmnumber = :firm and instrumentcode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", p.InstrumentCode), Param(":name", p.InstrumentName));
         }
 
-        // TODO InsertHSNDetails (MasterService.InsertHSNDetails in MasterService.3.svc.cs)
+        /// <summary>A code's CGST, SGST, IGST and UGST percentages; the code is an HSN code, or with nHSNCode 0 a SAC code.</summary>
         public string InsertHSNDetails(double nHSNCode, double nSACCode, double nCGSTPercent, double nSGSTPercent, double nIGSTPercent, double nUGSTPercent, string UserAction)
         {
-            throw new NotImplementedException();
+            return SaveByAction(nHSNCode != 0 ? "HSN code " + nHSNCode : "SAC code " + nSACCode, UserAction,
+                "insert into hsnmaster values (:firm, :hsn, :sac, :cgst, :sgst, :igst, :ugst) on conflict do nothing",
+                "update hsnmaster set cgst = :cgst, sgst = :sgst, igst = :igst, ugst = :ugst where firmnumber = :firm and hsncode = :hsn and saccode = :sac",
+                "delete from hsnmaster where firmnumber = :firm and hsncode = :hsn and saccode = :sac",
+                Param(":firm", User?.FirmNumber), Param(":hsn", nHSNCode), Param(":sac", nSACCode), Param(":cgst", nCGSTPercent),
+                Param(":sgst", nSGSTPercent), Param(":igst", nIGSTPercent), Param(":ugst", nUGSTPercent));
         }
 
-        // TODO getDosInstMast (MasterService.getDosInstMast in MasterService.3.svc.cs)
+        /// <summary>Print file of the instruments; tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
         public clsZipFile getDosInstMast(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            clsZipFile file = WriteReportFile(Instruments(), tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "InstrumentMaster"), ".xml") : tcfilename,
+                "InstrumentMaster.csv", "Code,Instrument");
+            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
+            return file;
         }
 
-        // TODO getHSNDetails (MasterService.getHSNDetails in MasterService.3.svc.cs)
         public clsZipFile getHSNDetails(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("HSN Master");
+            return ToZipFile(GetDataTable("select hsncode, saccode, cgst, sgst, igst, ugst from hsnmaster where firmnumber = :firm order by 1, 2", Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO getInstrumentDetails (MasterService.getInstrumentDetails in MasterService.3.svc.cs)
         public clsZipFile getInstrumentDetails(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Instrument Master");
+            return ToZipFile(Instruments());
+        }
+
+        DataTable Instruments()
+        {
+            return GetDataTable("select instrumentcode, instrumentname from instrumentmaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using Model;
 
 namespace BLL
@@ -10,24 +11,35 @@ namespace BLL
         {
         }
 
-        // TODO ExProcNarrtionMast (MasterService.ExProcNarrtionMast in MasterService.3.svc.cs)
+        /// <summary>Saves a narration for the screen OptionName.</summary>
         public string ExProcNarrtionMast(NarrationParam vGetProcsNarrationMastParam, string UserAction, string OptionName)
         {
-            throw new NotImplementedException();
+            NarrationParam p = vGetProcsNarrationMastParam;
+            return SaveByAction("Narration " + p.NarrationCode, UserAction,
+                "insert into narrationmaster values (:firm, :code, :text, :opt) on conflict do nothing",
+                "update narrationmaster set narration = :text, optionname = :opt where firmnumber = :firm and narrationcode = :code",
+                "delete from narrationmaster where firmnumber = :firm and narrationcode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", p.NarrationCode), Param(":text", p.Narration), Param(":opt", OptionName));
         }
 
-        // TODO getDosNarrMast (MasterService.getDosNarrMast in MasterService.3.svc.cs)
+        /// <summary>Print file of the narrations; tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
         public clsZipFile getDosNarrMast(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            clsZipFile file = WriteReportFile(Narrations(), tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "NarrationMaster"), ".xml") : tcfilename,
+                "NarrationMaster.csv", "Code,Narration,Option");
+            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
+            return file;
         }
 
-        // TODO getNarrtionMasterDetails (MasterService.getNarrtionMasterDetails in MasterService.3.svc.cs)
         public clsZipFile getNarrtionMasterDetails(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Narration Master");
+            return ToZipFile(Narrations());
+        }
+
+        DataTable Narrations()
+        {
+            return GetDataTable("select narrationcode, narration, optionname from narrationmaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber));
         }
     }
 }

@@ -6,5 +6,11 @@ namespace Model
     [Serializable, DataContract]
     public class EmailFaxAutomateSC
     {
+        [DataMember]
+        public string ReportCode { get; set; }
+        [DataMember]
+        public bool ByEmail { get; set; }
+        [DataMember]
+        public bool ByFax { get; set; }
     }
 }

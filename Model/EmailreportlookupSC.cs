@@ -6,5 +6,9 @@ namespace Model
     [Serializable, DataContract]
     public class EmailreportlookupSC
     {
+        [DataMember]
+        public string ReportCode { get; set; }
+        [DataMember]
+        public string ReportName { get; set; }
     }
 }

@@ -841,6 +841,76 @@ CREATE TABLE branchctcllimit (
 -- end of part 2, g1
 
 -- MasterService masters, part 2, g2 (tables below this line)
+-- a tax rate row is one HSN code or one SAC code; the other is 0
+CREATE TABLE hsnmaster (
+    firmnumber varchar(10) NOT NULL,
+    hsncode    numeric(12) NOT NULL DEFAULT 0,
+    saccode    numeric(12) NOT NULL DEFAULT 0,
+    cgst       numeric(8,4) NOT NULL DEFAULT 0,
+    sgst       numeric(8,4) NOT NULL DEFAULT 0,
+    igst       numeric(8,4) NOT NULL DEFAULT 0,
+    ugst       numeric(8,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, hsncode, saccode)
+);
+CREATE TABLE instrumentmaster (
+    firmnumber     varchar(10) NOT NULL,
+    instrumentcode varchar(20) NOT NULL,
+    instrumentname varchar(100) NOT NULL,
+    PRIMARY KEY (firmnumber, instrumentcode)
+);
+-- optionname: the screen a narration is offered on
+CREATE TABLE narrationmaster (
+    firmnumber    varchar(10) NOT NULL,
+    narrationcode varchar(20) NOT NULL,
+    narration     varchar(500) NOT NULL,
+    optionname    varchar(50),
+    PRIMARY KEY (firmnumber, narrationcode)
+);
+-- the reports a client gets by mail or fax
+CREATE TABLE emailfaxautomate (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    reportcode varchar(20) NOT NULL,
+    reportname varchar(100),
+    byemail    boolean NOT NULL DEFAULT true,
+    byfax      boolean NOT NULL DEFAULT false,
+    PRIMARY KEY (firmnumber, clientcode, reportcode)
+);
+CREATE TABLE openingbalance (
+    firmnumber    varchar(10) NOT NULL,
+    financialyear varchar(9) NOT NULL,
+    branchcode    varchar(20) NOT NULL,
+    exchangecode  varchar(10) NOT NULL,
+    productcode   integer NOT NULL DEFAULT 0,
+    clientcode    varchar(20) NOT NULL,
+    debit         numeric(18,4) NOT NULL DEFAULT 0,
+    credit        numeric(18,4) NOT NULL DEFAULT 0,
+    segments      varchar(50),
+    startdate     date,
+    PRIMARY KEY (firmnumber, financialyear, branchcode, exchangecode, productcode, clientcode)
+);
+CREATE TABLE bankpledgemaster (
+    firmnumber  varchar(10) NOT NULL,
+    pledgecode  varchar(20) NOT NULL,
+    pledgename  varchar(100) NOT NULL,
+    funding     numeric(18,4) NOT NULL DEFAULT 0,
+    agreementno varchar(30),
+    closuredate date,
+    dpcode      varchar(20),
+    dpid        varchar(20),
+    preference  integer NOT NULL DEFAULT 0,
+    exchange    integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, pledgecode)
+);
+-- the scrips a bank pledgee takes, with its haircut percentage
+CREATE TABLE bankpledgescrip (
+    firmnumber varchar(10) NOT NULL,
+    pledgecode varchar(20) NOT NULL,
+    exchange   integer NOT NULL DEFAULT 0,
+    scripcode  varchar(20) NOT NULL,
+    haircut    numeric(8,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, pledgecode, exchange, scripcode)
+);
 -- end of part 2, g2
 
 -- MasterService masters, part 2, g3 (tables below this line)
