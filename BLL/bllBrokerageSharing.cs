@@ -1,6 +1,8 @@
-using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
@@ -10,36 +12,56 @@ namespace BLL
         {
         }
 
-        // TODO GetBrokerageSharingBrowse (MasterService.GetBrokerageSharingBrowse in MasterService.5.svc.cs)
+        DataTable Shares(string filter, params string[] values)
+        {
+            var binds = new List<OracleParameter> { Param(":firm", User?.FirmNumber) };
+            for (int i = 0; i < values.Length; i++)
+                binds.Add(Param(":v" + i, values[i] ?? ""));
+            return GetDataTable("select sharecode, clientcode, exchangecode, shareperc from brokeragesharing where firmnumber = :firm" + filter + " order by 1, 2, 3", binds.ToArray());
+        }
+
+        /// <summary>The shares whose sharer or client code holds tcMainstring, on the exchange tcSubstring (all when empty).</summary>
         public clsZipFile GetBrokerageSharingBrowse(string tcMainstring, string tcSubstring, string tcOptionType, ref string p_Error)
         {
-            throw new NotImplementedException();
+            DataTable rows = Shares(" and (sharecode ilike '%' || :v0 || '%' or clientcode ilike '%' || :v0 || '%') and (:v1 = '' or exchangecode = :v1)", tcMainstring, tcSubstring);
+            p_Error = rows.Rows.Count == 0 ? "No brokerage sharing matches " + tcMainstring : "";
+            return ToZipFile(rows);
         }
 
-        // TODO GetBrokerageSharingUpdate (MasterService.GetBrokerageSharingUpdate in MasterService.5.svc.cs)
         public string GetBrokerageSharingUpdate(BrokerageSharingMasterParam vBrokerageSharingMasterParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var b = vBrokerageSharingMasterParam ?? new BrokerageSharingMasterParam();
+            string what = "Brokerage sharing " + b.ShareCode + " " + b.ClientCode + " " + b.ExchangeCode;
+            if (UserActionOf(UserAction) != 'D' && (b.SharePerc < 0 || b.SharePerc > 100))
+                return what + ": the share must be from 0 to 100 percent";
+            const string key = " where firmnumber = :firm and sharecode = :share and clientcode = :client and exchangecode = :exch";
+            return SaveByAction(what, UserAction, "insert into brokeragesharing values (:firm, :share, :client, :exch, :perc) on conflict do nothing",
+                "update brokeragesharing set shareperc = :perc" + key, "delete from brokeragesharing" + key,
+                Param(":firm", User?.FirmNumber), Param(":share", b.ShareCode), Param(":client", b.ClientCode), Param(":exch", b.ExchangeCode), Param(":perc", b.SharePerc));
         }
 
-        // TODO GetBrokerageSharingView (MasterService.GetBrokerageSharingView in MasterService.5.svc.cs)
         public clsZipFile GetBrokerageSharingView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string tcOptionType, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Brokerage Sharing" : tcOptionType);
+            return ViewLoad(Shares(""), vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out _);
         }
 
-        // TODO GetDosBrokerageSharing (MasterService.GetDosBrokerageSharing in MasterService.5.svc.cs)
+        /// <summary>The shares on the exchange tcMainstring (all when empty) of sharers from tcStartCode to tcEndCode (open when empty);
+        /// tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
         public clsZipFile GetDosBrokerageSharing(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
-            throw new NotImplementedException();
+            DataTable rows = Shares(" and (:v0 = '' or exchangecode = :v0) and sharecode >= :v1 and (:v2 = '' or sharecode <= :v2)", tcMainstring, tcStartCode, tcEndCode);
+            clsZipFile file = WriteReportFile(rows, tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "BrokerageSharing"), ".xml") : tcfilename, "BrokerageSharing.csv", null);
+            p_OutputType = file == null ? "" : Path.GetExtension(file.ZipName).TrimStart('.').ToUpperInvariant();
+            return file;
         }
 
-        // TODO getNRIFileExpClient (MasterService.getNRIFileExpClient in MasterService.5.svc.cs)
+        /// <summary>The NRI clients whose code or name holds tcFilterString, or, with llUCCCategory, whose UCC category is tcFilterString (all when empty).</summary>
         public clsZipFile getNRIFileExpClient(bool llUCCCategory, string tcFilterString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname, pan, category, branchcode, nroaccount from clientmaster where firmnumber = :firm and isnri and (:filter = ''"
+                + " or (case when :ucc then category::text = :filter else (clientcode || ' ' || clientname) ilike '%' || :filter || '%' end)) order by clientcode",
+                Param(":firm", User?.FirmNumber), Param(":ucc", llUCCCategory), Param(":filter", tcFilterString ?? "")));
         }
     }
 }

@@ -1,66 +1,92 @@
-using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
     public class bllOptionWriterBrokerage : bllBase
     {
+        const string Brokerage = "select clientcode, exchangecode, brokerage, minbrokerage from optionwriterbrokerage where firmnumber = :firm";
+        const string BseDetails = "select trancode, trandesc, charges, exchangecode, optiontype from bsetrandetail where firmnumber = :firm";
+
         public bllOptionWriterBrokerage(modUser user) : base(user)
         {
         }
 
-        // TODO GetDosOptionWriterBrokerage (MasterService.GetDosOptionWriterBrokerage in MasterService.5.svc.cs)
+        DataTable Rows(string sql, string filter, params string[] values)
+        {
+            var binds = new List<OracleParameter> { Param(":firm", User?.FirmNumber) };
+            for (int i = 0; i < values.Length; i++)
+                binds.Add(Param(":v" + i, values[i] ?? ""));
+            return GetDataTable(sql + filter + " order by 1, 2, 3", binds.ToArray());
+        }
+
+        /// <summary>The rates of the exchange tcMainstring (all when empty) for clients from tcStartCode to tcEndCode (open when empty);
+        /// tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
         public clsZipFile GetDosOptionWriterBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
-            throw new NotImplementedException();
+            DataTable rows = Rows(Brokerage, " and (:v0 = '' or exchangecode = :v0) and clientcode >= :v1 and (:v2 = '' or clientcode <= :v2)", tcMainstring, tcStartCode, tcEndCode);
+            clsZipFile file = WriteReportFile(rows, tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "OptionWriterBrokerage"), ".xml") : tcfilename, "OptionWriterBrokerage.csv", null);
+            p_OutputType = file == null ? "" : Path.GetExtension(file.ZipName).TrimStart('.').ToUpperInvariant();
+            return file;
         }
 
-        // TODO GetOptionWriterBrokerageBrowse (MasterService.GetOptionWriterBrokerageBrowse in MasterService.5.svc.cs)
+        /// <summary>The rates of clients whose code holds tcMainstring, on the exchange tcSubstring (all when empty).</summary>
         public clsZipFile GetOptionWriterBrokerageBrowse(string tcMainstring, string tcSubstring, string tcOptionType, ref string p_Error)
         {
-            throw new NotImplementedException();
+            DataTable rows = Rows(Brokerage, " and clientcode ilike '%' || :v0 || '%' and (:v1 = '' or exchangecode = :v1)", tcMainstring, tcSubstring);
+            p_Error = rows.Rows.Count == 0 ? "No option writer brokerage matches " + tcMainstring : "";
+            return ToZipFile(rows);
         }
 
-        // TODO GetOptionWriterBrokerageUpdate (MasterService.GetOptionWriterBrokerageUpdate in MasterService.5.svc.cs)
         public string GetOptionWriterBrokerageUpdate(OptionWriterBrokerageParam vOptionWriterBrokerageParam, string UserAction)
         {
-            throw new NotImplementedException();
+            var b = vOptionWriterBrokerageParam ?? new OptionWriterBrokerageParam();
+            return SaveByAction("Option writer brokerage " + b.ClientCode + " " + b.ExchangeCode, UserAction,
+                "insert into optionwriterbrokerage values (:firm, :client, :exch, :brok, :min) on conflict do nothing",
+                "update optionwriterbrokerage set brokerage = :brok, minbrokerage = :min where firmnumber = :firm and clientcode = :client and exchangecode = :exch",
+                "delete from optionwriterbrokerage where firmnumber = :firm and clientcode = :client and exchangecode = :exch",
+                Param(":firm", User?.FirmNumber), Param(":client", b.ClientCode), Param(":exch", b.ExchangeCode), Param(":brok", b.Brokerage), Param(":min", b.MinBrokerage));
         }
 
-        // TODO GetOptionWriterBrokerageView (MasterService.GetOptionWriterBrokerageView in MasterService.5.svc.cs)
         public clsZipFile GetOptionWriterBrokerageView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Option Writer Brokerage");
+            return ViewLoad(Rows(Brokerage, ""), vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out _);
         }
 
-        // TODO getBSETranBasicDtls (MasterService.getBSETranBasicDtls in MasterService.5.svc.cs)
         public clsZipFile getBSETranBasicDtls(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("BSE Transaction Details");
+            return ToZipFile(Rows(BseDetails, ""));
         }
 
-        // TODO getBSETranBasicDtlsBrowse (MasterService.getBSETranBasicDtlsBrowse in MasterService.5.svc.cs)
+        /// <summary>The details whose code or description holds tcMainstring, of the exchange tcSubstring and option type tcOptionType (each all when empty).</summary>
         public clsZipFile getBSETranBasicDtlsBrowse(string tcMainstring, string tcSubstring, string tcOptionType, ref string p_Error)
         {
-            throw new NotImplementedException();
+            DataTable rows = Rows(BseDetails, " and (trancode ilike '%' || :v0 || '%' or trandesc ilike '%' || :v0 || '%') and (:v1 = '' or exchangecode = :v1) and (:v2 = '' or optiontype = :v2)",
+                tcMainstring, tcSubstring, tcOptionType);
+            p_Error = rows.Rows.Count == 0 ? "No BSE transaction detail matches " + tcMainstring : "";
+            return ToZipFile(rows);
         }
 
-        // TODO getBSETranBasicDtlsCrud (MasterService.getBSETranBasicDtlsCrud in MasterService.5.svc.cs)
+        /// <summary>Makes the list the exchange's details of the option type: the rows held before are replaced.</summary>
         public string getBSETranBasicDtlsCrud(List<getBSETransDtls> _BSETrnDtls, string tcOptionType, string tcExchange)
         {
-            throw new NotImplementedException();
+            ExecuteNonQuery("delete from bsetrandetail where firmnumber = :firm and exchangecode = :exch and optiontype = :type",
+                Param(":firm", User?.FirmNumber), Param(":exch", tcExchange), Param(":type", tcOptionType ?? ""));
+            foreach (getBSETransDtls d in _BSETrnDtls ?? new List<getBSETransDtls>())
+                ExecuteNonQuery("insert into bsetrandetail values (:firm, :exch, :type, :code, :desc, :chg) on conflict do nothing",
+                    Param(":firm", User?.FirmNumber), Param(":exch", tcExchange), Param(":type", tcOptionType ?? ""), Param(":code", d.TranCode), Param(":desc", d.TranDesc), Param(":chg", d.Charges));
+            return (_BSETrnDtls?.Count ?? 0) + " BSE transaction detail(s) saved for " + tcExchange;
         }
 
-        // TODO getBSETranBasicDtlsView (MasterService.getBSETranBasicDtlsView in MasterService.5.svc.cs)
         public clsZipFile getBSETranBasicDtlsView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("BSE Transaction Details");
+            return ViewLoad(Rows(BseDetails, ""), vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out _);
         }
     }
 }

@@ -6,5 +6,15 @@ namespace Model
     [Serializable, DataContract]
     public class ClientScripBrokerageParam
     {
+        [DataMember]
+        public string ClientCode { get; set; }
+        [DataMember]
+        public string ScripCode { get; set; }
+        [DataMember]
+        public string ExchangeCode { get; set; }
+        [DataMember]
+        public decimal Brokerage { get; set; }
+        [DataMember]
+        public decimal MinBrokerage { get; set; }
     }
 }

@@ -6,5 +6,11 @@ namespace Model
     [Serializable, DataContract]
     public class getBSETransDtls
     {
+        [DataMember]
+        public string TranCode { get; set; }
+        [DataMember]
+        public string TranDesc { get; set; }
+        [DataMember]
+        public decimal Charges { get; set; }
     }
 }

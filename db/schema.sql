@@ -853,6 +853,54 @@ CREATE TABLE branchctcllimit (
 -- end of part 2, g5
 
 -- MasterService masters, part 2, g6 (tables below this line)
+-- BSE transaction basic details: the list saved for an exchange (and option type)
+CREATE TABLE bsetrandetail (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    optiontype   varchar(20) NOT NULL DEFAULT '',
+    trancode     varchar(20) NOT NULL,
+    trandesc     varchar(100),
+    charges      numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, exchangecode, optiontype, trancode)
+);
+CREATE TABLE optionwriterbrokerage (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    brokerage    numeric(18,4) NOT NULL DEFAULT 0,
+    minbrokerage numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, clientcode, exchangecode)
+);
+-- turnover slabs: the rate for a code's turnover from slabfrom up to slabto
+CREATE TABLE turnoverbrokerage (
+    firmnumber   varchar(10) NOT NULL,
+    optiontype   varchar(20) NOT NULL DEFAULT '',
+    code         varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    slabfrom     numeric(18,2) NOT NULL,
+    slabto       numeric(18,2) NOT NULL,
+    brokerage    numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, optiontype, code, exchangecode, slabfrom)
+);
+CREATE TABLE clientscripbrokerage (
+    firmnumber   varchar(10) NOT NULL,
+    optiontype   varchar(20) NOT NULL DEFAULT '',
+    clientcode   varchar(20) NOT NULL,
+    scripcode    varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    brokerage    numeric(18,4) NOT NULL DEFAULT 0,
+    minbrokerage numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, optiontype, clientcode, scripcode, exchangecode)
+);
+-- the share of a client's brokerage that goes to sharecode (a sub-broker or branch)
+CREATE TABLE brokeragesharing (
+    firmnumber   varchar(10) NOT NULL,
+    sharecode    varchar(20) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    shareperc    numeric(10,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, sharecode, clientcode, exchangecode)
+);
 -- end of part 2, g6
 
 -- MasterService masters, part 2, g7 (tables below this line)
