@@ -244,6 +244,31 @@ namespace BLL
             return new clsZipFile { ZipName = fileName };
         }
 
+        /// <summary>A master's print file: the rows as WriteReportFile writes them (defaultName.csv when fileName has no name), as XML when fileType is 2;
+        /// outputType says which (XML or CSV; "" when there are no rows).</summary>
+        protected static clsZipFile PrintFile(DataTable rows, string fileName, int fileType, string defaultName, string captions, out string outputType)
+        {
+            clsZipFile file = WriteReportFile(rows, fileType == 2 ? Path.ChangeExtension(SafeFileName(fileName, defaultName), ".xml") : fileName, defaultName + ".csv", captions);
+            outputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
+            return file;
+        }
+
+        /// <summary>A print selection's where-clause, its binds added to binds: all rows (chkEntAcc 1), alphaColumn from alphaFrom to alphaTo (redAlpha 1),
+        /// nameColumn from nameFrom to nameTo, the upper bound comparing as many letters as it has (redRange 1), or codeColumn in the codes listed in uds,
+        /// split at commas and spaces (redUds 1); else none. The ranges ignore case.</summary>
+        protected static string Selection(List<OracleParameter> binds, string alphaColumn, string nameColumn, string codeColumn, string alphaFrom, string alphaTo,
+            string nameFrom, string nameTo, string uds, int redAlpha, int redRange, int redUds, int chkEntAcc)
+        {
+            string[] codes = (uds ?? "").Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            binds.Add(Param(":lo", redAlpha == 1 ? alphaFrom : nameFrom));
+            binds.Add(Param(":hi", redAlpha == 1 ? alphaTo : nameTo));
+            binds.AddRange(codes.Select((code, i) => Param(":u" + i, code)));
+            return chkEntAcc == 1 ? "true"
+                : redAlpha == 1 ? "upper(" + alphaColumn + ") between upper(:lo) and upper(:hi)"
+                : redRange == 1 ? "upper(" + nameColumn + ") >= upper(:lo) and upper(left(" + nameColumn + ", length(:hi))) <= upper(:hi)"
+                : redUds == 1 && codes.Length > 0 ? codeColumn + " in (" + string.Join(", ", codes.Select((code, i) => ":u" + i)) + ")" : "false";
+        }
+
         /// <summary>The user's rights on a screen (its firmrights row, menuname = screen): the buttons allowed, of View, Add, Edit, Delete.</summary>
         protected string[] RoleButtons(string screen)
         {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using Model;
 using Oracle.ManagedDataAccess.Client;
 
@@ -51,9 +50,7 @@ namespace BLL
         public clsZipFile GetDosBrokerageSharing(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
             DataTable rows = Shares(" and (:v0 = '' or exchangecode = :v0) and sharecode >= :v1 and (:v2 = '' or sharecode <= :v2)", tcMainstring, tcStartCode, tcEndCode);
-            clsZipFile file = WriteReportFile(rows, tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "BrokerageSharing"), ".xml") : tcfilename, "BrokerageSharing.csv", null);
-            p_OutputType = file == null ? "" : Path.GetExtension(file.ZipName).TrimStart('.').ToUpperInvariant();
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "BrokerageSharing", null, out p_OutputType);
         }
 
         /// <summary>The NRI clients whose code or name holds tcFilterString, or, with llUCCCategory, whose UCC category is tcFilterString (all when empty).</summary>

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using Model;
 
@@ -23,9 +22,7 @@ namespace BLL
         /// <summary>Prints the terminals to tcfilename; p_OutputType is the file's kind, XML or CSV (empty when there are none).</summary>
         public clsZipFile GetDosCTCLTerminal(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            clsZipFile file = WriteReportFile(Terminals(), tcfilename, "ctclterminals.csv", "Exchange,Terminal,Branch,Client");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return PrintFile(Terminals(), tcfilename, 0, "ctclterminals", "Exchange,Terminal,Branch,Client", out p_OutputType);
         }
 
         public clsZipFile getCTCLterminal(out string[] RoleButton)

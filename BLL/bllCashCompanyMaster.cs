@@ -1,6 +1,4 @@
-using System;
 using System.Data;
-using System.IO;
 using Model;
 
 namespace BLL
@@ -51,10 +49,7 @@ namespace BLL
  order by case when :o ilike '%name%' then companyname else companycode end, companycode",
                 Param(":firm", User?.FirmNumber), Param(":main", lcMainString ?? ""), Param(":c1", lcStartCode ?? ""), Param(":c2", lcEndCode ?? ""),
                 Param(":n1", lcStartName ?? ""), Param(":n2", lcEndName ?? ""), Param(":o", tcOrderBy ?? ""));
-            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "CashCompanyMaster"), ".xml") : tcfilename;
-            clsZipFile file = WriteReportFile(rows, name, "CashCompanyMaster.csv", "Code,Company,City");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "CashCompanyMaster", "Code,Company,City", out p_OutputType);
         }
 
         public clsZipFile SearchCashCompanyMaster(string lcSearchstring, string lcSubString)

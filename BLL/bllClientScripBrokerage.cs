@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using Model;
 using Oracle.ManagedDataAccess.Client;
 
@@ -63,9 +62,7 @@ namespace BLL
         public clsZipFile GetDosClientScripBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
             DataTable rows = Rates(tcOptionType, " and (:v1 = '' or exchangecode = :v1) and clientcode >= :v2 and (:v3 = '' or clientcode <= :v3)", tcMainstring, tcStartCode, tcEndCode);
-            clsZipFile file = WriteReportFile(rows, tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "ClientScripBrokerage"), ".xml") : tcfilename, "ClientScripBrokerage.csv", null);
-            p_OutputType = file == null ? "" : Path.GetExtension(file.ZipName).TrimStart('.').ToUpperInvariant();
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "ClientScripBrokerage", null, out p_OutputType);
         }
 
         /// <summary>The rates, with client and scrip names, of clients whose code or name holds lcSearchstring, for scrips whose code or name holds lcSubString.</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.IO;
 using System.Linq;
 using Model;
 using Oracle.ManagedDataAccess.Client;
@@ -97,10 +96,7 @@ namespace BLL
         public clsZipFile GetDosConsolidatedScripBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
             DataTable rows = Rows("S", "and scripcode ilike :main || '%' and (:start = '' or owncode >= :start) and (:end = '' or owncode <= :end)", Param(":main", tcMainstring ?? ""), Param(":start", tcStartCode ?? ""), Param(":end", tcEndCode ?? ""));
-            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "ConsolidatedScripBrokerage"), ".xml") : tcfilename;
-            clsZipFile file = WriteReportFile(rows, name, "ConsolidatedScripBrokerage.csv", "Code,Slot,Scrip,Exchange,Brokerage %,Min Brokerage");
-            p_OutputType = file == null ? "" : tnFileType == 2 ? "XML" : "CSV";
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "ConsolidatedScripBrokerage", "Code,Slot,Scrip,Exchange,Brokerage %,Min Brokerage", out p_OutputType);
         }
 
         public clsZipFile GetInstrumentBrokAllBrowse(int tnAngelSelection, string tcMainstring, string tcSubstring, string tcOptionType, string tcCalledFor, ref string p_Error)

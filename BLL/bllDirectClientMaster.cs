@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
-using System.Linq;
 using Model;
 using Oracle.ManagedDataAccess.Client;
 
@@ -44,18 +41,10 @@ namespace BLL
         /// tnFileType 2 writes XML, else CSV; p_OutputType says which.</summary>
         public clsZipFile GetDosDirectClientMaster(string tcfilename, string ctxtAlphaSelFrom, string ctxtAlphaSelTo, string ctxtCompNamFrom, string ctxtCompNamTo, string UDSstr, int tncopies, int tnFileType, int redAlpha, int redRange, int redUds, int chkEntAcc, int chkAlphaSel, string tcFirmname, out string p_OutputType)
         {
-            string[] uds = (UDSstr ?? "").Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber), Param(":lo", redAlpha == 1 ? ctxtAlphaSelFrom : ctxtCompNamFrom), Param(":hi", redAlpha == 1 ? ctxtAlphaSelTo : ctxtCompNamTo) };
-            binds.AddRange(uds.Select((code, i) => Param(":u" + i, code)));
-            string where = chkEntAcc == 1 ? "true"
-                : redAlpha == 1 ? "upper(clientcode) between upper(:lo) and upper(:hi)"
-                : redRange == 1 ? "upper(clientname) >= upper(:lo) and upper(left(clientname, length(:hi))) <= upper(:hi)"
-                : redUds == 1 && uds.Length > 0 ? "clientcode in (" + string.Join(", ", uds.Select((code, i) => ":u" + i)) + ")" : "false";
+            var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber) };
+            string where = Selection(binds, "clientcode", "clientname", "clientcode", ctxtAlphaSelFrom, ctxtAlphaSelTo, ctxtCompNamFrom, ctxtCompNamTo, UDSstr, redAlpha, redRange, redUds, chkEntAcc);
             DataTable rows = GetDataTable(Columns + " and " + where + (chkAlphaSel == 1 ? " order by clientname" : " order by clientcode"), binds.ToArray());
-            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "DirectClientMaster"), ".xml") : tcfilename;
-            clsZipFile file = WriteReportFile(rows, name, "DirectClientMaster.csv", "Code,Name,Main Client,DP,Institutional");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "DirectClientMaster", "Code,Name,Main Client,DP,Institutional", out p_OutputType);
         }
 
         /// <summary>Institutional direct clients whose code or name holds the string.</summary>

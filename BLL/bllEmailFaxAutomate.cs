@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Model;
 
@@ -53,12 +51,8 @@ namespace BLL
                 Param(":cto", ctxtAlphaSelTo ?? ""), Param(":range", redRange), Param(":nfrom", ctxtCompNamFrom ?? ""), Param(":nto", ctxtCompNamTo ?? ""), Param(":uds", redUds),
                 Param(":codes", (UDSstr ?? "").Split(',').Select(c => c.Trim()).ToArray()));
             p_OutputType = "";
-            if (!DosReport)
-                return ToZipFile(rows);
-            clsZipFile file = WriteReportFile(rows, tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "EmailFaxAutomate"), ".xml") : tcfilename,
-                "EmailFaxAutomate.csv", "Client,Name,Report,Report Name,Email,Fax");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return DosReport ? PrintFile(rows, tcfilename, tnFileType, "EmailFaxAutomate", "Client,Name,Report,Report Name,Email,Fax", out p_OutputType)
+                : ToZipFile(rows);
         }
     }
 }

@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
-using System.Linq;
 using Model;
 using Oracle.ManagedDataAccess.Client;
 
@@ -31,18 +28,10 @@ namespace BLL
         /// else by ISIN. tnFileType 2 writes XML, else CSV; p_OutputType says which.</summary>
         public clsZipFile GetDosISINMaster(string tcfilename, string ctxtAlphaSelFrom, string ctxtAlphaSelTo, string ctxtCompNamFrom, string ctxtCompNamTo, string UDSstr, int tncopies, int tnFileType, int redAlpha, int redRange, int redUds, int chkEntAcc, int chkAlphaSel, string tcFirmname, out string p_OutputType)
         {
-            string[] uds = (UDSstr ?? "").Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            var binds = new List<OracleParameter> { Param(":lo", redAlpha == 1 ? ctxtAlphaSelFrom : ctxtCompNamFrom), Param(":hi", redAlpha == 1 ? ctxtAlphaSelTo : ctxtCompNamTo) };
-            binds.AddRange(uds.Select((isin, i) => Param(":u" + i, isin)));
-            string where = chkEntAcc == 1 ? "true"
-                : redAlpha == 1 ? "upper(left(companyname, 1)) between upper(:lo) and upper(:hi)"
-                : redRange == 1 ? "upper(companyname) >= upper(:lo) and upper(left(companyname, length(:hi))) <= upper(:hi)"
-                : redUds == 1 && uds.Length > 0 ? "isin in (" + string.Join(", ", uds.Select((isin, i) => ":u" + i)) + ")" : "false";
+            var binds = new List<OracleParameter>();
+            string where = Selection(binds, "left(companyname, 1)", "companyname", "isin", ctxtAlphaSelFrom, ctxtAlphaSelTo, ctxtCompNamFrom, ctxtCompNamTo, UDSstr, redAlpha, redRange, redUds, chkEntAcc);
             DataTable rows = GetDataTable(Columns + " where " + where + (chkAlphaSel == 1 ? " order by companyname" : " order by isin"), binds.ToArray());
-            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "IsinMaster"), ".xml") : tcfilename;
-            clsZipFile file = WriteReportFile(rows, name, "IsinMaster.csv", "ISIN,Company,Security Type,Face Value");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "IsinMaster", "ISIN,Company,Security Type,Face Value", out p_OutputType);
         }
 
         /// <summary>The ISINs whose code or company name holds tcMainstring (all when blank).</summary>

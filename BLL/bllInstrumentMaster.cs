@@ -1,6 +1,4 @@
-using System;
 using System.Data;
-using System.IO;
 using Model;
 
 namespace BLL
@@ -54,10 +52,7 @@ namespace BLL
         /// <summary>Print file of the instruments; tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
         public clsZipFile getDosInstMast(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            clsZipFile file = WriteReportFile(Instruments(), tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "InstrumentMaster"), ".xml") : tcfilename,
-                "InstrumentMaster.csv", "Code,Instrument");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return PrintFile(Instruments(), tcfilename, tnFileType, "InstrumentMaster", "Code,Instrument", out p_OutputType);
         }
 
         public clsZipFile getHSNDetails(out string[] RoleButton)

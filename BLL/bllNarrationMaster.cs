@@ -1,6 +1,4 @@
-using System;
 using System.Data;
-using System.IO;
 using Model;
 
 namespace BLL
@@ -25,10 +23,7 @@ namespace BLL
         /// <summary>Print file of the narrations; tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
         public clsZipFile getDosNarrMast(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            clsZipFile file = WriteReportFile(Narrations(), tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "NarrationMaster"), ".xml") : tcfilename,
-                "NarrationMaster.csv", "Code,Narration,Option");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return PrintFile(Narrations(), tcfilename, tnFileType, "NarrationMaster", "Code,Narration,Option", out p_OutputType);
         }
 
         public clsZipFile getNarrtionMasterDetails(out string[] RoleButton)

@@ -1,5 +1,4 @@
 using System.Data;
-using System.IO;
 using System.Linq;
 using Model;
 
@@ -54,12 +53,10 @@ namespace BLL
             return rows;
         }
 
-        /// <summary>Prints the rates of codes start..end holding main to fileName; outputType is the file's type (CSV or XML).</summary>
+        /// <summary>Prints the rates of codes start..end holding main to fileName (XML when it ends in .xml, else CSV); outputType says which.</summary>
         internal clsZipFile Print(string kinds, string main, string fileName, string defaultName, string start, string end, ref string outputType)
         {
-            clsZipFile file = WriteReportFile(Rates(kinds, "", main, "", start, end), fileName, defaultName, null);
-            outputType = file == null ? "" : Path.GetExtension(file.ZipName).TrimStart('.').ToUpperInvariant();
-            return file;
+            return PrintFile(Rates(kinds, "", main, "", start, end), fileName, 0, defaultName, null, out outputType);
         }
 
         /// <summary>Adds, changes or deletes by UserAction the rate of the kind for the code and exchange in the slot.</summary>
@@ -80,7 +77,7 @@ namespace BLL
 
         public clsZipFile GetDosNormalBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
-            return Print("N", tcMainstring, tcfilename, "NormalBrokerage.csv", tcStartCode, tcEndCode, ref p_OutputType);
+            return Print("N", tcMainstring, tcfilename, "NormalBrokerage", tcStartCode, tcEndCode, ref p_OutputType);
         }
 
         public clsZipFile GetNormalBrokerageBrowse(int tnAngelSelection, string tcMainstring, string tcSubstring, string tcOptionType, string tcCalledFor, ref string p_Error)

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using Model;
 
@@ -21,10 +20,7 @@ namespace BLL
             var rows = GetDataTable(Rows + " and (:allex = 1 or o.exchangecode = :exch) and (:allbr = 1 or o.branchcode = :branch) order by 1, 2, 3, 4",
                 Param(":firm", User?.FirmNumber), Param(":year", User?.FinancialYear), Param(":allex", nchkentExch), Param(":exch", ccboExch ?? ""),
                 Param(":allbr", nchkentBranch), Param(":branch", ccboBranch ?? ""));
-            clsZipFile file = WriteReportFile(rows, tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "OpeningBalances"), ".xml") : tcfilename,
-                "OpeningBalances.csv", "Branch,Exchange,Product,Client,Name,Debit,Credit,Segments,Start Date");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "OpeningBalances", "Branch,Exchange,Product,Client,Name,Debit,Credit,Segments,Start Date", out p_OutputType);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using Model;
 using Oracle.ManagedDataAccess.Client;
 
@@ -28,9 +27,7 @@ namespace BLL
         public clsZipFile GetDosOptionWriterBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
             DataTable rows = Rows(Brokerage, " and (:v0 = '' or exchangecode = :v0) and clientcode >= :v1 and (:v2 = '' or clientcode <= :v2)", tcMainstring, tcStartCode, tcEndCode);
-            clsZipFile file = WriteReportFile(rows, tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "OptionWriterBrokerage"), ".xml") : tcfilename, "OptionWriterBrokerage.csv", null);
-            p_OutputType = file == null ? "" : Path.GetExtension(file.ZipName).TrimStart('.').ToUpperInvariant();
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "OptionWriterBrokerage", null, out p_OutputType);
         }
 
         /// <summary>The rates of clients whose code holds tcMainstring, on the exchange tcSubstring (all when empty).</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.IO;
 using Model;
 
 namespace BLL
@@ -23,10 +22,7 @@ namespace BLL
         /// <summary>Print file of the accounts holding lcMainString: XML when tnFileType is 2, else CSV; p_OutputType says which.</summary>
         public clsZipFile GetDosSetupAccountsMaster(string lcMainString, string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "SetupAccounts"), ".xml") : tcfilename;
-            clsZipFile file = WriteReportFile(Accounts(lcMainString), name, "SetupAccounts.csv", "Account,Name,Bank,Bank Name,Bank Account,Unique No");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return PrintFile(Accounts(lcMainString), tcfilename, tnFileType, "SetupAccounts", "Account,Name,Bank,Bank Name,Bank Account,Unique No", out p_OutputType);
         }
 
         /// <summary>Adds, changes or deletes an account; an added account without a UniqueNo takes the firm's next one.</summary>

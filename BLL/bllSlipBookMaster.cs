@@ -1,6 +1,4 @@
-using System;
 using System.Data;
-using System.IO;
 using Model;
 
 namespace BLL
@@ -34,10 +32,7 @@ namespace BLL
         {
             DataTable rows = GetDataTable(Columns + " and (:alldep = 1 or depository = :dep) and (:alltype = 1 or booktype = :type) order by depository, bookno",
                 Param(":firm", User?.FirmNumber), Param(":alldep", nchkentDepo), Param(":dep", ccboDepository), Param(":alltype", nchkentSliptype), Param(":type", ccboDepositoryBooktype));
-            string name = tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "SlipBookMaster"), ".xml") : tcfilename;
-            clsZipFile file = WriteReportFile(rows, name, "SlipBookMaster.csv", "Depository,Book Type,Book No,Slip From,Slip To,Client");
-            p_OutputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "SlipBookMaster", "Depository,Book Type,Book No,Slip From,Slip To,Client", out p_OutputType);
         }
 
         public clsZipFile getslipbook(out string[] RoleButton)

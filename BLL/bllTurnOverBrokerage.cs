@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using Model;
 using Oracle.ManagedDataAccess.Client;
 
@@ -27,9 +26,7 @@ namespace BLL
         public clsZipFile GetDosTurnOverBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
             DataTable rows = Slabs(tcOptionType, " and (:v1 = '' or exchangecode = :v1) and code >= :v2 and (:v3 = '' or code <= :v3)", tcMainstring, tcStartCode, tcEndCode);
-            clsZipFile file = WriteReportFile(rows, tnFileType == 2 ? Path.ChangeExtension(SafeFileName(tcfilename, "TurnOverBrokerage"), ".xml") : tcfilename, "TurnOverBrokerage.csv", null);
-            p_OutputType = file == null ? "" : Path.GetExtension(file.ZipName).TrimStart('.').ToUpperInvariant();
-            return file;
+            return PrintFile(rows, tcfilename, tnFileType, "TurnOverBrokerage", null, out p_OutputType);
         }
 
         /// <summary>The option type's slabs of codes holding tcMainstring, on the exchange tcSubstring (all when empty),
