@@ -67,5 +67,11 @@ namespace BLL
                 "and (statecode = :state or :state = '') and commoditycode ilike :code || '%' order by 1, 2",
                 Param(":firm", User?.FirmNumber), Param(":exch", tcExch), Param(":state", tcState ?? ""), Param(":code", tcSearchCode ?? "")));
         }
+
+        // TODO getStatelookup (MasterService.getStatelookup in MasterService.8.svc.cs)
+        public clsZipFile getStatelookup()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

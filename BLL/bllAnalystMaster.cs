@@ -1,3 +1,4 @@
+using System;
 using Model;
 
 namespace BLL
@@ -34,6 +35,12 @@ namespace BLL
                 "update analystmaster set analystname = :name where firmnumber = :firm and analystcode = :code",
                 "delete from analystmaster where firmnumber = :firm and analystcode = :code and :scrip in ('', scripcode)",
                 Param(":firm", User?.FirmNumber), Param(":code", a.AnalystCode), Param(":name", a.AnalystName), Param(":scrip", a.ScripCode ?? ""));
+        }
+
+        // TODO SetScripAnalyst (MasterService.SetScripAnalyst in MasterService.6.svc.cs)
+        public string SetScripAnalyst(string tcOptionType, string tcAnalystcode, string tcScripcode, string tcCalltype, string tcBuysell, double tnStoploss, double tnTargetprice, DateTime tdStarttime, DateTime tdEndttime)
+        {
+            throw new NotImplementedException();
         }
     }
 }

@@ -40,5 +40,54 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":old", oldCode), Param(":new", newCode));
             return "Client " + oldCode + " changed to " + newCode + ": " + rows + " row(s) in " + tables.Length + " table(s)";
         }
+
+        // TODO CheckActiveBranch (MasterService.CheckActiveBranch in MasterService.8.svc.cs)
+        public string CheckActiveBranch(string lcBranchCode)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO FillBranchLookup (MasterService.FillBranchLookup in MasterService.8.svc.cs)
+        public clsZipFile FillBranchLookup()
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO GetDetailsfromImport (MasterService.GetDetailsfromImp in MasterService.8.svc.cs)
+        public clsZipFile GetDetailsfromImport(string OptionName, List<ModClientCodeChange> lstClientcode)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO GetDetailsfromtblbrchreq (MasterService.GetDetailsfromtbl in MasterService.8.svc.cs)
+        public clsZipFile GetDetailsfromtblbrchreq(DateTime ldStartDate, DateTime ldEndDate, string OptionName)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO InsertCodeChange (MasterService.InsertCodeChange in MasterService.8.svc.cs)
+        public clsZipFile InsertCodeChange(string FileName, string optionName)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO RoleCheck (MasterService.RoleCheck in MasterService.8.svc.cs)
+        public string[] RoleCheck(out string[] RoleButton, string OptionName)
+        {
+            RoleButton = default(string[]);
+            throw new NotImplementedException();
+        }
+
+        // TODO SearchAccountTable (MasterService.SearchAccountTable in MasterService.8.svc.cs)
+        public clsZipFile SearchAccountTable(string lcSearchstring, string lcSubString)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO getScripCode (MasterService.getScripCode in MasterService.8.svc.cs)
+        public clsZipFile getScripCode(string tcSubString)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -35,5 +35,31 @@ namespace BLL
             return ToZipFile(GetDataTable("select couriercode, couriername from couriermaster where couriercode ilike :s or couriername ilike :s " +
                 "order by case when :o ilike '%name%' then couriername else couriercode end", Param(":s", "%" + tcMainstring + "%"), Param(":o", tcOrdercriteria ?? "")));
         }
+
+        // TODO ScripSearch (MasterService.ScripSearch in MasterService.8.svc.cs)
+        public clsZipFile ScripSearch(string tcmainstring)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO Scripexbooktypeadd (MasterService.Scripexbooktypeadd in MasterService.8.svc.cs)
+        public string Scripexbooktypeadd(string tcScripcode, string tcScripxmlfile)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO getScripCodedetails (MasterService.getScripCodedetails in MasterService.8.svc.cs)
+        public clsZipFile getScripCodedetails(int? vRecordnumber, bool AllRecords, string tcOptionType, out int Count, out string[] RoleButton)
+        {
+            Count = default(int);
+            RoleButton = default(string[]);
+            throw new NotImplementedException();
+        }
+
+        // TODO getScripexbooktype (MasterService.getScripexbooktype in MasterService.8.svc.cs)
+        public clsZipFile getScripexbooktype(string tcScripcode)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

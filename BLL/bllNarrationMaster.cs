@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using Model;
 
@@ -35,6 +36,13 @@ namespace BLL
         DataTable Narrations()
         {
             return GetDataTable("select narrationcode, narration, optionname from narrationmaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber));
+        }
+
+        // TODO getChqbouncemaster (MasterService.getChqbouncemaster in MasterService.8.svc.cs)
+        public clsZipFile getChqbouncemaster(out string[] RoleButton)
+        {
+            RoleButton = default(string[]);
+            throw new NotImplementedException();
         }
     }
 }

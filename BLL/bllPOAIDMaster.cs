@@ -1,3 +1,4 @@
+using System;
 using Model;
 
 namespace BLL
@@ -26,6 +27,26 @@ namespace BLL
             RoleButton = RoleButtons(tcOptionType ?? "Sub Product Master");
             return PagedLoad(GetDataTable("select s.productcode, p.productname, s.subproductcode, s.subproductname from subproductmaster s left join productmaster p using (productcode) " +
                 "where s.firmnumber = :firm order by 1, 3", Param(":firm", User?.FirmNumber)), RecordNum, AllRecords, out count);
+        }
+
+        // TODO GetPOAIDDetails (MasterService.GetPOAIDDetails in MasterService.8.svc.cs)
+        public string GetPOAIDDetails(POAIDMasterEntity vPOAIdParam, string UserAction, string OptionType)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO GetPOAIdMaster (MasterService.getPOAIDMaster in MasterService.8.svc.cs)
+        public clsZipFile GetPOAIdMaster(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
+        {
+            count = default(int);
+            RoleButton = default(string[]);
+            throw new NotImplementedException();
+        }
+
+        // TODO getPOAIdDosFile (MasterService.getPOAIDDosFile in MasterService.8.svc.cs)
+        public clsZipFile getPOAIdDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
+        {
+            throw new NotImplementedException();
         }
     }
 }

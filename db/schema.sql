@@ -1203,3 +1203,51 @@ CREATE TABLE analystmaster (
     PRIMARY KEY (firmnumber, analystcode, scripcode)
 );
 -- end of part 2, g7
+
+-- MasterService part 3: client tables that several of its groups read. Each is added to by the group named beside it.
+-- (k2) a client's first, second and third holders
+CREATE TABLE clientholder (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    holderno   integer NOT NULL,
+    holdername varchar(100),
+    pan        varchar(10),
+    dob        date,
+    relation   varchar(30),
+    PRIMARY KEY (firmnumber, clientcode, holderno)
+);
+-- (k2) a client's KYC registration (KRA), central KYC and FATCA status
+CREATE TABLE clientkra (
+    firmnumber  varchar(10) NOT NULL,
+    clientcode  varchar(20) NOT NULL,
+    kraagency   varchar(20),
+    krastatus   varchar(20),
+    kycno       varchar(30),
+    ckycno      varchar(20),
+    fatcastatus varchar(20),
+    PRIMARY KEY (firmnumber, clientcode)
+);
+
+-- MasterService masters, part 3, k1 (tables below this line)
+-- end of part 3, k1
+
+-- MasterService masters, part 3, k2 (tables below this line)
+-- end of part 3, k2
+
+-- MasterService masters, part 3, k3 (tables below this line)
+-- end of part 3, k3
+
+-- MasterService masters, part 3, k4 (tables below this line)
+-- end of part 3, k4
+
+-- MasterService masters, part 3, k5 (tables below this line)
+-- end of part 3, k5
+
+-- MasterService masters, part 3, k6 (tables below this line)
+-- end of part 3, k6
+
+-- MasterService masters, part 3, k7 (tables below this line)
+-- end of part 3, k7
+
+-- MasterService masters, part 3, k8 (tables below this line)
+-- end of part 3, k8

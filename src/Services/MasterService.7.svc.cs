@@ -4,7 +4,6 @@ using Model;
 using BLL;
 using System.Web.Configuration;
 using Oracle.ManagedDataAccess.Client;
-using Initcon;
 using System.Web.Script.Serialization;
 
 namespace FenraTo.Web.Services

@@ -15,3 +15,11 @@ namespace DevExpress.XtraReports.Service
     {
     }
 }
+
+namespace DevExpress.XtraPrinting
+{
+    /// <summary>Holds the namespace that the services' using lines name; they call nothing in it.</summary>
+    public static class PrintingNamespace
+    {
+    }
+}
