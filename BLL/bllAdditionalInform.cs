@@ -10,16 +10,18 @@ namespace BLL
         {
         }
 
-        // TODO getAdditionalInformation (MasterService.getAdditionalInform in MasterService.7.svc.cs)
+        /// <summary>The client's KRA, central KYC and FATCA details, with its PAN.</summary>
         public clsZipFile getAdditionalInformation(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select k.clientcode, c.clientname, c.pan, k.kraagency, a.description agencyname, k.krastatus, k.kycno, k.ckycno, k.fatcastatus
+                from clientkra k join clientmaster c on c.firmnumber = k.firmnumber and c.clientcode = k.clientcode
+                left join kralookup a on a.lookuptype = 'KRA' and a.code = k.kraagency
+                where k.firmnumber = :firm and k.clientcode = :code", Param(":firm", User.FirmNumber), Param(":code", tcClientCode ?? "")));
         }
 
-        // TODO getKRAAdditionalGrid (MasterService.getAddnlGridLookup in MasterService.7.svc.cs)
         public clsZipFile getKRAAdditionalGrid()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select code, description from kralookup where lookuptype = 'ADDL' order by code"));
         }
     }
 }

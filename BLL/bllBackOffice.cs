@@ -4,118 +4,132 @@ using Model;
 
 namespace BLL
 {
+    /// <summary>The back office's pages of one client, each one query over the client's rows.</summary>
     public class bllBackOffice : bllBase
     {
         public bllBackOffice(modUser user) : base(user)
         {
         }
 
-        // TODO getBackOfficeI (MasterService.getldBackOfficeI in MasterService.7.svc.cs)
+        clsZipFile Page(string sql, string tcClientCode)
+        {
+            return ToZipFile(GetDataTable(sql, Param(":firm", User.FirmNumber), Param(":code", tcClientCode ?? "")));
+        }
+
+        clsZipFile GenOption(int page, string tcClientCode)
+        {
+            return ToZipFile(GetDataTable("select optionname, optionvalue from clientgenoption where firmnumber = :firm and clientcode = :code and page = :page order by optionname",
+                Param(":firm", User.FirmNumber), Param(":code", tcClientCode ?? ""), Param(":page", page)));
+        }
+
         public clsZipFile getBackOfficeI(string tcClientCode, string tcClientName)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select clientcode, clientname, branchcode, pan, email, isnri, nroaccount from clientmaster
+                where firmnumber = :firm and (:code = '' or clientcode = :code) and upper(clientname) like '%' || upper(:name) || '%' order by clientcode",
+                Param(":firm", User.FirmNumber), Param(":code", tcClientCode ?? ""), Param(":name", tcClientName ?? "")));
         }
 
-        // TODO getBackOfficeII (MasterService.getldBackOfficeII in MasterService.7.svc.cs)
         public clsZipFile getBackOfficeII(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page(@"select c.clientcode, c.branchcode, b.branchname, c.familycode, f.familyname, c.regioncode, c.category from clientmaster c
+                left join branchmaster b on b.firmnumber = c.firmnumber and b.branchcode = c.branchcode
+                left join familymaster f on f.firmnumber = c.firmnumber and f.familycode = c.familycode
+                where c.firmnumber = :firm and c.clientcode = :code", tcClientCode);
         }
 
-        // TODO getBackOfficeIII (MasterService.getldBackOfficeIII in MasterService.7.svc.cs)
         public clsZipFile getBackOfficeIII(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page(@"select a.bankcode, b.bankname, a.accountno, a.ifsccode, a.accounttype, a.isdefault from clientbankaccount a
+                left join bankmaster b on b.firmnumber = a.firmnumber and b.bankcode = a.bankcode
+                where a.firmnumber = :firm and a.clientcode = :code order by a.isdefault desc, a.accountno", tcClientCode);
         }
 
-        // TODO getBasicDataIV (MasterService.getBasicDataIV in MasterService.7.svc.cs)
         public clsZipFile getBasicDataIV(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page(@"select a.dpid, d.dpname, d.depository, a.beneficiaryid from clientdpaccount a
+                left join dpmaster d on d.firmnumber = a.firmnumber and d.kind = 'D' and d.dpid = a.dpid
+                where a.firmnumber = :firm and a.clientcode = :code order by a.dpid, a.beneficiaryid", tcClientCode);
         }
 
-        // TODO getBrokerage (MasterService.getBrokerage in MasterService.7.svc.cs)
         public clsZipFile getBrokerage(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page(@"select v.productcode, p.productname, v.chargetype, v.chargecode, v.fromdate, r.kind, r.exchangecode, r.brokerage, r.minbrokerage
+                from brokeragevariation v left join productmaster p on p.productcode = v.productcode
+                left join brokeragerate r on r.firmnumber = v.firmnumber and r.code = v.chargecode
+                where v.firmnumber = :firm and v.clientcode = :code order by v.productcode, v.chargetype, r.kind, r.exchangecode, r.slot", tcClientCode);
         }
 
-        // TODO getClientStatus (MasterService.getClientStatus in MasterService.7.svc.cs)
         public clsZipFile getClientStatus(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page(@"select c.clientcode, c.clientname, c.active, c.createddate, c.modifieddate, k.krastatus, k.fatcastatus from clientmaster c
+                left join clientkra k on k.firmnumber = c.firmnumber and k.clientcode = c.clientcode
+                where c.firmnumber = :firm and c.clientcode = :code", tcClientCode);
         }
 
-        // TODO getGenOptionI (MasterService.getGenOptI in MasterService.7.svc.cs)
         public clsZipFile getGenOptionI(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return GenOption(1, tcClientCode);
         }
 
-        // TODO getGenOptionII (MasterService.getGenOptII in MasterService.7.svc.cs)
         public clsZipFile getGenOptionII(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return GenOption(2, tcClientCode);
         }
 
-        // TODO getGenOptionIII (MasterService.getGenOptIII in MasterService.7.svc.cs)
         public clsZipFile getGenOptionIII(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return GenOption(3, tcClientCode);
         }
 
-        // TODO getGenOptionIV (MasterService.getGenOptIV in MasterService.7.svc.cs)
         public clsZipFile getGenOptionIV(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return GenOption(4, tcClientCode);
         }
 
-        // TODO getGenOptionV (MasterService.getGenOptV in MasterService.7.svc.cs)
         public clsZipFile getGenOptionV(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return GenOption(5, tcClientCode);
         }
 
-        // TODO getGenOptionVI (MasterService.getGenOptVI in MasterService.7.svc.cs)
         public clsZipFile getGenOptionVI(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return GenOption(6, tcClientCode);
         }
 
-        // TODO getJointHolder (MasterService.getJointHolder in MasterService.7.svc.cs)
+        /// <summary>The holders after the first.</summary>
         public clsZipFile getJointHolder(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page("select holderno, holdername, pan, dob, relation from clientholder where firmnumber = :firm and clientcode = :code and holderno > 1 order by holderno", tcClientCode);
         }
 
-        // TODO getReferenceMaster (MasterService.getReferenceDetails in MasterService.7.svc.cs)
         public clsZipFile getReferenceMaster(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page("select refname, refaddress, refmobile from clientreference where firmnumber = :firm and clientcode = :code order by refname", tcClientCode);
         }
 
-        // TODO getSmsInfo (MasterService.getSmsInfo in MasterService.7.svc.cs)
+        /// <summary>The holders' mobiles and SMS alerts, with the client's e-mail.</summary>
         public clsZipFile getSmsInfo(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page(@"select h.holderno, h.holdername, h.mobile, h.smsalert, c.email from clientholder h
+                join clientmaster c on c.firmnumber = h.firmnumber and c.clientcode = h.clientcode
+                where h.firmnumber = :firm and h.clientcode = :code order by h.holderno", tcClientCode);
         }
 
-        // TODO getUccDetails (MasterService.getUccMastDetails in MasterService.7.svc.cs)
         public clsZipFile getUccDetails(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page(@"select c.clientcode, c.clientname, c.pan, c.category, c.isnri, k.kycno, k.ckycno from clientmaster c
+                left join clientkra k on k.firmnumber = c.firmnumber and k.clientcode = c.clientcode
+                where c.firmnumber = :firm and c.clientcode = :code", tcClientCode);
         }
 
-        // TODO getUserDefine (MasterService.getUserDefine in MasterService.7.svc.cs)
         public clsZipFile getUserDefine(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page("select field1, field2, field3 from clientuserdefined where firmnumber = :firm and clientcode = :code", tcClientCode);
         }
 
-        // TODO getUserDefineDetailII (MasterService.getUserDefineDetailII in MasterService.7.svc.cs)
         public clsZipFile getUserDefineDetailII(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return Page("select volumecode, brokercode from clientuserdefined where firmnumber = :firm and clientcode = :code", tcClientCode);
         }
     }
 }

@@ -10,10 +10,10 @@ namespace BLL
         {
         }
 
-        // TODO getKRALookup (MasterService.getKRALookup in MasterService.7.svc.cs)
+        /// <summary>The KRA agencies.</summary>
         public clsZipFile getKRALookup()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select code, description from kralookup where lookuptype = 'KRA' order by code"));
         }
     }
 }

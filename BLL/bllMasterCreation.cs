@@ -10,17 +10,18 @@ namespace BLL
         {
         }
 
-        // TODO getClientCount (MasterService.getClientCount in MasterService.7.svc.cs)
+        /// <summary>The firm's clients by code: the one at CurrentRecord, or all; Count is how many it has.</summary>
         public clsZipFile getClientCount(int? CurrentRecord, bool AllRecords, out int Count)
         {
-            Count = default(int);
-            throw new NotImplementedException();
+            return PagedLoad(GetDataTable("select clientcode, clientname, branchcode from clientmaster where firmnumber = :firm order by clientcode",
+                Param(":firm", User.FirmNumber)), CurrentRecord, AllRecords, out Count);
         }
 
-        // TODO getClientMaster (MasterService.clientMaster in MasterService.7.svc.cs)
         public clsZipFile getClientMaster(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select c.*, b.branchname from clientmaster c
+                left join branchmaster b on b.firmnumber = c.firmnumber and b.branchcode = c.branchcode
+                where c.firmnumber = :firm and c.clientcode = :code", Param(":firm", User.FirmNumber), Param(":code", tcClientCode ?? "")));
         }
     }
 }

@@ -10,10 +10,10 @@ namespace BLL
         {
         }
 
-        // TODO getThirdholder (MasterService.getThirdHolder in MasterService.7.svc.cs)
         public clsZipFile getThirdholder(string tcClientCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, holderno, holdername, pan, dob, relation, mobile, smsalert from clientholder where firmnumber = :firm and clientcode = :code and holderno = 3",
+                Param(":firm", User.FirmNumber), Param(":code", tcClientCode ?? "")));
         }
     }
 }

@@ -1214,6 +1214,8 @@ CREATE TABLE clientholder (
     pan        varchar(10),
     dob        date,
     relation   varchar(30),
+    mobile     varchar(20),
+    smsalert   boolean NOT NULL DEFAULT false,
     PRIMARY KEY (firmnumber, clientcode, holderno)
 );
 -- (k2) a client's KYC registration (KRA), central KYC and FATCA status
@@ -1232,6 +1234,30 @@ CREATE TABLE clientkra (
 -- end of part 3, k1
 
 -- MasterService masters, part 3, k2 (tables below this line)
+-- lookuptype 'KRA' the KRA agencies, 'ADDL' the KRA additional details grid
+CREATE TABLE kralookup (
+    lookuptype  varchar(10) NOT NULL,
+    code        varchar(20) NOT NULL,
+    description varchar(100),
+    PRIMARY KEY (lookuptype, code)
+);
+-- the back office's general options of a client, by page (1 to 6)
+CREATE TABLE clientgenoption (
+    firmnumber  varchar(10) NOT NULL,
+    clientcode  varchar(20) NOT NULL,
+    page        integer NOT NULL,
+    optionname  varchar(50) NOT NULL,
+    optionvalue varchar(100),
+    PRIMARY KEY (firmnumber, clientcode, page, optionname)
+);
+CREATE TABLE clientreference (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    refname    varchar(100) NOT NULL,
+    refaddress varchar(200),
+    refmobile  varchar(20),
+    PRIMARY KEY (firmnumber, clientcode, refname)
+);
 -- end of part 3, k2
 
 -- MasterService masters, part 3, k3 (tables below this line)
