@@ -41,53 +41,76 @@ namespace BLL
             return "Client " + oldCode + " changed to " + newCode + ": " + rows + " row(s) in " + tables.Length + " table(s)";
         }
 
-        // TODO CheckActiveBranch (MasterService.CheckActiveBranch in MasterService.8.svc.cs)
+        /// <summary>"" when the branch is in branchmaster and not closed (branchclosure), else why not.</summary>
         public string CheckActiveBranch(string lcBranchCode)
         {
-            throw new NotImplementedException();
+            DataTable branch = GetDataTable("select c.closedon from branchmaster b left join branchclosure c using (firmnumber, branchcode) where b.firmnumber = :firm and b.branchcode = :branch",
+                Param(":firm", User.FirmNumber), Param(":branch", lcBranchCode ?? ""));
+            if (branch.Rows.Count == 0)
+                return "Branch " + lcBranchCode + " not found";
+            object closed = branch.Rows[0][0];
+            return closed is DateTime && (DateTime)closed <= DateTime.Today ? "Branch " + lcBranchCode + " is inactive since " + ((DateTime)closed).ToString("dd/MM/yyyy") : "";
         }
 
-        // TODO FillBranchLookup (MasterService.FillBranchLookup in MasterService.8.svc.cs)
         public clsZipFile FillBranchLookup()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select b.branchcode, b.branchname from branchmaster b left join branchclosure c using (firmnumber, branchcode) " +
+                "where b.firmnumber = :firm and (c.closedon is null or c.closedon > current_date) order by 1", Param(":firm", User.FirmNumber)));
         }
 
-        // TODO GetDetailsfromImport (MasterService.GetDetailsfromImp in MasterService.8.svc.cs)
+        /// <summary>Each listed change with the old code's client (null name when clientmaster lacks it) and whether the new code is taken.</summary>
         public clsZipFile GetDetailsfromImport(string OptionName, List<ModClientCodeChange> lstClientcode)
         {
-            throw new NotImplementedException();
+            var changes = lstClientcode ?? new List<ModClientCodeChange>();
+            return ToZipFile(GetDataTable("select o as oldclientcode, n as newclientcode, c.clientname, c.branchcode, c.familycode, " +
+                "exists (select 1 from clientmaster x where x.firmnumber = :firm and x.clientcode = n) as newcodetaken " +
+                "from unnest(:olds, :news) with ordinality as t(o, n, i) left join clientmaster c on c.firmnumber = :firm and c.clientcode = o order by i",
+                Param(":firm", User.FirmNumber), Param(":olds", changes.Select(c => c.OldClientCode ?? "").ToArray()), Param(":news", changes.Select(c => c.NewClientCode ?? "").ToArray())));
         }
 
-        // TODO GetDetailsfromtblbrchreq (MasterService.GetDetailsfromtbl in MasterService.8.svc.cs)
+        /// <summary>The branches' requests of the option made between the dates, with the client's present name.</summary>
         public clsZipFile GetDetailsfromtblbrchreq(DateTime ldStartDate, DateTime ldEndDate, string OptionName)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select r.requestdate, r.branchcode, r.oldclientcode, c.clientname, r.newclientcode from branchcoderequest r " +
+                "left join clientmaster c on c.firmnumber = r.firmnumber and c.clientcode = r.oldclientcode " +
+                "where r.firmnumber = :firm and r.optionname = :opt and r.requestdate between :start and :end order by 1, 3",
+                Param(":firm", User.FirmNumber), Param(":opt", OptionName ?? ""), Param(":start", ldStartDate.Date), Param(":end", ldEndDate.Date)));
         }
 
-        // TODO InsertCodeChange (MasterService.InsertCodeChange in MasterService.8.svc.cs)
+        /// <summary>Applies each old|new line of the file as GetCodeChangeUpdate does; one result row a line.</summary>
         public clsZipFile InsertCodeChange(string FileName, string optionName)
         {
-            throw new NotImplementedException();
+            var result = new DataTable("Table");
+            result.Columns.Add("oldclientcode");
+            result.Columns.Add("newclientcode");
+            result.Columns.Add("result");
+            foreach (string[] line in ReadUpload(FileName))
+            {
+                var change = new ModClientCodeChange { OldClientCode = line[0].Trim(), NewClientCode = line.Length > 1 ? line[1].Trim() : "" };
+                result.Rows.Add(change.OldClientCode, change.NewClientCode, GetCodeChangeUpdate(change, optionName));
+            }
+            return ToZipFile(result);
         }
 
-        // TODO RoleCheck (MasterService.RoleCheck in MasterService.8.svc.cs)
+        /// <summary>The user's View, Add, Edit and Delete rights on the option as True/False; RoleButton the buttons allowed.</summary>
         public string[] RoleCheck(out string[] RoleButton, string OptionName)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            string[] buttons = RoleButton = RoleButtons(OptionName);
+            return new[] { "View", "Add", "Edit", "Delete" }.Select(b => buttons.Contains(b).ToString()).ToArray();
         }
 
-        // TODO SearchAccountTable (MasterService.SearchAccountTable in MasterService.8.svc.cs)
+        /// <summary>Clients whose name (lcSearchstring starting with N) or else code holds lcSubString.</summary>
         public clsZipFile SearchAccountTable(string lcSearchstring, string lcSubString)
         {
-            throw new NotImplementedException();
+            bool byName = (lcSearchstring ?? "").Trim().StartsWith("N", StringComparison.OrdinalIgnoreCase);
+            return ToZipFile(GetDataTable("select clientcode, clientname, branchcode from clientmaster where firmnumber = :firm and " +
+                (byName ? "clientname" : "clientcode") + " ilike '%' || :sub || '%' order by 1", Param(":firm", User.FirmNumber), Param(":sub", lcSubString ?? "")));
         }
 
-        // TODO getScripCode (MasterService.getScripCode in MasterService.8.svc.cs)
         public clsZipFile getScripCode(string tcSubString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select scripcode, scripname, isin, exchangecode from scripmaster where scripcode || ' ' || scripname ilike '%' || :sub || '%' order by 1",
+                Param(":sub", tcSubString ?? "")));
         }
     }
 }

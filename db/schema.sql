@@ -1247,6 +1247,40 @@ CREATE TABLE clientkra (
 -- end of part 3, k6
 
 -- MasterService masters, part 3, k7 (tables below this line)
+-- a branch is inactive from closedon (the lookups of the client code change leave it out)
+CREATE TABLE branchclosure (
+    firmnumber varchar(10) NOT NULL,
+    branchcode varchar(20) NOT NULL,
+    closedon   date NOT NULL,
+    PRIMARY KEY (firmnumber, branchcode)
+);
+-- client code changes that branches request, by option
+CREATE TABLE branchcoderequest (
+    firmnumber    varchar(10) NOT NULL,
+    optionname    varchar(50) NOT NULL,
+    oldclientcode varchar(20) NOT NULL,
+    newclientcode varchar(20) NOT NULL,
+    branchcode    varchar(20),
+    requestdate   date NOT NULL DEFAULT current_date,
+    PRIMARY KEY (firmnumber, optionname, oldclientcode)
+);
+-- the date a client's turnover brokerage runs from
+CREATE TABLE turnbrokstartdate (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    startdate  date NOT NULL,
+    PRIMARY KEY (firmnumber, clientcode)
+);
+CREATE TABLE clientbroktype (
+    firmnumber   varchar(10) NOT NULL,
+    optionname   varchar(50) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    broktype     varchar(10),
+    brokcode     varchar(20),
+    changedon    date,
+    PRIMARY KEY (firmnumber, optionname, clientcode, exchangecode)
+);
 -- end of part 3, k7
 
 -- MasterService masters, part 3, k8 (tables below this line)
