@@ -1,25 +1,24 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
 {
     public class BLLDalvezoCMView : bllBase
     {
+        const string View = "select c.clientcode, c.clientname, c.branchcode, b.branchname, c.familycode, c.email, c.pan, c.active " +
+            "from clientmaster c left join branchmaster b using (firmnumber, branchcode) where c.firmnumber = :firm";
+
         public BLLDalvezoCMView(modUser user) : base(user)
         {
         }
 
-        // TODO getClientDetailView (MasterService.getClientDetailView in MasterService.8.svc.cs)
         public clsZipFile getClientDetailView(ModClient client)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(View + " and c.clientcode = :code", Param(":firm", User?.FirmNumber), Param(":code", client?.ClientCode)));
         }
 
-        // TODO getClientView (MasterService.getClientView in MasterService.8.svc.cs)
         public clsZipFile getClientView()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(View + " order by 1", Param(":firm", User?.FirmNumber)));
         }
     }
 }

@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class ModClient
     {
+        [DataMember]
+        public string ClientCode { get; set; }
     }
 }

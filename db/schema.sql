@@ -1250,4 +1250,45 @@ CREATE TABLE clientkra (
 -- end of part 3, k7
 
 -- MasterService masters, part 3, k8 (tables below this line)
+-- a client's second and third DP accounts (dpno 2 or 3) for the WMS export
+CREATE TABLE clientwmsdp (
+    firmnumber    varchar(10) NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    dpno          integer NOT NULL,
+    dpid          varchar(20),
+    beneficiaryid varchar(20),
+    PRIMARY KEY (firmnumber, clientcode, dpno)
+);
+-- a saved client query: the clientmaster columns it reports (comma-separated), listed by country
+CREATE TABLE clientquery (
+    firmnumber varchar(10) NOT NULL,
+    queryname  varchar(50) NOT NULL,
+    country    varchar(50),
+    columnlist varchar(500) NOT NULL,
+    PRIMARY KEY (firmnumber, queryname)
+);
+CREATE TABLE segmentclosure (
+    firmnumber  varchar(10) NOT NULL,
+    clientcode  varchar(20) NOT NULL,
+    exchange    varchar(10) NOT NULL,
+    closuredate date NOT NULL,
+    reason      varchar(200),
+    PRIMARY KEY (firmnumber, clientcode, exchange)
+);
+-- a sub-broker's (remissier's) brokerage share for a client on an exchange
+CREATE TABLE subbrokvariation (
+    firmnumber    varchar(10) NOT NULL,
+    subbrokercode varchar(20) NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    exchange      varchar(10) NOT NULL,
+    sharepercent  numeric(8,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, subbrokercode, clientcode, exchange)
+);
+-- a client's correspondence address, compared across firms by the master detail synchronisation
+CREATE TABLE clientcommaddress (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    address    varchar(300),
+    PRIMARY KEY (firmnumber, clientcode)
+);
 -- end of part 3, k8
