@@ -1,46 +1,56 @@
-using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
 {
     public class bllAccountGroup : bllBase
     {
+        const string Add = "insert into accountgroup values (:firm, :code, :name, :parent) on conflict do nothing",
+            Delete = "delete from accountgroup where firmnumber = :firm and groupcode = :code";
+
         public bllAccountGroup(modUser user) : base(user)
         {
         }
 
-        // TODO CheckGroupCodeDetails (MasterService.CheckGroupCode in MasterService.7.svc.cs)
+        /// <summary>The groups that already hold the code (ignoring case).</summary>
         public clsZipFile CheckGroupCodeDetails(string ActGroupCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select groupcode, groupname, parentgroup from accountgroup where firmnumber = :firm and upper(groupcode) = upper(:code)",
+                Param(":firm", User?.FirmNumber), Param(":code", ActGroupCode)));
         }
 
-        // TODO GetAccountGroupDetail (MasterService.getAccountGroupDetail in MasterService.6.svc.cs)
+        /// <summary>The groups with their parent's name; AccountGroup holds the primary groups to choose a parent from.</summary>
         public clsZipFile GetAccountGroupDetail(int? RecordNum, bool AllRecords, string OptionType, out int count, out string[] RoleButton, out clsZipFile AccountGroup)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            AccountGroup = default(clsZipFile);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(OptionType ?? "Account Group Master");
+            AccountGroup = GetGroupComboDetails();
+            return PagedLoad(GetDataTable("select g.groupcode, g.groupname, g.parentgroup, p.groupname parentname from accountgroup g " +
+                "left join accountgroup p on p.firmnumber = g.firmnumber and p.groupcode = g.parentgroup where g.firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)),
+                RecordNum, AllRecords, out count);
         }
 
-        // TODO GetAccountGroupMaster (MasterService.getAccountGroupMaster in MasterService.6.svc.cs)
         public string GetAccountGroupMaster(getAccountGroup vExchParam, string UserAction)
         {
-            throw new NotImplementedException();
+            return Save(vExchParam, UserAction, "update accountgroup set groupname = :name, parentgroup = :parent where firmnumber = :firm and groupcode = :code");
         }
 
-        // TODO GetActGroupUpdate (MasterService.getGroupCodeUpdate in MasterService.6.svc.cs)
+        /// <summary>As GetAccountGroupMaster, but a change moves the group, and the groups under it, to NewGroupCode.</summary>
         public string GetActGroupUpdate(getAccountGroup vActGrpParam, string UserAction)
         {
-            throw new NotImplementedException();
+            return Save(vActGrpParam, UserAction, "update accountgroup set groupcode = case groupcode when :code then :newcode else groupcode end, " +
+                "parentgroup = case parentgroup when :code then :newcode else parentgroup end where firmnumber = :firm and :code in (groupcode, parentgroup)");
         }
 
-        // TODO GetGroupComboDetails (MasterService.getAccountGroupCombo in MasterService.7.svc.cs)
+        /// <summary>The primary groups (those under no other), the defaults a group is put under.</summary>
         public clsZipFile GetGroupComboDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select groupcode, groupname from accountgroup where firmnumber = :firm and parentgroup is null order by 1", Param(":firm", User?.FirmNumber)));
+        }
+
+        string Save(getAccountGroup g, string userAction, string change)
+        {
+            return SaveByAction("Account group " + g.GroupCode, userAction, Add, change, Delete, Param(":firm", User?.FirmNumber), Param(":code", g.GroupCode),
+                Param(":name", g.GroupName), Param(":parent", g.ParentGroup), Param(":newcode", g.NewGroupCode ?? g.GroupCode));
         }
     }
 }

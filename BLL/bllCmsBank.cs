@@ -1,5 +1,4 @@
-using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -10,44 +9,52 @@ namespace BLL
         {
         }
 
-        // TODO CMSBankData (MasterService.CMSBank in MasterService.6.svc.cs)
         public clsZipFile CMSBankData(int? vRecordnumber, bool AllRecords, string tcOptionName, out int Count)
         {
-            Count = default(int);
-            throw new NotImplementedException();
+            return PagedLoad(CmsBanks(), vRecordnumber, AllRecords, out Count);
         }
 
-        // TODO DataModifyOperation (MasterService.ModifyDataOperation in MasterService.6.svc.cs)
         public string DataModifyOperation(modCMSBank mParams, string UserAction, string tcOptionName)
         {
-            throw new NotImplementedException();
+            return SaveByAction("CMS bank " + mParams.CmsBankCode, UserAction,
+                "insert into cmsbank values (:firm, :code, :name, :bank, :acct) on conflict do nothing",
+                "update cmsbank set cmsbankname = :name, bankcode = :bank, accountno = :acct where firmnumber = :firm and cmsbankcode = :code",
+                "delete from cmsbank where firmnumber = :firm and cmsbankcode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", mParams.CmsBankCode), Param(":name", mParams.CmsBankName), Param(":bank", mParams.BankCode), Param(":acct", mParams.AccountNo));
         }
 
-        // TODO GetCMSBank (MasterService.GetCmsBank in MasterService.6.svc.cs)
         public clsZipFile GetCMSBank(int? vRecordnumber, bool AllRecords, string tcOptionName, out int vCount, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionName ?? "CMS Bank Master");
+            return PagedLoad(CmsBanks(), vRecordnumber, AllRecords, out vCount);
         }
 
-        // TODO GetCMSBankExcel (MasterService.GetExcelCmsBank in MasterService.6.svc.cs)
+        /// <summary>The rows for the client's export: all of them, or the one at vRecordnumber when it is given.</summary>
         public clsZipFile GetCMSBankExcel(int? vRecordnumber, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "CMS Bank Master");
+            return PagedLoad(CmsBanks(), vRecordnumber, vRecordnumber == null, out int count);
         }
 
-        // TODO GetCmsBankDetails (MasterService.GetCmsBankDetails in MasterService.6.svc.cs)
+        /// <summary>
+        /// The CMS bank save of the screen that sends a FullIntroducerMaster. That model (another group's) holds no CMS bank
+        /// members in this build, so nothing can be read from it and nothing is saved: the answer says so, by UserAction.
+        /// </summary>
         public string GetCmsBankDetails(FullIntroducerMaster vExchParam, string UserAction)
         {
-            throw new NotImplementedException();
+            char action = UserActionOf(UserAction);
+            return vExchParam == null || action == ' ' ? "CMS bank: nothing to save for action " + UserAction : "CMS bank not saved: the details sent carry no CMS bank code";
         }
 
-        // TODO getBankCodeDetails (MasterService.getBankCodeDetails in MasterService.6.svc.cs)
         public clsZipFile getBankCodeDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select bankcode, bankname from bankmaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
+        }
+
+        DataTable CmsBanks()
+        {
+            return GetDataTable("select c.cmsbankcode, c.cmsbankname, c.bankcode, b.bankname, c.accountno from cmsbank c left join bankmaster b on b.firmnumber = c.firmnumber and b.bankcode = c.bankcode " +
+                "where c.firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber));
         }
     }
 }

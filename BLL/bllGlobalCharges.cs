@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,30 +8,34 @@ namespace BLL
         {
         }
 
-        // TODO GetGlobalChargesDetails (MasterService.getGlobalChargesDetails in MasterService.7.svc.cs)
+        /// <summary>The charges of lcClientCode (of every client when it is empty), with the charges' names.</summary>
         public clsZipFile GetGlobalChargesDetails(int? RecordNum, bool AllRecords, string lcClientCode, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "Global Charges");
+            return PagedLoad(GetDataTable("select g.clientcode, g.chargecode, c.chargename, g.rate from globalcharges g left join chargemaster c on c.chargecode = g.chargecode " +
+                "where g.firmnumber = :firm and coalesce(:client, '') in ('', g.clientcode) order by 1, 2", Param(":firm", User?.FirmNumber), Param(":client", lcClientCode)),
+                RecordNum, AllRecords, out count);
         }
 
-        // TODO GetGlobalChargesUpdate (MasterService.getGlobalChargesUpdate in MasterService.7.svc.cs)
         public string GetGlobalChargesUpdate(getglobalcharges vGlobalParm, string UserAction)
         {
-            throw new NotImplementedException();
+            return SaveByAction("Charge " + vGlobalParm.ChargeCode + " of " + vGlobalParm.ClientCode, UserAction,
+                "insert into globalcharges values (:firm, :client, :charge, :rate) on conflict do nothing",
+                "update globalcharges set rate = :rate where firmnumber = :firm and clientcode = :client and chargecode = :charge",
+                "delete from globalcharges where firmnumber = :firm and clientcode = :client and chargecode = :charge",
+                Param(":firm", User?.FirmNumber), Param(":client", vGlobalParm.ClientCode), Param(":charge", vGlobalParm.ChargeCode), Param(":rate", vGlobalParm.Rate));
         }
 
-        // TODO getChargesMasterGrid (MasterService.getChargesMasterGrid in MasterService.7.svc.cs)
         public clsZipFile getChargesMasterGrid()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select chargecode, chargename, chargetype from chargemaster order by 1"));
         }
 
-        // TODO getChargesUpdateGrid (MasterService.getChargesUpdateDetails in MasterService.7.svc.cs)
+        /// <summary>Every charge of the charge master with the client's rate (null where it has none).</summary>
         public clsZipFile getChargesUpdateGrid(string lcClientCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select c.chargecode, c.chargename, g.rate from chargemaster c left join globalcharges g " +
+                "on g.chargecode = c.chargecode and g.firmnumber = :firm and g.clientcode = :client order by 1", Param(":firm", User?.FirmNumber), Param(":client", lcClientCode)));
         }
     }
 }

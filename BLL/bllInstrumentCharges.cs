@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,23 +8,28 @@ namespace BLL
         {
         }
 
-        // TODO GetIntruCharge (MasterService.GetInstruCharge in MasterService.6.svc.cs)
         public clsZipFile GetIntruCharge(int? vRecordnumber, bool AllRecords, string tcOptionType, out int vCount)
         {
-            vCount = default(int);
-            throw new NotImplementedException();
+            return PagedLoad(GetDataTable("select c.exchangecode, c.instrumentcode, i.instrumentname, c.chargerate from instrumentcharges c left join instrumentmaster i " +
+                "on i.firmnumber = c.firmnumber and i.instrumentcode = c.instrumentcode where c.firmnumber = :firm order by 1, 2", Param(":firm", User?.FirmNumber)),
+                vRecordnumber, AllRecords, out vCount);
         }
 
-        // TODO LoadExchInstru (MasterService.GetExchInstrAdd in MasterService.6.svc.cs)
+        /// <summary>Every exchange with every instrument of the firm, the pairs a charge is set for.</summary>
         public clsZipFile LoadExchInstru()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select e.exchangecode, i.instrumentcode, i.instrumentname from exchangemaster e cross join instrumentmaster i where i.firmnumber = :firm order by 1, 2",
+                Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO SaveInstrumentDetails (MasterService.SaveInstruCharge in MasterService.6.svc.cs)
         public string SaveInstrumentDetails(modInstruChargesParam modInstruCharge, string UserAction)
         {
-            throw new NotImplementedException();
+            var c = modInstruCharge;
+            return SaveByAction("Instrument charge " + c.ExchangeCode + " " + c.InstrumentCode, UserAction,
+                "insert into instrumentcharges values (:firm, :exch, :instr, :rate) on conflict do nothing",
+                "update instrumentcharges set chargerate = :rate where firmnumber = :firm and exchangecode = :exch and instrumentcode = :instr",
+                "delete from instrumentcharges where firmnumber = :firm and exchangecode = :exch and instrumentcode = :instr",
+                Param(":firm", User?.FirmNumber), Param(":exch", c.ExchangeCode), Param(":instr", c.InstrumentCode), Param(":rate", c.ChargeRate));
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using Model;
 
@@ -38,11 +37,12 @@ namespace BLL
             return GetDataTable("select narrationcode, narration, optionname from narrationmaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber));
         }
 
-        // TODO getChqbouncemaster (MasterService.getChqbouncemaster in MasterService.8.svc.cs)
+        /// <summary>The cheque-bounce narrations: those offered on a screen whose name speaks of a bounce.</summary>
         public clsZipFile getChqbouncemaster(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Cheque Bounce Master");
+            return ToZipFile(GetDataTable("select narrationcode, narration, optionname from narrationmaster where firmnumber = :firm and optionname ilike '%bounce%' order by 1",
+                Param(":firm", User?.FirmNumber)));
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,17 +8,20 @@ namespace BLL
         {
         }
 
-        // TODO InsertUpdateReceipt (MasterService.InsertUpdateReceipt in MasterService.8.svc.cs)
+        /// <summary>Saves a receipt code with its description and its reprocess and head-office reprocess flags (1 yes, 0 no).</summary>
         public string InsertUpdateReceipt(string tcCode, string tcDesc, int tnreprocess, int tnhoreprocess, string UserAction)
         {
-            throw new NotImplementedException();
+            return SaveByAction("Receipt code " + tcCode, UserAction,
+                "insert into receiptreprocess values (:firm, :code, :descr, :re, :hore) on conflict do nothing",
+                "update receiptreprocess set description = :descr, reprocess = :re, horeprocess = :hore where firmnumber = :firm and code = :code",
+                "delete from receiptreprocess where firmnumber = :firm and code = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", tcCode), Param(":descr", tcDesc), Param(":re", tnreprocess), Param(":hore", tnhoreprocess));
         }
 
-        // TODO getReciptExsitingDetails (MasterService.getReciptExsitingDetails in MasterService.8.svc.cs)
         public clsZipFile getReciptExsitingDetails(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Receipt Reprocess Master");
+            return ToZipFile(GetDataTable("select code, description, reprocess, horeprocess from receiptreprocess where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
     }
 }

@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class getglobalcharges
     {
+        [DataMember] public string ClientCode { get; set; }
+        [DataMember] public string ChargeCode { get; set; }
+        [DataMember] public decimal Rate { get; set; }
     }
 }

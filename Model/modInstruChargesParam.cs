@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class modInstruChargesParam
     {
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public string InstrumentCode { get; set; }
+        [DataMember] public decimal ChargeRate { get; set; }
     }
 }

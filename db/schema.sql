@@ -1238,6 +1238,75 @@ CREATE TABLE clientkra (
 -- end of part 3, k3
 
 -- MasterService masters, part 3, k4 (tables below this line)
+-- the ledger's account groups; parentgroup null for a primary (default) group
+CREATE TABLE accountgroup (
+    firmnumber  varchar(10) NOT NULL,
+    groupcode   varchar(20) NOT NULL,
+    groupname   varchar(100) NOT NULL,
+    parentgroup varchar(20),
+    PRIMARY KEY (firmnumber, groupcode)
+);
+-- a client's rate for each charge of chargemaster
+CREATE TABLE globalcharges (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    chargecode varchar(20) NOT NULL,
+    rate       numeric(12,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, clientcode, chargecode)
+);
+-- collection (CMS) banks, each on a bank of bankmaster
+CREATE TABLE cmsbank (
+    firmnumber  varchar(10) NOT NULL,
+    cmsbankcode varchar(20) NOT NULL,
+    cmsbankname varchar(100),
+    bankcode    varchar(20),
+    accountno   varchar(30),
+    PRIMARY KEY (firmnumber, cmsbankcode)
+);
+CREATE TABLE instrumentcharges (
+    firmnumber     varchar(10) NOT NULL,
+    exchangecode   varchar(10) NOT NULL,
+    instrumentcode varchar(20) NOT NULL,
+    chargerate     numeric(12,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, exchangecode, instrumentcode)
+);
+-- the variation margin (percent) sent to the Odin front end per scrip
+CREATE TABLE odinvarmargin (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    scripcode    varchar(20) NOT NULL,
+    varmargin    numeric(9,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, exchangecode, scripcode)
+);
+-- an FII client's (own code's) confirmation formats per segment, with the format file's text
+CREATE TABLE fiiconfformat (
+    firmnumber varchar(10) NOT NULL,
+    owncode    varchar(20) NOT NULL,
+    segment    varchar(10) NOT NULL,
+    formatno   integer NOT NULL,
+    filename   varchar(200),
+    content    text,
+    PRIMARY KEY (firmnumber, owncode, segment, formatno)
+);
+-- the share of a client's orders a remissier passes on, per exchange, as imported from sourcefile
+CREATE TABLE remissierorderpasson (
+    firmnumber    varchar(10) NOT NULL,
+    remissiercode varchar(20) NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    exchangecode  varchar(10) NOT NULL,
+    passon        numeric(9,4) NOT NULL DEFAULT 0,
+    sourcefile    varchar(200),
+    PRIMARY KEY (firmnumber, remissiercode, clientcode, exchangecode)
+);
+-- receipt codes, whether a receipt under them is reprocessed at the branch and at the head office
+CREATE TABLE receiptreprocess (
+    firmnumber  varchar(10) NOT NULL,
+    code        varchar(20) NOT NULL,
+    description varchar(100),
+    reprocess   integer NOT NULL DEFAULT 0,
+    horeprocess integer NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, code)
+);
 -- end of part 3, k4
 
 -- MasterService masters, part 3, k5 (tables below this line)
