@@ -20,14 +20,14 @@ namespace BLL
             return ToZipFile(Formats(tcClientCode, tcSegment, tnFormatNumber));
         }
 
-        /// <summary>Saves the format with the text of the file fileName (in the download folder) that it names.</summary>
+        /// <summary>Saves the format with the text of the file fileName (in the download folder) that it names; a change without a file keeps the one saved.</summary>
         public string GetQueryFIIConfMasterUpdate(QueryFIIConfDetailsParam vQueryFIIConfParam, string filePath, string fileName, string UserAction)
         {
             var q = vQueryFIIConfParam;
-            string content = UserActionOf(UserAction) == 'D' ? null : File.ReadAllText(getDownloadPath(SafeFileName(fileName, "")));
+            string content = UserActionOf(UserAction) == 'D' || string.IsNullOrEmpty(fileName) ? null : File.ReadAllText(getDownloadPath(SafeFileName(fileName, "")));
             return SaveByAction("FII confirmation format " + q.OwnCode + " " + q.Segment + " " + q.FormatNo, UserAction,
                 "insert into fiiconfformat values (:firm, :own, :seg, :fmt, :file, :content) on conflict do nothing",
-                "update fiiconfformat set filename = :file, content = :content where firmnumber = :firm and owncode = :own and segment = :seg and formatno = :fmt",
+                "update fiiconfformat set filename = coalesce(:file, filename), content = coalesce(:content, content) where firmnumber = :firm and owncode = :own and segment = :seg and formatno = :fmt",
                 "delete from fiiconfformat where firmnumber = :firm and owncode = :own and segment = :seg and formatno = :fmt",
                 Param(":firm", User?.FirmNumber), Param(":own", q.OwnCode), Param(":seg", q.Segment), Param(":fmt", q.FormatNo), Param(":file", fileName), Param(":content", content));
         }

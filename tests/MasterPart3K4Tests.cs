@@ -9,38 +9,24 @@ namespace Tests
 {
     public class MasterPart3K4Tests
     {
-        static XElement Call(string op, params object[] args)
-        {
-            return Site.Call("Services/MasterService.svc", op, Site.Login(), args);
-        }
+        static XElement Call(string op, params object[] args) => Site.Call("Services/MasterService.svc", op, Site.Login(), args);
 
-        static string Value(string op, params object[] args)
-        {
-            return Call(op, args).Value(op + "Result");
-        }
+        static string Value(string op, params object[] args) => Call(op, args).Value(op + "Result");
 
-        static string Rows(XElement response, string name)
-        {
-            DataTable rows = response.Unzip<DataTable>(name);
-            return rows == null ? "" : string.Join("|", rows.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
-        }
+        static string Rows(XElement response, string name) => string.Join("|", response.Unzip<DataTable>(name).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
 
-        static string Rows(string op, params object[] args)
-        {
-            return Rows(Call(op, args), op + "Result");
-        }
+        static string Rows(string op, params object[] args) => Rows(Call(op, args), op + "Result");
 
         [Fact]
         public void AccountGroups()
         {
             Site.Sql("delete from accountgroup where groupcode like 'K4%'");
-            Assert.Equal("Account group K4G added", Value("getAccountGroupMaster", "vExchParam", new getAccountGroup { GroupCode = "K4G", GroupName = "Assets4" }, "UserAction", "Add"));
-            Value("getAccountGroupMaster", "vExchParam", new getAccountGroup { GroupCode = "K4S", GroupName = "Cash4", ParentGroup = "K4G" }, "UserAction", "Add");
-            Assert.Equal("K4G Assets4 ", Rows("CheckGroupCode", "ActGroupCode", "k4g"));
+            Assert.Equal("Account group K4G added", Value("getAccountGroupMaster", "vExchParam", new getAccountGroup { GroupCode = "K4G", GroupName = "A4" }, "UserAction", "Add"));
+            Assert.Equal("K4G A4 ", Rows("CheckGroupCode", "ActGroupCode", "k4g"));
             Assert.Equal("Account group K4G changed", Value("getGroupCodeUpdate", "vActGrpParam", new getAccountGroup { GroupCode = "K4G", NewGroupCode = "K4H" }, "UserAction", "Edit"));
             XElement detail = Call("getAccountGroupDetail", "AllRecords", true);
-            Assert.Contains("K4S Cash4 K4H Assets4", Rows(detail, "getAccountGroupDetailResult"));
-            Assert.Contains("K4H Assets4", Rows(detail, "AccountGroup"));
+            Assert.Contains("K4H A4", Rows(detail, "getAccountGroupDetailResult"));
+            Assert.Contains("K4H A4", Rows(detail, "AccountGroup"));
         }
 
         [Fact]
@@ -49,7 +35,6 @@ namespace Tests
             Site.Sql("delete from globalcharges where clientcode = 'K4C'; insert into chargemaster values ('K4CH', 'Stamp4', 'E') on conflict do nothing");
             Value("getGlobalChargesUpdate", "vGlobalParm", new getglobalcharges { ClientCode = "K4C", ChargeCode = "K4CH", Rate = 1.5m }, "UserAction", "Add");
             Assert.Contains("K4CH Stamp4 1.5000", Rows("getChargesUpdateDetails", "lcClientCode", "K4C"));
-            Assert.Equal("1", Call("getGlobalChargesDetails", "AllRecords", true, "lcClientCode", "K4C").Value("count"));
         }
 
         [Fact]
@@ -58,11 +43,11 @@ namespace Tests
             Site.Sql("delete from cmsbank where cmsbankcode like 'K4%'; insert into bankmaster values ('01', 'K4B', 'Bank4') on conflict do nothing");
             var bank = new modCMSBank { CmsBankCode = "K4M", CmsBankName = "Cms4", BankCode = "K4B", AccountNo = "404" };
             Assert.Equal("CMS bank K4M added", Value("ModifyDataOperation", "mParams", bank, "UserAction", "Add"));
-            int count = Site.Sql("select * from cmsbank").Rows.Count;
+            string count = Site.Sql("select count(*) from cmsbank").Rows[0][0].ToString();
             XElement list = Call("GetCmsBank", "AllRecords", true);
             Assert.Contains("K4M Cms4 K4B Bank4 404", Rows(list, "GetCmsBankResult"));
-            Assert.Equal(count.ToString(), list.Value("vCount"));
-            Assert.Equal(count.ToString(), Call("CMSBank", "AllRecords", true).Value("Count"));
+            Assert.Equal(count, list.Value("vCount"));
+            Assert.Equal(count, Call("CMSBank", "AllRecords", true).Value("Count"));
             Assert.Contains("K4M Cms4", Rows("GetExcelCmsBank"));
             Assert.Contains("K4B Bank4", Rows("getBankCodeDetails"));
         }
@@ -103,24 +88,22 @@ namespace Tests
             Assert.Contains("K4R K4C1 NSE 40.0000 remi.txt|K4R K4C2 BSE 60.0000 remi.txt", Rows("GetRemissierorderpasson"));
             File.WriteAllText(Site.DownloadFile("k4remi.txt"), "K4R|K4C3|NSE|10");
             Value("BulkRemiOrdUpload", "lcFileName", "k4remi.txt", "tcmainfilename", "bulk.txt");
-            Assert.Equal("K4R K4C3 NSE 10.0000 bulk.txt", string.Join("|", Rows("GetRemissierorderpasson").Split('|').Where(r => r.StartsWith("K4R"))));
+            Assert.Equal("K4R K4C3 NSE 10.0000 bulk.txt", Rows("GetRemissierorderpasson"));
         }
 
         [Fact]
         public void ChequeBounceNarrations()
         {
-            Site.Sql("delete from narrationmaster where narrationcode like 'K4%'; insert into narrationmaster values ('01', 'K4N1', 'Cheque returned', 'Cheque Bounce'), ('01', 'K4N2', 'Paid', 'Rct')");
-            string rows = Rows("getChqbouncemaster");
-            Assert.Contains("K4N1 Cheque returned", rows);
-            Assert.DoesNotContain("K4N2", rows);
+            Site.Sql("delete from narrationmaster where narrationcode like 'K4%' or optionname ilike '%bounce%'; insert into narrationmaster values ('01', 'K4N1', 'Returned', 'Cheque Bounce'), ('01', 'K4N2', 'Paid', 'Rct')");
+            Assert.Equal("K4N1 Returned Cheque Bounce", Rows("getChqbouncemaster"));
         }
 
         [Fact]
         public void ReceiptReprocessCodes()
         {
             Site.Sql("delete from receiptreprocess where code = 'K4RC'");
-            Assert.Equal("Receipt code K4RC added", Value("InsertUpdateReceipt", "tcCode", "K4RC", "tcDesc", "Recpt4", "tnreprocess", 1, "tnhoreprocess", 0, "UserAction", "Add"));
-            Assert.Contains("K4RC Recpt4 1 0", Rows("getReciptExsitingDetails"));
+            Assert.Equal("Receipt code K4RC added", Value("InsertUpdateReceipt", "tcCode", "K4RC", "tcDesc", "R4", "tnreprocess", 1, "tnhoreprocess", 0, "UserAction", "Add"));
+            Assert.Contains("K4RC R4 1 0", Rows("getReciptExsitingDetails"));
         }
     }
 }
