@@ -36,30 +36,34 @@ namespace BLL
                 "order by case when :o ilike '%name%' then couriername else couriercode end", Param(":s", "%" + tcMainstring + "%"), Param(":o", tcOrdercriteria ?? "")));
         }
 
-        // TODO ScripSearch (MasterService.ScripSearch in MasterService.8.svc.cs)
+        /// <summary>The scrips whose code or name holds tcmainstring.</summary>
         public clsZipFile ScripSearch(string tcmainstring)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select scripcode, scripname, isin, exchangecode from scripmaster where scripcode ilike :s or scripname ilike :s order by 1",
+                Param(":s", "%" + tcmainstring + "%")));
         }
 
-        // TODO Scripexbooktypeadd (MasterService.Scripexbooktypeadd in MasterService.8.svc.cs)
+        /// <summary>Adds the exchange/book types of the uploaded file to the scrip, one a line: exchange code|book type.</summary>
         public string Scripexbooktypeadd(string tcScripcode, string tcScripxmlfile)
         {
-            throw new NotImplementedException();
+            int added = 0;
+            foreach (string[] field in ReadUpload(tcScripxmlfile))
+                added += ExecuteNonQuery("insert into scripbooktype values (:scrip, :exch, :book) on conflict do nothing",
+                    Param(":scrip", tcScripcode), Param(":exch", field[0].Trim()), Param(":book", field[1].Trim()));
+            return added + " book type(s) added to scrip " + tcScripcode;
         }
 
-        // TODO getScripCodedetails (MasterService.getScripCodedetails in MasterService.8.svc.cs)
+        /// <summary>The scrips that have book types, each with them as exchange:book type, comma-separated.</summary>
         public clsZipFile getScripCodedetails(int? vRecordnumber, bool AllRecords, string tcOptionType, out int Count, out string[] RoleButton)
         {
-            Count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "Scrip Exchange Book Type");
+            return PagedLoad(GetDataTable("select b.scripcode, s.scripname, string_agg(b.exchangecode || ':' || b.booktype, ',' order by b.exchangecode, b.booktype) booktypes " +
+                "from scripbooktype b left join scripmaster s using (scripcode) group by 1, 2 order by 1"), vRecordnumber, AllRecords, out Count);
         }
 
-        // TODO getScripexbooktype (MasterService.getScripexbooktype in MasterService.8.svc.cs)
         public clsZipFile getScripexbooktype(string tcScripcode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select exchangecode, booktype from scripbooktype where scripcode = :scrip order by 1, 2", Param(":scrip", tcScripcode)));
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,24 +8,28 @@ namespace BLL
         {
         }
 
-        // TODO GetStateAccDetails (MasterService.GetStateAccDetails in MasterService.8.svc.cs)
+        const string StateAccounts = "select statecode, gstin, accountcode from stategstaccount where firmnumber = :firm ";
+
         public clsZipFile GetStateAccDetails(int? RecordNum, bool AllRecords, string tcOptionType, string tcOptionName, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionName ?? tcOptionType ?? "State GST Account");
+            return PagedLoad(GetDataTable(StateAccounts + "order by 1", Param(":firm", User?.FirmNumber)), RecordNum, AllRecords, out count);
         }
 
-        // TODO GetStateGstAccDet (MasterService.GetStateGstAccDet in MasterService.8.svc.cs)
+        /// <summary>The state accounts whose state, GSTIN or account code holds tcMainstring.</summary>
         public clsZipFile GetStateGstAccDet(string tcMainstring)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(StateAccounts + "and (statecode ilike :s or gstin ilike :s or accountcode ilike :s) order by 1",
+                Param(":firm", User?.FirmNumber), Param(":s", "%" + tcMainstring + "%")));
         }
 
-        // TODO SaveStateGstAcc (MasterService.SaveStateGstAcc in MasterService.8.svc.cs)
         public string SaveStateGstAcc(modStateGstAcc param)
         {
-            throw new NotImplementedException();
+            return SaveByAction("State account " + param.StateCode, param.UserAction,
+                "insert into stategstaccount values (:firm, :state, :gstin, :acc) on conflict do nothing",
+                "update stategstaccount set gstin = :gstin, accountcode = :acc where firmnumber = :firm and statecode = :state",
+                "delete from stategstaccount where firmnumber = :firm and statecode = :state",
+                Param(":firm", User?.FirmNumber), Param(":state", param.StateCode), Param(":gstin", param.Gstin), Param(":acc", param.AccountCode));
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Globalization;
 using Model;
 
 namespace BLL
@@ -10,22 +10,27 @@ namespace BLL
         {
         }
 
-        // TODO GetExchange (MasterService.getExchange in MasterService.8.svc.cs)
         public clsZipFile GetExchange()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select exchangecode, exchangename from exchangemaster order by 1"));
         }
 
-        // TODO GetPositionLimitlst (MasterService.getPosLimit in MasterService.8.svc.cs)
+        /// <summary>The exchange's limits for the expiry, as last loaded.</summary>
         public clsZipFile GetPositionLimitlst(string ldExchange, DateTime ldExpirydate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select distinct on (scripcode) scripcode, limitqty, trandate from positionlimit where firmnumber = :firm and exchangecode = :exch and expirydate = :expiry " +
+                "order by scripcode, trandate desc", Param(":firm", User?.FirmNumber), Param(":exch", ldExchange), Param(":expiry", ldExpirydate.Date)));
         }
 
-        // TODO UpdatePosLimit (MasterService.UpdatePosLimit in MasterService.8.svc.cs)
+        /// <summary>Loads the limits of the uploaded file for tdTrandate, one a line: exchange|scrip|expiry (dd/MM/yyyy)|limit; a limit already loaded is changed.</summary>
         public string UpdatePosLimit(string tcFileName, DateTime tdTrandate)
         {
-            throw new NotImplementedException();
+            int loaded = 0;
+            foreach (string[] field in ReadUpload(tcFileName))
+                loaded += ExecuteNonQuery("insert into positionlimit values (:firm, :dt, :exch, :expiry, :scrip, :qty) on conflict (firmnumber, trandate, exchangecode, expirydate, scripcode) do update set limitqty = :qty",
+                    Param(":firm", User?.FirmNumber), Param(":dt", tdTrandate.Date), Param(":exch", field[0].Trim()), Param(":scrip", field[1].Trim()),
+                    Param(":expiry", DateTime.ParseExact(field[2].Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture)), Param(":qty", decimal.Parse(field[3].Trim(), CultureInfo.InvariantCulture)));
+            return loaded + " position limit(s) loaded";
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,23 +8,26 @@ namespace BLL
         {
         }
 
-        // TODO GetData (MasterService.Getdata in MasterService.8.svc.cs)
         public clsZipFile GetData()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select processcode, processname from requestprocess where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO InsertRequestprocMas (MasterService.InsertRequestprocMas in MasterService.8.svc.cs)
+        /// <summary>Adds, changes or deletes (by useraction) a request process of firm tcFirmNumber (the user's firm when none is given).</summary>
         public string InsertRequestprocMas(ProcessMasterSC _lstobj, string tcFirmNumber, string useraction)
         {
-            throw new NotImplementedException();
+            return SaveByAction("Request process " + _lstobj.ProcessCode, useraction,
+                "insert into requestprocess values (:firm, :code, :name) on conflict do nothing",
+                "update requestprocess set processname = :name where firmnumber = :firm and processcode = :code",
+                "delete from requestprocess where firmnumber = :firm and processcode = :code",
+                Param(":firm", string.IsNullOrWhiteSpace(tcFirmNumber) ? User?.FirmNumber : tcFirmNumber), Param(":code", _lstobj.ProcessCode), Param(":name", _lstobj.ProcessName));
         }
 
-        // TODO RoleCheck (MasterService.RoleCheckforReqprocmast in MasterService.8.svc.cs)
+        /// <summary>The user's rights on the Request Process Master screen, both returned and in RoleButton.</summary>
         public string[] RoleCheck(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Request Process Master");
+            return RoleButton;
         }
     }
 }

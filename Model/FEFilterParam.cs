@@ -6,5 +6,13 @@ namespace Model
     [Serializable, DataContract]
     public class FEFilterParam
     {
+        [DataMember]
+        public string BranchCode { get; set; }
+        [DataMember]
+        public string FamilyCode { get; set; }
+        [DataMember]
+        public string RegionCode { get; set; }
+        [DataMember]
+        public string ClientCode { get; set; }
     }
 }

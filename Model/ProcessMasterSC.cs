@@ -6,5 +6,9 @@ namespace Model
     [Serializable, DataContract]
     public class ProcessMasterSC
     {
+        [DataMember]
+        public string ProcessCode { get; set; }
+        [DataMember]
+        public string ProcessName { get; set; }
     }
 }

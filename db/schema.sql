@@ -1241,6 +1241,83 @@ CREATE TABLE clientkra (
 -- end of part 3, k4
 
 -- MasterService masters, part 3, k5 (tables below this line)
+CREATE TABLE requestprocess (
+    firmnumber  varchar(10) NOT NULL,
+    processcode varchar(20) NOT NULL,
+    processname varchar(100),
+    PRIMARY KEY (firmnumber, processcode)
+);
+CREATE TABLE stategstaccount (
+    firmnumber  varchar(10) NOT NULL,
+    statecode   varchar(10) NOT NULL,
+    gstin       varchar(15),
+    accountcode varchar(20),
+    PRIMARY KEY (firmnumber, statecode)
+);
+-- optiontype: the screen (depository) the POA ID is kept for
+CREATE TABLE poaidmaster (
+    firmnumber varchar(10) NOT NULL,
+    optiontype varchar(50) NOT NULL DEFAULT '',
+    poaid      varchar(20) NOT NULL,
+    poaname    varchar(100),
+    PRIMARY KEY (firmnumber, optiontype, poaid)
+);
+CREATE TABLE beneficiaryidmap (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    branchcode   varchar(20) NOT NULL,
+    dpid         varchar(20),
+    dpcode       varchar(20),
+    PRIMARY KEY (firmnumber, exchangecode, branchcode)
+);
+CREATE TABLE scripbooktype (
+    scripcode    varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    booktype     varchar(10) NOT NULL,
+    PRIMARY KEY (scripcode, exchangecode, booktype)
+);
+-- the position limits loaded on trandate
+CREATE TABLE positionlimit (
+    firmnumber   varchar(10) NOT NULL,
+    trandate     date NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    expirydate   date NOT NULL,
+    scripcode    varchar(20) NOT NULL,
+    limitqty     numeric(18,2) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, trandate, exchangecode, expirydate, scripcode)
+);
+-- a CTCL software provider's margin setting (marginsetting) or front-end rule (frontendtemplate) for one level
+-- (ZONE, REGION, BRANCH, FAMILY, DEALER, TEAM, INTRODUCER, RELATIONSHIP, SUBFAMILY or CLIENT) and code
+CREATE TABLE marginsetting (
+    firmnumber       varchar(10) NOT NULL,
+    softwareprovider integer NOT NULL,
+    periodicity      varchar(20) NOT NULL,
+    leveltype        varchar(20) NOT NULL,
+    levelcode        varchar(20) NOT NULL,
+    exchangecode     varchar(10) NOT NULL,
+    marginpercent    numeric(18,2) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, softwareprovider, periodicity, leveltype, levelcode, exchangecode)
+);
+CREATE TABLE frontendtemplate (
+    firmnumber       varchar(10) NOT NULL,
+    softwareprovider integer NOT NULL,
+    periodicity      varchar(20) NOT NULL,
+    templateno       integer NOT NULL,
+    leveltype        varchar(20) NOT NULL,
+    levelcode        varchar(20) NOT NULL,
+    exchangecode     varchar(10) NOT NULL,
+    rulename         varchar(50) NOT NULL,
+    rulevalue        varchar(50),
+    PRIMARY KEY (firmnumber, softwareprovider, periodicity, templateno, leveltype, levelcode, exchangecode, rulename)
+);
+CREATE TABLE frontendpref (
+    firmnumber     varchar(10) NOT NULL,
+    clientcode     varchar(20) NOT NULL,
+    exchangecode   varchar(10) NOT NULL,
+    instrumentcode varchar(20) NOT NULL,
+    preference     varchar(50),
+    PRIMARY KEY (firmnumber, clientcode, exchangecode, instrumentcode)
+);
 -- end of part 3, k5
 
 -- MasterService masters, part 3, k6 (tables below this line)
