@@ -77,6 +77,11 @@ CREATE TABLE clientmaster (
     active       boolean NOT NULL DEFAULT true,
     createddate  date NOT NULL DEFAULT current_date,
     modifieddate date,
+    terminalcode varchar(20), ivrcode varchar(20), mobileno varchar(20), address varchar(200), city varchar(50), state varchar(50),
+    pincode integer, dob date, brokeragecode varchar(20), remissiercode varchar(20), dealercode varchar(20), groupcode varchar(20),
+    segments varchar(200), -- the client's exchange codes, comma-separated
+    contractmode varchar(1), -- E electronic, P printed contracts
+    isinstitution boolean NOT NULL DEFAULT false, custodiancode varchar(20),
     PRIMARY KEY (firmnumber, clientcode)
 );
 
@@ -1229,6 +1234,53 @@ CREATE TABLE clientkra (
 );
 
 -- MasterService masters, part 3, k1 (tables below this line)
+CREATE TABLE remissiermaster (
+    firmnumber varchar(10) NOT NULL,
+    remissiercode varchar(20) NOT NULL,
+    remissiername varchar(100),
+    branchcode varchar(20),
+    PRIMARY KEY (firmnumber, remissiercode)
+);
+-- client groups of an option (screen); a null branchcode serves every branch
+CREATE TABLE groupingmaster (
+    firmnumber varchar(10) NOT NULL,
+    groupcode varchar(20) NOT NULL,
+    groupname varchar(100),
+    optionname varchar(50) NOT NULL,
+    branchcode varchar(20),
+    PRIMARY KEY (firmnumber, groupcode)
+);
+CREATE TABLE otherdetailsmaster (
+    firmnumber varchar(10) NOT NULL,
+    detailtype varchar(20) NOT NULL,
+    code varchar(20) NOT NULL,
+    description varchar(100),
+    PRIMARY KEY (firmnumber, detailtype, code)
+);
+-- captions of the client screen's labels
+CREATE TABLE labelidentifier (
+    firmnumber varchar(10) NOT NULL,
+    labelid varchar(30) NOT NULL,
+    caption varchar(100),
+    PRIMARY KEY (firmnumber, labelid)
+);
+-- a client's FATCA declaration, one a tab of the screen
+CREATE TABLE clientfatca (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    taboption varchar(10) NOT NULL,
+    birthcountry varchar(50),
+    taxcountry varchar(50),
+    taxid varchar(30),
+    PRIMARY KEY (firmnumber, clientcode, taboption)
+);
+CREATE TABLE clientimage (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    imagetype varchar(20) NOT NULL,
+    image bytea,
+    PRIMARY KEY (firmnumber, clientcode, imagetype)
+);
 -- end of part 3, k1
 
 -- MasterService masters, part 3, k2 (tables below this line)
