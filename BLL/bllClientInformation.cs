@@ -388,9 +388,10 @@ namespace BLL
                 "where c.firmnumber = :firm and c.clientcode = :code", RecordNo, ref Clientcode));
         }
 
+        /// <summary>The client's scanned documents (clientscandocument, of the scanned documents master) with their images.</summary>
         public clsZipFile getScanImage(string Clientcode)
         {
-            return Rows("select imagetype, image from clientimage where firmnumber = :firm and clientcode = :code order by 1", Param(":code", Clientcode));
+            return Rows("select documentid, documentname, image, uploaddate from clientscandocument where firmnumber = :firm and clientcode = :code order by 1", Param(":code", Clientcode));
         }
 
         /// <summary>The exchanges of the client's segments, with their names and segment.</summary>

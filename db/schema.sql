@@ -1274,13 +1274,6 @@ CREATE TABLE clientfatca (
     taxid varchar(30),
     PRIMARY KEY (firmnumber, clientcode, taboption)
 );
-CREATE TABLE clientimage (
-    firmnumber varchar(10) NOT NULL,
-    clientcode varchar(20) NOT NULL,
-    imagetype varchar(20) NOT NULL,
-    image bytea,
-    PRIMARY KEY (firmnumber, clientcode, imagetype)
-);
 -- end of part 3, k1
 
 -- MasterService masters, part 3, k2 (tables below this line)

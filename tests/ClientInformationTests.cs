@@ -58,6 +58,8 @@ namespace Tests
         {
             Site.Sql(Clients + "delete from clientbankaccount where clientcode = 'K1B'; insert into clientbankaccount values ('01', 'K1B', 'K1K', '9911')");
             Assert.Equal(new[] { "9911" }, Column("getBankandDpDetails", "account", "RecordNo", 0, "Clientcode", "K1B"));
+            string position = Site.Sql("select count(*) from clientmaster where firmnumber = '01' and clientcode <= 'K1B'").Rows[0][0].ToString();
+            Assert.Equal("K1B", Call("getBankandDpDetails", "RecordNo", position, "Clientcode", "").Value("Clientcode"));
         }
 
         [Fact]
@@ -66,6 +68,7 @@ namespace Tests
             Site.Sql(Clients + "delete from clientholder where clientcode = 'K1A'; insert into clientholder values ('01', 'K1A', 2, 'Second K1', null, null, 'Spouse'); " +
                 "delete from clientkra where clientcode = 'K1A'; insert into clientkra (firmnumber, clientcode, krastatus) values ('01', 'K1A', 'Verified')");
             Assert.Equal(new[] { "Second K1" }, Column("getJointHolderDetails", "holdername", "RecordNo", 0, "Clientcode", "K1A"));
+            Assert.Equal("Kayone Alpha", Call("getMinor", "RecordNo", 0, "Clientcode", "K1A").Value("tcClientName"));
             Assert.Equal(new[] { "Verified" }, Column("getKRADetailsI", "krastatus", "RecordNo", 0, "Clientcode", "K1A"));
         }
 
