@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class EmployeeTargetMaster
     {
+        [DataMember] public string EmployeeCode { get; set; }
+        [DataMember] public string EmployeeName { get; set; }
+        [DataMember] public double TargetAmount { get; set; }
     }
 }

@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class RegionalMasterParam
     {
+        [DataMember] public string RegionCode { get; set; }
+        [DataMember] public string RegionName { get; set; }
+        [DataMember] public string ZoneCode { get; set; }
     }
 }

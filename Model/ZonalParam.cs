@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class ZonalParam
     {
+        [DataMember] public string ZoneCode { get; set; }
+        [DataMember] public string ZoneName { get; set; }
     }
 }
