@@ -68,10 +68,10 @@ namespace BLL
                 Param(":firm", User?.FirmNumber), Param(":exch", tcExch), Param(":state", tcState ?? ""), Param(":code", tcSearchCode ?? "")));
         }
 
-        // TODO getStatelookup (MasterService.getStatelookup in MasterService.8.svc.cs)
+        /// <summary>The states (the STATE list of referencelist).</summary>
         public clsZipFile getStatelookup()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select code as statecode, name as statename from referencelist where listkind = 'STATE' order by 2"));
         }
     }
 }

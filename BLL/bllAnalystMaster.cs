@@ -18,11 +18,12 @@ namespace BLL
                 Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vAnalystCode), vAnalystCode, out vCount, out int _);
         }
 
-        /// <summary>The analysts' scrips with their names (with vAnalystCode, that analyst's).</summary>
+        /// <summary>The analysts' scrips with their names and calls (with vAnalystCode, that analyst's).</summary>
         public clsZipFile GetScripAnalystMaster(int? vRecordnumber, bool AllRecords, string vAnalystCode, string tcOptionType, out int vCount, out string[] RoleButton)
         {
             RoleButton = RoleButtons(tcOptionType ?? "Analyst Master");
-            return ViewLoad(GetDataTable("select a.analystcode, a.scripcode, s.scripname from analystmaster a left join scripmaster s on s.scripcode = a.scripcode where a.firmnumber = :firm order by 1, 2",
+            return ViewLoad(GetDataTable("select a.analystcode, a.scripcode, s.scripname, a.calltype, a.buysell, a.stoploss, a.targetprice, a.starttime, a.endtime from analystmaster a " +
+                "left join scripmaster s on s.scripcode = a.scripcode where a.firmnumber = :firm order by 1, 2",
                 Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vAnalystCode), vAnalystCode, out vCount, out int _);
         }
 
@@ -37,10 +38,18 @@ namespace BLL
                 Param(":firm", User?.FirmNumber), Param(":code", a.AnalystCode), Param(":name", a.AnalystName), Param(":scrip", a.ScripCode ?? ""));
         }
 
-        // TODO SetScripAnalyst (MasterService.SetScripAnalyst in MasterService.6.svc.cs)
+        /// <summary>Records ('A', the scrip added to the analyst when it is new), changes ('E') or clears ('D') the analyst's call on the scrip, by tcOptionType.</summary>
         public string SetScripAnalyst(string tcOptionType, string tcAnalystcode, string tcScripcode, string tcCalltype, string tcBuysell, double tnStoploss, double tnTargetprice, DateTime tdStarttime, DateTime tdEndttime)
         {
-            throw new NotImplementedException();
+            const string set = "calltype = :call, buysell = :bs, stoploss = :sl, targetprice = :target, starttime = :start, endtime = :end";
+            return SaveByAction("Call of " + tcAnalystcode + " on " + tcScripcode, tcOptionType,
+                "insert into analystmaster select :firm, :code, (select max(analystname) from analystmaster where firmnumber = :firm and analystcode = :code), :scrip, " +
+                ":call, :bs, :sl, :target, :start, :end on conflict (firmnumber, analystcode, scripcode) do update set " + set,
+                "update analystmaster set " + set + " where firmnumber = :firm and analystcode = :code and scripcode = :scrip",
+                "update analystmaster set calltype = null, buysell = null, stoploss = null, targetprice = null, starttime = null, endtime = null " +
+                "where firmnumber = :firm and analystcode = :code and scripcode = :scrip and calltype is not null",
+                Param(":firm", User?.FirmNumber), Param(":code", tcAnalystcode), Param(":scrip", tcScripcode), Param(":call", tcCalltype), Param(":bs", tcBuysell),
+                Param(":sl", tnStoploss), Param(":target", tnTargetprice), Param(":start", tdStarttime), Param(":end", tdEndttime));
         }
     }
 }

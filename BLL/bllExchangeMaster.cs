@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,32 +8,36 @@ namespace BLL
         {
         }
 
-        // TODO GetEmployeeMaster (MasterService.getEmployeeTargetMaster in MasterService.6.svc.cs)
+        /// <summary>The employees' targets for the login's financial year.</summary>
         public clsZipFile GetEmployeeMaster(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "Employee Target Master");
+            return PagedLoad(GetDataTable("select employeecode, employeename, targetamount from employeetarget where firmnumber = :firm and financialyear = :year order by 1",
+                Param(":firm", User?.FirmNumber), Param(":year", User?.FinancialYear)), RecordNum, AllRecords, out count);
         }
 
-        // TODO GetExchangeDetails (MasterService.GetExchangeMasterDetail in MasterService.6.svc.cs)
         public string GetExchangeDetails(getExchangeMast vExchParam, string UserAction)
         {
-            throw new NotImplementedException();
+            return SaveByAction("Exchange " + vExchParam.ExchangeCode, UserAction,
+                "insert into exchangemaster (exchangecode, exchangename, segment) values (:code, :name, coalesce(:segment, 'CM')) on conflict do nothing",
+                "update exchangemaster set exchangename = :name, segment = coalesce(:segment, segment) where exchangecode = :code",
+                "delete from exchangemaster where exchangecode = :code",
+                Param(":code", vExchParam.ExchangeCode), Param(":name", vExchParam.ExchangeName), Param(":segment", vExchParam.Segment));
         }
 
-        // TODO GetExchangeMaster (MasterService.getExchangeMaster in MasterService.6.svc.cs)
         public clsZipFile GetExchangeMaster(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            count = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons(tcOptionType ?? "Exchange Master");
+            return PagedLoad(GetDataTable("select exchangecode, exchangename, segment from exchangemaster order by 1"), RecordNum, AllRecords, out count);
         }
 
-        // TODO SetEmpTargetMaster (MasterService.SetEmpTargetMaster in MasterService.6.svc.cs)
+        /// <summary>Sets the employee's target for the login's financial year.</summary>
         public string SetEmpTargetMaster(EmployeeTargetMaster vExchParam)
         {
-            throw new NotImplementedException();
+            ExecuteNonQuery("insert into employeetarget values (:firm, :year, :code, :name, :target) on conflict (firmnumber, financialyear, employeecode) " +
+                "do update set employeename = :name, targetamount = :target", Param(":firm", User?.FirmNumber), Param(":year", User?.FinancialYear),
+                Param(":code", vExchParam.EmployeeCode), Param(":name", vExchParam.EmployeeName), Param(":target", vExchParam.TargetAmount));
+            return "Target of employee " + vExchParam.EmployeeCode + " saved";
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,18 +8,23 @@ namespace BLL
         {
         }
 
-        // TODO GetIntroducerMaster (MasterService.GetIntroducerMaster in MasterService.6.svc.cs)
+        /// <summary>The introducers (with vCourierCode, that one's row).</summary>
         public clsZipFile GetIntroducerMaster(int? vRecordnumber, bool AllRecords, string vCourierCode, string tcOptionType, out int vCount)
         {
-            vCount = default(int);
-            throw new NotImplementedException();
+            return ViewLoad(GetDataTable("select introducercode, introducername, branchcode, pan, email, mobile, bankcode, bankaccount from introducermaster where firmnumber = :firm order by 1",
+                Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vCourierCode), vCourierCode, out vCount, out int _);
         }
 
-        // TODO SetIntroducerMaster (MasterService.SetIntroducerMaster in MasterService.6.svc.cs)
         public string SetIntroducerMaster(FullIntroducerMaster vIntroducerParam, string UserAction, out string gMessage)
         {
-            gMessage = default(string);
-            throw new NotImplementedException();
+            FullIntroducerMaster i = vIntroducerParam;
+            return gMessage = SaveByAction("Introducer " + i.IntroducerCode, UserAction,
+                "insert into introducermaster values (:firm, :code, :name, :branch, :pan, :email, :mobile, :bank, :account) on conflict do nothing",
+                "update introducermaster set introducername = :name, branchcode = :branch, pan = :pan, email = :email, mobile = :mobile, bankcode = :bank, bankaccount = :account " +
+                "where firmnumber = :firm and introducercode = :code",
+                "delete from introducermaster where firmnumber = :firm and introducercode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", i.IntroducerCode), Param(":name", i.IntroducerName), Param(":branch", i.BranchCode), Param(":pan", i.Pan),
+                Param(":email", i.Email), Param(":mobile", i.Mobile), Param(":bank", i.BankCode), Param(":account", i.BankAccount));
         }
     }
 }

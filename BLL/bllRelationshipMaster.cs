@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,18 +8,22 @@ namespace BLL
         {
         }
 
-        // TODO GetRelationshipMaster (MasterService.GetRelationshipMaster in MasterService.6.svc.cs)
+        /// <summary>The relationship managers (with vCourierCode, that one's row).</summary>
         public clsZipFile GetRelationshipMaster(int? vRecordnumber, bool AllRecords, string vCourierCode, string tcOptionType, out int vCount)
         {
-            vCount = default(int);
-            throw new NotImplementedException();
+            return ViewLoad(GetDataTable("select rmcode, rmname, branchcode, email, mobile from relationshipmaster where firmnumber = :firm order by 1",
+                Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vCourierCode), vCourierCode, out vCount, out int _);
         }
 
-        // TODO SetRelationshipMaster (MasterService.SetRelationshipMaster in MasterService.6.svc.cs)
         public string SetRelationshipMaster(GetRelationshipMaster vRelationshipMasterParam, string UserAction, out string gMessage)
         {
-            gMessage = default(string);
-            throw new NotImplementedException();
+            GetRelationshipMaster r = vRelationshipMasterParam;
+            return gMessage = SaveByAction("Relationship manager " + r.RmCode, UserAction,
+                "insert into relationshipmaster values (:firm, :code, :name, :branch, :email, :mobile) on conflict do nothing",
+                "update relationshipmaster set rmname = :name, branchcode = :branch, email = :email, mobile = :mobile where firmnumber = :firm and rmcode = :code",
+                "delete from relationshipmaster where firmnumber = :firm and rmcode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", r.RmCode), Param(":name", r.RmName), Param(":branch", r.BranchCode),
+                Param(":email", r.Email), Param(":mobile", r.Mobile));
         }
     }
 }

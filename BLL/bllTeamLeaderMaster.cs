@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,18 +8,22 @@ namespace BLL
         {
         }
 
-        // TODO GetTeamLeaderMaster (MasterService.GetTeamLeaderMaster in MasterService.6.svc.cs)
+        /// <summary>The team leaders (with vCourierCode, that one's row).</summary>
         public clsZipFile GetTeamLeaderMaster(int? vRecordnumber, bool AllRecords, string vCourierCode, string tcOptionType, out int vCount)
         {
-            vCount = default(int);
-            throw new NotImplementedException();
+            return ViewLoad(GetDataTable("select teamleadercode, teamleadername, branchcode, email, mobile from teamleadermaster where firmnumber = :firm order by 1",
+                Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vCourierCode), vCourierCode, out vCount, out int _);
         }
 
-        // TODO SetTeamLeaderMaster (MasterService.SetTeamLeaderMaster in MasterService.6.svc.cs)
         public string SetTeamLeaderMaster(FullTeamLederMaster vTeamLeaderMasterParam, string UserAction, out string gMessage)
         {
-            gMessage = default(string);
-            throw new NotImplementedException();
+            FullTeamLederMaster t = vTeamLeaderMasterParam;
+            return gMessage = SaveByAction("Team leader " + t.TeamLeaderCode, UserAction,
+                "insert into teamleadermaster values (:firm, :code, :name, :branch, :email, :mobile) on conflict do nothing",
+                "update teamleadermaster set teamleadername = :name, branchcode = :branch, email = :email, mobile = :mobile where firmnumber = :firm and teamleadercode = :code",
+                "delete from teamleadermaster where firmnumber = :firm and teamleadercode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", t.TeamLeaderCode), Param(":name", t.TeamLeaderName), Param(":branch", t.BranchCode),
+                Param(":email", t.Email), Param(":mobile", t.Mobile));
         }
     }
 }

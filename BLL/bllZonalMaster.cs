@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,17 +8,19 @@ namespace BLL
         {
         }
 
-        // TODO GetZonal (MasterService.GetZonal in MasterService.6.svc.cs)
         public clsZipFile GetZonal(int? vRecordnumber, bool AllRecords, string tcOptionType, out int vCount)
         {
-            vCount = default(int);
-            throw new NotImplementedException();
+            return PagedLoad(GetDataTable("select zonecode, zonename from zonemaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)),
+                vRecordnumber, AllRecords, out vCount);
         }
 
-        // TODO GetZoneDetails (MasterService.GetZoneDetails in MasterService.6.svc.cs)
         public string GetZoneDetails(ZonalParam vZonalParam, string UserAction)
         {
-            throw new NotImplementedException();
+            return SaveByAction("Zone " + vZonalParam.ZoneCode, UserAction,
+                "insert into zonemaster values (:firm, :code, :name) on conflict do nothing",
+                "update zonemaster set zonename = :name where firmnumber = :firm and zonecode = :code",
+                "delete from zonemaster where firmnumber = :firm and zonecode = :code",
+                Param(":firm", User?.FirmNumber), Param(":code", vZonalParam.ZoneCode), Param(":name", vZonalParam.ZoneName));
         }
     }
 }

@@ -1200,6 +1200,7 @@ CREATE TABLE analystmaster (
     analystcode varchar(20) NOT NULL,
     analystname varchar(100),
     scripcode varchar(20) NOT NULL,
+    calltype varchar(20), buysell char(1), stoploss numeric(18,4), targetprice numeric(18,4), starttime timestamp, endtime timestamp, -- the analyst's call on the scrip
     PRIMARY KEY (firmnumber, analystcode, scripcode)
 );
 -- end of part 2, g7
@@ -1235,6 +1236,83 @@ CREATE TABLE clientkra (
 -- end of part 3, k2
 
 -- MasterService masters, part 3, k3 (tables below this line)
+CREATE TABLE zonemaster (
+    firmnumber varchar(10) NOT NULL,
+    zonecode   varchar(20) NOT NULL,
+    zonename   varchar(100),
+    PRIMARY KEY (firmnumber, zonecode)
+);
+CREATE TABLE regionmaster (
+    firmnumber varchar(10) NOT NULL,
+    regioncode varchar(20) NOT NULL,
+    regionname varchar(100),
+    zonecode   varchar(20),
+    PRIMARY KEY (firmnumber, regioncode)
+);
+CREATE TABLE introducermaster (
+    firmnumber     varchar(10) NOT NULL,
+    introducercode varchar(20) NOT NULL,
+    introducername varchar(100),
+    branchcode     varchar(20),
+    pan            varchar(10),
+    email          varchar(100),
+    mobile         varchar(20),
+    bankcode       varchar(20),
+    bankaccount    varchar(30),
+    PRIMARY KEY (firmnumber, introducercode)
+);
+CREATE TABLE teamleadermaster (
+    firmnumber     varchar(10) NOT NULL,
+    teamleadercode varchar(20) NOT NULL,
+    teamleadername varchar(100),
+    branchcode     varchar(20),
+    email          varchar(100),
+    mobile         varchar(20),
+    PRIMARY KEY (firmnumber, teamleadercode)
+);
+CREATE TABLE relationshipmaster (
+    firmnumber varchar(10) NOT NULL,
+    rmcode     varchar(20) NOT NULL,
+    rmname     varchar(100),
+    branchcode varchar(20),
+    email      varchar(100),
+    mobile     varchar(20),
+    PRIMARY KEY (firmnumber, rmcode)
+);
+-- the persons who refer clients
+CREATE TABLE referencemaster (
+    firmnumber    varchar(10) NOT NULL,
+    referencecode varchar(20) NOT NULL,
+    referencename varchar(100),
+    city          varchar(50),
+    statecode     varchar(10),
+    mobile        varchar(20),
+    PRIMARY KEY (firmnumber, referencecode)
+);
+-- the client screen's lookup lists; listkind: STATE, OCCUPATION, DESIGNATION, ADDPROOF, FATCA...
+CREATE TABLE referencelist (
+    listkind varchar(20) NOT NULL,
+    code     varchar(20) NOT NULL,
+    name     varchar(100),
+    PRIMARY KEY (listkind, code)
+);
+CREATE TABLE employeetarget (
+    firmnumber    varchar(10) NOT NULL,
+    financialyear varchar(9) NOT NULL,
+    employeecode  varchar(20) NOT NULL,
+    employeename  varchar(100),
+    targetamount  numeric(18,2) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, financialyear, employeecode)
+);
+-- a group's exchanges and book types
+CREATE TABLE exchbookgroup (
+    firmnumber   varchar(10) NOT NULL,
+    groupcode    varchar(20) NOT NULL,
+    groupname    varchar(100),
+    exchangecode varchar(10) NOT NULL,
+    booktype     varchar(10) NOT NULL,
+    PRIMARY KEY (firmnumber, groupcode, exchangecode, booktype)
+);
 -- end of part 3, k3
 
 -- MasterService masters, part 3, k4 (tables below this line)
