@@ -40,10 +40,11 @@ namespace BLL
         /// The CMS bank save of the screen that sends a FullIntroducerMaster. That model (another group's) holds no CMS bank
         /// members in this build, so nothing can be read from it and nothing is saved: the answer says so, by UserAction.
         /// </summary>
+        /// <summary>Saves the CMS bank that the master passed names: its code and name, bank code and bank account.</summary>
         public string GetCmsBankDetails(FullIntroducerMaster vExchParam, string UserAction)
         {
-            char action = UserActionOf(UserAction);
-            return vExchParam == null || action == ' ' ? "CMS bank: nothing to save for action " + UserAction : "CMS bank not saved: the details sent carry no CMS bank code";
+            return DataModifyOperation(new modCMSBank { CmsBankCode = vExchParam.IntroducerCode, CmsBankName = vExchParam.IntroducerName, BankCode = vExchParam.BankCode, AccountNo = vExchParam.BankAccount },
+                UserAction, "CMS Bank Master");
         }
 
         public clsZipFile getBankCodeDetails()

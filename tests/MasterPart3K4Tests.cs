@@ -43,6 +43,7 @@ namespace Tests
             Site.Sql("delete from cmsbank where cmsbankcode like 'K4%'; insert into bankmaster values ('01', 'K4B', 'Bank4') on conflict do nothing");
             var bank = new modCMSBank { CmsBankCode = "K4M", CmsBankName = "Cms4", BankCode = "K4B", AccountNo = "404" };
             Assert.Equal("CMS bank K4M added", Value("ModifyDataOperation", "mParams", bank, "UserAction", "Add"));
+            Assert.Equal("CMS bank K4N added", Value("GetCmsBankDetails", "vExchParam", new FullIntroducerMaster { IntroducerCode = "K4N", BankCode = "K4B" }, "UserAction", "Add"));
             string count = Site.Sql("select count(*) from cmsbank").Rows[0][0].ToString();
             XElement list = Call("GetCmsBank", "AllRecords", true);
             Assert.Contains("K4M Cms4 K4B Bank4 404", Rows(list, "GetCmsBankResult"));
