@@ -1,39 +1,42 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
 {
+    /// <summary>The commodity items a client may trade (clientcommitem), and the firm's Atom payment gateway settings.</summary>
     public class bllClientCommItemModification : bllBase
     {
         public bllClientCommItemModification(modUser user) : base(user)
         {
         }
 
-        // TODO GetAtomPaymentGatewayDetails (MasterService.GetAtomPaymentGatewayDetails in MasterService.7.svc.cs)
         public clsZipFile GetAtomPaymentGatewayDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetList<ModAtomPaymentGateway>("select merchantid, productid, requesturl, returnurl from atompaymentgateway where firmnumber = :firm", Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO GetClientCommId (MasterService.GetClientCommID in MasterService.6.svc.cs)
         public clsZipFile GetClientCommId(int? vRecordnumber, bool AllRecords, string cclientcode, out int vCount, out string[] RoleButton)
         {
-            vCount = default(int);
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Client Commodity Item Modification");
+            return PagedLoad(GetDataTable("select i.clientcode, c.clientname, i.exchangecode, i.itemcode, i.maxquantity from clientcommitem i join clientmaster c using (firmnumber, clientcode) " +
+                "where i.firmnumber = :firm and (:code = '' or i.clientcode = :code) order by 1, 3, 4", Param(":firm", User?.FirmNumber), Param(":code", cclientcode ?? "")),
+                vRecordnumber, AllRecords, out vCount);
         }
 
-        // TODO GetClientCommItemUpdate (MasterService.GetClientCommItemUpdate in MasterService.6.svc.cs)
         public string GetClientCommItemUpdate(modclientcommitemModificationgrd vParam, string UserAction)
         {
-            throw new NotImplementedException();
+            return SaveByAction("Item " + vParam.ItemCode + " of client " + vParam.ClientCode, UserAction,
+                "insert into clientcommitem select :firm, :code, :exch, :item, :qty where exists (select 1 from clientmaster where firmnumber = :firm and clientcode = :code) on conflict do nothing",
+                "update clientcommitem set maxquantity = :qty where firmnumber = :firm and clientcode = :code and exchangecode = :exch and itemcode = :item",
+                "delete from clientcommitem where firmnumber = :firm and clientcode = :code and exchangecode = :exch and itemcode = :item",
+                Param(":firm", User?.FirmNumber), Param(":code", vParam.ClientCode), Param(":exch", vParam.ExchangeCode), Param(":item", vParam.ItemCode), Param(":qty", vParam.MaxQuantity));
         }
 
-        // TODO saveAtomPaymentGateway (MasterService.saveAtomPaymentGateway in MasterService.7.svc.cs)
         public string saveAtomPaymentGateway(ModAtomPaymentGateway param)
         {
-            throw new NotImplementedException();
+            ExecuteNonQuery("insert into atompaymentgateway values (:firm, :merchant, :product, :request, :return) on conflict (firmnumber) do update set " +
+                "merchantid = :merchant, productid = :product, requesturl = :request, returnurl = :return", Param(":firm", User?.FirmNumber),
+                Param(":merchant", param.MerchantId), Param(":product", param.ProductId), Param(":request", param.RequestUrl), Param(":return", param.ReturnUrl));
+            return "Payment gateway settings saved";
         }
     }
 }

@@ -6,5 +6,11 @@ namespace Model
     [Serializable, DataContract]
     public class CliGlobalOptionParam
     {
+        [DataMember]
+        public string ClientCode { get; set; }
+        [DataMember]
+        public string OptionName { get; set; }
+        [DataMember]
+        public string OptionValue { get; set; }
     }
 }

@@ -6,5 +6,13 @@ namespace Model
     [Serializable, DataContract]
     public class CliUccDetailsParam
     {
+        [DataMember]
+        public string ClientCode { get; set; }
+        [DataMember]
+        public string ExchangeCode { get; set; }
+        [DataMember]
+        public string UccCode { get; set; }
+        [DataMember]
+        public string Status { get; set; }
     }
 }

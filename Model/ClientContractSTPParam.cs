@@ -6,5 +6,13 @@ namespace Model
     [Serializable, DataContract]
     public class ClientContractSTPParam
     {
+        [DataMember]
+        public string ClientCode { get; set; }
+        [DataMember]
+        public string StpProvider { get; set; }
+        [DataMember]
+        public string CustodianCode { get; set; }
+        [DataMember]
+        public bool Active { get; set; }
     }
 }

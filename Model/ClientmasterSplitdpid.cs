@@ -6,5 +6,13 @@ namespace Model
     [Serializable, DataContract]
     public class ClientmasterSplitdpid
     {
+        [DataMember]
+        public string ClientCode { get; set; }
+        [DataMember]
+        public string DpId { get; set; }
+        [DataMember]
+        public string BeneficiaryId { get; set; }
+        [DataMember]
+        public bool IsDefault { get; set; }
     }
 }

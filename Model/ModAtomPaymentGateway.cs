@@ -6,5 +6,13 @@ namespace Model
     [Serializable, DataContract]
     public class ModAtomPaymentGateway
     {
+        [DataMember]
+        public string MerchantId { get; set; }
+        [DataMember]
+        public string ProductId { get; set; }
+        [DataMember]
+        public string RequestUrl { get; set; }
+        [DataMember]
+        public string ReturnUrl { get; set; }
     }
 }

@@ -605,6 +605,7 @@ CREATE TABLE clientdpaccount (
     clientcode    varchar(20) NOT NULL,
     dpid          varchar(20) NOT NULL,
     beneficiaryid varchar(20) NOT NULL,
+    isdefault     boolean NOT NULL DEFAULT false,
     PRIMARY KEY (firmnumber, clientcode, dpid, beneficiaryid)
 );
 CREATE TABLE clientguardian (
@@ -1244,6 +1245,87 @@ CREATE TABLE clientkra (
 -- end of part 3, k5
 
 -- MasterService masters, part 3, k6 (tables below this line)
+-- a client's addresses by type (e.g. 'C' correspondence, 'P' permanent)
+CREATE TABLE clientaddress (
+    firmnumber  varchar(10) NOT NULL,
+    clientcode  varchar(20) NOT NULL,
+    addresstype varchar(1) NOT NULL,
+    address1    varchar(100),
+    address2    varchar(100),
+    city        varchar(50),
+    state       varchar(50),
+    pincode     varchar(10),
+    mobile      varchar(20),
+    PRIMARY KEY (firmnumber, clientcode, addresstype)
+);
+CREATE TABLE clientucc (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    ucccode      varchar(20) NOT NULL,
+    status       varchar(20),
+    PRIMARY KEY (firmnumber, clientcode, exchangecode)
+);
+CREATE TABLE clientnominee (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    nomineeno    integer NOT NULL,
+    nomineename  varchar(100) NOT NULL,
+    relation     varchar(30),
+    sharepercent numeric(9,4) NOT NULL DEFAULT 100,
+    PRIMARY KEY (firmnumber, clientcode, nomineeno)
+);
+CREATE TABLE clientglobaloption (
+    firmnumber  varchar(10) NOT NULL,
+    clientcode  varchar(20) NOT NULL,
+    optionname  varchar(50) NOT NULL,
+    optionvalue varchar(100),
+    PRIMARY KEY (firmnumber, clientcode, optionname)
+);
+-- a client's brokerage or charge code in a brokerage table, per exchange
+CREATE TABLE clientbrokerage (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    tablename    varchar(30) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    brokcode     varchar(20) NOT NULL,
+    PRIMARY KEY (firmnumber, clientcode, tablename, exchangecode)
+);
+-- the commodity items a client may trade, with the quantity allowed
+CREATE TABLE clientcommitem (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    itemcode     varchar(20) NOT NULL,
+    maxquantity  numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, clientcode, exchangecode, itemcode)
+);
+-- a client's contract notes sent straight through (STP) by a provider for a custodian
+CREATE TABLE clientcontractstp (
+    firmnumber    varchar(10) NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    stpprovider   varchar(20) NOT NULL,
+    custodiancode varchar(20),
+    active        boolean NOT NULL DEFAULT true,
+    PRIMARY KEY (firmnumber, clientcode)
+);
+-- the firm's Atom payment gateway settings
+CREATE TABLE atompaymentgateway (
+    firmnumber varchar(10) PRIMARY KEY,
+    merchantid varchar(50),
+    productid  varchar(50),
+    requesturl varchar(200),
+    returnurl  varchar(200)
+);
+CREATE TABLE clientscandocument (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    documentid   varchar(20) NOT NULL,
+    documentname varchar(100),
+    image        bytea,
+    uploaddate   date NOT NULL DEFAULT current_date,
+    PRIMARY KEY (firmnumber, clientcode, documentid)
+);
 -- end of part 3, k6
 
 -- MasterService masters, part 3, k7 (tables below this line)
