@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Model;
 using Xunit;
@@ -103,20 +102,10 @@ namespace Tests
         public void ScannedDocument()
         {
             Client("clientscandocument");
-            Add("UdateScanUpload", "objGetClientListCrietria", new Model.Wire.ScanDocument { ClientCode = "K6A", DocumentID = "PAN", Image = "BgD/" });
+            Add("UdateScanUpload", "objGetClientListCrietria", new getClientListCrietria { ClientCode = "K6A", DocumentID = "PAN", Image = new byte[] { 6, 0, 255 } });
             Assert.Equal(new byte[] { 6, 0, 255 }, Call("GetScanUploadImage", "Clientcode", "K6A", "DocumentID", "PAN").Unzip<List<getClientListCrietria>>("GetScanUploadImageResult")[0].Image);
             Assert.Equal("PAN", Rows("GetScanImageDetails", "objGetClientListCrietria", new getClientListCrietria { BranchCode = "K6B" })[0]["documentid"]);
             Assert.Equal(1L, Rows("getScanUploadMasterDetails", "tnAngleSelection", 1, "tcMainString", "a k6")[0]["documents"]);
         }
-    }
-}
-
-namespace Model.Wire
-{
-    /// <summary>getClientListCrietria, Image as base64 text: Site's writer can't write bytes.</summary>
-    [DataContract(Name = "getClientListCrietria", Namespace = "http://schemas.datacontract.org/2004/07/Model")]
-    public class ScanDocument
-    {
-        [DataMember] public string ClientCode, DocumentID, Image;
     }
 }

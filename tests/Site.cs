@@ -71,9 +71,10 @@ namespace Tests
         /// <summary>A Model object, or a list of them, as the data contract serializer writes it: its members, with their namespace declarations.</summary>
         static object[] DataContract(object value)
         {
-            var document = new XDocument();
-            using (var writer = document.CreateWriter())
+            var text = new StringBuilder();
+            using (var writer = System.Xml.XmlWriter.Create(text))
                 new DataContractSerializer(value.GetType()).WriteObject(writer, value);
+            XDocument document = XDocument.Parse(text.ToString());
             return document.Root.Attributes().Where(a => a.Name != "xmlns").Cast<object>().Concat(document.Root.Nodes()).ToArray();
         }
 
