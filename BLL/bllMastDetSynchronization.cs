@@ -8,11 +8,11 @@ namespace BLL
 {
     public class bllMastDetSynchronization : bllBase
     {
-        /// <summary>What each flag compares, a value a client and firm: the address (clientcommaddress), the UCC (name and PAN), the e-mail,
+        /// <summary>What each flag compares, a value a client and firm: the address, the UCC (name and PAN), the e-mail,
         /// the user-defined fields (clientuserdefined), the control options (category, active, NRI, NRO) and the remissier details (its sub-broker variations).</summary>
         static readonly string[] Compared =
         {
-            "select firmnumber, clientcode, address as v from clientcommaddress",
+            "select firmnumber, clientcode, concat_ws('|', address, city, state, pincode) as v from clientmaster",
             "select firmnumber, clientcode, concat_ws('|', clientname, pan) as v from clientmaster",
             "select firmnumber, clientcode, lower(email) as v from clientmaster",
             "select firmnumber, clientcode, concat_ws('|', field1, field2, field3, volumecode, brokercode) as v from clientuserdefined",

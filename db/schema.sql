@@ -1695,11 +1695,4 @@ CREATE TABLE subbrokvariation (
     sharepercent  numeric(8,4) NOT NULL DEFAULT 0,
     PRIMARY KEY (firmnumber, subbrokercode, clientcode, exchange)
 );
--- a client's correspondence address, compared across firms by the master detail synchronisation
-CREATE TABLE clientcommaddress (
-    firmnumber varchar(10) NOT NULL,
-    clientcode varchar(20) NOT NULL,
-    address    varchar(300),
-    PRIMARY KEY (firmnumber, clientcode)
-);
 -- end of part 3, k8

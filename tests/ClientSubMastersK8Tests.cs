@@ -81,9 +81,8 @@ namespace Tests
         [Fact]
         public void MasterDetailSynchronisation()
         {
-            Site.Sql("insert into multicompany (firmnumber, firmname) values ('K82', 'Firm K8') on conflict do nothing; delete from clientmaster where clientcode = 'K8M'; delete from clientcommaddress where clientcode = 'K8M';" +
-                "insert into clientmaster (firmnumber, clientcode, clientname, email) values ('01', 'K8M', 'M8', 'm@k8'), ('K82', 'K8M', 'M8', 'm@k8');" +
-                "insert into clientcommaddress values ('01', 'K8M', 'Street 1'), ('K82', 'K8M', 'Street 2')");
+            Site.Sql("insert into multicompany (firmnumber, firmname) values ('K82', 'Firm K8') on conflict do nothing; delete from clientmaster where clientcode = 'K8M';" +
+                "insert into clientmaster (firmnumber, clientcode, clientname, email, address) values ('01', 'K8M', 'M8', 'm@k8', 'Street 1'), ('K82', 'K8M', 'M8', 'm@k8', 'Street 2')");
             Assert.Contains("K82", Codes(Table("getFirm")));
             XElement result = Call("GetSynchDetails", "tcCompFilter", "01,K82", "tcncliadddet", 1, "tcncliuccdet", 0, "tcncliemaildet", 1, "tcncliuserdeffield", 0, "tcnclicontropt", 0, "tcncliremissierdet", 0)
                 .Element("GetSynchDetailsResult");
