@@ -74,5 +74,11 @@ namespace BLL
                 return ToZipFile(table);
             return WriteReportFile(table, lcXmlFileName, "", "");
         }
+
+        // TODO GetFirmMaster (MasterService.GetFirmMaster in DayToDayService.cs)
+        public clsZipFile GetFirmMaster()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

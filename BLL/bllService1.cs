@@ -262,24 +262,6 @@ namespace BLL
             return debtors.Rows.Count + " liquidation letter(s) mailed";
         }
 
-        /// <summary>Each client's net quantity per scrip from trades up to :asof (pos), and each scrip's last traded rate up to then (px).
-        /// Binds :asof and the comma-separated lists :firms, :exchanges, :clients (empty = all).</summary>
-        const string HoldingsSql = @"WITH pos AS (
-    SELECT t.firmnumber, t.clientcode, t.scripcode, SUM(t.quantity) AS netqty
-      FROM trades t
-     WHERE t.tradedate <= :asof
-       AND (:firms = '' OR t.firmnumber = ANY(string_to_array(:firms, ',')))
-       AND (:exchanges = '' OR t.exchangecode = ANY(string_to_array(:exchanges, ',')))
-       AND (:clients = '' OR t.clientcode = ANY(string_to_array(:clients, ',')))
-     GROUP BY t.firmnumber, t.clientcode, t.scripcode
-    HAVING SUM(t.quantity) <> 0),
-px AS (
-    SELECT DISTINCT ON (scripcode) scripcode, rate AS lastrate
-      FROM trades
-     WHERE tradedate <= :asof
-     ORDER BY scripcode, tradedate DESC, tradeid DESC)
-";
-
         /// <summary>The client master columns of the Norkom (AML) file; the methods add their WHERE.</summary>
         const string NorkomSelect = @"SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, b.branchname,
        COALESCE(c.regioncode, b.regioncode) AS regioncode, c.familycode, c.category, c.pan, c.email,
@@ -668,36 +650,6 @@ ON CONFLICT (firmnumber, fundingdate, productgroup, clientcode, scripcode) DO UP
             if (rows.Rows.Count == 0)
                 return null;
             return WriteExportFile(SafeFileName(fileName, "STOCK_" + asOf.ToString("yyyyMMdd") + ".txt"), rows, "|", true);
-        }
-
-        /// <summary>Per client: ledger balance up to asOf, value of the net long stock at the last traded rate, that value after the
-        /// haircut %, and riskfactor = the debit balance as % of the value after haircut (empty without a debit or stock).</summary>
-        DataTable RiskFactorRows(string firms, string exchanges, DateTime asOf, double haircut)
-        {
-            return GetDataTable(HoldingsSql + @", stock AS (
-    SELECT p.firmnumber, p.clientcode, SUM(p.netqty * COALESCE(px.lastrate, 0)) AS stockvalue
-      FROM pos p
-      LEFT JOIN px ON px.scripcode = p.scripcode
-     WHERE p.netqty > 0
-     GROUP BY p.firmnumber, p.clientcode),
-bal AS (
-    SELECT l.firmnumber, l.clientcode, SUM(l.amount) AS ledgerbalance
-      FROM ledger l
-     WHERE l.voucherdate <= :asof
-       AND (:firms = '' OR l.firmnumber = ANY(string_to_array(:firms, ',')))
-     GROUP BY l.firmnumber, l.clientcode),
-r AS (
-    SELECT COALESCE(b.firmnumber, s.firmnumber) AS firmnumber, COALESCE(b.clientcode, s.clientcode) AS clientcode,
-           COALESCE(b.ledgerbalance, 0) AS ledgerbalance, ROUND(COALESCE(s.stockvalue, 0), 2) AS stockvalue,
-           ROUND(COALESCE(s.stockvalue, 0) * (1 - CAST(:haircut AS numeric) / 100), 2) AS stockafterhaircut
-      FROM bal b
-      FULL JOIN stock s ON s.firmnumber = b.firmnumber AND s.clientcode = b.clientcode)
-SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, r.stockvalue, r.stockafterhaircut,
-       CASE WHEN r.ledgerbalance > 0 AND r.stockafterhaircut > 0 THEN ROUND(r.ledgerbalance * 100 / r.stockafterhaircut, 2) END AS riskfactor
-  FROM r
-  JOIN clientmaster c ON c.firmnumber = r.firmnumber AND c.clientcode = r.clientcode
- ORDER BY riskfactor DESC NULLS LAST, r.firmnumber, r.clientcode",
-                Param(":asof", asOf.Date), Param(":firms", firms), Param(":exchanges", exchanges), Param(":clients", ""), Param(":haircut", haircut));
         }
 
         /// <summary>What a PSGL run covers, read from its p_Str.</summary>

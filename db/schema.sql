@@ -1696,3 +1696,18 @@ CREATE TABLE subbrokvariation (
     PRIMARY KEY (firmnumber, subbrokercode, clientcode, exchange)
 );
 -- end of part 3, k8
+
+-- DayToDayService part 1, d1 (tables below this line)
+-- end of DayToDayService part 1, d1
+
+-- DayToDayService part 1, d2 (tables below this line)
+-- end of DayToDayService part 1, d2
+
+-- DayToDayService part 1, d3 (tables below this line)
+-- end of DayToDayService part 1, d3
+
+-- DayToDayService part 1, d4 (tables below this line)
+-- end of DayToDayService part 1, d4
+
+-- DayToDayService part 1, d5 (tables below this line)
+-- end of DayToDayService part 1, d5

@@ -10,7 +10,6 @@ using Model;
 using System.Text.RegularExpressions;
 using Model.TransactionModel;
 using BLL;
-using LdUtility;
 
 namespace FenraTo.Web.Service
 {

@@ -11,8 +11,9 @@ namespace FenraTo.Web.Service
     /// </summary>
     [ServiceContract(Namespace = "")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     [SilverlightFaultBehavior]
-    public class DayToDayService
+    public partial class DayToDayService
     {
         /// <summary>
         /// This is null until the constructor runs. Each BLL object takes this value when it is
