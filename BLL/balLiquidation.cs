@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -17,40 +17,47 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":letter", tcLetterName ?? ""), Param(":d", tdStartDate), Param(":state", tcUserState ?? "")));
         }
 
-        // TODO DeleteFooterDetail (MasterService.DeleteFooterDetail in DayToDayService.cs)
+        /// <summary>Adds ('A'), changes ('E') or deletes ('D') a layout's footer.</summary>
+        string SaveFooter(string action, string code, string name, string footer)
+        {
+            return SaveByAction("Layout " + code, action,
+                "insert into liqlayout (firmnumber, layoutcode, layoutname, footer) values (:firm, :code, :name, :footer) on conflict do nothing",
+                "update liqlayout set layoutname = :name, footer = :footer where firmnumber = :firm and layoutcode = :code",
+                "delete from liqlayout where firmnumber = :firm and layoutcode = :code",
+                Param(":firm", User.FirmNumber), Param(":code", code ?? ""), Param(":name", (object)name ?? DBNull.Value), Param(":footer", (object)footer ?? DBNull.Value));
+        }
+
         public string DeleteFooterDetail(string lcLayoutCode)
         {
-            throw new NotImplementedException();
+            return SaveFooter("D", lcLayoutCode, null, null);
         }
 
-        // TODO GetFooterDetail (MasterService.GetFooterDetail in DayToDayService.cs)
         public clsZipFile GetFooterDetail(string lcLayoutCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetList<Liquidation>("select layoutcode, layoutname, footer from liqlayout where firmnumber = :firm and layoutcode = :code",
+                Param(":firm", User.FirmNumber), Param(":code", lcLayoutCode ?? "")));
         }
 
-        // TODO GetLayoutName (MasterService.GetLayoutName in DayToDayService.cs)
         public clsZipFile GetLayoutName()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select layoutcode, layoutname from liqlayout where firmnumber = :firm order by layoutcode", Param(":firm", User.FirmNumber)));
         }
 
-        // TODO GetLiqLayoutDetail (MasterService.GetLiqLayoutDetail in DayToDayService.2.svc.cs)
+        /// <summary>The firm's layouts, one line each: "code|name|footer".</summary>
         public string GetLiqLayoutDetail()
         {
-            throw new NotImplementedException();
+            return string.Join(Environment.NewLine, GetList<Liquidation>("select layoutcode, layoutname, footer from liqlayout where firmnumber = :firm order by layoutcode",
+                Param(":firm", User.FirmNumber)).Select(l => l.LayoutCode + "|" + l.LayoutName + "|" + l.Footer));
         }
 
-        // TODO SaveFooterDetail (MasterService.SaveFooterDetail in DayToDayService.cs)
         public string SaveFooterDetail(Liquidation LiquidationSC)
         {
-            throw new NotImplementedException();
+            return SaveFooter("A", LiquidationSC.LayoutCode, LiquidationSC.LayoutName, LiquidationSC.Footer);
         }
 
-        // TODO UpdateFooterDetail (MasterService.UpdateFooterDetail in DayToDayService.cs)
         public string UpdateFooterDetail(Liquidation LiquidationSC)
         {
-            throw new NotImplementedException();
+            return SaveFooter("E", LiquidationSC.LayoutCode, LiquidationSC.LayoutName, LiquidationSC.Footer);
         }
     }
 }

@@ -1,80 +1,165 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
 using Model;
 
 namespace BLL
 {
+    /// <summary>Cash, bank and journal vouchers: ledger rows under one voucher number. Details hold one line a row, fields split at '|'.</summary>
     public class bllCashBankPayDetails : bllBase
     {
         public bllCashBankPayDetails(modUser user) : base(user)
         {
         }
 
-        // TODO CashBankProcedure (MasterService.CashBankProcedure in DayToDayService.cs)
+        static decimal Amount(string text)
+        {
+            return string.IsNullOrWhiteSpace(text) ? 0 : decimal.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        static string Text(object value)
+        {
+            return value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd") : Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        static List<string[]> Lines(string details)
+        {
+            return (details ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line => line.Split('|')).ToList();
+        }
+
+        /// <summary>Posts rows (account, signed amount, narration, whether the cash/bank row) as one voucher: under a new number (the type and
+        /// the next entry id), or in place of the rows of voucherNo when given. Returns the voucher number.</summary>
+        string Post(string voucherNo, string type, DateTime date, List<Tuple<string, decimal, string, bool>> rows, long? chequeNo, string series, string branch, string invoiceNo)
+        {
+            if (string.IsNullOrWhiteSpace(voucherNo))
+                voucherNo = type + ExecuteScalar("select coalesce(max(entryid), 0) + 1 from ledger");
+            else
+                ExecuteNonQuery("delete from ledger where firmnumber = :firm and voucherno = :no", Param(":firm", User.FirmNumber), Param(":no", voucherNo));
+            foreach (var row in rows)
+                ExecuteNonQuery("insert into ledger (firmnumber, financialyear, voucherno, vouchertype, voucherdate, clientcode, amount, narration, cashbank, chequeno, seriescode, branchcode, invoiceno, enteredby) " +
+                    "values (:firm, :year, :no, :type, :vdate, :code, :amount, :narration, :cashbank, :cheque, :series, :branch, :invoice, :usr)",
+                    Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear), Param(":no", voucherNo), Param(":type", type), Param(":vdate", date.Date),
+                    Param(":code", row.Item1.Trim()), Param(":amount", row.Item2), Param(":narration", row.Item3), Param(":cashbank", row.Item4),
+                    Param(":cheque", chequeNo.HasValue ? (object)chequeNo.Value : DBNull.Value), Param(":series", (object)series ?? DBNull.Value),
+                    Param(":branch", (object)branch ?? DBNull.Value), Param(":invoice", (object)invoiceNo ?? DBNull.Value), Param(":usr", User.UserName));
+            return voucherNo;
+        }
+
+        /// <summary>Saves the voucher: each Details line "account|amount|narration" is debited (payments, types ending in P) or credited
+        /// (receipts), and the cash/bank account takes the total on the other side.</summary>
         public string CashBankProcedure(CashBankParam vCashBankParam)
         {
-            throw new NotImplementedException();
+            CashBankParam v = vCashBankParam;
+            int sign = (v.VoucherType ?? "").EndsWith("P", StringComparison.OrdinalIgnoreCase) ? 1 : -1;
+            var rows = Lines(v.Details).Select(f => Tuple.Create(f[0], sign * Amount(f[1]), f.Length > 2 ? f[2] : v.Narration, false)).ToList();
+            rows.Add(Tuple.Create(v.CashBankCode, -rows.Sum(r => r.Item2), v.Narration, true));
+            string voucherNo = Post(v.VoucherNo, v.VoucherType, v.VoucherDate, rows, v.ChequeNo == 0 ? (long?)null : v.ChequeNo, v.SeriesCode, v.BranchCode, null);
+            return "Voucher " + voucherNo + " saved";
         }
 
-        // TODO JournalProcedure (MasterService.JournalProcedure in DayToDayService.cs)
+        /// <summary>Posts the journal's Details lines "account|debit|credit|narration" when its debits equal its credits.</summary>
         public string JournalProcedure(JournalParam vJournalParam)
         {
-            throw new NotImplementedException();
+            var rows = Lines(vJournalParam.Details).Select(f => Tuple.Create(f[0], Amount(f[1]) - Amount(f[2]), f.Length > 3 ? f[3] : vJournalParam.Narration, false)).ToList();
+            decimal debits = rows.Where(r => r.Item2 > 0).Sum(r => r.Item2), credits = -rows.Where(r => r.Item2 < 0).Sum(r => r.Item2);
+            if (debits != credits || debits == 0)
+                return "Debits " + debits + " and credits " + credits + " differ: journal not saved";
+            return "Voucher " + Post(vJournalParam.VoucherNo, "JV", vJournalParam.VoucherDate, rows, null, null, null, vJournalParam.InvoiceNo) + " saved";
         }
 
-        // TODO Personalbalance (MasterService.Personalbalance in DayToDayService.cs)
+        /// <summary>The client's ledger: debits, credits and balance.</summary>
         public clsZipFile Personalbalance(string vClientCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select l.clientcode, max(c.clientname) as clientname, sum(greatest(l.amount, 0)) as debit, -sum(least(l.amount, 0)) as credit, sum(l.amount) as balance " +
+                "from ledger l left join clientmaster c on c.firmnumber = l.firmnumber and c.clientcode = l.clientcode where l.firmnumber = :firm and l.clientcode = :code group by l.clientcode",
+                Param(":firm", User.FirmNumber), Param(":code", vClientCode ?? "")));
         }
 
-        // TODO fnVoucherClientValidate (MasterService.fnVoucherClientValidate in DayToDayService.cs)
+        /// <summary>Checks a voucher line's account (a client or the firm's own account; the code before any '|'): returns its name and sets lcCode,
+        /// AccBankDet (the client's default bank "bank|account|IFSC") and, with ApplyGST 1, GSTDet ("state|GSTIN|IGST" or CGST+SGST when the
+        /// state is ServiceSate's); else p_msg says it doesn't exist.</summary>
         public string fnVoucherClientValidate(string p_str, ref string p_msg, out string lcCode, out string AccBankDet, out string GSTDet, bool VouIncFirst, string Mode, int ApplyGST, string ServiceSate)
         {
-            lcCode = default(string);
-            AccBankDet = default(string);
-            GSTDet = default(string);
-            throw new NotImplementedException();
+            string code = (p_str ?? "").Split('|')[0].Trim();
+            DataTable found = GetDataTable("select a.code, a.name, a.state, b.bankcode, b.accountno, b.ifsccode, g.gstin from (" +
+                "select clientcode as code, clientname as name, state from clientmaster where firmnumber = :firm and clientcode = :code and active " +
+                "union all select accountcode, accountname, null from setupaccounts where firmnumber = :firm and accountcode = :code) a " +
+                "left join clientbankaccount b on b.firmnumber = :firm and b.clientcode = a.code and b.isdefault " +
+                "left join stategstaccount g on g.firmnumber = :firm and g.statecode = a.state", Param(":firm", User.FirmNumber), Param(":code", code));
+            lcCode = AccBankDet = GSTDet = "";
+            if (found.Rows.Count == 0)
+            {
+                p_msg = "Account code " + code + " does not exist";
+                return "";
+            }
+            DataRow row = found.Rows[0];
+            lcCode = Text(row["code"]);
+            AccBankDet = row.IsNull("bankcode") ? "" : string.Join("|", row["bankcode"], row["accountno"], row["ifsccode"]);
+            if (ApplyGST == 1)
+                GSTDet = string.Join("|", row["state"], row["gstin"], Text(row["state"]) == (ServiceSate ?? "") ? "CGST+SGST" : "IGST");
+            p_msg = "";
+            return Text(row["name"]);
         }
 
-        // TODO getCashBankEdit (MasterService.getCashBankEdit in DayToDayService.cs)
+        /// <summary>The voucher's lines (without its cash/bank row); vCBDetail "type|date|cash/bank account|series|cheque|branch",
+        /// ContraDetail "cash/bank account|amount" (paid out positive), CheckerMaker who entered it. tcFilter ('' all) keeps one account's lines.</summary>
         public clsZipFile getCashBankEdit(string vVoucherNO, string Mode, string tcFinyear, out string vCBDetail, out string ContraDetail, out string CheckerMaker, string tcFilter)
         {
-            vCBDetail = default(string);
-            ContraDetail = default(string);
-            CheckerMaker = default(string);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable("select clientcode, amount, narration, cashbank, vouchertype, voucherdate, seriescode, chequeno, branchcode, enteredby from ledger " +
+                "where firmnumber = :firm and voucherno = :no and (:year = '' or financialyear = :year) and (cashbank or :filter = '' or clientcode = :filter) order by entryid",
+                Param(":firm", User.FirmNumber), Param(":no", vVoucherNO ?? ""), Param(":year", tcFinyear ?? ""), Param(":filter", tcFilter ?? ""));
+            DataRow bank = rows.Select("cashbank = true").FirstOrDefault();
+            vCBDetail = bank == null ? "" : string.Join("|", new[] { "vouchertype", "voucherdate", "clientcode", "seriescode", "chequeno", "branchcode" }.Select(c => Text(bank[c])));
+            ContraDetail = bank == null ? "" : Text(bank["clientcode"]) + "|" + Text(-(decimal)bank["amount"]);
+            CheckerMaker = rows.Rows.Count == 0 ? "" : Text(rows.Rows[0]["enteredby"]);
+            if (bank != null)
+                rows.Rows.Remove(bank);
+            return ToZipFile(rows);
         }
 
-        // TODO getCashBankPayDetails (MasterService.CashBankPayDetails in DayToDayService.cs)
+        /// <summary>A cash/bank account (vOpt) for the voucher screen: vCBDetail "account|name|bank|bank account no", its balance,
+        /// AllowSplJv from the AllowSplJv setup parameter (1), DefBranch the user's branch.</summary>
         public clsZipFile getCashBankPayDetails(string vOpt, string Mode, out string vCBDetail, out bool AllowSplJv, out string BankBalance, out string DefBranch)
         {
-            vCBDetail = default(string);
-            AllowSplJv = default(bool);
-            BankBalance = default(string);
-            DefBranch = default(string);
-            throw new NotImplementedException();
+            DataTable account = GetDataTable("select a.accountcode, a.accountname, a.bankcode, b.bankname, a.bankaccountno from setupaccounts a " +
+                "left join bankmaster b on b.firmnumber = a.firmnumber and b.bankcode = a.bankcode where a.firmnumber = :firm and a.accountcode = :code",
+                Param(":firm", User.FirmNumber), Param(":code", vOpt ?? ""));
+            vCBDetail = account.Rows.Count == 0 ? "" : string.Join("|", new[] { "accountcode", "accountname", "bankcode", "bankaccountno" }.Select(c => Text(account.Rows[0][c])));
+            AllowSplJv = Convert.ToString(ExecuteScalar("select parametervalue from setupparameters where firmnumber = :firm and financialyear = :year and parametername = 'AllowSplJv'",
+                Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear ?? ""))) == "1";
+            BankBalance = Text(showCash(vOpt));
+            DefBranch = User.BranchID ?? "";
+            return ToZipFile(account);
         }
 
-        // TODO getJournalEdit (MasterService.getJournalEdit in DayToDayService.cs)
+        /// <summary>The journal's lines by voucher number, or by invoice number when given; vJVDetail "voucher|date|invoice|total debit".</summary>
         public clsZipFile getJournalEdit(string vVoucherNO, string Mode, string InvoiceNo, string tcFinyear, out string vJVDetail)
         {
-            vJVDetail = default(string);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable("select voucherno, voucherdate, invoiceno, clientcode, greatest(amount, 0) as debit, -least(amount, 0) as credit, narration from ledger " +
+                "where firmnumber = :firm and vouchertype = 'JV' and (:year = '' or financialyear = :year) and (case when :invoice = '' then voucherno = :no else invoiceno = :invoice end) order by entryid",
+                Param(":firm", User.FirmNumber), Param(":year", tcFinyear ?? ""), Param(":no", vVoucherNO ?? ""), Param(":invoice", InvoiceNo ?? ""));
+            vJVDetail = rows.Rows.Count == 0 ? "" : string.Join("|", Text(rows.Rows[0]["voucherno"]), Text(rows.Rows[0]["voucherdate"]), Text(rows.Rows[0]["invoiceno"]),
+                Text(rows.Rows.Cast<DataRow>().Sum(r => (decimal)r["debit"])));
+            return ToZipFile(rows);
         }
 
-        // TODO getLastChqNoWithDRCR (MasterService.getLastChqNoWithDRCR in DayToDayService.cs)
+        /// <summary>The last cheque number of the account's series (0 when none) and whether that cheque was a debit or a credit of the account ("DR", "CR").</summary>
         public string getLastChqNoWithDRCR(string AccountCode, string SeriesCode, out long LastChqNo, out string ErrorMsg)
         {
-            LastChqNo = default(long);
-            ErrorMsg = default(string);
-            throw new NotImplementedException();
+            DataTable last = GetDataTable("select chequeno, case when amount > 0 then 'DR' else 'CR' end as drcr from ledger where firmnumber = :firm and clientcode = :code " +
+                "and seriescode = :series and chequeno is not null order by chequeno desc limit 1", Param(":firm", User.FirmNumber), Param(":code", AccountCode ?? ""), Param(":series", SeriesCode ?? ""));
+            LastChqNo = last.Rows.Count == 0 ? 0 : Convert.ToInt64(last.Rows[0]["chequeno"]);
+            ErrorMsg = last.Rows.Count == 0 ? "No cheque of series " + SeriesCode + " on " + AccountCode : "";
+            return last.Rows.Count == 0 ? "" : Text(last.Rows[0]["drcr"]);
         }
 
-        // TODO showCash (MasterService.showcash in DayToDayService.cs)
+        /// <summary>A cash or bank account's ledger balance (debit positive).</summary>
         public double showCash(string tcCashbankcode)
         {
-            throw new NotImplementedException();
+            return Convert.ToDouble(ExecuteScalar("select coalesce(sum(amount), 0) from ledger where firmnumber = :firm and clientcode = :code",
+                Param(":firm", User.FirmNumber), Param(":code", tcCashbankcode ?? "")));
         }
     }
 }

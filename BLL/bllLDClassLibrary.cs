@@ -5,7 +5,7 @@ using Model;
 
 namespace BLL
 {
-    /// <summary>Shared back-office queries: accrued against realized amounts, SEBI purchase blocking.</summary>
+    /// <summary>Shared back-office queries: accrued against realized amounts, SEBI purchase blocking, the firms.</summary>
     public class bllLDClassLibrary : bllBase
     {
         public bllLDClassLibrary(modUser user) : base(user)
@@ -75,10 +75,9 @@ namespace BLL
             return WriteReportFile(table, lcXmlFileName, "", "");
         }
 
-        // TODO GetFirmMaster (MasterService.GetFirmMaster in DayToDayService.cs)
         public clsZipFile GetFirmMaster()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select firmnumber, firmname, financialyear from multicompany order by firmnumber"));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,11 +9,13 @@ namespace BLL
         {
         }
 
-        // TODO MenuLevel (MasterService.MenuLevel in DayToDayService.cs)
+        /// <summary>The user's menu rights in the firm; SessionLimit is the firm's SessionLimit setup parameter for the year (0 when none).</summary>
         public clsZipFile MenuLevel(out int SessionLimit)
         {
-            SessionLimit = default(int);
-            throw new NotImplementedException();
+            SessionLimit = Convert.ToInt32(ExecuteScalar("select coalesce(max(parametervalue), '0') from setupparameters where firmnumber = :firm and financialyear = :year and parametername = 'SessionLimit'",
+                Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear ?? "")));
+            return ToZipFile(GetDataTable("select menuname, allowview, allowadd, allowedit, allowdelete from firmrights where firmnumber = :firm and username = :usr order by menuname",
+                Param(":firm", User.FirmNumber), Param(":usr", User.UserName)));
         }
     }
 }

@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class DefaultBankDetails
     {
+        [DataMember] public string BankCode { get; set; }
+        [DataMember] public string SeriesCode { get; set; }
+        [DataMember] public long LastChqNo { get; set; }
     }
 }

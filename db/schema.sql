@@ -1698,6 +1698,17 @@ CREATE TABLE subbrokvariation (
 -- end of part 3, k8
 
 -- DayToDayService part 1, d1 (tables below this line)
+-- voucher details of cash, bank and journal postings; cashbank marks a voucher's own cash or bank row
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno bigint, ADD COLUMN IF NOT EXISTS seriescode varchar(10), ADD COLUMN IF NOT EXISTS branchcode varchar(20),
+    ADD COLUMN IF NOT EXISTS invoiceno varchar(30), ADD COLUMN IF NOT EXISTS enteredby varchar(50), ADD COLUMN IF NOT EXISTS cashbank boolean NOT NULL DEFAULT false;
+ALTER TABLE settlementmaster ADD COLUMN IF NOT EXISTS signedoff boolean NOT NULL DEFAULT false;
+CREATE TABLE liqlayout (
+    firmnumber varchar(10) NOT NULL,
+    layoutcode varchar(20) NOT NULL,
+    layoutname varchar(100),
+    footer     text,
+    PRIMARY KEY (firmnumber, layoutcode)
+);
 -- end of DayToDayService part 1, d1
 
 -- DayToDayService part 1, d2 (tables below this line)
