@@ -29,8 +29,7 @@ namespace BLL
             return (details ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line => line.Split('|')).ToList();
         }
 
-        /// <summary>Posts rows (account, signed amount, narration, whether the cash/bank row) as one voucher: under a new number (the type and
-        /// the next entry id), or in place of the rows of voucherNo when given. Returns the voucher number.</summary>
+        /// <summary>Posts rows (account, amount, narration, cash/bank row) as one voucher, new (type and next entry id) or replacing voucherNo's rows.</summary>
         string Post(string voucherNo, string type, DateTime date, List<Tuple<string, decimal, string, bool>> rows, long? chequeNo, string series, string branch, string invoiceNo)
         {
             if (string.IsNullOrWhiteSpace(voucherNo))
@@ -47,8 +46,7 @@ namespace BLL
             return voucherNo;
         }
 
-        /// <summary>Saves the voucher: each Details line "account|amount|narration" is debited (payments, types ending in P) or credited
-        /// (receipts), and the cash/bank account takes the total on the other side.</summary>
+        /// <summary>Details lines "account|amount|narration" are debited (payments, type ending in P) or credited; the cash/bank account takes the total.</summary>
         public string CashBankProcedure(CashBankParam vCashBankParam)
         {
             CashBankParam v = vCashBankParam;
@@ -77,9 +75,8 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":code", vClientCode ?? "")));
         }
 
-        /// <summary>Checks a voucher line's account (a client or the firm's own account; the code before any '|'): returns its name and sets lcCode,
-        /// AccBankDet (the client's default bank "bank|account|IFSC") and, with ApplyGST 1, GSTDet ("state|GSTIN|IGST" or CGST+SGST when the
-        /// state is ServiceSate's); else p_msg says it doesn't exist.</summary>
+        /// <summary>A voucher line's account (client or firm account): its name, lcCode, AccBankDet (default bank "bank|account|IFSC") and,
+        /// with ApplyGST 1, GSTDet ("state|GSTIN|IGST", CGST+SGST in ServiceSate); else p_msg.</summary>
         public string fnVoucherClientValidate(string p_str, ref string p_msg, out string lcCode, out string AccBankDet, out string GSTDet, bool VouIncFirst, string Mode, int ApplyGST, string ServiceSate)
         {
             string code = (p_str ?? "").Split('|')[0].Trim();
@@ -103,8 +100,8 @@ namespace BLL
             return Text(row["name"]);
         }
 
-        /// <summary>The voucher's lines (without its cash/bank row); vCBDetail "type|date|cash/bank account|series|cheque|branch",
-        /// ContraDetail "cash/bank account|amount" (paid out positive), CheckerMaker who entered it. tcFilter ('' all) keeps one account's lines.</summary>
+        /// <summary>The voucher's lines (tcFilter: one account's); vCBDetail "type|date|cash/bank account|series|cheque|branch",
+        /// ContraDetail "cash/bank account|amount paid", CheckerMaker who entered it.</summary>
         public clsZipFile getCashBankEdit(string vVoucherNO, string Mode, string tcFinyear, out string vCBDetail, out string ContraDetail, out string CheckerMaker, string tcFilter)
         {
             DataTable rows = GetDataTable("select clientcode, amount, narration, cashbank, vouchertype, voucherdate, seriescode, chequeno, branchcode, enteredby from ledger " +
@@ -119,12 +116,10 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>A cash/bank account (vOpt) for the voucher screen: vCBDetail "account|name|bank|bank account no", its balance,
-        /// AllowSplJv from the AllowSplJv setup parameter (1), DefBranch the user's branch.</summary>
+        /// <summary>The account vOpt: vCBDetail "account|name|bank|account no", its balance, AllowSplJv (setup parameter 1), the user's branch.</summary>
         public clsZipFile getCashBankPayDetails(string vOpt, string Mode, out string vCBDetail, out bool AllowSplJv, out string BankBalance, out string DefBranch)
         {
-            DataTable account = GetDataTable("select a.accountcode, a.accountname, a.bankcode, b.bankname, a.bankaccountno from setupaccounts a " +
-                "left join bankmaster b on b.firmnumber = a.firmnumber and b.bankcode = a.bankcode where a.firmnumber = :firm and a.accountcode = :code",
+            DataTable account = GetDataTable("select a.accountcode, a.accountname, a.bankcode, a.bankaccountno from setupaccounts a where a.firmnumber = :firm and a.accountcode = :code",
                 Param(":firm", User.FirmNumber), Param(":code", vOpt ?? ""));
             vCBDetail = account.Rows.Count == 0 ? "" : string.Join("|", new[] { "accountcode", "accountname", "bankcode", "bankaccountno" }.Select(c => Text(account.Rows[0][c])));
             AllowSplJv = Convert.ToString(ExecuteScalar("select parametervalue from setupparameters where firmnumber = :firm and financialyear = :year and parametername = 'AllowSplJv'",
@@ -145,7 +140,7 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>The last cheque number of the account's series (0 when none) and whether that cheque was a debit or a credit of the account ("DR", "CR").</summary>
+        /// <summary>The last cheque number of the account's series (0 when none); returns "DR" or "CR", its side.</summary>
         public string getLastChqNoWithDRCR(string AccountCode, string SeriesCode, out long LastChqNo, out string ErrorMsg)
         {
             DataTable last = GetDataTable("select chequeno, case when amount > 0 then 'DR' else 'CR' end as drcr from ledger where firmnumber = :firm and clientcode = :code " +

@@ -32,7 +32,7 @@ namespace BLL
                     Param(":payin", (object)s.PayinDate ?? DBNull.Value), Param(":payout", (object)s.PayoutDate ?? DBNull.Value) }).ToArray());
         }
 
-        /// <summary>The exchange's calendar: each settlement of the book type ('' all) with its dates and the exchange's holidays from its start to its payout.</summary>
+        /// <summary>Each settlement of the book type ('' all) with its dates and the exchange's holidays from its start to its payout.</summary>
         public clsZipFile getClearingExchdet(string tcExchange, string tcBooktypecode)
         {
             return ToZipFile(GetDataTable("select s.booktypecode, s.settlementno, s.startdate, s.enddate, s.payindate, s.payoutdate, " +
@@ -42,8 +42,7 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":exch", tcExchange ?? ""), Param(":book", tcBooktypecode ?? "")));
         }
 
-        /// <summary>The settlements of the exchange and book type as a text report, tncopies copies one after another (form feed between);
-        /// as XML (PrintFile) when tnFileType is 2. Null when there are none.</summary>
+        /// <summary>The settlements as a text report in tncopies copies split by form feeds (XML when tnFileType is 2); null when none.</summary>
         public clsZipFile getDosReportSettelmentMaster(string tcExchange, string tcBooktype, int tnFileType, int tncopies, string tcfilename, out string p_OutputType)
         {
             DataTable rows = GetDataTable("select settlementno, startdate, enddate, payindate, payoutdate from settlementmaster " +

@@ -16,8 +16,7 @@ namespace BLL
                 Param(":firm", User.FirmNumber)));
         }
 
-        /// <summary>The settlements of the exchange and book type ('' all) ending from FromDate to ToDate, also written to the file named
-        /// by FileName (settlementclose.csv when none): tcExportfile ("" when there are none).</summary>
+        /// <summary>The settlements of the exchange and book type ('' all) ending from FromDate to ToDate, also written to tcExportfile (FileName).</summary>
         public clsZipFile getSettlement(SettlementClose o, out string tcExportfile)
         {
             System.Data.DataTable rows = GetDataTable("select exchangecode, booktypecode, settlementno, startdate, enddate, payindate, payoutdate from settlementmaster " +
