@@ -10,16 +10,18 @@ namespace BLL
         {
         }
 
-        // TODO BookTypeCode (MasterService.BookTypeCode in DayToDayService.cs)
+        /// <summary>The book types of the exchange for the firm (the login's when none), from its book type groups and settlements.</summary>
         public clsZipFile BookTypeCode(string ExchCode, string FirmNumber)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("SELECT booktype AS booktypecode FROM exchbookgroup WHERE firmnumber = :firm AND exchangecode = :exch " +
+                "UNION SELECT booktypecode FROM settlementmaster WHERE firmnumber = :firm AND exchangecode = :exch ORDER BY 1",
+                Param(":firm", string.IsNullOrWhiteSpace(FirmNumber) ? User.FirmNumber : FirmNumber), Param(":exch", ExchCode)));
         }
 
-        // TODO bllBenChargesFill (MasterService.FillBeneficaryCharges in DayToDayService.cs)
         public clsZipFile bllBenChargesFill(string pOptionName)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("SELECT exchangecode, booktypecode, chargerate, minimumcharge FROM benchargesetup WHERE firmnumber = :firm AND optionname = :opt ORDER BY 1, 2",
+                Param(":firm", User.FirmNumber), Param(":opt", pOptionName)));
         }
     }
 }

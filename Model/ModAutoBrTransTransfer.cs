@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class ModAutoBrTransTransfer
     {
+        [DataMember] public string BranchCode { get; set; }
     }
 }

@@ -1701,6 +1701,32 @@ CREATE TABLE subbrokvariation (
 -- end of DayToDayService part 1, d1
 
 -- DayToDayService part 1, d2 (tables below this line)
+-- shares moved from the firm's beneficiary (pool) account to a client
+CREATE TABLE bentransfer (
+    transferid   serial PRIMARY KEY,
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10),
+    booktypecode varchar(10),
+    settlementno integer,
+    clientcode   varchar(20) NOT NULL,
+    scripcode    varchar(20) NOT NULL,
+    quantity     numeric(18,4) NOT NULL,
+    transferdate date NOT NULL,
+    reason       varchar(100),
+    entrydoneat  varchar(20),
+    username     varchar(50)
+);
+-- beneficiary (pool) transfer charges of an option (screen), per exchange and book type
+CREATE TABLE benchargesetup (
+    firmnumber    varchar(10) NOT NULL,
+    optionname    varchar(50) NOT NULL,
+    exchangecode  varchar(10) NOT NULL,
+    booktypecode  varchar(10) NOT NULL DEFAULT '',
+    chargerate    numeric(18,4) NOT NULL DEFAULT 0,
+    minimumcharge numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, optionname, exchangecode, booktypecode)
+);
+ALTER TABLE trades ADD COLUMN IF NOT EXISTS nodelivery boolean NOT NULL DEFAULT false;
 -- end of DayToDayService part 1, d2
 
 -- DayToDayService part 1, d3 (tables below this line)
