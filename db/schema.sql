@@ -1707,6 +1707,30 @@ CREATE TABLE subbrokvariation (
 -- end of DayToDayService part 1, d3
 
 -- DayToDayService part 1, d4 (tables below this line)
+-- a payment request's status: P pending, I in process, A processed; payouts saved together share a batchno
+ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS requestedby varchar(50);
+ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS batchno integer;
+-- a bank payment's bank and cheque (or RTGS, vouchertype 'RTGS') number
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS bankcode varchar(20);
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno varchar(20);
+-- the margin held against a client's positions from margindate on
+CREATE TABLE clientmargin (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    margindate   date NOT NULL,
+    marginamount numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, clientcode, margindate)
+);
+-- a client's subscription charge (a chargemaster code) from fromdate to todate
+CREATE TABLE subscriptioncharge (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    chargecode varchar(20) NOT NULL,
+    amount     numeric(18,4) NOT NULL,
+    fromdate   date NOT NULL,
+    todate     date,
+    PRIMARY KEY (firmnumber, clientcode, chargecode, fromdate)
+);
 -- end of DayToDayService part 1, d4
 
 -- DayToDayService part 1, d5 (tables below this line)
