@@ -41,7 +41,7 @@ namespace BLL
                     "values (:firm, :year, :no, :type, :vdate, :code, :amount, :narration, :cashbank, :cheque, :series, :branch, :invoice, :usr)",
                     Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear), Param(":no", voucherNo), Param(":type", type), Param(":vdate", date.Date),
                     Param(":code", row.Item1.Trim()), Param(":amount", row.Item2), Param(":narration", row.Item3), Param(":cashbank", row.Item4),
-                    Param(":cheque", chequeNo.HasValue ? (object)chequeNo.Value : DBNull.Value), Param(":series", (object)series ?? DBNull.Value),
+                    Param(":cheque", (object)chequeNo?.ToString() ?? DBNull.Value), Param(":series", (object)series ?? DBNull.Value),
                     Param(":branch", (object)branch ?? DBNull.Value), Param(":invoice", (object)invoiceNo ?? DBNull.Value), Param(":usr", User.UserName));
             return voucherNo;
         }
@@ -140,11 +140,11 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>The last cheque number of the account's series (0 when none); returns "DR" or "CR", its side.</summary>
+        /// <summary>The cheque number last used in the account's series (0 when none); returns "DR" or "CR", its side.</summary>
         public string getLastChqNoWithDRCR(string AccountCode, string SeriesCode, out long LastChqNo, out string ErrorMsg)
         {
             DataTable last = GetDataTable("select chequeno, case when amount > 0 then 'DR' else 'CR' end as drcr from ledger where firmnumber = :firm and clientcode = :code " +
-                "and seriescode = :series and chequeno is not null order by chequeno desc limit 1", Param(":firm", User.FirmNumber), Param(":code", AccountCode ?? ""), Param(":series", SeriesCode ?? ""));
+                "and seriescode = :series and chequeno is not null order by entryid desc limit 1", Param(":firm", User.FirmNumber), Param(":code", AccountCode ?? ""), Param(":series", SeriesCode ?? ""));
             LastChqNo = last.Rows.Count == 0 ? 0 : Convert.ToInt64(last.Rows[0]["chequeno"]);
             ErrorMsg = last.Rows.Count == 0 ? "No cheque of series " + SeriesCode + " on " + AccountCode : "";
             return last.Rows.Count == 0 ? "" : Text(last.Rows[0]["drcr"]);

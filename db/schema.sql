@@ -1699,7 +1699,7 @@ CREATE TABLE subbrokvariation (
 
 -- DayToDayService part 1, d1 (tables below this line)
 -- voucher details of cash, bank and journal postings; cashbank marks a voucher's own cash or bank row
-ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno bigint, ADD COLUMN IF NOT EXISTS seriescode varchar(10), ADD COLUMN IF NOT EXISTS branchcode varchar(20),
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno varchar(20), ADD COLUMN IF NOT EXISTS seriescode varchar(10), ADD COLUMN IF NOT EXISTS branchcode varchar(20),
     ADD COLUMN IF NOT EXISTS invoiceno varchar(30), ADD COLUMN IF NOT EXISTS enteredby varchar(50), ADD COLUMN IF NOT EXISTS cashbank boolean NOT NULL DEFAULT false;
 ALTER TABLE settlementmaster ADD COLUMN IF NOT EXISTS signedoff boolean NOT NULL DEFAULT false;
 CREATE TABLE liqlayout (
@@ -1712,12 +1712,62 @@ CREATE TABLE liqlayout (
 -- end of DayToDayService part 1, d1
 
 -- DayToDayService part 1, d2 (tables below this line)
+-- shares moved from the firm's beneficiary (pool) account to a client
+CREATE TABLE bentransfer (
+    transferid   serial PRIMARY KEY,
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10),
+    booktypecode varchar(10),
+    settlementno integer,
+    clientcode   varchar(20) NOT NULL,
+    scripcode    varchar(20) NOT NULL,
+    quantity     numeric(18,4) NOT NULL,
+    transferdate date NOT NULL,
+    reason       varchar(100),
+    entrydoneat  varchar(20),
+    username     varchar(50)
+);
+-- beneficiary (pool) transfer charges of an option (screen), per exchange and book type
+CREATE TABLE benchargesetup (
+    firmnumber    varchar(10) NOT NULL,
+    optionname    varchar(50) NOT NULL,
+    exchangecode  varchar(10) NOT NULL,
+    booktypecode  varchar(10) NOT NULL DEFAULT '',
+    chargerate    numeric(18,4) NOT NULL DEFAULT 0,
+    minimumcharge numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, optionname, exchangecode, booktypecode)
+);
+ALTER TABLE trades ADD COLUMN IF NOT EXISTS nodelivery boolean NOT NULL DEFAULT false;
 -- end of DayToDayService part 1, d2
 
 -- DayToDayService part 1, d3 (tables below this line)
 -- end of DayToDayService part 1, d3
 
 -- DayToDayService part 1, d4 (tables below this line)
+-- a payment request's status: P pending, I in process, A processed; payouts saved together share a batchno
+ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS requestedby varchar(50);
+ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS batchno integer;
+-- a bank payment's bank and cheque (or RTGS, vouchertype 'RTGS') number
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS bankcode varchar(20);
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno varchar(20);
+-- the margin held against a client's positions from margindate on
+CREATE TABLE clientmargin (
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    margindate   date NOT NULL,
+    marginamount numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, clientcode, margindate)
+);
+-- a client's subscription charge (a chargemaster code) from fromdate to todate
+CREATE TABLE subscriptioncharge (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    chargecode varchar(20) NOT NULL,
+    amount     numeric(18,4) NOT NULL,
+    fromdate   date NOT NULL,
+    todate     date,
+    PRIMARY KEY (firmnumber, clientcode, chargecode, fromdate)
+);
 -- end of DayToDayService part 1, d4
 
 -- DayToDayService part 1, d5 (tables below this line)
