@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class Institutionalsumm
     {
+        [DataMember] public int TradeId { get; set; }
+        [DataMember] public int ContractNo { get; set; }
     }
 }

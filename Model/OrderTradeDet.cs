@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class OrderTradeDet
     {
+        [DataMember] public int TradeId { get; set; }
     }
 }

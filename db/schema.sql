@@ -1710,4 +1710,27 @@ CREATE TABLE subbrokvariation (
 -- end of DayToDayService part 1, d4
 
 -- DayToDayService part 1, d5 (tables below this line)
+-- instmark 1: an institutional trade, priced at rate while marketrate keeps the exchange's rate; contractno its contract
+ALTER TABLE trades ADD COLUMN IF NOT EXISTS instmark integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS contractno integer,
+    ADD COLUMN IF NOT EXISTS marketrate numeric(18,4), ADD COLUMN IF NOT EXISTS orderno varchar(30), ADD COLUMN IF NOT EXISTS stpbatchno integer;
+-- the STP provider (FT, NSDL, NSEIT) an institutional client's files go to
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS stpprovider varchar(10);
+CREATE TABLE instorder (
+    firmnumber varchar(10) NOT NULL,
+    orderno    varchar(30) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    scripcode  varchar(20) NOT NULL,
+    ordertime  timestamp NOT NULL,
+    quantity   numeric(18,4) NOT NULL,
+    rate       numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, orderno)
+);
+CREATE TABLE custodianmarkup (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    trandate   date NOT NULL,
+    saudatype  varchar(10) NOT NULL,
+    markup     numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, clientcode, trandate, saudatype)
+);
 -- end of DayToDayService part 1, d5
