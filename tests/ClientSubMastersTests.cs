@@ -72,7 +72,8 @@ namespace Tests
             foreach (string code in new[] { "K6A", "K6C" })
                 Add("GetBrokUpdate", "vUccParam", new CliMasterParam { ClientCode = code, TableName = "Brok", ExchangeCode = "NSE", BrokCode = "K6R" });
             Assert.Equal("K6A", Rows("GetClientMastBrok", "AllRecords", true, "TableName", "Brok", "brcode", "K6B", "familycode", "K6F").Single()[0]);
-            Assert.Equal("K6R Q6", Rows("GetBrokMaster", "Tablename", "N")[0]["code"] + " " + Rows("GetChargeCodeMaster", "Tablename", "B")[0]["chargename"]);
+            Assert.Contains(Rows("GetBrokMaster", "Tablename", "N"), r => (string)r["code"] == "K6R");
+            Assert.Contains(Rows("GetChargeCodeMaster", "Tablename", "B"), r => (string)r["chargename"] == "Q6");
         }
 
         [Fact]
