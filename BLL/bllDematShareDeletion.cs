@@ -1,49 +1,87 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
 {
+    /// <summary>Demat (kind 'D') and physical (kind 'P') in/out rows, listed and deleted. Filters are comma-separated codes or
+    /// settlement numbers, empty for all; a deletion file has a transid on each line.</summary>
     public class bllDematShareDeletion : bllBase
     {
         public bllDematShareDeletion(modUser user) : base(user)
         {
         }
 
-        // TODO CheckSettlementLockForDelete (MasterService.CheckSettleLock in DayToDayService.svc.cs)
+        internal static string Kind(string option)
+        {
+            return (option ?? "").StartsWith("P", StringComparison.OrdinalIgnoreCase) ? "P" : "D";
+        }
+
+        static string Joined(params string[] lists)
+        {
+            return string.Join(",", lists.Where(l => !string.IsNullOrWhiteSpace(l)));
+        }
+
+        clsZipFile Rows(string kind, string settlements, DateTime start, DateTime end, string clients, string scrips, string tranType, string depository, string lockCheck)
+        {
+            return ToZipFile(GetDataTable(@"select d.transid, d.exchangecode, d.booktypecode, d.settlementno, d.transdate, d.clientcode, d.scripcode, d.trantype, d.quantity,
+       d.depository, d.dpid, d.beneficiaryid, coalesce(s.locked, false) as locked
+  from dematinout d left join settlementmaster s on s.firmnumber = d.firmnumber and s.exchangecode = d.exchangecode and s.booktypecode = d.booktypecode and s.settlementno = d.settlementno
+ where d.firmnumber = :firm and d.kind = :kind and d.transdate between :sd and :ed
+   and (:st = '' or d.settlementno::text = any(string_to_array(:st, ','))) and (:cl = '' or d.clientcode = any(string_to_array(:cl, ',')))
+   and (:sc = '' or d.scripcode = any(string_to_array(:sc, ','))) and (:tt = '' or d.trantype = :tt) and (:dep = '' or d.depository = :dep)
+   and (:lk not in ('1', 'Y') or not coalesce(s.locked, false))
+ order by d.transdate, d.clientcode, d.transid",
+                Param(":firm", User?.FirmNumber), Param(":kind", kind), Param(":sd", start.Date), Param(":ed", end.Date), Param(":st", settlements ?? ""),
+                Param(":cl", clients ?? ""), Param(":sc", scrips ?? ""), Param(":tt", (tranType ?? "").Trim()), Param(":dep", (depository ?? "").Trim()), Param(":lk", lockCheck ?? "")));
+        }
+
+        string Delete(string kind, string fileName, string client, string scrip)
+        {
+            int[] ids = ReadUpload(fileName).Select(line => int.Parse(line[0])).ToArray();
+            int rows = ExecuteNonQuery("delete from dematinout where firmnumber = :firm and kind = :kind and transid = any(:ids) and (:cl = '' or clientcode = :cl) and (:sc = '' or scripcode = :sc)",
+                Param(":firm", User?.FirmNumber), Param(":kind", kind), Param(":ids", ids), Param(":cl", client ?? ""), Param(":sc", scrip ?? ""));
+            return rows + (kind == "P" ? " physical" : " demat") + " row(s) deleted";
+        }
+
+        /// <summary>The locked settlements among those picked, as "Locked: exchange/book type/settlement, ..."; "Unlocked" when none is.</summary>
         public string CheckSettlementLockForDelete(List<getSettlementMaster> tcSettlementfilter)
         {
-            throw new NotImplementedException();
+            string keys = string.Join(",", (tcSettlementfilter ?? new List<getSettlementMaster>()).Select(s => s.ExchangeCode + "/" + s.BookTypeCode + "/" + s.SettlementNo));
+            var locked = GetDataTable("select exchangecode || '/' || booktypecode || '/' || settlementno from settlementmaster where firmnumber = :firm and locked " +
+                "and exchangecode || '/' || booktypecode || '/' || settlementno = any(string_to_array(:keys, ',')) order by 1", Param(":firm", User?.FirmNumber), Param(":keys", keys))
+                .Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).ToList();
+            return locked.Count == 0 ? "Unlocked" : "Locked: " + string.Join(", ", locked);
         }
 
-        // TODO getClientlisttable (MasterService.GetDematShareClientList in DayToDayService.svc.cs)
+        /// <summary>Clients with rows of the kind OptionType names in the cash and F&amp;O settlements given, whose code or name holds lcFilter.</summary>
         public clsZipFile getClientlisttable(string tcCashstring, string tcFostring, string CalledFrom, string lcFilter, string OptionType)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select c.clientcode, c.clientname from clientmaster c
+ where c.firmnumber = :firm and (c.clientcode ilike :f or c.clientname ilike :f) and exists (select 1 from dematinout d where d.firmnumber = c.firmnumber
+   and d.clientcode = c.clientcode and d.kind = :kind and (:st = '' or d.settlementno::text = any(string_to_array(:st, ','))))
+ order by c.clientcode", Param(":firm", User?.FirmNumber), Param(":f", "%" + (lcFilter ?? "").Trim() + "%"), Param(":kind", Kind(OptionType)), Param(":st", Joined(tcCashstring, tcFostring))));
         }
 
-        // TODO getDematTransactionData (MasterService.GetDematTransactionforDelete in DayToDayService.svc.cs)
         public clsZipFile getDematTransactionData(string tcDematsettlementfilter, DateTime tdStartdate, DateTime tdEnddate, string tcClientfilter, string tcScripfilter, string tcMethod, string tcTrantype, string tcDepository, string tcExcashsettlementfilter, string tchecklockstatus, string Option)
         {
-            throw new NotImplementedException();
+            return Rows(Kind(Option), Joined(tcDematsettlementfilter, tcExcashsettlementfilter), tdStartdate, tdEnddate, tcClientfilter, tcScripfilter, tcTrantype, tcDepository, tchecklockstatus);
         }
 
-        // TODO getPhysicalSharesForDelete (MasterService.getPhysicalSharesForDelete in DayToDayService.svc.cs)
         public clsZipFile getPhysicalSharesForDelete(string tcPhysicalsettlementfilter, DateTime tdStartdate, DateTime tdEnddate, string tcClientfilter, string tcScripfilter)
         {
-            throw new NotImplementedException();
+            return Rows("P", tcPhysicalsettlementfilter, tdStartdate, tdEnddate, tcClientfilter, tcScripfilter, "", "", "");
         }
 
-        // TODO setDelteFileName (MasterService.DeleteDematShareDeltionFile in DayToDayService.svc.cs)
         public string setDelteFileName(string lcFileName, DateTime tdTransactionDate, string tcClientCode, string tcScripCode)
         {
-            throw new NotImplementedException();
+            return Delete("D", lcFileName, tcClientCode, tcScripCode);
         }
 
-        // TODO setPhysicaltradesfordelete (MasterService.setPhysicaltradesfordelete in DayToDayService.svc.cs)
         public string setPhysicaltradesfordelete(string tcXmlFilename, DateTime tdTransactionDate, string tcClientCode, string tcScripCode)
         {
-            throw new NotImplementedException();
+            return Delete("P", tcXmlFilename, tcClientCode, tcScripCode);
         }
     }
 }

@@ -6,5 +6,8 @@ namespace Model.TransactionModel
     [Serializable, DataContract]
     public class AutoBankRecoParam
     {
+        [DataMember] public DateTime FromDate { get; set; }
+        [DataMember] public DateTime ToDate { get; set; }
+        [DataMember] public string BankCode { get; set; }
     }
 }

@@ -1704,6 +1704,38 @@ CREATE TABLE subbrokvariation (
 -- end of DayToDayService part 1, d2
 
 -- DayToDayService part 1, d3 (tables below this line)
+-- demat in/out rows: kind 'D' demat, 'P' physical; trantype 'I' in, 'O' out
+CREATE TABLE dematinout (
+    transid       serial PRIMARY KEY,
+    firmnumber    varchar(10) NOT NULL,
+    kind          varchar(1) NOT NULL DEFAULT 'D',
+    exchangecode  varchar(10),
+    booktypecode  varchar(10),
+    settlementno  integer,
+    transdate     date NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    scripcode     varchar(20) NOT NULL,
+    trantype      varchar(1) NOT NULL,
+    quantity      numeric(18,4) NOT NULL,
+    depository    varchar(10),
+    dpid          varchar(20),
+    beneficiaryid varchar(20)
+);
+-- bank statement lines read by auto reconciliation; entryid is the ledger row matched
+CREATE TABLE bankstatement (
+    lineid     serial PRIMARY KEY,
+    firmnumber varchar(10) NOT NULL,
+    bankcode   varchar(20) NOT NULL,
+    uniqueid   integer,
+    linedate   date NOT NULL,
+    chequeno   varchar(20),
+    amount     numeric(18,4) NOT NULL,
+    narration  varchar(500),
+    entryid    integer
+);
+ALTER TABLE settlementmaster ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false;
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno varchar(20);
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS clearancedate date;
 -- end of DayToDayService part 1, d3
 
 -- DayToDayService part 1, d4 (tables below this line)
