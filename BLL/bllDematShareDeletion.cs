@@ -6,7 +6,7 @@ using Model;
 namespace BLL
 {
     /// <summary>Demat (kind 'D') and physical (kind 'P') in/out rows, listed and deleted. Filters are comma-separated codes or
-    /// settlement numbers, empty for all; a deletion file has a transid on each line.</summary>
+    /// settlement numbers, empty for all; a deletion file has a transid on each line, and rows of locked settlements stay.</summary>
     public class bllDematShareDeletion : bllBase
     {
         public bllDematShareDeletion(modUser user) : base(user)
@@ -40,7 +40,8 @@ namespace BLL
         string Delete(string kind, string fileName, string client, string scrip)
         {
             int[] ids = ReadUpload(fileName).Select(line => int.Parse(line[0])).ToArray();
-            int rows = ExecuteNonQuery("delete from dematinout where firmnumber = :firm and kind = :kind and transid = any(:ids) and (:cl = '' or clientcode = :cl) and (:sc = '' or scripcode = :sc)",
+            int rows = ExecuteNonQuery("delete from dematinout d where firmnumber = :firm and kind = :kind and transid = any(:ids) and (:cl = '' or clientcode = :cl) and (:sc = '' or scripcode = :sc) " +
+                "and not exists (select 1 from settlementmaster s where s.firmnumber = d.firmnumber and s.exchangecode = d.exchangecode and s.booktypecode = d.booktypecode and s.settlementno = d.settlementno and s.locked)",
                 Param(":firm", User?.FirmNumber), Param(":kind", kind), Param(":ids", ids), Param(":cl", client ?? ""), Param(":sc", scrip ?? ""));
             return rows + (kind == "P" ? " physical" : " demat") + " row(s) deleted";
         }
