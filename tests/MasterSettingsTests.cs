@@ -38,6 +38,7 @@ namespace Tests
             Assert.Equal("Request process K5P added", Value("InsertRequestprocMas", "_lstobj", new ProcessMasterSC { ProcessCode = "K5P", ProcessName = "Pay" }, "tcFirmNumber", "01", "useraction", "A"));
             Assert.Contains("K5P Pay", Rows("Getdata"));
             Assert.Equal("ViewAdd", Call("RoleCheckforReqprocmast").Value("RoleButton"));
+            Site.Sql("delete from firmrights where menuname = 'Request Process Master'");
         }
 
         [Fact]
