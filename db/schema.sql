@@ -1770,7 +1770,6 @@ ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS requestedby varchar(50);
 ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS batchno integer;
 -- a bank payment's bank and cheque (or RTGS, vouchertype 'RTGS') number
 ALTER TABLE ledger ADD COLUMN IF NOT EXISTS bankcode varchar(20);
-ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno varchar(20);
 -- the margin held against a client's positions from margindate on
 CREATE TABLE clientmargin (
     firmnumber   varchar(10) NOT NULL,
