@@ -1741,6 +1741,38 @@ ALTER TABLE trades ADD COLUMN IF NOT EXISTS nodelivery boolean NOT NULL DEFAULT 
 -- end of DayToDayService part 1, d2
 
 -- DayToDayService part 1, d3 (tables below this line)
+-- demat in/out rows: kind 'D' demat, 'P' physical; trantype 'I' in, 'O' out
+CREATE TABLE dematinout (
+    transid       serial PRIMARY KEY,
+    firmnumber    varchar(10) NOT NULL,
+    kind          varchar(1) NOT NULL DEFAULT 'D',
+    exchangecode  varchar(10),
+    booktypecode  varchar(10),
+    settlementno  integer,
+    transdate     date NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    scripcode     varchar(20) NOT NULL,
+    trantype      varchar(1) NOT NULL,
+    quantity      numeric(18,4) NOT NULL,
+    depository    varchar(10),
+    dpid          varchar(20),
+    beneficiaryid varchar(20)
+);
+-- bank statement lines read by auto reconciliation; entryid is the ledger row matched
+CREATE TABLE bankstatement (
+    lineid     serial PRIMARY KEY,
+    firmnumber varchar(10) NOT NULL,
+    bankcode   varchar(20) NOT NULL,
+    uniqueid   integer,
+    linedate   date NOT NULL,
+    chequeno   varchar(20),
+    amount     numeric(18,4) NOT NULL,
+    narration  varchar(500),
+    entryid    integer
+);
+ALTER TABLE settlementmaster ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false;
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno varchar(20);
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS clearancedate date;
 -- end of DayToDayService part 1, d3
 
 -- DayToDayService part 1, d4 (tables below this line)
@@ -1749,7 +1781,6 @@ ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS requestedby varchar(50);
 ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS batchno integer;
 -- a bank payment's bank and cheque (or RTGS, vouchertype 'RTGS') number
 ALTER TABLE ledger ADD COLUMN IF NOT EXISTS bankcode varchar(20);
-ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno varchar(20);
 -- the margin held against a client's positions from margindate on
 CREATE TABLE clientmargin (
     firmnumber   varchar(10) NOT NULL,
@@ -1771,4 +1802,27 @@ CREATE TABLE subscriptioncharge (
 -- end of DayToDayService part 1, d4
 
 -- DayToDayService part 1, d5 (tables below this line)
+-- instmark 1: an institutional trade, priced at rate while marketrate keeps the exchange's rate; contractno its contract
+ALTER TABLE trades ADD COLUMN IF NOT EXISTS instmark integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS contractno integer,
+    ADD COLUMN IF NOT EXISTS marketrate numeric(18,4), ADD COLUMN IF NOT EXISTS orderno varchar(30), ADD COLUMN IF NOT EXISTS stpbatchno integer;
+-- the STP provider (FT, NSDL, NSEIT) an institutional client's files go to
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS stpprovider varchar(10);
+CREATE TABLE instorder (
+    firmnumber varchar(10) NOT NULL,
+    orderno    varchar(30) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    scripcode  varchar(20) NOT NULL,
+    ordertime  timestamp NOT NULL,
+    quantity   numeric(18,4) NOT NULL,
+    rate       numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, orderno)
+);
+CREATE TABLE custodianmarkup (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    trandate   date NOT NULL,
+    saudatype  varchar(10) NOT NULL,
+    markup     numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, clientcode, trandate, saudatype)
+);
 -- end of DayToDayService part 1, d5
