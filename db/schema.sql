@@ -1771,7 +1771,6 @@ CREATE TABLE bankstatement (
     entryid    integer
 );
 ALTER TABLE settlementmaster ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false;
-ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno varchar(20);
 ALTER TABLE ledger ADD COLUMN IF NOT EXISTS clearancedate date;
 -- end of DayToDayService part 1, d3
 
