@@ -38,5 +38,11 @@ namespace BLL
             return ToZipFile(GetDataTable("select to_char(m, 'Month') as monthname, extract(month from m)::int as month, extract(year from m)::int as year " +
                 "from generate_series(make_date(:sy, 1, 1), make_date(:ey, 12, 1), interval '1 month') m", Param(":sy", tnStartYear), Param(":ey", tnEndYear)));
         }
+
+        // TODO getClientSec (MasterService.getClientSecurity in DayToDayService.3.svc.cs)
+        public clsZipFile getClientSec(string tcBankCode)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

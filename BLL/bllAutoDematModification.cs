@@ -56,5 +56,11 @@ namespace BLL
                 Param(":tt", (lcDematTransactionType ?? "").Trim()), Param(":cl", tcClientCode ?? ""), Param(":sc", tcScripCode ?? "")));
             return rows + " demat row(s) modified";
         }
+
+        // TODO getproductdetails (MasterService.getproductdetails in DayToDayService.6.svc.cs)
+        public clsZipFile getproductdetails()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -156,5 +156,11 @@ namespace BLL
             return Convert.ToDouble(ExecuteScalar("select coalesce(sum(amount), 0) from ledger where firmnumber = :firm and clientcode = :code",
                 Param(":firm", User.FirmNumber), Param(":code", tcCashbankcode ?? "")));
         }
+
+        // TODO Exchangerecpayconversion (MasterService.Exchangerecpayconversion in DayToDayService.6.svc.cs)
+        public clsZipFile Exchangerecpayconversion(string tcRecpayfile, string tcExchangeOperation, string tcBankcode, string tcBankname)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

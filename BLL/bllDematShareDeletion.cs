@@ -84,5 +84,11 @@ namespace BLL
         {
             return Delete("P", tcXmlFilename, tcClientCode, tcScripCode);
         }
+
+        // TODO SavePooltoPooltransfer (MasterService.SavePooltoPooltransfer in DayToDayService.5.svc.cs)
+        public string SavePooltoPooltransfer(string tcXmlFilename, DateTime tdExecutiondate, DateTime tdTransactionDate, string tcClientCode, string tcScripCode, string tcOptionType)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

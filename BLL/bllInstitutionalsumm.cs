@@ -314,5 +314,29 @@ namespace BLL
             tcFTfilename = files[0]; tcNSDLfilename = files[1]; tcNSEITfilename = files[2];
             return ToZipFile(rows);
         }
+
+        // TODO UpdateBulkbrokerage (MasterService.UpdateBulkbrokerage in DayToDayService.6.svc.cs)
+        public string UpdateBulkbrokerage(string tcXmlfilename, DateTime tdTransactiondate, bool tlProductchange, int tnProductcode, bool tlCashSegment, bool tlClientcodechange, string tcClientcode, bool tlTerminal, string tcStarttime, string tcEndtime, int tnClearingmethod)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO UpdateOmgeoblock (MasterService.UpdateOmgeoBl in DayToDayService.3.svc.cs)
+        public string UpdateOmgeoblock(List<Institutionalsumm> mList, DateTime tdTransactionDate, int tnMenuUniqueID)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO getBulkbrokeragedet (MasterService.getBulkbrokeragedet in DayToDayService.6.svc.cs)
+        public clsZipFile getBulkbrokeragedet(string tcXmlfilename, double tnBrokerage, string tcBroktype, string tcOptionname, string tcBrokcode, DateTime tdTransactiondate, bool tlProductchange, int tnProductcode, bool tlCashSegment, bool tlClientcodechange, string tcClientcode, int tnIgnoreSpecialInd, bool tlTerminal, string tcStarttime, string tcEndtime, int tnClearingexchange)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO getProduct (MasterService.getProduct in DayToDayService.6.svc.cs)
+        public clsZipFile getProduct()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

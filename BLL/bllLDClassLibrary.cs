@@ -79,5 +79,11 @@ namespace BLL
         {
             return ToZipFile(GetDataTable("select firmnumber, firmname, financialyear from multicompany order by firmnumber"));
         }
+
+        // TODO getDepository (MasterService.getDepository in DayToDayService.5.svc.cs)
+        public string getDepository(string Dpcode)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -16,6 +17,13 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear ?? "")));
             return ToZipFile(GetDataTable("select menuname, allowview, allowadd, allowedit, allowdelete from firmrights where firmnumber = :firm and username = :usr order by menuname",
                 Param(":firm", User.FirmNumber), Param(":usr", User.UserName)));
+        }
+
+        // TODO CheckSoftwareInstalled (MasterService.CheckSoftwareInstalled in DayToDayService.6.svc.cs)
+        public List<SoftwareInstallRecord> CheckSoftwareInstalled(out string IsSoftwareUsed)
+        {
+            IsSoftwareUsed = default(string);
+            throw new NotImplementedException();
         }
     }
 }

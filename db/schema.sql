@@ -1825,3 +1825,27 @@ CREATE TABLE custodianmarkup (
     PRIMARY KEY (firmnumber, clientcode, trandate, saudatype)
 );
 -- end of DayToDayService part 1, d5
+
+-- DayToDayService part 2, e1 (tables below this line)
+-- end of DayToDayService part 2, e1
+
+-- DayToDayService part 2, e2 (tables below this line)
+-- end of DayToDayService part 2, e2
+
+-- DayToDayService part 2, e3 (tables below this line)
+-- end of DayToDayService part 2, e3
+
+-- DayToDayService part 2, e4 (tables below this line)
+-- end of DayToDayService part 2, e4
+
+-- DayToDayService part 2, e5 (tables below this line)
+-- end of DayToDayService part 2, e5
+
+-- DayToDayService part 2, e6 (tables below this line)
+-- end of DayToDayService part 2, e6
+
+-- DayToDayService part 2, e7 (tables below this line)
+-- end of DayToDayService part 2, e7
+
+-- DayToDayService part 2, e8 (tables below this line)
+-- end of DayToDayService part 2, e8

@@ -3,7 +3,7 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.Data.SqlClient;
 using FenraTo.Web;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrintingLinks;

@@ -3,18 +3,18 @@ using System.Collections.Generic;
 using BLL;
 using Model;
 using System.ServiceModel;
-using LDAddon.DAL;
+using BLL;
 using System.ServiceModel.Activation;
 using System.Data.SqlClient;
-using LD.Report;
-using LDAddon;
-using initconnect;
+using FenraTo.Web;
+using FenraTo.Web;
+using Oracle.ManagedDataAccess.Client;
 
 using DevExpress.XtraReports.UI;
 using System.Web;
 using System.Data.Common;
-using LDAddonModules.Web;
-using static LDAddonModules.Web.Application;
+using FenraTo.Web;
+using static FenraTo.Web.Global;
 
 namespace FenraTo.Web.Service
 {

@@ -10,7 +10,7 @@ using System.Xml.XPath;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Web;
 using DevExpress.Compression;
-using AppUser = SolvoRa.Web.AppUser;
+using AppUser = FenraTo.Web.AppUser;
 
 
 namespace FenraTo.Web.Service

@@ -23,3 +23,19 @@ namespace DevExpress.XtraPrinting
     {
     }
 }
+
+namespace DevExpress.XtraPrintingLinks
+{
+    /// <summary>Holds the namespace that the services' using lines name; they call nothing in it.</summary>
+    public static class PrintingLinksNamespace
+    {
+    }
+}
+
+namespace DevExpress.Compression
+{
+    /// <summary>Holds the namespace that the services' using lines name; they call nothing in it.</summary>
+    public static class CompressionNamespace
+    {
+    }
+}
