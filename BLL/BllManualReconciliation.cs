@@ -39,10 +39,10 @@ namespace BLL
                 "from generate_series(make_date(:sy, 1, 1), make_date(:ey, 12, 1), interval '1 month') m", Param(":sy", tnStartYear), Param(":ey", tnEndYear)));
         }
 
-        // TODO getClientSec (MasterService.getClientSecurity in DayToDayService.3.svc.cs)
         public clsZipFile getClientSec(string tcBankCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname, bankaccount from clientmaster where firmnumber = :firm and bankcode = :bank order by clientcode",
+                Param(":firm", User?.FirmNumber), Param(":bank", tcBankCode ?? "")));
         }
     }
 }

@@ -15,10 +15,11 @@ namespace BLL
             return new bllService1(User).AuditBranchMaster(tdStartdate, tdEnddate, tcOperator, null, tnSelectioncriteria, null, null, null, null, ref error);
         }
 
-        // TODO getAuditReceiptRequest (MasterService.AuditReceiptRequest in DayToDayService.4.svc.cs)
         public clsZipFile getAuditReceiptRequest(DateTime tdStartdate, DateTime tdEnddate, string tcOperator, int tnEntireOperator)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select requestid, clientcode, amount, status, action, operator, changedon from receiptrequestaudit
+ where firmnumber = :firm and changedon::date between :sd and :ed and (:all = 1 or operator = :op) order by changedon, auditid",
+                Param(":firm", User.FirmNumber), Param(":sd", tdStartdate.Date), Param(":ed", tdEnddate.Date), Param(":all", tnEntireOperator), Param(":op", tcOperator ?? "")));
         }
     }
 }

@@ -57,10 +57,9 @@ namespace BLL
             return rows + " demat row(s) modified";
         }
 
-        // TODO getproductdetails (MasterService.getproductdetails in DayToDayService.6.svc.cs)
         public clsZipFile getproductdetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select productcode, productname from productmaster order by productcode"));
         }
     }
 }

@@ -157,10 +157,15 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":code", tcCashbankcode ?? "")));
         }
 
-        // TODO Exchangerecpayconversion (MasterService.Exchangerecpayconversion in DayToDayService.6.svc.cs)
+        /// <summary>The exchange's file, lines settlement|date|R (receipt) or P (payment)|amount, as the bank's lines.</summary>
         public clsZipFile Exchangerecpayconversion(string tcRecpayfile, string tcExchangeOperation, string tcBankcode, string tcBankname)
         {
-            throw new NotImplementedException();
+            var rows = new DataTable("Table");
+            foreach (string column in "bankcode,bankname,settlementno,valuedate,type,amount,narration".Split(','))
+                rows.Columns.Add(column);
+            foreach (string[] l in ReadUpload(tcRecpayfile))
+                rows.Rows.Add(tcBankcode, tcBankname, l[0].Trim(), l[1].Trim(), l[2].Trim().ToUpper().StartsWith("R") ? "Receipt" : "Payment", l[3].Trim(), tcExchangeOperation + " settlement " + l[0].Trim());
+            return WriteReportFile(rows, "RecPay_" + tcBankcode + ".csv", "RecPay.csv", null);
         }
     }
 }

@@ -85,10 +85,14 @@ namespace BLL
             return Delete("P", tcXmlFilename, tcClientCode, tcScripCode);
         }
 
-        // TODO SavePooltoPooltransfer (MasterService.SavePooltoPooltransfer in DayToDayService.5.svc.cs)
+        /// <summary>Moves the client's scrip between pools, lines from exchange|book type|settlement|to exchange|book type|settlement|quantity: an out row and an in row each.</summary>
         public string SavePooltoPooltransfer(string tcXmlFilename, DateTime tdExecutiondate, DateTime tdTransactionDate, string tcClientCode, string tcScripCode, string tcOptionType)
         {
-            throw new NotImplementedException();
+            int moved = ReadUpload(tcXmlFilename).Sum(l => ExecuteNonQuery(@"insert into dematinout (firmnumber, kind, exchangecode, booktypecode, settlementno, transdate, clientcode, scripcode, trantype, quantity)
+ values (:firm, :kind, :fx, :fb, :fs, :d, :cl, :sc, 'O', :q), (:firm, :kind, :tx, :tb, :ts, :d, :cl, :sc, 'I', :q)", Param(":firm", User?.FirmNumber), Param(":kind", Kind(tcOptionType)),
+                Param(":fx", l[0].Trim()), Param(":fb", l[1].Trim()), Param(":fs", int.Parse(l[2])), Param(":tx", l[3].Trim()), Param(":tb", l[4].Trim()), Param(":ts", int.Parse(l[5])),
+                Param(":d", tdTransactionDate.Date), Param(":cl", tcClientCode ?? ""), Param(":sc", tcScripCode ?? ""), Param(":q", decimal.Parse(l[6], System.Globalization.CultureInfo.InvariantCulture)))) / 2;
+            return moved + " pool transfer(s) saved";
         }
     }
 }

@@ -4,22 +4,25 @@ using Model;
 
 namespace BLL
 {
+    /// <summary>Inter-branch transfers awaiting approval (status P), approved (A) or rejected (R).</summary>
     public class bllIBTLookup : bllBase
     {
         public bllIBTLookup(modUser user) : base(user)
         {
         }
 
-        // TODO GetIBTLookup (MasterService.GetIBTLookup in DayToDayService.3.svc.cs)
         public clsZipFile GetIBTLookup()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select ibtid, frombranch, tobranch, clientcode, amount, entrydate from ibtentry where firmnumber = :firm and status = 'P' order by ibtid",
+                Param(":firm", User.FirmNumber)));
         }
 
-        // TODO UpdateIBT (MasterService.UpdateIBT in DayToDayService.3.svc.cs)
         public string UpdateIBT(ScIBTLookup vIBT)
         {
-            throw new NotImplementedException();
+            string status = (vIBT.Status ?? "").Trim().ToUpper() == "R" ? "R" : "A";
+            int rows = ExecuteNonQuery("update ibtentry set status = :st, approvedby = :usr where firmnumber = :firm and ibtid = :id and status = 'P'",
+                Param(":st", status), Param(":usr", User.UserName), Param(":firm", User.FirmNumber), Param(":id", vIBT.IbtId));
+            return "IBT entry " + vIBT.IbtId + (rows == 0 ? " is not pending" : status == "R" ? " rejected" : " approved");
         }
     }
 }

@@ -315,28 +315,33 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        // TODO UpdateBulkbrokerage (MasterService.UpdateBulkbrokerage in DayToDayService.6.svc.cs)
+        /// <summary>Stores the brokerage of the file's trades, lines tradeid|brokerage, with the client and product changes asked.</summary>
         public string UpdateBulkbrokerage(string tcXmlfilename, DateTime tdTransactiondate, bool tlProductchange, int tnProductcode, bool tlCashSegment, bool tlClientcodechange, string tcClientcode, bool tlTerminal, string tcStarttime, string tcEndtime, int tnClearingmethod)
         {
-            throw new NotImplementedException();
+            return ReadUpload(tcXmlfilename).Sum(l => ExecuteNonQuery(@"update trades set brokerage = :brok, clientcode = case when :cc then :client else clientcode end,
+ productcode = case when :pc then :prod else productcode end where firmnumber = :firm and tradeid = :id", Firm, Param(":id", int.Parse(l[0])),
+                Param(":brok", decimal.Parse(l[1], System.Globalization.CultureInfo.InvariantCulture)), Param(":cc", tlClientcodechange), Param(":client", tcClientcode ?? ""),
+                Param(":pc", tlProductchange), Param(":prod", tnProductcode.ToString()))) + " trades updated";
         }
 
-        // TODO UpdateOmgeoblock (MasterService.UpdateOmgeoBl in DayToDayService.3.svc.cs)
         public string UpdateOmgeoblock(List<Institutionalsumm> mList, DateTime tdTransactionDate, int tnMenuUniqueID)
         {
-            throw new NotImplementedException();
+            return ExecuteNonQuery("update trades set omgeoblockdate = :d where firmnumber = :firm and instmark = 1 and tradeid = any(:ids)", Firm, Param(":d", tdTransactionDate.Date),
+                Param(":ids", mList.Select(t => t.TradeId).ToArray())) + " trades blocked";
         }
 
-        // TODO getBulkbrokeragedet (MasterService.getBulkbrokeragedet in DayToDayService.6.svc.cs)
+        /// <summary>The file's trades (a trade id a line) with their brokerage at tnBrokerage, a percentage of the value when tcBroktype is P, else an amount a share; the client and product changed when asked.</summary>
         public clsZipFile getBulkbrokeragedet(string tcXmlfilename, double tnBrokerage, string tcBroktype, string tcOptionname, string tcBrokcode, DateTime tdTransactiondate, bool tlProductchange, int tnProductcode, bool tlCashSegment, bool tlClientcodechange, string tcClientcode, int tnIgnoreSpecialInd, bool tlTerminal, string tcStarttime, string tcEndtime, int tnClearingexchange)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select t.tradeid, case when :cc then :client else t.clientcode end as clientcode, case when :pc then :prod else t.productcode end as productcode,
+ t.scripcode, t.quantity, t.rate, t.brokerage as oldbrokerage, round(abs(t.quantity) * case when upper(:type) like 'P%' then t.rate / 100 else 1 end * :brok, 4) as brokerage
+  from trades t where" + TradeFilter + " order by t.tradeid", Filter("", "", 0, "", "", "", FileIds(tcXmlfilename), Param(":brok", (decimal)tnBrokerage), Param(":type", tcBroktype ?? ""),
+                    Param(":cc", tlClientcodechange), Param(":client", tcClientcode ?? ""), Param(":pc", tlProductchange), Param(":prod", tnProductcode.ToString()))));
         }
 
-        // TODO getProduct (MasterService.getProduct in DayToDayService.6.svc.cs)
         public clsZipFile getProduct()
         {
-            throw new NotImplementedException();
+            return new bllAutoDematModification(User).getproductdetails();
         }
     }
 }

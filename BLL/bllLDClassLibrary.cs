@@ -80,10 +80,9 @@ namespace BLL
             return ToZipFile(GetDataTable("select firmnumber, firmname, financialyear from multicompany order by firmnumber"));
         }
 
-        // TODO getDepository (MasterService.getDepository in DayToDayService.5.svc.cs)
         public string getDepository(string Dpcode)
         {
-            throw new NotImplementedException();
+            return Convert.ToString(ExecuteScalar("select depository from dpmaster where firmnumber = :firm and kind = 'D' and dpcode = :dp", Param(":firm", User.FirmNumber), Param(":dp", Dpcode ?? "")));
         }
     }
 }

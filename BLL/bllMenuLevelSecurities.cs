@@ -19,11 +19,12 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":usr", User.UserName)));
         }
 
-        // TODO CheckSoftwareInstalled (MasterService.CheckSoftwareInstalled in DayToDayService.6.svc.cs)
         public List<SoftwareInstallRecord> CheckSoftwareInstalled(out string IsSoftwareUsed)
         {
-            IsSoftwareUsed = default(string);
-            throw new NotImplementedException();
+            List<SoftwareInstallRecord> rows = GetList<SoftwareInstallRecord>("select username, computername, ipaddress, installdate, otpverified from softwareinstall where username = :usr order by installdate",
+                Param(":usr", User.UserName));
+            IsSoftwareUsed = rows.Count > 0 ? "Y" : "N";
+            return rows;
         }
     }
 }

@@ -10,10 +10,9 @@ namespace BLL
         {
         }
 
-        // TODO GetFirmNumber (MasterService.GetFirmNUmber in DayToDayService.4.svc.cs)
         public clsZipFile GetFirmNumber()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select firmnumber, firmname from multicompany order by firmnumber"));
         }
     }
 }

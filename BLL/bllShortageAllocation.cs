@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,36 +12,75 @@ namespace BLL
         {
         }
 
-        // TODO ExportIntMktShort (MasterService.ExportIntMktShort in DayToDayService.5.svc.cs)
+        /// <summary>pos: each client's net position per scrip in the settlements of :setl (exchange|book type|settlement keys), trades with demat
+        /// deliveries in and payouts out; negative is short, positive due to receive.</summary>
+        internal const string Positions = @"with pos as (select t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, sum(t.q) as netqty from (
+ select exchangecode, booktypecode, settlementno, clientcode, scripcode, quantity as q from trades where firmnumber = :firm
+ union all select exchangecode, booktypecode, settlementno, clientcode, scripcode, case trantype when 'I' then quantity else -quantity end from dematinout where firmnumber = :firm and kind = 'D') t
+ where " + bllTransactionDeletion.SettlementIn + " group by 1, 2, 3, 4, 5 having sum(t.q) <> 0)";
+
+        /// <summary>An uploaded file's lines as rows of the columns named (comma-separated), as text; only lines whose first value is in filter (comma-separated) when it has any.</summary>
+        internal static DataTable FileRows(string fileName, string columns, string filter = "")
+        {
+            string[] keep = (filter ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            var table = new DataTable("Table");
+            foreach (string column in columns.Split(','))
+                table.Columns.Add(column);
+            foreach (string[] line in ReadUpload(fileName))
+                if (keep.Length == 0 || keep.Contains(line[0].Trim()))
+                    table.Rows.Add(line.Take(table.Columns.Count).Select(v => (object)v.Trim()).ToArray());
+            return table;
+        }
+
+        static string Key(string filter, string exchange, string bookType, int settlement)
+        {
+            return bllTransactionDeletion.Keys(filter, exchange + "|" + bookType + "|" + settlement);
+        }
+
         public clsZipFile ExportIntMktShort(string FileName)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(FileRows(FileName, "clientcode,scripcode,shortqty,exchangecode,booktypecode,settlementno,quantity"), "", "IntMktShort.csv", null);
         }
 
-        // TODO GetInternalCode (MasterService.GetInternalCode in DayToDayService.3.svc.cs)
         public clsZipFile GetInternalCode(string InternalCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname from clientmaster where firmnumber = :firm and clientcode ilike :code || '%' order by clientcode",
+                Param(":firm", User.FirmNumber), Param(":code", InternalCode ?? "")));
         }
 
-        // TODO GetShortageXMLFile (MasterService.GetShortageXMLFile in DayToDayService.3.svc.cs)
+        /// <summary>The allocation file: the rows of FileName (scrip|short client|receiving client|quantity|rate) of the scrips in FilterCriteria, with the payout date and internal code.</summary>
         public clsZipFile GetShortageXMLFile(string FileName, string FilePath, string FilterCriteria, string tcInternalcode, DateTime tdPayoutdate)
         {
-            throw new NotImplementedException();
+            DataTable rows = FileRows(FileName, "scripcode,shortclient,receiveclient,quantity,rate,payoutdate,internalcode", FilterCriteria);
+            foreach (DataRow row in rows.Rows)
+            {
+                row["payoutdate"] = tdPayoutdate.ToString("dd/MM/yyyy");
+                row["internalcode"] = tcInternalcode;
+            }
+            return WriteReportFile(rows, FilePath, "ShortageAllocation.csv", null);
         }
 
-        // TODO InternalMarketShortage (MasterService.ShortageAllocation in DayToDayService.3.svc.cs)
+        /// <summary>The settlement's short deliveries per scrip set against the clients due to receive, in client order, at the scrip's last rate up to the market date.</summary>
         public clsZipFile InternalMarketShortage(string SettlementFilter, string Exchange, string BookType, int Settlement, int AllowReduction, string InternalCode, string tcProductfilter, DateTime tdMarketdate, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("ShortageAllocation");
+            return ToZipFile(GetDataTable(Positions + @", p as (select clientcode, scripcode, abs(netqty) as qty, netqty < 0 as short,
+ sum(abs(netqty)) over (partition by scripcode, netqty < 0 order by clientcode) as upto from pos where clientcode <> :internal)
+select s.scripcode, s.clientcode as shortclient, r.clientcode as receiveclient, least(s.upto, r.upto) - greatest(s.upto - s.qty, r.upto - r.qty) as quantity, px.rate
+  from p s join p r on r.scripcode = s.scripcode and not r.short and least(s.upto, r.upto) > greatest(s.upto - s.qty, r.upto - r.qty)
+  left join lateral (select rate from trades where firmnumber = :firm and scripcode = s.scripcode and tradedate <= :md order by tradedate desc, tradeid desc limit 1) px on true
+ where s.short order by 1, 2, 3", Param(":firm", User.FirmNumber), Param(":setl", Key("", Exchange, BookType, Settlement)), Param(":internal", InternalCode ?? ""),
+                Param(":md", tdMarketdate.Date)));
         }
 
-        // TODO getInterMktShort (MasterService.getInterMktShort in DayToDayService.5.svc.cs)
+        /// <summary>The settlement's short clients per scrip with what they are due to receive of it in the other exchanges' settlements filtered.</summary>
         public clsZipFile getInterMktShort(string SettlementFilter, string Exchange, string BookType, int Settlement, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("ShortageAllocation");
+            return ToZipFile(GetDataTable(Positions + @" select s.clientcode, s.scripcode, -s.netqty as shortqty, r.exchangecode, r.booktypecode, r.settlementno, least(-s.netqty, r.netqty) as quantity
+  from pos s join pos r on r.clientcode = s.clientcode and r.scripcode = s.scripcode and r.netqty > 0 and r.exchangecode <> s.exchangecode
+ where s.netqty < 0 and s.exchangecode = :exch and s.booktypecode = :book and s.settlementno = :settl order by 1, 2, 4",
+                Param(":firm", User.FirmNumber), Param(":setl", Key(SettlementFilter, Exchange, BookType, Settlement)), Param(":exch", Exchange ?? ""), Param(":book", BookType ?? ""), Param(":settl", Settlement)));
         }
     }
 }

@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class ScIBTLookup
     {
+        [DataMember] public int IbtId { get; set; }
+        /// <summary>A to approve, R to reject.</summary>
+        [DataMember] public string Status { get; set; }
     }
 }

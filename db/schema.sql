@@ -1827,6 +1827,41 @@ CREATE TABLE custodianmarkup (
 -- end of DayToDayService part 1, d5
 
 -- DayToDayService part 2, e1 (tables below this line)
+-- inter-branch transfers; status P awaiting approval, A approved, R rejected
+CREATE TABLE ibtentry (
+    ibtid      serial PRIMARY KEY,
+    firmnumber varchar(10) NOT NULL,
+    frombranch varchar(20),
+    tobranch   varchar(20),
+    clientcode varchar(20),
+    amount     numeric(18,4) NOT NULL DEFAULT 0,
+    entrydate  date NOT NULL DEFAULT current_date,
+    status     varchar(1) NOT NULL DEFAULT 'P',
+    approvedby varchar(50)
+);
+-- a custodial client's DVP trades of one settlement and scrip broken up
+CREATE TABLE custodialdvpbreakup (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    booktypecode varchar(10) NOT NULL,
+    settlementno integer NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    scripcode    varchar(20) NOT NULL,
+    PRIMARY KEY (firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode)
+);
+-- changes to receipt requests, as their saves record them
+CREATE TABLE receiptrequestaudit (
+    auditid    serial PRIMARY KEY,
+    firmnumber varchar(10) NOT NULL,
+    requestid  integer,
+    clientcode varchar(20),
+    amount     numeric(18,4),
+    status     varchar(10),
+    action     varchar(10),
+    operator   varchar(50),
+    changedon  timestamp NOT NULL DEFAULT now()
+);
+ALTER TABLE trades ADD COLUMN IF NOT EXISTS omgeoblockdate date;
 -- end of DayToDayService part 2, e1
 
 -- DayToDayService part 2, e2 (tables below this line)
