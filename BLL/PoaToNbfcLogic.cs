@@ -1,50 +1,59 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Model;
 
 namespace BLL
 {
+    /// <summary>POA stock moved to the NBFC's beneficiary account, on market (poatransfer kind N) or off market (kind O).</summary>
     public class PoaToNbfcLogic : bllBase
     {
         public PoaToNbfcLogic(modUser user) : base(user)
         {
         }
 
-        // TODO getDPDetAndFirmNum (MasterService.getDPDetAndFirmNum in DayToDayService.4.svc.cs)
+        /// <summary>The depository participants of each firm.</summary>
         public clsZipFile getDPDetAndFirmNum(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("POA To NBFC");
+            return ToZipFile(GetDataTable("SELECT m.firmnumber, m.firmname, d.dpcode, d.dpname, d.depository, d.dpid FROM multicompany m LEFT JOIN dpmaster d ON d.firmnumber = m.firmnumber AND d.kind = 'D' ORDER BY 1, 3"));
         }
 
-        // TODO getExchangeOfDate (MasterService.getExchangeOfDate in DayToDayService.4.svc.cs)
+        /// <summary>The settlements running on the date.</summary>
         public clsZipFile getExchangeOfDate(DateTime tdTransactiondate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(new bllPOAPayin(User).Settlements(":d BETWEEN startdate AND enddate", tdTransactiondate));
         }
 
-        // TODO poaofftobeninstruction (MasterService.poaofftobeninstruction in DayToDayService.4.svc.cs)
+        /// <summary>The securities firm's POA clients' free holdings in tcDpid's accounts (all when empty), each to move whole.</summary>
         public clsZipFile poaofftobeninstruction(DateTime tdPoadate, string tcDpid, string tcDepository, string tcBackend, DateTime tdExecutiondate, string tcBendpid, string tcBendpcode, string tcSecuritiesfirmno)
         {
-            throw new NotImplementedException();
+            return ToZipFile(new bllPOAPayin(User).PoaHoldings(tcSecuritiesfirmno, "", tdPoadate, "(:dp = '' OR a.dpid = :dp)", Param(":dp", tcDpid ?? "")));
         }
 
-        // TODO poaofftonbfcUpdation (MasterService.poaofftonbfcUpdation in DayToDayService.4.svc.cs)
         public string poaofftonbfcUpdation(string tcFilePOAOffToNBFC, string tcExchCode, string tcBookType, int tnVallan, string tcTransferType, DateTime tdTranDate, string tcBendpid, string tcBendpcode, double tnToBeHold, string tcSecuritiesFirm)
         {
-            throw new NotImplementedException();
+            return Record("O", tcFilePOAOffToNBFC, tcExchCode, tcBookType, tnVallan, tdTranDate, tcBendpid, tcBendpcode, tcTransferType);
         }
 
-        // TODO poatonbfcUpdation (MasterService.poatonbfcUpdation in DayToDayService.4.svc.cs)
         public string poatonbfcUpdation(string tcFilePOAtoNBFC, string tcIsNegligible, DateTime tdPoadate, string tcExchCode, string tcBookType, int tnVallan, DateTime tdTranDate, string tcBendpid, string tcBendpcode, double tnToBeHold, string tcSecuritiesFirm, string tcTransferType, string tcReasonForTransfer)
         {
-            throw new NotImplementedException();
+            return Record("N", tcFilePOAtoNBFC, tcExchCode, tcBookType, tnVallan, tdTranDate, tcBendpid, tcBendpcode, tcReasonForTransfer);
         }
 
-        // TODO poatonbfcinstruction (MasterService.poatonbfcinstruction in DayToDayService.4.svc.cs)
+        /// <summary>Records the file's lines as moved to the NBFC's beneficiary in the settlement given.</summary>
+        string Record(string kind, string file, string exchange, string bookType, int settlement, DateTime date, string bendpid, string bendpcode, string reason)
+        {
+            int rows = new bllPOAPayin(User).Record(kind, ReadUpload(file).Select(f => new[] { exchange ?? "", bookType ?? "", settlement.ToString() }.Concat(f.Skip(3)).ToArray()), date, date, bendpid, bendpcode, reason, "", "");
+            return rows + " holding(s) moved to the NBFC";
+        }
+
+        /// <summary>The securities firm's POA clients' free holdings (only NBFC-approved scrips when tnBenapprovedscrips is 1; market cap at least tnMarketcap), each to move whole.</summary>
         public clsZipFile poatonbfcinstruction(DateTime tdPoadate, string tcTransfercritieria, DateTime tdExecutiondate, string tcExchangecode, string tcBooktypecode, int tnSettlement, int tnBenapprovedscrips, string tcBendpid, string tcBendpcode, string tcSecuritiesFirmnumber, double tnMarketcap)
         {
-            throw new NotImplementedException();
+            return ToZipFile(new bllPOAPayin(User).PoaHoldings(tcSecuritiesFirmnumber, "", tdPoadate, "(:appr <> 1 OR s.nbfcapproved) AND COALESCE(s.marketcap, 0) >= :cap",
+                Param(":appr", tnBenapprovedscrips), Param(":cap", tnMarketcap)));
         }
     }
 }
