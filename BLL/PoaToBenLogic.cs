@@ -18,25 +18,22 @@ namespace BLL
         internal const string NextWorkingDay = "SELECT to_char(MIN(d), 'DD/MM/YYYY') FROM generate_series(current_date + 1, current_date + 10, interval '1 day') d " +
             "WHERE EXTRACT(isodow FROM d) < 6 AND d::date NOT IN (SELECT holidaydate FROM holidaymaster)";
 
-        /// <summary>POA clients' free holdings with ledgerbalance (RiskFactorRows up to asOf) and transferqty: for a client whose debit (plus margin
-        /// with includeMargin) is above ignoreAmount, the scrips in turn, each as many shares as the rest of it needs at the rate after the haircut.</summary>
+        /// <summary>POA holdings with the ledgerbalance; transferqty: while the debit (plus margin) is above ignoreAmount, the shares it needs at the rate after the haircut.</summary>
         DataTable Proposals(string firms, DateTime asOf, double haircut, double ignoreAmount, bool includeMargin)
         {
             firms = string.IsNullOrWhiteSpace(firms) ? User.FirmNumber : firms.Replace(" ", "");
             var balances = RiskFactorRows(firms, "", asOf, haircut).Rows.Cast<DataRow>().ToDictionary(r => r["firmnumber"] + "|" + r["clientcode"], r => (decimal)r["ledgerbalance"]);
             DataTable rows = new bllPOAPayin(User).PoaHoldings(firms, "", asOf, "true");
             rows.Columns.Add("ledgerbalance", typeof(decimal));
-            decimal need = 0, factor = 1 - (decimal)haircut / 100;
+            decimal need = 0, balance;
             string client = null;
             foreach (DataRow row in rows.Rows)
             {
-                decimal balance;
                 balances.TryGetValue(row["firmnumber"] + "|" + row["clientcode"], out balance);
                 row["ledgerbalance"] = balance;
-                if (client != row["firmnumber"] + "|" + row["clientcode"])
+                if (client != (client = row["firmnumber"] + "|" + row["clientcode"]))
                     need = balance + (includeMargin ? (decimal)row["margin"] : 0);
-                client = row["firmnumber"] + "|" + row["clientcode"];
-                decimal price = (decimal)row["rate"] * factor, qty = need <= (decimal)ignoreAmount || price <= 0 ? 0 : Math.Min((decimal)row["holding"], Math.Ceiling(need / price));
+                decimal price = (decimal)row["rate"] * (1 - (decimal)haircut / 100), qty = need <= (decimal)ignoreAmount || price <= 0 ? 0 : Math.Min((decimal)row["holding"], Math.Ceiling(need / price));
                 row["transferqty"] = qty;
                 need -= qty * price;
             }
@@ -48,11 +45,9 @@ namespace BLL
             return ToZipFile(Proposals(tcFirmfilter, tdFinupto, tnHaircut, tnIgnoreamount, tnIncludemargin == 1));
         }
 
-        /// <summary>The instruction file of tcPoaXmlfile's lines to the firm's beneficiary account tcDpid/tcDpcode.</summary>
         public clsZipFile Poatobenexport(string tcCertificateSubject, string tcDpid, string tcDepository, string tcPoadepository, string tcPoaXmlfile, DateTime tdExecutiondate, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, string tcExchangeOperation, int tnSpicePoa, long tnChequeno, string tcPoadpid, int tnDirectexport, int tnNsdledpm, string tcDpcode, int tnSettlementPocket, string tcLastExportedFile, string tcReasoncode, string tcReasondesc, int tnPhysicaltransfer, int tnPrefixformat, string tcPrefix, string tcPoadpcode, out string WarningMsg)
         {
-            clsZipFile grid;
-            return new bllPOAPayin(User).Export(tcPoaXmlfile, (tcPrefix ?? "") + "PoaToBen", tcDpid, tcDpcode, tdExecutiondate, tnDirectexport == 1, out WarningMsg, out grid);
+            return new bllPOAPayin(User).Export(tcPoaXmlfile, tcPrefix + "PoaToBen", tcDpid, tcDpcode, tdExecutiondate, tnDirectexport == 1, out WarningMsg, out _);
         }
 
         public clsZipFile getDospoatobeninstruction(string tcdwFilename, DateTime tdPoadate, string tcDpid, string tcDepository, DateTime tdExecutiondate, string tcBendpcode, int tnFileType, int tncopies, string tcfilename, int tnExtraLine, out string p_OutputType)
@@ -60,12 +55,12 @@ namespace BLL
             return new bllPOAPayin(User).Slip("B", tdPoadate, tcDpid, tcfilename, tnFileType, "PoaToBenSlip", out p_OutputType);
         }
 
-        /// <summary>One message a client of the file, naming the shares moved; the rows are for the caller to send.</summary>
+        /// <summary>A message for each client of the file, for the caller to send.</summary>
         public clsZipFile poatobenSms(string tcPoabenXmlfile)
         {
             var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber) };
             return ToZipFile(GetDataTable("SELECT c.clientcode, c.mobileno, 'Dear ' || c.clientname || ', ' || string_agg(f.quantity || ' ' || f.scripcode, ', ' ORDER BY f.scripcode) || " +
-                "' moved from your demat account to our beneficiary account under your POA.' AS message FROM " + bllPOAPayin.FileSql(tcPoabenXmlfile, binds) +
+                "' moved to our beneficiary account under your POA' AS message FROM " + bllPOAPayin.FileSql(tcPoabenXmlfile, binds) +
                 " JOIN clientmaster c ON c.firmnumber = :firm AND c.clientcode = f.clientcode GROUP BY 1, 2, c.clientname ORDER BY 1", binds.ToArray()));
         }
 
@@ -73,10 +68,10 @@ namespace BLL
         public clsZipFile poatobendetails(out string NextTrdDate)
         {
             NextTrdDate = Convert.ToString(ExecuteScalar(NextWorkingDay));
-            return ToZipFile(GetDataTable("SELECT dpcode, dpname, depository, dpid FROM dpmaster WHERE firmnumber = :firm AND kind = 'D' ORDER BY 1", Param(":firm", User.FirmNumber)));
+            return ToZipFile(GetDataTable("SELECT * FROM dpmaster WHERE firmnumber = :firm AND kind = 'D' ORDER BY 1", Param(":firm", User.FirmNumber)));
         }
 
-        /// <summary>The proposals as of tdPoadate (margin included, no haircut) that move stock, written to XmlFileName for the save, export and SMS.</summary>
+        /// <summary>The proposals as of tdPoadate (with margin, no haircut) that move stock, also written to XmlFileName.</summary>
         public clsZipFile poatobeninstruction(int tnDatasessionid, DateTime tdPoadate, string tcDpid, int tnProductpickup, string tcDepository, string tcTransfercritieria, string tcBackend, DateTime tdExecutiondate, int tnBenapprovedscrips, int tnIlliquidscrips, string tcBendpid, string tcBendpcode, DateTime tdMarketdate, DateTime tdIlldate, string tcExchangecode, out string XmlFileName, string tcBooktypecode, int tnSebimtfapprovedscrips, int tnOnlySebimtfclients, int tnOnlyApprovedScrips, int tnAngleselection, string ImportfileName, string tcCashsettlementfilter, string tcPhysicalsettlementfilter, string tcDematsettlementfilter, int tnPeakshortage)
         {
             DataTable rows = Proposals(User.FirmNumber, tdPoadate, 0, 0, true);
@@ -87,17 +82,16 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>Per client of the file: its margin as of tdPoadate, the value of the stock moved, and the shortfall (margin above that value).</summary>
+        /// <summary>Per client of the file: margin, value of the stock moved, and the shortfall (margin above that value).</summary>
         public clsZipFile poatobenmarginshortfall(string tcPoaxmlfile, DateTime tdPoadate, int tnSpanshortfall, int tnpeakshortage)
         {
             var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber), Param(":d", tdPoadate.Date) };
-            return ToZipFile(GetDataTable("SELECT *, GREATEST(margin - stockvalue, 0) AS shortfall FROM (SELECT f.clientcode, COALESCE((SELECT marginamount FROM clientmargin g WHERE g.firmnumber = :firm " +
-                "AND g.clientcode = f.clientcode AND g.margindate <= :d ORDER BY margindate DESC LIMIT 1), 0) AS margin, SUM(CAST(f.quantity AS numeric) * COALESCE((SELECT rate FROM trades t " +
+            return ToZipFile(GetDataTable("SELECT *, GREATEST(margin - stockvalue, 0) AS shortfall FROM (SELECT f.clientcode, " + string.Format(bllPOAPayin.Margin, "f", ":d") + " AS margin, SUM(CAST(f.quantity AS numeric) * COALESCE((SELECT rate FROM trades t " +
                 "WHERE t.scripcode = f.scripcode AND t.tradedate <= :d ORDER BY tradedate DESC, tradeid DESC LIMIT 1), 0)) AS stockvalue FROM " + bllPOAPayin.FileSql(tcPoaxmlfile, binds) + " GROUP BY 1) x ORDER BY 1",
                 binds.ToArray()));
         }
 
-        /// <summary>PoatoBenSave: records the file's moves to the beneficiary account, and the margin pledge requests of tcMarginreqfile when given.</summary>
+        /// <summary>PoatoBenSave: records the file's moves, and tcMarginreqfile's pledge requests.</summary>
         public void setPoastkupdate(string tcPoaxmlfile, DateTime tdPoadate, string tcPledgeeDpcode, string tcPledgeeDpid, string tcMarginreqfile, string tcMachineIP, string tcEntryDoneAt, DateTime tdExecutiondate)
         {
             var payin = new bllPOAPayin(User);

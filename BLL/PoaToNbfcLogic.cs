@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using Model;
 
@@ -13,20 +11,18 @@ namespace BLL
         {
         }
 
-        /// <summary>The depository participants of each firm.</summary>
         public clsZipFile getDPDetAndFirmNum(out string[] RoleButton)
         {
             RoleButton = RoleButtons("POA To NBFC");
             return ToZipFile(GetDataTable("SELECT m.firmnumber, m.firmname, d.dpcode, d.dpname, d.depository, d.dpid FROM multicompany m LEFT JOIN dpmaster d ON d.firmnumber = m.firmnumber AND d.kind = 'D' ORDER BY 1, 3"));
         }
 
-        /// <summary>The settlements running on the date.</summary>
         public clsZipFile getExchangeOfDate(DateTime tdTransactiondate)
         {
             return ToZipFile(new bllPOAPayin(User).Settlements(":d BETWEEN startdate AND enddate", tdTransactiondate));
         }
 
-        /// <summary>The securities firm's POA clients' free holdings in tcDpid's accounts (all when empty), each to move whole.</summary>
+        /// <summary>The securities firm's POA holdings in tcDpid's accounts (all when empty).</summary>
         public clsZipFile poaofftobeninstruction(DateTime tdPoadate, string tcDpid, string tcDepository, string tcBackend, DateTime tdExecutiondate, string tcBendpid, string tcBendpcode, string tcSecuritiesfirmno)
         {
             return ToZipFile(new bllPOAPayin(User).PoaHoldings(tcSecuritiesfirmno, "", tdPoadate, "(:dp = '' OR a.dpid = :dp)", Param(":dp", tcDpid ?? "")));
@@ -42,14 +38,13 @@ namespace BLL
             return Record("N", tcFilePOAtoNBFC, tcExchCode, tcBookType, tnVallan, tdTranDate, tcBendpid, tcBendpcode, tcReasonForTransfer);
         }
 
-        /// <summary>Records the file's lines as moved to the NBFC's beneficiary in the settlement given.</summary>
         string Record(string kind, string file, string exchange, string bookType, int settlement, DateTime date, string bendpid, string bendpcode, string reason)
         {
             int rows = new bllPOAPayin(User).Record(kind, ReadUpload(file).Select(f => new[] { exchange ?? "", bookType ?? "", settlement.ToString() }.Concat(f.Skip(3)).ToArray()), date, date, bendpid, bendpcode, reason, "", "");
             return rows + " holding(s) moved to the NBFC";
         }
 
-        /// <summary>The securities firm's POA clients' free holdings (only NBFC-approved scrips when tnBenapprovedscrips is 1; market cap at least tnMarketcap), each to move whole.</summary>
+        /// <summary>The securities firm's POA holdings of NBFC-approved scrips (all with tnBenapprovedscrips 0) of market cap tnMarketcap and more.</summary>
         public clsZipFile poatonbfcinstruction(DateTime tdPoadate, string tcTransfercritieria, DateTime tdExecutiondate, string tcExchangecode, string tcBooktypecode, int tnSettlement, int tnBenapprovedscrips, string tcBendpid, string tcBendpcode, string tcSecuritiesFirmnumber, double tnMarketcap)
         {
             return ToZipFile(new bllPOAPayin(User).PoaHoldings(tcSecuritiesFirmnumber, "", tdPoadate, "(:appr <> 1 OR s.nbfcapproved) AND COALESCE(s.marketcap, 0) >= :cap",

@@ -1,35 +1,34 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using Model;
 using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
-    /// <summary>POA stock moved out of clients' own demat accounts (table poatransfer). Files are '|' lines
-    /// "exchange|booktype|settlement|client|scrip|quantity" (the first three may be empty).</summary>
+    /// <summary>POA stock moved out of clients' demat accounts (poatransfer). Files: "exchange|booktype|settlement|client|scrip|quantity" lines.</summary>
     public class bllPOAPayin : bllBase
     {
         public bllPOAPayin(modUser user) : base(user)
         {
         }
 
-        /// <summary>POA clients' free holdings (net long stock less what poatransfer moved or pledged) as of asOf, valued at the last rate,
-        /// with the latest margin; transferqty starts as the whole holding. where: a further condition on p, a, s.</summary>
+        internal const string Margin = "COALESCE((SELECT marginamount FROM clientmargin g WHERE g.firmnumber = :firm AND g.clientcode = {0}.clientcode AND g.margindate <= {1} ORDER BY margindate DESC LIMIT 1), 0)";
+
+        /// <summary>POA clients' free holdings (net long stock less what poatransfer moved or pledged) as of asOf at the last rate, with the margin;
+        /// transferqty the whole holding. where: a further condition on p, a, s.</summary>
         internal DataTable PoaHoldings(string firm, string clients, DateTime asOf, string where, params OracleParameter[] binds)
         {
-            return GetDataTable(HoldingsSql + @"SELECT p.firmnumber, p.clientcode, c.clientname, p.scripcode, s.isin, a.dpid, a.beneficiaryid, p.netqty - COALESCE(m.moved, 0) AS holding, px.lastrate AS rate,
- COALESCE((SELECT marginamount FROM clientmargin g WHERE g.firmnumber = p.firmnumber AND g.clientcode = p.clientcode AND g.margindate <= :asof ORDER BY margindate DESC LIMIT 1), 0) AS margin,
- p.netqty - COALESCE(m.moved, 0) AS transferqty FROM pos p JOIN px USING (scripcode)
- LEFT JOIN (SELECT firmnumber, clientcode, scripcode, SUM(quantity) AS moved FROM poatransfer WHERE kind <> 'M' GROUP BY 1, 2, 3) m USING (firmnumber, clientcode, scripcode)
- JOIN clientdpaccount a ON a.firmnumber = p.firmnumber AND a.clientcode = p.clientcode AND a.poa AND a.isdefault JOIN clientmaster c ON c.firmnumber = p.firmnumber AND c.clientcode = p.clientcode
- LEFT JOIN scripmaster s ON s.scripcode = p.scripcode WHERE p.netqty > COALESCE(m.moved, 0) AND " + where + " ORDER BY 2, 4",
-                new[] { Param(":asof", asOf.Date), Param(":firms", string.IsNullOrWhiteSpace(firm) ? User.FirmNumber : firm), Param(":exchanges", ""), Param(":clients", clients ?? "") }.Concat(binds).ToArray());
+            firm = string.IsNullOrWhiteSpace(firm) ? User.FirmNumber : firm;
+            return GetDataTable(HoldingsSql + @"SELECT p.firmnumber, p.clientcode, c.clientname, p.scripcode, s.isin, a.dpid, a.beneficiaryid, p.holding, px.lastrate AS rate, " + string.Format(Margin, "p", ":asof") + @" AS margin,
+ p.holding AS transferqty FROM (SELECT *, netqty - COALESCE((SELECT SUM(quantity) FROM poatransfer m WHERE kind <> 'M'
+ AND (m.firmnumber, m.clientcode, m.scripcode) = (pos.firmnumber, pos.clientcode, pos.scripcode)), 0) AS holding FROM pos) p JOIN px USING (scripcode) JOIN clientdpaccount a USING (firmnumber, clientcode) JOIN clientmaster c USING (firmnumber, clientcode)
+ LEFT JOIN scripmaster s USING (scripcode) WHERE a.poa AND a.isdefault AND p.holding > 0 AND " + where + " ORDER BY 2, 4",
+                new[] { Param(":asof", asOf.Date), Param(":firm", firm), Param(":firms", firm), Param(":exchanges", ""), Param(":clients", clients ?? "") }.Concat(binds).ToArray());
         }
 
-        /// <summary>The lines of a transfer file as rows f(exchangecode, booktypecode, settlementno, clientcode, scripcode, quantity), for a FROM clause.</summary>
+        /// <summary>A transfer file's lines as rows f, for a FROM clause.</summary>
         internal static string FileSql(string file, List<OracleParameter> binds)
         {
             List<string[]> lines = ReadUpload(file);
@@ -41,43 +40,41 @@ namespace BLL
         internal int Record(string kind, IEnumerable<string[]> lines, DateTime poaDate, DateTime executionDate, string dpid, string benid, string reason, string ip, string at)
         {
             return lines.Sum(f => ExecuteNonQuery("INSERT INTO poatransfer (firmnumber, kind, exchangecode, booktypecode, settlementno, clientcode, scripcode, quantity, poadate, executiondate, targetdpid, targetbenid, reason, " +
-                "machineip, entrydoneat, username) SELECT :firm, :kind, NULLIF(:e, ''), NULLIF(:b, ''), CAST(NULLIF(:s, '') AS integer), :c, :sc, CAST(:q AS numeric), :pd, :ed, :dp, :ben, :reason, :ip, :at, :usr " +
-                "WHERE CAST(:q AS numeric) > 0", Param(":firm", User.FirmNumber), Param(":kind", kind), Param(":e", f[0].Trim()), Param(":b", f[1].Trim()), Param(":s", f[2].Trim()), Param(":c", f[3].Trim()),
-                Param(":sc", f[4].Trim()), Param(":q", f[5].Trim()), Param(":pd", poaDate.Date), Param(":ed", executionDate.Date), Param(":dp", dpid ?? ""), Param(":ben", benid ?? ""), Param(":reason", reason ?? ""),
-                Param(":ip", ip ?? ""), Param(":at", at ?? ""), Param(":usr", User.UserName)));
+                "machineip, entrydoneat, username) SELECT :firm, :kind, NULLIF(:v0, ''), NULLIF(:v1, ''), CAST(NULLIF(:v2, '') AS integer), :v3, :v4, CAST(:v5 AS numeric), :pd, :ed, :dp, :ben, :reason, :ip, :at, :usr " +
+                "WHERE CAST(:v5 AS numeric) > 0", f.Take(6).Select((v, i) => Param(":v" + i, v.Trim())).Concat(new[] { Param(":firm", User.FirmNumber), Param(":kind", kind), Param(":pd", poaDate.Date),
+                Param(":ed", executionDate.Date), Param(":dp", dpid ?? ""), Param(":ben", benid ?? ""), Param(":reason", reason), Param(":ip", ip ?? ""), Param(":at", at ?? ""), Param(":usr", User.UserName) }).ToArray()));
         }
 
-        /// <summary>The depository instruction file of a transfer file: each line with the client's POA account, the ISIN and where it goes.
-        /// Lines without a POA account or ISIN are left out and named in warning; a direct send is not made (no depository address is set).</summary>
+        /// <summary>The depository instruction file of a transfer file: each line with the client's POA account, ISIN and target; lines lacking
+        /// one are left out and named in warning. No send: no depository address is set.</summary>
         internal clsZipFile Export(string file, string name, string targetDpid, string targetBen, DateTime executionDate, bool direct, out string warning, out clsZipFile grid)
         {
             var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber), Param(":tdp", targetDpid ?? ""), Param(":tben", targetBen ?? ""), Param(":ex", executionDate.Date) };
             DataTable rows = GetDataTable("SELECT f.*, a.dpid, a.beneficiaryid, s.isin, :tdp AS targetdpid, :tben AS targetbenid, :ex AS executiondate FROM " + FileSql(file, binds) +
                 " LEFT JOIN clientdpaccount a ON a.firmnumber = :firm AND a.clientcode = f.clientcode AND a.poa AND a.isdefault LEFT JOIN scripmaster s ON s.scripcode = f.scripcode", binds.ToArray());
             DataRow[] bad = rows.Select("dpid IS NULL OR isin IS NULL");
-            warning = string.Join("; ", bad.Select(r => r["clientcode"] + " " + r["scripcode"] + ": no POA account or ISIN")) + (direct ? (bad.Length > 0 ? "; " : "") + "file written, not sent: no depository address is set" : "");
+            warning = string.Join("; ", bad.Select(r => r["clientcode"] + " " + r["scripcode"] + ": no POA account or ISIN").Concat(direct ? new[] { "not sent: no depository address" } : new string[0]));
             foreach (DataRow row in bad)
                 rows.Rows.Remove(row);
             grid = ToZipFile(rows);
             return WriteReportFile(rows, name + "_" + executionDate.ToString("yyyyMMdd") + ".csv", "poa.csv", null);
         }
 
-        /// <summary>The recorded transfers of a kind on the POA date, with client name and ISIN, as a print file.</summary>
+        /// <summary>The recorded transfers of a kind on the POA date as a print file.</summary>
         internal clsZipFile Slip(string kind, DateTime poaDate, string dpid, string fileName, int fileType, string defaultName, out string outputType)
         {
-            return PrintFile(GetDataTable("SELECT t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, c.clientname, t.scripcode, s.isin, t.quantity, a.dpid, a.beneficiaryid, t.targetdpid, t.targetbenid, t.executiondate " +
-                "FROM poatransfer t JOIN clientmaster c USING (firmnumber, clientcode) LEFT JOIN clientdpaccount a ON a.firmnumber = t.firmnumber AND a.clientcode = t.clientcode AND a.poa AND a.isdefault " +
-                "LEFT JOIN scripmaster s ON s.scripcode = t.scripcode WHERE t.firmnumber = :firm AND t.kind = :kind AND t.poadate = :d AND (:dp = '' OR a.dpid = :dp) ORDER BY 4, 6",
+            return PrintFile(GetDataTable("SELECT t.*, c.clientname, s.isin, a.dpid, a.beneficiaryid FROM poatransfer t JOIN clientmaster c USING (firmnumber, clientcode) " +
+                "LEFT JOIN clientdpaccount a ON a.firmnumber = t.firmnumber AND a.clientcode = t.clientcode AND a.poa AND a.isdefault LEFT JOIN scripmaster s USING (scripcode) " +
+                "WHERE t.firmnumber = :firm AND t.kind = :kind AND t.poadate = :d AND (:dp = '' OR a.dpid = :dp) ORDER BY transferid",
                 Param(":firm", User.FirmNumber), Param(":kind", kind), Param(":d", poaDate.Date), Param(":dp", dpid ?? "")), fileName, fileType, defaultName, null, out outputType);
         }
 
         internal DataTable Settlements(string dateCondition, DateTime date)
         {
-            return GetDataTable("SELECT exchangecode, booktypecode, settlementno, startdate, enddate, payindate, payoutdate FROM settlementmaster WHERE firmnumber = :firm AND " + dateCondition + " ORDER BY 1, 2, 3",
+            return GetDataTable("SELECT * FROM settlementmaster WHERE firmnumber = :firm AND " + dateCondition + " ORDER BY 1, 2, 3",
                 Param(":firm", User.FirmNumber), Param(":d", date.Date));
         }
 
-        /// <summary>The settlements paying in on TranDate.</summary>
         public clsZipFile POAPayinDetails(DateTime TranDate, string tcOption)
         {
             return ToZipFile(Settlements("payindate = :d", TranDate));
@@ -88,30 +85,26 @@ namespace BLL
             return Slip("M", tdPoadate, tcDpid, tcfilename, tnFileType, "PoaPayinSlip", out p_OutputType);
         }
 
-        /// <summary>The firms whose name holds tcMainstring.</summary>
         public clsZipFile getcompaylist(int tnAngleselection, DateTime tdTransaction, string tcMainstring, string tcSubstring)
         {
             return ToZipFile(GetDataTable("SELECT firmnumber, firmname FROM multicompany WHERE firmname ILIKE '%' || :m || '%' ORDER BY 1", Param(":m", tcMainstring ?? "")));
         }
 
-        /// <summary>The instruction file of tcPoaFile's pay-in lines, to tcDpid's account tcTransferto; loGrid its rows.</summary>
         public clsZipFile poaExport(int tnDatasessionid, string tcCertificateSubject, string tcDpid, long tnChequeno, int tnLasclients, string tcBackend, int tnHoldingbalance, string tcPoaFile, DateTime tdExecutiondate, int tnSpicePoa, string tcFilepath, int tnMultidp, int tnDirectexport, int tnNsdledpm, int tnSettlementPocket, string tcTransferto, string tcDepository, int tnPrefixformat, int tnReasoncode, string tcReasondesc, int tnPhysicaltransfer, string tcPoadpid, string tcPoadpcode, string tcPrefix, int tnBatchnumber, int tnOfferforbuy, int tnDireExpLDDp, DateTime tdPoadate, string tcOption, out string WarningMsg, int tnEasiformat, int tnNonpoastocks, int tnTransnetformat, int tnEdisnsdlearlypayin, int tnDirectAPI, int tnMarketHoursPayin, out clsZipFile loGrid, string tcExchangeOperation, string tcDdpiPoaid, string tcDdpiPoacode, int tnUccCompulsory, int tnCommonformat, string tcBooktype)
         {
-            return Export(tcPoaFile, (tcPrefix ?? "") + "PoaPayin" + tnBatchnumber, tcDpid, tcTransferto, tdExecutiondate, tnDirectAPI + tnDirectexport + tnEdisnsdlearlypayin > 0, out WarningMsg, out loGrid);
+            return Export(tcPoaFile, tcPrefix + "PoaPayin" + tnBatchnumber, tcDpid, tcTransferto, tdExecutiondate, tnDirectAPI + tnDirectexport + tnEdisnsdlearlypayin > 0, out WarningMsg, out loGrid);
         }
 
-        /// <summary>Each POA client's delivery due (net sale) in the settlements, its holding before the sale, and transferqty, as much of it as
-        /// that holding and the earlier pay-ins of the settlement leave.</summary>
+        /// <summary>Each POA client's delivery due (net sale) in the settlements, its holding before the sale, and transferqty: as much as that and earlier pay-ins leave.</summary>
         public clsZipFile poatomarketinstruction(int tnDatasessionid, string tcCashsettlementfilter, string tcPhysicalsettlementfilter, string tcDematsettlementfilter, DateTime tdPoadate, string tcDpid, int tnProductpickup, string tcDepository, string tcTransfercritieria, string tcBackend, DateTime tdExecutiondate, int tnTimeselection, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorenbfcfirm, string tcNbfcFirmnumber, int tnOnlylasclient, int tnSpicepoa, int tnCheckholding, int multiDP, string tcResponseFile, int tnPoainNbfc, string tcSecuritiesFirmnumber, string OptionName, int tnOfferforbuy, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, string tcOperation, int tnIgnoreSpanclient, DateTime tdTransactiondate, string tcScripfilter, string tcPoadpid, string tcPoadpcode, int tnOnlyFinance, DateTime tdFinancedate, int tnUseallPoaid, string tcEarlyPayinsettlement, int tnNonpoastocks, int tnUsedeemedpayin, int tnUseonlyunpledge, int tnChecksegment, int tnMarketHoursPayin, int tnOtprejectedrecords, DateTime tdOtpdate, int tnIncludepledgestocks, int tnNoTradeupload, string tcFilename, int tnOnlydefaultproduct)
         {
             string settlements = string.Join(",", new[] { tcCashsettlementfilter, tcDematsettlementfilter }.Where(s => !string.IsNullOrWhiteSpace(s))).Replace(" ", "");
-            return ToZipFile(GetDataTable(HoldingsSql + @", due AS (SELECT t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, -SUM(t.quantity) AS dueqty FROM trades t
- WHERE t.firmnumber = :firm AND " + bllTransactionDeletion.SettlementIn + @" GROUP BY 1, 2, 3, 4, 5, 6 HAVING SUM(t.quantity) < 0),
- moved AS (SELECT firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode, SUM(quantity) AS moved FROM poatransfer WHERE kind = 'M' GROUP BY 1, 2, 3, 4, 5, 6)
-SELECT d.*, a.dpid, a.beneficiaryid, COALESCE(p.netqty, 0) + d.dueqty AS holding, GREATEST(LEAST(d.dueqty, COALESCE(p.netqty, 0) + d.dueqty) - COALESCE(m.moved, 0), 0) AS transferqty
- FROM due d LEFT JOIN moved m USING (firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode) JOIN clientdpaccount a ON a.firmnumber = d.firmnumber AND a.clientcode = d.clientcode AND a.poa AND a.isdefault
- LEFT JOIN pos p ON p.firmnumber = d.firmnumber AND p.clientcode = d.clientcode AND p.scripcode = d.scripcode ORDER BY 2, 3, 4, 5, 6",
-                Param(":asof", tdPoadate.Date), Param(":firm", User.FirmNumber), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":setl", settlements)));
+            return ToZipFile(GetDataTable(HoldingsSql + @", due AS (SELECT firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode, -SUM(quantity) AS dueqty FROM trades t
+ WHERE firmnumber = :firms AND " + bllTransactionDeletion.SettlementIn + @" GROUP BY 1, 2, 3, 4, 5, 6 HAVING SUM(quantity) < 0)
+SELECT d.*, a.dpid, a.beneficiaryid, COALESCE(p.netqty, 0) + dueqty AS holding, GREATEST(LEAST(dueqty, COALESCE(p.netqty, 0) + dueqty) - (SELECT COALESCE(SUM(quantity), 0) FROM poatransfer m WHERE kind = 'M'
+ AND (m.firmnumber, m.exchangecode, m.booktypecode, m.settlementno, m.clientcode, m.scripcode) = (d.firmnumber, d.exchangecode, d.booktypecode, d.settlementno, d.clientcode, d.scripcode)), 0) AS transferqty
+ FROM due d JOIN clientdpaccount a USING (firmnumber, clientcode) LEFT JOIN pos p USING (firmnumber, clientcode, scripcode) WHERE a.poa AND a.isdefault ORDER BY 2, 3, 4, 5, 6",
+                Param(":asof", tdPoadate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":setl", settlements)));
         }
 
         /// <summary>Records the file's pay-in lines as moved.</summary>

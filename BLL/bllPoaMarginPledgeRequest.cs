@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Model;
 
@@ -16,13 +15,12 @@ namespace BLL
         public string OTPNonConfSqOffsave(string tcSebimtfxmlfile, string tcProducttype, DateTime tdTransactiondate, int tnProductcode, string tcSqExchangecode, string tcSqBooktype, string tcSqBooktypecode, int tnSqSettlement, string tcSqExchangeOperation)
         {
             int rows = ReadUpload(tcSebimtfxmlfile).Sum(f => ExecuteNonQuery("INSERT INTO trades (firmnumber, financialyear, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, productcode) " +
-                "VALUES (:firm, :fy, :exch, :book, :settl, :d, :client, :scrip, -CAST(:qty AS numeric), CAST(:rate AS numeric), :product)", Param(":firm", User.FirmNumber), Param(":fy", User.FinancialYear ?? ""),
-                Param(":exch", tcSqExchangecode ?? ""), Param(":book", tcSqBooktypecode ?? ""), Param(":settl", tnSqSettlement), Param(":d", tdTransactiondate.Date), Param(":client", f[0].Trim()), Param(":scrip", f[1].Trim()),
-                Param(":qty", f[2].Trim()), Param(":rate", f[3].Trim()), Param(":product", tnProductcode.ToString())));
+                "VALUES (:firm, :fy, :exch, :book, :settl, :d, :v0, :v1, -CAST(:v2 AS numeric), CAST(:v3 AS numeric), :product)", Param(":firm", User.FirmNumber), Param(":fy", User.FinancialYear ?? ""),
+                Param(":exch", tcSqExchangecode ?? ""), Param(":book", tcSqBooktypecode ?? ""), Param(":settl", tnSqSettlement), Param(":d", tdTransactiondate.Date), Param(":product", tnProductcode.ToString()),
+                Param(":v0", f[0].Trim()), Param(":v1", f[1].Trim()), Param(":v2", f[2]), Param(":v3", f[3])));
             return rows + " position(s) squared off";
         }
 
-        /// <summary>Records the file's lines as margin pledge requests to the pledgee's account.</summary>
         public string UpdatePoatoMarginPledge(string tcPledgeeDpcode, string tcPledgeeDpid, string tcMarginreqfile, string tcMachinIP, string tcEntryDoneAt, DateTime tdExecutiondate, int tnProductcode)
         {
             return new bllPOAPayin(User).Record("P", ReadUpload(tcMarginreqfile), tdExecutiondate, tdExecutiondate, tcPledgeeDpid, tcPledgeeDpcode, "Margin pledge", tcMachinIP, tcEntryDoneAt) + " pledge request(s) saved";
@@ -34,8 +32,7 @@ namespace BLL
             return Convert.ToString(ExecuteScalar(PoaToBenLogic.NextWorkingDay));
         }
 
-        /// <summary>POA clients' free holdings as of tdMarketdate (clients and scrips of the comma-separated filters, all when empty); with
-        /// tnAngleselection 2 the requests saved from tdFromdte to tdTodate instead.</summary>
+        /// <summary>POA holdings as of tdMarketdate of the clients and scrips listed (all when none); with tnAngleselection 2 the requests saved from tdFromdte to tdTodate.</summary>
         public clsZipFile getPoatoMarginPledge(DateTime tdPoadate, string tcScripfilter, string tcClientfilter, DateTime tdMarketdate, string tcPledgeedpcode, string tcPledgeedpid, int tnAngleselection, string tcOptiontype, string tcXmlfile, DateTime tdFromdte, DateTime tdTodate)
         {
             if (tnAngleselection == 2)

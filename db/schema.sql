@@ -1836,26 +1836,11 @@ CREATE TABLE custodianmarkup (
 -- end of DayToDayService part 2, e3
 
 -- DayToDayService part 2, e4 (tables below this line)
--- POA stock moved from a client's own demat account: kind M pay-in to the market, B to the firm's beneficiary account,
--- N to the NBFC's beneficiary (O off-market), P margin pledge request; targetdpid/targetbenid where it goes
+-- POA stock moved out of a client's demat account: kind M pay-in, B to the firm's beneficiary, N to the NBFC's (O off market), P margin pledge
 CREATE TABLE poatransfer (
-    transferid    serial PRIMARY KEY,
-    firmnumber    varchar(10) NOT NULL,
-    kind          varchar(1) NOT NULL,
-    exchangecode  varchar(10),
-    booktypecode  varchar(10),
-    settlementno  integer,
-    clientcode    varchar(20) NOT NULL,
-    scripcode     varchar(20) NOT NULL,
-    quantity      numeric(18,4) NOT NULL,
-    poadate       date NOT NULL,
-    executiondate date,
-    targetdpid    varchar(20),
-    targetbenid   varchar(20),
-    reason        varchar(100),
-    machineip     varchar(50),
-    entrydoneat   varchar(50),
-    username      varchar(50)
+    transferid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, kind varchar(1) NOT NULL, exchangecode varchar(10), booktypecode varchar(10),
+    settlementno integer, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL, quantity numeric(18,4) NOT NULL, poadate date NOT NULL,
+    executiondate date, targetdpid varchar(20), targetbenid varchar(20), reason varchar(100), machineip varchar(50), entrydoneat varchar(50), username varchar(50)
 );
 ALTER TABLE clientdpaccount ADD COLUMN IF NOT EXISTS poa boolean NOT NULL DEFAULT false;
 ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS nbfcapproved boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS marketcap numeric(18,4);
