@@ -1,5 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using Model;
 
 namespace BLL
@@ -10,10 +11,25 @@ namespace BLL
         {
         }
 
-        // TODO getAccruedrealized (MasterService.getAccruedrealized in DayToDayService.3.svc.cs)
+        /// <summary>bllLDClassLibrary.Accruedrealized; with tnDifference 1 only the clients whose accrued and realized differ. A failure's message goes to p_Error.</summary>
         public clsZipFile getAccruedrealized(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartvallan, int tnEndvallan, DateTime tdStartdate, DateTime tdEnddate, string tcDatacriteria, string tcExchangeoperation, int tnDifference, ref string p_Error)
         {
-            throw new NotImplementedException();
+            try
+            {
+                clsZipFile rows = new bllLDClassLibrary(User).Accruedrealized(tnEntireexchange, tcExchangecode, tnEntirebooktype, tcBooktypecode, tnStartvallan, tnEndvallan, tdStartdate, tdEnddate, tcDatacriteria, tcExchangeoperation);
+                p_Error = "";
+                if (rows == null || tnDifference != 1)
+                    return rows;
+                DataTable table = Compressor.DecompExecute<DataTable>(File.ReadAllBytes(getDownloadPath(rows.ZipName)));
+                foreach (DataRow row in table.Select("accrued = realized"))
+                    table.Rows.Remove(row);
+                return ToZipFile(table);
+            }
+            catch (Exception ex)
+            {
+                p_Error = ex.Message;
+                return null;
+            }
         }
     }
 }

@@ -1,31 +1,41 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
 {
+    /// <summary>Payment vouchers (types ending in P, and RTGS) awaiting their checker (ledger.checkedby).</summary>
     public class bllMakerChecker : bllBase
     {
         public bllMakerChecker(modUser user) : base(user)
         {
         }
 
-        // TODO PaymentCheckerMaker (MasterService.PaymentCheckerMaker in DayToDayService.3.svc.cs)
+        const string Pending = "firmnumber = :firm and checkedby is null and (vouchertype like '%P' or vouchertype = 'RTGS') and voucherno = any(:nos)";
+
+        /// <summary>The client lines of the period's unchecked payments; F&amp;O exchanges' only with IncludeFO 1; with ThisrPartyCheque 1 only those paid
+        /// through a bank that is not one of the client's.</summary>
         public clsZipFile PaymentCheckerMaker(DateTime tdEffectiveDate, DateTime tdLastDate, int IncludeFO, int ThisrPartyCheque, string OptioName)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select l.voucherno, l.voucherdate, l.clientcode, c.clientname, l.amount, l.bankcode, l.chequeno, l.enteredby from ledger l " +
+                "join clientmaster c on c.firmnumber = l.firmnumber and c.clientcode = l.clientcode where l.firmnumber = :firm and l.checkedby is null and not l.cashbank " +
+                "and (l.vouchertype like '%P' or l.vouchertype = 'RTGS') and l.voucherdate between :from and :to and (:fo = 1 or coalesce(l.exchangecode, '') not like '%FO') " +
+                "and (:third = 0 or not exists (select 1 from clientbankaccount b where b.firmnumber = l.firmnumber and b.clientcode = l.clientcode and b.bankcode = l.bankcode)) order by l.entryid",
+                Param(":firm", User.FirmNumber), Param(":from", tdEffectiveDate.Date), Param(":to", tdLastDate.Date), Param(":fo", IncludeFO), Param(":third", ThisrPartyCheque)));
         }
 
-        // TODO PaymentCheckerMakerDelete (MasterService.PaymentCheckerMakerDelete in DayToDayService.3.svc.cs)
         public string PaymentCheckerMakerDelete(string[] VouchrNumber)
         {
-            throw new NotImplementedException();
+            return ExecuteScalar("with d as (delete from ledger where " + Pending + " returning voucherno) select count(distinct voucherno) from d",
+                Param(":firm", User.FirmNumber), Param(":nos", VouchrNumber ?? new string[0])) + " voucher(s) deleted";
         }
 
-        // TODO PaymentMakerCheckerSave (MasterService.PaymentCheckerMakerSave in DayToDayService.3.svc.cs)
+        /// <summary>Marks checked the vouchers numbered in the file's lines (first field).</summary>
         public string PaymentMakerCheckerSave(string FileName, string OptionName)
         {
-            throw new NotImplementedException();
+            return ExecuteScalar("with u as (update ledger set checkedby = :usr where " + Pending + " returning voucherno) select count(distinct voucherno) from u",
+                Param(":firm", User.FirmNumber), Param(":usr", User.UserName), Param(":nos", ReadUpload(FileName).Select(f => f[0].Trim()).ToArray())) + " voucher(s) checked";
         }
     }
 }

@@ -3,8 +3,18 @@ using System.Runtime.Serialization;
 
 namespace Model
 {
+    /// <summary>Rate: the exchange's own turnover charge as % of turnover, or the charge for a bounced cheque; Account: the journal's offset account.</summary>
     [Serializable, DataContract]
     public class getTurnChargesRefund
     {
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public string ProductCode { get; set; }
+        [DataMember] public DateTime FromDate { get; set; }
+        [DataMember] public DateTime ToDate { get; set; }
+        [DataMember] public DateTime JournalDate { get; set; }
+        [DataMember] public decimal Rate { get; set; }
+        [DataMember] public string Account { get; set; }
+        [DataMember] public string FileName { get; set; }
+        [DataMember] public int PostJv { get; set; }
     }
 }

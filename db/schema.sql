@@ -1830,6 +1830,17 @@ CREATE TABLE custodianmarkup (
 -- end of DayToDayService part 2, e1
 
 -- DayToDayService part 2, e2 (tables below this line)
+-- a payment voucher's checker (maker-checker); null until checked
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS checkedby varchar(50);
+-- SMS sent to clients at a charge; voucherno is the journal that charged them
+CREATE TABLE smscharge (
+    smsid      serial PRIMARY KEY,
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    sentdate   date NOT NULL,
+    charge     numeric(18,4) NOT NULL DEFAULT 0,
+    voucherno  varchar(30)
+);
 -- end of DayToDayService part 2, e2
 
 -- DayToDayService part 2, e3 (tables below this line)
