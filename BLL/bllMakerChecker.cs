@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Model;
 
@@ -18,10 +17,9 @@ namespace BLL
         /// through a bank that is not one of the client's.</summary>
         public clsZipFile PaymentCheckerMaker(DateTime tdEffectiveDate, DateTime tdLastDate, int IncludeFO, int ThisrPartyCheque, string OptioName)
         {
-            return ToZipFile(GetDataTable("select l.voucherno, l.voucherdate, l.clientcode, c.clientname, l.amount, l.bankcode, l.chequeno, l.enteredby from ledger l " +
-                "join clientmaster c on c.firmnumber = l.firmnumber and c.clientcode = l.clientcode where l.firmnumber = :firm and l.checkedby is null and not l.cashbank " +
-                "and (l.vouchertype like '%P' or l.vouchertype = 'RTGS') and l.voucherdate between :from and :to and (:fo = 1 or coalesce(l.exchangecode, '') not like '%FO') " +
-                "and (:third = 0 or not exists (select 1 from clientbankaccount b where b.firmnumber = l.firmnumber and b.clientcode = l.clientcode and b.bankcode = l.bankcode)) order by l.entryid",
+            return ToZipFile(GetDataTable("select voucherno, voucherdate, clientcode, amount, bankcode, chequeno, enteredby from ledger l where firmnumber = :firm and checkedby is null and not cashbank " +
+                "and (vouchertype like '%P' or vouchertype = 'RTGS') and voucherdate between :from and :to and (:fo = 1 or coalesce(exchangecode, '') not like '%FO') " +
+                "and (:third = 0 or not exists (select 1 from clientbankaccount b where b.firmnumber = l.firmnumber and b.clientcode = l.clientcode and b.bankcode = l.bankcode)) order by entryid",
                 Param(":firm", User.FirmNumber), Param(":from", tdEffectiveDate.Date), Param(":to", tdLastDate.Date), Param(":fo", IncludeFO), Param(":third", ThisrPartyCheque)));
         }
 

@@ -6,28 +6,25 @@ using Model;
 
 namespace BLL
 {
-    /// <summary>Charges for the SMS sent to clients (smscharge), posted as one journal.</summary>
     public class bllSmsCharges : bllBase
     {
         public bllSmsCharges(modUser user) : base(user)
         {
         }
 
-        const string Uncharged = "select s.clientcode, max(c.clientname) as clientname, count(*) as smscount, sum(s.charge) as charge from smscharge s " +
-            "join clientmaster c on c.firmnumber = s.firmnumber and c.clientcode = s.clientcode where s.firmnumber = :firm and s.voucherno is null ";
+        const string Uncharged = "select clientcode, count(*) as smscount, sum(charge) as charge from smscharge where firmnumber = :firm and voucherno is null ";
 
-        /// <summary>Each client's uncharged SMS up to the journal date: a journal debits each its charge and credits tcCreditAccount the total, and the SMS
-        /// take its number. Returns the clients charged, written to SmsCharges.csv when tnFilegeneration is 1.</summary>
+        /// <summary>A journal debits each client its uncharged SMS up to the date and credits tcCreditAccount; the clients charged, as a file with tnFilegeneration 1.</summary>
         public clsZipFile GenerateSmsCharges(DateTime tdJournaldate, string tcSpecialjv, string tcSeriescode, string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcCreditAccount, string tcNarrationline1, string tcNarrationline2, string tcNarrationline3, string tcNarrationline4, int tnFilegeneration)
         {
-            DataTable rows = GetDataTable(Uncharged + "and s.sentdate <= :jvdate group by s.clientcode order by 1", Param(":firm", User.FirmNumber), Param(":jvdate", tdJournaldate.Date));
+            DataTable rows = GetDataTable(Uncharged + "and sentdate <= :jvdate group by 1 order by 1", Param(":firm", User.FirmNumber), Param(":jvdate", tdJournaldate.Date));
             if (rows.Rows.Count == 0)
                 return null;
             Func<object, string> text = v => Convert.ToString(v, CultureInfo.InvariantCulture);
             string details = string.Join("\n", rows.Rows.Cast<DataRow>().Select(r => r["clientcode"] + "|" + text(r["charge"]) + "|0")) + "\n" + tcCreditAccount + "|0|"
                 + text(rows.Rows.Cast<DataRow>().Sum(r => (decimal)r["charge"]));
             string voucherNo = new bllCashBankPayDetails(User).JournalProcedure(new JournalParam { VoucherDate = tdJournaldate, Details = details,
-                Narration = string.Join(" ", new[] { tcNarrationline1, tcNarrationline2, tcNarrationline3, tcNarrationline4 }.Where(n => !string.IsNullOrWhiteSpace(n))) }).Split(' ')[1];
+                Narration = string.Join(" ", tcNarrationline1, tcNarrationline2, tcNarrationline3, tcNarrationline4).Trim() }).Split(' ')[1];
             ExecuteNonQuery("update smscharge set voucherno = :no where firmnumber = :firm and voucherno is null and sentdate <= :jvdate",
                 Param(":no", voucherNo), Param(":firm", User.FirmNumber), Param(":jvdate", tdJournaldate.Date));
             return tnFilegeneration == 1 ? WriteReportFile(rows, "", "SmsCharges.csv", null) : ToZipFile(rows);
@@ -42,7 +39,7 @@ namespace BLL
         /// <summary>The uncharged SMS of the clients listed in tcMainString (comma-separated; empty for all).</summary>
         public clsZipFile getSmsClientDtls(string tcMainString)
         {
-            return ToZipFile(GetDataTable(Uncharged + "and (:codes = '' or s.clientcode = any(string_to_array(:codes, ','))) group by s.clientcode order by 1",
+            return ToZipFile(GetDataTable(Uncharged + "and (:codes = '' or clientcode = any(string_to_array(:codes, ','))) group by 1 order by 1",
                 Param(":firm", User.FirmNumber), Param(":codes", (tcMainString ?? "").Replace(" ", ""))));
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
@@ -15,19 +14,18 @@ namespace BLL
         {
         }
 
-        /// <summary>The file's lines matched to clients (of the branch when given); account is the client, or with thirdParty 1 the third-party account
-        /// when the line's account is not one of the client's.</summary>
+        /// <summary>The file's lines matched to clients of the branch (all when empty); account is the client's, or with thirdParty 1 thirdAccount for an account not the client's.</summary>
         DataTable Match(string file, string branch, int thirdParty, string thirdAccount)
         {
-            List<string[]> lines = ReadUpload(file).Select(f => f.Concat(new[] { "", "", "", "" }).Select(v => v.Trim()).ToArray()).ToList();
-            return GetDataTable("select f.lineno, c.clientcode, c.clientname, c.branchcode, cast(f.amount as numeric) as amount, f.reference, f.accountno, " +
+            var lines = ReadUpload(file).Select(f => f.Concat(new[] { "", "", "", "" }).Select(v => v.Trim()).ToArray()).ToList();
+            Func<int, string[]> field = i => lines.Select(f => f[i]).ToArray();
+            return GetDataTable("select c.clientcode, c.clientname, cast(f.amount as numeric) as amount, f.reference, f.accountno, " +
                 "case when :third = 1 and not exists (select 1 from clientbankaccount b where b.firmnumber = :firm and b.clientcode = c.clientcode and b.accountno = f.accountno) " +
-                "then :thirdacc else c.clientcode end as account from unnest(:codes, :amounts, :refs, :accs) with ordinality f (code, amount, reference, accountno, lineno) " +
+                "then :thirdacc else c.clientcode end as account from unnest(:codes, :amounts, :refs, :accs) f (code, amount, reference, accountno) " +
                 "left join clientmaster c on c.firmnumber = :firm and c.clientcode = coalesce(nullif(f.code, ''), (select min(clientcode) from clientbankaccount " +
-                "where firmnumber = :firm and accountno = f.accountno)) where :branch = '' or c.branchcode = :branch order by f.lineno",
+                "where firmnumber = :firm and accountno = f.accountno)) where :branch = '' or c.branchcode = :branch",
                 Param(":firm", User.FirmNumber), Param(":third", thirdParty), Param(":thirdacc", thirdAccount ?? ""), Param(":branch", branch ?? ""),
-                Param(":codes", lines.Select(f => f[0]).ToArray()), Param(":amounts", lines.Select(f => f[1]).ToArray()),
-                Param(":refs", lines.Select(f => f[2]).ToArray()), Param(":accs", lines.Select(f => f[3]).ToArray()));
+                Param(":codes", field(0)), Param(":amounts", field(1)), Param(":refs", field(2)), Param(":accs", field(3)));
         }
 
         public clsZipFile AtomBankAdd(string tcAtombankXmlfile, string BranchCode, int tnThirdpartycollection, string tcThirdPartyaccount)
@@ -45,8 +43,8 @@ namespace BLL
         public clsZipFile GetAccountNumber(string ClientCode, string AccountNumber, string tcOptionType, out string[] RoleButton)
         {
             RoleButton = RoleButtons(tcOptionType ?? "YesBankReceipt");
-            return ToZipFile(GetDataTable("select b.clientcode, c.clientname, b.bankcode, b.accountno, b.ifsccode, b.isdefault from clientbankaccount b join clientmaster c on c.firmnumber = b.firmnumber " +
-                "and c.clientcode = b.clientcode where b.firmnumber = :firm and (:code = '' or b.clientcode = :code) and (:acc = '' or b.accountno = :acc) order by 1, 4",
+            return ToZipFile(GetDataTable("select clientcode, bankcode, accountno, ifsccode, isdefault from clientbankaccount where firmnumber = :firm " +
+                "and (:code = '' or clientcode = :code) and (:acc = '' or accountno = :acc) order by 1, 3",
                 Param(":firm", User.FirmNumber), Param(":code", ClientCode ?? ""), Param(":acc", AccountNumber ?? "")));
         }
 
@@ -77,25 +75,23 @@ namespace BLL
             return ToZipFile(Match(FileName, "", 0, null));
         }
 
-        /// <summary>Posts a bank receipt (bllCashBankPayDetails) for each matched line of tcYesbankXmlfile: the client credited, tcCashbankcode debited.
-        /// The client rows posted are returned and written to tcFilepath's file (tcVoucherfile, vFileDetail).</summary>
+        /// <summary>A bank receipt for each client line of tcYesbankXmlfile; the lines with their vouchers, also written to tcFilepath's file.</summary>
         public clsZipFile YesBankAdd(string fileName, string tcYesbankXmlfile, DateTime tdVoucherdate, string tcSeriescode, string tcSeriestag, string Narration1, string Narration2, string Narration3, string Narration4, string tcCashbankcode, string tcExchangecode, string tcFilepath, string tcYesbankcode, DateTime tdShortDate, string OptionName, int tnPurpose, out string tcVoucherfile, out clsZipFile vFileDetail)
         {
-            string narration = string.Join(" ", new[] { Narration1, Narration2, Narration3, Narration4 }.Where(n => !string.IsNullOrWhiteSpace(n)));
-            var vouchers = new List<string>();
+            string narration = string.Join(" ", Narration1, Narration2, Narration3, Narration4).Trim();
             var poster = new bllCashBankPayDetails(User);
-            foreach (DataRow line in Match(tcYesbankXmlfile, "", 0, null).Select("clientcode is not null"))
+            DataTable lines = Match(tcYesbankXmlfile, "", 0, null);
+            lines.Columns.Add("voucherno");
+            foreach (DataRow line in lines.Select("clientcode is not null"))
             {
                 long cheque;
-                vouchers.Add(poster.CashBankProcedure(new CashBankParam { VoucherType = "BR", VoucherDate = tdVoucherdate, CashBankCode = tcCashbankcode, SeriesCode = tcSeriescode,
+                line["voucherno"] = poster.CashBankProcedure(new CashBankParam { VoucherType = "BR", VoucherDate = tdVoucherdate, CashBankCode = tcCashbankcode, SeriesCode = tcSeriescode,
                     ChequeNo = long.TryParse(Convert.ToString(line["reference"]), out cheque) ? cheque : 0, Narration = narration,
-                    Details = line["clientcode"] + "|" + Convert.ToDecimal(line["amount"]).ToString(CultureInfo.InvariantCulture) }).Split(' ')[1]);
+                    Details = line["clientcode"] + "|" + Convert.ToDecimal(line["amount"]).ToString(CultureInfo.InvariantCulture) }).Split(' ')[1];
             }
-            DataTable posted = GetDataTable("select voucherno, voucherdate, clientcode, amount, chequeno, narration from ledger where firmnumber = :firm and voucherno = any(:nos) and not cashbank order by entryid",
-                Param(":firm", User.FirmNumber), Param(":nos", vouchers.ToArray()));
-            vFileDetail = WriteReportFile(posted.Copy(), tcFilepath, "YesBankVouchers.csv", null);
+            vFileDetail = WriteReportFile(lines.Copy(), tcFilepath, "YesBankVouchers.csv", null);
             tcVoucherfile = vFileDetail?.ZipName ?? "";
-            return ToZipFile(posted);
+            return ToZipFile(lines);
         }
     }
 }

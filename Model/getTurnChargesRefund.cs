@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Model
 {
-    /// <summary>Rate: the exchange's own turnover charge as % of turnover, or the charge for a bounced cheque; Account: the journal's offset account.</summary>
+    /// <summary>Rate: the exchange's turnover charge %, or a bounced cheque's charge.</summary>
     [Serializable, DataContract]
     public class getTurnChargesRefund
     {
