@@ -1,5 +1,8 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,25 +13,33 @@ namespace BLL
         {
         }
 
-        // TODO AutoPayVoucherDetails (MasterService.AutoPayVoucherDetails in DayToDayService.3.svc.cs)
+        /// <summary>The bank accounts; FinUptoDate the last date the ledger is posted up to.</summary>
         public clsZipFile AutoPayVoucherDetails(out string FinUptoDate)
         {
-            FinUptoDate = default(string);
-            throw new NotImplementedException();
+            FinUptoDate = Convert.ToDateTime(ExecuteScalar("select coalesce(max(voucherdate), current_date) from ledger where firmnumber = :firm", Param(":firm", User.FirmNumber))).ToString("dd/MM/yyyy");
+            return ToZipFile(GetDataTable("select accountcode, accountname, bankcode, bankaccountno from setupaccounts where firmnumber = :firm and bankcode is not null order by 1", Param(":firm", User.FirmNumber)));
         }
 
-        // TODO payauto (MasterService.payauto in DayToDayService.3.svc.cs)
+        /// <summary>A payment proposed for each client in credit above tnIgnoreamount as of tdLastdate; lcFirstex the clients in credit up to it, lcSecondex the total.</summary>
         public clsZipFile payauto(DateTime tdVoucherdate, DateTime tdEffectivedate, DateTime tdLastdate, int tnDatasessionid, int tnIgnoreamount, string tcSeriescode, string tcBackend, int tnSeriescorrelate, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, int tnSettleselect, int tnVoucherno, string tcCqddno, string tcClientcategory, string tcBankcode, int tnIncludefobal, string tcBranchFile, int tnClearbalance, int tnIncludemargin, int tnEntirebank, string tcClientbankcode, string tcNarrationline1, string tcNarrationline2, string tcNarrationline3, string tcNarrationline4, string tcCashsettlementfilter, int tnEntireOperation, string tcOperationcode, int tnIgnoreAdhoc, int tnProducbreakup, out string lcFirstex, out string lcSecondex, int tnIgnoreNriclient, int tnNRILogic, int tnIgnoresebimtf)
         {
-            lcFirstex = default(string);
-            lcSecondex = default(string);
-            throw new NotImplementedException();
+            DataTable pay = RiskFactorRows(User.FirmNumber, tcExchangecode ?? "", tdLastdate, 0);
+            pay.Columns.Add("amount", typeof(decimal), "0 - ledgerbalance");
+            lcFirstex = string.Join(",", pay.Select("amount > 0 and amount <= " + tnIgnoreamount).Select(r => r["clientcode"]));
+            foreach (DataRow row in pay.Select("amount <= " + tnIgnoreamount))
+                pay.Rows.Remove(row);
+            lcSecondex = Convert.ToString(pay.Compute("sum(amount)", ""), CultureInfo.InvariantCulture);
+            return ToZipFile(pay);
         }
 
-        // TODO payautoSave (MasterService.payautoSave in DayToDayService.3.svc.cs)
+        /// <summary>Pays the file's lines "clientcode|amount|bankcode|chequeno|mode" from tcCashbankcode (tlAutoBankpickup: the line's), cheques from tnCqddno when above 0.</summary>
         public clsZipFile payautoSave(DateTime tdVoucherdate, DateTime tdStartdate, string tcXmlFile, string tcSeriescode, string tcSeriestag, string tcNarrationline1, string tcNarrationline2, string tcNarrationline3, string tcNarrationline4, string tcCashbankcode, string tcExchangecode, int tnCqddno, bool tlAutoBankpickup, int tnRtgsgeneratechequeno, string tcCliTransferfile, int tnProducbreakup, int tnPaymentpurpose)
         {
-            throw new NotImplementedException();
+            string file = "payauto" + Guid.NewGuid().ToString("N") + ".txt";
+            File.WriteAllLines(getDownloadPath(file), ReadUpload(tcXmlFile).Select(f => f.Concat(new[] { "", "", "" }).ToArray()).Select((f, i) => string.Join("|", f[0], f[1],
+                tlAutoBankpickup && f[2].Trim() != "" ? f[2] : tcCashbankcode, tnCqddno > 0 ? (tnCqddno + i).ToString() : f[3], f[4])));
+            return new bllPaymentDeterminationReport(User).Paytoreleasesave(file, tcExchangecode, tdVoucherdate, tcNarrationline1, tcNarrationline2, tcNarrationline3, tcNarrationline4,
+                tnRtgsgeneratechequeno, 0, tnPaymentpurpose, false);
         }
     }
 }

@@ -1,53 +1,87 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using Model;
 
 namespace BLL
 {
+    /// <summary>Turnover charges refunded and bounced cheques charged, as journals against param.Account.</summary>
     public class bllTurnoverChargesRefund : bllBase
     {
         public bllTurnoverChargesRefund(modUser user) : base(user)
         {
         }
 
-        // TODO ChequeBounceChargesDetails (MasterService.ChequeBounceChargesDetails in DayToDayService.5.svc.cs)
+        static string Text(object value)
+        {
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The period's bounced receipts not yet charged (by a journal invoiced with the receipt's number), each at param.Rate, written to param.FileName;
+        /// JvOutFile the journal lines that would charge them.</summary>
         public clsZipFile ChequeBounceChargesDetails(getTurnChargesRefund param, out string tcOutputfile, out clsZipFile lozip, out clsZipFile JvOutFile)
         {
-            tcOutputfile = default(string);
-            lozip = default(clsZipFile);
-            JvOutFile = default(clsZipFile);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable("select voucherno, voucherdate, clientcode, chequeno, abs(amount) as chequeamount, cast(:rate as numeric) as charge from ledger l " +
+                "where firmnumber = :firm and bounced and not cashbank and voucherdate between :from and :to " +
+                "and not exists (select 1 from ledger j where j.firmnumber = l.firmnumber and j.vouchertype = 'JV' and j.invoiceno = l.voucherno) order by entryid",
+                Param(":firm", User.FirmNumber), Param(":rate", param.Rate), Param(":from", param.FromDate.Date), Param(":to", param.ToDate.Date));
+            lozip = WriteReportFile(rows.Copy(), param.FileName, "ChequeBounce.csv", null);
+            tcOutputfile = lozip?.ZipName ?? "";
+            string rate = Text(param.Rate);
+            JvOutFile = ToZipFile(rows.Rows.Cast<DataRow>().SelectMany(r => new[] { r["clientcode"] + "|" + rate + "|0", param.Account + "|0|" + rate }).ToList());
+            return ToZipFile(rows);
         }
 
-        // TODO GetProductBrokerage (MasterService.getProductFOBrokerage in DayToDayService.5.svc.cs)
+        /// <summary>The product's F&amp;O brokerage in the period.</summary>
         public string GetProductBrokerage(getTurnChargesRefund TurnChargesRefund)
         {
-            throw new NotImplementedException();
+            return Text(ExecuteScalar("select coalesce(sum(brokerage), 0) from trades where firmnumber = :firm and segment = 'FO' and productcode = :product and tradedate between :from and :to " +
+                "and (:exch = '' or exchangecode = :exch)", Param(":firm", User.FirmNumber), Param(":product", TurnChargesRefund.ProductCode ?? ""),
+                Param(":from", TurnChargesRefund.FromDate.Date), Param(":to", TurnChargesRefund.ToDate.Date), Param(":exch", TurnChargesRefund.ExchangeCode ?? "")));
         }
 
-        // TODO SaveChequeBounceChargesDetails (MasterService.SaveChequeBounceChargesDetails in DayToDayService.5.svc.cs)
+        /// <summary>Charges the file's lines "receipt voucherno|clientcode|charge" (else param.Rate): a journal each, the client debited, param.Account credited.</summary>
         public clsZipFile SaveChequeBounceChargesDetails(getTurnChargesRefund param, string tcChequexmlfile, out clsZipFile JvOutFile)
         {
-            JvOutFile = default(clsZipFile);
-            throw new NotImplementedException();
+            var poster = new bllCashBankPayDetails(User);
+            var vouchers = new List<string>();
+            foreach (string[] f in ReadUpload(tcChequexmlfile))
+            {
+                string charge = f.Length > 2 && f[2].Trim() != "" ? f[2].Trim() : Text(param.Rate);
+                vouchers.Add(poster.JournalProcedure(new JournalParam { VoucherDate = param.JournalDate, InvoiceNo = f[0].Trim(), Narration = "Cheque bounce charges " + f[0].Trim(),
+                    Details = f[1].Trim() + "|" + charge + "|0\n" + param.Account + "|0|" + charge }).Split(' ')[1]);
+            }
+            JvOutFile = ToZipFile(GetDataTable("select voucherno, invoiceno, clientcode, amount from ledger where voucherno = any(:nos)", Param(":nos", vouchers.ToArray())));
+            return ToZipFile(vouchers);
         }
 
-        // TODO bllTurnoverChargesRefundFill (MasterService.getTurnoverChargesDetails in DayToDayService.5.svc.cs)
+        /// <summary>The screen's lists: the firm's accounts when tcOption starts with A, else the exchanges.</summary>
         public clsZipFile bllTurnoverChargesRefundFill(string tcOption)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable((tcOption ?? "").StartsWith("A", StringComparison.OrdinalIgnoreCase) ? "select accountcode as code, accountname as name from setupaccounts where firmnumber = :firm order by 1"
+                : "select exchangecode as code, exchangename as name from exchangemaster order by 1", Param(":firm", User.FirmNumber)));
         }
 
-        // TODO getTurnChargesRefund (MasterService.getTurnoChargesRefundDetails in DayToDayService.5.svc.cs)
+        /// <summary>Each client's turnover charges in the period less its turnover at param.Rate %; the journal crediting them, posted with PostJv 1. No DP charges here.</summary>
         public clsZipFile getTurnChargesRefund(getTurnChargesRefund TurnChargesRefund, out string tcOutputfile, out clsZipFile SaveFile, out string jvSaveFileMsg, out string jvFileSave, out string dpFileSave, out string CsvFileName)
         {
-            tcOutputfile = default(string);
-            SaveFile = default(clsZipFile);
-            jvSaveFileMsg = default(string);
-            jvFileSave = default(string);
-            dpFileSave = default(string);
-            CsvFileName = default(string);
-            throw new NotImplementedException();
+            getTurnChargesRefund p = TurnChargesRefund;
+            DataTable rows = GetDataTable("select * from (select clientcode, sum(abs(quantity * rate)) as turnover, sum(trxcharges) - round(sum(abs(quantity * rate)) * :rate / 100, 2) as refund " +
+                "from trades where firmnumber = :firm and tradedate between :from and :to and (:exch = '' or exchangecode = :exch) group by 1) r where refund > 0 order by 1",
+                Param(":firm", User.FirmNumber), Param(":rate", p.Rate), Param(":from", p.FromDate.Date), Param(":to", p.ToDate.Date), Param(":exch", p.ExchangeCode ?? ""));
+            SaveFile = WriteReportFile(rows.Copy(), p.FileName, "TurnoverRefund.csv", null);
+            tcOutputfile = CsvFileName = SaveFile?.ZipName ?? "";
+            List<string> jv = rows.Rows.Cast<DataRow>().Select(r => r["clientcode"] + "|0|" + Text(r["refund"])).ToList();
+            jv.Add(p.Account + "|" + Text(rows.Rows.Cast<DataRow>().Sum(r => (decimal)r["refund"])) + "|0");
+            jvFileSave = "TurnoverRefundJV.txt";
+            File.WriteAllLines(getDownloadPath(jvFileSave), jv);
+            jvSaveFileMsg = p.PostJv == 1 && rows.Rows.Count > 0 ? new bllCashBankPayDetails(User).JournalProcedure(new JournalParam { VoucherDate = p.JournalDate,
+                Narration = "Turnover charges refund", Details = string.Join("\n", jv) }) : "";
+            dpFileSave = "";
+            return ToZipFile(rows);
         }
     }
 }
