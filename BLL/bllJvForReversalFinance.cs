@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Model;
 
 namespace BLL.DayToDay.Demat_Stock_Transfer
@@ -10,30 +9,19 @@ namespace BLL.DayToDay.Demat_Stock_Transfer
         {
         }
 
-        /// <summary>Reverses the JVs of the series (all when empty) whose numbers (their digits) run from start to end: each row posted again on the date with the
-        /// amount negated, as voucher series tag (R when empty) + number, the narration lines as its narration; a JV already reversed is left. Returns the rows
-        /// posted; vFileDetail, the same written to a file.</summary>
+        /// <summary>The JVs start to end (by length, then text) posted once again, negated, on the date as tag + number.</summary>
         public clsZipFile GetJvForReversalFinance(string tcStartJvnumber, string tcEndJvnumber, DateTime tdTransactiondate, string tcSeriescode, string tcSeriestag, string tcExchcode, string tcNarrationline1, string tcNarrationline2, string tcNarrationline3, string tcNarrationline4, out clsZipFile vFileDetail)
         {
-            string narration = string.Join(" ", new[] { tcNarrationline1, tcNarrationline2, tcNarrationline3, tcNarrationline4 }.Where(n => !string.IsNullOrWhiteSpace(n)).Select(n => n.Trim()));
             var rows = GetDataTable(@"insert into ledger (firmnumber, financialyear, voucherno, vouchertype, voucherdate, clientcode, exchangecode, amount, narration, seriescode)
-select l.firmnumber, :year, :tag || l.voucherno, 'JV', :d, l.clientcode, coalesce(nullif(:ex, ''), l.exchangecode), -l.amount, coalesce(nullif(:nar, ''), 'Reversal of ' || l.voucherno), l.seriescode
-  from ledger l where l.firmnumber = :firm and l.vouchertype = 'JV' and (:sr = '' or l.seriescode = :sr) and l.voucherno ~ '[0-9]' and l.voucherno not like :tag || '%'
-   and regexp_replace(l.voucherno, '[^0-9]', '', 'g')::numeric between :s and :e
+select firmnumber, :year, :tag || voucherno, 'JV', :d, clientcode, coalesce(nullif(:ex, ''), exchangecode), -amount, :nar, seriescode from ledger l
+ where firmnumber = :firm and vouchertype = 'JV' and :sr in ('', seriescode) and (length(voucherno), voucherno) between (length(:s), :s) and (length(:e), :e)
    and not exists (select 1 from ledger r where r.firmnumber = l.firmnumber and r.voucherno = :tag || l.voucherno)
-returning voucherno, voucherdate, clientcode, amount, narration",
-                Param(":year", User?.FinancialYear), Param(":tag", string.IsNullOrWhiteSpace(tcSeriestag) ? "R" : tcSeriestag.Trim()), Param(":d", tdTransactiondate.Date),
-                Param(":ex", (tcExchcode ?? "").Trim()), Param(":nar", narration), Param(":firm", User?.FirmNumber), Param(":sr", (tcSeriescode ?? "").Trim()),
-                Param(":s", Number(tcStartJvnumber)), Param(":e", Number(tcEndJvnumber)));
+returning voucherno, clientcode, amount, narration", Param(":year", User?.FinancialYear), Param(":tag", string.IsNullOrWhiteSpace(tcSeriestag) ? "R" : tcSeriestag),
+                Param(":d", tdTransactiondate.Date), Param(":ex", tcExchcode ?? ""), Param(":nar", string.Join(" ", tcNarrationline1, tcNarrationline2, tcNarrationline3, tcNarrationline4).Trim()),
+                Param(":firm", User?.FirmNumber), Param(":sr", tcSeriescode ?? ""), Param(":s", tcStartJvnumber), Param(":e", tcEndJvnumber));
             clsZipFile result = ToZipFile(rows);
             vFileDetail = WriteReportFile(rows, "JVReversal_" + tdTransactiondate.ToString("yyyyMMdd") + ".csv", "JVReversal.csv", null);
             return result;
-        }
-
-        static decimal Number(string voucherNo)
-        {
-            string digits = new string((voucherNo ?? "").Where(char.IsDigit).ToArray());
-            return digits == "" ? 0 : decimal.Parse(digits);
         }
     }
 }

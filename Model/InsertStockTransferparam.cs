@@ -9,10 +9,7 @@ namespace Model
         [DataMember] public string ExchangeCode { get; set; }
         [DataMember] public string BookTypeCode { get; set; }
         [DataMember] public int SettlementNo { get; set; }
-        [DataMember] public string ToExchangeCode { get; set; }
-        [DataMember] public string ToBookTypeCode { get; set; }
         [DataMember] public int ToSettlementNo { get; set; }
         [DataMember] public DateTime TransDate { get; set; }
-        [DataMember] public string ClientCode { get; set; }
     }
 }

@@ -6,12 +6,10 @@ namespace Model
     [Serializable, DataContract]
     public class WriteOffExProcParam
     {
-        [DataMember] public DateTime FromDate { get; set; }
         [DataMember] public DateTime ToDate { get; set; }
         [DataMember] public DateTime VoucherDate { get; set; }
         [DataMember] public string ClientCode { get; set; }
         [DataMember] public string AccountCode { get; set; }
         [DataMember] public decimal ChargeRate { get; set; }
-        [DataMember] public string Narration { get; set; }
     }
 }

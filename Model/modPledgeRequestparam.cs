@@ -9,7 +9,6 @@ namespace Model
         [DataMember] public DateTime FromDate { get; set; }
         [DataMember] public DateTime ToDate { get; set; }
         [DataMember] public string ClientCode { get; set; }
-        [DataMember] public string PledgeCode { get; set; }
         [DataMember] public string Status { get; set; }
     }
 }

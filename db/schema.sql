@@ -1848,15 +1848,12 @@ CREATE TABLE custodianmarkup (
 -- end of DayToDayService part 2, e7
 
 -- DayToDayService part 2, e8 (tables below this line)
--- depository instructions: pledge (P) and unpledge (U) requests, POA (Q) and non-POA (N) sale requests, offers for sale (S)
+-- depository instructions: pledge (P), unpledge (U), POA (Q) and non-POA (N) sale requests, offers for sale (S)
 CREATE TABLE dpinstruction (
     instructionid serial PRIMARY KEY,
     firmnumber    varchar(10) NOT NULL,
     kind          varchar(1) NOT NULL,
-    depository    varchar(10),
-    exchangecode  varchar(10),
-    serialno      bigint,
-    batchno       bigint,
+    depository varchar(10), exchangecode varchar(10), serialno bigint, batchno bigint, bentoclient boolean NOT NULL DEFAULT false,
     requestdate   date NOT NULL DEFAULT current_date,
     executiondate date,
     clientcode    varchar(20) NOT NULL,
@@ -1864,22 +1861,18 @@ CREATE TABLE dpinstruction (
     quantity      numeric(18,4) NOT NULL,
     rate          numeric(18,4) NOT NULL DEFAULT 0,
     pledgecode    varchar(20),
-    bentoclient   boolean NOT NULL DEFAULT false,
-    status        varchar(1) NOT NULL DEFAULT 'R', -- R requested, A accepted, J rejected, C cancelled
-    responseref   varchar(30),
-    remarks       varchar(200),
-    charged       boolean NOT NULL DEFAULT false
+    status        varchar(1) NOT NULL DEFAULT 'R', -- R requested, A accepted, J rejected
+    responseref varchar(30), charged boolean NOT NULL DEFAULT false
 );
-ALTER TABLE dematinout ADD COLUMN IF NOT EXISTS transferof integer; -- a stock transfer's in row: its out row
+ALTER TABLE dematinout ADD COLUMN IF NOT EXISTS transferof integer;
 ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS poa boolean NOT NULL DEFAULT false;
 CREATE TABLE ipvdetail (
-    firmnumber   varchar(10) NOT NULL,
-    clientcode   varchar(20) NOT NULL,
-    documenttype varchar(20) NOT NULL DEFAULT 'IPV',
+    firmnumber   varchar(10),
+    clientcode   varchar(20),
+    documenttype varchar(20),
     receiptdate  date NOT NULL,
     mobileno     varchar(20),
-    status       varchar(10) NOT NULL,
-    doneby       varchar(50),
+    status       varchar(10),
     PRIMARY KEY (firmnumber, clientcode, documenttype)
 );
 -- end of DayToDayService part 2, e8
