@@ -1,25 +1,29 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
 {
+    /// <summary>dpinstruction; pledge ones (P, U) when tnPledgeinstruction is 1.</summary>
     public class bllChExecDate : bllBase
     {
         public bllChExecDate(modUser user) : base(user)
         {
         }
 
-        // TODO GetChangeExecdateDet (MasterService.GetChangeExecdateDet in DayToDayService.5.svc.cs)
         public clsZipFile GetChangeExecdateDet(string tcDepository, string tcExchangecode, int tnEntireserialno, long tnStartserialno, long tnEndserialno, DateTime tdOldExecutiondate, int tnOnlybentoclient, int tnPledgeinstruction, int tnEntirebatch, long tnStartbatchnumber, long tnEndbatchnumber)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select * from dpinstruction where firmnumber = :firm and executiondate = :od and :dep in ('', depository) and :ex in ('', exchangecode) " +
+                "and kind in ('P', 'U') = (:pl = 1) and (:es = 1 or serialno between :ss and :se) and (:eb = 1 or batchno between :bs and :be) and (:ben = 0 or bentoclient) order by serialno",
+                Param(":firm", User?.FirmNumber), Param(":od", tdOldExecutiondate.Date), Param(":dep", tcDepository ?? ""), Param(":ex", tcExchangecode ?? ""), Param(":pl", tnPledgeinstruction),
+                Param(":es", tnEntireserialno), Param(":ss", tnStartserialno), Param(":se", tnEndserialno), Param(":eb", tnEntirebatch), Param(":bs", tnStartbatchnumber), Param(":be", tnEndbatchnumber), Param(":ben", tnOnlybentoclient)));
         }
 
-        // TODO SaveChangeExecDate (MasterService.SaveChangeExecDate in DayToDayService.5.svc.cs)
+        /// <summary>Lines: instruction ids; true when any moved.</summary>
         public bool SaveChangeExecDate(DateTime tdNewExecutiondate, string FileName, int tnPledgeinstruction, string tcOptionType, string tcCurrentstatus)
         {
-            throw new NotImplementedException();
+            return ExecuteNonQuery("update dpinstruction set executiondate = :nd where firmnumber = :firm and instructionid = any(:ids) and kind in ('P', 'U') = (:pl = 1) and :st in ('', status)",
+                Param(":nd", tdNewExecutiondate.Date), Param(":firm", User?.FirmNumber), Param(":ids", ReadUpload(FileName).Select(f => int.Parse(f[0])).ToArray()), Param(":pl", tnPledgeinstruction), Param(":st", tcCurrentstatus ?? "")) > 0;
         }
     }
 }

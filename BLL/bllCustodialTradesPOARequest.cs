@@ -1,68 +1,97 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL.DayToDay.Demat_Stock_Transfer
 {
+    /// <summary>dpinstruction kinds Q (POA), N (non-POA; blocks quantity × rate), S (offer for sale). A blank or null exchange means all.</summary>
     public class bllCustodialTradesPOARequest : bllBase
     {
         public bllCustodialTradesPOARequest(modUser user) : base(user)
         {
         }
 
-        // TODO CheckLedgerBalance (MasterService.CheckLedgerBalance in DayToDayService.6.svc.cs)
         public clsZipFile CheckLedgerBalance(string cClientCode, bool IsCheckLedgerBalance, string cOptionType)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select :cl as clientcode, (select coalesce(sum(amount), 0) * :chk::int from ledger where firmnumber = :firm and clientcode = :cl) as balance, " +
+                "(select coalesce(sum(quantity * rate), 0) from dpinstruction where firmnumber = :firm and clientcode = :cl and kind = 'N' and status = 'R') as blocked",
+                Param(":chk", IsCheckLedgerBalance), Param(":firm", User?.FirmNumber), Param(":cl", cClientCode)));
         }
 
-        // TODO GetExchangeList (MasterService.GetExchangeList in DayToDayService.6.svc.cs)
         public clsZipFile GetExchangeList(string mFilterString, string vOptionType)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select * from exchangemaster where exchangecode ilike :f || '%' order by 1", Param(":f", mFilterString?.Trim())));
         }
 
-        // TODO GetNonPOABlockFunds (MasterService.GetNonPOABlockFunds in DayToDayService.6.svc.cs)
         public clsZipFile GetNonPOABlockFunds()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, sum(quantity * rate) as blocked from dpinstruction where firmnumber = :firm and kind = 'N' and status = 'R' group by 1 order by 1",
+                Param(":firm", User?.FirmNumber)));
         }
 
-        // TODO OfferForSellExport (MasterService.OfferForSellExport in DayToDayService.6.svc.cs)
         public clsZipFile OfferForSellExport(DateTime dPOADate, string cScripfilter, string vExchangeCode, string vExchangeOperation, out clsZipFile ExportDataView)
         {
-            ExportDataView = default(clsZipFile);
-            throw new NotImplementedException();
+            var rows = Offers(dPOADate, cScripfilter, vExchangeCode);
+            ExportDataView = ToZipFile(rows);
+            return WriteReportFile(rows, "OFS_" + vExchangeCode?.Trim() + dPOADate.ToString("_yyyyMMdd") + ".csv", "OFS.csv", null);
         }
 
-        // TODO getCompanyList (MasterService.getCompanyList in DayToDayService.6.svc.cs)
+        System.Data.DataTable Offers(DateTime date, string scrips, string exchange)
+        {
+            return GetDataTable("select clientcode, scripcode, exchangecode, quantity, rate from dpinstruction where firmnumber = :firm and kind = 'S' and requestdate = :d " +
+                "and trim(:ex) in ('', exchangecode) and (:sc = '' or scripcode = any(string_to_array(:sc, ','))) order by instructionid",
+                Param(":firm", User?.FirmNumber), Param(":d", date.Date), Param(":ex", exchange ?? ""), Param(":sc", scrips ?? ""));
+        }
+
         public clsZipFile getCompanyList(int tnAngleselection, string tcMainstring, string tcSubstring, DateTime tdTransactiondate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select * from scripmaster s where scripcode in (select scripcode from trades where firmnumber = :firm and tradedate = :d) " +
+                "and (case when :a = 1 then scripcode else scripname end) ilike :m || '%' and scripname ilike '%' || :s || '%' order by 1",
+                Param(":firm", User?.FirmNumber), Param(":d", tdTransactiondate.Date), Param(":a", tnAngleselection), Param(":m", tcMainstring ?? ""), Param(":s", tcSubstring ?? "")));
         }
 
-        // TODO getCustodialTradesNonPOARequest (MasterService.getCustodialTradesNonPOARequest in DayToDayService.6.svc.cs)
         public clsZipFile getCustodialTradesNonPOARequest(DateTime dPOADate, string cClientFilter, string cScripFilter, DateTime tdFinanceDate, string OptionName, string vExchangeCode)
         {
-            throw new NotImplementedException();
+            return Sales(false, dPOADate, dPOADate, cClientFilter ?? "", cScripFilter, tdFinanceDate, vExchangeCode, 0);
         }
 
-        // TODO getCustodialTradesPOARequest (MasterService.getCustodialTradesPOARequest in DayToDayService.6.svc.cs)
         public clsZipFile getCustodialTradesPOARequest(DateTime dPOADate, string cScripfilter, DateTime tdFinancedate, string cCutOffTime, string OptionName, DateTime? dEndDate, string vExchangeCode, int tnIncludePledgestocks)
         {
-            throw new NotImplementedException();
+            return Sales(true, dPOADate, dEndDate ?? dPOADate, "", cScripfilter, tdFinancedate, vExchangeCode, tnIncludePledgestocks);
         }
 
-        // TODO setCustodialTradesPOARequest (MasterService.setCustodialTradesPOARequest in DayToDayService.6.svc.cs)
+        clsZipFile Sales(bool poa, DateTime start, DateTime end, string clients, string scrips, DateTime financeDate, string exchange, int withPledged)
+        {
+            return ToZipFile(GetDataTable(@"select clientcode, scripcode, exchangecode, -sum(quantity) as soldqty,
+       (select coalesce(sum(case d.trantype when 'I' then d.quantity else -d.quantity end), 0) from dematinout d where d.firmnumber = :firm and d.clientcode = t.clientcode and d.scripcode = t.scripcode and d.transdate <= :ed)
+       + :pl * (select coalesce(sum(p.quantity), 0) from pledgestock p where p.firmnumber = :firm and p.clientcode = t.clientcode and p.scripcode = t.scripcode and not unmarked) as heldqty,
+       (select coalesce(sum(amount), 0) from ledger l where l.firmnumber = :firm and l.clientcode = t.clientcode and voucherdate <= :fd) as ledgerbalance
+  from trades t where firmnumber = :firm and quantity < 0 and tradedate between :sd and :ed and trim(:ex) in ('', exchangecode)
+   and clientcode in (select clientcode from clientmaster where firmnumber = :firm and poa = :poa and (:cl = '' or clientcode = any(string_to_array(:cl, ','))))
+   and (:sc = '' or scripcode = any(string_to_array(:sc, ','))) group by 1, 2, 3 order by 1, 2, 3",
+                Param(":firm", User?.FirmNumber), Param(":ed", end.Date), Param(":pl", withPledged), Param(":fd", financeDate.Date), Param(":sd", start.Date), Param(":ex", exchange ?? ""),
+                Param(":poa", poa), Param(":cl", clients), Param(":sc", scrips ?? "")));
+        }
+
+        /// <summary>Lines "client|scrip|exchange|quantity|rate".</summary>
         public string setCustodialTradesPOARequest(string tcPoaxmlfile, DateTime tdPoadate, DateTime? dEndDate, string cCutOffTime, bool IsNonPOA)
         {
-            throw new NotImplementedException();
+            return ReadUpload(tcPoaxmlfile).Sum(f => Save(IsNonPOA ? "N" : "Q", f, tdPoadate, dEndDate ?? tdPoadate)) + (IsNonPOA ? " non-POA" : " POA") + " request(s) saved";
         }
 
-        // TODO setOfferForSaleRequest (MasterService.setOfferForSaleRequest in DayToDayService.6.svc.cs)
+        /// <summary>Lines "client|scrip|quantity|rate"; the date's offers on the exchange.</summary>
         public clsZipFile setOfferForSaleRequest(string tcPoaxmlfile, DateTime tdPoadate, string vExchangeCode, string vOptionType)
         {
-            throw new NotImplementedException();
+            foreach (string[] f in ReadUpload(tcPoaxmlfile))
+                Save("S", new[] { f[0], f[1], vExchangeCode, f[2], f[3] }, tdPoadate, tdPoadate);
+            return ToZipFile(Offers(tdPoadate, "", vExchangeCode));
+        }
+
+        int Save(string kind, string[] f, DateTime date, DateTime executionDate)
+        {
+            return ExecuteNonQuery("insert into dpinstruction (firmnumber, kind, clientcode, scripcode, exchangecode, quantity, rate, requestdate, executiondate) " +
+                "select :firm, :k, f[1], f[2], f[3], f[4]::numeric, f[5]::numeric, :d, :xd from string_to_array(:f, '|') f", Param(":firm", User?.FirmNumber), Param(":k", kind),
+                Param(":f", string.Join("|", f)), Param(":d", date.Date), Param(":xd", executionDate.Date));
         }
     }
 }

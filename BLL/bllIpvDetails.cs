@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL.DayToDay.General_Deductions
@@ -10,22 +9,27 @@ namespace BLL.DayToDay.General_Deductions
         {
         }
 
-        // TODO GetIpvDetails (MasterService.GetIpvDetails in DayToDayService.6.svc.cs)
+        const string Columns = "select * from ipvdetail where firmnumber = :firm and :cl in ('', clientcode) and :st in ('', status) ";
+
         public clsZipFile GetIpvDetails(DateTime dStartDate, DateTime dEndDate, string cClientCode, string cStatus)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(Columns + "and documenttype = 'IPV' and receiptdate between :sd and :ed order by receiptdate, clientcode",
+                Param(":firm", User?.FirmNumber), Param(":cl", cClientCode ?? ""), Param(":st", cStatus ?? ""), Param(":sd", dStartDate.Date), Param(":ed", dEndDate.Date)));
         }
 
-        // TODO GetIpvDocumentDetails (MasterService.GetIpvDocumentDetails in DayToDayService.6.svc.cs)
         public clsZipFile GetIpvDocumentDetails(DateTime dReceiptDate, string cClientCode, string cMobileNo, string cDocumentType, string cStatus)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(Columns + "and (:d = '0001-01-01' or receiptdate = :d) and :mob in ('', mobileno) and :dt in ('', documenttype) order by 2, 3",
+                Param(":firm", User?.FirmNumber), Param(":cl", cClientCode ?? ""), Param(":st", cStatus ?? ""), Param(":d", dReceiptDate.Date), Param(":mob", cMobileNo ?? ""), Param(":dt", cDocumentType ?? "")));
         }
 
-        // TODO SetIpvDetails (MasterService.SetIpvDetails in DayToDayService.6.svc.cs)
+        /// <summary>Lines "client|date|status|mobile|type"; the client's IPVs of the period.</summary>
         public clsZipFile SetIpvDetails(DateTime dStartDate, DateTime dEndDate, string cClientCode, string cFileName)
         {
-            throw new NotImplementedException();
+            foreach (string[] f in ReadUpload(cFileName))
+                ExecuteNonQuery("insert into ipvdetail select :firm, f[1], coalesce(f[5], 'IPV'), f[2]::date, f[4], f[3] from string_to_array(:f, '|') f on conflict (firmnumber, clientcode, " +
+                    "documenttype) do update set receiptdate = excluded.receiptdate, mobileno = excluded.mobileno, status = excluded.status", Param(":firm", User?.FirmNumber), Param(":f", string.Join("|", f)));
+            return GetIpvDetails(dStartDate, dEndDate, cClientCode, "");
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,17 +8,24 @@ namespace BLL
         {
         }
 
-        // TODO ExProcPldgeeCharges (MasterService.ExProcPldgeeCharges in DayToDayService.5.svc.cs)
+        /// <summary>A journal: each client debited ChargeRate an instruction, AccountCode credited.</summary>
         public clsZipFile ExProcPldgeeCharges(WriteOffExProcParam vGetWriteOffExProcExeParm)
         {
-            throw new NotImplementedException();
+            WriteOffExProcParam p = vGetWriteOffExProcExeParm;
+            return ToZipFile(GetDataTable(@"with c as (update dpinstruction set charged = true where firmnumber = :firm and kind in ('P', 'U') and status = 'A' and not charged
+    and coalesce(executiondate, requestdate) <= :td and :cl in ('', clientcode) returning clientcode),
+d as (select clientcode, count(*) * :rate::numeric as amount, 'PC' || (select coalesce(max(entryid), 0) + 1 from ledger) as no from c group by 1)
+insert into ledger (firmnumber, financialyear, voucherno, vouchertype, voucherdate, clientcode, amount, narration)
+select :firm, :year, no, 'JV', :vd, clientcode, amount, 'Pledge charges' from d union all select :firm, :year, no, 'JV', :vd, :acc, -sum(amount), 'Pledge charges' from d group by no
+returning voucherno, clientcode, amount", Param(":firm", User?.FirmNumber), Param(":year", User?.FinancialYear), Param(":td", p.ToDate.Date),
+                Param(":cl", p.ClientCode ?? ""), Param(":rate", p.ChargeRate), Param(":vd", p.VoucherDate.Date), Param(":acc", p.AccountCode)));
         }
 
-        // TODO getPledgeChargesDetail (MasterService.getPledgeChargesDetail in DayToDayService.5.svc.cs)
         public clsZipFile getPledgeChargesDetail(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Pledge Charges");
+            return ToZipFile(GetDataTable("select clientcode, count(*) as instructions from dpinstruction where firmnumber = :firm and kind in ('P', 'U') and status = 'A' and not charged group by 1 order by 1",
+                Param(":firm", User?.FirmNumber)));
         }
     }
 }

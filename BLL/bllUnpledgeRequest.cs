@@ -1,5 +1,4 @@
-using System;
-using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,40 +9,52 @@ namespace BLL
         {
         }
 
-        // TODO GetPledgeDetails (MasterService.GetPledgeDetails in DayToDayService.5.svc.cs)
+        /// <summary>Requests of kind tcoption (U when empty) awaiting a response.</summary>
         public clsZipFile GetPledgeDetails(string tcoption)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select * from dpinstruction where firmnumber = :firm and kind = upper(left(trim(:k), 1)) and status = 'R' order by 1",
+                Param(":firm", User?.FirmNumber), Param(":k", tcoption + "U")));
         }
 
-        // TODO SavePledgeResponce (MasterService.SavePledgeResponce in DayToDayService.5.svc.cs)
+        /// <summary>Lines "id|reference|status" (A accepted, J rejected).</summary>
         public string SavePledgeResponce(string fileName)
         {
-            throw new NotImplementedException();
+            return Run(fileName, "update dpinstruction set responseref = :b, status = :c where instructionid = :a::int and firmnumber = :firm") + " response(s) recorded";
         }
 
-        // TODO SavepledgeSummaryDetails (MasterService.SavepledgeSummaryDetails in DayToDayService.5.svc.cs)
+        /// <summary>Lines "client|scrip|pledgee|quantity".</summary>
         public string SavepledgeSummaryDetails(string fileName)
         {
-            throw new NotImplementedException();
+            return Run(fileName, "insert into dpinstruction (firmnumber, kind, clientcode, scripcode, pledgecode, quantity) values (:firm, 'U', :a, :b, :c, :d::numeric)") + " unpledge request(s) saved";
         }
 
-        // TODO UpdateUnpledgerequest (MasterService.UpdateUnpledgerequest in DayToDayService.5.svc.cs)
+        /// <summary>Lines "id|quantity": open requests' new quantity.</summary>
         public string UpdateUnpledgerequest(string fileName)
         {
-            throw new NotImplementedException();
+            return Run(fileName, "update dpinstruction set quantity = :b::numeric where instructionid = :a::int and firmnumber = :firm and status = 'R'") + " unpledge request(s) updated";
         }
 
-        // TODO getUnpledgeReqDetails (MasterService.getUnpledgeReqDetails in DayToDayService.5.svc.cs)
+        int Run(string fileName, string sql)
+        {
+            return ReadUpload(fileName).Sum(f => ExecuteNonQuery(sql, f.Select((v, i) => Param(":" + (char)('a' + i), v)).Concat(new[] { Param(":firm", User?.FirmNumber) }).ToArray()));
+        }
+
         public clsZipFile getUnpledgeReqDetails(modPledgeRequestparam param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select * from dpinstruction where firmnumber = :firm and kind = 'U' and requestdate between :fd and :td " +
+                "and :cl in ('', clientcode) and :st in ('', status) order by 1", Filters(param)));
         }
 
-        // TODO getpledgeSummaryDetails (MasterService.getpledgeSummaryDetails in DayToDayService.5.svc.cs)
         public clsZipFile getpledgeSummaryDetails(modPledgeRequestparam param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, scripcode, pledgecode, sum(quantity) - coalesce((select sum(r.quantity) from dpinstruction r where r.firmnumber = :firm and r.kind = 'U' " +
+                "and r.status in ('R', 'A') and (r.clientcode, r.scripcode, r.pledgecode) = (p.clientcode, p.scripcode, p.pledgecode)), 0) as available from pledgestock p " +
+                "where firmnumber = :firm and not unmarked and :cl in ('', clientcode) group by 1, 2, 3 order by 1, 2", Filters(param)));
+        }
+
+        Oracle.ManagedDataAccess.Client.OracleParameter[] Filters(modPledgeRequestparam p)
+        {
+            return new[] { Param(":firm", User?.FirmNumber), Param(":fd", p.FromDate.Date), Param(":td", p.ToDate.Date), Param(":cl", p.ClientCode ?? ""), Param(":st", p.Status ?? "") };
         }
     }
 }

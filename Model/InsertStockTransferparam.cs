@@ -6,5 +6,10 @@ namespace Model
     [Serializable, DataContract]
     public class InsertStockTransferparam
     {
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public string BookTypeCode { get; set; }
+        [DataMember] public int SettlementNo { get; set; }
+        [DataMember] public int ToSettlementNo { get; set; }
+        [DataMember] public DateTime TransDate { get; set; }
     }
 }
