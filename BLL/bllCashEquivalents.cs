@@ -1,6 +1,6 @@
-using System;
-using System.Collections.Generic;
+using System.Linq;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
@@ -10,28 +10,32 @@ namespace BLL
         {
         }
 
-        // TODO ColCashEquilanGridDetails (MasterService.ColCashEquilanGridDetails in DayToDayService.4.svc.cs)
+        const string Rows = @"select id, clientcode, exchangecode, groupcode, productcode, isin, value, haircut, round(value * (1 - haircut / 100), 2) as valueafterhaircut, approved
+ from cashequivalent where firmnumber = :firm";
+
+        OracleParameter Firm { get { return Param(":firm", User.FirmNumber); } }
+
         public clsZipFile ColCashEquilanGridDetails(string lcClienCode, string lcExchCode, string lcGroupCode, int lnProductCode, string OptionName)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(Rows + " and clientcode = :client and (:exch = '' or exchangecode = :exch) and (:grp = '' or groupcode = :grp) and (:prod = 0 or productcode = :prod) order by id",
+                Firm, Param(":client", lcClienCode), Param(":exch", lcExchCode ?? ""), Param(":grp", lcGroupCode ?? ""), Param(":prod", lnProductCode)));
         }
 
-        // TODO UpdCashEquApprl (MasterService.UpdCashEquApprl in DayToDayService.4.svc.cs)
+        /// <summary>Approves the cash equivalents whose ids begin the file's lines.</summary>
         public string UpdCashEquApprl(string CashEqulFile, string OptionName)
         {
-            throw new NotImplementedException();
+            return ExecuteNonQuery("update cashequivalent set approved = true where firmnumber = :firm and not approved and id::text = any(string_to_array(:ids, ','))",
+                Firm, Param(":ids", string.Join(",", ReadUpload(CashEqulFile).Select(f => f[0].Trim())))) + " cash equivalent(s) approved";
         }
 
-        // TODO getColCashEquilanDetails (MasterService.getColCashEquilanDetails in DayToDayService.4.svc.cs)
         public clsZipFile getColCashEquilanDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(Rows + " and not approved order by clientcode, id", Firm));
         }
 
-        // TODO getCompanyDetails (MasterService.getCompanyDetails in DayToDayService.4.svc.cs)
         public clsZipFile getCompanyDetails(string tcMainstring)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select firmnumber, firmname from multicompany where firmnumber ilike :s || '%' or firmname ilike :s || '%' order by 1", Param(":s", tcMainstring ?? "")));
         }
     }
 }

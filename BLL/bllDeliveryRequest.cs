@@ -1,6 +1,7 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
@@ -10,42 +11,57 @@ namespace BLL
         {
         }
 
-        // TODO InsertUpdateDeliveryRequest (MasterService.InsertUpdateDeliveryRequest in DayToDayService.5.svc.cs)
+        OracleParameter Firm { get { return Param(":firm", User.FirmNumber); } }
+
+        /// <summary>deliveryParameter: the signed request. A RequestId above 0 changes that request.</summary>
         public string InsertUpdateDeliveryRequest(byte[] deliveryParameter, DeliveryRequestEntity deliveryRequest)
         {
-            throw new NotImplementedException();
+            DeliveryRequestEntity r = deliveryRequest;
+            object id = ExecuteScalar(r.RequestId > 0
+                ? @"update deliveryrequest set clientcode = :client, dpid = :dp, beneficiaryid = :ben, scripcode = :scrip, quantity = :qty, requestdate = :d, referenceno = :ref,
+ document = coalesce(:doc, document) where firmnumber = :firm and requestid = :id returning requestid"
+                : @"insert into deliveryrequest (firmnumber, clientcode, dpid, beneficiaryid, scripcode, quantity, requestdate, referenceno, document)
+ values (:firm, :client, :dp, :ben, :scrip, :qty, :d, :ref, :doc) returning requestid",
+                Firm, Param(":client", r.ClientCode), Param(":dp", r.DpId), Param(":ben", r.BeneficiaryId), Param(":scrip", r.ScripCode), Param(":qty", r.Quantity),
+                Param(":d", r.RequestDate.Date), Param(":ref", r.ReferenceNo), Param(":doc", deliveryParameter), Param(":id", r.RequestId));
+            return "Delivery request " + (id ?? r.RequestId) + (id == null ? " not found" : r.RequestId > 0 ? " changed" : " added");
         }
 
-        // TODO getBranchList (MasterService.getBranchList in DayToDayService.5.svc.cs)
         public clsZipFile getBranchList()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select branchcode, branchname from branchmaster where firmnumber = :firm order by 1", Firm));
         }
 
-        // TODO getClient (MasterService.getClient in DayToDayService.5.svc.cs)
+        /// <summary>TransDateCheck: the client's last trade date, which a request may not precede.</summary>
         public clsZipFile getClient(string ClientCode, string BranchCode, string OptionCalled, out string ClientExistMessage, out string TransDateCheck)
         {
-            ClientExistMessage = default(string);
-            TransDateCheck = default(string);
-            throw new NotImplementedException();
+            DataTable client = GetDataTable(@"select clientcode, clientname, pan, branchcode, (select to_char(max(tradedate), 'DD/MM/YYYY') from trades t where t.firmnumber = c.firmnumber
+ and t.clientcode = c.clientcode) as lasttradedate from clientmaster c where firmnumber = :firm and clientcode = :client and (:br = '' or branchcode = :br)",
+                Firm, Param(":client", ClientCode ?? ""), Param(":br", BranchCode ?? ""));
+            ClientExistMessage = client.Rows.Count == 0 ? "Client " + ClientCode + " does not exist" + (string.IsNullOrEmpty(BranchCode) ? "" : " in branch " + BranchCode) : "";
+            TransDateCheck = client.Rows.Count == 0 ? "" : Convert.ToString(client.Rows[0]["lasttradedate"]);
+            return ToZipFile(client);
         }
 
-        // TODO getClientList (MasterService.getClientList in DayToDayService.5.svc.cs)
         public clsZipFile getClientList(string ClientName, string BranchCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname, pan, branchcode from clientmaster where firmnumber = :firm and clientname ilike '%' || :name || '%' and (:br = '' or branchcode = :br) order by 2",
+                Firm, Param(":name", ClientName ?? ""), Param(":br", BranchCode ?? "")));
         }
 
-        // TODO getDPCodes (MasterService.getDPCodes in DayToDayService.5.svc.cs)
         public clsZipFile getDPCodes(string ClientCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select dpid, beneficiaryid, isdefault from clientdpaccount where firmnumber = :firm and clientcode = :client order by isdefault desc, 1",
+                Firm, Param(":client", ClientCode)));
         }
 
-        // TODO getDeliveryRequest (MasterService.getDeliveryRequest in DayToDayService.5.svc.cs)
+        /// <summary>With no client code, the PAN's.</summary>
         public clsZipFile getDeliveryRequest(string ClientCode, DateTime transactiondate, string PanNumber, int tnEntirerefno, string tcReferencenumber)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select r.requestid, r.clientcode, c.clientname, c.pan, r.dpid, r.beneficiaryid, r.scripcode, r.quantity, r.requestdate, r.referenceno
+ from deliveryrequest r join clientmaster c on c.firmnumber = r.firmnumber and c.clientcode = r.clientcode where r.firmnumber = :firm and r.requestdate = :d
+ and (case when :client = '' then c.pan = :pan else r.clientcode = :client end) and (:whole = 1 or r.referenceno = :ref) order by 1",
+                Firm, Param(":client", ClientCode ?? ""), Param(":d", transactiondate.Date), Param(":pan", PanNumber ?? ""), Param(":whole", tnEntirerefno), Param(":ref", tcReferencenumber ?? "")));
         }
     }
 }

@@ -1,5 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net.Mail;
+using BLL.Helper;
 using Model;
 
 namespace BLL
@@ -10,22 +15,55 @@ namespace BLL
         {
         }
 
-        // TODO InstXLSGetClient (MasterService.InstXLSGetClient in DayToDayService.4.svc.cs)
+        /// <summary>Institutional trades of the date, by client or (angle 2) family; empty lists take all.</summary>
+        DataTable Trades(DateTime date, int angle, string clients, string contracts, string families, string codes)
+        {
+            return GetDataTable(@"select * from (select case when :angle = 2 then coalesce(c.familycode, c.clientcode) else c.clientcode end as code, t.clientcode, c.clientname,
+ t.tradedate, t.contractno, t.scripcode, case when t.quantity > 0 then 'BUY' else 'SELL' end as buysell, abs(t.quantity) as quantity, t.rate, t.brokerage,
+ round(abs(t.quantity) * t.rate + sign(t.quantity) * t.brokerage, 2) as netamount from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
+ where t.firmnumber = :firm and t.tradedate = :d and c.isinstitution and (:clients = '' or t.clientcode = any(string_to_array(:clients, ',')))
+ and (:contracts = '' or t.contractno::text = any(string_to_array(:contracts, ','))) and (:fams = '' or c.familycode = any(string_to_array(:fams, ',')))) x
+ where :codes = '' or code = any(string_to_array(:codes, ',')) order by code, clientcode, contractno, scripcode",
+                Param(":angle", angle), Param(":firm", User.FirmNumber), Param(":d", date.Date), Param(":clients", clients ?? ""),
+                Param(":contracts", contracts ?? ""), Param(":fams", families ?? ""), Param(":codes", codes));
+        }
+
         public clsZipFile InstXLSGetClient(string tcClientFilter, DateTime tdTransactiondate, int tnAnglselection, string tcContractselfilter, string tcCashclientfilter, string tcfoclientfilter, int tnClearingmethod)
         {
-            throw new NotImplementedException();
+            return ToZipFile(new DataView(Trades(tdTransactiondate, tnAnglselection, tcClientFilter, tcContractselfilter, "", "")).ToTable(true, "code", "clientcode", "clientname"));
         }
 
-        // TODO Instexcelreport (MasterService.Instexcelreport in DayToDayService.4.svc.cs)
+        /// <summary>A workbook a code (one, a sheet a code, with ClubExcel), mailed with tlSendMail.</summary>
         public List<clsZipFile> Instexcelreport(List<getFIIXLSClientDetail> vFIISelected, DateTime tdTransactiondate, int tnAnglselection, string tcContractselfilter, string tcFamilyfilter, string tcCashclientfilter, string tcfoclientfilter, string tcFromEmailId, string tcSubject, string tcEmailBody, bool tlSendMail, bool ClubExcel, string tcToEmailId, int tnClearingmethod)
         {
-            throw new NotImplementedException();
+            DataTable trades = Trades(tdTransactiondate, tnAnglselection, "", tcContractselfilter, tcFamilyfilter, string.Join(",", vFIISelected.Select(v => v.Code)));
+            var books = new List<DataSet>();
+            foreach (var code in trades.Rows.Cast<DataRow>().GroupBy(r => (string)r[0]))
+            {
+                if (!ClubExcel || books.Count == 0)
+                    books.Add(new DataSet(SafeFileName("InstConf_" + (ClubExcel ? "" : code.Key + "_") + tdTransactiondate.ToString("yyyyMMdd") + ".xls", "InstConf.xls")));
+                DataTable sheet = books.Last().Tables.Add(code.Key);
+                sheet.Merge(trades.Clone());
+                foreach (DataRow row in code)
+                    sheet.ImportRow(row);
+            }
+            foreach (DataSet book in books)
+                new ExcelGenerator().Create(getDownloadPath(book.DataSetName), book, false, "", null, null, true, 0, false);
+            if (tlSendMail && books.Count > 0)
+                using (var mail = new MailMessage(tcFromEmailId, tcToEmailId.Replace(';', ','), tcSubject, tcEmailBody ?? ""))
+                using (var smtp = new SmtpClient(WebConfigVal(User, "SMTPserver"), int.Parse(WebConfigVal(User, "SMTPport"))))
+                {
+                    foreach (DataSet book in books)
+                        mail.Attachments.Add(new Attachment(new MemoryStream(File.ReadAllBytes(getDownloadPath(book.DataSetName))), book.DataSetName));
+                    smtp.Send(mail);
+                }
+            return books.Select(b => new clsZipFile { ZipName = b.DataSetName }).ToList();
         }
 
-        // TODO getFIIXLSFamilyMaster (MasterService.getFIIXLSFamilyMaster in DayToDayService.4.svc.cs)
         public clsZipFile getFIIXLSFamilyMaster(string lcSearchstring, string lcSubString)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select familycode, familyname from familymaster where firmnumber = :firm and familycode ilike :s || '%' and coalesce(familyname, '') ilike '%' || :sub || '%' order by 1",
+                Param(":firm", User.FirmNumber), Param(":s", lcSearchstring ?? ""), Param(":sub", lcSubString ?? "")));
         }
     }
 }

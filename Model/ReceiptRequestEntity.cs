@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class ReceiptRequestEntity
     {
+        [DataMember]
+        public int RequestId { get; set; }
     }
 }

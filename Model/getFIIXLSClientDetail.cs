@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class getFIIXLSClientDetail
     {
+        /// <summary>A client's code, or a family's.</summary>
+        [DataMember]
+        public string Code { get; set; }
     }
 }

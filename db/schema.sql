@@ -1839,6 +1839,50 @@ CREATE TABLE custodianmarkup (
 -- end of DayToDayService part 2, e4
 
 -- DayToDayService part 2, e5 (tables below this line)
+-- status P pending
+CREATE TABLE receiptrequest (
+    requestid      serial PRIMARY KEY,
+    firmnumber     varchar(10) NOT NULL,
+    clientcode     varchar(20) NOT NULL,
+    requestdate    date NOT NULL,
+    amount         numeric(18,4) NOT NULL,
+    bankcode       varchar(20),
+    accountno      varchar(30),
+    chequeno       varchar(20),
+    referenceno    varchar(30),
+    remarks        varchar(500),
+    image          bytea,
+    status         varchar(20) NOT NULL DEFAULT 'P',
+    deliverystatus varchar(20),
+    modifiedby     varchar(50),
+    modifieddate   timestamp
+);
+
+CREATE TABLE cashequivalent (
+    id           serial PRIMARY KEY,
+    firmnumber   varchar(10) NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    groupcode    varchar(10) NOT NULL DEFAULT '',
+    productcode  integer NOT NULL DEFAULT 0,
+    isin         varchar(12),
+    value        numeric(18,4) NOT NULL DEFAULT 0,
+    haircut      numeric(8,4) NOT NULL DEFAULT 0,
+    approved     boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE deliveryrequest (
+    requestid     serial PRIMARY KEY,
+    firmnumber    varchar(10) NOT NULL,
+    clientcode    varchar(20) NOT NULL,
+    dpid          varchar(20),
+    beneficiaryid varchar(20),
+    scripcode     varchar(20),
+    quantity      numeric(18,4) NOT NULL DEFAULT 0,
+    requestdate   date NOT NULL,
+    referenceno   varchar(30),
+    document      bytea
+);
 -- end of DayToDayService part 2, e5
 
 -- DayToDayService part 2, e6 (tables below this line)
