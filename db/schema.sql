@@ -1911,6 +1911,14 @@ CREATE TABLE receiptrequest (
     modifiedby     varchar(50),
     modifieddate   timestamp
 );
+-- every save of a receipt request is written to its audit (receiptrequestaudit), which AuditReceiptRequest reads
+CREATE FUNCTION receiptrequest_audit() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+    INSERT INTO receiptrequestaudit (firmnumber, requestid, clientcode, amount, status, action, operator)
+    VALUES (NEW.firmnumber, NEW.requestid, NEW.clientcode, NEW.amount, NEW.status, CASE TG_OP WHEN 'INSERT' THEN 'A' ELSE 'E' END, NEW.modifiedby);
+    RETURN NEW;
+END $$;
+CREATE TRIGGER receiptrequest_audit AFTER INSERT OR UPDATE ON receiptrequest FOR EACH ROW EXECUTE FUNCTION receiptrequest_audit();
 
 CREATE TABLE cashequivalent (
     id           serial PRIMARY KEY,

@@ -27,7 +27,7 @@ namespace Tests
         [Fact]
         public void ReceiptRequestsSavedAndBulkUpdated()
         {
-            Site.Sql("delete from receiptrequest where clientcode like 'E5%'");
+            Site.Sql("delete from receiptrequest where clientcode like 'E5%'; delete from receiptrequestaudit where clientcode like 'E5%'");
             File.WriteAllBytes(Site.DownloadFile("e5img.png"), new byte[] { 7, 8 });
             Upload("e5rr.txt", "E5R1|06/05/2031|1500.5|B1|111|C1|REF1|first|e5img.png", "E5R2|06/05/2031|200|B1|222|C2|REF2|second");
             Assert.Equal("2", Call("SetReceiptRequest", "FileName", "e5rr.txt").Value("SetReceiptRequestResult"));
@@ -36,6 +36,8 @@ namespace Tests
             Assert.Equal(new[] { "E5R1", "E5R2" }, rows.Select("clientcode like 'E5%'").Select(r => r["clientcode"]));
             Assert.Equal(1500.5m, rows.Rows[0]["amount"]);
             Assert.Equal(new byte[] { 7, 8 }, Call("getImage", "ClientCode", "E5R1", "token", rows.Rows[0]["requestid"]).Unzip<byte[]>("getImageResult"));
+            DataTable audit = Call("AuditReceiptRequest", "tdStartdate", DateTime.Today, "tdEnddate", DateTime.Today, "tcOperator", "fenra", "tnEntireOperator", 0).Unzip<DataTable>("AuditReceiptRequestResult");
+            Assert.Equal(new[] { "A", "E" }, audit.Select("clientcode = 'E5R1'").Select(r => (string)r["action"]));
         }
 
         [Fact]
