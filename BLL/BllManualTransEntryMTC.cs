@@ -1,5 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,40 +11,59 @@ namespace BLL
         {
         }
 
-        // TODO CompanyForExchange_Booktype (MasterService.CompanyForExchange_Booktype in DayToDayService.3.svc.cs)
-        public clsZipFile CompanyForExchange_Booktype(string tcExchangecode, string tcBooktypecode, int tnFullstkcode, string tcDbfalias, int tnIndexorder, int tnDatasessionid, string tcMainstring, int tnAngleselection)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO SaveManualTransEntry (MasterService.SaveManualTransEntry in DayToDayService.3.svc.cs)
-        public string SaveManualTransEntry(string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcManualEntryFile, string tcOperation, DateTime tdTransactiondate, string tcFilepath, string tcBooktype, int tnConvertqtystring, string tcMembercode, bool tlClienttoclient)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO getCheckLockStatus (MasterService.getCheckLockStatus in DayToDayService.3.svc.cs)
-        public int getCheckLockStatus(string tcFieldname, string tcExchange, string tcBooktypecode, int tnVallan, string tcDbfalias, DateTime tdFinancedate, bool tlFinance)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO getClientList (MasterService.getMTCClientList in DayToDayService.3.svc.cs)
-        public clsZipFile getClientList(string tcMainstring, string tcOption)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO getClientNetRate (MasterService.ClientNetRateDtls in DayToDayService.3.svc.cs)
-        public string getClientNetRate(string tcExchcode, string tcExchangeoperation, string tcBooktypecode, int tnProductcode, string tcClientcode, string tcInternalclientcode, string tcScripcode, DateTime tdTransactiondate, string tcBuyselltype, double tnMarketrate, double tnStrikeprice, string tcInstrumenttype, double tnQuantity)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO getMasterDtls (MasterService.getMasterDtls in DayToDayService.3.svc.cs)
         public clsZipFile getMasterDtls()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select e.exchangecode, e.exchangename, s.booktypecode from exchangemaster e left join (select distinct exchangecode, booktypecode from settlementmaster " +
+                "where firmnumber = :firm) s on s.exchangecode = e.exchangecode order by 1, 3", Param(":firm", User.FirmNumber)));
+        }
+
+        /// <summary>The exchange's scrips whose code or name holds tcMainstring, by name when tnIndexorder is 1.</summary>
+        public clsZipFile CompanyForExchange_Booktype(string tcExchangecode, string tcBooktypecode, int tnFullstkcode, string tcDbfalias, int tnIndexorder, int tnDatasessionid, string tcMainstring, int tnAngleselection)
+        {
+            return ToZipFile(GetDataTable("select scripcode, scripname, isin from scripmaster where (exchangecode is null or exchangecode = :exch) and (scripcode ilike :m or scripname ilike :m) " +
+                "order by case when :idx = 1 then scripname else scripcode end", Param(":exch", tcExchangecode ?? ""), Param(":m", "%" + tcMainstring + "%"), Param(":idx", tnIndexorder)));
+        }
+
+        /// <summary>Books the file's lines "client|scrip|B or S|quantity|rate" as trades, unless the settlement or date is locked.</summary>
+        public string SaveManualTransEntry(string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcManualEntryFile, string tcOperation, DateTime tdTransactiondate, string tcFilepath, string tcBooktype, int tnConvertqtystring, string tcMembercode, bool tlClienttoclient)
+        {
+            if (getCheckLockStatus("", tcExchangecode, tcBooktypecode, tnSettlement, "", tdTransactiondate, true) == 1)
+                return "Settlement or date is locked: no trade saved";
+            int saved = ReadUpload(tcManualEntryFile).Sum(f => Book(tcExchangecode, tcBooktypecode, tnSettlement, tdTransactiondate, f[0], f[1],
+                decimal.Parse(f[3], CultureInfo.InvariantCulture) * (f[2].Trim().ToUpper() == "S" ? -1 : 1), decimal.Parse(f[4], CultureInfo.InvariantCulture)));
+            return saved + " trade(s) saved";
+        }
+
+        /// <summary>Books a trade of the client (quantity negative for a sale) at rate, with the normal brokerage % of its brokerage code; 0 when the client is unknown.</summary>
+        internal int Book(string exch, string book, int settlement, DateTime date, string client, string scrip, decimal quantity, decimal rate)
+        {
+            return ExecuteNonQuery("insert into trades (firmnumber, financialyear, exchangecode, booktypecode, settlementno, tradedate, clientcode, branchcode, scripcode, quantity, rate, brokerage) " +
+                "select c.firmnumber, :year, :exch, :book, :sett, :d, c.clientcode, c.branchcode, :scrip, :q, :rate, round(abs(:q) * :rate * coalesce(r.brokerage, 0) / 100, 4) from clientmaster c " +
+                "left join brokeragerate r on r.firmnumber = c.firmnumber and r.kind = 'N' and r.slot = 1 and r.exchangecode = :exch and r.code = c.brokeragecode where c.firmnumber = :firm and c.clientcode = :client",
+                Param(":year", User.FinancialYear), Param(":exch", exch ?? ""), Param(":book", book ?? ""), Param(":sett", settlement), Param(":d", date.Date), Param(":scrip", scrip.Trim()),
+                Param(":q", quantity), Param(":rate", rate), Param(":firm", User.FirmNumber), Param(":client", client.Trim()));
+        }
+
+        /// <summary>1 when the settlement is locked, or (tlFinance) the date is within the firm's locked books.</summary>
+        public int getCheckLockStatus(string tcFieldname, string tcExchange, string tcBooktypecode, int tnVallan, string tcDbfalias, DateTime tdFinancedate, bool tlFinance)
+        {
+            return Convert.ToInt32(ExecuteScalar("select case when exists (select 1 from settlementmaster where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and settlementno = :sett and locked) " +
+                "or (:fin and exists (select 1 from multicompany where firmnumber = :firm and :d <= lockupto)) then 1 else 0 end", Param(":firm", User.FirmNumber), Param(":exch", tcExchange ?? ""),
+                Param(":book", tcBooktypecode ?? ""), Param(":sett", tnVallan), Param(":fin", tlFinance), Param(":d", tdFinancedate.Date)));
+        }
+
+        public clsZipFile getClientList(string tcMainstring, string tcOption)
+        {
+            return new bllBeneficiaryDivAllocation(User).getSearchClientlist(User.FirmNumber, tcOption, "", tcMainstring);
+        }
+
+        /// <summary>The market rate with the client's normal brokerage % added for a buy, taken off for a sale.</summary>
+        public string getClientNetRate(string tcExchcode, string tcExchangeoperation, string tcBooktypecode, int tnProductcode, string tcClientcode, string tcInternalclientcode, string tcScripcode, DateTime tdTransactiondate, string tcBuyselltype, double tnMarketrate, double tnStrikeprice, string tcInstrumenttype, double tnQuantity)
+        {
+            object brokerage = ExecuteScalar("select r.brokerage from clientmaster c join brokeragerate r on r.firmnumber = c.firmnumber and r.kind = 'N' and r.slot = 1 and r.exchangecode = :exch " +
+                "and r.code = c.brokeragecode where c.firmnumber = :firm and c.clientcode = :client", Param(":exch", tcExchcode ?? ""), Param(":firm", User.FirmNumber), Param(":client", tcClientcode ?? ""));
+            double percent = brokerage == null || brokerage is DBNull ? 0 : Convert.ToDouble(brokerage);
+            return Math.Round(tnMarketrate * (1 + ((tcBuyselltype ?? "").Trim().ToUpper().StartsWith("S") ? -percent : percent) / 100), 4).ToString(CultureInfo.InvariantCulture);
         }
     }
 }

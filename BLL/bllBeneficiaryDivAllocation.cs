@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,76 +13,135 @@ namespace BLL
         {
         }
 
-        // TODO GetDivAllocation (MasterService.GetDivallocationDet in DayToDayService.3.svc.cs)
-        public clsZipFile GetDivAllocation(List<BeneficiaryDivAllocationSC> mList, string tcScripcode, DateTime tdTransactiondt, double tnRatepershare, int tnDebitqtyforDiv, bool tlAllocatebyqty, string tcScripxmlfile)
+        static decimal Num(string text)
         {
-            throw new NotImplementedException();
+            return decimal.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        // TODO GetDivPoolAllocation (MasterService.getDivPoolAlloc in DayToDayService.3.svc.cs)
-        public clsZipFile GetDivPoolAllocation(string tcScripcode, DateTime tdTransactiondt, double tnRatepershare, DateTime tdEnddate, string tcScripxmlfile)
+        /// <summary>Holders of the scrip on the date (those short too when shorts), the listed clients only when any, POA holders only when poa:
+        /// a DP account whose POA is valid up to poaDate. Amount = quantity × rate.</summary>
+        DataTable Holders(List<BeneficiaryDivAllocationSC> clients, string scrip, DateTime date, double rate, bool shorts, bool poa, DateTime poaDate)
         {
-            throw new NotImplementedException();
+            return GetDataTable(HoldingsSql + "select p.clientcode, c.clientname, p.scripcode, p.netqty as quantity, round(p.netqty * :rate, 2) as amount from pos p join clientmaster c " +
+                "on c.firmnumber = p.firmnumber and c.clientcode = p.clientcode where p.firmnumber = :firm and p.scripcode = :scrip and (p.netqty > 0 or :shorts) and (not :poa or exists " +
+                "(select 1 from clientdpaccount d where d.firmnumber = p.firmnumber and d.clientcode = p.clientcode and d.poavalidupto >= :poadate)) order by 1",
+                Param(":asof", date.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", string.Join(",", (clients ?? new List<BeneficiaryDivAllocationSC>()).Select(m => m.ClientCode))),
+                Param(":rate", (decimal)rate), Param(":firm", User.FirmNumber), Param(":scrip", scrip ?? ""), Param(":shorts", shorts), Param(":poa", poa), Param(":poadate", poaDate.Date));
         }
 
-        // TODO GetLastseriesnumber (MasterService.GetLastseriesno in DayToDayService.3.svc.cs)
-        public clsZipFile GetLastseriesnumber(string tcSeriescode)
+        /// <summary>Active clients of the firm (and branch) whose code or name holds tcSubstring; with TDS, only those with a PAN.</summary>
+        clsZipFile Search(string firm, string branch, string text, bool tds)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, clientname, branchcode, pan from clientmaster where firmnumber = coalesce(nullif(:firm, ''), :own) and active " +
+                "and (:branch = '' or branchcode = :branch) and (clientcode ilike :s or clientname ilike :s) and (not :tds or pan is not null) order by 1",
+                Param(":firm", firm ?? ""), Param(":own", User.FirmNumber), Param(":branch", branch ?? ""), Param(":s", "%" + text + "%"), Param(":tds", tds)));
         }
 
-        // TODO GetLockstatus (MasterService.getLockstate in DayToDayService.3.svc.cs)
-        public int GetLockstatus(DateTime tdJvdate)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO GetMasterDetails (MasterService.Getmaster in DayToDayService.3.svc.cs)
-        public clsZipFile GetMasterDetails(string tcMainstring, string tcstring)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO GetPOADivAllocation (MasterService.GetPOADivAllocation in DayToDayService.6.svc.cs)
-        public clsZipFile GetPOADivAllocation(List<BeneficiaryDivAllocationSC> mList, string tcScripcode, DateTime tdRecorddate, double tnRatepershare, DateTime tdEnddate)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO JvExportforBenDiv (MasterService.ExportJVfordivallocation in DayToDayService.3.svc.cs)
-        public clsZipFile JvExportforBenDiv(string tcXmlfilename, string tcScripcode, string tcScripname, string tcJvnumber, int tnUseseries, string tcDebitaccode, string tcExchCode, string tcNarraion1, string tcNarraion2, string tcNarraion3, string tcNarraion4, string tcSeriscode, string tcSeriestag, DateTime tdUpdatedt, DateTime tdJvDate, int tnMarkDebitqty, double tnRatepershare, bool tbBeneficiarydiv, bool lbScripimport, string tcTdsaccount, double tnTdsrate)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO SavePoaDivalloc (MasterService.SavePoaDivalloc in DayToDayService.6.svc.cs)
-        public string SavePoaDivalloc(string tcXmlFile, DateTime tdRecorddate, bool blValiduptodt)
-        {
-            throw new NotImplementedException();
-        }
-
-        // TODO getSearchClientlist (MasterService.GetsearchClient in DayToDayService.3.svc.cs)
         public clsZipFile getSearchClientlist(string tcFirmnumber, string tcFiltercond, string tcBranchFilter, string tcSubstring)
         {
-            throw new NotImplementedException();
+            return Search(tcFirmnumber, tcBranchFilter, tcSubstring, false);
         }
 
-        // TODO getSearchtdsClientlist (MasterService.GetsearchtdsClient in DayToDayService.3.svc.cs)
         public clsZipFile getSearchtdsClientlist(string tcFirmnumber, string tcFiltercond, string tcBranchFilter, string tcSubstring)
         {
-            throw new NotImplementedException();
+            return Search(tcFirmnumber, tcBranchFilter, tcSubstring, true);
         }
 
-        // TODO getipoallocation (MasterService.getipoallocation in DayToDayService.6.svc.cs)
+        /// <summary>Scrips (tcMainstring SCRIP) or the firm's accounts whose code or name holds tcstring.</summary>
+        public clsZipFile GetMasterDetails(string tcMainstring, string tcstring)
+        {
+            return ToZipFile(GetDataTable("select scripcode as code, scripname as name from scripmaster where upper(:m) = 'SCRIP' and (scripcode ilike :s or scripname ilike :s) union all " +
+                "select accountcode, accountname from setupaccounts where upper(:m) <> 'SCRIP' and firmnumber = :firm and (accountcode ilike :s or accountname ilike :s) order by 1",
+                Param(":m", tcMainstring ?? ""), Param(":s", "%" + tcstring + "%"), Param(":firm", User.FirmNumber)));
+        }
+
+        /// <summary>Each holder's dividend on the record date; tnDebitqtyforDiv 1 also charges those short.</summary>
+        public clsZipFile GetDivAllocation(List<BeneficiaryDivAllocationSC> mList, string tcScripcode, DateTime tdTransactiondt, double tnRatepershare, int tnDebitqtyforDiv, bool tlAllocatebyqty, string tcScripxmlfile)
+        {
+            return ToZipFile(Holders(mList, tcScripcode, tdTransactiondt, tnRatepershare, tnDebitqtyforDiv == 1, false, tdTransactiondt));
+        }
+
+        /// <summary>Shares that were still in the pool on the record date and went to clients up to tdEnddate: their dividend.</summary>
+        public clsZipFile GetDivPoolAllocation(string tcScripcode, DateTime tdTransactiondt, double tnRatepershare, DateTime tdEnddate, string tcScripxmlfile)
+        {
+            return ToZipFile(GetDataTable("select b.clientcode, c.clientname, b.scripcode, sum(b.quantity) as quantity, round(sum(b.quantity) * :rate, 2) as amount from bentransfer b join clientmaster c " +
+                "on c.firmnumber = b.firmnumber and c.clientcode = b.clientcode where b.firmnumber = :firm and b.scripcode = :scrip and b.transferdate > :d and b.transferdate <= :e group by 1, 2, 3 order by 1",
+                Param(":rate", (decimal)tnRatepershare), Param(":firm", User.FirmNumber), Param(":scrip", tcScripcode ?? ""), Param(":d", tdTransactiondt.Date), Param(":e", tdEnddate.Date)));
+        }
+
+        /// <summary>The last number used in the series (vouchers numbered series + number).</summary>
+        DataTable LastNumber(string series)
+        {
+            return GetDataTable(@"select :s as seriescode, coalesce(max(cast(nullif(regexp_replace(substr(voucherno, length(:s) + 1), '\D', '', 'g'), '') as integer)), 0) as lastno " +
+                "from ledger where firmnumber = :firm and voucherno like :s || '%'", Param(":s", series ?? ""), Param(":firm", User.FirmNumber));
+        }
+
+        public clsZipFile GetLastseriesnumber(string tcSeriescode)
+        {
+            return ToZipFile(LastNumber(tcSeriescode));
+        }
+
+        public int GetLockstatus(DateTime tdJvdate)
+        {
+            return new BllManualTransEntryMTC(User).getCheckLockStatus("", "", "", 0, "", tdJvdate, true);
+        }
+
+        /// <summary>The JV of the file's lines "client|quantity": tcDebitaccode debited quantity × rate, each client credited that less TDS at tnTdsrate,
+        /// the TDS to tcTdsaccount; numbered tcJvnumber, else (tnUseseries 1) the series' next. Returns the JV's rows.</summary>
+        public clsZipFile JvExportforBenDiv(string tcXmlfilename, string tcScripcode, string tcScripname, string tcJvnumber, int tnUseseries, string tcDebitaccode, string tcExchCode, string tcNarraion1, string tcNarraion2, string tcNarraion3, string tcNarraion4, string tcSeriscode, string tcSeriestag, DateTime tdUpdatedt, DateTime tdJvDate, int tnMarkDebitqty, double tnRatepershare, bool tbBeneficiarydiv, bool lbScripimport, string tcTdsaccount, double tnTdsrate)
+        {
+            if (GetLockstatus(tdJvDate) == 1)
+                return null;
+            string narration = string.Join(" ", new[] { tcNarraion1, tcNarraion2, tcNarraion3, tcNarraion4 }.Where(n => !string.IsNullOrWhiteSpace(n)));
+            narration = narration == "" ? "Dividend " + tcScripname : narration;
+            var lines = ReadUpload(tcXmlfilename).Select(f => new { Client = f[0].Trim(), Amount = Math.Round(Num(f[1]) * (decimal)tnRatepershare, 2) }).ToList();
+            var tds = lines.Select(l => l.Amount > 0 ? Math.Round(l.Amount * (decimal)tnTdsrate / 100, 2) : 0).ToList();
+            var details = lines.Select((l, i) => l.Client + "|0|" + (l.Amount - tds[i]).ToString(CultureInfo.InvariantCulture) + "|" + narration).ToList();
+            details.Add(tcDebitaccode + "|" + lines.Sum(l => l.Amount).ToString(CultureInfo.InvariantCulture) + "|0|" + narration);
+            if (tds.Sum() != 0)
+                details.Add(tcTdsaccount + "|0|" + tds.Sum().ToString(CultureInfo.InvariantCulture) + "|TDS " + narration);
+            string number = !string.IsNullOrWhiteSpace(tcJvnumber) || tnUseseries != 1 ? tcJvnumber
+                : tcSeriscode + (Convert.ToInt32(LastNumber(tcSeriscode).Rows[0]["lastno"]) + 1);
+            var cashBank = new bllCashBankPayDetails(User);
+            string saved = cashBank.JournalProcedure(new JournalParam { VoucherNo = number, VoucherDate = tdJvDate, Narration = narration, Details = string.Join("\n", details) });
+            string jv;
+            return saved.EndsWith(" saved") ? cashBank.getJournalEdit(saved.Split(' ')[1], "", "", "", out jv) : null;
+        }
+
+        public clsZipFile GetPOADivAllocation(List<BeneficiaryDivAllocationSC> mList, string tcScripcode, DateTime tdRecorddate, double tnRatepershare, DateTime tdEnddate)
+        {
+            return ToZipFile(Holders(mList, tcScripcode, tdRecorddate, tnRatepershare, false, true, tdEnddate));
+        }
+
+        /// <summary>Records the file's lines "client|scrip|quantity|amount" as POA dividends of the record date (blValiduptodt: only where the POA is valid then).</summary>
+        public string SavePoaDivalloc(string tcXmlFile, DateTime tdRecorddate, bool blValiduptodt)
+        {
+            int saved = ReadUpload(tcXmlFile).Sum(f => ExecuteNonQuery("insert into poadividend (firmnumber, clientcode, scripcode, recorddate, quantity, amount) select :firm, :client, :scrip, :d, :q, :amt " +
+                "where not :valid or exists (select 1 from clientdpaccount where firmnumber = :firm and clientcode = :client and poavalidupto >= :d)", Param(":firm", User.FirmNumber),
+                Param(":client", f[0].Trim()), Param(":scrip", f[1].Trim()), Param(":d", tdRecorddate.Date), Param(":q", Num(f[2])), Param(":amt", Num(f[3])), Param(":valid", blValiduptodt)));
+            return saved + " POA dividend(s) saved";
+        }
+
+        /// <summary>The allotment file's lines matched to clients. Forms: common "client|scrip|quantity", DP28 "beneficiary id|ISIN|quantity",
+        /// DP29 "DP id|beneficiary id|ISIN|quantity".</summary>
         public clsZipFile getipoallocation(int tnDatasessionid, string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcDp29file, DateTime tdTransactiondate, string tcBooktype, string tcExchangeOperation, bool IsNsdl, int IsDP28file, int IsCommonFile)
         {
-            throw new NotImplementedException();
+            var rows = new DataTable();
+            bool common = IsCommonFile == 1;
+            int o = common || IsDP28file == 1 ? 0 : 1;
+            foreach (string[] f in ReadUpload(tcDp29file))
+                rows.Merge(GetDataTable("select c.clientcode, c.clientname, s.scripcode, cast(:q as numeric) as quantity from clientmaster c join scripmaster s on s.scripcode = :scrip or s.isin = :scrip " +
+                    "where c.firmnumber = :firm and (c.clientcode = :client or exists (select 1 from clientdpaccount d where d.firmnumber = c.firmnumber and d.clientcode = c.clientcode " +
+                    "and d.beneficiaryid = :ben and (:dp = '' or d.dpid = :dp)))", Param(":q", Num(f[o + 2])), Param(":scrip", f[o + 1].Trim()), Param(":firm", User.FirmNumber),
+                    Param(":client", common ? f[0].Trim() : ""), Param(":ben", common ? "" : f[o].Trim()), Param(":dp", o == 1 ? f[0].Trim() : "")));
+            return ToZipFile(rows);
         }
 
-        // TODO saveipoalloc (MasterService.saveipoalloc in DayToDayService.6.svc.cs)
+        /// <summary>Books the file's lines "client|quantity" as purchases of the scrip at the market rate.</summary>
         public string saveipoalloc(string tcExchcode, string tcBooktypecode, int tnSettlement, string tcScripcode, string tcXmlFile, DateTime tdTransactiondt, double tnMarketrate)
         {
-            throw new NotImplementedException();
+            var book = new BllManualTransEntryMTC(User);
+            return ReadUpload(tcXmlFile).Sum(f => book.Book(tcExchcode, tcBooktypecode, tnSettlement, tdTransactiondt, f[0], tcScripcode, Num(f[1]), (decimal)tnMarketrate)) + " allotment(s) booked";
         }
     }
 }

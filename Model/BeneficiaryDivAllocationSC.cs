@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class BeneficiaryDivAllocationSC
     {
+        [DataMember] public string ClientCode { get; set; }
     }
 }

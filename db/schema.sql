@@ -1833,6 +1833,25 @@ CREATE TABLE custodianmarkup (
 -- end of DayToDayService part 2, e2
 
 -- DayToDayService part 2, e3 (tables below this line)
+-- books locked up to lockupto; a DP account's POA valid up to poavalidupto
+ALTER TABLE multicompany ADD COLUMN IF NOT EXISTS lockupto date;
+ALTER TABLE clientdpaccount ADD COLUMN IF NOT EXISTS poavalidupto date;
+CREATE TABLE poadividend (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    scripcode  varchar(20) NOT NULL,
+    recorddate date NOT NULL,
+    quantity   numeric(18,4) NOT NULL,
+    amount     numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, clientcode, scripcode, recorddate)
+);
+-- a demerger: ratio new shares of newscripcode for each share of scripcode
+CREATE TABLE scripdemerger (
+    scripcode    varchar(20) NOT NULL,
+    newscripcode varchar(20) NOT NULL,
+    ratio        numeric(18,6) NOT NULL,
+    PRIMARY KEY (scripcode, newscripcode)
+);
 -- end of DayToDayService part 2, e3
 
 -- DayToDayService part 2, e4 (tables below this line)
