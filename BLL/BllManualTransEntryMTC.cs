@@ -30,11 +30,11 @@ namespace BLL
             if (getCheckLockStatus("", tcExchangecode, tcBooktypecode, tnSettlement, "", tdTransactiondate, true) == 1)
                 return "Settlement or date is locked: no trade saved";
             int saved = ReadUpload(tcManualEntryFile).Sum(f => Book(tcExchangecode, tcBooktypecode, tnSettlement, tdTransactiondate, f[0], f[1],
-                decimal.Parse(f[3], CultureInfo.InvariantCulture) * (f[2].Trim().ToUpper() == "S" ? -1 : 1), decimal.Parse(f[4], CultureInfo.InvariantCulture)));
+                bllBeneficiaryDivAllocation.Num(f[3]) * (f[2].Trim().ToUpper() == "S" ? -1 : 1), bllBeneficiaryDivAllocation.Num(f[4])));
             return saved + " trade(s) saved";
         }
 
-        /// <summary>Books a trade of the client (quantity negative for a sale) at rate, with the normal brokerage % of its brokerage code; 0 when the client is unknown.</summary>
+        /// <summary>Books a client's trade (a sale negative) at rate with its normal brokerage %; 0 when the client is unknown.</summary>
         internal int Book(string exch, string book, int settlement, DateTime date, string client, string scrip, decimal quantity, decimal rate)
         {
             return ExecuteNonQuery("insert into trades (firmnumber, financialyear, exchangecode, booktypecode, settlementno, tradedate, clientcode, branchcode, scripcode, quantity, rate, brokerage) " +
@@ -60,10 +60,9 @@ namespace BLL
         /// <summary>The market rate with the client's normal brokerage % added for a buy, taken off for a sale.</summary>
         public string getClientNetRate(string tcExchcode, string tcExchangeoperation, string tcBooktypecode, int tnProductcode, string tcClientcode, string tcInternalclientcode, string tcScripcode, DateTime tdTransactiondate, string tcBuyselltype, double tnMarketrate, double tnStrikeprice, string tcInstrumenttype, double tnQuantity)
         {
-            object brokerage = ExecuteScalar("select r.brokerage from clientmaster c join brokeragerate r on r.firmnumber = c.firmnumber and r.kind = 'N' and r.slot = 1 and r.exchangecode = :exch " +
-                "and r.code = c.brokeragecode where c.firmnumber = :firm and c.clientcode = :client", Param(":exch", tcExchcode ?? ""), Param(":firm", User.FirmNumber), Param(":client", tcClientcode ?? ""));
-            double percent = brokerage == null || brokerage is DBNull ? 0 : Convert.ToDouble(brokerage);
-            return Math.Round(tnMarketrate * (1 + ((tcBuyselltype ?? "").Trim().ToUpper().StartsWith("S") ? -percent : percent) / 100), 4).ToString(CultureInfo.InvariantCulture);
+            return Convert.ToString(ExecuteScalar("select round(:rate * (1 + :sign * coalesce(r.brokerage, 0) / 100), 4) from clientmaster c left join brokeragerate r on r.firmnumber = c.firmnumber " +
+                "and r.kind = 'N' and r.slot = 1 and r.exchangecode = :exch and r.code = c.brokeragecode where c.firmnumber = :firm and c.clientcode = :client", Param(":rate", (decimal)tnMarketrate),
+                Param(":sign", (tcBuyselltype ?? "").Trim().ToUpper().StartsWith("S") ? -1 : 1), Param(":exch", tcExchcode ?? ""), Param(":firm", User.FirmNumber), Param(":client", tcClientcode ?? "")), CultureInfo.InvariantCulture);
         }
     }
 }

@@ -4,6 +4,8 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using Model;
+using Oracle.ManagedDataAccess.Client;
+using static System.FormattableString;
 
 namespace BLL
 {
@@ -13,20 +15,25 @@ namespace BLL
         {
         }
 
-        static decimal Num(string text)
+        internal static decimal Num(string text)
         {
             return decimal.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>Holders of the scrip on the date (those short too when shorts), the listed clients only when any, POA holders only when poa:
-        /// a DP account whose POA is valid up to poaDate. Amount = quantity × rate.</summary>
-        DataTable Holders(List<BeneficiaryDivAllocationSC> clients, string scrip, DateTime date, double rate, bool shorts, bool poa, DateTime poaDate)
+        /// <summary>Holders of the scrip on the date (shorts too when shorts), of the clients listed, with a POA valid up to poaDate when poa; plus columns and join.</summary>
+        internal DataTable Holders(string clients, string scrip, DateTime date, bool shorts, bool poa, DateTime poaDate, string columns, string join, params OracleParameter[] more)
         {
-            return GetDataTable(HoldingsSql + "select p.clientcode, c.clientname, p.scripcode, p.netqty as quantity, round(p.netqty * :rate, 2) as amount from pos p join clientmaster c " +
-                "on c.firmnumber = p.firmnumber and c.clientcode = p.clientcode where p.firmnumber = :firm and p.scripcode = :scrip and (p.netqty > 0 or :shorts) and (not :poa or exists " +
-                "(select 1 from clientdpaccount d where d.firmnumber = p.firmnumber and d.clientcode = p.clientcode and d.poavalidupto >= :poadate)) order by 1",
-                Param(":asof", date.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", string.Join(",", (clients ?? new List<BeneficiaryDivAllocationSC>()).Select(m => m.ClientCode))),
-                Param(":rate", (decimal)rate), Param(":firm", User.FirmNumber), Param(":scrip", scrip ?? ""), Param(":shorts", shorts), Param(":poa", poa), Param(":poadate", poaDate.Date));
+            return GetDataTable(HoldingsSql + "select p.clientcode, c.clientname, p.scripcode, p.netqty as quantity" + columns + " from pos p join clientmaster c on c.firmnumber = p.firmnumber " +
+                "and c.clientcode = p.clientcode" + join + " where p.firmnumber = :firm and p.scripcode = :scrip and (p.netqty > 0 or :shorts) and (not :poa or exists (select 1 from clientdpaccount d " +
+                "where d.firmnumber = p.firmnumber and d.clientcode = p.clientcode and d.poavalidupto >= :poadate)) order by 1", more.Concat(new[] { Param(":asof", date.Date),
+                Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", clients), Param(":firm", User.FirmNumber), Param(":scrip", scrip ?? ""), Param(":shorts", shorts),
+                Param(":poa", poa), Param(":poadate", poaDate.Date) }).ToArray());
+        }
+
+        DataTable Dividends(List<BeneficiaryDivAllocationSC> clients, string scrip, DateTime date, double rate, bool shorts, bool poa, DateTime poaDate)
+        {
+            return Holders(string.Join(",", (clients ?? new List<BeneficiaryDivAllocationSC>()).Select(m => m.ClientCode)), scrip, date, shorts, poa, poaDate,
+                ", round(p.netqty * :rate, 2) as amount", "", Param(":rate", (decimal)rate));
         }
 
         /// <summary>Active clients of the firm (and branch) whose code or name holds tcSubstring; with TDS, only those with a PAN.</summary>
@@ -47,21 +54,19 @@ namespace BLL
             return Search(tcFirmnumber, tcBranchFilter, tcSubstring, true);
         }
 
-        /// <summary>Scrips (tcMainstring SCRIP) or the firm's accounts whose code or name holds tcstring.</summary>
+        /// <summary>Scrips whose code or name holds tcstring.</summary>
         public clsZipFile GetMasterDetails(string tcMainstring, string tcstring)
         {
-            return ToZipFile(GetDataTable("select scripcode as code, scripname as name from scripmaster where upper(:m) = 'SCRIP' and (scripcode ilike :s or scripname ilike :s) union all " +
-                "select accountcode, accountname from setupaccounts where upper(:m) <> 'SCRIP' and firmnumber = :firm and (accountcode ilike :s or accountname ilike :s) order by 1",
-                Param(":m", tcMainstring ?? ""), Param(":s", "%" + tcstring + "%"), Param(":firm", User.FirmNumber)));
+            return ToZipFile(GetDataTable("select scripcode, scripname, isin from scripmaster where scripcode ilike :s or scripname ilike :s order by 1", Param(":s", "%" + tcstring + "%")));
         }
 
         /// <summary>Each holder's dividend on the record date; tnDebitqtyforDiv 1 also charges those short.</summary>
         public clsZipFile GetDivAllocation(List<BeneficiaryDivAllocationSC> mList, string tcScripcode, DateTime tdTransactiondt, double tnRatepershare, int tnDebitqtyforDiv, bool tlAllocatebyqty, string tcScripxmlfile)
         {
-            return ToZipFile(Holders(mList, tcScripcode, tdTransactiondt, tnRatepershare, tnDebitqtyforDiv == 1, false, tdTransactiondt));
+            return ToZipFile(Dividends(mList, tcScripcode, tdTransactiondt, tnRatepershare, tnDebitqtyforDiv == 1, false, tdTransactiondt));
         }
 
-        /// <summary>Shares that were still in the pool on the record date and went to clients up to tdEnddate: their dividend.</summary>
+        /// <summary>The dividend of shares in the pool on the record date that went to clients up to tdEnddate.</summary>
         public clsZipFile GetDivPoolAllocation(string tcScripcode, DateTime tdTransactiondt, double tnRatepershare, DateTime tdEnddate, string tcScripxmlfile)
         {
             return ToZipFile(GetDataTable("select b.clientcode, c.clientname, b.scripcode, sum(b.quantity) as quantity, round(sum(b.quantity) * :rate, 2) as amount from bentransfer b join clientmaster c " +
@@ -92,14 +97,17 @@ namespace BLL
         {
             if (GetLockstatus(tdJvDate) == 1)
                 return null;
-            string narration = string.Join(" ", new[] { tcNarraion1, tcNarraion2, tcNarraion3, tcNarraion4 }.Where(n => !string.IsNullOrWhiteSpace(n)));
-            narration = narration == "" ? "Dividend " + tcScripname : narration;
-            var lines = ReadUpload(tcXmlfilename).Select(f => new { Client = f[0].Trim(), Amount = Math.Round(Num(f[1]) * (decimal)tnRatepershare, 2) }).ToList();
-            var tds = lines.Select(l => l.Amount > 0 ? Math.Round(l.Amount * (decimal)tnTdsrate / 100, 2) : 0).ToList();
-            var details = lines.Select((l, i) => l.Client + "|0|" + (l.Amount - tds[i]).ToString(CultureInfo.InvariantCulture) + "|" + narration).ToList();
-            details.Add(tcDebitaccode + "|" + lines.Sum(l => l.Amount).ToString(CultureInfo.InvariantCulture) + "|0|" + narration);
-            if (tds.Sum() != 0)
-                details.Add(tcTdsaccount + "|0|" + tds.Sum().ToString(CultureInfo.InvariantCulture) + "|TDS " + narration);
+            string narration = string.Join(" ", new[] { "Dividend " + tcScripname, tcNarraion1, tcNarraion2, tcNarraion3, tcNarraion4 }).Trim();
+            decimal total = 0, tds = 0;
+            var details = ReadUpload(tcXmlfilename).Select(f =>
+            {
+                decimal amount = Math.Round(Num(f[1]) * (decimal)tnRatepershare, 2), cut = amount > 0 ? Math.Round(amount * (decimal)tnTdsrate / 100, 2) : 0;
+                total += amount;
+                tds += cut;
+                return Invariant($"{f[0]}|0|{amount - cut}|{narration}");
+            }).ToList();
+            details.Add(Invariant($"{tcDebitaccode}|{total}|0|{narration}"));
+            details.Add(Invariant($"{tcTdsaccount}|0|{tds}|TDS"));
             string number = !string.IsNullOrWhiteSpace(tcJvnumber) || tnUseseries != 1 ? tcJvnumber
                 : tcSeriscode + (Convert.ToInt32(LastNumber(tcSeriscode).Rows[0]["lastno"]) + 1);
             var cashBank = new bllCashBankPayDetails(User);
@@ -110,10 +118,10 @@ namespace BLL
 
         public clsZipFile GetPOADivAllocation(List<BeneficiaryDivAllocationSC> mList, string tcScripcode, DateTime tdRecorddate, double tnRatepershare, DateTime tdEnddate)
         {
-            return ToZipFile(Holders(mList, tcScripcode, tdRecorddate, tnRatepershare, false, true, tdEnddate));
+            return ToZipFile(Dividends(mList, tcScripcode, tdRecorddate, tnRatepershare, false, true, tdEnddate));
         }
 
-        /// <summary>Records the file's lines "client|scrip|quantity|amount" as POA dividends of the record date (blValiduptodt: only where the POA is valid then).</summary>
+        /// <summary>Records the file's lines "client|scrip|quantity|amount" (blValiduptodt: with a POA valid then).</summary>
         public string SavePoaDivalloc(string tcXmlFile, DateTime tdRecorddate, bool blValiduptodt)
         {
             int saved = ReadUpload(tcXmlFile).Sum(f => ExecuteNonQuery("insert into poadividend (firmnumber, clientcode, scripcode, recorddate, quantity, amount) select :firm, :client, :scrip, :d, :q, :amt " +
