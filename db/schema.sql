@@ -1827,9 +1827,55 @@ CREATE TABLE custodianmarkup (
 -- end of DayToDayService part 1, d5
 
 -- DayToDayService part 2, e1 (tables below this line)
+-- inter-branch transfers; status P awaiting approval, A approved, R rejected
+CREATE TABLE ibtentry (
+    ibtid      serial PRIMARY KEY,
+    firmnumber varchar(10) NOT NULL,
+    frombranch varchar(20),
+    tobranch   varchar(20),
+    clientcode varchar(20),
+    amount     numeric(18,4) NOT NULL DEFAULT 0,
+    entrydate  date NOT NULL DEFAULT current_date,
+    status     varchar(1) NOT NULL DEFAULT 'P',
+    approvedby varchar(50)
+);
+-- a custodial client's DVP trades of one settlement and scrip broken up
+CREATE TABLE custodialdvpbreakup (
+    firmnumber   varchar(10) NOT NULL,
+    exchangecode varchar(10) NOT NULL,
+    booktypecode varchar(10) NOT NULL,
+    settlementno integer NOT NULL,
+    clientcode   varchar(20) NOT NULL,
+    scripcode    varchar(20) NOT NULL,
+    PRIMARY KEY (firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode)
+);
+-- changes to receipt requests, as their saves record them
+CREATE TABLE receiptrequestaudit (
+    auditid    serial PRIMARY KEY,
+    firmnumber varchar(10) NOT NULL,
+    requestid  integer,
+    clientcode varchar(20),
+    amount     numeric(18,4),
+    status     varchar(10),
+    action     varchar(10),
+    operator   varchar(50),
+    changedon  timestamp NOT NULL DEFAULT now()
+);
+ALTER TABLE trades ADD COLUMN IF NOT EXISTS omgeoblockdate date;
 -- end of DayToDayService part 2, e1
 
 -- DayToDayService part 2, e2 (tables below this line)
+-- a payment voucher's checker (maker-checker); null until checked
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS checkedby varchar(50);
+-- SMS sent to clients at a charge; voucherno is the journal that charged them
+CREATE TABLE smscharge (
+    smsid      serial PRIMARY KEY,
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    sentdate   date NOT NULL,
+    charge     numeric(18,4) NOT NULL DEFAULT 0,
+    voucherno  varchar(30)
+);
 -- end of DayToDayService part 2, e2
 
 -- DayToDayService part 2, e3 (tables below this line)
@@ -1855,6 +1901,14 @@ CREATE TABLE scripdemerger (
 -- end of DayToDayService part 2, e3
 
 -- DayToDayService part 2, e4 (tables below this line)
+-- POA stock moved out of a client's demat account: kind M pay-in, B to the firm's beneficiary, N to the NBFC's (O off market), P margin pledge
+CREATE TABLE poatransfer (
+    transferid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, kind varchar(1) NOT NULL, exchangecode varchar(10), booktypecode varchar(10),
+    settlementno integer, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL, quantity numeric(18,4) NOT NULL, poadate date NOT NULL,
+    executiondate date, targetdpid varchar(20), targetbenid varchar(20), reason varchar(100), machineip varchar(50), entrydoneat varchar(50), username varchar(50)
+);
+ALTER TABLE clientdpaccount ADD COLUMN IF NOT EXISTS poa boolean NOT NULL DEFAULT false;
+ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS nbfcapproved boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS marketcap numeric(18,4);
 -- end of DayToDayService part 2, e4
 
 -- DayToDayService part 2, e5 (tables below this line)
