@@ -20,19 +20,18 @@ namespace BLL
             return decimal.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>Holders of the scrip on the date (shorts too when shorts), of the clients listed, with a POA valid up to poaDate when poa; plus columns and join.</summary>
-        internal DataTable Holders(string clients, string scrip, DateTime date, bool shorts, bool poa, DateTime poaDate, string columns, string join, params OracleParameter[] more)
+        /// <summary>Holders of the scrip on the date (shorts too when shorts), of the clients listed, POA ones (clientdpaccount.poa) only when poa; plus columns and join.</summary>
+        internal DataTable Holders(string clients, string scrip, DateTime date, bool shorts, bool poa, string columns, string join, params OracleParameter[] more)
         {
             return GetDataTable(HoldingsSql + "select p.clientcode, c.clientname, p.scripcode, p.netqty as quantity" + columns + " from pos p join clientmaster c on c.firmnumber = p.firmnumber " +
                 "and c.clientcode = p.clientcode" + join + " where p.firmnumber = :firm and p.scripcode = :scrip and (p.netqty > 0 or :shorts) and (not :poa or exists (select 1 from clientdpaccount d " +
-                "where d.firmnumber = p.firmnumber and d.clientcode = p.clientcode and d.poavalidupto >= :poadate)) order by 1", more.Concat(new[] { Param(":asof", date.Date),
-                Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", clients), Param(":firm", User.FirmNumber), Param(":scrip", scrip ?? ""), Param(":shorts", shorts),
-                Param(":poa", poa), Param(":poadate", poaDate.Date) }).ToArray());
+                "where d.firmnumber = p.firmnumber and d.clientcode = p.clientcode and d.poa)) order by 1", more.Concat(new[] { Param(":asof", date.Date),
+                Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", clients), Param(":firm", User.FirmNumber), Param(":scrip", scrip ?? ""), Param(":shorts", shorts), Param(":poa", poa) }).ToArray());
         }
 
-        DataTable Dividends(List<BeneficiaryDivAllocationSC> clients, string scrip, DateTime date, double rate, bool shorts, bool poa, DateTime poaDate)
+        DataTable Dividends(List<BeneficiaryDivAllocationSC> clients, string scrip, DateTime date, double rate, bool shorts, bool poa)
         {
-            return Holders(string.Join(",", (clients ?? new List<BeneficiaryDivAllocationSC>()).Select(m => m.ClientCode)), scrip, date, shorts, poa, poaDate,
+            return Holders(string.Join(",", (clients ?? new List<BeneficiaryDivAllocationSC>()).Select(m => m.ClientCode)), scrip, date, shorts, poa,
                 ", round(p.netqty * :rate, 2) as amount", "", Param(":rate", (decimal)rate));
         }
 
@@ -63,7 +62,7 @@ namespace BLL
         /// <summary>Each holder's dividend on the record date; tnDebitqtyforDiv 1 also charges those short.</summary>
         public clsZipFile GetDivAllocation(List<BeneficiaryDivAllocationSC> mList, string tcScripcode, DateTime tdTransactiondt, double tnRatepershare, int tnDebitqtyforDiv, bool tlAllocatebyqty, string tcScripxmlfile)
         {
-            return ToZipFile(Dividends(mList, tcScripcode, tdTransactiondt, tnRatepershare, tnDebitqtyforDiv == 1, false, tdTransactiondt));
+            return ToZipFile(Dividends(mList, tcScripcode, tdTransactiondt, tnRatepershare, tnDebitqtyforDiv == 1, false));
         }
 
         /// <summary>The dividend of shares in the pool on the record date that went to clients up to tdEnddate.</summary>
@@ -107,7 +106,8 @@ namespace BLL
                 return Invariant($"{f[0]}|0|{amount - cut}|{narration}");
             }).ToList();
             details.Add(Invariant($"{tcDebitaccode}|{total}|0|{narration}"));
-            details.Add(Invariant($"{tcTdsaccount}|0|{tds}|TDS"));
+            if (tds != 0)
+                details.Add(Invariant($"{tcTdsaccount}|0|{tds}|TDS"));
             string number = !string.IsNullOrWhiteSpace(tcJvnumber) || tnUseseries != 1 ? tcJvnumber
                 : tcSeriscode + (Convert.ToInt32(LastNumber(tcSeriscode).Rows[0]["lastno"]) + 1);
             var cashBank = new bllCashBankPayDetails(User);
@@ -118,14 +118,14 @@ namespace BLL
 
         public clsZipFile GetPOADivAllocation(List<BeneficiaryDivAllocationSC> mList, string tcScripcode, DateTime tdRecorddate, double tnRatepershare, DateTime tdEnddate)
         {
-            return ToZipFile(Dividends(mList, tcScripcode, tdRecorddate, tnRatepershare, false, true, tdEnddate));
+            return ToZipFile(Dividends(mList, tcScripcode, tdRecorddate, tnRatepershare, false, true));
         }
 
-        /// <summary>Records the file's lines "client|scrip|quantity|amount" (blValiduptodt: with a POA valid then).</summary>
+        /// <summary>Records the file's lines "client|scrip|quantity|amount" (blValiduptodt: of POA clients only).</summary>
         public string SavePoaDivalloc(string tcXmlFile, DateTime tdRecorddate, bool blValiduptodt)
         {
             int saved = ReadUpload(tcXmlFile).Sum(f => ExecuteNonQuery("insert into poadividend (firmnumber, clientcode, scripcode, recorddate, quantity, amount) select :firm, :client, :scrip, :d, :q, :amt " +
-                "where not :valid or exists (select 1 from clientdpaccount where firmnumber = :firm and clientcode = :client and poavalidupto >= :d)", Param(":firm", User.FirmNumber),
+                "where not :valid or exists (select 1 from clientdpaccount where firmnumber = :firm and clientcode = :client and poa) on conflict (firmnumber, clientcode, scripcode, recorddate) do update set quantity = :q, amount = :amt", Param(":firm", User.FirmNumber),
                 Param(":client", f[0].Trim()), Param(":scrip", f[1].Trim()), Param(":d", tdRecorddate.Date), Param(":q", Num(f[2])), Param(":amt", Num(f[3])), Param(":valid", blValiduptodt)));
             return saved + " POA dividend(s) saved";
         }

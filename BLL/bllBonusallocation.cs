@@ -15,7 +15,7 @@ namespace BLL
 
         DataTable Holders(List<BonusallocationSC> clients, string scrip, DateTime upto, bool onlyPoa, string columns, string join, params OracleParameter[] more)
         {
-            return new bllBeneficiaryDivAllocation(User).Holders(string.Join(",", (clients ?? new List<BonusallocationSC>()).Select(m => m.ClientCode)), scrip, upto, false, onlyPoa, upto, columns, join, more);
+            return new bllBeneficiaryDivAllocation(User).Holders(string.Join(",", (clients ?? new List<BonusallocationSC>()).Select(m => m.ClientCode)), scrip, upto, false, onlyPoa, columns, join, more);
         }
 
         /// <summary>Books the file's lines "client|[scrip|]quantity" at rate, whole units when wholeOnly.</summary>

@@ -1879,9 +1879,8 @@ CREATE TABLE smscharge (
 -- end of DayToDayService part 2, e2
 
 -- DayToDayService part 2, e3 (tables below this line)
--- books locked up to lockupto; a DP account's POA valid up to poavalidupto
+-- the firm's books are locked up to lockupto
 ALTER TABLE multicompany ADD COLUMN IF NOT EXISTS lockupto date;
-ALTER TABLE clientdpaccount ADD COLUMN IF NOT EXISTS poavalidupto date;
 CREATE TABLE poadividend (
     firmnumber varchar(10) NOT NULL,
     clientcode varchar(20) NOT NULL,
