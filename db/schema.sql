@@ -1879,6 +1879,24 @@ CREATE TABLE smscharge (
 -- end of DayToDayService part 2, e2
 
 -- DayToDayService part 2, e3 (tables below this line)
+-- the firm's books are locked up to lockupto
+ALTER TABLE multicompany ADD COLUMN IF NOT EXISTS lockupto date;
+CREATE TABLE poadividend (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    scripcode  varchar(20) NOT NULL,
+    recorddate date NOT NULL,
+    quantity   numeric(18,4) NOT NULL,
+    amount     numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, clientcode, scripcode, recorddate)
+);
+-- a demerger: ratio new shares of newscripcode for each share of scripcode
+CREATE TABLE scripdemerger (
+    scripcode    varchar(20) NOT NULL,
+    newscripcode varchar(20) NOT NULL,
+    ratio        numeric(18,6) NOT NULL,
+    PRIMARY KEY (scripcode, newscripcode)
+);
 -- end of DayToDayService part 2, e3
 
 -- DayToDayService part 2, e4 (tables below this line)
