@@ -6,5 +6,9 @@ namespace Model
     [Serializable, DataContract]
     public class InstitutionpayoutSC
     {
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public string BookTypeCode { get; set; }
+        [DataMember] public int SettlementNo { get; set; }
+        [DataMember] public DateTime PayoutDate { get; set; }
     }
 }
