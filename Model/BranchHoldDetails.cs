@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class BranchHoldDetails
     {
+        [DataMember] public string BranchCode { get; set; }
     }
 }

@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class ModPledOTSave
     {
+        [DataMember] public string Otp { get; set; }
+        [DataMember] public DateTime TransactionDate { get; set; }
     }
 }

@@ -35,5 +35,62 @@ namespace Tests
             var dd = Call("GetChequeDD", "tcAccounttype", "B", "tcCashbankcode", "E6B", "tcSeriescode", "");
             Assert.Equal("-600", dd.Value("cashamount"));
         }
+
+        static void Holding(string more = "")
+        {
+            Site.Sql("delete from trades where clientcode = 'E6C'; delete from bentransfer where clientcode like 'E6%'; delete from sebimtfotp; delete from ledger where clientcode = 'E6C';" +
+                "insert into scripmaster values ('E6X', 'X6') on conflict do nothing; insert into clientmaster (firmnumber, clientcode, clientname, branchcode, pan) values ('01', 'E6C', 'C6', 'E6R', 'P6') on conflict (firmnumber, clientcode) do update set pan = 'P6', branchcode = 'E6R';" +
+                "insert into trades (firmnumber, exchangecode, tradedate, clientcode, productcode, scripcode, quantity, rate) values ('01', 'NSE', '2026-05-01', 'E6C', '96', 'E6X', 10, 50);" + more);
+        }
+
+        [Fact]
+        public void NbfcToPoaAndBenToBen()
+        {
+            Holding();
+            var param = new modNBFCtoPOAparam { ClientCode = "E6C", AsOnDate = Day };
+            File.WriteAllText(Site.DownloadFile("e6poa.txt"), "E6C|E6X|4\n");
+            Assert.Equal("1 NBFC to POA move(s) saved", Call("SaveNBFCtoPOA", "fileName", "e6poa.txt").Value("SaveNBFCtoPOAResult"));
+            Assert.Equal(6m, Call("getNBFCtoPOAdetails", "param", param).Unzip<DataTable>("getNBFCtoPOAdetailsResult").Rows[0]["quantity"]);
+            Assert.Equal(10m, Call("getBentoBendetails", "filterBranchcode", new[] { new BranchHoldDetails { BranchCode = "E6R" } }.ToList(), "param", param).Unzip<DataTable>("getBentoBendetailsResult").Rows[0]["netqty"]);
+            File.WriteAllText(Site.DownloadFile("e6ben.txt"), "E6C|E6D|E6X|3|MTF\n");
+            Call("SaveBentoBen", "fileName", "e6ben.txt", "tlProductwiseentry", true);
+            Assert.Equal("E6C 3 MTF", Rows("select fromclient, quantity, productcode from bentransfer where clientcode = 'E6D'").Rows.Cast<DataRow>().Select(r => r[0] + " " + ((decimal)r[1]).ToString("0") + " " + r[2]).Single());
+        }
+
+        [Fact]
+        public void NbfcValuationAndStrikePrice()
+        {
+            Holding("insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', '2026-05-01', 'E6C', 200); delete from nbfcvaluation; delete from strikeprice");
+            Assert.Equal(500m, Call("RefreshNBFCValSc").Unzip<DataTable>("RefreshNBFCValScResult").Select("clientcode = 'E6C'")[0]["stockvalue"]);
+            File.WriteAllText(Site.DownloadFile("e6val.txt"), "E6C|200|500\n");
+            Call("NBFCDataSave", "XmlFileName", "e6val.txt");
+            Assert.Equal(500m, Rows("select stockvalue from nbfcvaluation where clientcode = 'E6C'").Rows[0][0]);
+            File.WriteAllText(Site.DownloadFile("e6sp.txt"), "E6X|40\n");
+            Call("SaveStrikePrice", "tdTransactiondate", Day, "tXmlFilename", "e6sp.txt", "tnBonusmultiplier", 2, "tnReductionvalue", 5);
+            Assert.Equal(75m, Call("RefreshStrikePrice", "tcClientfilter", "E6C", "tlIncludebf", true).Unzip<DataTable>("RefreshStrikePriceResult").Rows[0]["strikeprice"]);
+        }
+
+        [Fact]
+        public void SebiMtfSquareOff()
+        {
+            Holding("insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', '2026-05-01', 'E6C', 400)");
+            var found = Call("getSebiMtfSqrOff", "tnProductcode", 96, "tdTransactiondate", Day, "tdLedgerdate", Day, "tnManualvalfactor", 50, "tcSebimtfsqoff", "e6sq.txt");
+            Assert.Equal(3m, found.Unzip<DataTable>("getSebiMtfSqrOffResult").Rows[0]["sqoffqty"]);
+            var booked = Call("setSebiMtfSqrOff", "tcFileName", found.Value("tcResult"), "tcExchangecode", "NSE", "tdTransactiondate", Day, "tnProductcode", 96).Unzip<DataTable>("setSebiMtfSqrOffResult");
+            Assert.Equal(-3m, booked.Rows[0]["quantity"]);
+            Call("saveSEBIMtfOTP", "cTradexmlfile", "e6sq.txt", "tcMachineIP", "10.6.0.1", "_param", new ModPledOTSave { Otp = "6066", TransactionDate = Day });
+            Assert.Equal("6066", Rows("select otp from sebimtfotp where clientcode = 'E6C'").Rows[0][0]);
+        }
+
+        [Fact]
+        public void SebiMtfReports()
+        {
+            Holding("update scripmaster set mtfeligible = false where scripcode = 'E6X'; insert into productmaster values (96, 'MTF6', 'MTF') on conflict do nothing");
+            var scrips = Call("NonEligibleScrips", "tnProductcode", 96, "tdTransactiondate", Day);
+            Assert.Equal("X6", scrips.Unzip<DataTable>("NonEligibleScripsResult").Rows[0]["scripname"]);
+            Assert.Contains("E6C,E6X,X6,10", File.ReadAllText(Site.DownloadFile(scrips.Value("tcOutputfile"))));
+            Assert.Equal(10m, Call("mtfstockmovement", "tdStartdate", Day, "tdEnddate", Day, "tnAngleselection", 1, "tcClientfilter", "E6C").Unzip<DataTable>("mtfstockmovementResult").Rows[0]["opening"]);
+            Assert.Equal("Not funded", Call("GetSebiMtfEnrichmentStatus", "dTransactionDate", Day, "dTminus1Date", Day, "cExchangeOperation", "").Unzip<DataTable>("GetSebiMtfEnrichmentStatusResult").Rows[0]["status"]);
+        }
     }
 }
