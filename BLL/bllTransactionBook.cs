@@ -10,13 +10,13 @@ namespace BLL
         {
         }
 
-        /// <summary>Records the clients' OTP confirmations of the file's square-off rows "client|scrip|quantity" for the date, with the machine and place.</summary>
+        /// <summary>Saves the OTP confirmations of the file's "client|scrip|quantity".</summary>
         public string saveSEBIMtfOTP(string cTradexmlfile, string tcMachineIP, string tcDoneAt, ModPledOTSave _param)
         {
             var lines = ReadUpload(cTradexmlfile);
             foreach (string[] f in lines)
-                ExecuteNonQuery("insert into sebimtfotp values (:firm, :tdate, :code, :scrip, :qty, :otp, :ip, :at, :usr)", Param(":firm", User.FirmNumber), Param(":tdate", _param.TransactionDate.Date),
-                    Param(":code", f[0]), Param(":scrip", f[1]), Param(":qty", decimal.Parse(f[2], System.Globalization.CultureInfo.InvariantCulture)), Param(":otp", _param.Otp),
+                ExecuteNonQuery("insert into sebimtfotp values (:firm, current_date, :code, :scrip, :qty, :otp, :ip, :at, :usr)", Param(":firm", User.FirmNumber),
+                    Param(":code", f[0]), Param(":scrip", f[1]), Param(":qty", decimal.Parse(f[2])), Param(":otp", _param.Otp),
                     Param(":ip", tcMachineIP), Param(":at", tcDoneAt), Param(":usr", User.UserName));
             return lines.Count + " OTP confirmation(s) saved";
         }

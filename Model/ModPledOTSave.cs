@@ -7,6 +7,5 @@ namespace Model
     public class ModPledOTSave
     {
         [DataMember] public string Otp { get; set; }
-        [DataMember] public DateTime TransactionDate { get; set; }
     }
 }

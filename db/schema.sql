@@ -1842,37 +1842,20 @@ CREATE TABLE custodianmarkup (
 -- end of DayToDayService part 2, e5
 
 -- DayToDayService part 2, e6 (tables below this line)
--- NBFC-to-POA (fromclient null) and beneficiary-to-beneficiary moves; productcode when saved product-wise
 ALTER TABLE bentransfer ADD COLUMN IF NOT EXISTS fromclient varchar(20), ADD COLUMN IF NOT EXISTS productcode varchar(20);
--- false: not approved for SEBI margin trading funding
+-- false: not approved for SEBI MTF
 ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS mtfeligible boolean NOT NULL DEFAULT true;
 CREATE TABLE nbfcvaluation (
-    firmnumber    varchar(10) NOT NULL,
-    valuationdate date NOT NULL,
-    clientcode    varchar(20) NOT NULL,
-    ledgerbalance numeric(18,4) NOT NULL DEFAULT 0,
-    stockvalue    numeric(18,4) NOT NULL DEFAULT 0,
-    PRIMARY KEY (firmnumber, valuationdate, clientcode)
+    firmnumber varchar(10) NOT NULL, valuationdate date, clientcode varchar(20) NOT NULL,
+    ledgerbalance numeric(18,4), stockvalue numeric(18,4)
 );
 CREATE TABLE strikeprice (
-    firmnumber   varchar(10) NOT NULL,
-    transdate    date NOT NULL,
-    scripcode    varchar(20) NOT NULL,
-    strikeprice  numeric(18,4) NOT NULL,
-    segment      varchar(10),
-    PRIMARY KEY (firmnumber, transdate, scripcode)
+    firmnumber varchar(10) NOT NULL, transdate date, scripcode varchar(20) NOT NULL, strikeprice numeric(18,4)
 );
 -- clients' OTP confirmations of a SEBI MTF square-off
 CREATE TABLE sebimtfotp (
-    firmnumber varchar(10) NOT NULL,
-    transdate  date NOT NULL,
-    clientcode varchar(20) NOT NULL,
-    scripcode  varchar(20) NOT NULL,
-    quantity   numeric(18,4) NOT NULL,
-    otp        varchar(10),
-    machineip  varchar(50),
-    doneat     varchar(20),
-    username   varchar(50)
+    firmnumber varchar(10) NOT NULL, transdate date, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL,
+    quantity numeric(18,4), otp varchar(10), machineip varchar(50), doneat varchar(20), username varchar(50)
 );
 -- end of DayToDayService part 2, e6
 
