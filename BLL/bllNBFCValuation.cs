@@ -87,7 +87,7 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
 select clientcode, scripcode, case when :full = 1 then netqty else least(netqty, ceil(shortfall / rate)) end sqoffqty, rate, shortfall from s where shortfall > :above order by 1, 2",
                 Firm, Param(":product", tnProductcode.ToString()), Param(":asof", tdTransactiondate.Date), Param(":ldate", tdLedgerdate.Date),
                 Param(":factor", (decimal)(tnManualvalfactor > 0 ? tnManualvalfactor : tnMtfvalfactor)), Param(":full", tnFullsquareoff), Param(":above", tnAboveaamount));
-            tcResult = SafeFileName(tcSebimtfsqoff, "SebiMtfSqOff.txt");
+            tcResult = SafeFileName(tcSebimtfsqoff, "MtfSqOff.txt");
             File.WriteAllLines(getDownloadPath(tcResult), rows.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Take(4))));
             return ToZipFile(rows);
         }

@@ -39,7 +39,7 @@ namespace BLL
                 for (decimal left = Math.Min(decimal.Parse(f[1]), (credit.ContainsKey(f[0]) ? credit[f[0]] : 0) - NNbfcMinimumBalance), part; left > 0; left -= part)
                     details.Add(f[0] + "|" + (part = NNbfcBreakupValue > 0 ? Math.Min(left, NNbfcBreakupValue) : left));
             if (details.Count == 0)
-                return "Nothing to transfer";
+                return "Nothing to move";
             CashBankParam voucher(string type, DateTime date, string bank, string series, double no, string narration) => new CashBankParam { VoucherType = type, VoucherDate = date,
                 CashBankCode = bank, SeriesCode = series, VoucherNo = no > 0 ? series + no : null, Narration = narration, Details = string.Join("\n", details) };
             CashBankParam nbfc = voucher("BP", idnbfcvoucherdate, icnbfccashbank, icnbfcvoucherseries, innbfcvoucherno, icnbfcnarrationline1 + icnbfcnarrationline2 + icnbfcnarrationline3 + icnbfcnarrationline4);
@@ -69,7 +69,7 @@ namespace BLL
                     "values (:firm, :exch, :book, :sett, :tdate, :code, :scrip, 'O', :qty) returning clientcode, scripcode, quantity, transdate",
                     Param(":firm", User.FirmNumber), Param(":exch", sc.ExchangeCode), Param(":book", sc.BookTypeCode), Param(":sett", sc.SettlementNo), Param(":tdate", sc.PayoutDate.Date),
                     Param(":code", f[0]), Param(":scrip", f[1]), Param(":qty", decimal.Parse(f[2]))));
-            return WriteReportFile(rows, lcJustfilename, "InstitutionalPayout.csv", null);
+            return WriteReportFile(rows, lcJustfilename, "InstPayout.csv", null);
         }
 
         public string showDD(string tcAccounttype, string tcCashbankcode, string tcSeriescode, int tnVoucherno, out string chequeno, out double cashamount)

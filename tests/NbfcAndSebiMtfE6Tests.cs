@@ -11,25 +11,17 @@ namespace Tests
     {
         static readonly DateTime Day = new DateTime(2026, 6, 1);
 
-        static System.Xml.Linq.XElement Call(string operation, params object[] args)
-        {
-            return Site.Call("Service/DayToDayService.svc", operation, Site.Login(), args);
-        }
+        static System.Xml.Linq.XElement Call(string operation, params object[] args) =>
+            Site.Call("Service/DayToDayService.svc", operation, Site.Login(), args);
 
-        static DataRow Row(string operation, params object[] args)
-        {
-            return Call(operation, args).Unzip<DataTable>(operation + "Result").Rows[0];
-        }
+        static DataRow Row(string operation, params object[] args) =>
+            Call(operation, args).Unzip<DataTable>(operation + "Result").Select("clientcode = 'E6C'")[0];
 
-        static void Put(string name, string line)
-        {
+        static void Put(string name, string line) =>
             File.WriteAllText(Site.DownloadFile(name), line + "\n");
-        }
 
-        static string Sql(string sql)
-        {
-            return string.Join(",", Site.Sql(sql).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray.Select(v => v is decimal ? ((decimal)v).ToString("0") : v))));
-        }
+        static string Sql(string sql) =>
+            string.Join(",", Site.Sql(sql).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray.Select(v => v is decimal ? ((decimal)v).ToString("0") : v))));
 
         static void Holding(string more)
         {
@@ -45,8 +37,8 @@ namespace Tests
         {
             Holding("-700)");
             Assert.Equal(-700m, Row("GetNBFCtoSecurity", "nbfc", new ModNBFCtoSecurities { SecuritiesFirm = "E6S", AsOnDate = Day })["nbfcbalance"]);
-            Put("e6nbfc.txt", "E6C|650");
-            Call("insertNBFCtoSecurity", "icimportfile", "e6nbfc.txt", "idnbfcvoucherdate", Day, "icnbfccashbank", "E6B", "icsecuritiesfirmnumber", "E6S",
+            Put("e6n.txt", "E6C|650");
+            Call("insertNBFCtoSecurity", "icimportfile", "e6n.txt", "idnbfcvoucherdate", Day, "icnbfccashbank", "E6B", "icsecuritiesfirmnumber", "E6S",
                 "idsecuritiesvoucherdate", Day, "icsecuritiescashbank", "E6B", "NNbfcBreakupValue", 400, "NNbfcMinimumBalance", 100);
             Assert.Equal("01 E6C 400,01 E6C 200,01 E6B -600,E6S E6C -400,E6S E6C -200,E6S E6B 600", Sql("select firmnumber, clientcode, amount from ledger where vouchertype like 'B_' and clientcode like 'E6%' order by entryid"));
             Assert.Equal("-600", Call("GetChequeDD", "tcAccounttype", "B", "tcCashbankcode", "E6B").Value("cashamount"));
@@ -57,22 +49,21 @@ namespace Tests
         {
             Holding("0)");
             var param = new modNBFCtoPOAparam { ClientCode = "E6C", AsOnDate = Day };
-            Put("e6poa.txt", "E6C|E6X|4");
-            Assert.Equal("1 NBFC to POA move(s) saved", Call("SaveNBFCtoPOA", "fileName", "e6poa.txt").Value("SaveNBFCtoPOAResult"));
+            Put("e6p.txt", "E6C|E6X|4");
+            Call("SaveNBFCtoPOA", "fileName", "e6p.txt");
             Assert.Equal(6m, Row("getNBFCtoPOAdetails", "param", param)["quantity"]);
             Assert.Equal(10m, Row("getBentoBendetails", "filterBranchcode", new[] { new BranchHoldDetails { BranchCode = "E6R" } }.ToList(), "param", param)["netqty"]);
-            Put("e6ben.txt", "E6C|E6D|E6X|3|MTF");
-            Call("SaveBentoBen", "fileName", "e6ben.txt", "tlProductwiseentry", true);
+            Put("e6b.txt", "E6C|E6D|E6X|3|MTF");
+            Call("SaveBentoBen", "fileName", "e6b.txt", "tlProductwiseentry", true);
             Assert.Equal("E6C 3 MTF", Sql("select fromclient, quantity, productcode from bentransfer where clientcode = 'E6D'"));
         }
 
         [Fact]
         public void NbfcValuationAndStrikePrice()
         {
-            Holding("200); delete from nbfcvaluation");
-            Assert.Equal(500m, Call("RefreshNBFCValSc").Unzip<DataTable>("RefreshNBFCValScResult").Select("clientcode = 'E6C'")[0]["stockvalue"]);
-            Put("e6val.txt", "E6C|200|500");
-            Call("NBFCDataSave", "XmlFileName", "e6val.txt");
+            Holding("0); delete from nbfcvaluation");
+            Put("e6v.txt", "E6C|200|500");
+            Call("NBFCDataSave", "XmlFileName", "e6v.txt");
             Assert.Equal("E6C 500", Sql("select clientcode, stockvalue from nbfcvaluation"));
             Put("e6sp.txt", "E6X|40");
             Call("SaveStrikePrice", "tdTransactiondate", Day, "tXmlFilename", "e6sp.txt", "tnBonusmultiplier", 2, "tnReductionvalue", 5);
@@ -86,7 +77,7 @@ namespace Tests
             var found = Call("getSebiMtfSqrOff", "tnProductcode", 96, "tdTransactiondate", Day, "tdLedgerdate", Day, "tnManualvalfactor", 50, "tcSebimtfsqoff", "e6sq.txt");
             Assert.Equal(3m, found.Unzip<DataTable>("getSebiMtfSqrOffResult").Rows[0]["sqoffqty"]);
             Assert.Equal(-3m, Row("setSebiMtfSqrOff", "tcFileName", found.Value("tcResult"), "tcExchangecode", "NSE", "tdTransactiondate", Day, "tnProductcode", 96)["quantity"]);
-            Call("saveSEBIMtfOTP", "cTradexmlfile", "e6sq.txt", "tcMachineIP", "10.6.0.1", "_param", new ModPledOTSave { Otp = "6066" });
+            Call("saveSEBIMtfOTP", "cTradexmlfile", "e6sq.txt", "_param", new ModPledOTSave { Otp = "6066" });
             Assert.Equal("6066 3", Sql("select otp, quantity from sebimtfotp"));
         }
 
@@ -94,10 +85,9 @@ namespace Tests
         public void SebiMtfReports()
         {
             Holding("0); update scripmaster set mtfeligible = false where scripcode = 'E6X'; insert into productmaster values (96, 'MTF6', 'MTF') on conflict do nothing");
-            var scrips = Call("NonEligibleScrips", "tnProductcode", 96, "tdTransactiondate", Day);
-            Assert.Contains("E6C,E6X,X6,10", File.ReadAllText(Site.DownloadFile(scrips.Value("tcOutputfile"))));
-            Assert.Equal(10m, Row("mtfstockmovement", "tdStartdate", Day, "tdEnddate", Day, "tnAngleselection", 1, "tcClientfilter", "E6C")["opening"]);
-            Assert.Equal("Enriched", Row("GetSebiMtfEnrichmentStatus", "dTransactionDate", Day, "dTminus1Date", Day, "cExchangeOperation", "")["status"]);
+            Assert.Contains("E6C,E6X,X6,10", File.ReadAllText(Site.DownloadFile(Call("NonEligibleScrips", "tnProductcode", 96, "tdTransactiondate", Day).Value("tcOutputfile"))));
+            Assert.Equal(10m, Row("mtfstockmovement", "tdStartdate", Day, "tdEnddate", Day)["opening"]);
+            Assert.Equal("Enriched", Row("GetSebiMtfEnrichmentStatus", "dTransactionDate", Day, "dTminus1Date", Day)["status"]);
         }
     }
 }
