@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
@@ -10,69 +14,110 @@ namespace BLL
         {
         }
 
-        // TODO NBFCFile (MasterService.NBFCDataSave in DayToDayService.5.svc.cs)
+        internal const string MtfSql = @"with pos as (select clientcode, scripcode, sum(quantity) netqty from trades where firmnumber = :firm and productcode = :product and tradedate <= :asof
+    group by 1, 2 having sum(quantity) > 0),
+px as (select distinct on (scripcode) scripcode, rate from trades where tradedate <= :asof order by scripcode, tradedate desc, tradeid desc) ";
+
+        OracleParameter Firm => Param(":firm", User.FirmNumber);
+
+        static decimal N(string text)
+        {
+            return decimal.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Saves the file's "client|ledger balance|stock value".</summary>
         public string NBFCFile(string XmlFileName)
         {
-            throw new NotImplementedException();
+            var lines = ReadUpload(XmlFileName);
+            foreach (string[] f in lines)
+                ExecuteNonQuery("insert into nbfcvaluation values (:firm, current_date, :code, :bal, :stock)",
+                    Firm, Param(":code", f[0]), Param(":bal", N(f[1])), Param(":stock", N(f[2])));
+            return lines.Count + " valuation(s) saved";
         }
 
-        // TODO NonEligibleScrips (MasterService.NonEligibleScrips in DayToDayService.6.svc.cs)
         public clsZipFile NonEligibleScrips(int tnProductcode, string tcProducttype, DateTime tdTransactiondate, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, string tcExchangeOperation, out string tcOutputfile, int tnOdinfile, out clsZipFile vFileDetail)
         {
-            tcOutputfile = default(string);
-            vFileDetail = default(clsZipFile);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable(MtfSql + "select clientcode, scripcode, scripname, netqty, rate, netqty * rate as value from pos join scripmaster using (scripcode) left join px using (scripcode) " +
+                "where not mtfeligible order by 1, 2", Firm, Param(":product", tnProductcode.ToString()), Param(":asof", tdTransactiondate.Date));
+            tcOutputfile = "NonEligible" + tdTransactiondate.ToString("ddMMyyyy") + (tnOdinfile == 1 ? ".txt" : ".csv");
+            vFileDetail = WriteReportFile(rows.Copy(), tcOutputfile, tcOutputfile, null);
+            return ToZipFile(rows);
         }
 
-        // TODO RefreshNBFCVal (MasterService.RefreshNBFCValSc in DayToDayService.5.svc.cs)
         public clsZipFile RefreshNBFCVal(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("NBFC Valuation");
+            return ToZipFile(RiskFactorRows(User.FirmNumber, "", DateTime.Today, 0));
         }
 
-        // TODO RefreshStrikePrice (MasterService.RefreshStrikePrice in DayToDayService.5.svc.cs)
         public clsZipFile RefreshStrikePrice(int tnAngleselection, string tcClientfilter, string tcScripfilter, string tcCashhavingfilter, string tcFohavingfilter, string tcCashTransactiontype, string tcFoTransactiontype, string tcCashsettlementfilter, string tcFosettlementfilter, string tcNotionalfilter, bool tlIncludebf, out string[] RoleButton, bool tlOptionsatprevclose)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Strike Price");
+            return ToZipFile(GetDataTable("select clientcode, scripcode, sum(quantity) netqty, (select strikeprice from strikeprice s where s.firmnumber = :firm and s.scripcode = t.scripcode " +
+                "order by transdate desc limit 1) strikeprice from trades t where firmnumber = :firm and (:bf or financialyear = :year) and (:clients = '' or clientcode = any(string_to_array(:clients, ','))) " +
+                "and (:scrips = '' or scripcode = any(string_to_array(:scrips, ','))) group by 1, 2 having sum(quantity) <> 0 order by case when :angle = 2 then scripcode else clientcode end, 1, 2",
+                Firm, Param(":bf", tlIncludebf), Param(":year", User.FinancialYear ?? ""), Param(":clients", tcClientfilter ?? ""), Param(":scrips", tcScripfilter ?? ""), Param(":angle", tnAngleselection)));
         }
 
-        // TODO SaveStrikePrice (MasterService.SaveStrikePrice in DayToDayService.5.svc.cs)
+        /// <summary>Saves the file's "scrip|price".</summary>
         public string SaveStrikePrice(DateTime tdTransactiondate, string tXmlFilename, double tnBonusmultiplier, double tnReductionvalue, string tcExchangeOperation, double tnHavalarate)
         {
-            throw new NotImplementedException();
+            var lines = ReadUpload(tXmlFilename);
+            foreach (string[] f in lines)
+                ExecuteNonQuery("insert into strikeprice values (:firm, :tdate, :scrip, :price)",
+                    Firm, Param(":tdate", tdTransactiondate.Date), Param(":scrip", f[0]),
+                    Param(":price", (N(f[1]) * (decimal)(tnBonusmultiplier == 0 ? 1 : tnBonusmultiplier) - (decimal)tnReductionvalue) * (1 + (decimal)tnHavalarate / 100)));
+            return lines.Count + " strike price(s) saved";
         }
 
-        // TODO getSEBQtrlySummary (MasterService.getSEBQtrlySummary in DayToDayService.5.svc.cs)
         public clsZipFile getSEBQtrlySummary(int tnConsiderassettle, int tnIgnoreinstitution, int tnIgnoreSubbroker, int tnIgnoreclientwithzero)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select count(*) filter (where bal > 0) debitclients, sum(bal) filter (where bal > 0) debitamount, count(*) filter (where bal < 0) creditclients, " +
+                "-sum(bal) filter (where bal < 0) creditamount from (select coalesce(sum(amount), 0) bal from clientmaster c left join ledger l using (firmnumber, clientcode) " +
+                "where firmnumber = :firm and (:inst = 0 or not isinstitution) and (:sub = 0 or remissiercode is null) " +
+                "group by clientcode) b where :zero = 0 or bal <> 0", Firm, Param(":inst", tnIgnoreinstitution),
+                Param(":sub", tnIgnoreSubbroker), Param(":zero", tnIgnoreclientwithzero)));
         }
 
-        // TODO getSebiMtfSqrOff (MasterService.getSebiMtfSqrOff in DayToDayService.6.svc.cs)
+        /// <summary>Clients whose debit exceeds stock × funding factor %; tcResult the file for setSebiMtfSqrOff.</summary>
         public clsZipFile getSebiMtfSqrOff(int tnProductcode, string tcProducttype, DateTime tdTransactiondate, DateTime tdLedgerdate, int tnOnlyproductcr, string OptionName, int tnMtfvalfactor, double tnManualvalfactor, DateTime tdPreviousDt, int tnFullsquareoff, int tnOnlinesquareoff, string tcSebimtfsqoff, string tcExchangecode, string tcBooktypecode, string tcExchangeOperation, string tcBooktype, int tnSettlement, int tnAboveaamount, out string tcResult)
         {
-            tcResult = default(string);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable(MtfSql + @", s as (select p.*, rate, (select sum(amount) from ledger l where firmnumber = :firm and l.clientcode = p.clientcode and voucherdate <= :ldate)
+    - sum(netqty * rate) over (partition by clientcode) * :factor / 100 shortfall from pos p join px using (scripcode))
+select clientcode, scripcode, case when :full = 1 then netqty else least(netqty, ceil(shortfall / rate)) end sqoffqty, rate, shortfall from s where shortfall > :above order by 1, 2",
+                Firm, Param(":product", tnProductcode.ToString()), Param(":asof", tdTransactiondate.Date), Param(":ldate", tdLedgerdate.Date),
+                Param(":factor", (decimal)(tnManualvalfactor > 0 ? tnManualvalfactor : tnMtfvalfactor)), Param(":full", tnFullsquareoff), Param(":above", tnAboveaamount));
+            tcResult = SafeFileName(tcSebimtfsqoff, "MtfSqOff.txt");
+            File.WriteAllLines(getDownloadPath(tcResult), rows.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Take(4))));
+            return ToZipFile(rows);
         }
 
-        // TODO getStrikePriceDtls (MasterService.getStrikePriceDtls in DayToDayService.5.svc.cs)
         public clsZipFile getStrikePriceDtls(string tcExchangeCode, string tcBookType, int tnSettlement, string tcCompCode)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select scripcode, transdate, strikeprice from strikeprice s where firmnumber = :firm and :scrip in ('', scripcode) and scripcode in (select scripcode from trades " +
+                "where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and settlementno = :sett)",
+                Firm, Param(":scrip", tcCompCode ?? ""), Param(":exch", tcExchangeCode ?? ""), Param(":book", tcBookType ?? ""), Param(":sett", tnSettlement)));
         }
 
-        // TODO mtfstockmovement (MasterService.mtfstockmovement in DayToDayService.6.svc.cs)
         public clsZipFile mtfstockmovement(DateTime tdStartdate, DateTime tdEnddate, int tnAngleselection, string tcClientfilter, string tcCalledFor)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select clientcode, scripcode, sum(quantity) filter (where tradedate < :start) opening, sum(quantity) closing from trades where firmnumber = :firm and tradedate <= :end " +
+                "and productcode in (select productcode || '' from productmaster where optiontype = 'MTF') and (:angle <> 1 or clientcode = any(string_to_array(:clients, ','))) " +
+                "group by 1, 2 order by case when :by = 'S' then scripcode else clientcode end, 1, 2", Firm, Param(":start", tdStartdate.Date), Param(":end", tdEnddate.Date),
+                Param(":angle", tnAngleselection), Param(":clients", tcClientfilter ?? ""), Param(":by", tcCalledFor ?? "")));
         }
 
-        // TODO setSebiMtfSqrOff (MasterService.setSebiMtfSqrOff in DayToDayService.6.svc.cs)
+        /// <summary>Books the file's "client|scrip|quantity|rate".</summary>
         public clsZipFile setSebiMtfSqrOff(string tcFileName, string tcExchangecode, string tcBooktypecode, string tcExchangeOperation, string tcBooktype, string tcProducttype, DateTime tdTransactiondate, int tnSettlement, int tnProductcode, string tcSqExchangecode, string tcSqExchangeOperation)
         {
-            throw new NotImplementedException();
+            var booked = new DataTable();
+            foreach (string[] f in ReadUpload(tcFileName))
+                booked.Merge(GetDataTable("insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, productcode, scripcode, quantity, rate) " +
+                    "values (:firm, :exch, :book, :sett, :tdate, :code, :product, :scrip, :qty, :rate) returning tradeid, clientcode, scripcode, quantity, rate",
+                    Firm, Param(":exch", string.IsNullOrWhiteSpace(tcSqExchangecode) ? tcExchangecode : tcSqExchangecode),
+                    Param(":book", tcBooktypecode), Param(":sett", tnSettlement), Param(":tdate", tdTransactiondate.Date), Param(":product", tnProductcode.ToString()),
+                    Param(":code", f[0]), Param(":scrip", f[1]), Param(":qty", -N(f[2])), Param(":rate", N(f[3]))));
+            return ToZipFile(booked);
         }
     }
 }

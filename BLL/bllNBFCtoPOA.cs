@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
@@ -10,28 +13,42 @@ namespace BLL
         {
         }
 
-        // TODO SaveBentoBen (MasterService.SaveBentoBen in DayToDayService.5.svc.cs)
+        /// <summary>Saves the file's moves "[from client|]client|scrip|quantity[|product]".</summary>
+        string Move(string fileName, string reason, int to, bool productwise)
+        {
+            var lines = ReadUpload(fileName);
+            foreach (string[] f in lines)
+                ExecuteNonQuery("insert into bentransfer (firmnumber, fromclient, clientcode, scripcode, quantity, productcode, transferdate, reason, username) values (:firm, :from, :code, :scrip, :qty, :product, current_date, :reason, :usr)",
+                    Param(":firm", User.FirmNumber), Param(":from", to == 0 ? null : f[0]), Param(":code", f[to]), Param(":scrip", f[to + 1]), Param(":qty", decimal.Parse(f[to + 2])),
+                    Param(":product", productwise ? f[4] : null), Param(":reason", reason), Param(":usr", User.UserName));
+            return lines.Count + " " + reason + " move(s) saved";
+        }
+
         public string SaveBentoBen(string fileName, bool tlProductwiseentry)
         {
-            throw new NotImplementedException();
+            return Move(fileName, "Ben to ben", 1, tlProductwiseentry);
         }
 
-        // TODO SaveNBFCtoPOA (MasterService.SaveNBFCtoPOA in DayToDayService.5.svc.cs)
         public string SaveNBFCtoPOA(string fileName)
         {
-            throw new NotImplementedException();
+            return Move(fileName, "NBFC to POA", 0, false);
         }
 
-        // TODO getBentoBendetails (MasterService.getBentoBendetails in DayToDayService.5.svc.cs)
+        DataTable Holdings(modNBFCtoPOAparam param, string sql, params OracleParameter[] more)
+        {
+            return GetDataTable(HoldingsSql + sql, more.Concat(new[] { Param(":asof", param.AsOnDate), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", param.ClientCode ?? "") }).ToArray());
+        }
+
         public clsZipFile getBentoBendetails(List<BranchHoldDetails> filterBranchcode, modNBFCtoPOAparam param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Holdings(param, "select clientcode, branchcode, scripcode, netqty from pos join clientmaster using (firmnumber, clientcode) where netqty > 0 and branchcode = any(:branches) order by 1, 3",
+                Param(":branches", filterBranchcode.Select(b => b.BranchCode).ToArray())));
         }
 
-        // TODO getNBFCtoPOAdetails (MasterService.getNBFCtoPOAdetails in DayToDayService.5.svc.cs)
         public clsZipFile getNBFCtoPOAdetails(modNBFCtoPOAparam param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Holdings(param, "select clientcode, scripcode, netqty - coalesce((select sum(quantity) from bentransfer b where b.firmnumber = p.firmnumber and b.clientcode = p.clientcode " +
+                "and b.scripcode = p.scripcode and reason = 'NBFC to POA'), 0) quantity from pos p where netqty > 0 and :scrip in ('', scripcode) order by 1, 2", Param(":scrip", param.ScripCode ?? "")));
         }
     }
 }

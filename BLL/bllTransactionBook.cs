@@ -10,10 +10,15 @@ namespace BLL
         {
         }
 
-        // TODO saveSEBIMtfOTP (MasterService.saveSEBIMtfOTP in DayToDayService.5.svc.cs)
+        /// <summary>Saves the OTP confirmations of the file's "client|scrip|quantity".</summary>
         public string saveSEBIMtfOTP(string cTradexmlfile, string tcMachineIP, string tcDoneAt, ModPledOTSave _param)
         {
-            throw new NotImplementedException();
+            var lines = ReadUpload(cTradexmlfile);
+            foreach (string[] f in lines)
+                ExecuteNonQuery("insert into sebimtfotp values (:firm, current_date, :code, :scrip, :qty, :otp, :ip, :at, :usr)", Param(":firm", User.FirmNumber),
+                    Param(":code", f[0]), Param(":scrip", f[1]), Param(":qty", decimal.Parse(f[2])), Param(":otp", _param.Otp),
+                    Param(":ip", tcMachineIP), Param(":at", tcDoneAt), Param(":usr", User.UserName));
+            return lines.Count + " OTP confirmation(s) saved";
         }
     }
 }

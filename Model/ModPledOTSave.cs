@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class ModPledOTSave
     {
+        [DataMember] public string Otp { get; set; }
     }
 }

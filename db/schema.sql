@@ -1966,6 +1966,21 @@ CREATE TABLE deliveryrequest (
 -- end of DayToDayService part 2, e5
 
 -- DayToDayService part 2, e6 (tables below this line)
+ALTER TABLE bentransfer ADD COLUMN IF NOT EXISTS fromclient varchar(20), ADD COLUMN IF NOT EXISTS productcode varchar(20);
+-- false: not approved for SEBI MTF
+ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS mtfeligible boolean NOT NULL DEFAULT true;
+CREATE TABLE nbfcvaluation (
+    firmnumber varchar(10) NOT NULL, valuationdate date, clientcode varchar(20) NOT NULL,
+    ledgerbalance numeric(18,4), stockvalue numeric(18,4)
+);
+CREATE TABLE strikeprice (
+    firmnumber varchar(10) NOT NULL, transdate date, scripcode varchar(20) NOT NULL, strikeprice numeric(18,4)
+);
+-- clients' OTP confirmations of a SEBI MTF square-off
+CREATE TABLE sebimtfotp (
+    firmnumber varchar(10) NOT NULL, transdate date, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL,
+    quantity numeric(18,4), otp varchar(10), machineip varchar(50), doneat varchar(20), username varchar(50)
+);
 -- end of DayToDayService part 2, e6
 
 -- DayToDayService part 2, e7 (tables below this line)
