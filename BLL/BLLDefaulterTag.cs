@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,16 +12,18 @@ namespace BLL
         {
         }
 
-        // TODO getClientdefaulter (MasterService.getClientdefaulter in DayToDayService.4.svc.cs)
         public clsZipFile getClientdefaulter(DateTime dtTrDate)
         {
-            throw new NotImplementedException();
+            DataTable rows = RiskFactorRows(User?.FirmNumber, "", dtTrDate, 0);
+            foreach (DataRow row in rows.Select("ledgerbalance <= 0"))
+                rows.Rows.Remove(row);
+            return ToZipFile(rows);
         }
 
-        // TODO updateDefTag (MasterService.updateDefTag in DayToDayService.4.svc.cs)
         public string updateDefTag(List<string> lstDefaulter)
         {
-            throw new NotImplementedException();
+            return ExecuteNonQuery("update clientmaster set defaulter = true where firmnumber = :firm and clientcode = any(string_to_array(:codes, ','))",
+                Param(":firm", User?.FirmNumber), Param(":codes", string.Join(",", lstDefaulter ?? new List<string>()))) + " client(s) tagged as defaulters";
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
-using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,10 +10,18 @@ namespace BLL
         {
         }
 
-        // TODO getEnamDetails (MasterService.getEnamDetails in DayToDayService.4.svc.cs)
+        static readonly string[][] Angles = { new[] { "clientcode", "clientname" }, new[] { "clientcode", "amount" }, new[] { "clientcode", "scripcode", "quantity" } };
+
+        /// <summary>The uploaded file's rows as the angle reads them: 1 clients, 2 ledger balances, 3 holdings.</summary>
         public clsZipFile getEnamDetails(int tnAngleSelection, string Filename)
         {
-            throw new NotImplementedException();
+            var table = new DataTable("Table");
+            string[] columns = Angles[tnAngleSelection - 1];
+            foreach (string column in columns)
+                table.Columns.Add(column, column == "amount" || column == "quantity" ? typeof(decimal) : typeof(string));
+            foreach (string[] line in ReadUpload(Filename))
+                table.Rows.Add(line.Take(columns.Length).Select(v => (object)v.Trim()).ToArray());
+            return ToZipFile(table);
         }
     }
 }

@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class BuyInReversal
     {
+        [DataMember] public int CloseoutId { get; set; }
     }
 }

@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class MarkUnmarkDetails
     {
+        [DataMember] public int TradeId { get; set; }
+        [DataMember] public bool Custodial { get; set; }
     }
 }

@@ -6,5 +6,10 @@ namespace Model
     [Serializable, DataContract]
     public class ModOfflineOrderEntry
     {
+        [DataMember] public string ClientCode { get; set; }
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public string BookTypeCode { get; set; }
+        [DataMember] public int SettlementNo { get; set; }
+        [DataMember] public DateTime OrderDate { get; set; }
     }
 }

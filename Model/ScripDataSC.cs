@@ -6,5 +6,9 @@ namespace Model
     [Serializable, DataContract]
     public class ScripDataSC
     {
+        [DataMember] public string ScripCode { get; set; }
+        [DataMember] public string ClientCode { get; set; }
+        [DataMember] public string TranType { get; set; }
+        [DataMember] public decimal Quantity { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace Model
 {
     [Serializable, DataContract]
-    public class modClextraholdings
+    public class modClextraholdings : modOpeningStock
     {
     }
 }

@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class modCustodialMarkUnmarkparam
     {
+        [DataMember] public DateTime TradeDate { get; set; }
+        [DataMember] public string ClientCode { get; set; }
     }
 }

@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class modInternalCloseOutparam
     {
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public string BookTypeCode { get; set; }
+        [DataMember] public int SettlementNo { get; set; }
     }
 }

@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class modMakerCheckerClearanceparam
     {
+        [DataMember] public DateTime FromDate { get; set; }
+        [DataMember] public DateTime ToDate { get; set; }
     }
 }

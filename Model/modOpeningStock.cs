@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class modOpeningStock
     {
+        [DataMember] public string ScripCode { get; set; }
+        [DataMember] public decimal Quantity { get; set; }
+        [DataMember] public decimal Rate { get; set; }
     }
 }

@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class modOpeningStockparam
     {
+        [DataMember] public string ClientCode { get; set; }
     }
 }
