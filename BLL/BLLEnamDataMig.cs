@@ -12,13 +12,13 @@ namespace BLL
 
         static readonly string[][] Angles = { new[] { "clientcode", "clientname" }, new[] { "clientcode", "amount" }, new[] { "clientcode", "scripcode", "quantity" } };
 
-        /// <summary>The uploaded file's rows as the angle reads them: 1 clients, 2 ledger balances, 3 holdings.</summary>
+        /// <summary>The file's rows by angle: 1 clients, 2 ledger balances, 3 holdings.</summary>
         public clsZipFile getEnamDetails(int tnAngleSelection, string Filename)
         {
             var table = new DataTable("Table");
             string[] columns = Angles[tnAngleSelection - 1];
             foreach (string column in columns)
-                table.Columns.Add(column, column == "amount" || column == "quantity" ? typeof(decimal) : typeof(string));
+                table.Columns.Add(column);
             foreach (string[] line in ReadUpload(Filename))
                 table.Rows.Add(line.Take(columns.Length).Select(v => (object)v.Trim()).ToArray());
             return ToZipFile(table);

@@ -9,14 +9,12 @@ namespace BLL
         {
         }
 
-        /// <summary>Each margin date between the dates on which a client's margin exceeded its ledger credit, with the shortfall.</summary>
+        /// <summary>Clients whose margin on a date between exceeded their ledger credit (available).</summary>
         public clsZipFile getShortMarginCli(DateTime ldStartDate, DateTime ldEndDate)
         {
-            return ToZipFile(GetDataTable(@"select * from (select m.clientcode, c.clientname, m.margindate, m.marginamount,
-  -(select coalesce(sum(l.amount), 0) from ledger l where l.firmnumber = m.firmnumber and l.clientcode = m.clientcode and l.voucherdate <= m.margindate) as available
-  from clientmargin m join clientmaster c on c.firmnumber = m.firmnumber and c.clientcode = m.clientcode
- where m.firmnumber = :firm and m.margindate between :sd and :ed) x
- where marginamount > available order by margindate, clientcode",
+            return ToZipFile(GetDataTable(@"select m.clientcode, m.margindate, m.marginamount, -coalesce(sum(l.amount), 0) as available from clientmargin m
+  left join ledger l on l.firmnumber = m.firmnumber and l.clientcode = m.clientcode and l.voucherdate <= m.margindate
+ where m.firmnumber = :firm and m.margindate between :sd and :ed group by 1, 2, 3 having m.marginamount > -coalesce(sum(l.amount), 0) order by 2, 1",
                 Param(":firm", User?.FirmNumber), Param(":sd", ldStartDate.Date), Param(":ed", ldEndDate.Date)));
         }
     }

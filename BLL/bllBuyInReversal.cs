@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,16 +10,17 @@ namespace BLL
         {
         }
 
-        // TODO GetBuyInData (MasterService.getBuyInBookType in DayToDayService.5.svc.cs)
         public clsZipFile GetBuyInData(BuyInReversalparam param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select closeoutid, booktypecode, clientcode, scripcode, quantity, rate, quantity * rate as amount from closeout
+ where firmnumber = :firm and kind = 'B' and reversaldate is null and exchangecode = :ex and settlementno = :st order by closeoutid",
+                Param(":firm", User?.FirmNumber), Param(":ex", param.ExchangeCode), Param(":st", param.SettlementNo)));
         }
 
-        // TODO SaveBuyinReversal (MasterService.SaveBuyinReversal in DayToDayService.5.svc.cs)
         public string SaveBuyinReversal(List<BuyInReversal> listBuyinRev, BuyInReversalparam param)
         {
-            throw new NotImplementedException();
+            return listBuyinRev.Sum(row => ExecuteNonQuery("update closeout set reversaldate = :d where firmnumber = :firm and kind = 'B' and reversaldate is null and closeoutid = :id",
+                Param(":d", param.ReversalDate.Date), Param(":firm", User?.FirmNumber), Param(":id", row.CloseoutId))) + " buy-in(s) reversed";
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,17 +10,20 @@ namespace BLL
         {
         }
 
-        // TODO SaveCustodialMark (MasterService.SaveCustodialMark in DayToDayService.5.svc.cs)
         public string SaveCustodialMark(List<MarkUnmarkDetails> listMarkUnmark, modCustodialMarkUnmarkparam param)
         {
-            throw new NotImplementedException();
+            int marked = listMarkUnmark.Sum(row => ExecuteNonQuery("update trades set custodial = :mark where firmnumber = :firm and tradeid = :id and tradedate = :d",
+                Param(":mark", row.Custodial), Param(":firm", User?.FirmNumber), Param(":id", row.TradeId), Param(":d", param.TradeDate.Date)));
+            return marked + " trade(s) saved";
         }
 
-        // TODO getCustodialMarkupdetails (MasterService.getCustodialMarkupdetails in DayToDayService.5.svc.cs)
         public clsZipFile getCustodialMarkupdetails(modCustodialMarkUnmarkparam param, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("Custodial Mark Unmark");
+            return ToZipFile(GetDataTable(@"select t.tradeid, t.clientcode, c.custodiancode, t.exchangecode, t.scripcode, t.quantity, t.rate, t.custodial from trades t
+  join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
+ where t.firmnumber = :firm and t.tradedate = :d and c.custodiancode is not null and (:cl = '' or t.clientcode = :cl) order by t.clientcode, t.tradeid",
+                Param(":firm", User?.FirmNumber), Param(":d", param.TradeDate.Date), Param(":cl", param.ClientCode ?? "")));
         }
     }
 }

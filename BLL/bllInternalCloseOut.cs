@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,16 +10,21 @@ namespace BLL
         {
         }
 
-        // TODO SaveinternalCloseOut (MasterService.SaveinternalCloseOut in DayToDayService.5.svc.cs)
         public string SaveinternalCloseOut(List<InternalCloseOutDetails> listinternalCloseOut, modInternalCloseOutparam param)
         {
-            throw new NotImplementedException();
+            return listinternalCloseOut.Sum(row => ExecuteNonQuery(@"insert into closeout values (default, :firm, 'I', :ex, :bt, :st, :cl, :sc, :qty, :rate)", Param(":firm", User?.FirmNumber), Param(":ex", param.ExchangeCode), Param(":bt", param.BookTypeCode),
+                Param(":st", param.SettlementNo), Param(":cl", row.ClientCode), Param(":sc", row.ScripCode), Param(":qty", row.Quantity), Param(":rate", row.Rate))) + " close-out(s) saved";
         }
 
-        // TODO getInternalCloseOutDetails (MasterService.getInternalCloseOutDetails in DayToDayService.5.svc.cs)
+        const string Of = " where firmnumber = :firm and exchangecode = :ex and booktypecode = :bt and settlementno = :st";
+
+        /// <summary>Short deliveries: each client's net sale of a scrip less its demat in and close-outs.</summary>
         public clsZipFile getInternalCloseOutDetails(modInternalCloseOutparam param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetList<InternalCloseOutDetails>("select clientcode, scripcode, sum(q) as quantity from (select clientcode, scripcode, -quantity as q from trades" + Of +
+                " union all select clientcode, scripcode, -quantity from dematinout" + Of + " and trantype = 'I' union all select clientcode, scripcode, -quantity from closeout" + Of +
+                ") x group by 1, 2 having sum(q) > 0 order by 1, 2",
+                Param(":firm", User?.FirmNumber), Param(":ex", param.ExchangeCode), Param(":bt", param.BookTypeCode), Param(":st", param.SettlementNo)));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,16 +9,20 @@ namespace BLL
         {
         }
 
-        // TODO InsertMakerChecker (MasterService.InsertMakerChecker in DayToDayService.5.svc.cs)
+        const string Pending = " where firmnumber = :firm and vouchertype = 'JV' and makerpending and coalesce(enteredby, '') <> :usr";
+
+        /// <summary>Approves, or deletes (indeleteanswer 1), the pending JVs listed in icjvdetail that others made.</summary>
         public string InsertMakerChecker(int indeleteanswer, string icjvdetail)
         {
-            throw new NotImplementedException();
+            int rows = ExecuteNonQuery((indeleteanswer == 1 ? "delete from ledger" : "update ledger set makerpending = false") + Pending + " and voucherno = any(string_to_array(:nos, ','))",
+                Param(":firm", User?.FirmNumber), Param(":usr", User?.UserName), Param(":nos", (icjvdetail ?? "").Replace(" ", "")));
+            return rows + " JV row(s) " + (indeleteanswer == 1 ? "deleted" : "approved");
         }
 
-        // TODO getJVCheckerMakerData (MasterService.getJVCheckerMakerData in DayToDayService.5.svc.cs)
         public clsZipFile getJVCheckerMakerData(modMakerCheckerClearanceparam param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select voucherno, voucherdate, clientcode, amount, narration, enteredby from ledger" + Pending + " and voucherdate between :fd and :td order by voucherno, entryid",
+                Param(":firm", User?.FirmNumber), Param(":usr", User?.UserName), Param(":fd", param.FromDate.Date), Param(":td", param.ToDate.Date)));
         }
     }
 }

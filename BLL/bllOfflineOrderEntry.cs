@@ -30,18 +30,18 @@ namespace BLL
         public clsZipFile getBenHolding(int tnEntireexchange, string tcExchange, DateTime tdTransactiondate, string tcBeneficiaryfilter, DateTime tdMarketdate)
         {
             return ToZipFile(GetDataTable(@"select d.beneficiaryid, d.scripcode, sum(case when d.trantype = 'I' then d.quantity else -d.quantity end) as quantity,
-  (select t.rate from trades t where t.scripcode = d.scripcode and t.tradedate <= :md order by t.tradedate desc, t.tradeid desc limit 1) as marketrate
+  (select t.rate from trades t where t.scripcode = d.scripcode and t.tradedate <= :md order by t.tradedate desc limit 1) as marketrate
   from dematinout d where d.firmnumber = :firm and d.transdate <= :td and (:all = 1 or d.exchangecode = :ex) and (:ben = '' or d.beneficiaryid = :ben)
  group by 1, 2 order by 1, 2",
                 Param(":firm", User?.FirmNumber), Param(":td", tdTransactiondate.Date), Param(":md", tdMarketdate.Date), Param(":all", tnEntireexchange),
                 Param(":ex", tcExchange ?? ""), Param(":ben", tcBeneficiaryfilter ?? "")));
         }
 
-        /// <summary>The settlement's market (end) date; Marketrate the scrip's closing (last traded) rate on the exchange up to it.</summary>
+        /// <summary>The date of the scrip's last trade in the settlement; Marketrate its rate, the settlement's closing rate.</summary>
         public string getExchnageAndClosingMarket(string exchange, string booktype, int settlement, string tcScripCode, out string Marketrate)
         {
-            DataTable rows = GetDataTable(@"select to_char(s.enddate, 'DD/MM/YYYY'), (select cast(t.rate as text) from trades t where t.exchangecode = s.exchangecode and t.scripcode = :sc and t.tradedate <= s.enddate
-  order by t.tradedate desc, t.tradeid desc limit 1) from settlementmaster s where s.firmnumber = :firm and s.exchangecode = :ex and s.booktypecode = :bt and s.settlementno = :st",
+            DataTable rows = GetDataTable(@"select to_char(tradedate, 'DD/MM/YYYY'), cast(rate as text) from trades where firmnumber = :firm and exchangecode = :ex and booktypecode = :bt
+  and settlementno = :st and scripcode = :sc order by tradedate desc, tradeid desc limit 1",
                 Param(":firm", User?.FirmNumber), Param(":ex", exchange), Param(":bt", booktype), Param(":st", settlement), Param(":sc", tcScripCode));
             Marketrate = rows.Rows.Count == 0 ? "" : rows.Rows[0][1].ToString();
             return rows.Rows.Count == 0 ? "" : rows.Rows[0][0].ToString();

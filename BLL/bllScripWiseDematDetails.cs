@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,29 +9,44 @@ namespace BLL
         {
         }
 
-        // TODO CheckRole (MasterService.CheckRole in DayToDayService.5.svc.cs)
         public string CheckRole(out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = RoleButtons("ScripWise Demat Details");
+            if (RoleButton.Length == 0)
+                throw new UnauthorizedAccessException("No rights on ScripWise Demat Details for " + User?.UserName);
+            return string.Join(",", RoleButton);
         }
 
-        // TODO CheckSettlement (MasterService.CheckSettlement in DayToDayService.5.svc.cs)
+        /// <summary>Throws when the settlement is missing or locked; else says it is open.</summary>
         public string CheckSettlement(getSettlementMaster SelectedBseEXchItem)
         {
-            throw new NotImplementedException();
+            getSettlementMaster s = SelectedBseEXchItem;
+            object locked = ExecuteScalar("select locked from settlementmaster where firmnumber = :firm and exchangecode = :ex and booktypecode = :bt and settlementno = :st",
+                Param(":firm", User?.FirmNumber), Param(":ex", s.ExchangeCode), Param(":bt", s.BookTypeCode), Param(":st", s.SettlementNo));
+            string name = "Settlement " + s.ExchangeCode + "/" + s.BookTypeCode + "/" + s.SettlementNo;
+            if (locked == null || (bool)locked)
+                throw new InvalidOperationException(name + (locked == null ? " not found" : " is locked"));
+            return name + " open";
         }
 
-        // TODO InsertScripData (MasterService.InsertScripData in DayToDayService.5.svc.cs)
+        /// <summary>Inserts the file's lines (client|scrip|quantity|I or O) as demat rows of the exchange's settlement on the date.</summary>
         public string InsertScripData(string tcOption, string fileName, string tcExchange, string tcSettlement, DateTime tdTransactionDate, int tnUniqueMenuID)
         {
-            throw new NotImplementedException();
+            int rows = 0;
+            foreach (string[] line in ReadUpload(fileName))
+                rows += ExecuteNonQuery(@"insert into dematinout (firmnumber, kind, exchangecode, settlementno, transdate, clientcode, scripcode, quantity, trantype)
+ values (:firm, 'D', :ex, :st, :d, :cl, :sc, :qty, :tt)", Param(":firm", User?.FirmNumber), Param(":ex", tcExchange), Param(":st", int.Parse(tcSettlement)),
+                    Param(":d", tdTransactionDate.Date), Param(":cl", line[0]), Param(":sc", line[1]), Param(":qty", decimal.Parse(line[2])), Param(":tt", line[3]));
+            return rows + " demat row(s) inserted";
         }
 
-        // TODO getSharesDematDetails (MasterService.getSharesDematDetails in DayToDayService.5.svc.cs)
+        /// <summary>Demat quantities per scrip and side (angle 1), or per scrip, client and side.</summary>
         public clsZipFile getSharesDematDetails(ScripWiseDematDetailsparam param, int tnAngleSelction)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetList<ScripDataSC>(@"select scripcode, case when :angle = 1 then null else clientcode end as clientcode, trantype, sum(quantity) as quantity
+  from dematinout where firmnumber = :firm and kind = 'D' and exchangecode = :ex and settlementno = :st and (:sc = '' or scripcode = :sc)
+ group by 1, 2, 3 order by 1, 2, 3", Param(":firm", User?.FirmNumber), Param(":angle", tnAngleSelction), Param(":ex", param.ExchangeCode),
+                Param(":st", param.SettlementNo), Param(":sc", param.ScripCode ?? "")));
         }
     }
 }

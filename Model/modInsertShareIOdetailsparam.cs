@@ -7,7 +7,6 @@ namespace Model
     public class modInsertShareIOdetailsparam
     {
         [DataMember] public string ExchangeCode { get; set; }
-        [DataMember] public string BookTypeCode { get; set; }
         [DataMember] public int SettlementNo { get; set; }
         [DataMember] public DateTime TransDate { get; set; }
         [DataMember] public string ClientCode { get; set; }

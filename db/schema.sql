@@ -1846,9 +1846,9 @@ CREATE TABLE custodianmarkup (
 
 -- DayToDayService part 2, e7 (tables below this line)
 ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS defaulter boolean NOT NULL DEFAULT false;
--- a journal voucher a maker entered that awaits the checker
+-- a maker's journal voucher awaiting the checker
 ALTER TABLE ledger ADD COLUMN IF NOT EXISTS makerpending boolean NOT NULL DEFAULT false;
--- a trade of a custodial client marked to be settled through the custodian
+-- a custodial client's trade settled through the custodian
 ALTER TABLE trades ADD COLUMN IF NOT EXISTS custodial boolean NOT NULL DEFAULT false;
 CREATE TABLE offlineorder (
     firmnumber varchar(10) NOT NULL, orderno integer NOT NULL, lineno integer NOT NULL, orderdate date NOT NULL,
@@ -1856,7 +1856,7 @@ CREATE TABLE offlineorder (
     scripcode varchar(20) NOT NULL, buysell varchar(1) NOT NULL, quantity numeric(18,4) NOT NULL, rate numeric(18,4) NOT NULL DEFAULT 0,
     PRIMARY KEY (firmnumber, orderno, lineno)
 );
--- the distinctive-number ranges of a physical share entry (dematinout, kind 'P')
+-- distinctive-number ranges of a physical entry (dematinout kind 'P')
 CREATE TABLE physicalrange (
     transid integer NOT NULL, certificateno varchar(20), distfrom bigint NOT NULL, distto bigint NOT NULL
 );
@@ -1866,7 +1866,7 @@ CREATE TABLE openingstock (
     quantity numeric(18,4) NOT NULL, rate numeric(18,4) NOT NULL DEFAULT 0,
     PRIMARY KEY (firmnumber, kind, clientcode, scripcode)
 );
--- short deliveries closed out: kind 'I' internally, 'B' bought in by the exchange; reversaldate set when a buy-in is reversed
+-- close-outs of short deliveries: kind 'I' internal, 'B' the exchange's buy-in (reversaldate once reversed)
 CREATE TABLE closeout (
     closeoutid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, kind varchar(1) NOT NULL, exchangecode varchar(10) NOT NULL,
     booktypecode varchar(10) NOT NULL, settlementno integer NOT NULL, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL,

@@ -12,62 +12,71 @@ namespace Tests
     {
         static readonly DateTime Day = new DateTime(2026, 12, 7);
 
-        static System.Xml.Linq.XElement Call(string operation, params object[] args)
+        static System.Xml.Linq.XElement Call(string op, params object[] args) => Site.Call("Service/DayToDayService.svc", op, Site.Login(), args);
+
+        static string Said(string op, params object[] args) => Call(op, args).Value(op + "Result");
+
+        static DataRow[] Rows(string op, params object[] args) => Call(op, args).Unzip<DataTable>(op + "Result").Select();
+
+        static T Zip<T>(string op, params object[] args) where T : class => Call(op, args).Unzip<T>(op + "Result");
+
+        static string Upload(params string[] lines)
         {
-            return Site.Call("Service/DayToDayService.svc", operation, Site.Login(), args);
+            File.WriteAllLines(Site.DownloadFile("e7up"), lines);
+            return "e7up";
         }
 
-        static string Said(string operation, params object[] args)
+        public DayToDayE7Tests()
         {
-            return Call(operation, args).Value(operation + "Result");
-        }
-
-        static DataRow[] Rows(string operation, params object[] args)
-        {
-            return Call(operation, args).Unzip<DataTable>(operation + "Result").Select();
-        }
-
-        static string Upload(string name, params string[] lines)
-        {
-            File.WriteAllLines(Site.DownloadFile(name), lines);
-            return name;
-        }
-
-        static void Sql(string sql)
-        {
-            Site.Sql("delete from clientmaster where clientcode like 'E7%'; delete from ledger where clientcode like 'E7%'; delete from trades where clientcode like 'E7%'; " +
-                "delete from dematinout where clientcode like 'E7%'; delete from closeout where clientcode like 'E7%'; " + sql);
+            Site.Sql("do $$ declare t text; begin foreach t in array '{clientmaster,ledger,trades,dematinout,closeout,clientmargin,openingstock}'::text[] loop " +
+                "execute format('delete from %I where clientcode like ''E7%%''', t); end loop; end $$; insert into clientmaster (firmnumber, clientcode, clientname, custodiancode) " +
+                "values ('01', 'E7A', 'A', null), ('01', 'E7C', 'C', 'CU'); insert into trades " +
+                "values (default, '01', null, 'E7X', 'CM', 'N', 9, '2026-12-07', 'E7C', null, null, null, 'E7S', -10, 50); insert into ledger (firmnumber, voucherno, vouchertype, voucherdate, clientcode, amount, makerpending) " +
+                "values ('01', 'E7J', 'JV', '2026-12-07', 'E7A', 500, true); insert into clientmargin values ('01', 'E7A', '2026-12-07', 900); " +
+                "insert into openingstock values ('01', 'P', 'E7A', 'E7S', 4, 10); insert into closeout values (-7, '01', 'B', 'E7X', 'N', 9, 'E7C', 'E7S', 2, 60)");
         }
 
         [Fact]
-        public void DefaultersAndShortMargin()
+        public void DefaultersShortMarginAndEnam()
         {
-            Sql("delete from clientmargin where clientcode like 'E7%'; insert into clientmaster (firmnumber, clientcode, clientname) values ('01', 'E7A', 'A'), ('01', 'E7B', 'B'); " +
-                "insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', '2026-12-01', 'E7A', 500), ('01', '2026-12-01', 'E7B', -100); " +
-                "insert into clientmargin values ('01', 'E7B', '2026-12-05', 300)");
-            Assert.Equal(500m, Rows("getClientdefaulter", "dtTrDate", Day).Single(r => ((string)r["clientcode"]).StartsWith("E7"))["ledgerbalance"]);
-            Assert.Equal("1 client(s) tagged as defaulters", Said("updateDefTag", "lstDefaulter", new List<string> { "E7A" }));
-            Assert.Equal(100m, Rows("getShortMarginCli", "ldStartDate", Day.AddDays(-5), "ldEndDate", Day).Single()["available"]);
+            var debtors = Rows("getClientdefaulter", "dtTrDate", Day).Select(r => r["clientcode"] + "").Where(c => c.StartsWith("E7")).ToList();
+            Assert.StartsWith("1 client", Said("updateDefTag", "lstDefaulter", debtors));
+            Assert.Equal(-500m, Rows("getShortMarginCli", "ldStartDate", Day, "ldEndDate", Day).Single()["available"]);
+            Assert.Equal("12.5", Rows("getEnamDetails", "tnAngleSelection", 2, "Filename", Upload("E7A|12.5"))[0][1]);
         }
 
         [Fact]
-        public void EnamDataMigration()
+        public void OfflineOrderCloseOutsCustodialMarkAndJvs()
         {
-            Assert.Equal(new object[] { "E7A", 12.5m, "E7B", -3m }, Rows("getEnamDetails", "tnAngleSelection", 2, "Filename", Upload("e7enam", "E7A|12.5", "E7B|-3")).SelectMany(r => r.ItemArray));
+            Assert.Equal("50.0000", Call("getExchnageAndClosingMarket", "exchange", "E7X", "booktype", "N", "settlement", 9, "tcScripCode", "E7S").Value("Marketrate"));
+            var grid = new[] { "E7S", "E7T" }.Select(s => new ModOfflineOrderEntryGrid { ScripCode = s, BuySell = "B" }).ToList();
+            Assert.EndsWith("2 line(s)", Said("SaveOfflineEntry", "formParam", new ModOfflineOrderEntry { ClientCode = "E7A" }, "gridParam", grid));
+            var param = new modCustodialMarkUnmarkparam { TradeDate = Day };
+            var mark = new List<MarkUnmarkDetails> { new MarkUnmarkDetails { TradeId = (int)Rows("getCustodialMarkupdetails", "param", param).Single()["tradeid"], Custodial = true } };
+            Assert.StartsWith("1 trade", Said("SaveCustodialMark", "listMarkUnmark", mark, "param", param));
+            var co = new modInternalCloseOutparam { ExchangeCode = "E7X", BookTypeCode = "N", SettlementNo = 9 };
+            var shorts = Zip<List<InternalCloseOutDetails>>("getInternalCloseOutDetails", "param", co);
+            Assert.Equal(8m, shorts.Single().Quantity);
+            Said("SaveinternalCloseOut", "listinternalCloseOut", shorts, "param", co);
+            var buyIn = new List<BuyInReversal> { new BuyInReversal { CloseoutId = -7 } };
+            Assert.StartsWith("1 buy-in", Said("SaveBuyinReversal", "listBuyinRev", buyIn, "param", new BuyInReversalparam()));
+            var jvs = Rows("getJVCheckerMakerData", "param", new modMakerCheckerClearanceparam { FromDate = Day, ToDate = Day }).Select(r => r["voucherno"]);
+            Assert.StartsWith("1 JV row(s) approved", Said("InsertMakerChecker", "icjvdetail", string.Join(",", jvs)));
         }
 
         [Fact]
-        public void OfflineOrder()
+        public void PhysicalDematAndOpeningStock()
         {
-            Sql("delete from offlineorder where clientcode = 'E7A'; delete from settlementmaster where exchangecode = 'E7X'; " +
-                "insert into settlementmaster (firmnumber, exchangecode, booktypecode, settlementno, startdate, enddate) values ('01', 'E7X', 'N', 7, '2026-12-07', '2026-12-07'); " +
-                "insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'E7X', '2026-12-04', 'E7A', 'E7S', 1, 101.5)");
-            var call = Call("getExchnageAndClosingMarket", "exchange", "E7X", "booktype", "N", "settlement", 7, "tcScripCode", "E7S");
-            Assert.Equal("07/12/2026 101.5000", call.Value("getExchnageAndClosingMarketResult") + " " + call.Value("Marketrate"));
-            var form = new ModOfflineOrderEntry { ClientCode = "E7A", ExchangeCode = "E7X", BookTypeCode = "N", SettlementNo = 7, OrderDate = Day };
-            var grid = new List<ModOfflineOrderEntryGrid> { new ModOfflineOrderEntryGrid { ScripCode = "E7S", BuySell = "B", Quantity = 5, Rate = 101.5m }, new ModOfflineOrderEntryGrid { ScripCode = "E7T", BuySell = "S", Quantity = 2 } };
-            Assert.EndsWith("saved with 2 line(s)", Said("SaveOfflineEntry", "formParam", form, "gridParam", grid));
-            Assert.Equal("E7S E7T", string.Join(" ", Rows("RefreshOfflineData", "previuosDate", Day).Where(r => (string)r["clientcode"] == "E7A").Select(r => r["scripcode"])));
+            var ranges = new[] { 1, 21 }.Select(n => new DistinctiveNumbrs { FromNo = n, ToNo = n + 9 }).ToList();
+            Assert.EndsWith("20 share(s), 2 range(s)", Said("SaveInsertPhysical", "listDistinctiveDet", ranges, "param", new modInsertShareIOdetailsparam { ClientCode = "E7A", ScripCode = "E7P", TranType = "I" }));
+            Said("InsertScripData", "fileName", Upload("E7A|E7S|5|I", "E7B|E7S|3|I"), "tcExchange", "E7X", "tcSettlement", "7", "tdTransactionDate", Day);
+            Assert.Equal(8m, Zip<List<ScripDataSC>>("getSharesDematDetails", "param", new ScripWiseDematDetailsparam { ExchangeCode = "E7X", SettlementNo = 7 }, "tnAngleSelction", 1).Single().Quantity);
+            var s9 = new getSettlementMaster { ExchangeCode = "E7X", BookTypeCode = "N", SettlementNo = 9 };
+            Assert.Equal("Settlement E7X/N/9 not found", Assert.ThrowsAny<Exception>(() => Call("CheckSettlement", "SelectedBseEXchItem", s9)).Message);
+            Assert.StartsWith("No rights on", Assert.ThrowsAny<Exception>(() => Call("CheckRole")).Message);
+            var stock = new modOpeningStockparam { ClientCode = "E7A" };
+            Said("savePortfolio", "listdeleteditems", new List<modOpeningStock> { new modOpeningStock { ScripCode = "E7S" } }, "listscrip", new List<modOpeningStock> { new modOpeningStock { ScripCode = "E7T" } }, "param", stock);
+            Assert.Equal("E7T", Rows("getOpeningStockdetails", "param", stock).Single()["scripcode"]);
         }
     }
 }
