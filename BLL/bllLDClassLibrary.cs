@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.IO;
 using Model;
 
 namespace BLL
