@@ -219,7 +219,6 @@ CREATE TABLE jobscheduler (
     frequency  varchar(20)
 );
 
-
 -- Margin funding rows saved by LD_MarginFundingSave: one row a client and scrip funded on a date under a product group.
 CREATE TABLE marginfunding (
     firmnumber    varchar(10) NOT NULL,
@@ -266,27 +265,27 @@ CREATE TABLE debtcrdtanalysis (
     PRIMARY KEY (firmnumber, transactiondate, clientcode)
 );
 
--- MasterService: masters that several of its parts read. Each is added to by the part named beside it.
--- (h1) exchanges
+-- MasterService: masters that several of its parts read.
+-- exchanges
 CREATE TABLE exchangemaster (
     exchangecode varchar(10) PRIMARY KEY,
     exchangename varchar(100),
     segment      varchar(10) NOT NULL DEFAULT 'CM'
 );
--- (h1) products
+-- products
 CREATE TABLE productmaster (
     productcode integer PRIMARY KEY,
     productname varchar(100) NOT NULL,
     optiontype  varchar(20) -- the option type (screen) it is offered on; null for all
 );
--- (h5) securities
+-- securities
 CREATE TABLE scripmaster (
     scripcode    varchar(20) PRIMARY KEY,
     scripname    varchar(100) NOT NULL,
     isin         varchar(12),
     exchangecode varchar(10)
 );
--- (h6) the firm's banks
+-- the firm's banks
 CREATE TABLE bankmaster (
     firmnumber varchar(10) NOT NULL,
     bankcode   varchar(20) NOT NULL,
@@ -297,7 +296,7 @@ CREATE TABLE bankmaster (
     alphaacc varchar(1), asbabank varchar(1), rtgsamount integer,
     PRIMARY KEY (firmnumber, bankcode)
 );
--- (h7) clients' bank accounts
+-- clients' bank accounts
 CREATE TABLE clientbankaccount (
     firmnumber varchar(10) NOT NULL,
     clientcode varchar(20) NOT NULL,
@@ -309,7 +308,7 @@ CREATE TABLE clientbankaccount (
     PRIMARY KEY (firmnumber, clientcode, accountno)
 );
 
--- MasterService masters, part h1 (tables below this line)
+-- MasterService masters, part 1
 -- an exchange's parameters; pendingvalue is a maker's change awaiting the checker
 CREATE TABLE exchangeparameter (
     exchangecode   varchar(10) NOT NULL,
@@ -376,9 +375,7 @@ CREATE TABLE softwarebehaviour (
     nbilltriggerdisable integer, nprocfeeacross integer, nignorezerofinposting integer,
     norderbrokacrosstran integer, ndpcasperccvaluation integer, nonesidetimewise integer
 );
--- end of part h1
 
--- MasterService masters, part h2 (tables below this line)
 -- terminals, with the split and login message that setTerm saves
 CREATE TABLE terminalmaster (
     firmnumber    varchar(10) NOT NULL,
@@ -428,9 +425,7 @@ CREATE TABLE notesprefixmaster (
     deliveryprefix varchar(10),
     PRIMARY KEY (firmnumber, exchangecode, booktypecode, groupcode, settlementno)
 );
--- end of part h2
 
--- MasterService masters, part h3 (tables below this line)
 CREATE TABLE ctclterminal (
     firmnumber   varchar(10) NOT NULL,
     exchangecode varchar(10) NOT NULL,
@@ -508,9 +503,7 @@ CREATE TABLE ctclip (
     ipaddress  varchar(45) NOT NULL,
     PRIMARY KEY (firmnumber, ipaddress)
 );
--- end of part h3
 
--- MasterService masters, part h4 (tables below this line)
 -- who approves for each option provider
 CREATE TABLE approvingperson (
     firmnumber     varchar(10) NOT NULL,
@@ -591,9 +584,7 @@ CREATE TABLE brokeragevariation (
     fromdate    date,
     PRIMARY KEY (firmnumber, clientcode, productcode, chargetype)
 );
--- end of part h4
 
--- MasterService masters, part h5 (tables below this line)
 -- a client's user-defined fields, with its volume and broker codes
 CREATE TABLE clientuserdefined (
     firmnumber varchar(10) NOT NULL,
@@ -687,9 +678,7 @@ CREATE TABLE derivativemaster (
     commoditygroup varchar(20), physical integer, shortscripname varchar(30), exchangetoken varchar(20),
     clearingcode varchar(20), bseftradingcode varchar(20)
 );
--- end of part h5
 
--- MasterService masters, part h6 (tables below this line)
 CREATE TABLE rtgsbankmaster (
     ifsccode varchar(11) PRIMARY KEY,
     bankname varchar(100) NOT NULL,
@@ -782,9 +771,7 @@ CREATE TABLE accountletter (
     firmnumber varchar(10) PRIMARY KEY,
     document   text
 );
--- end of part h6
 
--- MasterService masters, part h7 (tables below this line)
 -- depository participants (kind 'D') and brokers (kind 'B')
 CREATE TABLE dpmaster (
     firmnumber varchar(10) NOT NULL,
@@ -842,9 +829,8 @@ CREATE TABLE branchctcllimit (
     effectivedate date NOT NULL DEFAULT current_date,
     PRIMARY KEY (firmnumber, branchcode, exchangecode, segment)
 );
--- end of part h7
 
--- MasterService masters, part 2, g1 (tables below this line)
+-- MasterService masters, part 2
 CREATE TABLE neatterminal (
     firmnumber   varchar(10) NOT NULL,
     exchangecode varchar(10) NOT NULL,
@@ -932,9 +918,7 @@ CREATE TABLE nbfcctclterminal (
     clientcode   varchar(20),
     PRIMARY KEY (firmnumber, exchangecode, terminalid)
 );
--- end of part 2, g1
 
--- MasterService masters, part 2, g2 (tables below this line)
 -- a tax rate row is one HSN code or one SAC code; the other is 0
 CREATE TABLE hsnmaster (
     firmnumber varchar(10) NOT NULL,
@@ -1005,9 +989,7 @@ CREATE TABLE bankpledgescrip (
     haircut    numeric(8,4) NOT NULL DEFAULT 0,
     PRIMARY KEY (firmnumber, pledgecode, exchange, scripcode)
 );
--- end of part 2, g2
 
--- MasterService masters, part 2, g3 (tables below this line)
 CREATE TABLE beneficiarymaster (
     firmnumber      varchar(10) NOT NULL,
     dpid            varchar(20) NOT NULL,
@@ -1073,9 +1055,7 @@ CREATE TABLE postingaccount (
     cashbank    boolean NOT NULL DEFAULT false,
     PRIMARY KEY (firmnumber, module, chargecode)
 );
--- end of part 2, g3
 
--- MasterService masters, part 2, g4 (tables below this line)
 -- brokerage agreed for a client in one exchange, book type, settlement, scrip and product
 CREATE TABLE specialbrokerage (
     firmnumber   varchar(10) NOT NULL,
@@ -1113,9 +1093,7 @@ CREATE TABLE cashcompanymaster (
     city        varchar(50),
     PRIMARY KEY (firmnumber, companycode)
 );
--- end of part 2, g4
 
--- MasterService masters, part 2, g5 (tables below this line)
 -- brokerage rates by kind: 'N' normal, 'D' delivery, 'SN'/'SD' a source's normal/delivery, 'Q' square-off additional,
 -- 'T' a terminal's, 'C' carry-forward; slot numbers the records that one screen saves together
 CREATE TABLE brokeragerate (
@@ -1128,9 +1106,7 @@ CREATE TABLE brokeragerate (
     minbrokerage numeric(18,4),
     PRIMARY KEY (firmnumber, kind, code, exchangecode, slot)
 );
--- end of part 2, g5
 
--- MasterService masters, part 2, g6 (tables below this line)
 -- BSE transaction basic details: the list saved for an exchange (and option type)
 CREATE TABLE bsetrandetail (
     firmnumber   varchar(10) NOT NULL,
@@ -1179,9 +1155,7 @@ CREATE TABLE brokeragesharing (
     shareperc    numeric(10,4) NOT NULL DEFAULT 0,
     PRIMARY KEY (firmnumber, sharecode, clientcode, exchangecode)
 );
--- end of part 2, g6
 
--- MasterService masters, part 2, g7 (tables below this line)
 -- kind I instrument and C consolidated brokerage (slots 1 to 6, 11 to 66), S scrip brokerage (slot 0)
 CREATE TABLE consolidatedbrokerage (
     firmnumber varchar(10) NOT NULL,
@@ -1209,10 +1183,9 @@ CREATE TABLE analystmaster (
     calltype varchar(20), buysell char(1), stoploss numeric(18,4), targetprice numeric(18,4), starttime timestamp, endtime timestamp, -- the analyst's call on the scrip
     PRIMARY KEY (firmnumber, analystcode, scripcode)
 );
--- end of part 2, g7
 
--- MasterService part 3: client tables that several of its groups read. Each is added to by the group named beside it.
--- (k2) a client's first, second and third holders
+-- MasterService part 3: client tables that several of its parts read.
+-- a client's first, second and third holders
 CREATE TABLE clientholder (
     firmnumber varchar(10) NOT NULL,
     clientcode varchar(20) NOT NULL,
@@ -1225,7 +1198,7 @@ CREATE TABLE clientholder (
     smsalert   boolean NOT NULL DEFAULT false,
     PRIMARY KEY (firmnumber, clientcode, holderno)
 );
--- (k2) a client's KYC registration (KRA), central KYC and FATCA status
+-- a client's KYC registration (KRA), central KYC and FATCA status
 CREATE TABLE clientkra (
     firmnumber  varchar(10) NOT NULL,
     clientcode  varchar(20) NOT NULL,
@@ -1237,7 +1210,7 @@ CREATE TABLE clientkra (
     PRIMARY KEY (firmnumber, clientcode)
 );
 
--- MasterService masters, part 3, k1 (tables below this line)
+-- MasterService masters, part 3
 CREATE TABLE remissiermaster (
     firmnumber varchar(10) NOT NULL,
     remissiercode varchar(20) NOT NULL,
@@ -1278,9 +1251,7 @@ CREATE TABLE clientfatca (
     taxid varchar(30),
     PRIMARY KEY (firmnumber, clientcode, taboption)
 );
--- end of part 3, k1
 
--- MasterService masters, part 3, k2 (tables below this line)
 -- lookuptype 'KRA' the KRA agencies, 'ADDL' the KRA additional details grid
 CREATE TABLE kralookup (
     lookuptype  varchar(10) NOT NULL,
@@ -1305,9 +1276,7 @@ CREATE TABLE clientreference (
     refmobile  varchar(20),
     PRIMARY KEY (firmnumber, clientcode, refname)
 );
--- end of part 3, k2
 
--- MasterService masters, part 3, k3 (tables below this line)
 CREATE TABLE zonemaster (
     firmnumber varchar(10) NOT NULL,
     zonecode   varchar(20) NOT NULL,
@@ -1385,9 +1354,7 @@ CREATE TABLE exchbookgroup (
     booktype     varchar(10) NOT NULL,
     PRIMARY KEY (firmnumber, groupcode, exchangecode, booktype)
 );
--- end of part 3, k3
 
--- MasterService masters, part 3, k4 (tables below this line)
 -- the ledger's account groups; parentgroup null for a primary (default) group
 CREATE TABLE accountgroup (
     firmnumber  varchar(10) NOT NULL,
@@ -1457,9 +1424,7 @@ CREATE TABLE receiptreprocess (
     horeprocess integer NOT NULL DEFAULT 0,
     PRIMARY KEY (firmnumber, code)
 );
--- end of part 3, k4
 
--- MasterService masters, part 3, k5 (tables below this line)
 CREATE TABLE requestprocess (
     firmnumber  varchar(10) NOT NULL,
     processcode varchar(20) NOT NULL,
@@ -1537,9 +1502,7 @@ CREATE TABLE frontendpref (
     preference     varchar(50),
     PRIMARY KEY (firmnumber, clientcode, exchangecode, instrumentcode)
 );
--- end of part 3, k5
 
--- MasterService masters, part 3, k6 (tables below this line)
 -- a client's addresses by type (e.g. 'C' correspondence, 'P' permanent)
 CREATE TABLE clientaddress (
     firmnumber  varchar(10) NOT NULL,
@@ -1621,9 +1584,7 @@ CREATE TABLE clientscandocument (
     uploaddate   date NOT NULL DEFAULT current_date,
     PRIMARY KEY (firmnumber, clientcode, documentid)
 );
--- end of part 3, k6
 
--- MasterService masters, part 3, k7 (tables below this line)
 -- a branch is inactive from closedon (the lookups of the client code change leave it out)
 CREATE TABLE branchclosure (
     firmnumber varchar(10) NOT NULL,
@@ -1658,9 +1619,7 @@ CREATE TABLE clientbroktype (
     changedon    date,
     PRIMARY KEY (firmnumber, optionname, clientcode, exchangecode)
 );
--- end of part 3, k7
 
--- MasterService masters, part 3, k8 (tables below this line)
 -- a client's second and third DP accounts (dpno 2 or 3) for the WMS export
 CREATE TABLE clientwmsdp (
     firmnumber    varchar(10) NOT NULL,
@@ -1695,9 +1654,8 @@ CREATE TABLE subbrokvariation (
     sharepercent  numeric(8,4) NOT NULL DEFAULT 0,
     PRIMARY KEY (firmnumber, subbrokercode, clientcode, exchange)
 );
--- end of part 3, k8
 
--- DayToDayService part 1, d1 (tables below this line)
+-- DayToDayService part 1
 -- voucher details of cash, bank and journal postings; cashbank marks a voucher's own cash or bank row
 ALTER TABLE ledger ADD COLUMN IF NOT EXISTS chequeno varchar(20), ADD COLUMN IF NOT EXISTS seriescode varchar(10), ADD COLUMN IF NOT EXISTS branchcode varchar(20),
     ADD COLUMN IF NOT EXISTS invoiceno varchar(30), ADD COLUMN IF NOT EXISTS enteredby varchar(50), ADD COLUMN IF NOT EXISTS cashbank boolean NOT NULL DEFAULT false;
@@ -1709,9 +1667,7 @@ CREATE TABLE liqlayout (
     footer     text,
     PRIMARY KEY (firmnumber, layoutcode)
 );
--- end of DayToDayService part 1, d1
 
--- DayToDayService part 1, d2 (tables below this line)
 -- shares moved from the firm's beneficiary (pool) account to a client
 CREATE TABLE bentransfer (
     transferid   serial PRIMARY KEY,
@@ -1738,9 +1694,7 @@ CREATE TABLE benchargesetup (
     PRIMARY KEY (firmnumber, optionname, exchangecode, booktypecode)
 );
 ALTER TABLE trades ADD COLUMN IF NOT EXISTS nodelivery boolean NOT NULL DEFAULT false;
--- end of DayToDayService part 1, d2
 
--- DayToDayService part 1, d3 (tables below this line)
 -- demat in/out rows: kind 'D' demat, 'P' physical; trantype 'I' in, 'O' out
 CREATE TABLE dematinout (
     transid       serial PRIMARY KEY,
@@ -1772,9 +1726,7 @@ CREATE TABLE bankstatement (
 );
 ALTER TABLE settlementmaster ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false;
 ALTER TABLE ledger ADD COLUMN IF NOT EXISTS clearancedate date;
--- end of DayToDayService part 1, d3
 
--- DayToDayService part 1, d4 (tables below this line)
 -- a payment request's status: P pending, I in process, A processed; payouts saved together share a batchno
 ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS requestedby varchar(50);
 ALTER TABLE paymentrequest ADD COLUMN IF NOT EXISTS batchno integer;
@@ -1798,9 +1750,7 @@ CREATE TABLE subscriptioncharge (
     todate     date,
     PRIMARY KEY (firmnumber, clientcode, chargecode, fromdate)
 );
--- end of DayToDayService part 1, d4
 
--- DayToDayService part 1, d5 (tables below this line)
 -- instmark 1: an institutional trade, priced at rate while marketrate keeps the exchange's rate; contractno its contract
 ALTER TABLE trades ADD COLUMN IF NOT EXISTS instmark integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS contractno integer,
     ADD COLUMN IF NOT EXISTS marketrate numeric(18,4), ADD COLUMN IF NOT EXISTS orderno varchar(30), ADD COLUMN IF NOT EXISTS stpbatchno integer;
@@ -1824,9 +1774,8 @@ CREATE TABLE custodianmarkup (
     markup     numeric(18,4) NOT NULL DEFAULT 0,
     PRIMARY KEY (firmnumber, clientcode, trandate, saudatype)
 );
--- end of DayToDayService part 1, d5
 
--- DayToDayService part 2, e1 (tables below this line)
+-- DayToDayService part 2
 -- inter-branch transfers; status P awaiting approval, A approved, R rejected
 CREATE TABLE ibtentry (
     ibtid      serial PRIMARY KEY,
@@ -1862,9 +1811,7 @@ CREATE TABLE receiptrequestaudit (
     changedon  timestamp NOT NULL DEFAULT now()
 );
 ALTER TABLE trades ADD COLUMN IF NOT EXISTS omgeoblockdate date;
--- end of DayToDayService part 2, e1
 
--- DayToDayService part 2, e2 (tables below this line)
 -- a payment voucher's checker (maker-checker); null until checked
 ALTER TABLE ledger ADD COLUMN IF NOT EXISTS checkedby varchar(50);
 -- SMS sent to clients at a charge; voucherno is the journal that charged them
@@ -1876,9 +1823,7 @@ CREATE TABLE smscharge (
     charge     numeric(18,4) NOT NULL DEFAULT 0,
     voucherno  varchar(30)
 );
--- end of DayToDayService part 2, e2
 
--- DayToDayService part 2, e3 (tables below this line)
 -- the firm's books are locked up to lockupto
 ALTER TABLE multicompany ADD COLUMN IF NOT EXISTS lockupto date;
 CREATE TABLE poadividend (
@@ -1897,9 +1842,7 @@ CREATE TABLE scripdemerger (
     ratio        numeric(18,6) NOT NULL,
     PRIMARY KEY (scripcode, newscripcode)
 );
--- end of DayToDayService part 2, e3
 
--- DayToDayService part 2, e4 (tables below this line)
 -- POA stock moved out of a client's demat account: kind M pay-in, B to the firm's beneficiary, N to the NBFC's (O off market), P margin pledge
 CREATE TABLE poatransfer (
     transferid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, kind varchar(1) NOT NULL, exchangecode varchar(10), booktypecode varchar(10),
@@ -1908,9 +1851,7 @@ CREATE TABLE poatransfer (
 );
 ALTER TABLE clientdpaccount ADD COLUMN IF NOT EXISTS poa boolean NOT NULL DEFAULT false;
 ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS nbfcapproved boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS marketcap numeric(18,4);
--- end of DayToDayService part 2, e4
 
--- DayToDayService part 2, e5 (tables below this line)
 -- status P pending
 CREATE TABLE receiptrequest (
     requestid      serial PRIMARY KEY,
@@ -1963,9 +1904,7 @@ CREATE TABLE deliveryrequest (
     referenceno   varchar(30),
     document      bytea
 );
--- end of DayToDayService part 2, e5
 
--- DayToDayService part 2, e6 (tables below this line)
 ALTER TABLE bentransfer ADD COLUMN IF NOT EXISTS fromclient varchar(20), ADD COLUMN IF NOT EXISTS productcode varchar(20);
 -- false: not approved for SEBI MTF
 ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS mtfeligible boolean NOT NULL DEFAULT true;
@@ -1981,9 +1920,7 @@ CREATE TABLE sebimtfotp (
     firmnumber varchar(10) NOT NULL, transdate date, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL,
     quantity numeric(18,4), otp varchar(10), machineip varchar(50), doneat varchar(20), username varchar(50)
 );
--- end of DayToDayService part 2, e6
 
--- DayToDayService part 2, e7 (tables below this line)
 ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS defaulter boolean NOT NULL DEFAULT false;
 -- a maker's journal voucher awaiting the checker
 ALTER TABLE ledger ADD COLUMN IF NOT EXISTS makerpending boolean NOT NULL DEFAULT false;
@@ -2011,9 +1948,7 @@ CREATE TABLE closeout (
     booktypecode varchar(10) NOT NULL, settlementno integer NOT NULL, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL,
     quantity numeric(18,4) NOT NULL, rate numeric(18,4) NOT NULL, reversaldate date
 );
--- end of DayToDayService part 2, e7
 
--- DayToDayService part 2, e8 (tables below this line)
 -- depository instructions: pledge (P), unpledge (U), POA (Q) and non-POA (N) sale requests, offers for sale (S)
 CREATE TABLE dpinstruction (
     instructionid serial PRIMARY KEY,
@@ -2041,4 +1976,3 @@ CREATE TABLE ipvdetail (
     status       varchar(10),
     PRIMARY KEY (firmnumber, clientcode, documenttype)
 );
--- end of DayToDayService part 2, e8
