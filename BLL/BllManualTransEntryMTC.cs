@@ -11,20 +11,22 @@ namespace BLL
         {
         }
 
+        const string ClientRate = " from clientmaster c left join brokeragerate r on r.firmnumber = c.firmnumber and r.kind = 'N' and r.slot = 1 and r.exchangecode = :exch " +
+            "and r.code = c.brokeragecode where c.firmnumber = :firm and c.clientcode = :client";
+
         public clsZipFile getMasterDtls()
         {
             return ToZipFile(GetDataTable("select e.exchangecode, e.exchangename, s.booktypecode from exchangemaster e left join (select distinct exchangecode, booktypecode from settlementmaster " +
                 "where firmnumber = :firm) s on s.exchangecode = e.exchangecode order by 1, 3", Param(":firm", User.FirmNumber)));
         }
 
-        /// <summary>The exchange's scrips whose code or name holds tcMainstring, by name when tnIndexorder is 1.</summary>
         public clsZipFile CompanyForExchange_Booktype(string tcExchangecode, string tcBooktypecode, int tnFullstkcode, string tcDbfalias, int tnIndexorder, int tnDatasessionid, string tcMainstring, int tnAngleselection)
         {
             return ToZipFile(GetDataTable("select scripcode, scripname, isin from scripmaster where (exchangecode is null or exchangecode = :exch) and (scripcode ilike :m or scripname ilike :m) " +
                 "order by case when :idx = 1 then scripname else scripcode end", Param(":exch", tcExchangecode ?? ""), Param(":m", "%" + tcMainstring + "%"), Param(":idx", tnIndexorder)));
         }
 
-        /// <summary>Books the file's lines "client|scrip|B or S|quantity|rate" as trades, unless the settlement or date is locked.</summary>
+        /// <summary>Books the file's lines "client|scrip|B or S|quantity|rate" as trades.</summary>
         public string SaveManualTransEntry(string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcManualEntryFile, string tcOperation, DateTime tdTransactiondate, string tcFilepath, string tcBooktype, int tnConvertqtystring, string tcMembercode, bool tlClienttoclient)
         {
             if (getCheckLockStatus("", tcExchangecode, tcBooktypecode, tnSettlement, "", tdTransactiondate, true) == 1)
@@ -34,12 +36,11 @@ namespace BLL
             return saved + " trade(s) saved";
         }
 
-        /// <summary>Books a client's trade (a sale negative) at rate with its normal brokerage %; 0 when the client is unknown.</summary>
+        /// <summary>A sale's quantity is negative; 0 when the client is unknown.</summary>
         internal int Book(string exch, string book, int settlement, DateTime date, string client, string scrip, decimal quantity, decimal rate)
         {
             return ExecuteNonQuery("insert into trades (firmnumber, financialyear, exchangecode, booktypecode, settlementno, tradedate, clientcode, branchcode, scripcode, quantity, rate, brokerage) " +
-                "select c.firmnumber, :year, :exch, :book, :sett, :d, c.clientcode, c.branchcode, :scrip, :q, :rate, round(abs(:q) * :rate * coalesce(r.brokerage, 0) / 100, 4) from clientmaster c " +
-                "left join brokeragerate r on r.firmnumber = c.firmnumber and r.kind = 'N' and r.slot = 1 and r.exchangecode = :exch and r.code = c.brokeragecode where c.firmnumber = :firm and c.clientcode = :client",
+                "select c.firmnumber, :year, :exch, :book, :sett, :d, c.clientcode, c.branchcode, :scrip, :q, :rate, round(abs(:q) * :rate * coalesce(r.brokerage, 0) / 100, 4)" + ClientRate,
                 Param(":year", User.FinancialYear), Param(":exch", exch ?? ""), Param(":book", book ?? ""), Param(":sett", settlement), Param(":d", date.Date), Param(":scrip", scrip.Trim()),
                 Param(":q", quantity), Param(":rate", rate), Param(":firm", User.FirmNumber), Param(":client", client.Trim()));
         }
@@ -60,8 +61,7 @@ namespace BLL
         /// <summary>The market rate with the client's normal brokerage % added for a buy, taken off for a sale.</summary>
         public string getClientNetRate(string tcExchcode, string tcExchangeoperation, string tcBooktypecode, int tnProductcode, string tcClientcode, string tcInternalclientcode, string tcScripcode, DateTime tdTransactiondate, string tcBuyselltype, double tnMarketrate, double tnStrikeprice, string tcInstrumenttype, double tnQuantity)
         {
-            return Convert.ToString(ExecuteScalar("select round(:rate * (1 + :sign * coalesce(r.brokerage, 0) / 100), 4) from clientmaster c left join brokeragerate r on r.firmnumber = c.firmnumber " +
-                "and r.kind = 'N' and r.slot = 1 and r.exchangecode = :exch and r.code = c.brokeragecode where c.firmnumber = :firm and c.clientcode = :client", Param(":rate", (decimal)tnMarketrate),
+            return Convert.ToString(ExecuteScalar("select round(:rate * (1 + :sign * coalesce(r.brokerage, 0) / 100), 4)" + ClientRate, Param(":rate", (decimal)tnMarketrate),
                 Param(":sign", (tcBuyselltype ?? "").Trim().ToUpper().StartsWith("S") ? -1 : 1), Param(":exch", tcExchcode ?? ""), Param(":firm", User.FirmNumber), Param(":client", tcClientcode ?? "")), CultureInfo.InvariantCulture);
         }
     }

@@ -13,14 +13,13 @@ namespace BLL
         {
         }
 
-        /// <summary>The bank accounts; FinUptoDate the last date the ledger is posted up to.</summary>
         public clsZipFile AutoPayVoucherDetails(out string FinUptoDate)
         {
             FinUptoDate = Convert.ToDateTime(ExecuteScalar("select coalesce(max(voucherdate), current_date) from ledger where firmnumber = :firm", Param(":firm", User.FirmNumber))).ToString("dd/MM/yyyy");
             return ToZipFile(GetDataTable("select accountcode, accountname, bankcode, bankaccountno from setupaccounts where firmnumber = :firm and bankcode is not null order by 1", Param(":firm", User.FirmNumber)));
         }
 
-        /// <summary>A payment proposed for each client in credit above tnIgnoreamount as of tdLastdate; lcFirstex the clients in credit up to it, lcSecondex the total.</summary>
+        /// <summary>A payment for each client in credit above tnIgnoreamount; lcFirstex the clients in credit up to it, lcSecondex the total.</summary>
         public clsZipFile payauto(DateTime tdVoucherdate, DateTime tdEffectivedate, DateTime tdLastdate, int tnDatasessionid, int tnIgnoreamount, string tcSeriescode, string tcBackend, int tnSeriescorrelate, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, int tnSettleselect, int tnVoucherno, string tcCqddno, string tcClientcategory, string tcBankcode, int tnIncludefobal, string tcBranchFile, int tnClearbalance, int tnIncludemargin, int tnEntirebank, string tcClientbankcode, string tcNarrationline1, string tcNarrationline2, string tcNarrationline3, string tcNarrationline4, string tcCashsettlementfilter, int tnEntireOperation, string tcOperationcode, int tnIgnoreAdhoc, int tnProducbreakup, out string lcFirstex, out string lcSecondex, int tnIgnoreNriclient, int tnNRILogic, int tnIgnoresebimtf)
         {
             DataTable pay = RiskFactorRows(User.FirmNumber, tcExchangecode ?? "", tdLastdate, 0);
@@ -32,7 +31,7 @@ namespace BLL
             return ToZipFile(pay);
         }
 
-        /// <summary>Pays the file's lines "clientcode|amount|bankcode|chequeno|mode" from tcCashbankcode (tlAutoBankpickup: the line's), cheques from tnCqddno when above 0.</summary>
+        /// <summary>Pays the file's lines "clientcode|amount|bankcode|chequeno|mode".</summary>
         public clsZipFile payautoSave(DateTime tdVoucherdate, DateTime tdStartdate, string tcXmlFile, string tcSeriescode, string tcSeriestag, string tcNarrationline1, string tcNarrationline2, string tcNarrationline3, string tcNarrationline4, string tcCashbankcode, string tcExchangecode, int tnCqddno, bool tlAutoBankpickup, int tnRtgsgeneratechequeno, string tcCliTransferfile, int tnProducbreakup, int tnPaymentpurpose)
         {
             string file = "payauto" + Guid.NewGuid().ToString("N") + ".txt";

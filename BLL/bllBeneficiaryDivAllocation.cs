@@ -15,18 +15,20 @@ namespace BLL
         {
         }
 
+        OracleParameter Firm { get { return Param(":firm", User.FirmNumber); } }
+
         internal static decimal Num(string text)
         {
             return decimal.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>Holders of the scrip on the date (shorts too when shorts), of the clients listed, POA ones (clientdpaccount.poa) only when poa; plus columns and join.</summary>
+        /// <summary>Holders of the scrip on the date (shorts too when shorts), POA clients only when poa.</summary>
         internal DataTable Holders(string clients, string scrip, DateTime date, bool shorts, bool poa, string columns, string join, params OracleParameter[] more)
         {
-            return GetDataTable(HoldingsSql + "select p.clientcode, c.clientname, p.scripcode, p.netqty as quantity" + columns + " from pos p join clientmaster c on c.firmnumber = p.firmnumber " +
-                "and c.clientcode = p.clientcode" + join + " where p.firmnumber = :firm and p.scripcode = :scrip and (p.netqty > 0 or :shorts) and (not :poa or exists (select 1 from clientdpaccount d " +
-                "where d.firmnumber = p.firmnumber and d.clientcode = p.clientcode and d.poa)) order by 1", more.Concat(new[] { Param(":asof", date.Date),
-                Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", clients), Param(":firm", User.FirmNumber), Param(":scrip", scrip ?? ""), Param(":shorts", shorts), Param(":poa", poa) }).ToArray());
+            return GetDataTable(HoldingsSql + "select clientcode, clientname, p.scripcode, netqty as quantity" + columns + " from pos p join clientmaster using (firmnumber, clientcode)" + join +
+                " where firmnumber = :firm and p.scripcode = :scrip and (netqty > 0 or :shorts) and (not :poa or (firmnumber, clientcode) in " +
+                "(select firmnumber, clientcode from clientdpaccount where poa)) order by 1", more.Concat(new[] { Param(":asof", date.Date),
+                Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", clients), Firm, Param(":scrip", scrip ?? ""), Param(":shorts", shorts), Param(":poa", poa) }).ToArray());
         }
 
         DataTable Dividends(List<BeneficiaryDivAllocationSC> clients, string scrip, DateTime date, double rate, bool shorts, bool poa)
@@ -35,7 +37,6 @@ namespace BLL
                 ", round(p.netqty * :rate, 2) as amount", "", Param(":rate", (decimal)rate));
         }
 
-        /// <summary>Active clients of the firm (and branch) whose code or name holds tcSubstring; with TDS, only those with a PAN.</summary>
         clsZipFile Search(string firm, string branch, string text, bool tds)
         {
             return ToZipFile(GetDataTable("select clientcode, clientname, branchcode, pan from clientmaster where firmnumber = coalesce(nullif(:firm, ''), :own) and active " +
@@ -53,7 +54,6 @@ namespace BLL
             return Search(tcFirmnumber, tcBranchFilter, tcSubstring, true);
         }
 
-        /// <summary>Scrips whose code or name holds tcstring.</summary>
         public clsZipFile GetMasterDetails(string tcMainstring, string tcstring)
         {
             return ToZipFile(GetDataTable("select scripcode, scripname, isin from scripmaster where scripcode ilike :s or scripname ilike :s order by 1", Param(":s", "%" + tcstring + "%")));
@@ -68,16 +68,16 @@ namespace BLL
         /// <summary>The dividend of shares in the pool on the record date that went to clients up to tdEnddate.</summary>
         public clsZipFile GetDivPoolAllocation(string tcScripcode, DateTime tdTransactiondt, double tnRatepershare, DateTime tdEnddate, string tcScripxmlfile)
         {
-            return ToZipFile(GetDataTable("select b.clientcode, c.clientname, b.scripcode, sum(b.quantity) as quantity, round(sum(b.quantity) * :rate, 2) as amount from bentransfer b join clientmaster c " +
-                "on c.firmnumber = b.firmnumber and c.clientcode = b.clientcode where b.firmnumber = :firm and b.scripcode = :scrip and b.transferdate > :d and b.transferdate <= :e group by 1, 2, 3 order by 1",
-                Param(":rate", (decimal)tnRatepershare), Param(":firm", User.FirmNumber), Param(":scrip", tcScripcode ?? ""), Param(":d", tdTransactiondt.Date), Param(":e", tdEnddate.Date)));
+            return ToZipFile(GetDataTable("select clientcode, clientname, scripcode, sum(quantity) as quantity, round(sum(quantity) * :rate, 2) as amount from bentransfer " +
+                "join clientmaster using (firmnumber, clientcode) where firmnumber = :firm and scripcode = :scrip and transferdate > :d and transferdate <= :e group by 1, 2, 3 order by 1",
+                Param(":rate", (decimal)tnRatepershare), Firm, Param(":scrip", tcScripcode ?? ""), Param(":d", tdTransactiondt.Date), Param(":e", tdEnddate.Date)));
         }
 
-        /// <summary>The last number used in the series (vouchers numbered series + number).</summary>
+        /// <summary>The series' last voucher number (vouchers numbered series + number).</summary>
         DataTable LastNumber(string series)
         {
-            return GetDataTable(@"select :s as seriescode, coalesce(max(cast(nullif(regexp_replace(substr(voucherno, length(:s) + 1), '\D', '', 'g'), '') as integer)), 0) as lastno " +
-                "from ledger where firmnumber = :firm and voucherno like :s || '%'", Param(":s", series ?? ""), Param(":firm", User.FirmNumber));
+            return GetDataTable(@"select :s as seriescode, coalesce(max(nullif(regexp_replace(substr(voucherno, length(:s) + 1), '\D', '', 'g'), '')::int), 0) as lastno " +
+                "from ledger where firmnumber = :firm and voucherno like :s || '%'", Param(":s", series ?? ""), Firm);
         }
 
         public clsZipFile GetLastseriesnumber(string tcSeriescode)
@@ -96,7 +96,7 @@ namespace BLL
         {
             if (GetLockstatus(tdJvDate) == 1)
                 return null;
-            string narration = string.Join(" ", new[] { "Dividend " + tcScripname, tcNarraion1, tcNarraion2, tcNarraion3, tcNarraion4 }).Trim();
+            string narration = string.Join(" ", "Dividend " + tcScripname, tcNarraion1, tcNarraion2, tcNarraion3, tcNarraion4).Trim();
             decimal total = 0, tds = 0;
             var details = ReadUpload(tcXmlfilename).Select(f =>
             {
@@ -112,8 +112,7 @@ namespace BLL
                 : tcSeriscode + (Convert.ToInt32(LastNumber(tcSeriscode).Rows[0]["lastno"]) + 1);
             var cashBank = new bllCashBankPayDetails(User);
             string saved = cashBank.JournalProcedure(new JournalParam { VoucherNo = number, VoucherDate = tdJvDate, Narration = narration, Details = string.Join("\n", details) });
-            string jv;
-            return saved.EndsWith(" saved") ? cashBank.getJournalEdit(saved.Split(' ')[1], "", "", "", out jv) : null;
+            return saved.EndsWith(" saved") ? cashBank.getJournalEdit(saved.Split(' ')[1], "", "", "", out string jv) : null;
         }
 
         public clsZipFile GetPOADivAllocation(List<BeneficiaryDivAllocationSC> mList, string tcScripcode, DateTime tdRecorddate, double tnRatepershare, DateTime tdEnddate)
@@ -125,7 +124,7 @@ namespace BLL
         public string SavePoaDivalloc(string tcXmlFile, DateTime tdRecorddate, bool blValiduptodt)
         {
             int saved = ReadUpload(tcXmlFile).Sum(f => ExecuteNonQuery("insert into poadividend (firmnumber, clientcode, scripcode, recorddate, quantity, amount) select :firm, :client, :scrip, :d, :q, :amt " +
-                "where not :valid or exists (select 1 from clientdpaccount where firmnumber = :firm and clientcode = :client and poa) on conflict (firmnumber, clientcode, scripcode, recorddate) do update set quantity = :q, amount = :amt", Param(":firm", User.FirmNumber),
+                "where not :valid or exists (select 1 from clientdpaccount where firmnumber = :firm and clientcode = :client and poa) on conflict (firmnumber, clientcode, scripcode, recorddate) do update set quantity = :q, amount = :amt", Firm,
                 Param(":client", f[0].Trim()), Param(":scrip", f[1].Trim()), Param(":d", tdRecorddate.Date), Param(":q", Num(f[2])), Param(":amt", Num(f[3])), Param(":valid", blValiduptodt)));
             return saved + " POA dividend(s) saved";
         }
@@ -140,7 +139,7 @@ namespace BLL
             foreach (string[] f in ReadUpload(tcDp29file))
                 rows.Merge(GetDataTable("select c.clientcode, c.clientname, s.scripcode, cast(:q as numeric) as quantity from clientmaster c join scripmaster s on s.scripcode = :scrip or s.isin = :scrip " +
                     "where c.firmnumber = :firm and (c.clientcode = :client or exists (select 1 from clientdpaccount d where d.firmnumber = c.firmnumber and d.clientcode = c.clientcode " +
-                    "and d.beneficiaryid = :ben and (:dp = '' or d.dpid = :dp)))", Param(":q", Num(f[o + 2])), Param(":scrip", f[o + 1].Trim()), Param(":firm", User.FirmNumber),
+                    "and d.beneficiaryid = :ben and (:dp = '' or d.dpid = :dp)))", Param(":q", Num(f[o + 2])), Param(":scrip", f[o + 1].Trim()), Firm,
                     Param(":client", common ? f[0].Trim() : ""), Param(":ben", common ? "" : f[o].Trim()), Param(":dp", o == 1 ? f[0].Trim() : "")));
             return ToZipFile(rows);
         }

@@ -18,11 +18,16 @@ namespace BLL
             return new bllBeneficiaryDivAllocation(User).Holders(string.Join(",", (clients ?? new List<BonusallocationSC>()).Select(m => m.ClientCode)), scrip, upto, false, onlyPoa, columns, join, more);
         }
 
-        /// <summary>Books the file's lines "client|[scrip|]quantity" at rate, whole units when wholeOnly.</summary>
+        /// <summary>Books the file's lines "client|[scrip|]quantity", whole units when wholeOnly.</summary>
         int BookFile(string file, string exch, string book, int settlement, DateTime date, string scrip, decimal rate, bool wholeOnly)
         {
             var trades = new BllManualTransEntryMTC(User);
             return ReadUpload(file).Sum(f => trades.Book(exch, book, settlement, date, f[0], f.Length > 2 ? f[1] : scrip, Num(f.Last(), wholeOnly), rate));
+        }
+
+        static string Book(string book, string tranBook)
+        {
+            return string.IsNullOrWhiteSpace(tranBook) ? book : tranBook;
         }
 
         static decimal Num(string text, bool wholeOnly)
@@ -35,18 +40,17 @@ namespace BLL
             return ToZipFile(GetDataTable("select scripcode, scripname, isin from scripmaster order by 1"));
         }
 
-        /// <summary>"" when the ISIN is free or the scrip's own, else the scrip that has it.</summary>
         public string checkisincode(string tcisincode, string tcClientcode, string tcScripcode)
         {
             object other = ExecuteScalar("select scripcode from scripmaster where isin = :isin and scripcode <> :scrip", Param(":isin", tcisincode ?? ""), Param(":scrip", tcScripcode ?? ""));
             return other == null ? "" : "ISIN " + tcisincode + " is scrip " + other + "'s";
         }
 
-        /// <summary>Books the file's bonus lines "client|quantity" in the new scrip (made when new) at tnBonusRate; loListout the file's rows.</summary>
+        /// <summary>Books the file's lines "client|quantity" in the new scrip (made when new); loListout the file's rows.</summary>
         public string genBonusallocatesaved(string tcXmlfile, string tcExchcode, string tcBooktypecode, int tnSettlement, DateTime tdUpdate, string tcScripcode, string tcTranBooktypecode, DateTime tdTransactiondate, DateTime tdDematdate, string tcNewScripcode, string tcNewScripname, string tcNewIsincode, string strOption, Double tnBonusRate, bool tblAllocatebyqty, bool tlPOAstock, bool tlOnlyPOA, string tcPOABooktypecode, DateTime tdEntrydate, int tnStartratio, int tnEndratio, int tnAvoidfraction, int tnOpenSettlement, DateTime tdPOADate, int tnFundedstock, string tcFundedstockExch, string tcFundedstockBooktype, int tnFundedstockVallan, out clsZipFile loListout)
         {
             string scrip = string.IsNullOrWhiteSpace(tcNewScripcode) ? tcScripcode : tcNewScripcode;
-            string book = string.IsNullOrWhiteSpace(tcTranBooktypecode) ? tcBooktypecode : tcTranBooktypecode;
+            string book = Book(tcBooktypecode, tcTranBooktypecode);
             ExecuteNonQuery("insert into scripmaster (scripcode, scripname, isin, exchangecode) values (:scrip, coalesce(nullif(:name, ''), :scrip), nullif(:isin, ''), :exch) on conflict do nothing",
                 Param(":scrip", scrip), Param(":name", tcNewScripname ?? ""), Param(":isin", tcNewIsincode ?? ""), Param(":exch", tcExchcode));
             int saved = BookFile(tcXmlfile, tcExchcode, book, tnSettlement, tdTransactiondate, scrip, (decimal)tnBonusRate, tnAvoidfraction == 1);
@@ -54,36 +58,33 @@ namespace BLL
             return saved + " bonus allotment(s) saved";
         }
 
-        /// <summary>Each holder's bonus: the holding × tnStartratio / tnEndration, fractions dropped when tnAvoidfraction is 1.</summary>
         public clsZipFile getBonusallcdet(List<BonusallocationSC> mList, string tcExchange, string tcBooktypecode, int tnSettlement, string tcscripcode, int tnStartratio, int tnEndration, DateTime tdUptodt, int tnAvoidfraction, string strOption, bool tlAllocatebyqty, bool tlPoastock, int tnPoolaccount, DateTime tdStartdate, DateTime tdEnddate, List<ScripDataSC> mScriplist, bool tbOnlyPOA, int tnAngleselection, bool tlOnlyPool, bool tlRightsOption, string tcRightsFilename, int tnIncludeT1os)
         {
             return ToZipFile(Holders(mList, tcscripcode, tdUptodt, tbOnlyPOA, ", case when :avoid = 1 then floor(p.netqty * :a / :b) else round(p.netqty * :a / :b, 4) end as bonusqty", "",
                 Param(":avoid", tnAvoidfraction), Param(":a", tnStartratio), Param(":b", tnEndration)));
         }
 
-        /// <summary>The units the fund credited (the lines' last fields) shared by holding, whole units.</summary>
+        /// <summary>The units the fund credited (the lines' last fields) shared by holding.</summary>
         public clsZipFile getLiquidbees(string tcXmlfilename, string tcExchange, string tcBooktypecode, int tnSettlement, string tcScripcode, DateTime tdUptodt)
         {
             return ToZipFile(Holders(null, tcScripcode, tdUptodt, false, ", floor(:units * p.netqty / sum(p.netqty) over ()) as allotted", "",
                 Param(":units", ReadUpload(tcXmlfilename).Sum(f => Num(f.Last(), false)))));
         }
 
-        /// <summary>Books the file's lines "client|units" in the scrip, free of cost.</summary>
         public string saveLiquidbees(string tcXmlfile, string tcExchcode, string tcBooktypecode, int tnSettlement, DateTime tdUpdate, string tcScripcode, string tcTranBooktypecode, string tcOption)
         {
-            return BookFile(tcXmlfile, tcExchcode, string.IsNullOrWhiteSpace(tcTranBooktypecode) ? tcBooktypecode : tcTranBooktypecode, tnSettlement, tdUpdate, tcScripcode, 0, true) + " allotment(s) saved";
+            return BookFile(tcXmlfile, tcExchcode, Book(tcBooktypecode, tcTranBooktypecode), tnSettlement, tdUpdate, tcScripcode, 0, true) + " allotment(s) saved";
         }
 
-        /// <summary>Holders of the main scrip with the new scrips' shares due (scripdemerger), whole shares.</summary>
         public clsZipFile getScripDemerger(List<BonusallocationSC> mList, string tcScripcode, string tcExchange, string tcBooktypecode, int tnSettlement, DateTime tdUptodt, bool tlMaincompanyclosure, bool tlPoastock, bool tlOnlyPOA)
         {
             return ToZipFile(Holders(mList, tcScripcode, tdUptodt, tlOnlyPOA, ", m.newscripcode, floor(p.netqty * m.ratio) as newqty", " join scripdemerger m on m.scripcode = p.scripcode"));
         }
 
-        /// <summary>Books the file's lines "client|new scrip|quantity" free of cost; with tnMaincompanyclose 1 the main scrip's holdings are closed.</summary>
+        /// <summary>Books the file's lines "client|new scrip|quantity"; tnMaincompanyclose 1 closes the main scrip's holdings.</summary>
         public string getScripDemergerSave(DateTime tdUpdate, string tcExchcode, string tcBooktypecode, string tcTranBooktypecode, int tnSettlement, string tcScripcode, string tcXmlfile, int tnMaincompanyclose, string tcPOABooktypecode, bool tlPoastock, DateTime tdEntrydate, bool tlOnlyPoastock, int tnOpensettlement, DateTime tdPOADate, int tnAvoidfraction)
         {
-            string book = string.IsNullOrWhiteSpace(tcTranBooktypecode) ? tcBooktypecode : tcTranBooktypecode;
+            string book = Book(tcBooktypecode, tcTranBooktypecode);
             if (tnMaincompanyclose == 1)
                 foreach (DataRow r in Holders(null, tcScripcode, tdUpdate, false, "", "").Rows)
                     new BllManualTransEntryMTC(User).Book(tcExchcode, book, tnSettlement, tdUpdate, (string)r[0], tcScripcode, -(decimal)r["quantity"], 0);

@@ -13,7 +13,7 @@ namespace BLL
 
         OracleParameter Firm { get { return Param(":firm", User.FirmNumber); } }
 
-        /// <summary>deliveryParameter: the signed request. A RequestId above 0 changes that request.</summary>
+        /// <summary>deliveryParameter: the signed request.</summary>
         public string InsertUpdateDeliveryRequest(byte[] deliveryParameter, DeliveryRequestEntity deliveryRequest)
         {
             DeliveryRequestEntity r = deliveryRequest;
@@ -58,9 +58,9 @@ namespace BLL
         /// <summary>With no client code, the PAN's.</summary>
         public clsZipFile getDeliveryRequest(string ClientCode, DateTime transactiondate, string PanNumber, int tnEntirerefno, string tcReferencenumber)
         {
-            return ToZipFile(GetDataTable(@"select r.requestid, r.clientcode, c.clientname, c.pan, r.dpid, r.beneficiaryid, r.scripcode, r.quantity, r.requestdate, r.referenceno
- from deliveryrequest r join clientmaster c on c.firmnumber = r.firmnumber and c.clientcode = r.clientcode where r.firmnumber = :firm and r.requestdate = :d
- and (case when :client = '' then c.pan = :pan else r.clientcode = :client end) and (:whole = 1 or r.referenceno = :ref) order by 1",
+            return ToZipFile(GetDataTable(@"select requestid, clientcode, clientname, pan, dpid, beneficiaryid, scripcode, quantity, requestdate, referenceno
+ from deliveryrequest join clientmaster using (firmnumber, clientcode) where firmnumber = :firm and requestdate = :d
+ and (case when :client = '' then pan = :pan else clientcode = :client end) and (:whole = 1 or referenceno = :ref) order by 1",
                 Firm, Param(":client", ClientCode ?? ""), Param(":d", transactiondate.Date), Param(":pan", PanNumber ?? ""), Param(":whole", tnEntirerefno), Param(":ref", tcReferencenumber ?? "")));
         }
     }

@@ -15,14 +15,14 @@ namespace BLL
         {
         }
 
-        /// <summary>Institutional trades of the date, by client or (angle 2) family; empty lists take all.</summary>
+        /// <summary>By client or (angle 2) family; empty lists take all.</summary>
         DataTable Trades(DateTime date, int angle, string clients, string contracts, string families, string codes)
         {
-            return GetDataTable(@"select * from (select case when :angle = 2 then coalesce(c.familycode, c.clientcode) else c.clientcode end as code, t.clientcode, c.clientname,
- t.tradedate, t.contractno, t.scripcode, case when t.quantity > 0 then 'BUY' else 'SELL' end as buysell, abs(t.quantity) as quantity, t.rate, t.brokerage,
- round(abs(t.quantity) * t.rate + sign(t.quantity) * t.brokerage, 2) as netamount from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
- where t.firmnumber = :firm and t.tradedate = :d and c.isinstitution and (:clients = '' or t.clientcode = any(string_to_array(:clients, ',')))
- and (:contracts = '' or t.contractno::text = any(string_to_array(:contracts, ','))) and (:fams = '' or c.familycode = any(string_to_array(:fams, ',')))) x
+            return GetDataTable(@"select * from (select case when :angle = 2 then coalesce(familycode, clientcode) else clientcode end as code, clientcode, clientname,
+ tradedate, contractno, scripcode, case when quantity > 0 then 'BUY' else 'SELL' end as buysell, abs(quantity) as quantity, rate, brokerage,
+ round(abs(quantity) * rate + sign(quantity) * brokerage, 2) as netamount from trades join clientmaster using (firmnumber, clientcode)
+ where firmnumber = :firm and tradedate = :d and isinstitution and (:clients = '' or clientcode = any(string_to_array(:clients, ',')))
+ and (:contracts = '' or contractno::text = any(string_to_array(:contracts, ','))) and (:fams = '' or familycode = any(string_to_array(:fams, ',')))) x
  where :codes = '' or code = any(string_to_array(:codes, ',')) order by code, clientcode, contractno, scripcode",
                 Param(":angle", angle), Param(":firm", User.FirmNumber), Param(":d", date.Date), Param(":clients", clients ?? ""),
                 Param(":contracts", contracts ?? ""), Param(":fams", families ?? ""), Param(":codes", codes));

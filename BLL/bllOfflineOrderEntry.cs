@@ -37,7 +37,7 @@ namespace BLL
                 Param(":ex", tcExchange ?? ""), Param(":ben", tcBeneficiaryfilter ?? "")));
         }
 
-        /// <summary>The date of the scrip's last trade in the settlement; Marketrate its rate, the settlement's closing rate.</summary>
+        /// <summary>The scrip's last trade date in the settlement; Marketrate its rate.</summary>
         public string getExchnageAndClosingMarket(string exchange, string booktype, int settlement, string tcScripCode, out string Marketrate)
         {
             DataTable rows = GetDataTable(@"select to_char(tradedate, 'DD/MM/YYYY'), cast(rate as text) from trades where firmnumber = :firm and exchangecode = :ex and booktypecode = :bt

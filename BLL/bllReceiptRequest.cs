@@ -38,7 +38,6 @@ namespace BLL
             return changed;
         }
 
-        /// <summary>Lines request id|status.</summary>
         public void BulkEditSave(string tcXmlFile, DateTime FrmDate, DateTime ToDate, int nUniqAspID)
         {
             Update(tcXmlFile, "status", "requestid", FrmDate, ToDate);
@@ -53,7 +52,6 @@ namespace BLL
                 Param(":ids", string.Join(",", (_RecReq ?? new List<ReceiptRequestEntity>()).Select(r => r.RequestId))));
         }
 
-        /// <summary>Lines request id|delivery status.</summary>
         public clsZipFile ChangeDeliveryStatus(string FileName)
         {
             return ToZipFile(Update(FileName, "deliverystatus", "requestid"));
@@ -69,41 +67,36 @@ namespace BLL
                 Firm, Param(":client", ClientCode)));
         }
 
-        /// <summary>token: a request's id, 0 for all the client's.</summary>
         public clsZipFile GetClientReceiptRequestDetails(string ClientCode, int token)
         {
             return ToZipFile(GetDataTable("select " + Cols + @", image is not null as hasimage from receiptrequest where firmnumber = :firm and clientcode = :client and (:id = 0 or requestid = :id) order by requestid", Firm, Param(":client", ClientCode), Param(":id", token)));
         }
 
-        /// <summary>tcMainString: the clients; NoofRec: the most rows.</summary>
         public clsZipFile GetReceiptRequest(DateTime fromdate, DateTime todate, string tcReceiptstatus, string OptionType, string NoofRec, string tcMainString, string ExcelFileName, int tnEntirerefno, string tcReferencenumber, int nUniqAspID)
         {
-            int limit;
-            int.TryParse(NoofRec, out limit);
+            int.TryParse(NoofRec, out int limit);
             DataTable rows = Requests(fromdate, todate, tcReceiptstatus, tcMainString, tnEntirerefno == 1 ? "" : tcReferencenumber, limit);
             return string.IsNullOrWhiteSpace(ExcelFileName) ? ToZipFile(rows) : WriteReportFile(rows, ExcelFileName, "ReceiptRequest.csv", null);
         }
 
-        /// <summary>tcFilter: the clients, comma-separated.</summary>
         public clsZipFile GetReceiptRequestInitialData(DateTime From, DateTime To, string tcReceiptstatus, string tcFilter)
         {
             return ToZipFile(Requests(From, To, tcReceiptstatus, tcFilter, ""));
         }
 
-        /// <summary>Lines reference|status.</summary>
         public clsZipFile ImportUpdate(string FileName)
         {
             return ToZipFile(Update(FileName, "status", "referenceno"));
         }
 
-        /// <summary>Lines client|date (dd/MM/yyyy)|amount|bank|account|cheque|reference|remarks|image file in the download folder (optional).</summary>
+        /// <summary>Lines client|date (dd/MM/yyyy)|amount|bank|account|cheque|reference|remarks[|image file].</summary>
         public int SetReceiptRequest(string FileName)
         {
             List<string[]> lines = ReadUpload(FileName);
             foreach (string[] f in lines)
                 ExecuteNonQuery(@"insert into receiptrequest (firmnumber, clientcode, requestdate, amount, bankcode, accountno, chequeno, referenceno, remarks, image, modifiedby)
  values (:firm, :client, :d, :amt, :bank, :acc, :chq, :ref, :rem, :img, :usr)", Firm, Param(":client", f[0].Trim()),
-                    Param(":d", DateTime.ParseExact(f[1].Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture)), Param(":amt", decimal.Parse(f[2], CultureInfo.InvariantCulture)),
+                    Param(":d", DateTime.ParseExact(f[1].Trim(), "dd/MM/yyyy", CultureInfo.InvariantCulture)), Param(":amt", bllBeneficiaryDivAllocation.Num(f[2])),
                     Param(":bank", f[3]), Param(":acc", f[4]), Param(":chq", f[5]), Param(":ref", f[6]), Param(":rem", f[7]),
                     Param(":img", f.Length > 8 && f[8] != "" ? File.ReadAllBytes(getDownloadPath(SafeFileName(f[8], ""))) : null), Param(":usr", User.UserName));
             return lines.Count;

@@ -11,14 +11,13 @@ namespace BLL
         {
         }
 
-        /// <summary>pos: each client's net position per scrip in the settlements of :setl (exchange|book type|settlement keys), trades with demat
-        /// deliveries in and payouts out; negative is short, positive due to receive.</summary>
+        /// <summary>pos: each client's net position per scrip in the settlements of :setl (exchange|book type|settlement keys), with demat moves; negative is short.</summary>
         internal const string Positions = @"with pos as (select t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, sum(t.q) as netqty from (
  select exchangecode, booktypecode, settlementno, clientcode, scripcode, quantity as q from trades where firmnumber = :firm
  union all select exchangecode, booktypecode, settlementno, clientcode, scripcode, case trantype when 'I' then quantity else -quantity end from dematinout where firmnumber = :firm and kind = 'D') t
  where " + bllTransactionDeletion.SettlementIn + " group by 1, 2, 3, 4, 5 having sum(t.q) <> 0)";
 
-        /// <summary>An uploaded file's lines as rows of the columns named (comma-separated), as text; only lines whose first value is in filter (comma-separated) when it has any.</summary>
+        /// <summary>An upload's lines as text rows; only lines whose first value is in filter (comma-separated), if any.</summary>
         internal static DataTable FileRows(string fileName, string columns, string filter = "")
         {
             string[] keep = (filter ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
@@ -47,7 +46,6 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":code", InternalCode ?? "")));
         }
 
-        /// <summary>The allocation file: the rows of FileName (scrip|short client|receiving client|quantity|rate) of the scrips in FilterCriteria, with the payout date and internal code.</summary>
         public clsZipFile GetShortageXMLFile(string FileName, string FilePath, string FilterCriteria, string tcInternalcode, DateTime tdPayoutdate)
         {
             DataTable rows = FileRows(FileName, "scripcode,shortclient,receiveclient,quantity,rate,payoutdate,internalcode", FilterCriteria);
@@ -59,7 +57,7 @@ namespace BLL
             return WriteReportFile(rows, FilePath, "ShortageAllocation.csv", null);
         }
 
-        /// <summary>The settlement's short deliveries per scrip set against the clients due to receive, in client order, at the scrip's last rate up to the market date.</summary>
+        /// <summary>The short deliveries per scrip set against the clients due to receive, in client order.</summary>
         public clsZipFile InternalMarketShortage(string SettlementFilter, string Exchange, string BookType, int Settlement, int AllowReduction, string InternalCode, string tcProductfilter, DateTime tdMarketdate, out string[] RoleButton)
         {
             RoleButton = RoleButtons("ShortageAllocation");
@@ -72,7 +70,7 @@ select s.scripcode, s.clientcode as shortclient, r.clientcode as receiveclient, 
                 Param(":md", tdMarketdate.Date)));
         }
 
-        /// <summary>The settlement's short clients per scrip with what they are due to receive of it in the other exchanges' settlements filtered.</summary>
+        /// <summary>The short clients with what they are due to receive of the scrip on other exchanges.</summary>
         public clsZipFile getInterMktShort(string SettlementFilter, string Exchange, string BookType, int Settlement, out string[] RoleButton)
         {
             RoleButton = RoleButtons("ShortageAllocation");

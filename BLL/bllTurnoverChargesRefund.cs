@@ -8,7 +8,6 @@ using Model;
 
 namespace BLL
 {
-    /// <summary>Turnover charges refunded and bounced cheques charged, as journals against param.Account.</summary>
     public class bllTurnoverChargesRefund : bllBase
     {
         public bllTurnoverChargesRefund(modUser user) : base(user)
@@ -20,11 +19,10 @@ namespace BLL
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>The period's bounced receipts not yet charged (by a journal invoiced with the receipt's number), each at param.Rate, written to param.FileName;
-        /// JvOutFile the journal lines that would charge them.</summary>
+        /// <summary>Bounced receipts not yet charged (no JV invoiced with their number); JvOutFile the journal lines charging them.</summary>
         public clsZipFile ChequeBounceChargesDetails(getTurnChargesRefund param, out string tcOutputfile, out clsZipFile lozip, out clsZipFile JvOutFile)
         {
-            DataTable rows = GetDataTable("select voucherno, voucherdate, clientcode, chequeno, abs(amount) as chequeamount, cast(:rate as numeric) as charge from ledger l " +
+            DataTable rows = GetDataTable("select voucherno, voucherdate, clientcode, chequeno, abs(amount) as chequeamount, :rate::numeric as charge from ledger l " +
                 "where firmnumber = :firm and bounced and not cashbank and voucherdate between :from and :to " +
                 "and not exists (select 1 from ledger j where j.firmnumber = l.firmnumber and j.vouchertype = 'JV' and j.invoiceno = l.voucherno) order by entryid",
                 Param(":firm", User.FirmNumber), Param(":rate", param.Rate), Param(":from", param.FromDate.Date), Param(":to", param.ToDate.Date));
@@ -35,7 +33,6 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>The product's F&amp;O brokerage in the period.</summary>
         public string GetProductBrokerage(getTurnChargesRefund TurnChargesRefund)
         {
             return Text(ExecuteScalar("select coalesce(sum(brokerage), 0) from trades where firmnumber = :firm and segment = 'FO' and productcode = :product and tradedate between :from and :to " +
@@ -43,7 +40,7 @@ namespace BLL
                 Param(":from", TurnChargesRefund.FromDate.Date), Param(":to", TurnChargesRefund.ToDate.Date), Param(":exch", TurnChargesRefund.ExchangeCode ?? "")));
         }
 
-        /// <summary>Charges the file's lines "receipt voucherno|clientcode|charge" (else param.Rate): a journal each, the client debited, param.Account credited.</summary>
+        /// <summary>A JV for each line "receipt voucherno|clientcode|charge" (else param.Rate), the client debited.</summary>
         public clsZipFile SaveChequeBounceChargesDetails(getTurnChargesRefund param, string tcChequexmlfile, out clsZipFile JvOutFile)
         {
             var poster = new bllCashBankPayDetails(User);
@@ -58,14 +55,13 @@ namespace BLL
             return ToZipFile(vouchers);
         }
 
-        /// <summary>The screen's lists: the firm's accounts when tcOption starts with A, else the exchanges.</summary>
         public clsZipFile bllTurnoverChargesRefundFill(string tcOption)
         {
             return ToZipFile(GetDataTable((tcOption ?? "").StartsWith("A", StringComparison.OrdinalIgnoreCase) ? "select accountcode as code, accountname as name from setupaccounts where firmnumber = :firm order by 1"
                 : "select exchangecode as code, exchangename as name from exchangemaster order by 1", Param(":firm", User.FirmNumber)));
         }
 
-        /// <summary>Each client's turnover charges in the period less its turnover at param.Rate %; the journal crediting them, posted with PostJv 1. No DP charges here.</summary>
+        /// <summary>Each client's turnover charges less param.Rate % of its turnover; the JV crediting them, posted with PostJv 1.</summary>
         public clsZipFile getTurnChargesRefund(getTurnChargesRefund TurnChargesRefund, out string tcOutputfile, out clsZipFile SaveFile, out string jvSaveFileMsg, out string jvFileSave, out string dpFileSave, out string CsvFileName)
         {
             getTurnChargesRefund p = TurnChargesRefund;

@@ -14,7 +14,7 @@ namespace BLL
         {
         }
 
-        /// <summary>The file's lines matched to clients of the branch (all when empty); account is the client's, or with thirdParty 1 thirdAccount for an account not the client's.</summary>
+        /// <summary>The file's lines matched to clients of the branch (all when empty); account: with thirdParty 1, thirdAccount for an account not the client's.</summary>
         DataTable Match(string file, string branch, int thirdParty, string thirdAccount)
         {
             var lines = ReadUpload(file).Select(f => f.Concat(new[] { "", "", "", "" }).Select(v => v.Trim()).ToArray()).ToList();
@@ -58,7 +58,6 @@ namespace BLL
             return ToZipFile(GetDataTable("select narrationcode, narration from narrationmaster where firmnumber = :firm order by 1", Param(":firm", User.FirmNumber)));
         }
 
-        /// <summary>The image file's bytes, packed; null when the download folder lacks it.</summary>
         public clsZipFile GetYesBankImage(string ImageName)
         {
             string path = getDownloadPath(SafeFileName(ImageName, "-"));
@@ -67,7 +66,7 @@ namespace BLL
 
         public clsZipFile PaymentImportData(string tcAtombankXmlfile)
         {
-            return ToZipFile(Match(tcAtombankXmlfile, "", 0, null));
+            return YesBank(tcAtombankXmlfile);
         }
 
         public clsZipFile YesBank(string FileName)
@@ -75,7 +74,7 @@ namespace BLL
             return ToZipFile(Match(FileName, "", 0, null));
         }
 
-        /// <summary>A bank receipt for each client line of tcYesbankXmlfile; the lines with their vouchers, also written to tcFilepath's file.</summary>
+        /// <summary>A bank receipt for each client line; the lines with their vouchers, also written to tcFilepath's file.</summary>
         public clsZipFile YesBankAdd(string fileName, string tcYesbankXmlfile, DateTime tdVoucherdate, string tcSeriescode, string tcSeriestag, string Narration1, string Narration2, string Narration3, string Narration4, string tcCashbankcode, string tcExchangecode, string tcFilepath, string tcYesbankcode, DateTime tdShortDate, string OptionName, int tnPurpose, out string tcVoucherfile, out clsZipFile vFileDetail)
         {
             string narration = string.Join(" ", Narration1, Narration2, Narration3, Narration4).Trim();
@@ -83,12 +82,9 @@ namespace BLL
             DataTable lines = Match(tcYesbankXmlfile, "", 0, null);
             lines.Columns.Add("voucherno");
             foreach (DataRow line in lines.Select("clientcode is not null"))
-            {
-                long cheque;
                 line["voucherno"] = poster.CashBankProcedure(new CashBankParam { VoucherType = "BR", VoucherDate = tdVoucherdate, CashBankCode = tcCashbankcode, SeriesCode = tcSeriescode,
-                    ChequeNo = long.TryParse(Convert.ToString(line["reference"]), out cheque) ? cheque : 0, Narration = narration,
+                    ChequeNo = long.TryParse(Convert.ToString(line["reference"]), out long cheque) ? cheque : 0, Narration = narration,
                     Details = line["clientcode"] + "|" + Convert.ToDecimal(line["amount"]).ToString(CultureInfo.InvariantCulture) }).Split(' ')[1];
-            }
             vFileDetail = WriteReportFile(lines.Copy(), tcFilepath, "YesBankVouchers.csv", null);
             tcVoucherfile = vFileDetail?.ZipName ?? "";
             return ToZipFile(lines);
