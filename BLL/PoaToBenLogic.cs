@@ -15,15 +15,17 @@ namespace BLL
         {
         }
 
+        bllPOAPayin Payin => new bllPOAPayin(User);
+
         internal const string NextWorkingDay = "SELECT to_char(MIN(d), 'DD/MM/YYYY') FROM generate_series(current_date + 1, current_date + 10, interval '1 day') d " +
             "WHERE EXTRACT(isodow FROM d) < 6 AND d::date NOT IN (SELECT holidaydate FROM holidaymaster)";
 
-        /// <summary>POA holdings with the ledgerbalance; transferqty: while the debit (plus margin) is above ignoreAmount, the shares it needs at the rate after the haircut.</summary>
+        /// <summary>POA holdings with the ledgerbalance; transferqty: while the debit (plus margin) is above ignoreAmount, the shares it needs at the rate after haircut.</summary>
         DataTable Proposals(string firms, DateTime asOf, double haircut, double ignoreAmount, bool includeMargin)
         {
             firms = string.IsNullOrWhiteSpace(firms) ? User.FirmNumber : firms.Replace(" ", "");
             var balances = RiskFactorRows(firms, "", asOf, haircut).Rows.Cast<DataRow>().ToDictionary(r => r["firmnumber"] + "|" + r["clientcode"], r => (decimal)r["ledgerbalance"]);
-            DataTable rows = new bllPOAPayin(User).PoaHoldings(firms, "", asOf, "true");
+            DataTable rows = Payin.PoaHoldings(firms, "", asOf, "true");
             rows.Columns.Add("ledgerbalance", typeof(decimal));
             decimal need = 0, balance;
             string client = null;
@@ -47,15 +49,14 @@ namespace BLL
 
         public clsZipFile Poatobenexport(string tcCertificateSubject, string tcDpid, string tcDepository, string tcPoadepository, string tcPoaXmlfile, DateTime tdExecutiondate, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, string tcExchangeOperation, int tnSpicePoa, long tnChequeno, string tcPoadpid, int tnDirectexport, int tnNsdledpm, string tcDpcode, int tnSettlementPocket, string tcLastExportedFile, string tcReasoncode, string tcReasondesc, int tnPhysicaltransfer, int tnPrefixformat, string tcPrefix, string tcPoadpcode, out string WarningMsg)
         {
-            return new bllPOAPayin(User).Export(tcPoaXmlfile, tcPrefix + "PoaToBen", tcDpid, tcDpcode, tdExecutiondate, tnDirectexport == 1, out WarningMsg, out _);
+            return Payin.Export(tcPoaXmlfile, tcPrefix + "PoaToBen", tcDpid, tcDpcode, tdExecutiondate, tnDirectexport == 1, out WarningMsg, out _);
         }
 
         public clsZipFile getDospoatobeninstruction(string tcdwFilename, DateTime tdPoadate, string tcDpid, string tcDepository, DateTime tdExecutiondate, string tcBendpcode, int tnFileType, int tncopies, string tcfilename, int tnExtraLine, out string p_OutputType)
         {
-            return new bllPOAPayin(User).Slip("B", tdPoadate, tcDpid, tcfilename, tnFileType, "PoaToBenSlip", out p_OutputType);
+            return Payin.Slip("B", tdPoadate, tcDpid, tcfilename, tnFileType, "PoaToBenSlip", out p_OutputType);
         }
 
-        /// <summary>A message for each client of the file, for the caller to send.</summary>
         public clsZipFile poatobenSms(string tcPoabenXmlfile)
         {
             var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber) };
@@ -64,14 +65,12 @@ namespace BLL
                 " JOIN clientmaster c ON c.firmnumber = :firm AND c.clientcode = f.clientcode GROUP BY 1, 2, c.clientname ORDER BY 1", binds.ToArray()));
         }
 
-        /// <summary>The firm's depository participants; NextTrdDate the next working day.</summary>
         public clsZipFile poatobendetails(out string NextTrdDate)
         {
             NextTrdDate = Convert.ToString(ExecuteScalar(NextWorkingDay));
             return ToZipFile(GetDataTable("SELECT * FROM dpmaster WHERE firmnumber = :firm AND kind = 'D' ORDER BY 1", Param(":firm", User.FirmNumber)));
         }
 
-        /// <summary>The proposals as of tdPoadate (with margin, no haircut) that move stock, also written to XmlFileName.</summary>
         public clsZipFile poatobeninstruction(int tnDatasessionid, DateTime tdPoadate, string tcDpid, int tnProductpickup, string tcDepository, string tcTransfercritieria, string tcBackend, DateTime tdExecutiondate, int tnBenapprovedscrips, int tnIlliquidscrips, string tcBendpid, string tcBendpcode, DateTime tdMarketdate, DateTime tdIlldate, string tcExchangecode, out string XmlFileName, string tcBooktypecode, int tnSebimtfapprovedscrips, int tnOnlySebimtfclients, int tnOnlyApprovedScrips, int tnAngleselection, string ImportfileName, string tcCashsettlementfilter, string tcPhysicalsettlementfilter, string tcDematsettlementfilter, int tnPeakshortage)
         {
             DataTable rows = Proposals(User.FirmNumber, tdPoadate, 0, 0, true);
@@ -82,22 +81,19 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>Per client of the file: margin, value of the stock moved, and the shortfall (margin above that value).</summary>
         public clsZipFile poatobenmarginshortfall(string tcPoaxmlfile, DateTime tdPoadate, int tnSpanshortfall, int tnpeakshortage)
         {
             var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber), Param(":d", tdPoadate.Date) };
-            return ToZipFile(GetDataTable("SELECT *, GREATEST(margin - stockvalue, 0) AS shortfall FROM (SELECT f.clientcode, " + string.Format(bllPOAPayin.Margin, "f", ":d") + " AS margin, SUM(CAST(f.quantity AS numeric) * COALESCE((SELECT rate FROM trades t " +
-                "WHERE t.scripcode = f.scripcode AND t.tradedate <= :d ORDER BY tradedate DESC, tradeid DESC LIMIT 1), 0)) AS stockvalue FROM " + bllPOAPayin.FileSql(tcPoaxmlfile, binds) + " GROUP BY 1) x ORDER BY 1",
+            return ToZipFile(GetDataTable("SELECT *, GREATEST(margin - stockvalue, 0) AS shortfall FROM (SELECT clientcode, " + string.Format(bllPOAPayin.Margin, "f", ":d") + " AS margin, SUM(quantity::numeric * COALESCE((SELECT rate FROM trades " +
+                "WHERE scripcode = f.scripcode AND tradedate <= :d ORDER BY tradedate DESC, tradeid DESC LIMIT 1), 0)) AS stockvalue FROM " + bllPOAPayin.FileSql(tcPoaxmlfile, binds) + " GROUP BY 1) x ORDER BY 1",
                 binds.ToArray()));
         }
 
-        /// <summary>PoatoBenSave: records the file's moves, and tcMarginreqfile's pledge requests.</summary>
         public void setPoastkupdate(string tcPoaxmlfile, DateTime tdPoadate, string tcPledgeeDpcode, string tcPledgeeDpid, string tcMarginreqfile, string tcMachineIP, string tcEntryDoneAt, DateTime tdExecutiondate)
         {
-            var payin = new bllPOAPayin(User);
-            payin.Record("B", ReadUpload(tcPoaxmlfile), tdPoadate, tdExecutiondate, "", "", "POA to beneficiary", tcMachineIP, tcEntryDoneAt);
+            Payin.Record("B", ReadUpload(tcPoaxmlfile), tdPoadate, tdExecutiondate, "", "", "POA to beneficiary", tcMachineIP, tcEntryDoneAt);
             if (!string.IsNullOrWhiteSpace(tcMarginreqfile))
-                payin.Record("P", ReadUpload(tcMarginreqfile), tdPoadate, tdExecutiondate, tcPledgeeDpid, tcPledgeeDpcode, "Margin pledge", tcMachineIP, tcEntryDoneAt);
+                Payin.Record("P", ReadUpload(tcMarginreqfile), tdPoadate, tdExecutiondate, tcPledgeeDpid, tcPledgeeDpcode, "Margin pledge", tcMachineIP, tcEntryDoneAt);
         }
     }
 }

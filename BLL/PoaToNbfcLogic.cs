@@ -11,6 +11,8 @@ namespace BLL
         {
         }
 
+        bllPOAPayin Payin => new bllPOAPayin(User);
+
         public clsZipFile getDPDetAndFirmNum(out string[] RoleButton)
         {
             RoleButton = RoleButtons("POA To NBFC");
@@ -19,13 +21,12 @@ namespace BLL
 
         public clsZipFile getExchangeOfDate(DateTime tdTransactiondate)
         {
-            return ToZipFile(new bllPOAPayin(User).Settlements(":d BETWEEN startdate AND enddate", tdTransactiondate));
+            return ToZipFile(Payin.Settlements(":d BETWEEN startdate AND enddate", tdTransactiondate));
         }
 
-        /// <summary>The securities firm's POA holdings in tcDpid's accounts (all when empty).</summary>
         public clsZipFile poaofftobeninstruction(DateTime tdPoadate, string tcDpid, string tcDepository, string tcBackend, DateTime tdExecutiondate, string tcBendpid, string tcBendpcode, string tcSecuritiesfirmno)
         {
-            return ToZipFile(new bllPOAPayin(User).PoaHoldings(tcSecuritiesfirmno, "", tdPoadate, "(:dp = '' OR a.dpid = :dp)", Param(":dp", tcDpid ?? "")));
+            return ToZipFile(Payin.PoaHoldings(tcSecuritiesfirmno, "", tdPoadate, "(:dp = '' OR a.dpid = :dp)", Param(":dp", tcDpid ?? "")));
         }
 
         public string poaofftonbfcUpdation(string tcFilePOAOffToNBFC, string tcExchCode, string tcBookType, int tnVallan, string tcTransferType, DateTime tdTranDate, string tcBendpid, string tcBendpcode, double tnToBeHold, string tcSecuritiesFirm)
@@ -40,14 +41,13 @@ namespace BLL
 
         string Record(string kind, string file, string exchange, string bookType, int settlement, DateTime date, string bendpid, string bendpcode, string reason)
         {
-            int rows = new bllPOAPayin(User).Record(kind, ReadUpload(file).Select(f => new[] { exchange ?? "", bookType ?? "", settlement.ToString() }.Concat(f.Skip(3)).ToArray()), date, date, bendpid, bendpcode, reason, "", "");
+            int rows = Payin.Record(kind, ReadUpload(file).Select(f => new[] { exchange ?? "", bookType ?? "", settlement.ToString() }.Concat(f.Skip(3)).ToArray()), date, date, bendpid, bendpcode, reason, "", "");
             return rows + " holding(s) moved to the NBFC";
         }
 
-        /// <summary>The securities firm's POA holdings of NBFC-approved scrips (all with tnBenapprovedscrips 0) of market cap tnMarketcap and more.</summary>
         public clsZipFile poatonbfcinstruction(DateTime tdPoadate, string tcTransfercritieria, DateTime tdExecutiondate, string tcExchangecode, string tcBooktypecode, int tnSettlement, int tnBenapprovedscrips, string tcBendpid, string tcBendpcode, string tcSecuritiesFirmnumber, double tnMarketcap)
         {
-            return ToZipFile(new bllPOAPayin(User).PoaHoldings(tcSecuritiesFirmnumber, "", tdPoadate, "(:appr <> 1 OR s.nbfcapproved) AND COALESCE(s.marketcap, 0) >= :cap",
+            return ToZipFile(Payin.PoaHoldings(tcSecuritiesFirmnumber, "", tdPoadate, "(:appr <> 1 OR s.nbfcapproved) AND COALESCE(s.marketcap, 0) >= :cap",
                 Param(":appr", tnBenapprovedscrips), Param(":cap", tnMarketcap)));
         }
     }

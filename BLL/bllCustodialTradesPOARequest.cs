@@ -11,11 +11,13 @@ namespace BLL.DayToDay.Demat_Stock_Transfer
         {
         }
 
+        Oracle.ManagedDataAccess.Client.OracleParameter Firm => Param(":firm", User?.FirmNumber);
+
         public clsZipFile CheckLedgerBalance(string cClientCode, bool IsCheckLedgerBalance, string cOptionType)
         {
             return ToZipFile(GetDataTable("select :cl as clientcode, (select coalesce(sum(amount), 0) * :chk::int from ledger where firmnumber = :firm and clientcode = :cl) as balance, " +
                 "(select coalesce(sum(quantity * rate), 0) from dpinstruction where firmnumber = :firm and clientcode = :cl and kind = 'N' and status = 'R') as blocked",
-                Param(":chk", IsCheckLedgerBalance), Param(":firm", User?.FirmNumber), Param(":cl", cClientCode)));
+                Param(":chk", IsCheckLedgerBalance), Firm, Param(":cl", cClientCode)));
         }
 
         public clsZipFile GetExchangeList(string mFilterString, string vOptionType)
@@ -26,7 +28,7 @@ namespace BLL.DayToDay.Demat_Stock_Transfer
         public clsZipFile GetNonPOABlockFunds()
         {
             return ToZipFile(GetDataTable("select clientcode, sum(quantity * rate) as blocked from dpinstruction where firmnumber = :firm and kind = 'N' and status = 'R' group by 1 order by 1",
-                Param(":firm", User?.FirmNumber)));
+                Firm));
         }
 
         public clsZipFile OfferForSellExport(DateTime dPOADate, string cScripfilter, string vExchangeCode, string vExchangeOperation, out clsZipFile ExportDataView)
@@ -40,14 +42,14 @@ namespace BLL.DayToDay.Demat_Stock_Transfer
         {
             return GetDataTable("select clientcode, scripcode, exchangecode, quantity, rate from dpinstruction where firmnumber = :firm and kind = 'S' and requestdate = :d " +
                 "and trim(:ex) in ('', exchangecode) and (:sc = '' or scripcode = any(string_to_array(:sc, ','))) order by instructionid",
-                Param(":firm", User?.FirmNumber), Param(":d", date.Date), Param(":ex", exchange ?? ""), Param(":sc", scrips ?? ""));
+                Firm, Param(":d", date.Date), Param(":ex", exchange ?? ""), Param(":sc", scrips ?? ""));
         }
 
         public clsZipFile getCompanyList(int tnAngleselection, string tcMainstring, string tcSubstring, DateTime tdTransactiondate)
         {
-            return ToZipFile(GetDataTable("select * from scripmaster s where scripcode in (select scripcode from trades where firmnumber = :firm and tradedate = :d) " +
+            return ToZipFile(GetDataTable("select * from scripmaster where scripcode in (select scripcode from trades where firmnumber = :firm and tradedate = :d) " +
                 "and (case when :a = 1 then scripcode else scripname end) ilike :m || '%' and scripname ilike '%' || :s || '%' order by 1",
-                Param(":firm", User?.FirmNumber), Param(":d", tdTransactiondate.Date), Param(":a", tnAngleselection), Param(":m", tcMainstring ?? ""), Param(":s", tcSubstring ?? "")));
+                Firm, Param(":d", tdTransactiondate.Date), Param(":a", tnAngleselection), Param(":m", tcMainstring ?? ""), Param(":s", tcSubstring ?? "")));
         }
 
         public clsZipFile getCustodialTradesNonPOARequest(DateTime dPOADate, string cClientFilter, string cScripFilter, DateTime tdFinanceDate, string OptionName, string vExchangeCode)
@@ -63,13 +65,13 @@ namespace BLL.DayToDay.Demat_Stock_Transfer
         clsZipFile Sales(bool poa, DateTime start, DateTime end, string clients, string scrips, DateTime financeDate, string exchange, int withPledged)
         {
             return ToZipFile(GetDataTable(@"select clientcode, scripcode, exchangecode, -sum(quantity) as soldqty,
-       (select coalesce(sum(case d.trantype when 'I' then d.quantity else -d.quantity end), 0) from dematinout d where d.firmnumber = :firm and d.clientcode = t.clientcode and d.scripcode = t.scripcode and d.transdate <= :ed)
-       + :pl * (select coalesce(sum(p.quantity), 0) from pledgestock p where p.firmnumber = :firm and p.clientcode = t.clientcode and p.scripcode = t.scripcode and not unmarked) as heldqty,
-       (select coalesce(sum(amount), 0) from ledger l where l.firmnumber = :firm and l.clientcode = t.clientcode and voucherdate <= :fd) as ledgerbalance
+       (select coalesce(sum(case trantype when 'I' then quantity else -quantity end), 0) from dematinout where firmnumber = :firm and clientcode = t.clientcode and scripcode = t.scripcode and transdate <= :ed)
+       + :pl * (select coalesce(sum(quantity), 0) from pledgestock where firmnumber = :firm and clientcode = t.clientcode and scripcode = t.scripcode and not unmarked) as heldqty,
+       (select coalesce(sum(amount), 0) from ledger where firmnumber = :firm and clientcode = t.clientcode and voucherdate <= :fd) as ledgerbalance
   from trades t where firmnumber = :firm and quantity < 0 and tradedate between :sd and :ed and trim(:ex) in ('', exchangecode)
    and clientcode in (select clientcode from clientmaster where firmnumber = :firm and poa = :poa and (:cl = '' or clientcode = any(string_to_array(:cl, ','))))
    and (:sc = '' or scripcode = any(string_to_array(:sc, ','))) group by 1, 2, 3 order by 1, 2, 3",
-                Param(":firm", User?.FirmNumber), Param(":ed", end.Date), Param(":pl", withPledged), Param(":fd", financeDate.Date), Param(":sd", start.Date), Param(":ex", exchange ?? ""),
+                Firm, Param(":ed", end.Date), Param(":pl", withPledged), Param(":fd", financeDate.Date), Param(":sd", start.Date), Param(":ex", exchange ?? ""),
                 Param(":poa", poa), Param(":cl", clients), Param(":sc", scrips ?? "")));
         }
 
@@ -90,7 +92,7 @@ namespace BLL.DayToDay.Demat_Stock_Transfer
         int Save(string kind, string[] f, DateTime date, DateTime executionDate)
         {
             return ExecuteNonQuery("insert into dpinstruction (firmnumber, kind, clientcode, scripcode, exchangecode, quantity, rate, requestdate, executiondate) " +
-                "select :firm, :k, f[1], f[2], f[3], f[4]::numeric, f[5]::numeric, :d, :xd from string_to_array(:f, '|') f", Param(":firm", User?.FirmNumber), Param(":k", kind),
+                "select :firm, :k, f[1], f[2], f[3], f[4]::numeric, f[5]::numeric, :d, :xd from string_to_array(:f, '|') f", Firm, Param(":k", kind),
                 Param(":f", string.Join("|", f)), Param(":d", date.Date), Param(":xd", executionDate.Date));
         }
     }

@@ -27,11 +27,8 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
         /// <summary>Saves the file's "client|ledger balance|stock value".</summary>
         public string NBFCFile(string XmlFileName)
         {
-            var lines = ReadUpload(XmlFileName);
-            foreach (string[] f in lines)
-                ExecuteNonQuery("insert into nbfcvaluation values (:firm, current_date, :code, :bal, :stock)",
-                    Firm, Param(":code", f[0]), Param(":bal", N(f[1])), Param(":stock", N(f[2])));
-            return lines.Count + " valuation(s) saved";
+            return ReadUpload(XmlFileName).Sum(f => ExecuteNonQuery("insert into nbfcvaluation values (:firm, current_date, :code, :bal, :stock)",
+                Firm, Param(":code", f[0]), Param(":bal", N(f[1])), Param(":stock", N(f[2])))) + " valuation(s) saved";
         }
 
         public clsZipFile NonEligibleScrips(int tnProductcode, string tcProducttype, DateTime tdTransactiondate, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, string tcExchangeOperation, out string tcOutputfile, int tnOdinfile, out clsZipFile vFileDetail)
@@ -52,7 +49,7 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
         public clsZipFile RefreshStrikePrice(int tnAngleselection, string tcClientfilter, string tcScripfilter, string tcCashhavingfilter, string tcFohavingfilter, string tcCashTransactiontype, string tcFoTransactiontype, string tcCashsettlementfilter, string tcFosettlementfilter, string tcNotionalfilter, bool tlIncludebf, out string[] RoleButton, bool tlOptionsatprevclose)
         {
             RoleButton = RoleButtons("Strike Price");
-            return ToZipFile(GetDataTable("select clientcode, scripcode, sum(quantity) netqty, (select strikeprice from strikeprice s where s.firmnumber = :firm and s.scripcode = t.scripcode " +
+            return ToZipFile(GetDataTable("select clientcode, scripcode, sum(quantity) netqty, (select strikeprice from strikeprice where firmnumber = :firm and scripcode = t.scripcode " +
                 "order by transdate desc limit 1) strikeprice from trades t where firmnumber = :firm and (:bf or financialyear = :year) and (:clients = '' or clientcode = any(string_to_array(:clients, ','))) " +
                 "and (:scrips = '' or scripcode = any(string_to_array(:scrips, ','))) group by 1, 2 having sum(quantity) <> 0 order by case when :angle = 2 then scripcode else clientcode end, 1, 2",
                 Firm, Param(":bf", tlIncludebf), Param(":year", User.FinancialYear ?? ""), Param(":clients", tcClientfilter ?? ""), Param(":scrips", tcScripfilter ?? ""), Param(":angle", tnAngleselection)));
@@ -61,12 +58,8 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
         /// <summary>Saves the file's "scrip|price".</summary>
         public string SaveStrikePrice(DateTime tdTransactiondate, string tXmlFilename, double tnBonusmultiplier, double tnReductionvalue, string tcExchangeOperation, double tnHavalarate)
         {
-            var lines = ReadUpload(tXmlFilename);
-            foreach (string[] f in lines)
-                ExecuteNonQuery("insert into strikeprice values (:firm, :tdate, :scrip, :price)",
-                    Firm, Param(":tdate", tdTransactiondate.Date), Param(":scrip", f[0]),
-                    Param(":price", (N(f[1]) * (decimal)(tnBonusmultiplier == 0 ? 1 : tnBonusmultiplier) - (decimal)tnReductionvalue) * (1 + (decimal)tnHavalarate / 100)));
-            return lines.Count + " strike price(s) saved";
+            return ReadUpload(tXmlFilename).Sum(f => ExecuteNonQuery("insert into strikeprice values (:firm, :tdate, :scrip, :price)", Firm, Param(":tdate", tdTransactiondate.Date),
+                Param(":scrip", f[0]), Param(":price", (N(f[1]) * (decimal)(tnBonusmultiplier == 0 ? 1 : tnBonusmultiplier) - (decimal)tnReductionvalue) * (1 + (decimal)tnHavalarate / 100)))) + " strike price(s) saved";
         }
 
         public clsZipFile getSEBQtrlySummary(int tnConsiderassettle, int tnIgnoreinstitution, int tnIgnoreSubbroker, int tnIgnoreclientwithzero)
@@ -81,7 +74,7 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
         /// <summary>Clients whose debit exceeds stock × funding factor %; tcResult the file for setSebiMtfSqrOff.</summary>
         public clsZipFile getSebiMtfSqrOff(int tnProductcode, string tcProducttype, DateTime tdTransactiondate, DateTime tdLedgerdate, int tnOnlyproductcr, string OptionName, int tnMtfvalfactor, double tnManualvalfactor, DateTime tdPreviousDt, int tnFullsquareoff, int tnOnlinesquareoff, string tcSebimtfsqoff, string tcExchangecode, string tcBooktypecode, string tcExchangeOperation, string tcBooktype, int tnSettlement, int tnAboveaamount, out string tcResult)
         {
-            DataTable rows = GetDataTable(MtfSql + @", s as (select p.*, rate, (select sum(amount) from ledger l where firmnumber = :firm and l.clientcode = p.clientcode and voucherdate <= :ldate)
+            DataTable rows = GetDataTable(MtfSql + @", s as (select p.*, rate, (select sum(amount) from ledger where firmnumber = :firm and clientcode = p.clientcode and voucherdate <= :ldate)
     - sum(netqty * rate) over (partition by clientcode) * :factor / 100 shortfall from pos p join px using (scripcode))
 select clientcode, scripcode, case when :full = 1 then netqty else least(netqty, ceil(shortfall / rate)) end sqoffqty, rate, shortfall from s where shortfall > :above order by 1, 2",
                 Firm, Param(":product", tnProductcode.ToString()), Param(":asof", tdTransactiondate.Date), Param(":ldate", tdLedgerdate.Date),
@@ -93,7 +86,7 @@ select clientcode, scripcode, case when :full = 1 then netqty else least(netqty,
 
         public clsZipFile getStrikePriceDtls(string tcExchangeCode, string tcBookType, int tnSettlement, string tcCompCode)
         {
-            return ToZipFile(GetDataTable("select scripcode, transdate, strikeprice from strikeprice s where firmnumber = :firm and :scrip in ('', scripcode) and scripcode in (select scripcode from trades " +
+            return ToZipFile(GetDataTable("select scripcode, transdate, strikeprice from strikeprice where firmnumber = :firm and :scrip in ('', scripcode) and scripcode in (select scripcode from trades " +
                 "where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and settlementno = :sett)",
                 Firm, Param(":scrip", tcCompCode ?? ""), Param(":exch", tcExchangeCode ?? ""), Param(":book", tcBookType ?? ""), Param(":sett", tnSettlement)));
         }

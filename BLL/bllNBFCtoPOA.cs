@@ -16,12 +16,9 @@ namespace BLL
         /// <summary>Saves the file's moves "[from client|]client|scrip|quantity[|product]".</summary>
         string Move(string fileName, string reason, int to, bool productwise)
         {
-            var lines = ReadUpload(fileName);
-            foreach (string[] f in lines)
-                ExecuteNonQuery("insert into bentransfer (firmnumber, fromclient, clientcode, scripcode, quantity, productcode, transferdate, reason, username) values (:firm, :from, :code, :scrip, :qty, :product, current_date, :reason, :usr)",
+            return ReadUpload(fileName).Sum(f => ExecuteNonQuery("insert into bentransfer (firmnumber, fromclient, clientcode, scripcode, quantity, productcode, transferdate, reason, username) values (:firm, :from, :code, :scrip, :qty, :product, current_date, :reason, :usr)",
                     Param(":firm", User.FirmNumber), Param(":from", to == 0 ? null : f[0]), Param(":code", f[to]), Param(":scrip", f[to + 1]), Param(":qty", decimal.Parse(f[to + 2])),
-                    Param(":product", productwise ? f[4] : null), Param(":reason", reason), Param(":usr", User.UserName));
-            return lines.Count + " " + reason + " move(s) saved";
+                    Param(":product", productwise ? f[4] : null), Param(":reason", reason), Param(":usr", User.UserName))) + " " + reason + " move(s) saved";
         }
 
         public string SaveBentoBen(string fileName, bool tlProductwiseentry)
@@ -47,8 +44,8 @@ namespace BLL
 
         public clsZipFile getNBFCtoPOAdetails(modNBFCtoPOAparam param)
         {
-            return ToZipFile(Holdings(param, "select clientcode, scripcode, netqty - coalesce((select sum(quantity) from bentransfer b where b.firmnumber = p.firmnumber and b.clientcode = p.clientcode " +
-                "and b.scripcode = p.scripcode and reason = 'NBFC to POA'), 0) quantity from pos p where netqty > 0 and :scrip in ('', scripcode) order by 1, 2", Param(":scrip", param.ScripCode ?? "")));
+            return ToZipFile(Holdings(param, "select clientcode, scripcode, netqty - coalesce((select sum(quantity) from bentransfer where (firmnumber, clientcode, scripcode) = (p.firmnumber, p.clientcode, p.scripcode) " +
+                "and reason = 'NBFC to POA'), 0) quantity from pos p where netqty > 0 and :scrip in ('', scripcode) order by 1, 2", Param(":scrip", param.ScripCode ?? "")));
         }
     }
 }

@@ -14,9 +14,8 @@ namespace BLL
 
         clsZipFile Balances(ModNBFCtoSecurities nbfc, int toSecurities)
         {
-            return ToZipFile(GetDataTable("select clientcode, n.bal nbfcbalance, s.bal securitiesbalance from (select clientcode, sum(amount) bal from ledger where firmnumber = :firm " +
-                "and voucherdate <= :asof group by 1) n left join (select clientcode, sum(amount) bal from ledger where firmnumber = :sec and voucherdate <= :asof group by 1) s using (clientcode) " +
-                "where case when :tosec = 1 then n.bal < 0 else n.bal > 0 and s.bal < 0 end order by 1",
+            return ToZipFile(GetDataTable("select * from (select clientcode, sum(amount) filter (where firmnumber = :firm) nbfcbalance, sum(amount) filter (where firmnumber = :sec) securitiesbalance " +
+                "from ledger where voucherdate <= :asof group by 1) b where case when :tosec = 1 then nbfcbalance < 0 else nbfcbalance > 0 and securitiesbalance < 0 end order by 1",
                 Param(":firm", User.FirmNumber), Param(":sec", nbfc.SecuritiesFirm ?? ""), Param(":asof", nbfc.AsOnDate.Date), Param(":tosec", toSecurities)));
         }
 

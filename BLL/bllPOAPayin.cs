@@ -14,21 +14,21 @@ namespace BLL
         {
         }
 
-        internal const string Margin = "COALESCE((SELECT marginamount FROM clientmargin g WHERE g.firmnumber = :firm AND g.clientcode = {0}.clientcode AND g.margindate <= {1} ORDER BY margindate DESC LIMIT 1), 0)";
+        OracleParameter Firm => Param(":firm", User.FirmNumber);
 
-        /// <summary>POA clients' free holdings (net long stock less what poatransfer moved or pledged) as of asOf at the last rate, with the margin;
-        /// transferqty the whole holding. where: a further condition on p, a, s.</summary>
+        internal const string Margin = "COALESCE((SELECT marginamount FROM clientmargin WHERE firmnumber = :firm AND clientcode = {0}.clientcode AND margindate <= {1} ORDER BY margindate DESC LIMIT 1), 0)";
+
+        /// <summary>POA clients' free holdings (net long stock less what poatransfer moved or pledged) at the last rate, with the margin. where: a condition on p, a, s.</summary>
         internal DataTable PoaHoldings(string firm, string clients, DateTime asOf, string where, params OracleParameter[] binds)
         {
             firm = string.IsNullOrWhiteSpace(firm) ? User.FirmNumber : firm;
-            return GetDataTable(HoldingsSql + @"SELECT p.firmnumber, p.clientcode, c.clientname, p.scripcode, s.isin, a.dpid, a.beneficiaryid, p.holding, px.lastrate AS rate, " + string.Format(Margin, "p", ":asof") + @" AS margin,
- p.holding AS transferqty FROM (SELECT *, netqty - COALESCE((SELECT SUM(quantity) FROM poatransfer m WHERE kind <> 'M'
- AND (m.firmnumber, m.clientcode, m.scripcode) = (pos.firmnumber, pos.clientcode, pos.scripcode)), 0) AS holding FROM pos) p JOIN px USING (scripcode) JOIN clientdpaccount a USING (firmnumber, clientcode) JOIN clientmaster c USING (firmnumber, clientcode)
- LEFT JOIN scripmaster s USING (scripcode) WHERE a.poa AND a.isdefault AND p.holding > 0 AND " + where + " ORDER BY 2, 4",
+            return GetDataTable(HoldingsSql + "SELECT firmnumber, clientcode, clientname, scripcode, isin, dpid, beneficiaryid, holding, lastrate AS rate, " + string.Format(Margin, "p", ":asof") + @" AS margin,
+ holding AS transferqty FROM (SELECT *, netqty - COALESCE((SELECT SUM(quantity) FROM poatransfer WHERE kind <> 'M'
+ AND (firmnumber, clientcode, scripcode) = (pos.firmnumber, pos.clientcode, pos.scripcode)), 0) AS holding FROM pos) p JOIN px USING (scripcode) JOIN clientdpaccount a USING (firmnumber, clientcode) JOIN clientmaster c USING (firmnumber, clientcode)
+ LEFT JOIN scripmaster s USING (scripcode) WHERE a.poa AND a.isdefault AND holding > 0 AND " + where + " ORDER BY 2, 4",
                 new[] { Param(":asof", asOf.Date), Param(":firm", firm), Param(":firms", firm), Param(":exchanges", ""), Param(":clients", clients ?? "") }.Concat(binds).ToArray());
         }
 
-        /// <summary>A transfer file's lines as rows f, for a FROM clause.</summary>
         internal static string FileSql(string file, List<OracleParameter> binds)
         {
             List<string[]> lines = ReadUpload(file);
@@ -40,16 +40,15 @@ namespace BLL
         internal int Record(string kind, IEnumerable<string[]> lines, DateTime poaDate, DateTime executionDate, string dpid, string benid, string reason, string ip, string at)
         {
             return lines.Sum(f => ExecuteNonQuery("INSERT INTO poatransfer (firmnumber, kind, exchangecode, booktypecode, settlementno, clientcode, scripcode, quantity, poadate, executiondate, targetdpid, targetbenid, reason, " +
-                "machineip, entrydoneat, username) SELECT :firm, :kind, NULLIF(:v0, ''), NULLIF(:v1, ''), CAST(NULLIF(:v2, '') AS integer), :v3, :v4, CAST(:v5 AS numeric), :pd, :ed, :dp, :ben, :reason, :ip, :at, :usr " +
-                "WHERE CAST(:v5 AS numeric) > 0", f.Take(6).Select((v, i) => Param(":v" + i, v.Trim())).Concat(new[] { Param(":firm", User.FirmNumber), Param(":kind", kind), Param(":pd", poaDate.Date),
+                "machineip, entrydoneat, username) SELECT :firm, :kind, NULLIF(:v0, ''), NULLIF(:v1, ''), NULLIF(:v2, '')::int, :v3, :v4, :v5::numeric, :pd, :ed, :dp, :ben, :reason, :ip, :at, :usr " +
+                "WHERE :v5::numeric > 0", f.Take(6).Select((v, i) => Param(":v" + i, v.Trim())).Concat(new[] { Firm, Param(":kind", kind), Param(":pd", poaDate.Date),
                 Param(":ed", executionDate.Date), Param(":dp", dpid ?? ""), Param(":ben", benid ?? ""), Param(":reason", reason), Param(":ip", ip ?? ""), Param(":at", at ?? ""), Param(":usr", User.UserName) }).ToArray()));
         }
 
-        /// <summary>The depository instruction file of a transfer file: each line with the client's POA account, ISIN and target; lines lacking
-        /// one are left out and named in warning. No send: no depository address is set.</summary>
+        /// <summary>A transfer file's lines with the client's POA account and ISIN; lines lacking one are left out and named in warning.</summary>
         internal clsZipFile Export(string file, string name, string targetDpid, string targetBen, DateTime executionDate, bool direct, out string warning, out clsZipFile grid)
         {
-            var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber), Param(":tdp", targetDpid ?? ""), Param(":tben", targetBen ?? ""), Param(":ex", executionDate.Date) };
+            var binds = new List<OracleParameter> { Firm, Param(":tdp", targetDpid ?? ""), Param(":tben", targetBen ?? ""), Param(":ex", executionDate.Date) };
             DataTable rows = GetDataTable("SELECT f.*, a.dpid, a.beneficiaryid, s.isin, :tdp AS targetdpid, :tben AS targetbenid, :ex AS executiondate FROM " + FileSql(file, binds) +
                 " LEFT JOIN clientdpaccount a ON a.firmnumber = :firm AND a.clientcode = f.clientcode AND a.poa AND a.isdefault LEFT JOIN scripmaster s ON s.scripcode = f.scripcode", binds.ToArray());
             DataRow[] bad = rows.Select("dpid IS NULL OR isin IS NULL");
@@ -60,19 +59,18 @@ namespace BLL
             return WriteReportFile(rows, name + "_" + executionDate.ToString("yyyyMMdd") + ".csv", "poa.csv", null);
         }
 
-        /// <summary>The recorded transfers of a kind on the POA date as a print file.</summary>
         internal clsZipFile Slip(string kind, DateTime poaDate, string dpid, string fileName, int fileType, string defaultName, out string outputType)
         {
             return PrintFile(GetDataTable("SELECT t.*, c.clientname, s.isin, a.dpid, a.beneficiaryid FROM poatransfer t JOIN clientmaster c USING (firmnumber, clientcode) " +
                 "LEFT JOIN clientdpaccount a ON a.firmnumber = t.firmnumber AND a.clientcode = t.clientcode AND a.poa AND a.isdefault LEFT JOIN scripmaster s USING (scripcode) " +
-                "WHERE t.firmnumber = :firm AND t.kind = :kind AND t.poadate = :d AND (:dp = '' OR a.dpid = :dp) ORDER BY transferid",
-                Param(":firm", User.FirmNumber), Param(":kind", kind), Param(":d", poaDate.Date), Param(":dp", dpid ?? "")), fileName, fileType, defaultName, null, out outputType);
+                "WHERE t.firmnumber = :firm AND kind = :kind AND poadate = :d AND (:dp = '' OR a.dpid = :dp) ORDER BY transferid",
+                Firm, Param(":kind", kind), Param(":d", poaDate.Date), Param(":dp", dpid ?? "")), fileName, fileType, defaultName, null, out outputType);
         }
 
         internal DataTable Settlements(string dateCondition, DateTime date)
         {
             return GetDataTable("SELECT * FROM settlementmaster WHERE firmnumber = :firm AND " + dateCondition + " ORDER BY 1, 2, 3",
-                Param(":firm", User.FirmNumber), Param(":d", date.Date));
+                Firm, Param(":d", date.Date));
         }
 
         public clsZipFile POAPayinDetails(DateTime TranDate, string tcOption)
@@ -95,7 +93,7 @@ namespace BLL
             return Export(tcPoaFile, tcPrefix + "PoaPayin" + tnBatchnumber, tcDpid, tcTransferto, tdExecutiondate, tnDirectAPI + tnDirectexport + tnEdisnsdlearlypayin > 0, out WarningMsg, out loGrid);
         }
 
-        /// <summary>Each POA client's delivery due (net sale) in the settlements, its holding before the sale, and transferqty: as much as that and earlier pay-ins leave.</summary>
+        /// <summary>POA clients' net sales due in the settlements; transferqty: what the holding and earlier pay-ins leave of it.</summary>
         public clsZipFile poatomarketinstruction(int tnDatasessionid, string tcCashsettlementfilter, string tcPhysicalsettlementfilter, string tcDematsettlementfilter, DateTime tdPoadate, string tcDpid, int tnProductpickup, string tcDepository, string tcTransfercritieria, string tcBackend, DateTime tdExecutiondate, int tnTimeselection, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorenbfcfirm, string tcNbfcFirmnumber, int tnOnlylasclient, int tnSpicepoa, int tnCheckholding, int multiDP, string tcResponseFile, int tnPoainNbfc, string tcSecuritiesFirmnumber, string OptionName, int tnOfferforbuy, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, string tcOperation, int tnIgnoreSpanclient, DateTime tdTransactiondate, string tcScripfilter, string tcPoadpid, string tcPoadpcode, int tnOnlyFinance, DateTime tdFinancedate, int tnUseallPoaid, string tcEarlyPayinsettlement, int tnNonpoastocks, int tnUsedeemedpayin, int tnUseonlyunpledge, int tnChecksegment, int tnMarketHoursPayin, int tnOtprejectedrecords, DateTime tdOtpdate, int tnIncludepledgestocks, int tnNoTradeupload, string tcFilename, int tnOnlydefaultproduct)
         {
             string settlements = string.Join(",", new[] { tcCashsettlementfilter, tcDematsettlementfilter }.Where(s => !string.IsNullOrWhiteSpace(s))).Replace(" ", "");
@@ -107,7 +105,6 @@ SELECT d.*, a.dpid, a.beneficiaryid, COALESCE(p.netqty, 0) + dueqty AS holding, 
                 Param(":asof", tdPoadate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":setl", settlements)));
         }
 
-        /// <summary>Records the file's pay-in lines as moved.</summary>
         public string setPoastkupdate(string tcPoaxmlfile, DateTime tdPoadate)
         {
             return Record("M", ReadUpload(tcPoaxmlfile), tdPoadate, tdPoadate, "", "", "Pay-in", "", "") + " pay-in(s) marked moved";

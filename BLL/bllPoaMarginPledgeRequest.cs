@@ -11,11 +11,11 @@ namespace BLL
         {
         }
 
-        /// <summary>Squares off the file's positions ("client|scrip|quantity|rate" lines) whose pledge OTP was not confirmed: a sale of each in the settlement given.</summary>
+        /// <summary>Sells the file's "client|scrip|quantity|rate" positions (pledge OTP not confirmed) in the settlement given.</summary>
         public string OTPNonConfSqOffsave(string tcSebimtfxmlfile, string tcProducttype, DateTime tdTransactiondate, int tnProductcode, string tcSqExchangecode, string tcSqBooktype, string tcSqBooktypecode, int tnSqSettlement, string tcSqExchangeOperation)
         {
             int rows = ReadUpload(tcSebimtfxmlfile).Sum(f => ExecuteNonQuery("INSERT INTO trades (firmnumber, financialyear, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, productcode) " +
-                "VALUES (:firm, :fy, :exch, :book, :settl, :d, :v0, :v1, -CAST(:v2 AS numeric), CAST(:v3 AS numeric), :product)", Param(":firm", User.FirmNumber), Param(":fy", User.FinancialYear ?? ""),
+                "VALUES (:firm, :fy, :exch, :book, :settl, :d, :v0, :v1, -:v2::numeric, :v3::numeric, :product)", Param(":firm", User.FirmNumber), Param(":fy", User.FinancialYear ?? ""),
                 Param(":exch", tcSqExchangecode ?? ""), Param(":book", tcSqBooktypecode ?? ""), Param(":settl", tnSqSettlement), Param(":d", tdTransactiondate.Date), Param(":product", tnProductcode.ToString()),
                 Param(":v0", f[0].Trim()), Param(":v1", f[1].Trim()), Param(":v2", f[2]), Param(":v3", f[3])));
             return rows + " position(s) squared off";
@@ -26,13 +26,12 @@ namespace BLL
             return new bllPOAPayin(User).Record("P", ReadUpload(tcMarginreqfile), tdExecutiondate, tdExecutiondate, tcPledgeeDpid, tcPledgeeDpcode, "Margin pledge", tcMachinIP, tcEntryDoneAt) + " pledge request(s) saved";
         }
 
-        /// <summary>The next working day, dd/MM/yyyy.</summary>
         public string getPledgeExecutiondt()
         {
             return Convert.ToString(ExecuteScalar(PoaToBenLogic.NextWorkingDay));
         }
 
-        /// <summary>POA holdings as of tdMarketdate of the clients and scrips listed (all when none); with tnAngleselection 2 the requests saved from tdFromdte to tdTodate.</summary>
+        /// <summary>POA holdings of the clients and scrips listed (all when none); with tnAngleselection 2 the requests saved in the dates.</summary>
         public clsZipFile getPoatoMarginPledge(DateTime tdPoadate, string tcScripfilter, string tcClientfilter, DateTime tdMarketdate, string tcPledgeedpcode, string tcPledgeedpid, int tnAngleselection, string tcOptiontype, string tcXmlfile, DateTime tdFromdte, DateTime tdTodate)
         {
             if (tnAngleselection == 2)

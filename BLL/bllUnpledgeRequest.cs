@@ -47,8 +47,8 @@ namespace BLL
 
         public clsZipFile getpledgeSummaryDetails(modPledgeRequestparam param)
         {
-            return ToZipFile(GetDataTable("select clientcode, scripcode, pledgecode, sum(quantity) - coalesce((select sum(r.quantity) from dpinstruction r where r.firmnumber = :firm and r.kind = 'U' " +
-                "and r.status in ('R', 'A') and (r.clientcode, r.scripcode, r.pledgecode) = (p.clientcode, p.scripcode, p.pledgecode)), 0) as available from pledgestock p " +
+            return ToZipFile(GetDataTable("select clientcode, scripcode, pledgecode, sum(quantity) - coalesce((select sum(quantity) from dpinstruction where firmnumber = :firm and kind = 'U' " +
+                "and status in ('R', 'A') and (clientcode, scripcode, pledgecode) = (p.clientcode, p.scripcode, p.pledgecode)), 0) as available from pledgestock p " +
                 "where firmnumber = :firm and not unmarked and :cl in ('', clientcode) group by 1, 2, 3 order by 1, 2", Filters(param)));
         }
 
