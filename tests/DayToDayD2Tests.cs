@@ -17,12 +17,6 @@ namespace Tests
 
         static DataRow[] Get(string op, params object[] args) => Call(op, args).Unzip<DataTable>(op + "Result").Rows.Cast<DataRow>().ToArray();
 
-        static string Upload(string name, params string[] lines)
-        {
-            File.WriteAllLines(Site.DownloadFile(name), lines);
-            return name;
-        }
-
         static readonly List<getSettlementMaster> Settlement = new List<getSettlementMaster> { new getSettlementMaster { ExchangeCode = "D2X", BookTypeCode = "N", SettlementNo = 101 } };
 
         /// <summary>D2A in credit and D2B in debit 5000 each buy 10 D2S at 100 in D2X|N|101; D2C is inactive.</summary>
@@ -43,7 +37,7 @@ namespace Tests
             Assert.Equal("D2A 10 D2B 0", string.Join(" ", rows.Select(r => r["clientcode"] + " " + ((decimal)r["transferqty"]).ToString("0"))));
             Assert.Equal(800m, rows[1]["stockafterhaircut"]);
             Assert.Equal("1 transfer(s) recorded", Set("bentocliinsert", "tcExchcode", "D2X", "tcBooktypecode", "N", "tnSettlement", 101, "tdTransferdate", new DateTime(2026, 6, 3),
-                "tcXmlFile", Upload("d2ben.txt", "D2A|D2S|10")));
+                "tcXmlFile", Site.Upload("d2ben.txt", "D2A|D2S|10")));
             Assert.Equal(10m, Site.Sql("select quantity from bentransfer where clientcode = 'D2A'").Rows[0][0]);
         }
 
@@ -81,7 +75,7 @@ namespace Tests
             int[] ids = Setup();
             Assert.Equal("D2A D2B", string.Join(" ", Get("GetCllistTable", "tcCashstring", "D2X|N|101", "lcFilter", "D2").Select(r => r["clientcode"])));
             Assert.Equal(2, Get("GetTranasactionData", "Cashsettlementfilter", "D2X|N|101", "Scripfilter", "D2S", "Transactiontype", "B").Length);
-            Assert.Equal("1 trade(s) deleted", Set("SetDeleteTransaction", "lcFileName", Upload("d2del.txt", ids[0] + "")));
+            Assert.Equal("1 trade(s) deleted", Set("SetDeleteTransaction", "lcFileName", Site.Upload("d2del.txt", ids[0] + "")));
             Assert.Equal("D2B", Site.Sql("select clientcode from trades where clientcode like 'D2%'").Rows.Cast<DataRow>().Single()[0]);
         }
 
@@ -90,9 +84,9 @@ namespace Tests
         {
             int[] ids = Setup();
             Site.Sql("delete from brokeragerate where code = 'D2BB'; insert into brokeragerate (firmnumber, kind, code, exchangecode, brokerage) values ('01', 'N', 'D2BB', 'D2X', 0.5)");
-            DataRow rate = Get("getclientnetrate", "lcFileName", Upload("d2ids.txt", ids[0] + ""), "ReplaceCode", "D2B").Single();
+            DataRow rate = Get("getclientnetrate", "lcFileName", Site.Upload("d2ids.txt", ids[0] + ""), "ReplaceCode", "D2B").Single();
             Assert.Equal(100.5m, rate["netrate"]);
-            Assert.Equal("1 trade(s) transferred", Set("Clientradesforbrtrf", "lcFileName", Upload("d2trf.txt", ids[0] + "|D2B|" + rate["brokerage"])));
+            Assert.Equal("1 trade(s) transferred", Set("Clientradesforbrtrf", "lcFileName", Site.Upload("d2trf.txt", ids[0] + "|D2B|" + rate["brokerage"])));
             Assert.Equal("D2B 5", Site.Sql("select clientcode || ' ' || round(brokerage) from trades where tradeid = :id", ":id", ids[0]).Rows[0][0]);
         }
 
@@ -108,8 +102,8 @@ namespace Tests
         {
             int[] ids = Setup();
             Assert.Equal(ids[0], Get("getOFSTrntrfdet", "mList", Settlement, "tdTransactiondate", new DateTime(2026, 6, 2), "tcClientcode", "D2A", "tcScripcode", "D2S", "tcBuysell", "B").Single()["tradeid"]);
-            Assert.Equal("1 OFS trade(s) allocated", Set("UpdateOfsTrftran", "mList", Settlement, "tcXmlfile", Upload("d2ofs.txt", ids[0] + "|D2B"), "tcClientcode", "D2A", "tcScripcode", "D2S"));
-            Assert.Equal("1 trade(s) moved to D2Y N 7", Set("UpdateClDailytranedit", "tcExchcode", "D2X", "tcBooktypecode", "N", "tnSettlement", 101, "tcXmlfile", Upload("d2edit.txt", ids[0] + ""),
+            Assert.Equal("1 OFS trade(s) allocated", Set("UpdateOfsTrftran", "mList", Settlement, "tcXmlfile", Site.Upload("d2ofs.txt", ids[0] + "|D2B"), "tcClientcode", "D2A", "tcScripcode", "D2S"));
+            Assert.Equal("1 trade(s) moved to D2Y N 7", Set("UpdateClDailytranedit", "tcExchcode", "D2X", "tcBooktypecode", "N", "tnSettlement", 101, "tcXmlfile", Site.Upload("d2edit.txt", ids[0] + ""),
                 "tcClearexchcode", "D2Y", "tcClearbooktypecode", "N", "tnClearsettlement", 7));
             Assert.Equal("D2B D2Y|N|7", Site.Sql("select clientcode || ' ' || exchangecode || '|' || booktypecode || '|' || settlementno from trades where tradeid = :id", ":id", ids[0]).Rows[0][0]);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Model;
@@ -18,12 +17,6 @@ namespace Tests
         static string Rows(string column, string operation, params object[] args)
         {
             return string.Join(" ", Call(operation, args).Unzip<DataTable>(operation + "Result").Rows.Cast<DataRow>().Select(r => r[column] is decimal d ? d.ToString("0.##") : r[column]));
-        }
-
-        static string Upload(string name, params string[] lines)
-        {
-            File.WriteAllLines(Site.DownloadFile(name), lines);
-            return name;
         }
 
         [Fact]
@@ -68,7 +61,7 @@ namespace Tests
         public void CourierDispatch()
         {
             Site.Sql("insert into couriermaster values ('H4C', 'C') on conflict do nothing; delete from courierdispatch where couriercode = 'H4C'");
-            Call("InsertUpCorierDispatch", "CourierFile", Upload("h4c.txt", "H4C|P1|02/03/2027", "H4C|P2|02/03/2027", "H4C|P3|03/03/2027"));
+            Call("InsertUpCorierDispatch", "CourierFile", Site.Upload("h4c.txt", "H4C|P1|02/03/2027", "H4C|P2|02/03/2027", "H4C|P3|03/03/2027"));
             Assert.Equal("H4C", Rows("couriercode", "getCouriermasterdaytoday", "tcMainstring", "H4C"));
             Assert.Equal("P1 P2", Rows("podnumber", "getCourierGridDetails", "tcCourierCode", "H4C", "tdCourierdate", new DateTime(2027, 3, 2)));
         }
@@ -89,7 +82,7 @@ namespace Tests
         public void ScripValuation()
         {
             Site.Sql("delete from scripvaluation where clientcode = 'H4CL'");
-            Call("ImportScripFile", "fileName", Upload("h4s.txt", "H4CL|H4S1|75.5", "H4CL|H4S2|40"));
+            Call("ImportScripFile", "fileName", Site.Upload("h4s.txt", "H4CL|H4S1|75.5", "H4CL|H4S2|40"));
             Call("Saveclientscripval", "listScrip", new[] { new ScripValuationGrid { ClientCode = "H4CL", ScripCode = "H4S2", Valuation = 60 } }.ToList());
             Assert.Equal("75.5 60", Rows("valuation", "getScripvaluation", "param", new ScripSpecificValuationParam { ClientCode = "H4CL" }));
         }
@@ -98,8 +91,8 @@ namespace Tests
         public void BrokerageVariation()
         {
             Site.Sql("insert into chargemaster values ('H4B1', '', 'B'), ('H4E1', '', 'E') on conflict do nothing; delete from brokeragevariation where clientcode = 'H4CL'");
-            Assert.Equal("1 of 2 variation(s) saved", Call("SaveBrokVariatn", "fileName", Upload("h4b.txt", "H4CL|1|H4B1", "H4CL|2|H4E1")).Value("SaveBrokVariatnResult"));
-            Call("SaveExtraVariatn", "fileName", Upload("h4e.txt", "H4CL|1|H4E1"));
+            Assert.Equal("1 of 2 variation(s) saved", Call("SaveBrokVariatn", "fileName", Site.Upload("h4b.txt", "H4CL|1|H4B1", "H4CL|2|H4E1")).Value("SaveBrokVariatnResult"));
+            Call("SaveExtraVariatn", "fileName", Site.Upload("h4e.txt", "H4CL|1|H4E1"));
             Assert.Equal("H4B1 H4E1", Rows("chargecode", "getClientBrokDetails", "param", new modBrokerageVariation { ClientCode = "H4CL" }));
         }
 

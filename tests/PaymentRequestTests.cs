@@ -1,5 +1,4 @@
 using System.Data;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -13,12 +12,6 @@ namespace Tests
         static DataTable Requests(string client)
         {
             return Site.Sql("select requestid, amount, status, remarks, productcode from paymentrequest where clientcode = :c order by requestid", ":c", client);
-        }
-
-        static string Upload(string name, params string[] lines)
-        {
-            File.WriteAllLines(Site.DownloadFile(name), lines);
-            return name;
         }
 
         [Fact]
@@ -41,17 +34,17 @@ namespace Tests
             Site.Sql("delete from paymentrequest where clientcode in ('PR3', 'PR4')");
             Site.Sql("insert into paymentrequest (firmnumber, financialyear, clientcode, productcode, amount) values ('01', '2026-2027', 'PR3', 5, 100)");
 
-            var saved = Site.Call(Svc, "LD_SavePayrequest", Site.Login(), "lcuploadFileName", Upload("payreq-t.txt", "PR3|250|more", "PR4|80|new"),
+            var saved = Site.Call(Svc, "LD_SavePayrequest", Site.Login(), "lcuploadFileName", Site.Upload("payreq-t.txt", "PR3|250|more", "PR4|80|new"),
                 "ProductCode", 5, "tcEntryDoneAt", "HO", "OptionCalled", "Upload");
             Assert.Equal("1 payment request(s) added, 1 changed", saved.Value("LD_SavePayrequestResult"));
             Assert.Equal(250m, Requests("PR3").Rows.Cast<DataRow>().Single()["amount"]);
 
             object pr3 = Requests("PR3").Rows[0]["requestid"], pr4 = Requests("PR4").Rows[0]["requestid"];
-            var processed = Site.Call(Svc, "LD_Save_ProcessReq", Site.Login(), "lcuploadFileName", Upload("payproc-t.txt", pr3 + "|PR3"));
+            var processed = Site.Call(Svc, "LD_Save_ProcessReq", Site.Login(), "lcuploadFileName", Site.Upload("payproc-t.txt", pr3 + "|PR3"));
             Assert.Equal("1 payment request(s) processed", processed.Value("LD_Save_ProcessReqResult"));
             Assert.Equal("A", Requests("PR3").Rows[0]["status"]);
 
-            var pending = Site.Call(Svc, "deletepayreq", Site.Login(), "lcXmlFileName", Upload("paydel-t.txt", pr3 + "", pr4 + ""), "tcFirm", "01", "Processreq", false);
+            var pending = Site.Call(Svc, "deletepayreq", Site.Login(), "lcXmlFileName", Site.Upload("paydel-t.txt", pr3 + "", pr4 + ""), "tcFirm", "01", "Processreq", false);
             Assert.Equal("1 payment request(s) deleted", pending.Value("deletepayreqResult"));
             Assert.Equal(0, Requests("PR4").Rows.Count);
             Assert.Equal(1, Requests("PR3").Rows.Count);

@@ -18,18 +18,12 @@ namespace Tests
             return Site.Call("Service/DayToDayService.svc", operation, Site.Login(), args);
         }
 
-        static string Upload(string name, params string[] lines)
-        {
-            File.WriteAllLines(Site.DownloadFile(name), lines);
-            return name;
-        }
-
         [Fact]
         public void ReceiptRequestsSavedAndBulkUpdated()
         {
             Site.Sql("delete from receiptrequest where clientcode like 'E5%'; delete from receiptrequestaudit where clientcode like 'E5%'");
             File.WriteAllBytes(Site.DownloadFile("e5img.png"), new byte[] { 7, 8 });
-            Upload("e5rr.txt", "E5R1|06/05/2031|1500.5|B1|111|C1|REF1|first|e5img.png", "E5R2|06/05/2031|200|B1|222|C2|REF2|second");
+            Site.Upload("e5rr.txt", "E5R1|06/05/2031|1500.5|B1|111|C1|REF1|first|e5img.png", "E5R2|06/05/2031|200|B1|222|C2|REF2|second");
             Assert.Equal("2", Call("SetReceiptRequest", "FileName", "e5rr.txt").Value("SetReceiptRequestResult"));
             Call("BulkUpdate", "StatusCond", "P", "StatusUpdate", "A", "FrmDate", Day, "ToDate", Day, "_RecReq", new List<ReceiptRequestEntity>());
             DataTable rows = Call("GetReceiptRequestInitialData", "From", Day, "To", Day, "tcReceiptstatus", "A").Unzip<DataTable>("GetReceiptRequestInitialDataResult");
@@ -46,7 +40,7 @@ namespace Tests
             Site.Sql("delete from cashequivalent where clientcode = 'E5C'");
             object id = Site.Sql("insert into cashequivalent (firmnumber, clientcode, exchangecode, value, haircut) values ('01', 'E5C', 'NSE', 1000, 10) returning id").Rows[0][0];
             Assert.Equal(900m, Call("ColCashEquilanGridDetails", "lcClienCode", "E5C", "lcExchCode", "NSE", "lnProductCode", 0).Unzip<DataTable>("ColCashEquilanGridDetailsResult").Rows[0]["valueafterhaircut"]);
-            Assert.Equal("1 cash equivalent(s) approved", Call("UpdCashEquApprl", "CashEqulFile", Upload("e5ce.txt", id + "|E5C")).Value("UpdCashEquApprlResult"));
+            Assert.Equal("1 cash equivalent(s) approved", Call("UpdCashEquApprl", "CashEqulFile", Site.Upload("e5ce.txt", id + "|E5C")).Value("UpdCashEquApprlResult"));
         }
 
         [Fact]

@@ -98,6 +98,13 @@ namespace Tests
             return Compressor.getCompressByteArray(Serialization.Server.Serialize(sql), "");
         }
 
+        /// <summary>Writes a file the client uploads into the download folder; its name.</summary>
+        public static string Upload(string name, params string[] lines)
+        {
+            File.WriteAllLines(DownloadFile(name), lines);
+            return name;
+        }
+
         public static string DownloadFile(string name)
         {
             Directory.CreateDirectory(Path.Combine(Root, "src", "App_Data", "Download"));
