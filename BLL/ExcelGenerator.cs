@@ -9,14 +9,12 @@ namespace BLL.Helper
 {
     public class ExcelGenerator
     {
-        /// <summary>Each table a sheet (its name) of an .xls workbook: from row startRow, the title, the column names with columnNames, the rows.
-        /// Callers pass no captions, sheet names, autoFilter or protect; they are not applied.</summary>
+        /// <summary>Each table a sheet of an .xls workbook; captions, sheetNames, autoFilter and protect are not applied (callers pass none).</summary>
         public void Create(string path, DataSet data, bool autoFilter, string title, string[] captions, string[] sheetNames, bool columnNames, int startRow, bool protect)
         {
             var book = new HSSFWorkbook();
-            for (int t = 0; t < data.Tables.Count; t++)
+            foreach (DataTable table in data.Tables)
             {
-                DataTable table = data.Tables[t];
                 ISheet sheet = book.CreateSheet(WorkbookUtil.CreateSafeSheetName(table.TableName));
                 int r = startRow, n = table.Columns.Count;
                 if (!string.IsNullOrEmpty(title))

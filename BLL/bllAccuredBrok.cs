@@ -11,7 +11,6 @@ namespace BLL
         {
         }
 
-        /// <summary>bllLDClassLibrary.Accruedrealized; with tnDifference 1 only clients whose accrued and realized differ.</summary>
         public clsZipFile getAccruedrealized(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartvallan, int tnEndvallan, DateTime tdStartdate, DateTime tdEnddate, string tcDatacriteria, string tcExchangeoperation, int tnDifference, ref string p_Error)
         {
             try

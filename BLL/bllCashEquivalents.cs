@@ -21,7 +21,7 @@ namespace BLL
                 Firm, Param(":client", lcClienCode), Param(":exch", lcExchCode ?? ""), Param(":grp", lcGroupCode ?? ""), Param(":prod", lnProductCode)));
         }
 
-        /// <summary>Approves the cash equivalents whose ids begin the file's lines.</summary>
+        /// <summary>Lines: ids.</summary>
         public string UpdCashEquApprl(string CashEqulFile, string OptionName)
         {
             return ExecuteNonQuery("update cashequivalent set approved = true where firmnumber = :firm and not approved and id::text = any(string_to_array(:ids, ','))",

@@ -19,7 +19,7 @@ namespace BLL
                 Param(":es", tnEntireserialno), Param(":ss", tnStartserialno), Param(":se", tnEndserialno), Param(":eb", tnEntirebatch), Param(":bs", tnStartbatchnumber), Param(":be", tnEndbatchnumber), Param(":ben", tnOnlybentoclient)));
         }
 
-        /// <summary>Lines: instruction ids; true when any moved.</summary>
+        /// <summary>Lines: instruction ids.</summary>
         public bool SaveChangeExecDate(DateTime tdNewExecutiondate, string FileName, int tnPledgeinstruction, string tcOptionType, string tcCurrentstatus)
         {
             return ExecuteNonQuery("update dpinstruction set executiondate = :nd where firmnumber = :firm and instructionid = any(:ids) and kind in ('P', 'U') = (:pl = 1) and :st in ('', status)",

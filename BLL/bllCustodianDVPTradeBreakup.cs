@@ -1,4 +1,3 @@
-using System;
 using Model;
 
 namespace BLL
@@ -17,14 +16,12 @@ namespace BLL
                 Param(":settl", Vallan), Param(":client", ClientCode ?? ""), Param(":scrip", ScripCode ?? ""));
         }
 
-        /// <summary>Custodial clients' net trades per scrip in the cash and F&amp;O settlements (exchange|book type|settlement keys), breakup true where one is saved.</summary>
         public clsZipFile getCustodialClientlisttable(string tcCashstring, string tcFostring, int tnclientcodeAngle, int tnScripCodeAngle)
         {
-            return ToZipFile(GetDataTable(@"select t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, c.clientname, c.custodiancode, t.scripcode, sum(t.quantity) as quantity,
- bool_or(b.clientcode is not null) as breakup from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode and c.custodiancode is not null
-  left join custodialdvpbreakup b on b.firmnumber = t.firmnumber and b.exchangecode = t.exchangecode and b.booktypecode = t.booktypecode and b.settlementno = t.settlementno
-   and b.clientcode = t.clientcode and b.scripcode = t.scripcode
- where t.firmnumber = :firm and " + bllTransactionDeletion.SettlementIn + " group by 1, 2, 3, 4, 5, 6, 7 order by 4, 7, 1, 3",
+            return ToZipFile(GetDataTable(@"select exchangecode, booktypecode, settlementno, clientcode, clientname, custodiancode, scripcode, sum(quantity) as quantity,
+ bool_or(b.clientcode is not null) as breakup from trades t join clientmaster using (firmnumber, clientcode)
+  left join custodialdvpbreakup b using (firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode)
+ where custodiancode is not null and firmnumber = :firm and " + bllTransactionDeletion.SettlementIn + " group by 1, 2, 3, 4, 5, 6, 7 order by 4, 7, 1, 3",
                 Param(":firm", User.FirmNumber), Param(":setl", bllTransactionDeletion.Keys(tcCashstring, tcFostring))));
         }
     }

@@ -10,7 +10,6 @@ namespace BLL
         {
         }
 
-        /// <summary>By settlement numbers (angle 1) or dates.</summary>
         public clsZipFile getDeleteStockTransfer(int nAngleselection, string cDematsettlementfilter, DateTime dStartdate, DateTime dEnddate, string cScripfilter)
         {
             return ToZipFile(GetDataTable("select distinct on (o.transid) o.*, i.settlementno as tosettlementno, i.clientcode as toclientcode from dematinout o join dematinout i on i.transferof = o.transid " +

@@ -1,9 +1,8 @@
-using System;
 using Model;
 
 namespace BLL
 {
-    /// <summary>Inter-branch transfers awaiting approval (status P), approved (A) or rejected (R).</summary>
+    /// <summary>Inter-branch transfers: status P pending, A approved, R rejected.</summary>
     public class bllIBTLookup : bllBase
     {
         public bllIBTLookup(modUser user) : base(user)

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Model;
@@ -11,7 +10,6 @@ namespace BLL
         {
         }
 
-        /// <summary>Saves a physical entry of as many shares as its ranges' distinctive numbers, and the ranges.</summary>
         public string SaveInsertPhysical(List<DistinctiveNumbrs> listDistinctiveDet, modInsertShareIOdetailsparam param)
         {
             long quantity = listDistinctiveDet.Sum(r => r.ToNo - r.FromNo + 1);
@@ -25,8 +23,8 @@ namespace BLL
 
         public clsZipFile getScripwisedetails(string ScripCode)
         {
-            return ToZipFile(GetDataTable(@"select d.transid, d.transdate, d.clientcode, d.trantype, d.quantity, r.certificateno, r.distfrom, r.distto
-  from dematinout d join physicalrange r on r.transid = d.transid where d.firmnumber = :firm and d.kind = 'P' and d.scripcode = :sc order by d.transid, r.distfrom",
+            return ToZipFile(GetDataTable(@"select transid, transdate, clientcode, trantype, quantity, certificateno, distfrom, distto
+  from dematinout join physicalrange using (transid) where firmnumber = :firm and kind = 'P' and scripcode = :sc order by 1, 7",
                 Param(":firm", User?.FirmNumber), Param(":sc", ScripCode)));
         }
     }

@@ -11,7 +11,7 @@ namespace BLL
         {
         }
 
-        /// <summary>Allocation rows split the line whose number (from 1) is their TransId.</summary>
+        /// <summary>Allocation rows split the line numbered (from 1) by their TransId.</summary>
         public string SaveInsertStockDetails(List<InsertStockDetails> lstInsertStockDetails, List<DematshareInOutEditDetZoom> listallocategrid, InsertStockTransferparam param)
         {
             for (int i = 0; i < lstInsertStockDetails.Count; i++)
@@ -31,8 +31,8 @@ select firmnumber, kind, exchangecode, booktypecode, :tst, transdate, coalesce(n
 
         public clsZipFile getInsertStockDetails(InsertStockTransferparam param)
         {
-            return ToZipFile(GetDataTable("select clientcode, scripcode, sum(case trantype when 'I' then quantity else -quantity end) as quantity from dematinout where firmnumber = :firm " +
-                "and exchangecode = :ex and booktypecode = :bt and settlementno = :st group by 1, 2 having sum(case trantype when 'I' then quantity else -quantity end) > 0 order by 1, 2",
+            return ToZipFile(GetDataTable("select * from (select clientcode, scripcode, sum(case trantype when 'I' then quantity else -quantity end) as quantity from dematinout where firmnumber = :firm " +
+                "and exchangecode = :ex and booktypecode = :bt and settlementno = :st group by 1, 2) x where quantity > 0 order by 1, 2",
                 Param(":firm", User?.FirmNumber), Param(":ex", param.ExchangeCode), Param(":bt", param.BookTypeCode), Param(":st", param.SettlementNo)));
         }
     }

@@ -315,7 +315,7 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>Stores the brokerage of the file's trades, lines tradeid|brokerage, with the client and product changes asked.</summary>
+        /// <summary>Lines: tradeid|brokerage.</summary>
         public string UpdateBulkbrokerage(string tcXmlfilename, DateTime tdTransactiondate, bool tlProductchange, int tnProductcode, bool tlCashSegment, bool tlClientcodechange, string tcClientcode, bool tlTerminal, string tcStarttime, string tcEndtime, int tnClearingmethod)
         {
             return ReadUpload(tcXmlfilename).Sum(l => ExecuteNonQuery(@"update trades set brokerage = :brok, clientcode = case when :cc then :client else clientcode end,
@@ -330,11 +330,11 @@ namespace BLL
                 Param(":ids", mList.Select(t => t.TradeId).ToArray())) + " trades blocked";
         }
 
-        /// <summary>The file's trades (a trade id a line) with their brokerage at tnBrokerage, a percentage of the value when tcBroktype is P, else an amount a share; the client and product changed when asked.</summary>
+        /// <summary>Lines: trade ids. The brokerage is tnBrokerage % of the value when tcBroktype is P, else tnBrokerage a share.</summary>
         public clsZipFile getBulkbrokeragedet(string tcXmlfilename, double tnBrokerage, string tcBroktype, string tcOptionname, string tcBrokcode, DateTime tdTransactiondate, bool tlProductchange, int tnProductcode, bool tlCashSegment, bool tlClientcodechange, string tcClientcode, int tnIgnoreSpecialInd, bool tlTerminal, string tcStarttime, string tcEndtime, int tnClearingexchange)
         {
-            return ToZipFile(GetDataTable(@"select t.tradeid, case when :cc then :client else t.clientcode end as clientcode, case when :pc then :prod else t.productcode end as productcode,
- t.scripcode, t.quantity, t.rate, t.brokerage as oldbrokerage, round(abs(t.quantity) * case when upper(:type) like 'P%' then t.rate / 100 else 1 end * :brok, 4) as brokerage
+            return ToZipFile(GetDataTable(@"select tradeid, case when :cc then :client else clientcode end as clientcode, case when :pc then :prod else productcode end as productcode,
+ scripcode, quantity, rate, brokerage as oldbrokerage, round(abs(quantity) * case when upper(:type) like 'P%' then rate / 100 else 1 end * :brok, 4) as brokerage
   from trades t where" + TradeFilter + " order by t.tradeid", Filter("", "", 0, "", "", "", FileIds(tcXmlfilename), Param(":brok", (decimal)tnBrokerage), Param(":type", tcBroktype ?? ""),
                     Param(":cc", tlClientcodechange), Param(":client", tcClientcode ?? ""), Param(":pc", tlProductchange), Param(":prod", tnProductcode.ToString()))));
         }

@@ -13,7 +13,7 @@ namespace BLL.DayToDay.General_Deductions
 
         public clsZipFile GetIpvDetails(DateTime dStartDate, DateTime dEndDate, string cClientCode, string cStatus)
         {
-            return ToZipFile(GetDataTable(Columns + "and documenttype = 'IPV' and receiptdate between :sd and :ed order by receiptdate, clientcode",
+            return ToZipFile(GetDataTable(Columns + "and documenttype = 'IPV' and receiptdate between :sd and :ed order by 4, 2",
                 Param(":firm", User?.FirmNumber), Param(":cl", cClientCode ?? ""), Param(":st", cStatus ?? ""), Param(":sd", dStartDate.Date), Param(":ed", dEndDate.Date)));
         }
 
@@ -23,7 +23,7 @@ namespace BLL.DayToDay.General_Deductions
                 Param(":firm", User?.FirmNumber), Param(":cl", cClientCode ?? ""), Param(":st", cStatus ?? ""), Param(":d", dReceiptDate.Date), Param(":mob", cMobileNo ?? ""), Param(":dt", cDocumentType ?? "")));
         }
 
-        /// <summary>Lines "client|date|status|mobile|type"; the client's IPVs of the period.</summary>
+        /// <summary>Lines: client|date|status|mobile|type.</summary>
         public clsZipFile SetIpvDetails(DateTime dStartDate, DateTime dEndDate, string cClientCode, string cFileName)
         {
             foreach (string[] f in ReadUpload(cFileName))

@@ -1,4 +1,3 @@
-using System;
 using Model;
 
 namespace BLL
@@ -11,7 +10,6 @@ namespace BLL
 
         const string Pending = " where firmnumber = :firm and vouchertype = 'JV' and makerpending and coalesce(enteredby, '') <> :usr";
 
-        /// <summary>Approves, or deletes (indeleteanswer 1), the pending JVs listed in icjvdetail that others made.</summary>
         public string InsertMakerChecker(int indeleteanswer, string icjvdetail)
         {
             int rows = ExecuteNonQuery((indeleteanswer == 1 ? "delete from ledger" : "update ledger set makerpending = false") + Pending + " and voucherno = any(string_to_array(:nos, ','))",

@@ -10,7 +10,6 @@ namespace BLL
         {
         }
 
-        /// <summary>The user's menu rights in the firm; SessionLimit is the firm's SessionLimit setup parameter for the year (0 when none).</summary>
         public clsZipFile MenuLevel(out int SessionLimit)
         {
             SessionLimit = Convert.ToInt32(ExecuteScalar("select coalesce(max(parametervalue), '0') from setupparameters where firmnumber = :firm and financialyear = :year and parametername = 'SessionLimit'",

@@ -38,7 +38,6 @@ namespace BLL
             return Save("P", listdeleteditems, listscrip, param);
         }
 
-        /// <summary>Deletes the first rows of the kind, saves the second (the param's client).</summary>
         string Save(string kind, IEnumerable<modOpeningStock> deleted, IEnumerable<modOpeningStock> saved, modOpeningStockparam param)
         {
             int gone = (deleted ?? new modOpeningStock[0]).Sum(row => ExecuteNonQuery("delete from openingstock where firmnumber = :firm and kind = :k and clientcode = :cl and scripcode = :sc",

@@ -8,11 +8,13 @@ namespace BLL
         {
         }
 
+        const string Due = "firmnumber = :firm and kind in ('P', 'U') and status = 'A' and not charged";
+
         /// <summary>A journal: each client debited ChargeRate an instruction, AccountCode credited.</summary>
         public clsZipFile ExProcPldgeeCharges(WriteOffExProcParam vGetWriteOffExProcExeParm)
         {
             WriteOffExProcParam p = vGetWriteOffExProcExeParm;
-            return ToZipFile(GetDataTable(@"with c as (update dpinstruction set charged = true where firmnumber = :firm and kind in ('P', 'U') and status = 'A' and not charged
+            return ToZipFile(GetDataTable(@"with c as (update dpinstruction set charged = true where " + Due + @"
     and coalesce(executiondate, requestdate) <= :td and :cl in ('', clientcode) returning clientcode),
 d as (select clientcode, count(*) * :rate::numeric as amount, 'PC' || (select coalesce(max(entryid), 0) + 1 from ledger) as no from c group by 1)
 insert into ledger (firmnumber, financialyear, voucherno, vouchertype, voucherdate, clientcode, amount, narration)
@@ -24,7 +26,7 @@ returning voucherno, clientcode, amount", Param(":firm", User?.FirmNumber), Para
         public clsZipFile getPledgeChargesDetail(out string[] RoleButton)
         {
             RoleButton = RoleButtons("Pledge Charges");
-            return ToZipFile(GetDataTable("select clientcode, count(*) as instructions from dpinstruction where firmnumber = :firm and kind in ('P', 'U') and status = 'A' and not charged group by 1 order by 1",
+            return ToZipFile(GetDataTable("select clientcode, count(*) as instructions from dpinstruction where " + Due + " group by 1 order by 1",
                 Param(":firm", User?.FirmNumber)));
         }
     }

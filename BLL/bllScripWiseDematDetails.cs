@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -17,7 +18,6 @@ namespace BLL
             return string.Join(",", RoleButton);
         }
 
-        /// <summary>Throws when the settlement is missing or locked; else says it is open.</summary>
         public string CheckSettlement(getSettlementMaster SelectedBseEXchItem)
         {
             getSettlementMaster s = SelectedBseEXchItem;
@@ -29,18 +29,14 @@ namespace BLL
             return name + " open";
         }
 
-        /// <summary>Inserts the file's lines (client|scrip|quantity|I or O) as demat rows of the exchange's settlement on the date.</summary>
+        /// <summary>Lines: client|scrip|quantity|I or O.</summary>
         public string InsertScripData(string tcOption, string fileName, string tcExchange, string tcSettlement, DateTime tdTransactionDate, int tnUniqueMenuID)
         {
-            int rows = 0;
-            foreach (string[] line in ReadUpload(fileName))
-                rows += ExecuteNonQuery(@"insert into dematinout (firmnumber, kind, exchangecode, settlementno, transdate, clientcode, scripcode, quantity, trantype)
+            return ReadUpload(fileName).Sum(line => ExecuteNonQuery(@"insert into dematinout (firmnumber, kind, exchangecode, settlementno, transdate, clientcode, scripcode, quantity, trantype)
  values (:firm, 'D', :ex, :st, :d, :cl, :sc, :qty, :tt)", Param(":firm", User?.FirmNumber), Param(":ex", tcExchange), Param(":st", int.Parse(tcSettlement)),
-                    Param(":d", tdTransactionDate.Date), Param(":cl", line[0]), Param(":sc", line[1]), Param(":qty", decimal.Parse(line[2])), Param(":tt", line[3]));
-            return rows + " demat row(s) inserted";
+                Param(":d", tdTransactionDate.Date), Param(":cl", line[0]), Param(":sc", line[1]), Param(":qty", decimal.Parse(line[2])), Param(":tt", line[3]))) + " demat row(s) inserted";
         }
 
-        /// <summary>Demat quantities per scrip and side (angle 1), or per scrip, client and side.</summary>
         public clsZipFile getSharesDematDetails(ScripWiseDematDetailsparam param, int tnAngleSelction)
         {
             return ToZipFile(GetList<ScripDataSC>(@"select scripcode, case when :angle = 1 then null else clientcode end as clientcode, trantype, sum(quantity) as quantity

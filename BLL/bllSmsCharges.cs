@@ -14,7 +14,7 @@ namespace BLL
 
         const string Uncharged = "select clientcode, count(*) as smscount, sum(charge) as charge from smscharge where firmnumber = :firm and voucherno is null ";
 
-        /// <summary>A journal debits each client its uncharged SMS up to the date and credits tcCreditAccount; the clients charged, as a file with tnFilegeneration 1.</summary>
+        /// <summary>A journal debits each client its uncharged SMS up to the date, credits tcCreditAccount; the clients charged (a file with tnFilegeneration 1).</summary>
         public clsZipFile GenerateSmsCharges(DateTime tdJournaldate, string tcSpecialjv, string tcSeriescode, string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcCreditAccount, string tcNarrationline1, string tcNarrationline2, string tcNarrationline3, string tcNarrationline4, int tnFilegeneration)
         {
             DataTable rows = GetDataTable(Uncharged + "and sentdate <= :jvdate group by 1 order by 1", Param(":firm", User.FirmNumber), Param(":jvdate", tdJournaldate.Date));
@@ -30,13 +30,11 @@ namespace BLL
             return tnFilegeneration == 1 ? WriteReportFile(rows, "", "SmsCharges.csv", null) : ToZipFile(rows);
         }
 
-        /// <summary>The accounts a charge can be credited to.</summary>
         public clsZipFile getMasterDtls()
         {
             return ToZipFile(GetDataTable("select accountcode, accountname from setupaccounts where firmnumber = :firm order by 1", Param(":firm", User.FirmNumber)));
         }
 
-        /// <summary>The uncharged SMS of the clients listed in tcMainString (comma-separated; empty for all).</summary>
         public clsZipFile getSmsClientDtls(string tcMainString)
         {
             return ToZipFile(GetDataTable(Uncharged + "and (:codes = '' or clientcode = any(string_to_array(:codes, ','))) group by 1 order by 1",

@@ -1,4 +1,3 @@
-using System;
 using Model;
 
 namespace BLL
@@ -9,7 +8,7 @@ namespace BLL
         {
         }
 
-        /// <summary>Saves the OTP confirmations of the file's "client|scrip|quantity".</summary>
+        /// <summary>Lines: client|scrip|quantity.</summary>
         public string saveSEBIMtfOTP(string cTradexmlfile, string tcMachineIP, string tcDoneAt, ModPledOTSave _param)
         {
             var lines = ReadUpload(cTradexmlfile);
