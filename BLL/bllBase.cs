@@ -381,6 +381,22 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
                 Param(":asof", asOf.Date), Param(":firms", firms), Param(":exchanges", exchanges), Param(":clients", ""), Param(":haircut", haircut));
         }
 
+        /// <summary>A pick-list of the firm's clients: those whose code (with angle selection 1, name) starts with main and holds sub; blank takes any.</summary>
+        protected DataTable ClientPickList(int angleSelection, string main, string sub)
+        {
+            string column = angleSelection == 1 ? "clientname" : "clientcode";
+            return GetDataTable("select clientcode, clientname, branchcode, familycode from clientmaster where firmnumber = :firm and " + column + " ilike :main || '%' and " +
+                column + " ilike '%' || :sub || '%' order by " + column, Param(":firm", User?.FirmNumber), Param(":main", main ?? ""), Param(":sub", sub ?? ""));
+        }
+
+        /// <summary>A pick-list of companies (scripmaster): those whose code (with angle selection 1, name) starts with main and holds sub; blank takes any.</summary>
+        protected DataTable CompanyPickList(int angleSelection, string main, string sub)
+        {
+            string column = angleSelection == 1 ? "scripname" : "scripcode";
+            return GetDataTable("select scripcode, scripname, isin, exchangecode from scripmaster where " + column + " ilike :main || '%' and " +
+                column + " ilike '%' || :sub || '%' order by " + column, Param(":main", main ?? ""), Param(":sub", sub ?? ""));
+        }
+
         /// <summary>A save's message: what was added, changed or deleted (action 'A', 'E', 'D'), or, when no row was, why.</summary>
         protected static string Outcome(string what, char action, int rows)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -53,6 +54,18 @@ namespace BLL
             foreach (modUnMkPledgeStk row in lstsubmodifypledge)
                 rows.Merge(Pledged(row.PledgeCode, row.ClientCode, row.ScripCode, true, false));
             return ToZipFile(rows);
+        }
+
+        // TODO GetPledgeDetails (MasterService.GetPledgeDetails in QweryDataService.cs)
+        public clsZipFile GetPledgeDetails(DateTime tdHoldingupto, DateTime tdMarketdate, string tcPledgefilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter)
+        {
+            throw new NotImplementedException();
+        }
+
+        // TODO getPledgeDtlsDosfile (MasterService.GetPledgeDetailsDosFile in QweryDataService.cs)
+        public clsZipFile getPledgeDtlsDosfile(DateTime tdHoldingupto, DateTime tdMarketdate, string tcPledgefilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, string tcFileName, int tnCopies, string p_OutputType)
+        {
+            throw new NotImplementedException();
         }
     }
 }

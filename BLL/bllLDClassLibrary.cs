@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using Model;
 
@@ -82,6 +83,19 @@ namespace BLL
         public string getDepository(string Dpcode)
         {
             return Convert.ToString(ExecuteScalar("select depository from dpmaster where firmnumber = :firm and kind = 'D' and dpcode = :dp", Param(":firm", User.FirmNumber), Param(":dp", Dpcode ?? "")));
+        }
+
+        // TODO CommonRolesDetails (MasterService.RoleCheckforDelPos in QweryDataService.cs)
+        public string CommonRolesDetails(string AddRole, string EditRole, string DeleteRole, out string[] RoleButton)
+        {
+            RoleButton = default(string[]);
+            throw new NotImplementedException();
+        }
+
+        // TODO GetRolesDetails (MasterService.GetRolesDetails in QweryDataService.cs)
+        public List<string> GetRolesDetails(string AddRole, string EditRole, string DeleteRole)
+        {
+            throw new NotImplementedException();
         }
     }
 }

@@ -14,6 +14,11 @@ namespace Model
         [DataMember] public string FinancialYear { get; set; }
         [DataMember] public string BranchID { get; set; }
         [DataMember] public bool OleClass { get; set; }
+        [DataMember] public string FromEmailDisplayName { get; set; }
+        [DataMember] public string CompanyPhone { get; set; }
+        [DataMember] public string CompanyEmail { get; set; }
+        [DataMember] public string WebSite { get; set; }
+        [DataMember] public string CompanyAddress { get; set; }
 
         public void Dispose()
         {

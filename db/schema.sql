@@ -1976,3 +1976,27 @@ CREATE TABLE ipvdetail (
     status       varchar(10),
     PRIMARY KEY (firmnumber, clientcode, documenttype)
 );
+
+-- QweryDataService q1 (tables below this line)
+-- end of QweryDataService q1
+
+-- QweryDataService q2 (tables below this line)
+-- end of QweryDataService q2
+
+-- QweryDataService q3 (tables below this line)
+-- end of QweryDataService q3
+
+-- QweryDataService q4 (tables below this line)
+-- end of QweryDataService q4
+
+-- QweryDataService q5 (tables below this line)
+-- end of QweryDataService q5
+
+-- QweryDataService q6 (tables below this line)
+-- end of QweryDataService q6
+
+-- QweryDataService q7 (tables below this line)
+-- end of QweryDataService q7
+
+-- QweryDataService q8 (tables below this line)
+-- end of QweryDataService q8

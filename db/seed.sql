@@ -5,6 +5,10 @@ DO $$ BEGIN
     END IF;
 END $$;
 CREATE SCHEMA IF NOT EXISTS fenra AUTHORIZATION fenra;
+-- the login's own settings (QweryDataService.SendEmail reads <login>.GBLINFO): row 9 is the firm's sender address
+CREATE TABLE IF NOT EXISTS fenra.gblinfo (sr integer NOT NULL, firmno varchar(10) NOT NULL, value varchar(200), PRIMARY KEY (sr, firmno));
+ALTER TABLE fenra.gblinfo OWNER TO fenra;
+INSERT INTO fenra.gblinfo VALUES (9, '01', 'backoffice@fenra.test') ON CONFLICT DO NOTHING;
 GRANT USAGE ON SCHEMA account TO fenra;
 GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA account TO fenra;
 GRANT USAGE, SELECT ON ALL SEQUENCES IN SCHEMA account TO fenra;

@@ -58,7 +58,7 @@ start() {
     # mail stand-in for the mail jobs (stubs/smtp)
     python3 "$ROOT/stubs/smtp/smtp_sink.py" 127.0.0.1 2525 "$RUN/mail" > "$RUN/smtp.log" 2>&1 &
     echo $! > "$RUN/smtp.pid"
-    mkdir -p "$ROOT/src/App_Data"
+    mkdir -p "$ROOT/src/App_Data" "$ROOT/src/Reports/WebDownload"
     fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/mono.log" 2>&1 &
     echo $! > "$RUN/mono.pid"
     cat > "$RUN/nginx.conf" <<CONF

@@ -13,7 +13,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.ServiceModel;
 using BLL;
-using FenraTo.Model;
+using Model;
 using ICSharpCode.SharpZipLib.Zip;
 
 #endregion
@@ -23,6 +23,7 @@ namespace FenraTo.Web.Services
     [System.ServiceModel.Activation.AspNetCompatibilityRequirements(RequirementsMode = System.ServiceModel.Activation.AspNetCompatibilityRequirementsMode.Allowed)]
     [SilverlightFaultBehavior]
     [ServiceContract(Namespace = "")]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class QweryDataService
     {
         modUser Session2 = null;
@@ -41,7 +42,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile Stockreco(DateTime tdPayindate, int tnAngleselection, DateTime tdAuctionPayindate, DateTime tdCloseoutdate, string OptionType)
+        public Model.clsZipFile Stockreco(DateTime tdPayindate, int tnAngleselection, DateTime tdAuctionPayindate, DateTime tdCloseoutdate, string OptionType)
         {
             bllStockRecoBenToDel BLLobj = new bllStockRecoBenToDel(Session2);
             return BLLobj.Stockreco(tdPayindate, tnAngleselection, tdAuctionPayindate, tdCloseoutdate, OptionType);
@@ -49,7 +50,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile StockrecoBreakup(DateTime tdPayindate, int tnAngleselection, string tcClientcode, string tcBranchcode, string tcScripcode, DateTime tdAuctionPayindate, DateTime tdCloseoutdate)
+        public Model.clsZipFile StockrecoBreakup(DateTime tdPayindate, int tnAngleselection, string tcClientcode, string tcBranchcode, string tcScripcode, DateTime tdAuctionPayindate, DateTime tdCloseoutdate)
         {
             bllStockRecoBenToDel BLLobj = new bllStockRecoBenToDel(Session2);
             return BLLobj.StockrecoBreakup(tdPayindate, tnAngleselection, tcClientcode, tcBranchcode, tcScripcode, tdAuctionPayindate, tdCloseoutdate);
@@ -57,7 +58,7 @@ namespace FenraTo.Web.Services
         
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile RelRiskFact(
+        public Model.clsZipFile RelRiskFact(
                string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, string tcMainstring,
                string tcSubstring, bool tlCategoryclient, int tnIgnorespan, int tnClearbalance, double tnOssalesper, int tnClearStocks, string tcFirmFilter, string tcExchangeFilter,
                string tcDatacriteria, string tcFirmnumber, int tnBalancemargin, int tnProductgroup, int tnClitypeusd, int tnProdtypeusd, int tnBdrcodeusd, int tnClicatusd, int tnChargeInterest,
@@ -81,7 +82,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile RelRiskFactBreakup(
+        public Model.clsZipFile RelRiskFactBreakup(
                string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, string tcMainstring,
                string tcSubstring, bool tlCategoryclient, int tnIgnorespan, int tnClearbalance, double tnOssalesper, int tnClearStocks, string tcFirmFilter, string tcExchangeFilter,
                string tcDatacriteria, string tcFirmnumber, int tnBalancemargin, int tnProductgroup, string tcClientcode, string tcBranchcode, DateTime tdCommoditydate,
@@ -98,7 +99,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile GetExchangeDetails(DateTime tdTransactiondate, string OptionName)
+        public Model.clsZipFile GetExchangeDetails(DateTime tdTransactiondate, string OptionName)
         {
             bllRelRiskFact BLLObj = new bllRelRiskFact(Session2);
             return BLLObj.getExchangeDetails(tdTransactiondate, OptionName);
@@ -106,7 +107,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile getFormAssignSetting(DateTime tdTransactiondate, string OptionName)
+        public Model.clsZipFile getFormAssignSetting(DateTime tdTransactiondate, string OptionName)
         {
             bllRelRiskFact BLLObj = new bllRelRiskFact(Session2);
             return BLLObj.getFormAssignSetting(tdTransactiondate, OptionName);
@@ -114,7 +115,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile GetDates(DateTime tdTransactiondate, string OptionName)
+        public Model.clsZipFile GetDates(DateTime tdTransactiondate, string OptionName)
         {
             bllRelRiskFact BLLObj = new bllRelRiskFact(Session2);
             return BLLObj.GetDates(tdTransactiondate, OptionName);
@@ -130,7 +131,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile MarginFundingriskfactor(
+        public Model.clsZipFile MarginFundingriskfactor(
             string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, string tcMainstring,
             string tcSubstring, bool tlCategoryclient, int tnIgnorespan, int tnClearbalance, double tnOssalesper, int tnClearStocks, string tcFirmFilter, string tcExchangeFilter,
             string tcDatastring, string tcUserid, string tcUserpass, string tcDatacriteria, string tcFirmnumber, int tnBalancemargin, int tnProductgroup, int tnLoginFirmSetting, string lcXmlFileName,
@@ -170,7 +171,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile FillDelayedExchChg()
+        public Model.clsZipFile FillDelayedExchChg()
         {
             bllDematCharges BLLObj = new bllDematCharges(Session2);
             return BLLObj.bllBenChargesFill();
@@ -178,10 +179,10 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile CreateCriteria()
+        public Model.clsZipFile CreateCriteria()
         {
             bllMarRiskMonitor objbllMarRiskMonitor = new bllMarRiskMonitor(Session2);
-            FenraTo.Model.clsZipFile lSRPDetails = objbllMarRiskMonitor.CreateTable();
+            Model.clsZipFile lSRPDetails = objbllMarRiskMonitor.CreateTable();
             return lSRPDetails;
         }
 
@@ -193,7 +194,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getBrokergeDetails()
+        public Model.clsZipFile getBrokergeDetails()
         {
             BLLClientwiseBrokerage objbllBrokerage = new BLLClientwiseBrokerage(Session2);
             clsZipFile msgDosType = objbllBrokerage.getBrokerageDetails();
@@ -203,7 +204,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getBrokerage(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartsettlement, int tnEndSettlement, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcTransactiontype, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string lcFirmFilter, int tnEntireproduct, string tcProductfilter, string lcReportOutput, string OptionType)
+        public Model.clsZipFile getBrokerage(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartsettlement, int tnEndSettlement, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcTransactiontype, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string lcFirmFilter, int tnEntireproduct, string tcProductfilter, string lcReportOutput, string OptionType)
         {
             BLLClientwiseBrokerage objbllBrokerage = new BLLClientwiseBrokerage(Session2);
             return objbllBrokerage.getBrokerage(tnEntireexchange, tcExchangecode, tnEntirebooktype, tcBooktypecode, tnStartsettlement, tnEndSettlement, tdStartdate, tdEnddate, tnIgnorefirmnumber, tnAngleselection, tnDatasessionid, tcBackend, tcDbfalias, tcMainstring, tcSubstring, tcTransactiontype, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter, tnEntirebranch, tcBranchfilter, lcFirmFilter, tnEntireproduct, tcProductfilter, lcReportOutput, OptionType, "", "");
@@ -211,7 +212,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getDosFile(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartsettlement, int tnEndSettlement, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcTransactiontype, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string lcFirmFilter, string lcProductFilter, string ctxtFileName, int tnCopies, string gcCompanyName, string lcReportOutput, bool gcSetupDate, bool gcSetupTime, string lcReportNo, string lcReportSelect, int tnEntireproduct, string tcProductfilter, string OptionType, String tcStartclientname, String tcEndclientname)
+        public Model.clsZipFile getDosFile(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartsettlement, int tnEndSettlement, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcTransactiontype, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string lcFirmFilter, string lcProductFilter, string ctxtFileName, int tnCopies, string gcCompanyName, string lcReportOutput, bool gcSetupDate, bool gcSetupTime, string lcReportNo, string lcReportSelect, int tnEntireproduct, string tcProductfilter, string OptionType, String tcStartclientname, String tcEndclientname)
         {
             BLLClientwiseBrokerage objbllBrokerage = new BLLClientwiseBrokerage(Session2);
             return objbllBrokerage.getDosFile(tnEntireexchange, tcExchangecode, tnEntirebooktype, tcBooktypecode, tnStartsettlement, tnEndSettlement, tdStartdate, tdEnddate, tnIgnorefirmnumber, tnAngleselection, tnDatasessionid, tcBackend, tcDbfalias, tcMainstring, tcSubstring, tcTransactiontype, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter, tnEntirebranch, tcBranchfilter, lcFirmFilter, lcProductFilter, ctxtFileName, tnCopies, gcCompanyName, lcReportOutput, gcSetupDate, gcSetupTime, lcReportNo, lcReportSelect, tnEntireproduct, tcProductfilter, OptionType, tcStartclientname, tcEndclientname);
@@ -219,7 +220,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getNbfcExpo(int tnDatasessionid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdMarketdate, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcMainstring, string tcSubstring)
+        public Model.clsZipFile getNbfcExpo(int tnDatasessionid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdMarketdate, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcMainstring, string tcSubstring)
         {
             BLLNbfcExpo objbllNbfcExpo = new BLLNbfcExpo(Session2);
             return objbllNbfcExpo.getNbfcscripDetails(tnDatasessionid, tdStartdate, tdEnddate, tdMarketdate, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter, tnEntirebranch, tcBranchfilter, tcMainstring, tcSubstring);
@@ -227,7 +228,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getNbfcDetails()
+        public Model.clsZipFile getNbfcDetails()
         {
             BLLNbfcExpo objbllNbfcExpo = new BLLNbfcExpo(Session2);
             clsZipFile msgDosType = objbllNbfcExpo.getNbfcDetails();
@@ -237,7 +238,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getDosNbfcFile(int tnDatasessionid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdMarketdate, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcMainstring, string tcSubstring, string p_XmlFileName, string ctxtFileName, int tnCopies, string gcCompanyName, bool gcSetupDate, bool gcSetupTime)
+        public Model.clsZipFile getDosNbfcFile(int tnDatasessionid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdMarketdate, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcMainstring, string tcSubstring, string p_XmlFileName, string ctxtFileName, int tnCopies, string gcCompanyName, bool gcSetupDate, bool gcSetupTime)
         {
             BLLNbfcExpo objbllNbfcExpo = new BLLNbfcExpo(Session2);
             return objbllNbfcExpo.getDosFile(tnDatasessionid, tdStartdate, tdEnddate, tdMarketdate, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter, tnEntirebranch, tcBranchfilter, tcMainstring, tcSubstring, p_XmlFileName, ctxtFileName, tnCopies, gcCompanyName, gcSetupDate, gcSetupTime);
@@ -253,7 +254,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getBranchwiseExpense(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcFirmfilter, string tcoptnname, string PreFinancialYear)
+        public Model.clsZipFile getBranchwiseExpense(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcFirmfilter, string tcoptnname, string PreFinancialYear)
         {
             bllBranchwise objbllBranchwise = new bllBranchwise(Session2);
             return objbllBranchwise.getBranchExpense(tdStartdate, tdEnddate, tnIgnorefirmnumber, tnAngleselection, tnDatasessionid, tcBackend, tcDbfalias, tcMainstring, tcSubstring, tcFirmfilter, tcoptnname, PreFinancialYear);
@@ -261,7 +262,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getExpenDetails()
+        public Model.clsZipFile getExpenDetails()
         {
             bllBranchwise objbllBranchwise = new bllBranchwise(Session2);
             return objbllBranchwise.getExpenDetails();
@@ -269,7 +270,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getDosBranchExpen(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcFirmfilter, string ctxtFileName, int tnCopies, string gcCompanyName, bool gcSetupDate, bool gcSetupTime, string lcReportType, string PreFinancialYear)
+        public Model.clsZipFile getDosBranchExpen(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcFirmfilter, string ctxtFileName, int tnCopies, string gcCompanyName, bool gcSetupDate, bool gcSetupTime, string lcReportType, string PreFinancialYear)
         {
             bllBranchwise objbllBranchwise = new bllBranchwise(Session2);
             return objbllBranchwise.getDosBranchExpnFile(tdStartdate, tdEnddate, tnIgnorefirmnumber, tnAngleselection, tnDatasessionid, tcBackend, tcDbfalias, tcMainstring, tcSubstring, tcFirmfilter, ctxtFileName, tnCopies, gcCompanyName, gcSetupDate, gcSetupTime, lcReportType, PreFinancialYear);
@@ -368,7 +369,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getCompanylisttable(int tnAngleselection, string lcFilter)
+        public Model.clsZipFile getCompanylisttable(int tnAngleselection, string lcFilter)
         {
             BLLClientwiseBrokerage objbllBrokerage = new BLLClientwiseBrokerage(Session2);
             return objbllBrokerage.getcompanylisttable(tnAngleselection, lcFilter);
@@ -376,7 +377,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getGlobalNetPostionDosReport(string ClientCode, FenraTo.Model.CashSegmentClientEntitySC objCashPlusFilterCriteria, FenraTo.Model.CashSegListParam _listParam, string tnReportOutType)
+        public Model.clsZipFile getGlobalNetPostionDosReport(string ClientCode, Model.CashSegmentClientEntitySC objCashPlusFilterCriteria, Model.CashSegListParam _listParam, string tnReportOutType)
         {
             bllCashSegmentCumulative objbllCashPlusSegment = new bllCashSegmentCumulative(Session2);
             clsZipFile cashDetails = objbllCashPlusSegment.getTransactionDetailsDosFile(ClientCode, objCashPlusFilterCriteria, _listParam, tnReportOutType);
@@ -389,7 +390,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getCashSegmentDosReport(string ClientCode, FenraTo.Model.CashSegmentClientEntitySC objCashSegmentFilterCriteria, FenraTo.Model.CashSegListParam _listParam, System.Collections.Generic.List<FenraTo.Model.getClientlisttable> _ClientList,string vClientListFileName)
+        public Model.clsZipFile getCashSegmentDosReport(string ClientCode, Model.CashSegmentClientEntitySC objCashSegmentFilterCriteria, Model.CashSegListParam _listParam, System.Collections.Generic.List<Model.getClientlisttable> _ClientList,string vClientListFileName)
         {
             bllCashSegmentCumulative objbllCashSegment = new bllCashSegmentCumulative(Session2);
             clsZipFile cashDetails = objbllCashSegment.getCashSegmentDosFile(ClientCode, objCashSegmentFilterCriteria, _listParam, _ClientList, vClientListFileName);
@@ -402,7 +403,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getCashSegCostBasisDosReport(string ClientCode, FenraTo.Model.CashSegmentClientEntitySC objCashSegmentFilterCriteria, FenraTo.Model.CashSegListParam _listParam, System.Collections.Generic.List<FenraTo.Model.getClientlisttable> _ClientList)
+        public Model.clsZipFile getCashSegCostBasisDosReport(string ClientCode, Model.CashSegmentClientEntitySC objCashSegmentFilterCriteria, Model.CashSegListParam _listParam, System.Collections.Generic.List<Model.getClientlisttable> _ClientList)
         {
             bllCashSegmentCumulative objbllClientList = new bllCashSegmentCumulative(Session2);
             clsZipFile CashSegmentDetails = objbllClientList.getCashSegmentCostBasisDos(ClientCode, objCashSegmentFilterCriteria, _listParam, _ClientList);
@@ -438,7 +439,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile getJobbingDelivery(int tnAngleselection, int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartsettlement, int tnEndsettlement, DateTime tdStartdate, DateTime tdEnddate, string tcClientfilter, int tnFirmselection, string tcFirmFilter, string OptType)
+        public Model.clsZipFile getJobbingDelivery(int tnAngleselection, int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartsettlement, int tnEndsettlement, DateTime tdStartdate, DateTime tdEnddate, string tcClientfilter, int tnFirmselection, string tcFirmFilter, string OptType)
         {
             bllCashSegmentCumulative objbllCashSegment = new bllCashSegmentCumulative(Session2);
             clsZipFile CashSegmentDetails = objbllCashSegment.getJobbingDelivery(tnAngleselection, tnEntireexchange, tcExchangecode, tnEntirebooktype, tcBooktypecode, tnStartsettlement, tnEndsettlement, tdStartdate, tdEnddate, tcClientfilter, tnFirmselection, tcFirmFilter, OptType);
@@ -453,7 +454,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile derpossummary(int tnDatasessionid, string tcExchangecode, string tcBooktypecode, int tnVallan, DateTime tdTransactiondate, string tcDbfalias,
+        public Model.clsZipFile derpossummary(int tnDatasessionid, string tcExchangecode, string tcBooktypecode, int tnVallan, DateTime tdTransactiondate, string tcDbfalias,
                                        int tnAngleselection, string tcBackend, int tnOnlyfofa, DateTime tdFinancedate, int tnExcludebillspan, bool tlFamily, int tnOnlyviolation,
                                        double tnViolationamount, string tcOrderdataby, int tnIgnoresubbroker, int tnClienttrades, int tnFoStocks, int tnMarginstock,
                                        string tcSettlementfilter, int tnIlliquidpickup, DateTime tdIlliquiddate, int tnAllSms, int tnCorporateCollateralfactor, out string vXmlFileName, int tnPickupltp,DateTime tdMarketdate)
@@ -467,7 +468,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile OmnenowRisklimitfile(string tcFilepath, string tcDeposxmlfile, string tcVersionnumber, bool tlOmnesysfile, string tcExchangeoperation, int tnIgnoreProvider, out string tcRiskfile)
+        public Model.clsZipFile OmnenowRisklimitfile(string tcFilepath, string tcDeposxmlfile, string tcVersionnumber, bool tlOmnesysfile, string tcExchangeoperation, int tnIgnoreProvider, out string tcRiskfile)
         {
             bllFirmIntialMarginExposureCalculation objbllFirmIntialMarginExposureCalculation = new bllFirmIntialMarginExposureCalculation(Session2);
             return objbllFirmIntialMarginExposureCalculation.OmnenowRisklimitfile(tcFilepath, tcDeposxmlfile, tcVersionnumber, tlOmnesysfile, tcExchangeoperation, tnIgnoreProvider, out tcRiskfile);
@@ -475,7 +476,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile DosFONOPLFileCreation(string cZipFileName, string calledFor, int tnCopies, string CompName, string TranDate, string LedgerDate, string Exchange, string OutputFileName)
+        public Model.clsZipFile DosFONOPLFileCreation(string cZipFileName, string calledFor, int tnCopies, string CompName, string TranDate, string LedgerDate, string Exchange, string OutputFileName)
         {
             bllFirmIntialMarginExposureCalculation objbllFirmIntialMarginExposureCalculation = new bllFirmIntialMarginExposureCalculation(Session2);
             return objbllFirmIntialMarginExposureCalculation.DosFONOPLFileCreation(cZipFileName, calledFor, tnCopies, CompName, TranDate, LedgerDate,Exchange,OutputFileName);
@@ -499,7 +500,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile DosBillSumFileCreation(string cZipFileName, string calledFor, int tnCopies, string CompName, string TranDate, string LedgerDate)
+        public Model.clsZipFile DosBillSumFileCreation(string cZipFileName, string calledFor, int tnCopies, string CompName, string TranDate, string LedgerDate)
         {
             bllBillSummary objbllBillSummary = new bllBillSummary(Session2);
             return objbllBillSummary.DosBillSum(cZipFileName, calledFor, tnCopies, CompName, TranDate, LedgerDate);
@@ -507,7 +508,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getPortfolioposition(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, int tnMarkethistory, DateTime tdMarketdate, string tcFirmfilter, string OptType)
+        public Model.clsZipFile getPortfolioposition(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, int tnMarkethistory, DateTime tdMarketdate, string tcFirmfilter, string OptType)
         {
             bllCashSegmentCumulative objbllPortfolio = new bllCashSegmentCumulative(Session2);
             clsZipFile departmentDetails = objbllPortfolio.getPortfolioposition(tdStartdate, tdEnddate, tnIgnorefirmnumber, tnAngleselection, tcBackend, tcMainstring, tcSubstring, tcClientfilter, tnMarkethistory, tdMarketdate, tcFirmfilter, OptType);
@@ -522,7 +523,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getPortfolioDosFile(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, int tnMarkethistory, DateTime tdMarketdate, string tcFirmfilter, int tnFileType, int tncopies, string tcfilename, string tcOptionType,string tcCriteria,out string p_OutputType)
+        public Model.clsZipFile getPortfolioDosFile(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, int tnMarkethistory, DateTime tdMarketdate, string tcFirmfilter, int tnFileType, int tncopies, string tcfilename, string tcOptionType,string tcCriteria,out string p_OutputType)
         {
             bllCashSegmentCumulative objbllPortfolio = new bllCashSegmentCumulative(Session2);
             clsZipFile portfolioFile = objbllPortfolio.getPortfolioDosFile(tdStartdate, tdEnddate, tnIgnorefirmnumber, tnAngleselection, tcBackend, tcMainstring, tcSubstring, tcClientfilter, tnMarkethistory, tdMarketdate, tcFirmfilter, tnFileType, tncopies, tcfilename, tcOptionType, tcCriteria, out p_OutputType);
@@ -536,7 +537,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getExchProductDetails(DateTime tdTransactiondate)
+        public Model.clsZipFile getExchProductDetails(DateTime tdTransactiondate)
         {
             bllIntialMarginStatement objbllIntialMargin = new bllIntialMarginStatement(Session2);
             return objbllIntialMargin.getExchProductDetails(tdTransactiondate);
@@ -545,7 +546,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getIntialMarginGrid(InitialMarginParam tcInitialMarginParam)
+        public Model.clsZipFile getIntialMarginGrid(InitialMarginParam tcInitialMarginParam)
         {
             bllIntialMarginStatement objbllIntialMargin = new bllIntialMarginStatement(Session2);
             return objbllIntialMargin.LoadIntiakMarginGrid(tcInitialMarginParam);
@@ -554,7 +555,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getIntialMarginClientlist(int _Angleselection, string _Ordercriteria, string _Fostring, string _StartClientCode, string _EndClientCode, string _StartClientName, string _EndClientName, string _ClientFilter)
+        public Model.clsZipFile getIntialMarginClientlist(int _Angleselection, string _Ordercriteria, string _Fostring, string _StartClientCode, string _EndClientCode, string _StartClientName, string _EndClientName, string _ClientFilter)
         {
             bllIntialMarginStatement objbllIntialMargin = new bllIntialMarginStatement(Session2);
             return objbllIntialMargin.getClientList(_Angleselection, _Ordercriteria, _Fostring, _StartClientCode, _EndClientCode, _StartClientName, _EndClientName, _ClientFilter);
@@ -563,7 +564,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getDosInitialmargin(FenraTo.Model.InitialMarginParam tcInitialMarginParam, string tcfilename, int tncopies,int tnFileType,string OptionTyp, out string p_OutputType)
+        public Model.clsZipFile getDosInitialmargin(Model.InitialMarginParam tcInitialMarginParam, string tcfilename, int tncopies,int tnFileType,string OptionTyp, out string p_OutputType)
         {
             bllIntialMarginStatement objbllIntialMargin = new bllIntialMarginStatement(Session2);
             return objbllIntialMargin.getDosInitialmargin(tcInitialMarginParam, tcfilename, tncopies, tnFileType, OptionTyp, out p_OutputType);
@@ -572,7 +573,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getStockLimitVioDosFile(string tcfirmnumber, DateTime tdPOAdate, int tnIgnorefirm, string tcNBFCfirmnumber, string txtfilename, int tnCopies, string tcCompanyname, int tnAscenorder, string tcOrderwise, double tnTurnover, string tcOutputType, string tcPoadate)
+        public Model.clsZipFile getStockLimitVioDosFile(string tcfirmnumber, DateTime tdPOAdate, int tnIgnorefirm, string tcNBFCfirmnumber, string txtfilename, int tnCopies, string tcCompanyname, int tnAscenorder, string tcOrderwise, double tnTurnover, string tcOutputType, string tcPoadate)
         {
             bllstocklimitviolation objbllBenePOA = new bllstocklimitviolation(Session2);
             return objbllBenePOA.getStocklimitViolationDosFile(tcfirmnumber, tdPOAdate, tnIgnorefirm, tcNBFCfirmnumber, txtfilename, tnCopies, tcCompanyname, tnAscenorder, tcOrderwise, tnTurnover, tcOutputType, tcPoadate);
@@ -581,7 +582,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getStockLimitViolation(string tcfirmnumber, DateTime tdPOAdate, int tnIgnorefirm, string tcNBFCfirmnumber, int tnAscendingorder, string tcOrderwise)
+        public Model.clsZipFile getStockLimitViolation(string tcfirmnumber, DateTime tdPOAdate, int tnIgnorefirm, string tcNBFCfirmnumber, int tnAscendingorder, string tcOrderwise)
         {
             bllstocklimitviolation objbllBenePOA = new bllstocklimitviolation(Session2);
             return objbllBenePOA.getNBFCScripExpo(tcfirmnumber, tdPOAdate, tnIgnorefirm, tcNBFCfirmnumber, tnAscendingorder, tcOrderwise);
@@ -590,7 +591,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getStocklimitMaster(out string[] RoleButton)
+        public Model.clsZipFile getStocklimitMaster(out string[] RoleButton)
         {
             bllstocklimitviolation objbllPending = new bllstocklimitviolation(Session2);
             return objbllPending.GetFirm(out RoleButton);
@@ -621,7 +622,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getSelectionDetails(string lcSeriesTag, out string[] RoleButton)
+        public Model.clsZipFile getSelectionDetails(string lcSeriesTag, out string[] RoleButton)
         {
             BLL.bllBillDataGeneration BLLObj = new bllBillDataGeneration(Session2);
             return BLLObj.getSelectionDetails(lcSeriesTag, out RoleButton);
@@ -629,7 +630,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getSettlementmaster(int tnDatasessionid, int tnAngleselection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdTransactiondate, out int nCommodity)
+        public Model.clsZipFile getSettlementmaster(int tnDatasessionid, int tnAngleselection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdTransactiondate, out int nCommodity)
         {
             BLL.bllBillDataGeneration BLLObj = new bllBillDataGeneration(Session2);
             return BLLObj.getSettlementMaster(tnDatasessionid, tnAngleselection, tcExchangecode, tcBooktypecode, tnSettlement, tdTransactiondate, out nCommodity);
@@ -637,7 +638,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getJVDetails(string _FilterCriteria)
+        public Model.clsZipFile getJVDetails(string _FilterCriteria)
         {
             BLL.bllBillDataGeneration BLLObj = new bllBillDataGeneration(Session2);
             return BLLObj.getJVDetails(_FilterCriteria);
@@ -645,7 +646,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getClientInfo(string _Filter,int _AngleSelection)
+        public Model.clsZipFile getClientInfo(string _Filter,int _AngleSelection)
         {
             BLL.bllBillDataGeneration BLLObj = new bllBillDataGeneration(Session2);
             return BLLObj.getClientInfo(_Filter, _AngleSelection);
@@ -653,7 +654,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getBillPrefix(string _MainFilter, string _SubFilter,int _AngleSelection)
+        public Model.clsZipFile getBillPrefix(string _MainFilter, string _SubFilter,int _AngleSelection)
         {
             BLL.bllBillDataGeneration BLLObj = new bllBillDataGeneration(Session2);
             return BLLObj.getBillPrefix(_MainFilter, _SubFilter, _AngleSelection);
@@ -661,7 +662,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public string ExecuteProcedures(FenraTo.Model.BillDataGenerationEntity objBillDataGenerationEntity)
+        public string ExecuteProcedures(Model.BillDataGenerationEntity objBillDataGenerationEntity)
         {
             bllBillDataGeneration BLLObj = new bllBillDataGeneration(Session2);
             return BLLObj.ExecuteProcedures(objBillDataGenerationEntity, true);
@@ -685,7 +686,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public string GlobalBillDataGeneration(List<FenraTo.Model.BillDataGenerationEntity> _objBillDataGenerationEntity)
+        public string GlobalBillDataGeneration(List<Model.BillDataGenerationEntity> _objBillDataGenerationEntity)
         {
             BLL.bllBase.WriteLog("Global", "Starts : " + System.DateTime.Now.ToString(), "Bill");
             BLL.bllValidateBillDataGeneration BLLObj = new bllValidateBillDataGeneration(Session2);
@@ -704,7 +705,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getSettlementDetails(int tnDatasessionid, int tnAngleselection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdTransactiondate, string OptionName)
+        public Model.clsZipFile getSettlementDetails(int tnDatasessionid, int tnAngleselection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdTransactiondate, string OptionName)
         {
             BLL.bllShortageDelivery BLLObj = new bllShortageDelivery(Session2);
             return BLLObj.getSettlementDetails(tnDatasessionid, tnAngleselection, tcExchangecode, tcBooktypecode, tnSettlement, tdTransactiondate, OptionName);
@@ -712,7 +713,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getProbableShortage(FenraTo.Model.ShortageDeliveryEntity param)
+        public Model.clsZipFile getProbableShortage(Model.ShortageDeliveryEntity param)
         {
             BLL.bllShortageDelivery BLLObj = new bllShortageDelivery(Session2);
             clsZipFile result = BLLObj.getProbableShortage(param);
@@ -726,7 +727,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getShortageDelivery(int tnAngleselection, int tnDatasessionid, string tcBackEnd, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcExcelFileName, string tcFirmFilter, string tcProductfilter, DateTime tdMarketdate)
+        public Model.clsZipFile getShortageDelivery(int tnAngleselection, int tnDatasessionid, string tcBackEnd, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcExcelFileName, string tcFirmFilter, string tcProductfilter, DateTime tdMarketdate)
         {
             bllShortageDelivery objbllShortageDelivery = new bllShortageDelivery(Session2);
             return objbllShortageDelivery.getShortageDelivery(tnAngleselection, tnDatasessionid, tcBackEnd, tcMainstring, tcSubstring, tnOnlymismatch, tcShortagecriteria, tcExchangecode, tcBooktypecode, tnStartsettlement, tcNodelfilter, tcPhysicalfilter, tcDematfilter, tcSettlementfilter, tcExcelFileName, tcFirmFilter, tcProductfilter,tdMarketdate);
@@ -735,7 +736,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getShortDeliveryDosFile(FenraTo.Model.ShortageDeliveryEntity objShortageDeliveryEntity)
+        public Model.clsZipFile getShortDeliveryDosFile(Model.ShortageDeliveryEntity objShortageDeliveryEntity)
         {
             bllShortageDelivery objbllShortageDelivery = new bllShortageDelivery(Session2);
             return objbllShortageDelivery.getShortDeliveryDosFile(objShortageDeliveryEntity);
@@ -743,7 +744,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getProbableShortDosFile(FenraTo.Model.ShortageDeliveryEntity objShortageDeliveryEntity)
+        public Model.clsZipFile getProbableShortDosFile(Model.ShortageDeliveryEntity objShortageDeliveryEntity)
         {
             bllShortageDelivery objbllShortageDelivery = new bllShortageDelivery(Session2);
             return objbllShortageDelivery.getProbableShortDosFile(objShortageDeliveryEntity);
@@ -751,7 +752,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public string GetShortageReportName(FenraTo.Model.ShortageDeliveryEntity objShortageDeliveryEntity)
+        public string GetShortageReportName(Model.ShortageDeliveryEntity objShortageDeliveryEntity)
         {
             string result = new bllShortageDelivery(Session2).getShortageDeliveryRpt(objShortageDeliveryEntity.AngleSelection, 1, "", "", "", 1, objShortageDeliveryEntity.TransactionType, objShortageDeliveryEntity.ExchangeCode, objShortageDeliveryEntity.BookType, objShortageDeliveryEntity.Settlement, objShortageDeliveryEntity.NodelFilter, objShortageDeliveryEntity.PhysicalFilter, objShortageDeliveryEntity.DematFilter, objShortageDeliveryEntity.SettlementFilter, string.Empty, objShortageDeliveryEntity.tcProductfilter, objShortageDeliveryEntity.tdMarketdate, objShortageDeliveryEntity);
             return result;
@@ -760,7 +761,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getAllCompanies()
+        public Model.clsZipFile getAllCompanies()
         {
             bllBeneficiaryPOAStock objbllBeneficiaryPOAStock = new bllBeneficiaryPOAStock(Session2);
             return objbllBeneficiaryPOAStock.getAllCompanies();
@@ -768,7 +769,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getBenMaster()
+        public Model.clsZipFile getBenMaster()
         {
             bllBeneficiaryPOAStock objbllBeneficiaryPOAStock = new bllBeneficiaryPOAStock(Session2);
             return objbllBeneficiaryPOAStock.getBenMaster();
@@ -776,7 +777,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getStockAcrossBeneficiary(string tcExchangecode, string tcBendpcode, string tcBendpid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdPoadate,DateTime tdMarketdate, string tcStartcode, string tcEndcode,
+        public Model.clsZipFile getStockAcrossBeneficiary(string tcExchangecode, string tcBendpcode, string tcBendpid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdPoadate,DateTime tdMarketdate, string tcStartcode, string tcEndcode,
             string tcBackend, int tnAngleselection, int tnDatasessionid, string tcDbfalias, string tcMainstring, string tcSubstring, int tnEntireexchange, int tnEntiredp, int tnEntiredate,
             int tnEntireclients, int tnLasclients, int tnLastvaluation,int  tnIlliquidpickup,DateTime tdIlliquiddate,string tcPerPoastring,string ExcelFileName,
             int tnEntirescrips, string tcStartscripcode, string tcEndscripcode, int tnEntireproduct, string tcProductcode, int tnSebimtfclients)
@@ -847,7 +848,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile GetDosClientControl(System.DateTime tdStartdate, System.DateTime tdEnddate, int tnAngleselection,
+        public Model.clsZipFile GetDosClientControl(System.DateTime tdStartdate, System.DateTime tdEnddate, int tnAngleselection,
             int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring,
             int tnIgnorefirmnumber, int tnIgnoresubbroker, DateTime tdSpandate, int tnApplycredit, int tnIncludebenbalance,
             DateTime tdPoadate, string tcFirmfilter,
@@ -878,7 +879,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname, string tcClientfilter, int tnPrintbouncedContract, int tnOnlyFailure, int tnMergedContract, DateTime tdTransDate, out string tcFileName)
+        public Model.clsZipFile getClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname, string tcClientfilter, int tnPrintbouncedContract, int tnOnlyFailure, int tnMergedContract, DateTime tdTransDate, out string tcFileName)
         {
             bllNotionalProfitLossDer objbllNotionalProfitLoss = new bllNotionalProfitLossDer(Session2);
             return objbllNotionalProfitLoss.getClientList(_Angleselection, _Ordercriteria, _Cashstring, _Fostring, tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tnPrintbouncedContract, tnOnlyFailure, tnMergedContract, tdTransDate, out  tcFileName);
@@ -886,7 +887,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getContConfPDFClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname, string tcClientfilter, int tnPrintbouncedContract, int tnOnlyFailure, int tnMergedContract, DateTime tdTransDate)
+        public Model.clsZipFile getContConfPDFClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname, string tcClientfilter, int tnPrintbouncedContract, int tnOnlyFailure, int tnMergedContract, DateTime tdTransDate)
         {
             bllNotionalProfitLossDer objbllNotionalProfitLoss = new bllNotionalProfitLossDer(Session2);
             return objbllNotionalProfitLoss.getContConfPDFClientList(_Angleselection, _Ordercriteria, _Cashstring, _Fostring, tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tnPrintbouncedContract, tnOnlyFailure, tnMergedContract, tdTransDate);
@@ -906,8 +907,8 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getNotionalProfitLossDosFile(string Clientcodes,
-                FenraTo.Model.NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria
+        public Model.clsZipFile getNotionalProfitLossDosFile(string Clientcodes,
+                Model.NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria
             )
         {
             bllNotionalProfitLossDer objbllNotionalProfitLoss = new bllNotionalProfitLossDer(Session2);
@@ -926,7 +927,7 @@ namespace FenraTo.Web.Services
 
                 System.Configuration.Configuration objSmtp = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
                 System.Configuration.ConfigurationSectionGroup oMail = objSmtp.GetSectionGroup("system.net/mailSettings");
-                System.Net.Configuration.SmtpSection oSMTP = (System.Net.Configuration.SmtpSection)oMail.SectionGroups[0].Sections[0];
+                System.Net.Configuration.SmtpSection oSMTP = (System.Net.Configuration.SmtpSection)oMail.Sections[0];
                 System.Net.Mail.MailMessage objEmail = new System.Net.Mail.MailMessage();
 
                 objEmail.DeliveryNotificationOptions = System.Net.Mail.DeliveryNotificationOptions.OnFailure;
@@ -1052,7 +1053,7 @@ namespace FenraTo.Web.Services
 
         public string getDownloadPath()
         {
-            return string.Format("{0}Reports\\", AppDomain.CurrentDomain.BaseDirectory);
+            return string.Format("{0}Reports/", AppDomain.CurrentDomain.BaseDirectory);
         }
 
         private string GetAttachmentFullPath(string attachmentPath)
@@ -1109,15 +1110,15 @@ namespace FenraTo.Web.Services
             dtNotional = new bllNotionalProfitLossDer(Session2).getNotionalProfitLoss(nNotionalParam, cOOwncode, cOOwncodeTo, "", "", "", "", objNotionalProfitLoss.CashString, objNotionalProfitLoss.FoString, objNotionalProfitLoss.EntireAccounts, objNotionalProfitLoss.tlIncludebf, objNotionalProfitLoss.tlOptionsatprevclose);
             dtNotional.TableName = "Notional";
 
-            String filePath = string.Format("{0}Reports\\", AppDomain.CurrentDomain.BaseDirectory);
-            dtNotional.WriteXml(filePath + @"WebDownload\" + lcReportName + "Output.txt", XmlWriteMode.WriteSchema);
+            String filePath = string.Format("{0}Reports/", AppDomain.CurrentDomain.BaseDirectory);
+            dtNotional.WriteXml(filePath + "WebDownload/" + lcReportName + "Output.txt", XmlWriteMode.WriteSchema);
 
             return lcReportName;
         }
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getStockLimitDetails(DateTime tdTransactionDate, out  string tcXmlFileName)
+        public Model.clsZipFile getStockLimitDetails(DateTime tdTransactionDate, out  string tcXmlFileName)
         {
             
              
@@ -1129,7 +1130,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getDepositoryList()
+        public Model.clsZipFile getDepositoryList()
         {
             bllBenificiaryToPool objbllBenificiaryToPool = new bllBenificiaryToPool(Session2);
             return objbllBenificiaryToPool.getDepositorName();
@@ -1137,7 +1138,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile GetNormalClients(string ClientCategory)
+        public Model.clsZipFile GetNormalClients(string ClientCategory)
         {
             bllBenificiaryToPool objbllBenificiaryToPool = new bllBenificiaryToPool(Session2);
             return objbllBenificiaryToPool.GetNormalClients(ClientCategory);
@@ -1146,7 +1147,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile GetBenToPoolExport(string ListFileName, string BentopoolFile, string serial, string tcCertificatesubject, string tcDpcode, int tnDirectexport, int tndatasessionid, DateTime tdExecutiondate, string tcOperation, string tcTransfercriteria, int tnEdpmversion, int tnSpeedeexport, int tnPrefixformat, string tcTransferreasoncode, string tctransfer, int tnPhysicaltransfer, int tnOfferforbuy, int tnCusaaccount, out string WarningMsg, string tcNseXmlfile, int tnEasiformat, int tnUccFormat, int tnBlockwithearlypayin)
+        public Model.clsZipFile GetBenToPoolExport(string ListFileName, string BentopoolFile, string serial, string tcCertificatesubject, string tcDpcode, int tnDirectexport, int tndatasessionid, DateTime tdExecutiondate, string tcOperation, string tcTransfercriteria, int tnEdpmversion, int tnSpeedeexport, int tnPrefixformat, string tcTransferreasoncode, string tctransfer, int tnPhysicaltransfer, int tnOfferforbuy, int tnCusaaccount, out string WarningMsg, string tcNseXmlfile, int tnEasiformat, int tnUccFormat, int tnBlockwithearlypayin)
         {
             bllBenificiaryToPool objbllBenificiaryToPool = new bllBenificiaryToPool(Session2);
             return objbllBenificiaryToPool.GetBenToPoolExport(ListFileName, BentopoolFile, serial, tcCertificatesubject, tcDpcode, tnDirectexport, tndatasessionid, tdExecutiondate, tcOperation, tcTransfercriteria, tnEdpmversion, tnSpeedeexport, tnPrefixformat, tcTransferreasoncode, tctransfer, tnPhysicaltransfer, tnOfferforbuy, tnCusaaccount, out WarningMsg, tcNseXmlfile, tnEasiformat, tnUccFormat, tnBlockwithearlypayin);
@@ -1164,7 +1165,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getTransactions(int tnAngleselection, string tcClientfilter, string tcScripfilter,
+        public Model.clsZipFile getTransactions(int tnAngleselection, string tcClientfilter, string tcScripfilter,
                                                string tcCashhavingfilter, string tcFohavingfilter, string tcCashTransactiontype, string tcFoTransactiontype,
                                                string tcCashsettlementfilter, string tcFosettlementfilter, int tnStockExchangeCode, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname)
         {
@@ -1175,7 +1176,7 @@ namespace FenraTo.Web.Services
         [OperationContract]
         [FaultContract(typeof(string))]
         public clsZipFile getTransactionDosFile(string ClientCode,
-               FenraTo.Model.NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria
+               Model.NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria
            )
         {
             bllTransactions objbllTransactions = new bllTransactions(Session2);
@@ -1215,8 +1216,8 @@ namespace FenraTo.Web.Services
             dtNotional = new bllTransactions(Session2).getTransactions(nNotionalParam, cOOwncode, cOOwncodeTo, "", "", "", "", objNotionalProfitLoss.CashString, objNotionalProfitLoss.FoString, objNotionalProfitLoss.EntireAccounts, objNotionalProfitLoss.StockExchangeCode, objNotionalProfitLoss.tcStartclientcode, objNotionalProfitLoss.tcEndclientcode, objNotionalProfitLoss.tcStartclientname, objNotionalProfitLoss.tcEndclientname);
             dtNotional.TableName = "Notional";
 
-            String filePath = string.Format("{0}Reports\\", AppDomain.CurrentDomain.BaseDirectory);
-            dtNotional.WriteXml(filePath + @"WebDownload\" + lcReportName + "Output.txt", XmlWriteMode.WriteSchema);
+            String filePath = string.Format("{0}Reports/", AppDomain.CurrentDomain.BaseDirectory);
+            dtNotional.WriteXml(filePath + "WebDownload/" + lcReportName + "Output.txt", XmlWriteMode.WriteSchema);
 
             return lcReportName;
         }
@@ -1271,7 +1272,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getBrokTally(System.DateTime tdTransactiondate, string tcBillfilter, string tcLedgerfilter, string tcBranchfilter, int tnAngleselection, string tcCashfilter, string tcFofilter, int tnIncludecustodian)
+        public Model.clsZipFile getBrokTally(System.DateTime tdTransactiondate, string tcBillfilter, string tcLedgerfilter, string tcBranchfilter, int tnAngleselection, string tcCashfilter, string tcFofilter, int tnIncludecustodian)
         {
             bllBrokTally objbllBrokTally = new bllBrokTally(Session2);
             return objbllBrokTally.getBrokTally(tdTransactiondate, tcBillfilter, tcLedgerfilter, tcBranchfilter, tnAngleselection, tcCashfilter, tcFofilter,tnIncludecustodian);
@@ -1279,7 +1280,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile getBrokTallyDosFile(BrokTallyCriteria objBrokTallyCriteria)
+        public Model.clsZipFile getBrokTallyDosFile(BrokTallyCriteria objBrokTallyCriteria)
         {
             bllBrokTally objbllBrokTally = new bllBrokTally(Session2);
             return objbllBrokTally.getBrokTallyDosFile(objBrokTallyCriteria);
@@ -1294,15 +1295,15 @@ namespace FenraTo.Web.Services
             dtNotional = new bllBrokTally(Session2).getBrokTallydt(objBrokTallyCriteria.TransactionDate, objBrokTallyCriteria.BillFilter, objBrokTallyCriteria.LedgerFilter, objBrokTallyCriteria.BranchFilter, objBrokTallyCriteria.tnAngleselection, objBrokTallyCriteria.tcCashfilter, objBrokTallyCriteria.tcFofilter, objBrokTallyCriteria.tnIncludecustodian);
             dtNotional.TableName = "Notional";
 
-            String filePath = string.Format("{0}Reports\\", AppDomain.CurrentDomain.BaseDirectory);
-            dtNotional.WriteXml(filePath + @"WebDownload\" + lcReportName + "Output.txt", XmlWriteMode.WriteSchema);
+            String filePath = string.Format("{0}Reports/", AppDomain.CurrentDomain.BaseDirectory);
+            dtNotional.WriteXml(filePath + "WebDownload/" + lcReportName + "Output.txt", XmlWriteMode.WriteSchema);
 
             return lcReportName;
         }
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getGeneralUltimateStatusDetails()
+        public Model.clsZipFile getGeneralUltimateStatusDetails()
         {
             BLL.bllUltimateStatusDelivery objbllUltimateStatusDelivery = new bllUltimateStatusDelivery(Session2);
             return objbllUltimateStatusDelivery.getGeneralUltimateStatusDetails();
@@ -1310,7 +1311,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getNetFinalDelivery(int tnAngleselection, string tcFirmFilter, DateTime tdStartdate,
+        public Model.clsZipFile getNetFinalDelivery(int tnAngleselection, string tcFirmFilter, DateTime tdStartdate,
                                                 int tnProductgroup, string tcClientfilter, string tcScripfilter, int tnLoginfirm, string _ProductFilter, int tnOnlymismatch, bool IsDashBoad)
         {
             bllUltimateStatusDelivery objbllUltimateStatusDelivery = new bllUltimateStatusDelivery(Session2);
@@ -1319,7 +1320,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getNetFinalClientList(int _Angleselection, string _Ordercriteria, string _MainString, DateTime tdPoadate)
+        public Model.clsZipFile getNetFinalClientList(int _Angleselection, string _Ordercriteria, string _MainString, DateTime tdPoadate)
         {
             bllUltimateStatusDelivery objbllUltimateStatusDelivery = new bllUltimateStatusDelivery(Session2);
             return objbllUltimateStatusDelivery.getNetFinalClientList(_Angleselection, _Ordercriteria, _MainString, tdPoadate);
@@ -1327,8 +1328,8 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getUltimateDosFile(string ClientCode,
-               FenraTo.Model.UltimateStatusDeliveryCriteria objUltimateStatusDeliveryCriteria
+        public Model.clsZipFile getUltimateDosFile(string ClientCode,
+               Model.UltimateStatusDeliveryCriteria objUltimateStatusDeliveryCriteria
            )
         {
             bllUltimateStatusDelivery objbllUltimateStatusDelivery = new bllUltimateStatusDelivery(Session2);
@@ -1358,7 +1359,7 @@ namespace FenraTo.Web.Services
         [FaultContract(typeof(string))]        
         [OperationContract]
         public clsZipFile getSpanMarginDosFile(string ClientCode,
-               FenraTo.Model.ClientSpanMarginCriteria objClientSpanMarginCriteria, bool tlBrowseData)
+               Model.ClientSpanMarginCriteria objClientSpanMarginCriteria, bool tlBrowseData)
         {
             bllClientSpanMargin objbllClientSpanMargin = new bllClientSpanMargin(Session2);
             return objbllClientSpanMargin.getSpanMarginDosFile(ClientCode, objClientSpanMarginCriteria, tlBrowseData);
@@ -1390,7 +1391,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile getSubBrokerage(string FileName, int tnEntirebranch, string tcBranchcode, int tnRegisteredsubroker, int Position, ref string mResult)
+        public Model.clsZipFile getSubBrokerage(string FileName, int tnEntirebranch, string tcBranchcode, int tnRegisteredsubroker, int Position, ref string mResult)
         {
             bllSubBrokPosting objbllSubBrokPosting = new bllSubBrokPosting(Session2);
             return objbllSubBrokPosting.getSubBrokerage(FileName, tnEntirebranch, tcBranchcode, tnRegisteredsubroker, Position, ref mResult);
@@ -1420,7 +1421,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getClientListDetails(string tcMainString, string tcOrderCriteria, int tnAngleselection, int tnMarkettype)
+        public Model.clsZipFile getClientListDetails(string tcMainString, string tcOrderCriteria, int tnAngleselection, int tnMarkettype)
         {
             BLL.bllRunningBalance objbllRunningBalance = new bllRunningBalance(Session2);
             return objbllRunningBalance.getClientListDetails(tcMainString, tcOrderCriteria, tnAngleselection, tnMarkettype);
@@ -1428,7 +1429,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getInterestCalculation(FenraTo.Model.RunningBalanceCriteria objRunningBalanceCriteria, string tcClientFilter)
+        public Model.clsZipFile getInterestCalculation(Model.RunningBalanceCriteria objRunningBalanceCriteria, string tcClientFilter)
         {
             BLL.bllRunningBalance objbllRunningBalance = new bllRunningBalance(Session2);
             return objbllRunningBalance.getInterestCalculation(objRunningBalanceCriteria, tcClientFilter);
@@ -1437,7 +1438,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getRunningBalanceDosFile(FenraTo.Model.RunningBalanceCriteria objRunningBalanceCriteria, string tcClientFilter)
+        public Model.clsZipFile getRunningBalanceDosFile(Model.RunningBalanceCriteria objRunningBalanceCriteria, string tcClientFilter)
         {
             BLL.bllRunningBalance objbllRunningBalance = new bllRunningBalance(Session2);
             return objbllRunningBalance.getRunningBalanceDosFile(objRunningBalanceCriteria, tcClientFilter);
@@ -1445,7 +1446,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getBenholdingsum(int tnEntireexchange, string tcExchange, DateTime tdTransactiondate, string tcBeneficiaryfilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, DateTime tdMarketdate, string tcopt)
+        public Model.clsZipFile getBenholdingsum(int tnEntireexchange, string tcExchange, DateTime tdTransactiondate, string tcBeneficiaryfilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, DateTime tdMarketdate, string tcopt)
         {
             bllBeneficiaryHolding objbllBenHolding = new bllBeneficiaryHolding(Session2);
             return objbllBenHolding.getBenHolding(tnEntireexchange, tcExchange, tdTransactiondate, tcBeneficiaryfilter, tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter, tdMarketdate,tcopt);
@@ -1453,7 +1454,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getBenholdingdosfile(int tnEntireexchange, string tcExchange, DateTime tdTransactiondate, string tcBeneficiaryfilter, string tcFileName, int tnCopies, string p_OutputType,
+        public Model.clsZipFile getBenholdingdosfile(int tnEntireexchange, string tcExchange, DateTime tdTransactiondate, string tcBeneficiaryfilter, string tcFileName, int tnCopies, string p_OutputType,
             string tcBendpcode, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, DateTime tdMarketdate)
         {
             bllBeneficiaryHolding objbllBenHolding = new bllBeneficiaryHolding(Session2);
@@ -1511,7 +1512,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public FenraTo.Model.clsZipFile getBeneficiarydetails(int tnEntireexchange, string tcExchange, DateTime tdStartdate, DateTime tdEnddate, string tcBeneficiaryfilter, int tnInclDirectpayout,
+        public Model.clsZipFile getBeneficiarydetails(int tnEntireexchange, string tcExchange, DateTime tdStartdate, DateTime tdEnddate, string tcBeneficiaryfilter, int tnInclDirectpayout,
             string tcUploadTrantype, string tcScripfilter, string tcClientfilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, string tcOptionType, DateTime tdMarketdate, int tnIncludenotionalentries)
         {
             bllBeneficiarydetails objbllBendetails = new bllBeneficiarydetails(Session2);
@@ -1530,7 +1531,7 @@ namespace FenraTo.Web.Services
 
         [OperationContract]
         [FaultContract(typeof(string))]
-        public clsZipFile getDelSharesDemat(FenraTo.Model.DelSharesDematCriteria objDelSharesDematCriteria)
+        public clsZipFile getDelSharesDemat(Model.DelSharesDematCriteria objDelSharesDematCriteria)
         {
             BLL.bllDelSharesDemat objbllDenSharesDemat = new bllDelSharesDemat(Session2);
             return objbllDenSharesDemat.getDelSharesDemat(objDelSharesDematCriteria);
@@ -1547,7 +1548,7 @@ namespace FenraTo.Web.Services
         [FaultContract(typeof(string))]        
         [OperationContract]
         public clsZipFile getDelSharesDematDosFile(string Clientcodes,
-               FenraTo.Model.DelSharesDematCriteria objDelSharesDematCriteria
+               Model.DelSharesDematCriteria objDelSharesDematCriteria
            )
         {
             bllDelSharesDemat objBllDelSharesDemat = new bllDelSharesDemat(Session2);
@@ -1820,7 +1821,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getBillSummaryDosReport(string ClientCode, FenraTo.Model.CashSegmentClientEntitySC objCashSegmentFilterCriteria, FenraTo.Model.CashSegListParam _listParam, System.Collections.Generic.List<FenraTo.Model.getClientlisttable> _ClientList,string vClientListFileName)
+        public Model.clsZipFile getBillSummaryDosReport(string ClientCode, Model.CashSegmentClientEntitySC objCashSegmentFilterCriteria, Model.CashSegListParam _listParam, System.Collections.Generic.List<Model.getClientlisttable> _ClientList,string vClientListFileName)
         {
             bllCashSegmentCumulative objbllCashSegment = new bllCashSegmentCumulative(Session2);
             clsZipFile cashDetails = objbllCashSegment.getCashSegmentDosFile(ClientCode, objCashSegmentFilterCriteria, _listParam, _ClientList, vClientListFileName);
@@ -1833,7 +1834,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getBillsummaryInformation(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartvallan, int tnEndvallan,
+        public Model.clsZipFile getBillsummaryInformation(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartvallan, int tnEndvallan,
             String MainString, DateTime tdStartDate, DateTime tdEndDate, String OptionType)
         {
             bllCashSegmentCumulative objbllBillSummaryInformation = new bllCashSegmentCumulative(Session2);
@@ -1884,7 +1885,7 @@ namespace FenraTo.Web.Services
         [FaultContract(typeof(string))]        
         [OperationContract]
         public clsZipFile getShareIODematDosFile(string Clientcodes,
-    FenraTo.Model.NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria
+    Model.NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria
     )
         {
             bllNotionalProfitLossDer objbllNotional = new bllNotionalProfitLossDer(Session2);
@@ -2073,7 +2074,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile getCollateralStatement(int tnAngleselection, string tcClientfilter, string tcStartclientname, string tcEndclientname, DateTime tdStartTransactiondate, DateTime tdEndTransactiondate, 
+        public Model.clsZipFile getCollateralStatement(int tnAngleselection, string tcClientfilter, string tcStartclientname, string tcEndclientname, DateTime tdStartTransactiondate, DateTime tdEndTransactiondate, 
             string tcStatus, string tcExchangecode, string tcStartclientcode, string tcEndclientcode, string tcFileName, int tnNoOfCopies, int tnPageSkip, string tcReportselect)
         {
             bllNotionalProfitLossDer objbllNotional = new bllNotionalProfitLossDer(Session2);
@@ -2130,7 +2131,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getGlobalposadd(string tcXmlfile,string OptionType, out string ExpFileName)
+        public Model.clsZipFile getGlobalposadd(string tcXmlfile,string OptionType, out string ExpFileName)
         {
             bllCashSegmentCumulative objbllCashSegment = new bllCashSegmentCumulative(Session2);
             clsZipFile globalPosition = objbllCashSegment.getGlobalposadd(tcXmlfile,OptionType, out ExpFileName);
@@ -2144,7 +2145,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile Sebimtfclientreport(ModTurnoverSC _Param)
+        public Model.clsZipFile Sebimtfclientreport(ModTurnoverSC _Param)
         {
             bllTurnoverdetails objbllTurnover = new bllTurnoverdetails(Session2);
             return objbllTurnover.Sebimtfclientreport(_Param);
@@ -2153,7 +2154,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile getSEBIMTFClientlist(ModClientlist _Client)
+        public Model.clsZipFile getSEBIMTFClientlist(ModClientlist _Client)
         {
             bllTurnoverdetails objbllTurnover = new bllTurnoverdetails(Session2);
             return objbllTurnover.getSEBIMTFClientlist(_Client);
@@ -2253,7 +2254,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public clsZipFile GetDashBoardSelectionCriteria(FenraTo.Model.modDashBoard vDashBoardCriteria, DateTime dTransactiondate)
+        public clsZipFile GetDashBoardSelectionCriteria(Model.modDashBoard vDashBoardCriteria, DateTime dTransactiondate)
         {
             bllDashBoard objbllDashBoard = new bllDashBoard(Session2);
             return objbllDashBoard.GetDashBoardSelectionCriteria(vDashBoardCriteria, dTransactiondate);
@@ -2432,7 +2433,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile getProbableBreak(FenraTo.Model.ShortageDeliveryEntity param)
+        public Model.clsZipFile getProbableBreak(Model.ShortageDeliveryEntity param)
         {
             BLL.bllShortageDelivery BLLObj = new bllShortageDelivery(Session2);
             return BLLObj.getProbableBreak(param);
@@ -2440,7 +2441,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]        
         [OperationContract]
-        public FenraTo.Model.clsZipFile GetStocklimitViewdetails(DateTime dTransactionDate,int nAngleSelection)
+        public Model.clsZipFile GetStocklimitViewdetails(DateTime dTransactionDate,int nAngleSelection)
         {
             bllMFRiskMonitoringView objMFRiskMonitoringView = new bllMFRiskMonitoringView(Session2);
             return objMFRiskMonitoringView.GetStocklimitViewdetails(dTransactionDate, nAngleSelection);
@@ -2448,7 +2449,7 @@ namespace FenraTo.Web.Services
 
         [FaultContract(typeof(string))]
         [OperationContract]
-        public FenraTo.Model.clsZipFile getExchProbableBreak(FenraTo.Model.ShortageDeliveryEntity param)
+        public Model.clsZipFile getExchProbableBreak(Model.ShortageDeliveryEntity param)
         {
             BLL.bllShortageDelivery BLLObj = new bllShortageDelivery(Session2);
             return BLLObj.getExchProbableBreak(param);

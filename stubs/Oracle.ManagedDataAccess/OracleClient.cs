@@ -19,13 +19,18 @@ namespace Oracle.ManagedDataAccess.Client
 
         public void Open() { Inner.Open(); }
 
+        public void Close() { Inner.Close(); }
+
+        public OracleCommand CreateCommand() { return new OracleCommand("", this); }
+
         public void Dispose() { Inner.Dispose(); }
 
         static string ToNpgsql(string connectionString)
         {
             var oracle = new DbConnectionStringBuilder { ConnectionString = connectionString };
             var npgsql = new NpgsqlConnectionStringBuilder();
-            string source = Convert.ToString(oracle["Data Source"]);
+            // "datasource" is the same key spelt without its space; Oracle's own tuning keys are set aside.
+            string source = Convert.ToString(oracle.ContainsKey("Data Source") ? oracle["Data Source"] : oracle["datasource"]);
             string[] hostAndDb = source.Split('/');
             string[] hostAndPort = hostAndDb[0].Split(':');
             npgsql.Host = hostAndPort[0];
@@ -79,11 +84,34 @@ namespace Oracle.ManagedDataAccess.Client
 
         public bool BindByName { get; set; }
 
+        public string CommandText
+        {
+            get { return Inner.CommandText; }
+            set { Inner.CommandText = value; }
+        }
+
         public int ExecuteNonQuery() { return Inner.ExecuteNonQuery(); }
 
         public object ExecuteScalar() { return Inner.ExecuteScalar(); }
 
+        public OracleDataReader ExecuteReader() { return new OracleDataReader(Inner.ExecuteReader()); }
+
         public void Dispose() { Inner.Dispose(); }
+    }
+
+    public class OracleDataReader : IDisposable
+    {
+        readonly NpgsqlDataReader inner;
+
+        internal OracleDataReader(NpgsqlDataReader inner) { this.inner = inner; }
+
+        public bool Read() { return inner.Read(); }
+
+        public object this[int ordinal] { get { return inner[ordinal]; } }
+
+        public void Close() { inner.Close(); }
+
+        public void Dispose() { inner.Dispose(); }
     }
 
     public class OracleDataAdapter : IDisposable
