@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Data;
 using Model;
@@ -85,17 +86,21 @@ namespace BLL
             return Convert.ToString(ExecuteScalar("select depository from dpmaster where firmnumber = :firm and kind = 'D' and dpcode = :dp", Param(":firm", User.FirmNumber), Param(":dp", Dpcode ?? "")));
         }
 
-        // TODO CommonRolesDetails (MasterService.RoleCheckforDelPos in QweryDataService.cs)
+        /// <summary>The add, edit and delete roles named (a screen each) that the user's firmrights allow, as "Add", "Edit", "Delete".</summary>
         public string CommonRolesDetails(string AddRole, string EditRole, string DeleteRole, out string[] RoleButton)
         {
-            RoleButton = default(string[]);
-            throw new NotImplementedException();
+            RoleButton = GetRolesDetails(AddRole, EditRole, DeleteRole).ToArray();
+            return string.Join(",", RoleButton);
         }
 
-        // TODO GetRolesDetails (MasterService.GetRolesDetails in QweryDataService.cs)
         public List<string> GetRolesDetails(string AddRole, string EditRole, string DeleteRole)
         {
-            throw new NotImplementedException();
+            var allowed = new List<string>();
+            string[] roles = { AddRole, EditRole, DeleteRole }, buttons = { "Add", "Edit", "Delete" };
+            for (int i = 0; i < roles.Length; i++)
+                if (RoleButtons(roles[i]).Contains(buttons[i]))
+                    allowed.Add(buttons[i]);
+            return allowed;
         }
     }
 }
