@@ -16,7 +16,7 @@ namespace BLL
 
         static string List(IEnumerable<string> values)
         {
-            return string.Join(",", values ?? new string[0]);
+            return string.Join(",", (values ?? new string[0]).Where(v => !string.IsNullOrWhiteSpace(v))).Replace(" ", "");
         }
 
         /// <summary>Moves the trades listed in tcToBeDelFilename (as getAutobooktypetransfer wrote them) to their new book type and settlement.</summary>
@@ -33,11 +33,11 @@ namespace BLL
         /// tcFileName1 the deliveries (net per client, scrip and settlement), tcFileName2 the trades (tradeid, booktype, settlement).</summary>
         public clsZipFile getAutobooktypetransfer(int tnAngleSelection, string tcMainDematsettlementfilter, string tcCashsettlementfilter, string tcNodelsettlementfilter, string tcPhysicalsettlementfilter, string tcDematsettlementfilter, string tcExCashSettlementfilter, out string tcFileName1, out string tcFileName2, DateTime tdTransactionDate)
         {
-            string sources = List(new[] { tcCashsettlementfilter, tcNodelsettlementfilter, tcPhysicalsettlementfilter, tcDematsettlementfilter, tcExCashSettlementfilter }.Where(s => !string.IsNullOrWhiteSpace(s)));
+            string sources = List(new[] { tcCashsettlementfilter, tcNodelsettlementfilter, tcPhysicalsettlementfilter, tcDematsettlementfilter, tcExCashSettlementfilter });
             DataTable rows = GetDataTable("select t.tradeid, s.booktypecode as tobooktype, s.settlementno as tosettlement, t.clientcode, c.clientname, t.scripcode, t.booktypecode, t.settlementno, t.quantity " +
                 "from trades t join settlementmaster s on s.firmnumber = t.firmnumber and s.exchangecode = t.exchangecode and s.settlementno = cast(split_part(:main, ',', 1) as integer) " +
                 "left join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode where t.firmnumber = :firm and t.tradedate = :tdate " +
-                "and t.settlementno = any(cast(string_to_array(replace(:src, ' ', ''), ',') as integer[])) order by " + (tnAngleSelection == 1 ? "c.clientname" : "t.clientcode") + ", t.tradeid",
+                "and t.settlementno = any(cast(string_to_array(:src, ',') as integer[])) order by " + (tnAngleSelection == 1 ? "c.clientname" : "t.clientcode") + ", t.tradeid",
                 Param(":main", tcMainDematsettlementfilter ?? ""), Param(":firm", User.FirmNumber), Param(":tdate", tdTransactionDate.Date), Param(":src", sources));
             DataTable deliveries = rows.DefaultView.ToTable(false, "clientcode", "scripcode", "settlementno", "tosettlement", "quantity").Clone();
             foreach (var d in rows.Rows.Cast<DataRow>().GroupBy(r => new { c = r["clientcode"], s = r["scripcode"], n = r["settlementno"], t = r["tosettlement"] }))
@@ -71,18 +71,18 @@ namespace BLL
         /// brokerage accounts (tcLedgerfilter) in vouchers of the types in tcBillfilter; custodian clients only with tnIncludecustodian 1.</summary>
         public DataTable getBrokTallydt(DateTime tdTransactiondate, string tcBillfilter, string tcLedgerfilter, string tcBranchfilter, int tnAngleselection, string tcCashfilter, string tcFofilter, int tnIncludecustodian)
         {
-            string exchanges = List(new[] { tcCashfilter, tcFofilter }.Where(s => !string.IsNullOrWhiteSpace(s)));
+            string exchanges = List(new[] { tcCashfilter, tcFofilter });
             return GetDataTable("with b as (select c.branchcode, sum(t.brokerage) as billed from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode " +
-                "where t.firmnumber = :firm and t.tradedate = :tdate and (:exch = '' or t.exchangecode = any(string_to_array(replace(:exch, ' ', ''), ','))) " +
+                "where t.firmnumber = :firm and t.tradedate = :tdate and (:exch = '' or t.exchangecode = any(string_to_array(:exch, ','))) " +
                 "and (:cust = 1 or c.custodiancode is null) group by c.branchcode), " +
-                "l as (select branchcode, -sum(amount) as posted from ledger where firmnumber = :firm and voucherdate = :tdate and clientcode = any(string_to_array(replace(:acc, ' ', ''), ',')) " +
-                "and (:bill = '' or vouchertype = any(string_to_array(replace(:bill, ' ', ''), ','))) group by branchcode) " +
+                "l as (select branchcode, -sum(amount) as posted from ledger where firmnumber = :firm and voucherdate = :tdate and clientcode = any(string_to_array(:acc, ',')) " +
+                "and (:bill = '' or vouchertype = any(string_to_array(:bill, ','))) group by branchcode) " +
                 "select coalesce(b.branchcode, l.branchcode) as branchcode, m.branchname, coalesce(b.billed, 0) as billedbrokerage, coalesce(l.posted, 0) as ledgerbrokerage, " +
                 "coalesce(b.billed, 0) - coalesce(l.posted, 0) as difference from b full join l on l.branchcode = b.branchcode " +
                 "left join branchmaster m on m.firmnumber = :firm and m.branchcode = coalesce(b.branchcode, l.branchcode) " +
-                "where :br = '' or coalesce(b.branchcode, l.branchcode) = any(string_to_array(replace(:br, ' ', ''), ',')) order by " + (tnAngleselection == 1 ? "2" : "1"),
+                "where :br = '' or coalesce(b.branchcode, l.branchcode) = any(string_to_array(:br, ',')) order by " + (tnAngleselection == 1 ? "2" : "1"),
                 Param(":firm", User.FirmNumber), Param(":tdate", tdTransactiondate.Date), Param(":exch", exchanges), Param(":cust", tnIncludecustodian),
-                Param(":acc", tcLedgerfilter ?? ""), Param(":bill", tcBillfilter ?? ""), Param(":br", tcBranchfilter ?? ""));
+                Param(":acc", List(new[] { tcLedgerfilter })), Param(":bill", List(new[] { tcBillfilter })), Param(":br", List(new[] { tcBranchfilter })));
         }
 
         /// <summary>Per exchange and settlement of trades between the dates: pay-in (buys) and payout (sales) value with charges, and the net

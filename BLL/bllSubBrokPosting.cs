@@ -48,10 +48,10 @@ namespace BLL
             foreach (DataRow row in shares.Rows)
             {
                 decimal share = (decimal)row["share"], tds = Math.Round(share * (decimal)tnTdspercentage / 100, 2), half = tnApplygst == 1 ? Math.Round(share * 0.09m, 2) : 0;
-                var gst = string.IsNullOrEmpty(tcIgstAccountcode) ? new[] { Tuple.Create(tcCgstAccountcode, half), Tuple.Create(string.IsNullOrEmpty(tcUgstAccountcode) ? tcSgstAccountcode : tcUgstAccountcode, half) }
-                    : new[] { Tuple.Create(tcIgstAccountcode, 2 * half) };
                 var lines = new List<string> { ExpenseAccount + "|" + share + "|0", row["subbrokercode"] + "|0|" + (share + 2 * half - tds) };
-                lines.AddRange(gst.Where(g => g.Item2 != 0).Select(g => g.Item1 + "|" + g.Item2 + "|0"));
+                if (half != 0)
+                    lines.AddRange(string.IsNullOrEmpty(tcIgstAccountcode) ? new[] { tcCgstAccountcode + "|" + half + "|0", (string.IsNullOrEmpty(tcUgstAccountcode) ? tcSgstAccountcode : tcUgstAccountcode) + "|" + half + "|0" }
+                        : new[] { tcIgstAccountcode + "|" + 2 * half + "|0" });
                 if (tds != 0)
                     lines.Add(tcTdsperaccount + "|0|" + tds);
                 row["gst"] = 2 * half;

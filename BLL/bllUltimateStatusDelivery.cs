@@ -10,6 +10,11 @@ namespace BLL
         {
         }
 
+        static string Csv(string list)
+        {
+            return (list ?? "").Replace(" ", "");
+        }
+
         /// <summary>Per client and scrip of the settlements paying in on the date: the quantity due (positive to the client), the pay-in
         /// received and payout given (dematinout I and O) and the net still to move; filters are comma-separated lists, empty for all.</summary>
         DataTable NetRows(string firms, DateTime payinDate, string clients, string scrips, string products, bool onlyMismatch)
@@ -23,8 +28,7 @@ namespace BLL
                 "and x.clientcode = d.clientcode and x.scripcode = d.scripcode group by 1, 2, 3, 4, 5, 6) " +
                 "select m.*, c.clientname, m.dueqty + m.payinqty - m.payoutqty as netqty from m left join clientmaster c on c.firmnumber = m.firmnumber and c.clientcode = m.clientcode " +
                 "where not :mismatch or m.dueqty + m.payinqty - m.payoutqty <> 0 order by 1, 4, 5",
-                Param(":pdate", payinDate.Date), Param(":firms", (firms ?? "").Replace(" ", "")), Param(":clients", (clients ?? "").Replace(" ", "")),
-                Param(":scrips", (scrips ?? "").Replace(" ", "")), Param(":prods", (products ?? "").Replace(" ", "")), Param(":mismatch", onlyMismatch));
+                Param(":pdate", payinDate.Date), Param(":firms", Csv(firms)), Param(":clients", Csv(clients)), Param(":scrips", Csv(scrips)), Param(":prods", Csv(products)), Param(":mismatch", onlyMismatch));
         }
 
         public clsZipFile getGeneralUltimateStatusDetails()
