@@ -1,37 +1,35 @@
 using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
 {
+    /// <summary>Delivered shares across the firms listed (tcFirmFilter; the user's firm when empty), as bllDelSharesDemat gives them.</summary>
     public class bllGlobalDeliveryShares : bllBase
     {
         public bllGlobalDeliveryShares(modUser user) : base(user)
         {
         }
 
-        // TODO getClientList (MasterService.getGlobalDelSharesClList in QweryDataService.cs)
         public clsZipFile getClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, DateTime tdPoadate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(ClientPickList(_Angleselection, "", ""));
         }
 
-        // TODO getDelSharesDemat (MasterService.getGlobalDelSharesDemat in QweryDataService.cs)
         public clsZipFile getDelSharesDemat(int tnAngleselection, int tnDatasessionid, string tcBackend, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcClientfilter, string tcScripfilter, int tnDematAngleSelection, string tcFirmFilter, string tcProductFilter, DateTime tdMarketdate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(new bllDelSharesDemat(User).Deliveries(tcFirmFilter, tcExchangecode, tcBooktypecode, tnStartsettlement, tcClientfilter, tcScripfilter, tnOnlymismatch == 1));
         }
 
-        // TODO getGlobalSharesDosFile (MasterService.getGlobalDelSharesDosFile in QweryDataService.cs)
         public clsZipFile getGlobalSharesDosFile(string ClientCode, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcClientfilter, string tcScripfilter, int tnDematAngleSelection, string tcFirmFilter, UltimateStatusDeliveryCriteria objUltimateStatusDeliveryCriteria, string result)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(new bllDelSharesDemat(User).Deliveries(tcFirmFilter, tcExchangecode, tcBooktypecode, tnStartsettlement, string.IsNullOrWhiteSpace(ClientCode) ? tcClientfilter : ClientCode,
+                tcScripfilter, tnOnlymismatch == 1), result, "GlobalDelShares.csv", null);
         }
 
-        // TODO getSettleDate (MasterService.getSettleDate in QweryDataService.cs)
         public clsZipFile getSettleDate(string tcExchange, string tcBooktype, int tnSettlement)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select settlementno, startdate, enddate, payindate, payoutdate from settlementmaster where firmnumber = :firm and exchangecode = :exch and booktypecode = :book and settlementno = :setl",
+                Param(":firm", User.FirmNumber), Param(":exch", tcExchange ?? ""), Param(":book", tcBooktype ?? ""), Param(":setl", tnSettlement)));
         }
     }
 }
