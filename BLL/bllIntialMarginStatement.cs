@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -10,29 +10,47 @@ namespace BLL
         {
         }
 
-        // TODO LoadIntiakMarginGrid (MasterService.getIntialMarginGrid in QweryDataService.cs)
+        /// <summary>Each client's margin (clientmargin) on the date, with the exchanges and products of the client's trades that day.</summary>
+        DataTable MarginRows(InitialMarginParam p)
+        {
+            return GetDataTable(@"select m.clientcode, c.clientname, t.exchanges, t.products, m.marginamount from clientmargin m
+  join clientmaster c on c.firmnumber = m.firmnumber and c.clientcode = m.clientcode
+  left join lateral (select string_agg(distinct exchangecode, ',') as exchanges, string_agg(distinct productcode, ',') as products from trades
+                      where firmnumber = m.firmnumber and clientcode = m.clientcode and tradedate = m.margindate) t on true
+ where m.firmnumber = :firm and m.margindate = :d and (:clients = '' or m.clientcode = any(string_to_array(:clients, ',')))
+   and (:exch = '' or t.exchanges like '%' || :exch || '%') and (:prod = '' or t.products like '%' || :prod || '%') order by 1",
+                Param(":firm", User.FirmNumber), Param(":d", p.TransactionDate.Date), Param(":clients", bllCashSegmentCumulative.Codes(p.ClientFilter)),
+                Param(":exch", p.ExchangeCode ?? ""), Param(":prod", p.ProductCode ?? ""));
+        }
+
         public clsZipFile LoadIntiakMarginGrid(InitialMarginParam tcInitialMarginParam)
         {
-            throw new NotImplementedException();
+            return ToZipFile(MarginRows(tcInitialMarginParam));
         }
 
-        // TODO getClientList (MasterService.getIntialMarginClientlist in QweryDataService.cs)
+        /// <summary>The clients of the pick-list whose code lies from the start to the end code and whose name from the start to the end name (blank bounds take any).</summary>
         public clsZipFile getClientList(int _Angleselection, string _Ordercriteria, string _Fostring, string _StartClientCode, string _EndClientCode, string _StartClientName, string _EndClientName, string _ClientFilter)
         {
-            throw new NotImplementedException();
+            DataTable rows = ClientPickList(_Angleselection, "", "");
+            foreach (DataRow row in rows.Select())
+            {
+                string code = row["clientcode"].ToString(), name = row["clientname"].ToString().ToUpper();
+                if (!string.IsNullOrEmpty(_StartClientCode) && string.CompareOrdinal(code, _StartClientCode) < 0 || !string.IsNullOrEmpty(_EndClientCode) && string.CompareOrdinal(code, _EndClientCode) > 0
+                    || !string.IsNullOrEmpty(_StartClientName) && string.CompareOrdinal(name, _StartClientName.ToUpper()) < 0 || !string.IsNullOrEmpty(_EndClientName) && string.CompareOrdinal(name, _EndClientName.ToUpper() + "\uffff") > 0)
+                    rows.Rows.Remove(row);
+            }
+            return ToZipFile(rows);
         }
 
-        // TODO getDosInitialmargin (MasterService.getDosInitialmargin in QweryDataService.cs)
         public clsZipFile getDosInitialmargin(InitialMarginParam tcInitialMarginParam, string tcfilename, int tncopies, int tnFileType, string OptionTyp, out string p_OutputType)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            return PrintFile(MarginRows(tcInitialMarginParam), tcfilename, tnFileType, "InitialMargin", null, out p_OutputType);
         }
 
-        // TODO getExchProductDetails (MasterService.getExchProductDetails in QweryDataService.cs)
         public clsZipFile getExchProductDetails(DateTime tdTransactiondate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"select distinct t.exchangecode, e.exchangename, t.productcode, p.productname from trades t left join exchangemaster e on e.exchangecode = t.exchangecode
+  left join productmaster p on p.productcode::text = t.productcode where t.firmnumber = :firm and t.tradedate = :d order by 1, 3", Param(":firm", User.FirmNumber), Param(":d", tdTransactiondate.Date)));
         }
     }
 }

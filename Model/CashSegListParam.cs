@@ -6,5 +6,6 @@ namespace Model
     [Serializable, DataContract]
     public class CashSegListParam
     {
+        [DataMember] public string FileName { get; set; }
     }
 }

@@ -1981,6 +1981,15 @@ CREATE TABLE ipvdetail (
 -- end of QweryDataService q1
 
 -- QweryDataService q2 (tables below this line)
+-- the firm's global position, added to from position files
+CREATE TABLE globalposition (
+    firmnumber varchar(10) NOT NULL,
+    clientcode varchar(20) NOT NULL,
+    scripcode  varchar(20) NOT NULL,
+    quantity   numeric(18,4) NOT NULL,
+    rate       numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, clientcode, scripcode)
+);
 -- end of QweryDataService q2
 
 -- QweryDataService q3 (tables below this line)
