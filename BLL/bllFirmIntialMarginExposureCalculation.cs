@@ -25,9 +25,9 @@ namespace BLL
             var deposits = ReadUpload(tcDeposxmlfile).ToDictionary(l => l[0].Trim(), l => decimal.Parse(l[1]));
             DataTable rows = GetDataTable(@"select :version as version, d as clientcode, coalesce((select sum(amount) from ledger where firmnumber = :firm and clientcode = d), 0) as balance
   from unnest(string_to_array(:clients, ',')) d order by d", Param(":version", tcVersionnumber ?? ""), Param(":firm", User.FirmNumber), Param(":clients", string.Join(",", deposits.Keys)));
-            rows.Columns.Add("limit", typeof(decimal));
+            rows.Columns.Add("limit", typeof(double));
             foreach (DataRow row in rows.Rows)
-                row["limit"] = deposits[row["clientcode"].ToString()] - Convert.ToDecimal(row["balance"]);
+                row["limit"] = (double)(deposits[row["clientcode"].ToString()] - Convert.ToDecimal(row["balance"]));
             rows.Columns.Remove("balance");
             tcRiskfile = SafeFileName(tcFilepath, "RiskLimit.txt");
             return WriteExportFile(tcRiskfile, rows, "|", false);

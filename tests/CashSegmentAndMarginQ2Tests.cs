@@ -101,6 +101,10 @@ namespace Tests
             DataRow row = reply.Unzip<DataTable>("derpossummaryResult").Select("clientcode = 'Q2H'")[0];
             Assert.Equal(800m, row["violation"]);
             Assert.Contains("800", row["smstext"].ToString());
+            Call("DosFONOPLFileCreation", "cZipFileName", reply.Element("derpossummaryResult").Value, "OutputFileName", "q2nopl.csv");
+            Assert.Contains("Q2H,Name Q2H", File.ReadAllText(Site.DownloadFile("q2nopl.csv")));
+            Call("OmnenowRisklimitfile", "tcFilepath", "q2risk.txt", "tcDeposxmlfile", Site.Upload("q2dep.txt", "Q2H|1000"), "tcVersionnumber", "V1");
+            Assert.Equal("V1|Q2H|1200", File.ReadAllText(Site.DownloadFile("q2risk.txt")).Trim());
         }
 
         [Fact]
@@ -110,6 +114,9 @@ namespace Tests
             Site.Sql("insert into clientmargin values ('01', 'Q2I', :d, 500)", "d", Day);
             DataRow row = Row("getIntialMarginGrid", "tcInitialMarginParam", new InitialMarginParam { TransactionDate = Day, ClientFilter = "Q2I" });
             Assert.Equal(new object[] { 500m, "Q2X" }, new[] { row["marginamount"], row["exchanges"] });
+            Assert.Single(Call("getExchProductDetails", "tdTransactiondate", Day).Unzip<DataTable>("getExchProductDetailsResult").Select("exchangecode = 'Q2X'"));
+            Assert.Equal("CSV", Call("getDosInitialmargin", "tcInitialMarginParam", new InitialMarginParam { TransactionDate = Day, ClientFilter = "Q2I" }, "tcfilename", "q2im.csv").Value("p_OutputType"));
+            Assert.Contains("Q2I,Name Q2I,Q2X", File.ReadAllText(Site.DownloadFile("q2im.csv")));
         }
     }
 }
