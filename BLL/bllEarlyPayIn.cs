@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using Model;
 
 namespace BLL
@@ -10,16 +12,33 @@ namespace BLL
         {
         }
 
-        // TODO ExportEarlyPayin (MasterService.ExportEarlyPayin in QweryDataService.cs)
+        /// <summary>The early pay-in instructions of the exchange's sales on the transaction date (settlements listed in tcDematsettlementfilter, blank: all)
+        /// by clients whose default DP is at the depository: one file a settlement, named after tcXmlfile, each line the execution date, tcDpCode, the client's
+        /// DP and beneficiary, ISIN, quantity and settlement.</summary>
         public List<clsZipFile> ExportEarlyPayin(string tcXmlfile, string tcDpCode, int tnSpeedeformat, int tnActualpayin, int tnDirectexport, DateTime tdExecutiondate, int tnNsdledpm, string tcDepository, int tnTransnet, DateTime tdPreviousexecutiondate, bool tlPrincipaltoearlypayin, string tcTransfercriteria, int tnPrefixformat, string tcTransferreasoncode, string tcTransferreason, int tnPhysicaltransfer, int tnEasiformat, int tnDailyscripmaster, DateTime tdTransactiondate, int tnSLBMrevpaying, string tcDematsettlementfilter, string tcExchange, string Operation)
         {
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable(@"select to_char(cast(:exd as date), 'DDMMYYYY') executiondate, :dp dpcode, a.dpid, a.beneficiaryid, s.isin, -sum(t.quantity) quantity, coalesce(t.settlementno, 0) settlementno
+ from trades t join clientdpaccount a on a.firmnumber = t.firmnumber and a.clientcode = t.clientcode and a.isdefault
+ join dpmaster m on m.firmnumber = a.firmnumber and m.kind = 'D' and m.dpid = a.dpid left join scripmaster s on s.scripcode = t.scripcode
+ where t.firmnumber = :firm and t.exchangecode = :ex and t.tradedate = :td and m.depository = :dep
+ and (:sts = '' or t.settlementno::text = any(string_to_array(replace(:sts, ' ', ''), ',')))
+ group by 3, 4, 5, 7, t.clientcode, t.scripcode having sum(t.quantity) < 0 order by 7, t.clientcode, t.scripcode",
+                Param(":exd", tdExecutiondate.Date), Param(":dp", tcDpCode ?? ""), Param(":firm", User?.FirmNumber), Param(":ex", tcExchange ?? ""), Param(":td", tdTransactiondate.Date),
+                Param(":dep", tcDepository ?? ""), Param(":sts", tcDematsettlementfilter ?? ""));
+            var files = new List<clsZipFile>();
+            string name = Path.GetFileNameWithoutExtension(SafeFileName(tcXmlfile, "EARLYPAYIN"));
+            foreach (DataRow settlement in rows.DefaultView.ToTable(true, "settlementno").Rows)
+            {
+                var view = new DataView(rows, "settlementno = " + settlement[0], "", DataViewRowState.CurrentRows);
+                files.Add(WriteExportFile(name + "_" + settlement[0] + ".txt", view.ToTable(), ",", false));
+            }
+            return files;
         }
 
-        // TODO GetNotionalfile (MasterService.GetNotionalfile in QweryDataService.cs)
+        /// <summary>The text of a file in the download folder.</summary>
         public string GetNotionalfile(string filename)
         {
-            throw new NotImplementedException();
+            return File.ReadAllText(getDownloadPath(SafeFileName(filename, "")));
         }
     }
 }

@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class MISCDetails
     {
+        [DataMember] public bool IsBank { get; set; }
+        [DataMember] public bool IsDp { get; set; }
     }
 }

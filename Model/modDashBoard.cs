@@ -6,5 +6,7 @@ namespace Model
     [Serializable, DataContract]
     public class modDashBoard
     {
+        [DataMember] public string ClientCode { get; set; }
+        [DataMember] public string BranchCode { get; set; }
     }
 }

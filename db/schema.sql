@@ -1999,4 +1999,24 @@ CREATE TABLE ipvdetail (
 -- end of QweryDataService q7
 
 -- QweryDataService q8 (tables below this line)
+-- notes kept on a client by the back office or DP software (softwaretype)
+CREATE TABLE clientnote (
+    noteid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, softwaretype varchar(10) NOT NULL DEFAULT '',
+    notedate date NOT NULL DEFAULT current_date, note varchar(500) NOT NULL, username varchar(50)
+);
+-- calls to the IVR with the codes the caller gave
+CREATE TABLE ivrlog (
+    logid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, calltime timestamp NOT NULL, clientcode varchar(20), cdslcode varchar(20),
+    nsdlcode varchar(20), phoneno varchar(20), request varchar(100)
+);
+-- a DP client's bills and receipts at a depository; amount positive for a debit
+CREATE TABLE dpledger (
+    entryid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, depository varchar(10) NOT NULL, clientcode varchar(20) NOT NULL,
+    voucherdate date NOT NULL, narration varchar(200), amount numeric(18,4) NOT NULL
+);
+CREATE TABLE actualsettlement (
+    firmnumber varchar(10) NOT NULL, transactiondate date NOT NULL, clientcode varchar(20) NOT NULL, fundbalance numeric(18,4) NOT NULL DEFAULT 0,
+    securityvalue numeric(18,4) NOT NULL DEFAULT 0, settledamount numeric(18,4) NOT NULL DEFAULT 0, remarks varchar(200),
+    PRIMARY KEY (firmnumber, transactiondate, clientcode)
+);
 -- end of QweryDataService q8
