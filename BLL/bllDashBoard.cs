@@ -153,9 +153,13 @@ namespace BLL
                 Param(":td", dTransactiondate.Date), Param(":firm", User?.FirmNumber), Param(":code", vDashBoardCriteria?.ClientCode ?? ""), Param(":br", vDashBoardCriteria?.BranchCode ?? "")));
         }
 
+        /// <summary>The client pick-list, sorted by the column cOrderCriteria names (if any).</summary>
         public clsZipFile GetDashBoradClientListTable(int nAngleSelection, string cOrderCriteria, string cMainString, string cSubString)
         {
-            return ToZipFile(ClientPickList(nAngleSelection, cMainString, cSubString));
+            DataTable rows = ClientPickList(nAngleSelection, cMainString, cSubString);
+            if (rows.Columns.Contains(cOrderCriteria ?? ""))
+                rows.DefaultView.Sort = cOrderCriteria;
+            return ToZipFile(rows.DefaultView.ToTable());
         }
 
         /// <summary>The client's details, with its default DP account (Optype, a depository, picks the account there instead).</summary>

@@ -41,6 +41,9 @@ namespace BLL
         /// quantity, exchange and settlement; vFileDetail the file (tcXmlfile's name).</summary>
         public string ExportNotionalTransfer(string tcXmlfile, DateTime tdExecutiondate, int tnDirectexport, int tnTransnet, int tnSettlementPocket, string tcDepository, string tcOperation, string tcExchangecode, int tnSettlement, string tcGroupCode, string tcDpCode, string tcFiletoimport, out clsZipFile vFileDetail, int tnCommonFileformat)
         {
+            vFileDetail = null;
+            if (string.IsNullOrWhiteSpace(tcFiletoimport))
+                return "No transfers to export";
             string[] lines = ReadUpload(tcFiletoimport).Select(l => string.Join(",", tdExecutiondate.ToString("ddMMyyyy"), tcDpCode, l[4], l[5], l[2], l[3], tcExchangecode, tnSettlement)).ToArray();
             string name = SafeFileName(tcXmlfile, "NOTIONALEXPORT.txt");
             File.WriteAllLines(getDownloadPath(name), lines);
