@@ -10,16 +10,32 @@ namespace BLL
         {
         }
 
-        // TODO GetCashDerFinPortfolio (MasterService.GetCashDerFinPortfolio in QweryDataService.cs)
+        /// <summary>Per client the cash holdings (CM) at the last rate on the POA date, the derivatives' (FO) result between the dates at the
+        /// last rate and the finance ledger balance from the financial start to the end date; tcClientfilter lists codes (empty = all).</summary>
         public clsZipFile GetCashDerFinPortfolio(DateTime tdStartdate, DateTime tdEnddate, DateTime tdPoadate, DateTime tdFinancialstartdate, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(@"with r as (
+    select t.clientcode, t.segment, t.tradedate, t.quantity, t.rate,
+           (select x.rate from trades x where x.scripcode = t.scripcode and x.tradedate <= case when t.segment = 'CM' then :poa else :ed end order by x.tradedate desc, x.tradeid desc limit 1) as lastrate
+      from trades t where t.firmnumber = :firm),
+v as (
+    select clientcode, sum(case when segment = 'CM' and tradedate <= :poa then quantity * lastrate else 0 end) as cashvalue,
+           sum(case when segment <> 'CM' and tradedate between :sd and :ed then quantity * (lastrate - rate) else 0 end) as derivatives, 0 as finance
+      from r group by clientcode
+    union all
+    select clientcode, 0, 0, sum(amount) from ledger where firmnumber = :firm and voucherdate between :fsd and :ed group by clientcode)
+select v.clientcode, c.clientname, round(sum(cashvalue), 2) as cashvalue, round(sum(derivatives), 2) as derivatives, round(sum(finance), 2) as finance
+  from v join clientmaster c on c.firmnumber = :firm and c.clientcode = v.clientcode
+ where (:clients = '' or v.clientcode = any(string_to_array(:clients, ','))) and (:cfrom = '' or v.clientcode >= :cfrom) and (:cto = '' or v.clientcode <= :cto)
+   and (:nfrom = '' or upper(c.clientname) >= upper(:nfrom)) and (:nto = '' or upper(c.clientname) <= upper(:nto))
+ group by v.clientcode, c.clientname order by v.clientcode",
+                Param(":firm", User.FirmNumber), Param(":sd", tdStartdate.Date), Param(":ed", tdEnddate.Date), Param(":poa", tdPoadate.Date), Param(":fsd", tdFinancialstartdate.Date),
+                Param(":clients", tcClientfilter ?? ""), Param(":cfrom", tcStartclientcode ?? ""), Param(":cto", tcEndclientcode ?? ""), Param(":nfrom", tcStartclientname ?? ""), Param(":nto", tcEndclientname ?? "")));
         }
 
-        // TODO GetClientlisttable (MasterService.GetClientlisttable in QweryDataService.cs)
         public clsZipFile GetClientlisttable(int tnAngleselection, int tnDatasessionid, string tcDbfalias, string OrderCriteria, string tcMainstring, string tcSubstring, string tcBackend, string tcFirmfilter)
         {
-            throw new NotImplementedException();
+            return ToZipFile(ClientPickList(tnAngleselection, tcMainstring, tcSubstring));
         }
     }
 }

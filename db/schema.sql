@@ -1990,6 +1990,13 @@ CREATE TABLE ipvdetail (
 -- end of QweryDataService q4
 
 -- QweryDataService q5 (tables below this line)
+-- report mails sent (sendstatus Y) or failed (N)
+CREATE TABLE emaillog (
+    logid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, username varchar(50), reportcode varchar(50), toaddress varchar(500),
+    ccaddress varchar(500), bccaddress varchar(500), subject varchar(200), attachmentpath varchar(300), sendstatus varchar(1) NOT NULL,
+    sentat timestamp NOT NULL DEFAULT now()
+);
+ALTER TABLE slipbookmaster ADD COLUMN IF NOT EXISTS usedupto integer NOT NULL DEFAULT 0;
 -- end of QweryDataService q5
 
 -- QweryDataService q6 (tables below this line)
