@@ -925,7 +925,7 @@ namespace FenraTo.Web.Services
             {
                 System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient();
 
-                System.Configuration.Configuration objSmtp = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+                System.Configuration.Configuration objSmtp = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(System.Web.Hosting.HostingEnvironment.ApplicationVirtualPath);
                 System.Configuration.ConfigurationSectionGroup oMail = objSmtp.GetSectionGroup("system.net/mailSettings");
                 System.Net.Configuration.SmtpSection oSMTP = (System.Net.Configuration.SmtpSection)oMail.Sections[0];
                 System.Net.Mail.MailMessage objEmail = new System.Net.Mail.MailMessage();
