@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,10 +8,10 @@ namespace BLL
         {
         }
 
-        // TODO getDetailsForExcise (MasterService.getDetailsForExcise in QweryDataService.cs)
+        /// <summary>The exchanges of the segment lcOption (all when blank).</summary>
         public clsZipFile getDetailsForExcise(string lcOption)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select exchangecode, exchangename, segment from exchangemaster where :seg = '' or segment = :seg order by 1", Param(":seg", (lcOption ?? "").Trim())));
         }
     }
 }

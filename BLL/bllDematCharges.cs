@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,10 +8,11 @@ namespace BLL
         {
         }
 
-        // TODO bllBenChargesFill (MasterService.FillDelayedExchChg in QweryDataService.cs)
+        /// <summary>Each exchange with the beneficiary charge rate the firm set for it (0 when none).</summary>
         public clsZipFile bllBenChargesFill()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select e.exchangecode, e.exchangename, e.segment, coalesce(max(b.chargerate), 0) chargerate from exchangemaster e " +
+                "left join benchargesetup b on b.exchangecode = e.exchangecode and b.firmnumber = :firm group by 1, 2, 3 order by 1", Param(":firm", User?.FirmNumber)));
         }
     }
 }

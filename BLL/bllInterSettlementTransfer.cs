@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Model;
 
 namespace BLL
@@ -10,10 +8,9 @@ namespace BLL
         {
         }
 
-        // TODO GetExchanges (MasterService.GetExchanges in QweryDataService.cs)
         public clsZipFile GetExchanges()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select exchangecode, exchangename, segment from exchangemaster order by exchangecode"));
         }
     }
 }

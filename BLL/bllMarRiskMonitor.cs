@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -10,24 +10,40 @@ namespace BLL
         {
         }
 
-        // TODO CreateTable (MasterService.CreateCriteria in QweryDataService.cs)
+        /// <summary>The firms the risk monitor may be run across.</summary>
         public clsZipFile CreateTable()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select firmnumber, firmname from multicompany order by 1"));
         }
 
-        // TODO GetDates (MasterService.getDateCriteria in QweryDataService.cs)
         public clsZipFile GetDates(DateTime tdTransactiondate)
         {
-            throw new NotImplementedException();
+            return new bllRelRiskFact(User).GetDates(tdTransactiondate, "");
         }
 
-        // TODO MarginFundingriskfactor (MasterService.MarginFundingriskfactor in QweryDataService.cs)
+        /// <summary>The margin funding risk factor (RiskFactorRows) as on tdStartdate, of the client tcClientcode when given; ExpFileDet the CSV,
+        /// lcExpXmlFileName the XML (named lcXmlFileName when given) of the same rows; an error in p_Error.</summary>
         public clsZipFile MarginFundingriskfactor(string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, string tcMainstring, string tcSubstring, bool tlCategoryclient, int tnIgnorespan, int tnClearbalance, double tnOssalesper, int tnClearStocks, string tcFirmFilter, string tcExchangeFilter, string tcDatastring, string tcUserid, string tcUserpass, string tcDatacriteria, string tcFirmnumber, int tnBalancemargin, int tnProductgroup, int tnLoginFirmSetting, string lcXmlFileName, string tcFinancialyear, string OptionType, int tnFuturereceipt, int tnExcludeSuspendedscrip, DateTime tdSpandate, int tnIgnorePoabenefitflag, int tnChargeInterest, int tnCreditInterest, DateTime tdIntstartdate, DateTime tdIntenddate, int tnExcludefo, int tnSetoff, string tcExchangecode, double tnChargeabove, int tnIncludemargin, int tnTransfermodeclearance, int tnIgnoreAdhoc, ref string p_Error, out clsZipFile ExpFileDet, bool tlCallingfromDashBoard, string tcClientcode, int tnIgnorecusaaccount, int tnage, int tnIgnorePOAValuation, int tnDeducttodayqty, DateTime tdPoadate, out string lcExpXmlFileName, int tnIgnoreCashVarmargin, int tnExcludeSebimtfledgerbalance, int tnFastmethod, int tnIgnoreFundedstocks, int tnIntradaymargin, int tnUserdefined1, int tnUserdefined2, int tnUserdefined3, int tnUserdefined4, int tninterestnetmethod, int tnInterest5050mtf)
         {
-            ExpFileDet = default(clsZipFile);
-            lcExpXmlFileName = default(string);
-            throw new NotImplementedException();
+            ExpFileDet = null;
+            lcExpXmlFileName = null;
+            try
+            {
+                UseLogin(tcUserid, tcUserpass, tcDatastring);
+                DataTable rows = RiskFactorRows(bllRelRiskFact.Codes(tcFirmFilter), bllRelRiskFact.Codes(tcExchangeFilter), tdStartdate.Date, tnHaircut);
+                foreach (DataRow row in rows.Select())
+                    if (!string.IsNullOrWhiteSpace(tcClientcode) && (string)row["clientcode"] != tcClientcode.Trim())
+                        rows.Rows.Remove(row);
+                string name = "MarginFundingRiskFactor_" + tdStartdate.ToString("yyyyMMdd");
+                ExpFileDet = WriteReportFile(rows, name + ".csv", name + ".csv", null);
+                lcExpXmlFileName = WriteReportFile(rows, string.IsNullOrWhiteSpace(lcXmlFileName) ? name + ".xml" : lcXmlFileName, name + ".xml", null)?.ZipName;
+                return ToZipFile(rows);
+            }
+            catch (Exception ex)
+            {
+                p_Error = ex.Message;
+                return null;
+            }
         }
     }
 }

@@ -1978,6 +1978,13 @@ CREATE TABLE ipvdetail (
 );
 
 -- QweryDataService q1 (tables below this line)
+-- a file's stock limits of a firm's scrips, from startdate on
+CREATE TABLE stocklimit (
+    firmnumber varchar(10) NOT NULL, scripcode varchar(20) NOT NULL, startdate date NOT NULL, limitqty numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, scripcode, startdate)
+);
+-- the account group (accountgroup) an account's postings fall under
+ALTER TABLE setupaccounts ADD COLUMN IF NOT EXISTS groupcode varchar(20);
 -- end of QweryDataService q1
 
 -- QweryDataService q2 (tables below this line)
