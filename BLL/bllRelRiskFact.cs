@@ -39,7 +39,7 @@ namespace BLL
         /// <summary>The margin funding risk factor (RiskFactorRows) of the firms and exchanges filtered, as on tdStartdate; also written to lcXmlFileName.</summary>
         public clsZipFile RelRiskFact(string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, string tcMainstring, string tcSubstring, bool tlCategoryclient, int tnIgnorespan, int tnClearbalance, double tnOssalesper, int tnClearStocks, string tcFirmFilter, string tcExchangeFilter, string tcDatacriteria, string tcFirmnumber, int tnBalancemargin, int tnProductgroup, int tnClitypeusd, int tnProdtypeusd, int tnBdrcodeusd, int tnClicatusd, int tnChargeInterest, int tnCreditInterest, DateTime tdIntstartdate, DateTime tdIntenddate, int tnExcludefo, int tnSetoff, string tcExchangecode, double tnChargeabove, int tnIncludemargin, DateTime tdCommoditydate, string tcComFirmnumber, double tnSchemeper, string p_Opt, int tnDelayedpaycharges, int tnDpCharges, DateTime tdDpStartdate, DateTime tdDpenddate, double tnBentopoolcharge, double tnIntercharge, double tnOffmarket, DateTime tdMarketdate, int tnInpercentage, int tnBothside, int tnPerscriponlyonce, string tcDematfilter, int tnExcludepoa, string tcFinancialYear, out string lcXmlFileName, int tnLoginFirm, int tnSpanchargecode, int tnFuturereceipt, DateTime tdSpandate, int tnIgnorecusaaccount, int tnIgnorePoabenefitflag, int tnage, int tnDeducttodayqty, DateTime tdPoadate, int tnIgnoreFundedstocks, int tnExcludeSebimtfledgerbalance, int tnFastmethod, int tnIntradaymargin)
         {
-            DataTable rows = RiskFactorRows(Codes(tcFirmFilter == "" ? tcFirmnumber : tcFirmFilter), Codes(tcExchangeFilter), tdStartdate.Date, tnHaircut);
+            DataTable rows = RiskFactorRows(Codes(string.IsNullOrWhiteSpace(tcFirmFilter) ? tcFirmnumber : tcFirmFilter), Codes(tcExchangeFilter), tdStartdate.Date, tnHaircut);
             lcXmlFileName = WriteReportFile(rows, "RelRiskFact_" + tdStartdate.ToString("yyyyMMdd") + ".xml", "RelRiskFact.xml", null)?.ZipName;
             return ToZipFile(rows);
         }
@@ -49,7 +49,7 @@ namespace BLL
         {
             string error = null;
             clsZipFile rows = new bllService1(User).LD_MarginFundingBreakup(tcBackend, tnDatasessionid, tcDbfalias, tnHaircut, tdStartdate, 0, 0, 0, tnAngleselection, tdCashpayindate, tdFopayindate, tcMainstring, tcSubstring,
-                tlCategoryclient, 0, 0, 0, 0, tcFirmFilter == "" ? tcFirmnumber : tcFirmFilter, tcExchangeFilter, null, null, null, null, tcDatacriteria, tcFirmnumber, 0, 0, 0, tcClientcode, tcBranchcode, null,
+                tlCategoryclient, 0, 0, 0, 0, string.IsNullOrWhiteSpace(tcFirmFilter) ? tcFirmnumber : tcFirmFilter, tcExchangeFilter, null, null, null, null, tcDatacriteria, tcFirmnumber, 0, 0, 0, tcClientcode, tcBranchcode, null,
                 tdSpandate, 0, 0, 0, 0, tdPoadate, 0, ref error);
             if (error != null)
                 throw new InvalidOperationException(error);
