@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
@@ -10,35 +15,78 @@ namespace BLL
         {
         }
 
-        // TODO Billsummary (MasterService.BillSummary in QweryDataService.cs)
+        /// <summary>Per client: the bills (ledger 'BL') of the transaction date, of the settlements listed in tcBillsumfilter (blank: all), and the other
+        /// postings up to the ledger date (JVs when asked, bank rows only once cleared when tnClearbalance is 1), their net, and the margin when asked.</summary>
         public clsZipFile Billsummary(string tcBackend, int tnDatasessionid, string tcDbfalias, int tnIncludejv, int tnAngleselection, string tcBillsumfilter, string tcLedgersumfilter, DateTime tdLedgerdate, int tnClearbalance, DateTime tdTransactiondate, int tnIncludefinancialbalance, int tnIncludeMargin, out int nCclposting, int tnIncludefomarginaccount)
         {
-            nCclposting = default(int);
-            throw new NotImplementedException();
+            nCclposting = Convert.ToInt32(ExecuteScalar("select coalesce(max(ncclposting), 0) from softwarebehaviour where firmnumber = :firm", Param(":firm", User.FirmNumber)));
+            return ToZipFile(GetDataTable(@"select clientcode, clientname, bill, ledger, bill + ledger net, margin from (select c.clientcode, c.clientname,
+    coalesce(sum(l.amount) filter (where l.vouchertype = 'BL' and l.voucherdate = :tdate and (:setts = '' or l.settlementno::text = any(string_to_array(:setts, ',')))), 0) bill,
+    coalesce(sum(l.amount) filter (where l.vouchertype <> 'BL' and l.voucherdate <= :ldate and (:jv = 1 or l.vouchertype <> 'JV') and (:clear = 0 or l.chequeno is null or l.clearancedate is not null)), 0) ledger,
+    case when :margin = 1 then (select marginamount from clientmargin m where m.firmnumber = c.firmnumber and m.clientcode = c.clientcode and margindate <= :ldate order by margindate desc limit 1) end margin
+  from clientmaster c join ledger l on l.firmnumber = c.firmnumber and l.clientcode = c.clientcode
+ where c.firmnumber = :firm and (:clients = '' or c.clientcode = any(string_to_array(:clients, ','))) group by c.firmnumber, c.clientcode, c.clientname) b
+ where bill <> 0 or ledger <> 0 order by case when :angle = 1 then clientname else clientcode end",
+                Param(":firm", User.FirmNumber), Param(":tdate", tdTransactiondate.Date), Param(":ldate", tdLedgerdate.Date), Param(":setts", tcBillsumfilter ?? ""),
+                Param(":jv", tnIncludejv), Param(":clear", tnClearbalance), Param(":margin", tnIncludeMargin), Param(":clients", tcLedgersumfilter ?? ""), Param(":angle", tnAngleselection)));
         }
 
-        // TODO DosBillSum (MasterService.DosBillSumFileCreation in QweryDataService.cs)
+        /// <summary>The bill summary rows that cZipFileName holds, written under the name calledFor gives.</summary>
         public clsZipFile DosBillSum(string cZipFileName, string calledFor, int tnCopies, string CompName, string TranDate, string LedgerDate)
         {
-            throw new NotImplementedException();
+            DataTable rows = Compressor.DecompExecute<DataTable>(File.ReadAllBytes(getDownloadPath(SafeFileName(cZipFileName, ""))));
+            return WriteReportFile(rows, calledFor, "BillSummary.csv", "Client,Name,Bill,Ledger,Net,Margin");
         }
 
-        // TODO SaveSebimtfSaudaothertransfer (MasterService.SaveSebimtfSaudaothertransfer in QweryDataService.cs)
+        /// <summary>MTF clients' (clientmaster.sebimtf) buys in the settlement (or the T+1 book's) not yet in the MTF product, of MTF-eligible scrips unless asked;
+        /// keys: "client:scrip" pairs to keep (blank: all). Its binds are added to binds.</summary>
+        string From(List<OracleParameter> binds, int product, string exch, string book, int sett, string t1book, int t1sett, int nonEligible, string keys)
+        {
+            binds.AddRange(new[] { Param(":firm", User.FirmNumber), Param(":product", product.ToString()), Param(":exch", exch ?? ""), Param(":book", book ?? ""), Param(":sett", sett),
+                Param(":t1book", t1book ?? ""), Param(":t1sett", t1sett), Param(":nonelig", nonEligible), Param(":keys", keys) });
+            return @" from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode join scripmaster s on s.scripcode = t.scripcode
+ where t.firmnumber = :firm and c.sebimtf and (:nonelig = 1 or s.mtfeligible) and t.quantity > 0 and coalesce(t.productcode, '') <> :product and t.exchangecode = :exch
+   and (t.booktypecode = :book and t.settlementno = :sett or t.booktypecode = :t1book and t.settlementno = :t1sett)
+   and (:keys = '' or t.clientcode || ':' || t.scripcode = any(string_to_array(:keys, ',')))";
+        }
+
+        clsZipFile Candidates(int product, string exch, string book, int sett, string t1book, int t1sett, int nonEligible)
+        {
+            var binds = new List<OracleParameter>();
+            return ToZipFile(GetDataTable("select t.tradeid, t.clientcode, t.scripcode, t.quantity, t.rate, t.quantity * t.rate as value" +
+                From(binds, product, exch, book, sett, t1book, t1sett, nonEligible, "") + " order by 2, 1", binds.ToArray()));
+        }
+
+        /// <summary>Moves the MTF clients' trades (the file's "client|scrip" lines, else all) to the MTF product and the square-off book and settlement, and posts
+        /// a journal crediting each client the value funded against the offset account. The rows moved, each with the journal's message.</summary>
         public clsZipFile SaveSebimtfSaudaothertransfer(int tnProductcode, string tcSebimtfxmlfile, string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcSqExchangecode, string tcSqbooktypcode, int tnSqsettlement, DateTime tdTransactiondate, int tnIgnoremargincheck, string tcProducttype, string tcCashsettlementfilter, bool tnSaveNormalTrade, DateTime tdPreviousdate, DateTime tdBankpreviousdate, int tnClearBalance, DateTime tdFinancedate, int tnIncludefo, int tnApplyelmonNormalstk, DateTime tdVardate, int tnIncludenormalstk, int tnIncludemarginac, DateTime tdSqoffdate, DateTime tdGlobalstartdate, DateTime tdFundedstockdate, DateTime tdSpandate, int tnIncludemarginbenstocks, DateTime tdPoadate, string tcSebimtfMainxmlfile, int tnStopfurthertransfer, int tnIncludenoneligible, string tcVoucherseries, DateTime tdVoucherdate, string tcNarration1, string tcNarration2, string tcNarration3, string tcNarration4, string tcSeriestag, string tcOffsettaccount, int tnSqoffsebimtffirst, int tnFundedstockatcost, int tnSebimtfinbothexchng, int tnIgnoreIntradayTrades, int tnMarksebimtffirst, int tnIncluderepledge, int tnCtclDefaultSquareoff, string tcT1Booktypecode, int tnT1Settlement, string tcT1Sqbooktypcode, int tnT1Sqsettlement, int tnControlbuyingpower, int tnExcludedirectclients, int tnUsemarginaccount, int tnMovenormalsaletomtf, DateTime tdTminus1date, int tnTodeliverforsale, int tnIgnorefreestocks)
         {
-            throw new NotImplementedException();
+            string keys = string.IsNullOrWhiteSpace(tcSebimtfxmlfile) ? "" : string.Join(",", ReadUpload(tcSebimtfxmlfile).Select(f => f[0].Trim() + ":" + f[1].Trim()));
+            var binds = new List<OracleParameter> { Param(":sqexch", tcSqExchangecode ?? ""), Param(":sqbook", tcSqbooktypcode ?? ""), Param(":sqsett", tnSqsettlement) };
+            DataTable moved = GetDataTable("update trades m set productcode = :product, exchangecode = coalesce(nullif(:sqexch, ''), m.exchangecode), booktypecode = coalesce(nullif(:sqbook, ''), m.booktypecode), " +
+                "settlementno = case when :sqsett > 0 then :sqsett else m.settlementno end where m.tradeid in (select t.tradeid" +
+                From(binds, tnProductcode, tcExchangecode, tcBooktypecode, tnSettlement, tcT1Booktypecode, tnT1Settlement, tnIncludenoneligible, keys) +
+                ") returning m.tradeid, m.clientcode, m.scripcode, m.quantity, m.rate, m.quantity * m.rate as value", binds.ToArray());
+            if (moved.Rows.Count == 0)
+                return null;
+            string narration = string.Join(" ", new[] { tcNarration1, tcNarration2, tcNarration3, tcNarration4 }.Where(n => !string.IsNullOrWhiteSpace(n)));
+            var funded = moved.Rows.Cast<DataRow>().GroupBy(r => (string)r["clientcode"], r => Convert.ToDecimal(r["value"])).ToDictionary(g => g.Key, g => g.Sum().ToString(CultureInfo.InvariantCulture));
+            string journal = new bllCashBankPayDetails(User).JournalProcedure(new JournalParam { VoucherDate = tdVoucherdate, Narration = narration,
+                Details = string.Join("\n", funded.Select(g => g.Key + "|0|" + g.Value).Concat(new[] { tcOffsettaccount + "|" + Convert.ToString(moved.Compute("sum(value)", ""), CultureInfo.InvariantCulture) + "|0" })) });
+            moved.Columns.Add("voucher");
+            foreach (DataRow row in moved.Rows)
+                row["voucher"] = journal;
+            return ToZipFile(moved);
         }
 
-        // TODO SebimtfSaudaOthtransfer (MasterService.SebimtfSaudaOthtransfer in QweryDataService.cs)
         public clsZipFile SebimtfSaudaOthtransfer(int tnProductcode, string tcProducttype, string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcSqExchangecode, string tcSqbooktypcode, int tnSqsettlement, int tnIgnoremargincheck, int tnSebimtfinboth, string tcT1Booktypecode, int tnT1Settlement, string tcT1Sqbooktypcode, int tnT1Sqsettlement)
         {
-            throw new NotImplementedException();
+            return Candidates(tnProductcode, tcExchangecode, tcBooktypecode, tnSettlement, tcT1Booktypecode, tnT1Settlement, 0);
         }
 
-        // TODO SebimtfSaudatransfer (MasterService.SebimtfSaudatransfer in QweryDataService.cs)
         public clsZipFile SebimtfSaudatransfer(int tnProductcode, string tcProducttype, DateTime tdTransactiondate, DateTime tdPreviousdate, DateTime tdBankpreviousdate, int tnClearBalance, DateTime tdFinancedate, int tnIncludefo, int tnApplyelmonNormalstk, DateTime tdVardate, int tnIncludenormalstk, int tnIncludemarginac, DateTime tdSqoffdate, string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcSqExchangecode, string tcSqbooktypcode, int tnSqsettlement, DateTime tdGlobalstartdate, DateTime tdFundedstockdate, DateTime tdSpandate, int tnIncludemarginbenstocks, DateTime tdPoadate, int tnIncludenoneligible, int tnFundedstockatcost, int tnMarksebimtffirst, int tnSebimtfinbothexchng, int tnIncluderepledge, int tnCtclDefaultSquareoff, string tcT1Booktypecode, int tnT1Settlement, string tcT1Sqbooktypcode, int tnT1Sqsettlement, int tnExcludedirectclients)
         {
-            throw new NotImplementedException();
+            return Candidates(tnProductcode, tcExchangecode, tcBooktypecode, tnSettlement, tcT1Booktypecode, tnT1Settlement, tnIncludenoneligible);
         }
     }
 }

@@ -10,17 +10,16 @@ namespace BLL
         {
         }
 
-        // TODO GetStocklimitViewdetails (MasterService.GetStocklimitViewdetails in QweryDataService.cs)
         public clsZipFile GetStocklimitViewdetails(DateTime dTransactionDate, int nAngleSelection)
         {
-            throw new NotImplementedException();
+            return ToZipFile(new bllStockLimit(User).Limits(User.FirmNumber, User.FirmNumber, dTransactionDate, nAngleSelection == 1 ? "scripname" : "scripcode"));
         }
 
-        // TODO getTransDateDt (MasterService.getTransDateDt in QweryDataService.cs)
+        /// <summary>The firm's last trade date (today when it has none), as dd/MM/yyyy.</summary>
         public string getTransDateDt(out DateTime dTransdate)
         {
-            dTransdate = default(DateTime);
-            throw new NotImplementedException();
+            dTransdate = Convert.ToDateTime(ExecuteScalar("select coalesce(max(tradedate), current_date) from trades where firmnumber = :firm", Param(":firm", User.FirmNumber)));
+            return dTransdate.ToString("dd/MM/yyyy");
         }
     }
 }

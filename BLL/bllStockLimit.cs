@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -10,11 +11,26 @@ namespace BLL
         {
         }
 
-        // TODO getStockLimitDetails (MasterService.getStockLimitDetails in QweryDataService.cs)
+        /// <summary>limitFirm's stock limits against the net holding of each scrip up to asOf in the firms listed (blank: all), valued at the last rate,
+        /// ordered by column (descending when not ascending).</summary>
+        internal DataTable Limits(string limitFirm, string holdingFirms, DateTime asOf, string column = "scripcode", bool ascending = true)
+        {
+            DataTable rows = GetDataTable(@"select l.scripcode, s.scripname, l.limitqty, coalesce(h.holdqty, 0) holdqty, coalesce(h.holdqty, 0) - l.limitqty excess,
+       round(coalesce(h.holdqty, 0) * 100 / nullif(l.limitqty, 0), 2) utilised, coalesce(h.holdqty, 0) * coalesce(px.rate, 0) as value
+  from stocklimit l left join scripmaster s on s.scripcode = l.scripcode
+  left join (select scripcode, sum(quantity) holdqty from trades where tradedate <= :asof and (:firms = '' or firmnumber = any(string_to_array(:firms, ','))) group by 1) h on h.scripcode = l.scripcode
+  left join (select distinct on (scripcode) scripcode, rate from trades where tradedate <= :asof order by scripcode, tradedate desc, tradeid desc) px on px.scripcode = l.scripcode
+ where l.firmnumber = :firm", Param(":firm", limitFirm ?? ""), Param(":firms", holdingFirms ?? ""), Param(":asof", asOf.Date));
+            rows.DefaultView.Sort = column + (ascending ? "" : " DESC");
+            return rows.DefaultView.ToTable();
+        }
+
+        /// <summary>The firm's limits and holdings on the date; tcXmlFileName the file they are written to (CSV when exporting, else XML).</summary>
         public clsZipFile getStockLimitDetails(DateTime tdTransactionDate, out string tcXmlFileName, bool tlExport)
         {
-            tcXmlFileName = default(string);
-            throw new NotImplementedException();
+            DataTable rows = Limits(User.FirmNumber, User.FirmNumber, tdTransactionDate);
+            tcXmlFileName = WriteReportFile(rows.Copy(), "StockLimit" + tdTransactionDate.ToString("ddMMyyyy") + (tlExport ? ".csv" : ".xml"), "StockLimit.csv", null)?.ZipName ?? "";
+            return ToZipFile(rows);
         }
     }
 }

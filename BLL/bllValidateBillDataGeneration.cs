@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,16 +11,33 @@ namespace BLL
         {
         }
 
-        // TODO GlobalBillDataGeneration (MasterService.GlobalBillDataGeneration in QweryDataService.cs)
-        public string GlobalBillDataGeneration(List<BillDataGenerationEntity> _objBillDataGenerationEntity)
+        /// <summary>Why the settlement may not be billed (not found, locked, no trades); null when it may.</summary>
+        internal string Check(BillDataGenerationEntity e)
         {
-            throw new NotImplementedException();
+            var found = GetDataTable("select s.locked, (select count(*) from trades t where t.firmnumber = s.firmnumber and t.exchangecode = s.exchangecode and t.booktypecode = s.booktypecode " +
+                "and t.settlementno = s.settlementno) trades from settlementmaster s where s.firmnumber = :firm and s.exchangecode = :exch and s.booktypecode = :book and s.settlementno = :sett",
+                Param(":firm", User.FirmNumber), Param(":exch", e.ExchangeCode ?? ""), Param(":book", e.BookTypeCode ?? ""), Param(":sett", e.Settlement)).Rows;
+            string name = "Settlement " + e.ExchangeCode + " " + e.BookTypeCode + " " + e.Settlement;
+            return found.Count == 0 ? name + " not found" : (bool)found[0]["locked"] ? name + " is locked" : Convert.ToInt64(found[0]["trades"]) == 0 ? name + " has no trades" : null;
         }
 
-        // TODO ValidateBillDataGeneration (MasterService.ValidateBillDataGeneration in QweryDataService.cs)
+        /// <summary>Bills each settlement of the list in turn, its start and end logged; their messages, a line each.</summary>
+        public string GlobalBillDataGeneration(List<BillDataGenerationEntity> _objBillDataGenerationEntity)
+        {
+            var billing = new bllBillDataGeneration(User);
+            return string.Join(Environment.NewLine, _objBillDataGenerationEntity.Select(e =>
+            {
+                WriteLog("Global", "Start " + e.ExchangeCode + " " + e.BookTypeCode + " " + e.Settlement, "Bill");
+                string result = billing.ExecuteProcedures(e, true);
+                WriteLog("Global", "End " + result, "Bill");
+                return result;
+            }));
+        }
+
         public string ValidateBillDataGeneration(BillDataGenerationEntity _objBillDataGenerationEntity, bool tlPost)
         {
-            throw new NotImplementedException();
+            BillDataGenerationEntity e = _objBillDataGenerationEntity;
+            return Check(e) ?? "Settlement " + e.ExchangeCode + " " + e.BookTypeCode + " " + e.Settlement + " may be billed";
         }
     }
 }

@@ -6,5 +6,8 @@ namespace Model
     [Serializable, DataContract]
     public class ModClientlist
     {
+        [DataMember] public int AngleSelection { get; set; }
+        [DataMember] public string MainFilter { get; set; }
+        [DataMember] public string SubFilter { get; set; }
     }
 }
