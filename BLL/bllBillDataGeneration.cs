@@ -41,7 +41,7 @@ namespace BLL
             int trades = ExecuteNonQuery("update trades t set brokerage = greatest(round(abs(t.quantity) * t.rate * r.brokerage / 100, 4), coalesce(r.minbrokerage, 0)) from clientmaster c, brokeragerate r " +
                 "where c.firmnumber = t.firmnumber and c.clientcode = t.clientcode and r.firmnumber = t.firmnumber and r.kind = 'N' and r.slot = 1 and r.exchangecode = t.exchangecode " +
                 "and r.code = c.brokeragecode and t." + OfSettlement.Trim().Replace(" and ", " and t."), Keys(e));
-            string name = "Settlement " + e.ExchangeCode + " " + e.BookTypeCode + " " + e.Settlement;
+            string name = bllValidateBillDataGeneration.Name(e);
             if (!tlPost)
                 return name + ": brokerage of " + trades + " trade(s) set";
             ExecuteNonQuery("delete from ledger where vouchertype = 'BL' and" + OfSettlement, Keys(e));

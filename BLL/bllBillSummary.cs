@@ -15,8 +15,8 @@ namespace BLL
         {
         }
 
-        /// <summary>Per client: the bills (ledger 'BL') of the transaction date, of the settlements listed in tcBillsumfilter (blank: all), and the other
-        /// postings up to the ledger date (JVs when asked, bank rows only once cleared when tnClearbalance is 1), their net, and the margin when asked.</summary>
+        /// <summary>Per client: the bills ('BL') of the transaction date of the settlements in tcBillsumfilter (blank: all), the other postings to the ledger date
+        /// (JVs when asked; cheques once cleared with tnClearbalance 1), their net, the margin when asked.</summary>
         public clsZipFile Billsummary(string tcBackend, int tnDatasessionid, string tcDbfalias, int tnIncludejv, int tnAngleselection, string tcBillsumfilter, string tcLedgersumfilter, DateTime tdLedgerdate, int tnClearbalance, DateTime tdTransactiondate, int tnIncludefinancialbalance, int tnIncludeMargin, out int nCclposting, int tnIncludefomarginaccount)
         {
             nCclposting = Convert.ToInt32(ExecuteScalar("select coalesce(max(ncclposting), 0) from softwarebehaviour where firmnumber = :firm", Param(":firm", User.FirmNumber)));

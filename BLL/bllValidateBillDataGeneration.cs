@@ -17,9 +17,11 @@ namespace BLL
             var found = GetDataTable("select s.locked, (select count(*) from trades t where t.firmnumber = s.firmnumber and t.exchangecode = s.exchangecode and t.booktypecode = s.booktypecode " +
                 "and t.settlementno = s.settlementno) trades from settlementmaster s where s.firmnumber = :firm and s.exchangecode = :exch and s.booktypecode = :book and s.settlementno = :sett",
                 Param(":firm", User.FirmNumber), Param(":exch", e.ExchangeCode ?? ""), Param(":book", e.BookTypeCode ?? ""), Param(":sett", e.Settlement)).Rows;
-            string name = "Settlement " + e.ExchangeCode + " " + e.BookTypeCode + " " + e.Settlement;
+            string name = Name(e);
             return found.Count == 0 ? name + " not found" : (bool)found[0]["locked"] ? name + " is locked" : Convert.ToInt64(found[0]["trades"]) == 0 ? name + " has no trades" : null;
         }
+
+        internal static string Name(BillDataGenerationEntity e) => "Settlement " + e.ExchangeCode + " " + e.BookTypeCode + " " + e.Settlement;
 
         /// <summary>Bills each settlement of the list in turn, its start and end logged; their messages, a line each.</summary>
         public string GlobalBillDataGeneration(List<BillDataGenerationEntity> _objBillDataGenerationEntity)
@@ -27,7 +29,7 @@ namespace BLL
             var billing = new bllBillDataGeneration(User);
             return string.Join(Environment.NewLine, _objBillDataGenerationEntity.Select(e =>
             {
-                WriteLog("Global", "Start " + e.ExchangeCode + " " + e.BookTypeCode + " " + e.Settlement, "Bill");
+                WriteLog("Global", "Start " + Name(e), "Bill");
                 string result = billing.ExecuteProcedures(e, true);
                 WriteLog("Global", "End " + result, "Bill");
                 return result;
@@ -36,8 +38,7 @@ namespace BLL
 
         public string ValidateBillDataGeneration(BillDataGenerationEntity _objBillDataGenerationEntity, bool tlPost)
         {
-            BillDataGenerationEntity e = _objBillDataGenerationEntity;
-            return Check(e) ?? "Settlement " + e.ExchangeCode + " " + e.BookTypeCode + " " + e.Settlement + " may be billed";
+            return Check(_objBillDataGenerationEntity) ?? Name(_objBillDataGenerationEntity) + " may be billed";
         }
     }
 }
