@@ -16,10 +16,11 @@ namespace BLL
         {
             DataTable rows = GetDataTable(@"select l.scripcode, s.scripname, l.limitqty, coalesce(h.holdqty, 0) holdqty, coalesce(h.holdqty, 0) - l.limitqty excess,
        round(coalesce(h.holdqty, 0) * 100 / nullif(l.limitqty, 0), 2) utilised, coalesce(h.holdqty, 0) * coalesce(px.rate, 0) as value
-  from stocklimit l left join scripmaster s on s.scripcode = l.scripcode
+  from (select distinct on (scripcode) scripcode, limitqty from stocklimit where firmnumber = :firm and startdate <= :asof order by scripcode, startdate desc) l
+  left join scripmaster s on s.scripcode = l.scripcode
   left join (select scripcode, sum(quantity) holdqty from trades where tradedate <= :asof and (:firms = '' or firmnumber = any(string_to_array(:firms, ','))) group by 1) h on h.scripcode = l.scripcode
   left join (select distinct on (scripcode) scripcode, rate from trades where tradedate <= :asof order by scripcode, tradedate desc, tradeid desc) px on px.scripcode = l.scripcode
- where l.firmnumber = :firm", Param(":firm", limitFirm ?? ""), Param(":firms", holdingFirms ?? ""), Param(":asof", asOf.Date));
+", Param(":firm", limitFirm ?? ""), Param(":firms", holdingFirms ?? ""), Param(":asof", asOf.Date));
             rows.DefaultView.Sort = column + (ascending ? "" : " DESC");
             return rows.DefaultView.ToTable();
         }

@@ -2001,11 +2001,6 @@ CREATE TABLE globalposition (
 
 -- QweryDataService q3 (tables below this line)
 -- a scrip's holding limit for a firm (the same table as group q1's)
-CREATE TABLE stocklimit (
-    firmnumber varchar(10) NOT NULL,
-    scripcode  varchar(20) NOT NULL,
-    limitqty   numeric(18,4) NOT NULL
-);
 -- a client funded under SEBI margin trading (MTF)
 ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS sebimtf boolean NOT NULL DEFAULT false;
 -- end of QweryDataService q3

@@ -74,7 +74,7 @@ namespace Tests
         public void StockLimits()
         {
             Trades("100@10");
-            Site.Sql("insert into stocklimit values ('01', 'Q3S', 60)");
+            Site.Sql("insert into stocklimit values ('01', 'Q3S', '2026-06-01', 60)");
             Assert.Equal(40m, Table("getStockLimitViolation", "tcfirmnumber", "01", "tdPOAdate", Day).Rows[0]["excess"]);
             Assert.Contains("Q3S,S3,60", File.ReadAllText(Site.DownloadFile(Call("getStockLimitVioDosFile", "tcfirmnumber", "01", "tdPOAdate", Day, "txtfilename", "q3vio.csv")
                 .Element("getStockLimitVioDosFileResult").Value)));
