@@ -245,11 +245,23 @@ namespace BLL
         }
 
         /// <summary>A master's print file: the rows as WriteReportFile writes them (defaultName.csv when fileName has no name), as XML when fileType is 2;
-        /// outputType says which (XML or CSV; "" when there are no rows).</summary>
-        protected static clsZipFile PrintFile(DataTable rows, string fileName, int fileType, string defaultName, string captions, out string outputType)
+        /// outputType says which (XML or CSV; "" when there are no rows). A report's CSV given a company name opens with it and the run date and time,
+        /// and holds its rows as many times as copies asks.</summary>
+        protected static clsZipFile PrintFile(DataTable rows, string fileName, int fileType, string defaultName, string captions, out string outputType,
+            string companyName = null, int copies = 1)
         {
             clsZipFile file = WriteReportFile(rows, fileType == 2 ? Path.ChangeExtension(SafeFileName(fileName, defaultName), ".xml") : fileName, defaultName + ".csv", captions);
             outputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
+            if (outputType == "CSV" && (companyName != null || copies > 1))
+            {
+                string[] lines = File.ReadAllLines(getDownloadPath(file.ZipName));
+                var report = new List<string>();
+                if (companyName != null)
+                    report.Add(companyName + "," + DateTime.Now.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture));
+                for (int copy = 0; copy < Math.Max(copies, 1); copy++)
+                    report.AddRange(lines);
+                File.WriteAllLines(getDownloadPath(file.ZipName), report);
+            }
             return file;
         }
 
