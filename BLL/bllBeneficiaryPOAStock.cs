@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -21,35 +22,53 @@ namespace BLL
                 Param(":type", tcOptionType ?? "")));
         }
 
-        // TODO getAllCompanies (MasterService.getAllCompanies in QweryDataService.cs)
         public clsZipFile getAllCompanies()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select firmnumber, firmname from multicompany order by firmnumber"));
         }
 
-        // TODO getBenMaster (MasterService.getBenMaster in QweryDataService.cs)
         public clsZipFile getBenMaster()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select dpid, dpcode, beneficiaryname, clientcode from beneficiarymaster where firmnumber = :firm order by dpid, dpcode", Param(":firm", User.FirmNumber)));
         }
 
-        // TODO getBeneficiaryGrid (MasterService.getStockAcrossBeneficiary in QweryDataService.cs)
+        /// <summary>Per client, scrip and beneficiary the POA stock moved there (poatransfer) in the dates, at the last rate up to the market date;
+        /// an entire flag 1 drops its filter (exchange, target DP, dates, client code range, scrip code range).</summary>
+        DataTable PoaStock(string exchange, string dpid, DateTime start, DateTime end, DateTime marketDate, string fromCode, string toCode, int entireExchange, int entireDp, int entireDate,
+            int entireClients, int entireScrips, string fromScrip, string toScrip)
+        {
+            return GetDataTable(HoldingsSql + @"SELECT m.clientcode, c.clientname, m.scripcode, m.targetdpid, m.targetbenid, SUM(m.quantity) AS quantity, COALESCE(lastrate, 0) AS rate,
+ ROUND(SUM(m.quantity) * COALESCE(lastrate, 0), 2) AS value FROM poatransfer m JOIN clientmaster c USING (firmnumber, clientcode) LEFT JOIN px USING (scripcode)
+ WHERE m.firmnumber = :firms AND m.kind <> 'M' AND (:ae OR m.exchangecode = :ex) AND (:adp OR m.targetdpid = :dp) AND (:adate OR m.poadate BETWEEN :start AND :end)
+ AND (:acl OR m.clientcode BETWEEN :c1 AND :c2) AND (:asc OR m.scripcode BETWEEN :s1 AND :s2) GROUP BY 1, 2, 3, 4, 5, 7 ORDER BY 1, 3, 4, 5",
+                Param(":asof", marketDate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":ae", entireExchange == 1 || string.IsNullOrEmpty(exchange)),
+                Param(":ex", exchange ?? ""), Param(":adp", entireDp == 1 || string.IsNullOrEmpty(dpid)), Param(":dp", dpid ?? ""), Param(":adate", entireDate == 1), Param(":start", start.Date),
+                Param(":end", end.Date), Param(":acl", entireClients == 1), Param(":c1", fromCode ?? ""), Param(":c2", toCode ?? ""), Param(":asc", entireScrips == 1),
+                Param(":s1", fromScrip ?? ""), Param(":s2", toScrip ?? ""));
+        }
+
+        /// <summary>The POA stock rows; also written to ExcelFileName when one is named.</summary>
         public clsZipFile getBeneficiaryGrid(string tcExchangecode, string tcBendpcode, string tcBendpid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdPoadate, DateTime tdMarketdate, string tcStartcode, string tcEndcode, string tcBackend, int tnAngleselection, int tnDatasessionid, string tcDbfalias, string tcMainstring, string tcSubstring, int tnEntireexchange, int tnEntiredp, int tnEntiredate, int tnEntireclients, int tnLasclients, int tnLastvaluation, int tnIlliquidpickup, DateTime tdIlliquiddate, string tcPerPoastring, string ExcelFileName, int tnEntirescrips, string tcStartscripcode, string tcEndscripcode, int tnEntireproduct, string tcProductcode, int tnSebimtfclients)
         {
-            throw new NotImplementedException();
+            DataTable rows = PoaStock(tcExchangecode, tcBendpid, tdStartdate, tdEnddate, tdMarketdate, tcStartcode, tcEndcode, tnEntireexchange, tnEntiredp, tnEntiredate, tnEntireclients,
+                tnEntirescrips, tcStartscripcode, tcEndscripcode);
+            if (!string.IsNullOrWhiteSpace(ExcelFileName))
+                WriteReportFile(rows.Copy(), ExcelFileName, "PoaStock.csv", null);
+            return ToZipFile(rows);
         }
 
-        // TODO getBeneficiaryPOADosFile (MasterService.getBeneficiaryPOADosFile in QweryDataService.cs)
         public clsZipFile getBeneficiaryPOADosFile(string ctxtFilename, string p_OutputType, int tnCopies, string companyName, string tcExchangecode, string tcBendpcode, string tcBendpid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdPoadate, DateTime tdMarketdate, string tcStartcode, string tcEndcode, string tcBackend, int tnAngleselection, int tnDatasessionid, string tcDbfalias, string tcMainstring, string tcSubstring, int tnEntireexchange, int tnEntiredp, int tnEntiredate, int tnEntireclients, int tnLasclients, int tnLastvaluation, int tnIlliquidpickup, DateTime tdIlliquiddate, string tcPerPoastring, BeneficiaryPOAStockEntity o, int tnEntirescrips, string tcStartscripcode, string tcEndscripcode, int tnEntireproduct, string tcProductcode, int tnSebimtfclients, out string tcXMLFileNm)
         {
-            tcXMLFileNm = default(string);
-            throw new NotImplementedException();
+            string outputType;
+            clsZipFile file = PrintFile(PoaStock(tcExchangecode, tcBendpid, tdStartdate, tdEnddate, tdMarketdate, tcStartcode, tcEndcode, tnEntireexchange, tnEntiredp, tnEntiredate,
+                tnEntireclients, tnEntirescrips, tcStartscripcode, tcEndscripcode), ctxtFilename, p_OutputType == "XML" ? 2 : 1, "PoaStock", null, out outputType);
+            tcXMLFileNm = file?.ZipName ?? "";
+            return file;
         }
 
-        // TODO getClientAccFilter (MasterService.getClientAccFilter in QweryDataService.cs)
         public clsZipFile getClientAccFilter(int tnAngleselection, string lcFilter)
         {
-            throw new NotImplementedException();
+            return ToZipFile(ClientPickList(tnAngleselection, lcFilter, ""));
         }
     }
 }

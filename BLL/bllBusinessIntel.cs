@@ -56,16 +56,32 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        // TODO GetPledgeDetails (MasterService.GetPledgeDetails in QweryDataService.cs)
-        public clsZipFile GetPledgeDetails(DateTime tdHoldingupto, DateTime tdMarketdate, string tcPledgefilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter)
+        /// <summary>Per client, scrip and pledgee the quantity pledged (dpinstruction kind P, less unpledges U; rejections left out) up to the date, at the
+        /// last rate up to the market date; pledgee, branch, region and zone filters comma-separated (an entire flag 1 takes all).</summary>
+        DataTable Pledges(DateTime upTo, DateTime marketDate, string pledgees, int entireBranch, string branches, int entireRegion, string regions, int entireZone, string zones)
         {
-            throw new NotImplementedException();
+            Func<int, string, string> list = (entire, filter) => entire == 1 ? "" : bllTransactionDeletion.Keys(filter);
+            return GetDataTable(HoldingsSql + @"SELECT i.clientcode, c.clientname, c.branchcode, i.pledgecode, i.scripcode, SUM(CASE kind WHEN 'P' THEN quantity ELSE -quantity END) AS quantity,
+ COALESCE(lastrate, 0) AS rate, ROUND(SUM(CASE kind WHEN 'P' THEN quantity ELSE -quantity END) * COALESCE(lastrate, 0), 2) AS value
+ FROM dpinstruction i JOIN clientmaster c USING (firmnumber, clientcode) LEFT JOIN px USING (scripcode) LEFT JOIN branchmaster b ON b.firmnumber = c.firmnumber AND b.branchcode = c.branchcode
+ LEFT JOIN regionmaster r ON r.firmnumber = b.firmnumber AND r.regioncode = b.regioncode WHERE i.firmnumber = :firms AND kind IN ('P', 'U') AND status <> 'J'
+ AND COALESCE(executiondate, requestdate) <= :upto AND (:pledgees = '' OR i.pledgecode = ANY(string_to_array(:pledgees, ','))) AND (:branches = '' OR c.branchcode = ANY(string_to_array(:branches, ',')))
+ AND (:regions = '' OR b.regioncode = ANY(string_to_array(:regions, ','))) AND (:zones = '' OR r.zonecode = ANY(string_to_array(:zones, ',')))
+ GROUP BY 1, 2, 3, 4, 5, 7 HAVING SUM(CASE kind WHEN 'P' THEN quantity ELSE -quantity END) > 0 ORDER BY 1, 4, 5",
+                Param(":asof", marketDate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":upto", upTo.Date), Param(":pledgees", list(0, pledgees)),
+                Param(":branches", list(entireBranch, branches)), Param(":regions", list(entireRegion, regions)), Param(":zones", list(entireZone, zones)));
         }
 
-        // TODO getPledgeDtlsDosfile (MasterService.GetPledgeDetailsDosFile in QweryDataService.cs)
+        public clsZipFile GetPledgeDetails(DateTime tdHoldingupto, DateTime tdMarketdate, string tcPledgefilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter)
+        {
+            return ToZipFile(Pledges(tdHoldingupto, tdMarketdate, tcPledgefilter, tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter));
+        }
+
         public clsZipFile getPledgeDtlsDosfile(DateTime tdHoldingupto, DateTime tdMarketdate, string tcPledgefilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, string tcFileName, int tnCopies, string p_OutputType)
         {
-            throw new NotImplementedException();
+            string outputType;
+            return PrintFile(Pledges(tdHoldingupto, tdMarketdate, tcPledgefilter, tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter),
+                tcFileName, p_OutputType == "XML" ? 2 : 1, "PledgeDetails", null, out outputType);
         }
     }
 }

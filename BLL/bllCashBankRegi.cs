@@ -1,5 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,23 +11,50 @@ namespace BLL
         {
         }
 
-        // TODO getCBankSummary (MasterService.getCashBankRefresh in QweryDataService.cs)
+        /// <summary>The cash or bank account's ledger rows between the dates, each voucher's other accounts beside: receipts (debits) and payments (credits).
+        /// Exchange (particular 1), branch, zone and region lists (comma-separated; an entire flag 1 takes all) filter them.</summary>
+        DataTable Register(string account, DateTime start, DateTime end, int particularExchange, string exchange, int entireBranch, string branches, int entireZone, string zones,
+            int entireRegion, string regions)
+        {
+            Func<int, string, string> list = (entire, filter) => entire == 1 ? "" : bllTransactionDeletion.Keys(filter);
+            return GetDataTable(@"select l.voucherdate, l.voucherno, l.vouchertype, l.chequeno, (select string_agg(o.clientcode, ',') from ledger o where o.firmnumber = l.firmnumber
+ and o.voucherno = l.voucherno and o.entryid <> l.entryid) as account, l.narration, greatest(l.amount, 0) as receipt, greatest(-l.amount, 0) as payment
+ from ledger l left join branchmaster b on b.firmnumber = l.firmnumber and b.branchcode = l.branchcode left join regionmaster r on r.firmnumber = b.firmnumber and r.regioncode = b.regioncode
+ where l.firmnumber = :firm and l.clientcode = :account and l.voucherdate between :start and :end and (:particular = 0 or l.exchangecode = :ex)
+ and (:branches = '' or l.branchcode = any(string_to_array(:branches, ','))) and (:zones = '' or r.zonecode = any(string_to_array(:zones, ',')))
+ and (:regions = '' or b.regioncode = any(string_to_array(:regions, ','))) order by l.voucherdate, l.entryid",
+                Param(":firm", User.FirmNumber), Param(":account", account ?? ""), Param(":start", start.Date), Param(":end", end.Date), Param(":particular", particularExchange),
+                Param(":ex", exchange ?? ""), Param(":branches", list(entireBranch, branches)), Param(":zones", list(entireZone, zones)), Param(":regions", list(entireRegion, regions)));
+        }
+
         public clsZipFile getCBankSummary(string tcCashbankcode, DateTime tdStartdate, DateTime tdEnddate, int tnParticularexchange, string tcExchangecode, int tnEntirebranch, string tcBranchcode, int tnProductcode, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, string PreFinancialYear)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Register(tcCashbankcode, tdStartdate, tdEnddate, tnParticularexchange, tcExchangecode, tnEntirebranch, tcBranchcode, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter));
         }
 
-        // TODO getCBankSummaryDos (MasterService.getCBankSummaryDos in QweryDataService.cs)
         public clsZipFile getCBankSummaryDos(string tcCashbankcode, DateTime tdStartdate, DateTime tdEnddate, int tnParticularexchange, string tcExchangecode, string tcBranchcode, int tnProductcode, string p_OutputType, string p_XmlFileName, string lcDosFileName, int tnCopies, string tcCashbankName, int tncopgReportoutput, int tnEntireexchange, int tnEntirebranch, string CompanyName, int tnEntFirm, string Firmname, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, string tcproductDisp, string tcPrOption)
         {
-            throw new NotImplementedException();
+            string outputType;
+            return PrintFile(Register(tcCashbankcode, tdStartdate, tdEnddate, tnParticularexchange, tcExchangecode, tnEntirebranch, tcBranchcode, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter),
+                string.IsNullOrWhiteSpace(lcDosFileName) ? p_XmlFileName : lcDosFileName, p_OutputType == "XML" ? 2 : 1, "CashBankRegister", null, out outputType);
         }
 
-        // TODO getCashBankSummary (MasterService.getCashBankSummarySC in QweryDataService.cs)
+        /// <summary>The register's receipts, payments and net per day (per month with option M).</summary>
         public clsZipFile getCashBankSummary(string tcCashbankcode, DateTime tdStartdate, DateTime tdEnddate, int tnParticularexchange, string tcExchangecode, int tnEntirebranch, string tcBranchcode, int tnProductcode, string tcOption, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, string PreFinancialYear, out string p_OutputType)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            DataTable rows = Register(tcCashbankcode, tdStartdate, tdEnddate, tnParticularexchange, tcExchangecode, tnEntirebranch, tcBranchcode, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter);
+            bool month = (tcOption ?? "").Trim().ToUpper() == "M";
+            var summary = new DataTable("Table");
+            summary.Columns.Add("period", typeof(DateTime));
+            foreach (string column in new[] { "receipt", "payment", "net" })
+                summary.Columns.Add(column, typeof(decimal));
+            foreach (var day in rows.Rows.Cast<DataRow>().GroupBy(r => month ? ((DateTime)r["voucherdate"]).AddDays(1 - ((DateTime)r["voucherdate"]).Day) : (DateTime)r["voucherdate"]))
+            {
+                decimal receipt = day.Sum(r => (decimal)r["receipt"]), payment = day.Sum(r => (decimal)r["payment"]);
+                summary.Rows.Add(day.Key, receipt, payment, receipt - payment);
+            }
+            p_OutputType = month ? "M" : "D";
+            return ToZipFile(summary);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -10,42 +11,83 @@ namespace BLL
         {
         }
 
-        // TODO ClientControl (MasterService.ClientControl in QweryDataService.cs)
+        static string List(string filter, int entire = 0)
+        {
+            return entire == 1 ? "" : bllTransactionDeletion.Keys(filter);
+        }
+
+        /// <summary>Per client of the firms (the user's when none) with a balance or stock: the ledger balance (from the start date unless up to date) and of
+        /// each of four exchanges (ex1..ex4), the latest margin up to the span date and the stock at the last rate up to the market date. Zone, region,
+        /// branch, family and dealer filters are comma-separated lists (empty takes all).</summary>
+        DataTable Controls(DateTime start, DateTime end, int upToDate, DateTime spanDate, DateTime marketDate, string firms, string zones, string regions, string branches,
+            string families, string dealers, params string[] exchanges)
+        {
+            return GetDataTable(HoldingsSql + @", stock AS (SELECT firmnumber, clientcode, SUM(netqty * COALESCE(lastrate, 0)) AS stockvalue FROM pos LEFT JOIN px USING (scripcode) WHERE netqty > 0 GROUP BY 1, 2),
+bal AS (SELECT firmnumber, clientcode, SUM(amount) AS ledgerbalance, SUM(amount) FILTER (WHERE exchangecode = :e1) AS ex1, SUM(amount) FILTER (WHERE exchangecode = :e2) AS ex2,
+ SUM(amount) FILTER (WHERE exchangecode = :e3) AS ex3, SUM(amount) FILTER (WHERE exchangecode = :e4) AS ex4 FROM ledger WHERE voucherdate <= :end AND (:upto OR voucherdate >= :start) GROUP BY 1, 2)
+SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COALESCE(ledgerbalance, 0) AS ledgerbalance, ex1, ex2, ex3, ex4,
+ COALESCE((SELECT marginamount FROM clientmargin m WHERE (m.firmnumber, m.clientcode) = (c.firmnumber, c.clientcode) AND margindate <= :span ORDER BY margindate DESC LIMIT 1), 0) AS margin,
+ ROUND(COALESCE(stockvalue, 0), 2) AS stockvalue FROM clientmaster c LEFT JOIN bal b USING (firmnumber, clientcode) LEFT JOIN stock s USING (firmnumber, clientcode)
+ LEFT JOIN branchmaster br ON br.firmnumber = c.firmnumber AND br.branchcode = c.branchcode LEFT JOIN regionmaster r ON r.firmnumber = c.firmnumber AND r.regioncode = br.regioncode
+ WHERE c.firmnumber = ANY(string_to_array(:firms, ',')) AND (b.clientcode IS NOT NULL OR s.clientcode IS NOT NULL) AND (:zones = '' OR r.zonecode = ANY(string_to_array(:zones, ',')))
+ AND (:regions = '' OR br.regioncode = ANY(string_to_array(:regions, ','))) AND (:branches = '' OR c.branchcode = ANY(string_to_array(:branches, ',')))
+ AND (:families = '' OR c.familycode = ANY(string_to_array(:families, ','))) AND (:dealers = '' OR c.dealercode = ANY(string_to_array(:dealers, ','))) ORDER BY 1, 2",
+                new[] { Param(":asof", marketDate.Date), Param(":firms", List(firms) == "" ? User.FirmNumber : List(firms)), Param(":exchanges", ""), Param(":clients", ""),
+                    Param(":end", end == DateTime.MinValue ? DateTime.MaxValue.Date : end.Date), Param(":upto", upToDate == 1), Param(":start", start.Date), Param(":span", spanDate.Date),
+                    Param(":zones", zones), Param(":regions", regions), Param(":branches", branches), Param(":families", List(families)), Param(":dealers", List(dealers)) }
+                    .Concat(Enumerable.Range(0, 4).Select(i => Param(":e" + (i + 1), i < exchanges.Length ? exchanges[i] ?? "" : ""))).ToArray());
+        }
+
         public clsZipFile ClientControl(DateTime tdStartdate, DateTime tdEnddate, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, int tnIgnorefirmnumber, int tnIgnoresubbroker, DateTime tdSpandate, int tnApplycredit, int tnIncludebenbalance, DateTime tdPoadate, string tcFirmfilter, int tnEntireZone, string tcZoneFilter, int tnEntireRegion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcFamilyfilter, string tcSubgroupfilter, string tcTeamleaderfilter, string tcIntroducerfilter, string tcRelmanagerfilter, string tcDealerfilter, DateTime tdMarketdate, int tnUptodate, string PreFinancialYear, out string p_OutputType, int tnApprovedscrips, bool tlApprovedOnly, int tnIgnoreCuspastocks, int tnIncludecashmargin, int tnCompletemaster)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            DataTable rows = Controls(tdStartdate, tdEnddate, tnUptodate, tdSpandate, tdMarketdate, tcFirmfilter, List(tcZoneFilter, tnEntireZone), List(tcRegionfilter, tnEntireRegion),
+                List(tcBranchfilter, tnEntirebranch), tcFamilyfilter, tcDealerfilter);
+            p_OutputType = rows.Rows.Count == 0 ? "" : "GRID";
+            return ToZipFile(rows);
         }
 
-        // TODO ClientControlDetails (MasterService.ClientControlDetails in QweryDataService.cs)
+        /// <summary>The branches with their region and zone, for the screen's filters.</summary>
         public clsZipFile ClientControlDetails()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select b.branchcode, b.branchname, b.regioncode, r.zonecode from branchmaster b left join regionmaster r on r.firmnumber = b.firmnumber and r.regioncode = b.regioncode " +
+                "where b.firmnumber = :firm order by 1", Param(":firm", User.FirmNumber)));
         }
 
-        // TODO ClientControlExchPref (MasterService.ClientControlExchPref in QweryDataService.cs)
         public clsZipFile ClientControlExchPref()
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select exchangecode, exchangename, segment from exchangemaster order by exchangecode"));
         }
 
-        // TODO Clientcontrolbreakup (MasterService.Clientcontrolbreakup in QweryDataService.cs)
+        /// <summary>The client's (or branch's) holdings per scrip at the last rate up to the market date.</summary>
         public clsZipFile Clientcontrolbreakup(int tnAngleselection, string tcMainstring, string tcSubstring, string tcFirmFilter, DateTime tdPoadate, int tnProductgroup, string tcClientcode, string tcBranchcode, int tnIgnorecusaaccount, double tnAboveage, DateTime tdMarketdate, DateTime tdSpandate)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable(HoldingsSql + @"SELECT clientcode, clientname, branchcode, scripcode, scripname, netqty, lastrate, ROUND(netqty * COALESCE(lastrate, 0), 2) AS value
+ FROM pos JOIN clientmaster USING (firmnumber, clientcode) LEFT JOIN px USING (scripcode) LEFT JOIN scripmaster USING (scripcode) WHERE netqty > 0 AND (:branch = '' OR branchcode = :branch) ORDER BY 1, 4",
+                Param(":asof", tdMarketdate.Date), Param(":firms", List(tcFirmFilter) == "" ? User.FirmNumber : List(tcFirmFilter)), Param(":exchanges", ""), Param(":clients", tcClientcode ?? ""),
+                Param(":branch", tcBranchcode ?? "")));
         }
 
-        // TODO GetClientEmailDetails (MasterService.GetClientEmailDetails in QweryDataService.cs)
         public EmailParameter GetClientEmailDetails(string cClientCode)
         {
-            throw new NotImplementedException();
+            return GetList<EmailParameter>("select email as toaddress from clientmaster where firmnumber = :firm and clientcode = :code", Param(":firm", User.FirmNumber), Param(":code", cClientCode ?? "")).FirstOrDefault();
         }
 
-        // TODO GetDosClientControl (MasterService.GetDosClientControl in QweryDataService.cs)
+        /// <summary>The clients' control rows with the four exchanges' balances as columns named by them, debits (filter D) or credits (C) only when asked,
+        /// in the order of the column named, as a print file.</summary>
         public clsZipFile GetDosClientControl(DateTime tdStartdate, DateTime tdEnddate, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, int tnIgnorefirmnumber, int tnIgnoresubbroker, DateTime tdSpandate, int tnApplycredit, int tnIncludebenbalance, DateTime tdPoadate, string tcFirmfilter, int tnEntireZone, string tcZoneFilter, int tnEntireRegion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcFirstExch, string tcSecondExch, string tcThirdExch, string tcFourthExch, string tnOrderBy, int tnAscending, string tcFilterBy, string tcfilename, int tncopies, int tnFileType, string tcFirmname, string tcFamilyfilter, string tcSubgroupfilter, string tcTeamleaderfilter, string tcIntroducerfilter, string tcRelmanagerfilter, string tcDealerfilter, DateTime tdMarketdate, int tnUptodate, string PreFinancialYear, out string p_OutputType, int tnApprovedscrips, int tnIgnoreCuspastocks, int tnIncludecashmargin, int tnCompletemaster)
         {
-            p_OutputType = default(string);
-            throw new NotImplementedException();
+            string[] exchanges = { tcFirstExch, tcSecondExch, tcThirdExch, tcFourthExch };
+            DataTable rows = Controls(tdStartdate, tdEnddate, tnUptodate, tdSpandate, tdMarketdate, tcFirmfilter, List(tcZoneFilter, tnEntireZone), List(tcRegionfilter, tnEntireRegion),
+                List(tcBranchfilter, tnEntirebranch), tcFamilyfilter, tcDealerfilter, exchanges);
+            for (int i = 3; i >= 0; i--)
+                if (string.IsNullOrWhiteSpace(exchanges[i]) || rows.Columns.Contains(exchanges[i]))
+                    rows.Columns.Remove("ex" + (i + 1));
+                else
+                    rows.Columns["ex" + (i + 1)].ColumnName = exchanges[i];
+            string filter = (tcFilterBy ?? "").Trim().ToUpper();
+            var view = new DataView(rows, filter == "D" ? "ledgerbalance > 0" : filter == "C" ? "ledgerbalance < 0" : "",
+                rows.Columns.Contains(tnOrderBy ?? "") ? "[" + tnOrderBy + "]" + (tnAscending == 1 ? "" : " DESC") : "", DataViewRowState.CurrentRows);
+            return PrintFile(view.ToTable(), tcfilename, tnFileType, "ClientControl", null, out p_OutputType);
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -10,16 +10,25 @@ namespace BLL
         {
         }
 
-        // TODO getPoolDetails (MasterService.getPoolDetails in QweryDataService.cs)
-        public clsZipFile getPoolDetails(PoolDetailsparam param)
+        /// <summary>Per pool account (DP and beneficiary id) and scrip the demat stock in less out up to the date (of the DP and scrip, where given),
+        /// at the last rate up to then.</summary>
+        DataTable Pool(PoolDetailsparam p)
         {
-            throw new NotImplementedException();
+            return GetDataTable(HoldingsSql + @"SELECT d.dpid, d.beneficiaryid, d.scripcode, s.scripname, SUM(CASE trantype WHEN 'I' THEN quantity ELSE -quantity END) AS quantity, COALESCE(lastrate, 0) AS rate,
+ ROUND(SUM(CASE trantype WHEN 'I' THEN quantity ELSE -quantity END) * COALESCE(lastrate, 0), 2) AS value FROM dematinout d LEFT JOIN px USING (scripcode) LEFT JOIN scripmaster s USING (scripcode)
+ WHERE d.firmnumber = :firms AND d.transdate <= :asof AND (:dp = '' OR d.dpid = :dp) AND (:scrip = '' OR d.scripcode = :scrip)
+ GROUP BY 1, 2, 3, 4, 6 HAVING SUM(CASE trantype WHEN 'I' THEN quantity ELSE -quantity END) <> 0 ORDER BY 1, 2, 3",
+                Param(":asof", p.AsOnDate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":dp", p.DpId ?? ""), Param(":scrip", p.ScripCode ?? ""));
         }
 
-        // TODO getPoolDetailsDosfile (MasterService.DOSPoolDetails in QweryDataService.cs)
+        public clsZipFile getPoolDetails(PoolDetailsparam param)
+        {
+            return ToZipFile(Pool(param));
+        }
+
         public clsZipFile getPoolDetailsDosfile(PoolDetailsparam param)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(Pool(param), param.FileName, "PoolDetails.csv", null);
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -10,52 +10,88 @@ namespace BLL
         {
         }
 
-        // TODO getExchProbableBreak (MasterService.getExchProbableBreak in QweryDataService.cs)
+        /// <summary>Per client and scrip of the settlements, the sales against the holding from trades (without those sales) and, unless probable,
+        /// the demat deliveries in; shortqty is what they leave uncovered. scrip: one scrip, else all; byScrip: totals per scrip.</summary>
+        DataTable Shortages(string settlements, string main, string products, DateTime marketDate, bool probable, string scrip = "", bool byScrip = false)
+        {
+            DataTable rows = GetDataTable(HoldingsSql + @", sold AS (SELECT t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, -SUM(t.quantity) AS soldqty FROM trades t
+ WHERE t.firmnumber = :firms AND t.quantity < 0 AND " + bllTransactionDeletion.SettlementIn + @" AND (:products = '' OR t.productcode = ANY(string_to_array(:products, ',')))
+ AND t.clientcode ILIKE :main || '%' AND (:scrip = '' OR t.scripcode = :scrip) GROUP BY 1, 2, 3, 4, 5, 6),
+s AS (SELECT s.*, c.clientname, GREATEST(COALESCE(p.netqty, 0) + soldqty, 0) AS holding, CASE WHEN :probable THEN 0 ELSE (SELECT COALESCE(SUM(quantity), 0) FROM dematinout d
+ WHERE trantype = 'I' AND (d.firmnumber, d.exchangecode, d.booktypecode, d.settlementno, d.clientcode, d.scripcode) = (s.firmnumber, s.exchangecode, s.booktypecode, s.settlementno, s.clientcode, s.scripcode)) END AS delivered
+ FROM sold s JOIN clientmaster c USING (firmnumber, clientcode) LEFT JOIN pos p USING (firmnumber, clientcode, scripcode))
+SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - delivered) * COALESCE(lastrate, 0), 2) AS shortvalue FROM s LEFT JOIN px USING (scripcode)
+ WHERE soldqty > holding + delivered ORDER BY exchangecode, booktypecode, settlementno, clientcode, scripcode",
+                Param(":asof", marketDate == DateTime.MinValue ? DateTime.Today : marketDate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":main", main ?? ""),
+                Param(":setl", settlements), Param(":products", bllTransactionDeletion.Keys(products)), Param(":probable", probable), Param(":scrip", scrip ?? ""));
+            if (!byScrip)
+                return rows;
+            DataTable scrips = new DataView(rows).ToTable(true, "exchangecode", "scripcode");
+            scrips.Columns.Add("shortqty", typeof(decimal));
+            foreach (DataRow row in scrips.Rows)
+                row["shortqty"] = rows.Compute("SUM(shortqty)", "exchangecode = '" + row[0] + "' AND scripcode = '" + row[1] + "'");
+            return scrips;
+        }
+
+        static string Settlements(ShortageDeliveryEntity e)
+        {
+            return bllTransactionDeletion.Keys(e.SettlementFilter, e.Settlement == 0 ? "" : e.ExchangeCode + "|" + e.BookType + "|" + e.Settlement);
+        }
+
+        DataTable Shortages(ShortageDeliveryEntity e, bool probable, bool byScrip = false)
+        {
+            return Shortages(Settlements(e), "", e.tcProductfilter, e.tdMarketdate, probable, e.ScripCode, byScrip);
+        }
+
         public clsZipFile getExchProbableBreak(ShortageDeliveryEntity param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Shortages(param, true, true));
         }
 
-        // TODO getProbableBreak (MasterService.getProbableBreak in QweryDataService.cs)
         public clsZipFile getProbableBreak(ShortageDeliveryEntity param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Shortages(param, true));
         }
 
-        // TODO getProbableShortDosFile (MasterService.getProbableShortDosFile in QweryDataService.cs)
         public clsZipFile getProbableShortDosFile(ShortageDeliveryEntity objShortageDeliveryEntity)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(Shortages(objShortageDeliveryEntity, true), objShortageDeliveryEntity.FileName, "ProbableShortage.csv", null);
         }
 
-        // TODO getProbableShortage (MasterService.getProbableShortage in QweryDataService.cs)
         public clsZipFile getProbableShortage(ShortageDeliveryEntity param)
         {
-            throw new NotImplementedException();
+            return ToZipFile(Shortages(param, true));
         }
 
-        // TODO getSettlementDetails (MasterService.getSettlementDetails in QweryDataService.cs)
+        /// <summary>The exchange's and book type's settlements (the one asked, else those started by the date), latest first.</summary>
         public clsZipFile getSettlementDetails(int tnDatasessionid, int tnAngleselection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdTransactiondate, string OptionName)
         {
-            throw new NotImplementedException();
+            return ToZipFile(GetDataTable("select exchangecode, booktypecode, settlementno, startdate, enddate, payindate, payoutdate from settlementmaster where firmnumber = :firm " +
+                "and (:ex = '' or exchangecode = :ex) and (:book = '' or booktypecode = :book) and (settlementno = :setl or :setl = 0 and startdate <= :dt) order by enddate desc, settlementno desc",
+                Param(":firm", User.FirmNumber), Param(":ex", tcExchangecode ?? ""), Param(":book", tcBooktypecode ?? ""), Param(":setl", tnSettlement), Param(":dt", tdTransactiondate.Date)));
         }
 
-        // TODO getShortDeliveryDosFile (MasterService.getShortDeliveryDosFile in QweryDataService.cs)
         public clsZipFile getShortDeliveryDosFile(ShortageDeliveryEntity objShortageDeliveryEntity)
         {
-            throw new NotImplementedException();
+            return WriteReportFile(Shortages(objShortageDeliveryEntity, false), objShortageDeliveryEntity.FileName, "ShortageDelivery.csv", null);
         }
 
-        // TODO getShortageDelivery (MasterService.getShortageDelivery in QweryDataService.cs)
+        /// <summary>The short deliveries of the settlements (tcSettlementfilter, or the start settlement) of the clients whose code starts with tcMainstring;
+        /// also written to tcExcelFileName when one is named.</summary>
         public clsZipFile getShortageDelivery(int tnAngleselection, int tnDatasessionid, string tcBackEnd, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcExcelFileName, string tcFirmFilter, string tcProductfilter, DateTime tdMarketdate)
         {
-            throw new NotImplementedException();
+            string settlements = bllTransactionDeletion.Keys(tcSettlementfilter, tcDematfilter, tnStartsettlement == 0 ? "" : tcExchangecode + "|" + tcBooktypecode + "|" + tnStartsettlement);
+            DataTable rows = Shortages(settlements, tcMainstring, tcProductfilter, tdMarketdate, false);
+            if (!string.IsNullOrWhiteSpace(tcExcelFileName))
+                WriteReportFile(rows.Copy(), tcExcelFileName, "ShortageDelivery.csv", null);
+            return ToZipFile(rows);
         }
 
-        // TODO getShortageDeliveryRpt (MasterService.GetShortageReportName in QweryDataService.cs)
+        /// <summary>The settlement's short deliveries (probable ones when the transaction type is P) written as XML; the file's name, "" when there are none.</summary>
         public string getShortageDeliveryRpt(int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, int tnEntireexchange, string tcTransactiontype, string tcExchangecode, string tcBooktype, int tnSettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcClientfilter, string tcProductfilter, DateTime tdMarketdate, ShortageDeliveryEntity objShortageDeliveryEntity)
         {
-            throw new NotImplementedException();
+            DataTable rows = Shortages(objShortageDeliveryEntity, (tcTransactiontype ?? "").StartsWith("P", StringComparison.OrdinalIgnoreCase));
+            return WriteReportFile(rows, "ShortageDelivery" + tnSettlement + ".xml", "ShortageDelivery.xml", null)?.ZipName ?? "";
         }
     }
 }

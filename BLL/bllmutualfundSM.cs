@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -16,11 +17,20 @@ namespace BLL
                 "left join exchangemaster e on e.exchangecode = s.exchangecode where m.scripcode = :scrip order by s.exchangecode", Param(":scrip", vmutualfsm.ScripCode)));
         }
 
-        // TODO getregofsec (MasterService.getregofsec in QweryDataService.cs)
+        /// <summary>The register of securities: per client and scrip the opening quantity before the start date, the quantity bought and sold between the
+        /// dates and the closing, for the client code range (or the comma-separated clients), firms and products; also written to lcuccrecofile.</summary>
         public clsZipFile getregofsec(DateTime tdStartDate, DateTime tdEndDate, string tcStartclientcode, string tcEndclientcode, string tcClientfilter, int tnAngleselection, string tcFirmfilter, string tcoptname, int tnEntireProduct, string tcProductfilter, out string lcuccrecofile)
         {
-            lcuccrecofile = default(string);
-            throw new NotImplementedException();
+            DataTable rows = GetDataTable(@"select t.clientcode, c.clientname, t.scripcode, s.isin, sum(quantity) filter (where tradedate < :start) as opening,
+ coalesce(sum(quantity) filter (where tradedate >= :start and quantity > 0), 0) as bought, coalesce(-sum(quantity) filter (where tradedate >= :start and quantity < 0), 0) as sold, sum(quantity) as closing
+ from trades t join clientmaster c using (firmnumber, clientcode) left join scripmaster s using (scripcode) where t.firmnumber = any(string_to_array(:firms, ',')) and tradedate <= :end
+ and (:clients = '' and t.clientcode >= :c1 and (:c2 = '' or t.clientcode <= :c2) or t.clientcode = any(string_to_array(:clients, ','))) and (:products = '' or t.productcode = any(string_to_array(:products, ',')))
+ group by 1, 2, 3, 4 having sum(quantity) filter (where tradedate >= :start) is not null or sum(quantity) <> 0 order by 1, 3",
+                Param(":start", tdStartDate.Date), Param(":end", tdEndDate.Date), Param(":firms", string.IsNullOrWhiteSpace(tcFirmfilter) ? User.FirmNumber : bllTransactionDeletion.Keys(tcFirmfilter)),
+                Param(":clients", bllTransactionDeletion.Keys(tcClientfilter)), Param(":c1", tcStartclientcode ?? ""), Param(":c2", tcEndclientcode ?? ""),
+                Param(":products", tnEntireProduct == 1 ? "" : bllTransactionDeletion.Keys(tcProductfilter)));
+            lcuccrecofile = WriteReportFile(rows.Copy(), "RegOfSec_" + tdEndDate.ToString("yyyyMMdd") + ".csv", "RegOfSec.csv", null)?.ZipName ?? "";
+            return ToZipFile(rows);
         }
     }
 }

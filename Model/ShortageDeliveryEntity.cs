@@ -17,5 +17,7 @@ namespace Model
         [DataMember] public string SettlementFilter { get; set; }
         [DataMember] public string tcProductfilter { get; set; }
         [DataMember] public DateTime tdMarketdate { get; set; }
+        [DataMember] public string ScripCode { get; set; }
+        [DataMember] public string FileName { get; set; }
     }
 }
