@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Linq;
 using Model;
 
 namespace BLL
@@ -12,19 +11,20 @@ namespace BLL
         }
 
         /// <summary>The cash or bank account's ledger rows between the dates, each voucher's other accounts beside: receipts (debits) and payments (credits).
-        /// Exchange (particular 1), branch, zone and region lists (comma-separated; an entire flag 1 takes all) filter them.</summary>
+        /// Exchange (particular 1), branch, zone and region lists (comma-separated; an entire flag 1 takes all) filter them. With a unit (day, month), their totals a unit.</summary>
         DataTable Register(string account, DateTime start, DateTime end, int particularExchange, string exchange, int entireBranch, string branches, int entireZone, string zones,
-            int entireRegion, string regions)
+            int entireRegion, string regions, string unit = null)
         {
             Func<int, string, string> list = (entire, filter) => entire == 1 ? "" : bllTransactionDeletion.Keys(filter);
-            return GetDataTable(@"select l.voucherdate, l.voucherno, l.vouchertype, l.chequeno, (select string_agg(o.clientcode, ',') from ledger o where o.firmnumber = l.firmnumber
+            return GetDataTable((unit == null ? "select * " : "select date_trunc(:unit, voucherdate)::date as period, sum(receipt) as receipt, sum(payment) as payment, sum(receipt - payment) as net ") +
+                @"from (select l.voucherdate, l.voucherno, l.vouchertype, l.chequeno, (select string_agg(o.clientcode, ',') from ledger o where o.firmnumber = l.firmnumber
  and o.voucherno = l.voucherno and o.entryid <> l.entryid) as account, l.narration, greatest(l.amount, 0) as receipt, greatest(-l.amount, 0) as payment
  from ledger l left join branchmaster b on b.firmnumber = l.firmnumber and b.branchcode = l.branchcode left join regionmaster r on r.firmnumber = b.firmnumber and r.regioncode = b.regioncode
  where l.firmnumber = :firm and l.clientcode = :account and l.voucherdate between :start and :end and (:particular = 0 or l.exchangecode = :ex)
  and (:branches = '' or l.branchcode = any(string_to_array(:branches, ','))) and (:zones = '' or r.zonecode = any(string_to_array(:zones, ',')))
- and (:regions = '' or b.regioncode = any(string_to_array(:regions, ','))) order by l.voucherdate, l.entryid",
+ and (:regions = '' or b.regioncode = any(string_to_array(:regions, ',')))) r " + (unit == null ? "order by 1, 2" : "group by 1 order by 1"),
                 Param(":firm", User.FirmNumber), Param(":account", account ?? ""), Param(":start", start.Date), Param(":end", end.Date), Param(":particular", particularExchange),
-                Param(":ex", exchange ?? ""), Param(":branches", list(entireBranch, branches)), Param(":zones", list(entireZone, zones)), Param(":regions", list(entireRegion, regions)));
+                Param(":ex", exchange ?? ""), Param(":branches", list(entireBranch, branches)), Param(":zones", list(entireZone, zones)), Param(":regions", list(entireRegion, regions)), Param(":unit", unit ?? ""));
         }
 
         public clsZipFile getCBankSummary(string tcCashbankcode, DateTime tdStartdate, DateTime tdEnddate, int tnParticularexchange, string tcExchangecode, int tnEntirebranch, string tcBranchcode, int tnProductcode, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, string PreFinancialYear)
@@ -42,19 +42,9 @@ namespace BLL
         /// <summary>The register's receipts, payments and net per day (per month with option M).</summary>
         public clsZipFile getCashBankSummary(string tcCashbankcode, DateTime tdStartdate, DateTime tdEnddate, int tnParticularexchange, string tcExchangecode, int tnEntirebranch, string tcBranchcode, int tnProductcode, string tcOption, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, string PreFinancialYear, out string p_OutputType)
         {
-            DataTable rows = Register(tcCashbankcode, tdStartdate, tdEnddate, tnParticularexchange, tcExchangecode, tnEntirebranch, tcBranchcode, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter);
-            bool month = (tcOption ?? "").Trim().ToUpper() == "M";
-            var summary = new DataTable("Table");
-            summary.Columns.Add("period", typeof(DateTime));
-            foreach (string column in new[] { "receipt", "payment", "net" })
-                summary.Columns.Add(column, typeof(decimal));
-            foreach (var day in rows.Rows.Cast<DataRow>().GroupBy(r => month ? ((DateTime)r["voucherdate"]).AddDays(1 - ((DateTime)r["voucherdate"]).Day) : (DateTime)r["voucherdate"]))
-            {
-                decimal receipt = day.Sum(r => (decimal)r["receipt"]), payment = day.Sum(r => (decimal)r["payment"]);
-                summary.Rows.Add(day.Key, receipt, payment, receipt - payment);
-            }
-            p_OutputType = month ? "M" : "D";
-            return ToZipFile(summary);
+            p_OutputType = (tcOption ?? "").Trim().ToUpper() == "M" ? "month" : "day";
+            return ToZipFile(Register(tcCashbankcode, tdStartdate, tdEnddate, tnParticularexchange, tcExchangecode, tnEntirebranch, tcBranchcode, tnEntireZone, tcZonefilter, tnEntireregion,
+                tcRegionfilter, p_OutputType));
         }
     }
 }

@@ -16,23 +16,31 @@ namespace BLL
             return entire == 1 ? "" : bllTransactionDeletion.Keys(filter);
         }
 
-        /// <summary>Per client of the firms (the user's when none) with a balance or stock: the ledger balance (from the start date unless up to date) and of
-        /// each of four exchanges (ex1..ex4), the latest margin up to the span date and the stock at the last rate up to the market date. Zone, region,
-        /// branch, family and dealer filters are comma-separated lists (empty takes all).</summary>
+        string Firms(string filter)
+        {
+            return List(filter) == "" ? User.FirmNumber : List(filter);
+        }
+
+        static string In(string column, string bind)
+        {
+            return " AND (" + bind + " = '' OR " + column + " = ANY(string_to_array(" + bind + ", ',')))";
+        }
+
+        /// <summary>Per client of the firms with a balance or stock: the ledger balance (from the start date unless up to date) and of each of four exchanges
+        /// (ex1..ex4), the latest margin up to the span date and the stock at the last rate up to the market date. Filters: comma-separated lists, empty takes all.</summary>
         DataTable Controls(DateTime start, DateTime end, int upToDate, DateTime spanDate, DateTime marketDate, string firms, string zones, string regions, string branches,
             string families, string dealers, params string[] exchanges)
         {
+            string ex = string.Concat(Enumerable.Range(1, 4).Select(i => ", SUM(amount) FILTER (WHERE exchangecode = :e" + i + ") AS ex" + i));
             return GetDataTable(HoldingsSql + @", stock AS (SELECT firmnumber, clientcode, SUM(netqty * COALESCE(lastrate, 0)) AS stockvalue FROM pos LEFT JOIN px USING (scripcode) WHERE netqty > 0 GROUP BY 1, 2),
-bal AS (SELECT firmnumber, clientcode, SUM(amount) AS ledgerbalance, SUM(amount) FILTER (WHERE exchangecode = :e1) AS ex1, SUM(amount) FILTER (WHERE exchangecode = :e2) AS ex2,
- SUM(amount) FILTER (WHERE exchangecode = :e3) AS ex3, SUM(amount) FILTER (WHERE exchangecode = :e4) AS ex4 FROM ledger WHERE voucherdate <= :end AND (:upto OR voucherdate >= :start) GROUP BY 1, 2)
+bal AS (SELECT firmnumber, clientcode, SUM(amount) AS ledgerbalance" + ex + @" FROM ledger WHERE voucherdate <= :end AND (:upto OR voucherdate >= :start) GROUP BY 1, 2)
 SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COALESCE(ledgerbalance, 0) AS ledgerbalance, ex1, ex2, ex3, ex4,
  COALESCE((SELECT marginamount FROM clientmargin m WHERE (m.firmnumber, m.clientcode) = (c.firmnumber, c.clientcode) AND margindate <= :span ORDER BY margindate DESC LIMIT 1), 0) AS margin,
  ROUND(COALESCE(stockvalue, 0), 2) AS stockvalue FROM clientmaster c LEFT JOIN bal b USING (firmnumber, clientcode) LEFT JOIN stock s USING (firmnumber, clientcode)
  LEFT JOIN branchmaster br ON br.firmnumber = c.firmnumber AND br.branchcode = c.branchcode LEFT JOIN regionmaster r ON r.firmnumber = c.firmnumber AND r.regioncode = br.regioncode
- WHERE c.firmnumber = ANY(string_to_array(:firms, ',')) AND (b.clientcode IS NOT NULL OR s.clientcode IS NOT NULL) AND (:zones = '' OR r.zonecode = ANY(string_to_array(:zones, ',')))
- AND (:regions = '' OR br.regioncode = ANY(string_to_array(:regions, ','))) AND (:branches = '' OR c.branchcode = ANY(string_to_array(:branches, ',')))
- AND (:families = '' OR c.familycode = ANY(string_to_array(:families, ','))) AND (:dealers = '' OR c.dealercode = ANY(string_to_array(:dealers, ','))) ORDER BY 1, 2",
-                new[] { Param(":asof", marketDate.Date), Param(":firms", List(firms) == "" ? User.FirmNumber : List(firms)), Param(":exchanges", ""), Param(":clients", ""),
+ WHERE (b.clientcode IS NOT NULL OR s.clientcode IS NOT NULL)" + In("c.firmnumber", ":firms") + In("r.zonecode", ":zones") + In("br.regioncode", ":regions") + In("c.branchcode", ":branches") +
+ In("c.familycode", ":families") + In("c.dealercode", ":dealers") + " ORDER BY 1, 2",
+                new[] { Param(":asof", marketDate.Date), Param(":firms", Firms(firms)), Param(":exchanges", ""), Param(":clients", ""),
                     Param(":end", end == DateTime.MinValue ? DateTime.MaxValue.Date : end.Date), Param(":upto", upToDate == 1), Param(":start", start.Date), Param(":span", spanDate.Date),
                     Param(":zones", zones), Param(":regions", regions), Param(":branches", branches), Param(":families", List(families)), Param(":dealers", List(dealers)) }
                     .Concat(Enumerable.Range(0, 4).Select(i => Param(":e" + (i + 1), i < exchanges.Length ? exchanges[i] ?? "" : ""))).ToArray());
@@ -49,8 +57,8 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
         /// <summary>The branches with their region and zone, for the screen's filters.</summary>
         public clsZipFile ClientControlDetails()
         {
-            return ToZipFile(GetDataTable("select b.branchcode, b.branchname, b.regioncode, r.zonecode from branchmaster b left join regionmaster r on r.firmnumber = b.firmnumber and r.regioncode = b.regioncode " +
-                "where b.firmnumber = :firm order by 1", Param(":firm", User.FirmNumber)));
+            return ToZipFile(GetDataTable("select branchcode, branchname, regioncode, zonecode from branchmaster left join regionmaster using (firmnumber, regioncode) where firmnumber = :firm order by 1",
+                Param(":firm", User.FirmNumber)));
         }
 
         public clsZipFile ClientControlExchPref()
@@ -63,7 +71,7 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
         {
             return ToZipFile(GetDataTable(HoldingsSql + @"SELECT clientcode, clientname, branchcode, scripcode, scripname, netqty, lastrate, ROUND(netqty * COALESCE(lastrate, 0), 2) AS value
  FROM pos JOIN clientmaster USING (firmnumber, clientcode) LEFT JOIN px USING (scripcode) LEFT JOIN scripmaster USING (scripcode) WHERE netqty > 0 AND (:branch = '' OR branchcode = :branch) ORDER BY 1, 4",
-                Param(":asof", tdMarketdate.Date), Param(":firms", List(tcFirmFilter) == "" ? User.FirmNumber : List(tcFirmFilter)), Param(":exchanges", ""), Param(":clients", tcClientcode ?? ""),
+                Param(":asof", tdMarketdate.Date), Param(":firms", Firms(tcFirmFilter)), Param(":exchanges", ""), Param(":clients", tcClientcode ?? ""),
                 Param(":branch", tcBranchcode ?? "")));
         }
 

@@ -14,33 +14,22 @@ namespace BLL
         /// the demat deliveries in; shortqty is what they leave uncovered. scrip: one scrip, else all; byScrip: totals per scrip.</summary>
         DataTable Shortages(string settlements, string main, string products, DateTime marketDate, bool probable, string scrip = "", bool byScrip = false)
         {
-            DataTable rows = GetDataTable(HoldingsSql + @", sold AS (SELECT t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, -SUM(t.quantity) AS soldqty FROM trades t
+            return GetDataTable((byScrip ? "SELECT exchangecode, scripcode, SUM(shortqty) AS shortqty FROM (" : "") + HoldingsSql + @", sold AS (SELECT t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, -SUM(t.quantity) AS soldqty FROM trades t
  WHERE t.firmnumber = :firms AND t.quantity < 0 AND " + bllTransactionDeletion.SettlementIn + @" AND (:products = '' OR t.productcode = ANY(string_to_array(:products, ',')))
  AND t.clientcode ILIKE :main || '%' AND (:scrip = '' OR t.scripcode = :scrip) GROUP BY 1, 2, 3, 4, 5, 6),
 s AS (SELECT s.*, c.clientname, GREATEST(COALESCE(p.netqty, 0) + soldqty, 0) AS holding, CASE WHEN :probable THEN 0 ELSE (SELECT COALESCE(SUM(quantity), 0) FROM dematinout d
  WHERE trantype = 'I' AND (d.firmnumber, d.exchangecode, d.booktypecode, d.settlementno, d.clientcode, d.scripcode) = (s.firmnumber, s.exchangecode, s.booktypecode, s.settlementno, s.clientcode, s.scripcode)) END AS delivered
  FROM sold s JOIN clientmaster c USING (firmnumber, clientcode) LEFT JOIN pos p USING (firmnumber, clientcode, scripcode))
 SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - delivered) * COALESCE(lastrate, 0), 2) AS shortvalue FROM s LEFT JOIN px USING (scripcode)
- WHERE soldqty > holding + delivered ORDER BY exchangecode, booktypecode, settlementno, clientcode, scripcode",
+ WHERE soldqty > holding + delivered" + (byScrip ? ") x GROUP BY 1, 2 ORDER BY 1, 2" : " ORDER BY exchangecode, booktypecode, settlementno, clientcode, scripcode"),
                 Param(":asof", marketDate == DateTime.MinValue ? DateTime.Today : marketDate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":main", main ?? ""),
                 Param(":setl", settlements), Param(":products", bllTransactionDeletion.Keys(products)), Param(":probable", probable), Param(":scrip", scrip ?? ""));
-            if (!byScrip)
-                return rows;
-            DataTable scrips = new DataView(rows).ToTable(true, "exchangecode", "scripcode");
-            scrips.Columns.Add("shortqty", typeof(decimal));
-            foreach (DataRow row in scrips.Rows)
-                row["shortqty"] = rows.Compute("SUM(shortqty)", "exchangecode = '" + row[0] + "' AND scripcode = '" + row[1] + "'");
-            return scrips;
-        }
-
-        static string Settlements(ShortageDeliveryEntity e)
-        {
-            return bllTransactionDeletion.Keys(e.SettlementFilter, e.Settlement == 0 ? "" : e.ExchangeCode + "|" + e.BookType + "|" + e.Settlement);
         }
 
         DataTable Shortages(ShortageDeliveryEntity e, bool probable, bool byScrip = false)
         {
-            return Shortages(Settlements(e), "", e.tcProductfilter, e.tdMarketdate, probable, e.ScripCode, byScrip);
+            string settlements = bllTransactionDeletion.Keys(e.SettlementFilter, e.Settlement == 0 ? "" : e.ExchangeCode + "|" + e.BookType + "|" + e.Settlement);
+            return Shortages(settlements, "", e.tcProductfilter, e.tdMarketdate, probable, e.ScripCode, byScrip);
         }
 
         public clsZipFile getExchProbableBreak(ShortageDeliveryEntity param)
@@ -90,8 +79,8 @@ SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - 
         /// <summary>The settlement's short deliveries (probable ones when the transaction type is P) written as XML; the file's name, "" when there are none.</summary>
         public string getShortageDeliveryRpt(int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, int tnEntireexchange, string tcTransactiontype, string tcExchangecode, string tcBooktype, int tnSettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcClientfilter, string tcProductfilter, DateTime tdMarketdate, ShortageDeliveryEntity objShortageDeliveryEntity)
         {
-            DataTable rows = Shortages(objShortageDeliveryEntity, (tcTransactiontype ?? "").StartsWith("P", StringComparison.OrdinalIgnoreCase));
-            return WriteReportFile(rows, "ShortageDelivery" + tnSettlement + ".xml", "ShortageDelivery.xml", null)?.ZipName ?? "";
+            bool probable = (tcTransactiontype ?? "").StartsWith("P", StringComparison.OrdinalIgnoreCase);
+            return WriteReportFile(Shortages(objShortageDeliveryEntity, probable), "ShortageDelivery" + tnSettlement + ".xml", "", null)?.ZipName ?? "";
         }
     }
 }

@@ -21,7 +21,7 @@ namespace BLL
         /// dates and the closing, for the client code range (or the comma-separated clients), firms and products; also written to lcuccrecofile.</summary>
         public clsZipFile getregofsec(DateTime tdStartDate, DateTime tdEndDate, string tcStartclientcode, string tcEndclientcode, string tcClientfilter, int tnAngleselection, string tcFirmfilter, string tcoptname, int tnEntireProduct, string tcProductfilter, out string lcuccrecofile)
         {
-            DataTable rows = GetDataTable(@"select t.clientcode, c.clientname, t.scripcode, s.isin, sum(quantity) filter (where tradedate < :start) as opening,
+            DataTable rows = GetDataTable(@"select t.clientcode, c.clientname, t.scripcode, s.isin, coalesce(sum(quantity) filter (where tradedate < :start), 0) as opening,
  coalesce(sum(quantity) filter (where tradedate >= :start and quantity > 0), 0) as bought, coalesce(-sum(quantity) filter (where tradedate >= :start and quantity < 0), 0) as sold, sum(quantity) as closing
  from trades t join clientmaster c using (firmnumber, clientcode) left join scripmaster s using (scripcode) where t.firmnumber = any(string_to_array(:firms, ',')) and tradedate <= :end
  and (:clients = '' and t.clientcode >= :c1 and (:c2 = '' or t.clientcode <= :c2) or t.clientcode = any(string_to_array(:clients, ','))) and (:products = '' or t.productcode = any(string_to_array(:products, ',')))
