@@ -32,8 +32,7 @@ namespace BLL
             return ToZipFile(GetDataTable("select dpid, dpcode, beneficiaryname, clientcode from beneficiarymaster where firmnumber = :firm order by dpid, dpcode", Param(":firm", User.FirmNumber)));
         }
 
-        /// <summary>Per client, scrip and beneficiary the POA stock moved there (poatransfer) in the dates, at the last rate up to the market date;
-        /// an entire flag 1 drops its filter (exchange, target DP, dates, client code range, scrip code range).</summary>
+        /// <summary>Per client, scrip and beneficiary the POA stock moved there in the dates, at the last rate; an entire flag 1 drops its filter.</summary>
         DataTable PoaStock(string exchange, string dpid, DateTime start, DateTime end, DateTime marketDate, string fromCode, string toCode, int entireExchange, int entireDp, int entireDate,
             int entireClients, int entireScrips, string fromScrip, string toScrip)
         {
@@ -47,7 +46,6 @@ namespace BLL
                 Param(":s1", fromScrip ?? ""), Param(":s2", toScrip ?? ""));
         }
 
-        /// <summary>The POA stock rows; also written to ExcelFileName when one is named.</summary>
         public clsZipFile getBeneficiaryGrid(string tcExchangecode, string tcBendpcode, string tcBendpid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdPoadate, DateTime tdMarketdate, string tcStartcode, string tcEndcode, string tcBackend, int tnAngleselection, int tnDatasessionid, string tcDbfalias, string tcMainstring, string tcSubstring, int tnEntireexchange, int tnEntiredp, int tnEntiredate, int tnEntireclients, int tnLasclients, int tnLastvaluation, int tnIlliquidpickup, DateTime tdIlliquiddate, string tcPerPoastring, string ExcelFileName, int tnEntirescrips, string tcStartscripcode, string tcEndscripcode, int tnEntireproduct, string tcProductcode, int tnSebimtfclients)
         {
             DataTable rows = PoaStock(tcExchangecode, tcBendpid, tdStartdate, tdEnddate, tdMarketdate, tcStartcode, tcEndcode, tnEntireexchange, tnEntiredp, tnEntiredate, tnEntireclients,

@@ -56,8 +56,7 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>Per client, scrip and pledgee the quantity pledged (dpinstruction kind P, less unpledges U; rejections left out) up to the date, at the
-        /// last rate up to the market date; pledgee, branch, region and zone filters comma-separated (an entire flag 1 takes all).</summary>
+        /// <summary>Per client, scrip and pledgee the pledges (kind P) less unpledges (U) up to the date, at the last rate.</summary>
         DataTable Pledges(DateTime upTo, DateTime marketDate, string pledgees, int entireBranch, string branches, int entireRegion, string regions, int entireZone, string zones)
         {
             Func<int, string, string> list = (entire, filter) => entire == 1 ? "" : bllTransactionDeletion.Keys(filter);

@@ -10,8 +10,7 @@ namespace BLL
         {
         }
 
-        /// <summary>The cash or bank account's ledger rows between the dates, each voucher's other accounts beside: receipts (debits) and payments (credits).
-        /// Exchange (particular 1), branch, zone and region lists (comma-separated; an entire flag 1 takes all) filter them. With a unit (day, month), their totals a unit.</summary>
+        /// <summary>The account's receipts (debits) and payments (credits) in the dates, with each voucher's other accounts; with a unit (day, month), totals a unit.</summary>
         DataTable Register(string account, DateTime start, DateTime end, int particularExchange, string exchange, int entireBranch, string branches, int entireZone, string zones,
             int entireRegion, string regions, string unit = null)
         {
@@ -39,7 +38,6 @@ namespace BLL
                 string.IsNullOrWhiteSpace(lcDosFileName) ? p_XmlFileName : lcDosFileName, p_OutputType == "XML" ? 2 : 1, "CashBankRegister", null, out outputType);
         }
 
-        /// <summary>The register's receipts, payments and net per day (per month with option M).</summary>
         public clsZipFile getCashBankSummary(string tcCashbankcode, DateTime tdStartdate, DateTime tdEnddate, int tnParticularexchange, string tcExchangecode, int tnEntirebranch, string tcBranchcode, int tnProductcode, string tcOption, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, string PreFinancialYear, out string p_OutputType)
         {
             p_OutputType = (tcOption ?? "").Trim().ToUpper() == "M" ? "month" : "day";

@@ -26,8 +26,7 @@ namespace BLL
             return " AND (" + bind + " = '' OR " + column + " = ANY(string_to_array(" + bind + ", ',')))";
         }
 
-        /// <summary>Per client of the firms with a balance or stock: the ledger balance (from the start date unless up to date) and of each of four exchanges
-        /// (ex1..ex4), the latest margin up to the span date and the stock at the last rate up to the market date. Filters: comma-separated lists, empty takes all.</summary>
+        /// <summary>Per client with a balance or stock: the ledger balance, of four exchanges too (ex1..ex4), the latest margin and the stock at the last rate.</summary>
         DataTable Controls(DateTime start, DateTime end, int upToDate, DateTime spanDate, DateTime marketDate, string firms, string zones, string regions, string branches,
             string families, string dealers, params string[] exchanges)
         {
@@ -54,7 +53,7 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
             return ToZipFile(rows);
         }
 
-        /// <summary>The branches with their region and zone, for the screen's filters.</summary>
+        /// <summary>The branches with their region and zone.</summary>
         public clsZipFile ClientControlDetails()
         {
             return ToZipFile(GetDataTable("select branchcode, branchname, regioncode, zonecode from branchmaster left join regionmaster using (firmnumber, regioncode) where firmnumber = :firm order by 1",
@@ -66,7 +65,7 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
             return ToZipFile(GetDataTable("select exchangecode, exchangename, segment from exchangemaster order by exchangecode"));
         }
 
-        /// <summary>The client's (or branch's) holdings per scrip at the last rate up to the market date.</summary>
+        /// <summary>The client's (or branch's) holdings at the last rate.</summary>
         public clsZipFile Clientcontrolbreakup(int tnAngleselection, string tcMainstring, string tcSubstring, string tcFirmFilter, DateTime tdPoadate, int tnProductgroup, string tcClientcode, string tcBranchcode, int tnIgnorecusaaccount, double tnAboveage, DateTime tdMarketdate, DateTime tdSpandate)
         {
             return ToZipFile(GetDataTable(HoldingsSql + @"SELECT clientcode, clientname, branchcode, scripcode, scripname, netqty, lastrate, ROUND(netqty * COALESCE(lastrate, 0), 2) AS value
@@ -80,8 +79,7 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
             return GetList<EmailParameter>("select email as toaddress from clientmaster where firmnumber = :firm and clientcode = :code", Param(":firm", User.FirmNumber), Param(":code", cClientCode ?? "")).FirstOrDefault();
         }
 
-        /// <summary>The clients' control rows with the four exchanges' balances as columns named by them, debits (filter D) or credits (C) only when asked,
-        /// in the order of the column named, as a print file.</summary>
+        /// <summary>The exchanges' balances as columns named by them; debits (filter D) or credits (C) only when asked.</summary>
         public clsZipFile GetDosClientControl(DateTime tdStartdate, DateTime tdEnddate, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, int tnIgnorefirmnumber, int tnIgnoresubbroker, DateTime tdSpandate, int tnApplycredit, int tnIncludebenbalance, DateTime tdPoadate, string tcFirmfilter, int tnEntireZone, string tcZoneFilter, int tnEntireRegion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcFirstExch, string tcSecondExch, string tcThirdExch, string tcFourthExch, string tnOrderBy, int tnAscending, string tcFilterBy, string tcfilename, int tncopies, int tnFileType, string tcFirmname, string tcFamilyfilter, string tcSubgroupfilter, string tcTeamleaderfilter, string tcIntroducerfilter, string tcRelmanagerfilter, string tcDealerfilter, DateTime tdMarketdate, int tnUptodate, string PreFinancialYear, out string p_OutputType, int tnApprovedscrips, int tnIgnoreCuspastocks, int tnIncludecashmargin, int tnCompletemaster)
         {
             string[] exchanges = { tcFirstExch, tcSecondExch, tcThirdExch, tcFourthExch };

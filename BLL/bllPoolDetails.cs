@@ -10,8 +10,7 @@ namespace BLL
         {
         }
 
-        /// <summary>Per pool account (DP and beneficiary id) and scrip the demat stock in less out up to the date (of the DP and scrip, where given),
-        /// at the last rate up to then.</summary>
+        /// <summary>Per pool account and scrip the demat stock in less out up to the date, at the last rate.</summary>
         DataTable Pool(PoolDetailsparam p)
         {
             return GetDataTable(HoldingsSql + @"SELECT d.dpid, d.beneficiaryid, d.scripcode, s.scripname, SUM(CASE trantype WHEN 'I' THEN quantity ELSE -quantity END) AS quantity, COALESCE(lastrate, 0) AS rate,

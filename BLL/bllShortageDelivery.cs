@@ -10,8 +10,7 @@ namespace BLL
         {
         }
 
-        /// <summary>Per client and scrip of the settlements, the sales against the holding from trades (without those sales) and, unless probable,
-        /// the demat deliveries in; shortqty is what they leave uncovered. scrip: one scrip, else all; byScrip: totals per scrip.</summary>
+        /// <summary>Per client and scrip of the settlements, sales less the holding before them and (unless probable) demat deliveries in; byScrip: totals a scrip.</summary>
         DataTable Shortages(string settlements, string main, string products, DateTime marketDate, bool probable, string scrip = "", bool byScrip = false)
         {
             return GetDataTable((byScrip ? "SELECT exchangecode, scripcode, SUM(shortqty) AS shortqty FROM (" : "") + HoldingsSql + @", sold AS (SELECT t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, -SUM(t.quantity) AS soldqty FROM trades t
@@ -65,8 +64,7 @@ SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - 
             return WriteReportFile(Shortages(objShortageDeliveryEntity, false), objShortageDeliveryEntity.FileName, "ShortageDelivery.csv", null);
         }
 
-        /// <summary>The short deliveries of the settlements (tcSettlementfilter, or the start settlement) of the clients whose code starts with tcMainstring;
-        /// also written to tcExcelFileName when one is named.</summary>
+        /// <summary>Also written to tcExcelFileName when one is named.</summary>
         public clsZipFile getShortageDelivery(int tnAngleselection, int tnDatasessionid, string tcBackEnd, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcExcelFileName, string tcFirmFilter, string tcProductfilter, DateTime tdMarketdate)
         {
             string settlements = bllTransactionDeletion.Keys(tcSettlementfilter, tcDematfilter, tnStartsettlement == 0 ? "" : tcExchangecode + "|" + tcBooktypecode + "|" + tnStartsettlement);
@@ -76,7 +74,7 @@ SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - 
             return ToZipFile(rows);
         }
 
-        /// <summary>The settlement's short deliveries (probable ones when the transaction type is P) written as XML; the file's name, "" when there are none.</summary>
+        /// <summary>The shortages (probable with transaction type P) as an XML file; its name, "" when none.</summary>
         public string getShortageDeliveryRpt(int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, int tnEntireexchange, string tcTransactiontype, string tcExchangecode, string tcBooktype, int tnSettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcClientfilter, string tcProductfilter, DateTime tdMarketdate, ShortageDeliveryEntity objShortageDeliveryEntity)
         {
             bool probable = (tcTransactiontype ?? "").StartsWith("P", StringComparison.OrdinalIgnoreCase);

@@ -17,8 +17,7 @@ namespace BLL
                 "left join exchangemaster e on e.exchangecode = s.exchangecode where m.scripcode = :scrip order by s.exchangecode", Param(":scrip", vmutualfsm.ScripCode)));
         }
 
-        /// <summary>The register of securities: per client and scrip the opening quantity before the start date, the quantity bought and sold between the
-        /// dates and the closing, for the client code range (or the comma-separated clients), firms and products; also written to lcuccrecofile.</summary>
+        /// <summary>Per client and scrip the opening, bought, sold and closing quantities of the dates; also written to lcuccrecofile.</summary>
         public clsZipFile getregofsec(DateTime tdStartDate, DateTime tdEndDate, string tcStartclientcode, string tcEndclientcode, string tcClientfilter, int tnAngleselection, string tcFirmfilter, string tcoptname, int tnEntireProduct, string tcProductfilter, out string lcuccrecofile)
         {
             DataTable rows = GetDataTable(@"select t.clientcode, c.clientname, t.scripcode, s.isin, coalesce(sum(quantity) filter (where tradedate < :start), 0) as opening,
