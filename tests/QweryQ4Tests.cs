@@ -53,7 +53,7 @@ namespace Tests
             XElement result = Call("ClientControl", "tdEnddate", Day, "tdSpandate", Day, "tdMarketdate", Day, "tnUptodate", 1, "tnEntireZone", 1, "tnEntireRegion", 1, "tnEntirebranch", 1);
             DataRow row = result.Unzip<DataTable>("ClientControlResult").Rows.Cast<DataRow>().Single(r => (string)r["clientcode"] == "Q4B");
             Assert.Equal("500 150 1000", string.Join(" ", new[] { "ledgerbalance", "margin", "stockvalue" }.Select(c => ((decimal)row[c]).ToString("0"))));
-            XElement dos = Call("GetDosClientControl", "tdEnddate", Day, "tdMarketdate", Day, "tnUptodate", 1, "tnEntireZone", 1, "tnEntireRegion", 1, "tnEntirebranch", 1, "tcFirstExch", "Q4X",
+            Call("GetDosClientControl", "tdEnddate", Day, "tdMarketdate", Day, "tnUptodate", 1, "tnEntireZone", 1, "tnEntireRegion", 1, "tnEntirebranch", 1, "tcFirstExch", "Q4X",
                 "tcFilterBy", "D", "tcfilename", "q4control.csv");
             Assert.Contains("Q4X", File.ReadLines(Site.DownloadFile("q4control.csv")).First());
             Assert.Equal("b@q4.in", Call("GetClientEmailDetails", "cClientCode", "Q4B").Element("GetClientEmailDetailsResult").Elements().Single(e => e.Name.LocalName == "ToAddress").Value);
