@@ -62,7 +62,7 @@ select firmnumber, clientcode, transferdate, exchangecode, settlementno, scripco
         {
             var binds = new List<OracleParameter>();
             string where = Selection(binds, "c.clientcode", "c.clientname", "c.clientcode", ctxtAlphaSelFrom, ctxtAlphaSelTo, ctxtCompNamFrom, ctxtCompNamTo, UDSstr, redAlpha, redRange, redUds, chkEntAcc);
-            return PrintFile(Transactions(tdStartdate, tdEnddate, tnIncludebeneficiary, tnEntireexchange, tcExchangecode, where, binds), tcfilename, tnFileType, "DematTransaction", null, out p_OutputType);
+            return PrintFile(Transactions(tdStartdate, tdEnddate, tnIncludebeneficiary, tnEntireexchange, tcExchangecode, where, binds), tcfilename, tnFileType, "DematTransaction", null, out p_OutputType, null, tncopies);
         }
     }
 }

@@ -69,9 +69,10 @@ namespace BLL
 
         public clsZipFile getDosFile(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartsettlement, int tnEndSettlement, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcTransactiontype, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string lcFirmFilter, string lcProductFilter, string ctxtFileName, int tnCopies, string gcCompanyName, string lcReportOutput, bool gcSetupDate, bool gcSetupTime, string lcReportNo, string lcReportSelect, int tnEntireproduct, string tcProductfilter, string OptionType, string tcStartclientname, string tcEndclientname)
         {
-            return WriteReportFile(Brokerage(tnEntireexchange, tcExchangecode, tnEntirebooktype, tcBooktypecode, tnStartsettlement, tnEndSettlement, tdStartdate, tdEnddate, tnIgnorefirmnumber, tnAngleselection,
+            string outputType;
+            return PrintFile(Brokerage(tnEntireexchange, tcExchangecode, tnEntirebooktype, tcBooktypecode, tnStartsettlement, tnEndSettlement, tdStartdate, tdEnddate, tnIgnorefirmnumber, tnAngleselection,
                 tcMainstring, tcSubstring, tcTransactiontype, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter, tnEntirebranch, tcBranchfilter, lcFirmFilter, tnEntireproduct,
-                string.IsNullOrWhiteSpace(tcProductfilter) ? lcProductFilter : tcProductfilter, tcStartclientname, tcEndclientname), ctxtFileName, "ClientwiseBrokerage.csv", null);
+                string.IsNullOrWhiteSpace(tcProductfilter) ? lcProductFilter : tcProductfilter, tcStartclientname, tcEndclientname), ctxtFileName, 1, "ClientwiseBrokerage", null, out outputType, gcCompanyName, tnCopies);
         }
 
         public clsZipFile getcompanylisttable(int tnAngleselection, string lcFilter)

@@ -26,8 +26,9 @@ namespace BLL
 
         public clsZipFile getDosFile(int tnDatasessionid, DateTime tdStartdate, DateTime tdEnddate, DateTime tdMarketdate, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcMainstring, string tcSubstring, string p_XmlFileName, string ctxtFileName, int tnCopies, string gcCompanyName, bool gcSetupDate, bool gcSetupTime)
         {
-            return WriteReportFile(Exposure(tdStartdate, tdEnddate, tdMarketdate, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter, tnEntirebranch, tcBranchfilter, tcMainstring, tcSubstring),
-                ctxtFileName, "NbfcExposure.csv", null);
+            string outputType;
+            return PrintFile(Exposure(tdStartdate, tdEnddate, tdMarketdate, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter, tnEntirebranch, tcBranchfilter, tcMainstring, tcSubstring),
+                ctxtFileName, 1, "NbfcExposure", null, out outputType, gcCompanyName, tnCopies);
         }
 
         /// <summary>The firm's branches with their regions and zones.</summary>

@@ -24,7 +24,7 @@ namespace BLL
 
         public clsZipFile getDosArbitrageSmry(DateTime tdStartdate, DateTime tdEnddate, DateTime tdMarketdate, DateTime tdProfitStartdate, DateTime tdProfitEnddate, DateTime tdProfitmarketdate, int tnAngleselection, int tnFileType, int tncopies, string tcfilename, string OptionType, out string p_OutputType)
         {
-            return PrintFile(Summary(tdStartdate, tdEnddate, tdMarketdate, tdProfitStartdate, tdProfitEnddate, tdProfitmarketdate, tnAngleselection), tcfilename, tnFileType, "ArbitrageSummary", "", out p_OutputType);
+            return PrintFile(Summary(tdStartdate, tdEnddate, tdMarketdate, tdProfitStartdate, tdProfitEnddate, tdProfitmarketdate, tnAngleselection), tcfilename, tnFileType, "ArbitrageSummary", "", out p_OutputType, null, tncopies);
         }
 
         /// <summary>Per client (angle selection 1: per branch) the trades' buys, sales and profit (sales less buys, open quantity at the last rate

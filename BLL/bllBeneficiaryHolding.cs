@@ -95,8 +95,9 @@ select m.dpcode, x.exchangecode, x.transferdate, x.clientcode, x.scripcode, 'To 
 
         public clsZipFile getBenholdingDosfile(int tnEntireexchange, string tcExchange, DateTime tdTransactiondate, string tcBeneficiaryfilter, string tcFileName, int tnCopies, string p_OutputType, string tcBendpcode, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, DateTime tdMarketdate)
         {
-            return WriteReportFile(Holding(tnEntireexchange, tcExchange, tdTransactiondate, string.IsNullOrWhiteSpace(tcBeneficiaryfilter) ? tcBendpcode : tcBeneficiaryfilter,
-                tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter, tdMarketdate), tcFileName, "BenHolding.csv", null);
+            string outputType;
+            return PrintFile(Holding(tnEntireexchange, tcExchange, tdTransactiondate, string.IsNullOrWhiteSpace(tcBeneficiaryfilter) ? tcBendpcode : tcBeneficiaryfilter,
+                tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter, tdMarketdate), tcFileName, 1, "BenHolding", null, out outputType, null, tnCopies);
         }
 
         /// <summary>The firm's beneficiary accounts.</summary>
@@ -112,8 +113,9 @@ select m.dpcode, x.exchangecode, x.transferdate, x.clientcode, x.scripcode, 'To 
 
         public clsZipFile getStockAgeingDosfile(int tnEntireexchange, string tcExchange, DateTime tdTransactiondate, string tcBeneficiaryfilter, string tcFileName, int tnCopies, string p_OutputType, string tcBendpcodefilter, bool RunDate, bool RunTime, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, DateTime tdMarketdate)
         {
-            return WriteReportFile(Ageing(tnEntireexchange, tcExchange, tdTransactiondate, string.IsNullOrWhiteSpace(tcBeneficiaryfilter) ? tcBendpcodefilter : tcBeneficiaryfilter,
-                tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter, tdMarketdate), tcFileName, "StockAgeing.csv", null);
+            string outputType;
+            return PrintFile(Ageing(tnEntireexchange, tcExchange, tdTransactiondate, string.IsNullOrWhiteSpace(tcBeneficiaryfilter) ? tcBendpcodefilter : tcBeneficiaryfilter,
+                tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter, tdMarketdate), tcFileName, 1, "StockAgeing", null, out outputType, null, tnCopies);
         }
 
         /// <summary>The POA transfers of the kind (N to the NBFC; any when empty) dated between the dates, of the exchange, depository (NSDL, CDSL) and clients

@@ -59,7 +59,7 @@ namespace BLL
         {
             string outputType;
             clsZipFile file = PrintFile(PoaStock(tcExchangecode, tcBendpid, tdStartdate, tdEnddate, tdMarketdate, tcStartcode, tcEndcode, tnEntireexchange, tnEntiredp, tnEntiredate,
-                tnEntireclients, tnEntirescrips, tcStartscripcode, tcEndscripcode), ctxtFilename, p_OutputType == "XML" ? 2 : 1, "PoaStock", null, out outputType);
+                tnEntireclients, tnEntirescrips, tcStartscripcode, tcEndscripcode), ctxtFilename, p_OutputType == "XML" ? 2 : 1, "PoaStock", null, out outputType, companyName, tnCopies);
             tcXMLFileNm = file?.ZipName ?? "";
             return file;
         }

@@ -35,8 +35,9 @@ namespace BLL
 
         public clsZipFile getBenDetailsDosfile(int tnEntireexchange, string tcExchange, DateTime tdStartdate, DateTime tdEnddate, string tcBeneficiaryfilter, string tcFileName, int tnCopies, string p_OutputType, string tcBendpcode, int tnInclDirectpayout, string tcUploadTrantype, string tcScripfilter, string tcClientfilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, string tcOptionType, DateTime tdMarketdate, int tnIncludenotionalentries)
         {
-            return WriteReportFile(Movements(tnEntireexchange, tcExchange, tdStartdate, tdEnddate, string.IsNullOrWhiteSpace(tcBeneficiaryfilter) ? tcBendpcode : tcBeneficiaryfilter, tcUploadTrantype,
-                tcScripfilter, tcClientfilter, tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter), tcFileName, "BenDetails.csv", null);
+            string outputType;
+            return PrintFile(Movements(tnEntireexchange, tcExchange, tdStartdate, tdEnddate, string.IsNullOrWhiteSpace(tcBeneficiaryfilter) ? tcBendpcode : tcBeneficiaryfilter, tcUploadTrantype,
+                tcScripfilter, tcClientfilter, tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter), tcFileName, 1, "BenDetails", null, out outputType, null, tnCopies);
         }
     }
 }

@@ -35,7 +35,8 @@ namespace BLL
         public clsZipFile DosBillSum(string cZipFileName, string calledFor, int tnCopies, string CompName, string TranDate, string LedgerDate)
         {
             DataTable rows = Compressor.DecompExecute<DataTable>(File.ReadAllBytes(getDownloadPath(SafeFileName(cZipFileName, ""))));
-            return WriteReportFile(rows, calledFor, "BillSummary.csv", "Client,Name,Bill,Ledger,Net,Margin");
+            string outputType;
+            return PrintFile(rows, calledFor, 1, "BillSummary", "Client,Name,Bill,Ledger,Net,Margin", out outputType, CompName, tnCopies);
         }
 
         /// <summary>MTF clients' (clientmaster.sebimtf) buys in the settlement (or the T+1 book's) not yet in the MTF product, of MTF-eligible scrips unless asked;

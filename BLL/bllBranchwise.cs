@@ -34,7 +34,9 @@ namespace BLL
 
         public clsZipFile getDosBranchExpnFile(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, string tcFirmfilter, string ctxtFileName, int tnCopies, string gcCompanyName, bool gcSetupDate, bool gcSetupTime, string lcReportType, string PreFinancialYear)
         {
-            return WriteReportFile(Expense(tdStartdate, tdEnddate, tnIgnorefirmnumber, tcMainstring, tcSubstring, tcFirmfilter, PreFinancialYear), ctxtFileName, "BranchExpense.csv", null);
+            string outputType;
+            return PrintFile(Expense(tdStartdate, tdEnddate, tnIgnorefirmnumber, tcMainstring, tcSubstring, tcFirmfilter, PreFinancialYear), ctxtFileName, 1, "BranchExpense", null, out outputType,
+                gcCompanyName, tnCopies);
         }
 
         /// <summary>The firm's account groups.</summary>

@@ -80,7 +80,7 @@ namespace BLL
         {
             string outputType;
             return PrintFile(Pledges(tdHoldingupto, tdMarketdate, tcPledgefilter, tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter),
-                tcFileName, p_OutputType == "XML" ? 2 : 1, "PledgeDetails", null, out outputType);
+                tcFileName, p_OutputType == "XML" ? 2 : 1, "PledgeDetails", null, out outputType, null, tnCopies);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace BLL
         {
             string outputType;
             return PrintFile(Register(tcCashbankcode, tdStartdate, tdEnddate, tnParticularexchange, tcExchangecode, tnEntirebranch, tcBranchcode, tnEntireZone, tcZonefilter, tnEntireregion, tcRegionfilter),
-                string.IsNullOrWhiteSpace(lcDosFileName) ? p_XmlFileName : lcDosFileName, p_OutputType == "XML" ? 2 : 1, "CashBankRegister", null, out outputType);
+                string.IsNullOrWhiteSpace(lcDosFileName) ? p_XmlFileName : lcDosFileName, p_OutputType == "XML" ? 2 : 1, "CashBankRegister", null, out outputType, CompanyName, tnCopies);
         }
 
         public clsZipFile getCashBankSummary(string tcCashbankcode, DateTime tdStartdate, DateTime tdEnddate, int tnParticularexchange, string tcExchangecode, int tnEntirebranch, string tcBranchcode, int tnProductcode, string tcOption, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, string PreFinancialYear, out string p_OutputType)

@@ -64,7 +64,7 @@ namespace BLL
 
         public clsZipFile getDosActualprofitloss(ModTurnoverSC _ActualprofitlossParam, string tcfilename, int tncopies, int tnFileType, string OptType, out string p_OutputType)
         {
-            return PrintFile(ActualRows(_ActualprofitlossParam), tcfilename, tnFileType, "ActualProfitLoss", null, out p_OutputType);
+            return PrintFile(ActualRows(_ActualprofitlossParam), tcfilename, tnFileType, "ActualProfitLoss", null, out p_OutputType, null, tncopies);
         }
 
         public clsZipFile getBillsummaryInformation(int tnEntireexchange, string tcExchangecode, int tnEntirebooktype, string tcBooktypecode, int tnStartvallan, int tnEndvallan, string MainString, DateTime tdStartDate, DateTime tdEndDate, string OptionType)
@@ -178,7 +178,7 @@ namespace BLL
 
         public clsZipFile getPortfolioDosFile(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, int tnMarkethistory, DateTime tdMarketdate, string tcFirmfilter, int tnFileType, int tncopies, string tcfilename, string tcOptionType, string tcCriteria, out string p_OutputType)
         {
-            return PrintFile(PortfolioRows(tcClientfilter, tdMarketdate, tcFirmfilter), tcfilename, tnFileType, "Portfolio", null, out p_OutputType);
+            return PrintFile(PortfolioRows(tcClientfilter, tdMarketdate, tcFirmfilter), tcfilename, tnFileType, "Portfolio", null, out p_OutputType, null, tncopies);
         }
 
         public clsZipFile getPortfolioposition(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, int tnMarkethistory, DateTime tdMarketdate, string tcFirmfilter, string OptType)

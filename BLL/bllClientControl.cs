@@ -93,7 +93,7 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
             string filter = (tcFilterBy ?? "").Trim().ToUpper();
             var view = new DataView(rows, filter == "D" ? "ledgerbalance > 0" : filter == "C" ? "ledgerbalance < 0" : "",
                 rows.Columns.Contains(tnOrderBy ?? "") ? "[" + tnOrderBy + "]" + (tnAscending == 1 ? "" : " DESC") : "", DataViewRowState.CurrentRows);
-            return PrintFile(view.ToTable(), tcfilename, tnFileType, "ClientControl", null, out p_OutputType);
+            return PrintFile(view.ToTable(), tcfilename, tnFileType, "ClientControl", null, out p_OutputType, tcFirmname, tncopies);
         }
     }
 }

@@ -16,7 +16,8 @@ namespace BLL
         public clsZipFile DosFONOPLFileCreation(string cZipFileName, string calledFor, int tnCopies, string CompName, string TranDate, string LedgerDate, string Exchange, string OutputFileName)
         {
             DataTable rows = Compressor.DecompExecute<DataTable>(File.ReadAllBytes(getDownloadPath(SafeFileName(cZipFileName, ""))));
-            return WriteReportFile(rows, OutputFileName, "FONOPL.csv", null);
+            string outputType;
+            return PrintFile(rows, OutputFileName, 1, "FONOPL", null, out outputType, CompName, tnCopies);
         }
 
         /// <summary>The risk-limit file (version|client|limit a line) from the deposit file (client|deposit a line): each limit the deposit less the client's ledger balance.</summary>

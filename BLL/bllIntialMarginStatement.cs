@@ -44,7 +44,7 @@ namespace BLL
 
         public clsZipFile getDosInitialmargin(InitialMarginParam tcInitialMarginParam, string tcfilename, int tncopies, int tnFileType, string OptionTyp, out string p_OutputType)
         {
-            return PrintFile(MarginRows(tcInitialMarginParam), tcfilename, tnFileType, "InitialMargin", null, out p_OutputType);
+            return PrintFile(MarginRows(tcInitialMarginParam), tcfilename, tnFileType, "InitialMargin", null, out p_OutputType, null, tncopies);
         }
 
         public clsZipFile getExchProductDetails(DateTime tdTransactiondate)

@@ -34,7 +34,9 @@ namespace BLL
 
         public clsZipFile getNotionalTransferDosFile(string tcDepository, string tcAddress, string tcDpId, string tcFileName, string tcExchange, string tcBookType, int tnSettlement, string tcCMBPID, DateTime tdExecutionDate, string tcOutputFileName, int tnNoOfCopies, int tnExtraBlankLine, string tcAction)
         {
-            return WriteReportFile(Transfers(tcExchange, tcBookType, tnSettlement, tcDepository), tcOutputFileName, "NotionalTransfer.csv", "Client,Scrip,ISIN,Quantity,DP ID,Beneficiary,Depository");
+            string outputType;
+            return PrintFile(Transfers(tcExchange, tcBookType, tnSettlement, tcDepository), tcOutputFileName, 1, "NotionalTransfer", "Client,Scrip,ISIN,Quantity,DP ID,Beneficiary,Depository",
+                out outputType, null, tnNoOfCopies);
         }
 
         /// <summary>Writes the instructions of the file to import, one a line: execution date, the pool's DP, the client's DP and beneficiary, ISIN,

@@ -52,7 +52,7 @@ select d.clientcode, c.clientname, c.branchcode, d.scripcode, d.dueqty, coalesce
 
         public clsZipFile getDosStockValuation(int tnAngleselection, DateTime tdHoldingupto, int tnFileType, int tncopies, string tcfilename, string OptionType, string tcReportOutput, out string p_OutputType)
         {
-            return PrintFile(Valuation(tnAngleselection, tdHoldingupto), tcfilename, tnFileType, "StockValuation", null, out p_OutputType);
+            return PrintFile(Valuation(tnAngleselection, tdHoldingupto), tcfilename, tnFileType, "StockValuation", null, out p_OutputType, null, tncopies);
         }
 
         public clsZipFile getStockValuation(int tnAngleselection, DateTime tdHoldingupto)

@@ -39,7 +39,7 @@ namespace BLL
 
         public List<clsZipFile> getDosClientTurnplusbrok(ModTurnoverSC _Turnover, string tcfilename, int tncopies, int tnFileType, string OptionTyp, out string p_OutputType)
         {
-            clsZipFile file = PrintFile(Turnover(_Turnover), tcfilename, tnFileType, "Turnover", "Client,Name,Turnover,Brokerage", out p_OutputType);
+            clsZipFile file = PrintFile(Turnover(_Turnover), tcfilename, tnFileType, "Turnover", "Client,Name,Turnover,Brokerage", out p_OutputType, null, tncopies);
             return file == null ? null : new List<clsZipFile> { file };
         }
 

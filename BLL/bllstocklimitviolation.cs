@@ -36,7 +36,7 @@ namespace BLL
         {
             string ignored;
             return PrintFile(Violations(tcfirmnumber, tdPOAdate, tnIgnorefirm, tcNBFCfirmnumber, tnAscenorder, tcOrderwise, tnTurnover), txtfilename, tcOutputType == "XML" ? 2 : 1,
-                "StockLimitViolation", "Scrip,Name,Limit,Holding,Excess,Utilised %,Value", out ignored);
+                "StockLimitViolation", "Scrip,Name,Limit,Holding,Excess,Utilised %,Value", out ignored, tcCompanyname, tnCopies);
         }
     }
 }

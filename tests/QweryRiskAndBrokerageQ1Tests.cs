@@ -90,6 +90,16 @@ namespace Tests
         }
 
         [Fact]
+        public void ReportFileCompanyAndCopies()
+        {
+            Client("Q1P", 0, "Q1SP", 10, 10, 5m);
+            Call("getDosFile", "tdStartdate", Day.AddDays(-1), "tdEnddate", Day, "tcMainstring", "Q1P", "ctxtFileName", "q1copies.csv", "tnCopies", 2, "gcCompanyName", "Q1 Broking");
+            string[] lines = File.ReadAllLines(Site.DownloadFile("q1copies.csv"));
+            Assert.StartsWith("Q1 Broking,", lines[0]);
+            Assert.Equal(2, lines.Count(line => line.StartsWith("01,Q1P,")));
+        }
+
+        [Fact]
         public void NbfcExposure()
         {
             Client("Q1N", 0, "Q1SN", 10, 30, 0);
