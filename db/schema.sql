@@ -1977,7 +1977,7 @@ CREATE TABLE ipvdetail (
     PRIMARY KEY (firmnumber, clientcode, documenttype)
 );
 
--- QweryDataService q1 (tables below this line)
+-- QweryDataService
 -- a file's stock limits of a firm's scrips, from startdate on
 CREATE TABLE stocklimit (
     firmnumber varchar(10) NOT NULL, scripcode varchar(20) NOT NULL, startdate date NOT NULL, limitqty numeric(18,4) NOT NULL,
@@ -1985,9 +1985,7 @@ CREATE TABLE stocklimit (
 );
 -- the account group (accountgroup) an account's postings fall under
 ALTER TABLE setupaccounts ADD COLUMN IF NOT EXISTS groupcode varchar(20);
--- end of QweryDataService q1
 
--- QweryDataService q2 (tables below this line)
 -- the firm's global position, added to from position files
 CREATE TABLE globalposition (
     firmnumber varchar(10) NOT NULL,
@@ -1997,18 +1995,11 @@ CREATE TABLE globalposition (
     rate       numeric(18,4) NOT NULL,
     PRIMARY KEY (firmnumber, clientcode, scripcode)
 );
--- end of QweryDataService q2
 
--- QweryDataService q3 (tables below this line)
 -- a scrip's holding limit for a firm (the same table as group q1's)
 -- a client funded under SEBI margin trading (MTF)
 ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS sebimtf boolean NOT NULL DEFAULT false;
--- end of QweryDataService q3
 
--- QweryDataService q4 (tables below this line)
--- end of QweryDataService q4
-
--- QweryDataService q5 (tables below this line)
 -- report mails sent (sendstatus Y) or failed (N)
 CREATE TABLE emaillog (
     logid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, username varchar(50), reportcode varchar(50), toaddress varchar(500),
@@ -2016,15 +2007,7 @@ CREATE TABLE emaillog (
     sentat timestamp NOT NULL DEFAULT now()
 );
 ALTER TABLE slipbookmaster ADD COLUMN IF NOT EXISTS usedupto integer NOT NULL DEFAULT 0;
--- end of QweryDataService q5
 
--- QweryDataService q6 (tables below this line)
--- end of QweryDataService q6
-
--- QweryDataService q7 (tables below this line)
--- end of QweryDataService q7
-
--- QweryDataService q8 (tables below this line)
 -- notes kept on a client by the back office or DP software (softwaretype)
 CREATE TABLE clientnote (
     noteid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, softwaretype varchar(10) NOT NULL DEFAULT '',
@@ -2045,4 +2028,3 @@ CREATE TABLE actualsettlement (
     securityvalue numeric(18,4) NOT NULL DEFAULT 0, settledamount numeric(18,4) NOT NULL DEFAULT 0, remarks varchar(200),
     PRIMARY KEY (firmnumber, transactiondate, clientcode)
 );
--- end of QweryDataService q8
