@@ -14,13 +14,13 @@ namespace BLL
         /// ordered by column (descending when not ascending).</summary>
         internal DataTable Limits(string limitFirm, string holdingFirms, DateTime asOf, string column = "scripcode", bool ascending = true)
         {
-            DataTable rows = GetDataTable(@"select l.scripcode, s.scripname, l.limitqty, coalesce(h.holdqty, 0) holdqty, coalesce(h.holdqty, 0) - l.limitqty excess,
-       round(coalesce(h.holdqty, 0) * 100 / nullif(l.limitqty, 0), 2) utilised, coalesce(h.holdqty, 0) * coalesce(px.rate, 0) as value
-  from (select distinct on (scripcode) scripcode, limitqty from stocklimit where firmnumber = :firm and startdate <= :asof order by scripcode, startdate desc) l
-  left join scripmaster s on s.scripcode = l.scripcode
-  left join (select scripcode, sum(quantity) holdqty from trades where tradedate <= :asof and (:firms = '' or firmnumber = any(string_to_array(:firms, ','))) group by 1) h on h.scripcode = l.scripcode
-  left join (select distinct on (scripcode) scripcode, rate from trades where tradedate <= :asof order by scripcode, tradedate desc, tradeid desc) px on px.scripcode = l.scripcode
-", Param(":firm", limitFirm ?? ""), Param(":firms", holdingFirms ?? ""), Param(":asof", asOf.Date));
+            DataTable rows = GetDataTable(HoldingsSql + @"SELECT l.scripcode, s.scripname, l.limitqty, coalesce(h.holdqty, 0) holdqty, coalesce(h.holdqty, 0) - l.limitqty excess,
+       round(coalesce(h.holdqty, 0) * 100 / nullif(l.limitqty, 0), 2) utilised, coalesce(h.holdqty, 0) * coalesce(px.lastrate, 0) as value
+  FROM (select distinct on (scripcode) scripcode, limitqty from stocklimit where firmnumber = :firm and startdate <= :asof order by scripcode, startdate desc) l
+  LEFT JOIN scripmaster s ON s.scripcode = l.scripcode
+  LEFT JOIN (select scripcode, sum(netqty) holdqty from pos group by 1) h ON h.scripcode = l.scripcode
+  LEFT JOIN px ON px.scripcode = l.scripcode",
+                Param(":firm", limitFirm ?? ""), Param(":firms", holdingFirms ?? ""), Param(":exchanges", ""), Param(":clients", ""), Param(":asof", asOf.Date));
             rows.DefaultView.Sort = column + (ascending ? "" : " DESC");
             return rows.DefaultView.ToTable();
         }

@@ -83,10 +83,11 @@ namespace BLL
         /// <summary>The listed clients' holdings as of the date: their net quantity of each scrip traded up to it.</summary>
         public clsZipFile getPoatoNonPoa(List<CLDetMasterSC> listpoatononpoa, DateTime tdtransactiondate)
         {
-            return ToZipFile(GetDataTable(@"select clientcode, scripcode, sum(quantity) as quantity from trades
- where firmnumber = :firm and tradedate <= :trandate and clientcode = any(string_to_array(:clients, ','))
- group by clientcode, scripcode having sum(quantity) <> 0 order by clientcode, scripcode",
-                Param(":firm", Firm), Param(":trandate", tdtransactiondate.Date), Param(":clients", string.Join(",", (listpoatononpoa ?? new List<CLDetMasterSC>()).Select(c => c.ClientCode)))));
+            string clients = string.Join(",", (listpoatononpoa ?? new List<CLDetMasterSC>()).Select(c => c.ClientCode));
+            if (clients == "")
+                return null;
+            return ToZipFile(GetDataTable(HoldingsSql + "SELECT clientcode, scripcode, netqty AS quantity FROM pos ORDER BY clientcode, scripcode",
+                Param(":asof", tdtransactiondate.Date), Param(":firms", Firm ?? ""), Param(":exchanges", ""), Param(":clients", clients)));
         }
 
         /// <summary>The firm's clients whose code or name holds the criteria.</summary>
