@@ -26,12 +26,13 @@ namespace Tests
         {
             Site.Sql("delete from softwareinstall where computername = 'DESK-7'");
             Site.Sql("insert into softwareinstall (username, computername, ipaddress, otpverified) values ('fenra', 'DESK-7', '10.1.1.7', 'Y')");
-            Site.Sql("insert into firmrights (firmnumber, username, menuname, allowadd) values ('01', 'fenra', 'Reports', false) on conflict do nothing");
+            Site.Sql("delete from firmrights where menuname like 'S1%'; insert into firmrights (firmnumber, username, menuname, allowadd) values ('01', 'fenra', 'S1Reports', false), " +
+                "('01', 'fenra', 'S1Bills', true), ('02', 'fenra', 'S1Other', true), ('01', 'ravi', 'S1Ravi', true)");
             Site.Call(Svc, "getFirmRights", Site.Login());
             var response = Site.Call(Svc, "getFirmRights", Site.Login());
 
-            var rights = response.Unzip<DataTable>("getFirmRightsResult");
-            Assert.Equal(new[] { "Masters", "Reports" }, rights.Rows.Cast<DataRow>().Select(r => (string)r["menuname"]).ToArray());
+            var rights = response.Unzip<DataTable>("getFirmRightsResult").Select("menuname like 'S1%'");
+            Assert.Equal(new[] { "S1Bills True", "S1Reports False" }, rights.Select(r => r["menuname"] + " " + r["allowadd"]));
             Assert.Equal("EMP001", response.Value("EmployeeID"));
             Assert.Equal("127.0.0.1", response.Value("HOLoginIpFilter"));
             Assert.Equal("30", response.Value("PassGrace"));
