@@ -16,8 +16,8 @@ namespace BLL
         public string SaveREkycDetails(string icapproverejectStatus, REkycSC _EkycSC, string icreqrejectionreason)
         {
             bool approve = (icapproverejectStatus ?? "").StartsWith("A", StringComparison.OrdinalIgnoreCase);
-            int saved = ExecuteNonQuery("update rekycrequest set requeststatus = :st, rejectionreason = :reason, actionby = :usr, actiondate = now() where requestno = :no",
-                Param(":st", approve ? "A" : "R"), Param(":reason", approve ? null : icreqrejectionreason), Param(":usr", User?.UserName), Param(":no", _EkycSC.RequestNo));
+            int saved = ExecuteNonQuery("update rekycrequest set requeststatus = :st, rejectionreason = :reason, actionby = :usr, actiondate = now() where requestno = :no and firmnumber = :firm",
+                Param(":st", approve ? "A" : "R"), Param(":reason", approve ? null : icreqrejectionreason), Param(":usr", User?.UserName), Param(":no", _EkycSC.RequestNo), Param(":firm", User?.FirmNumber));
             return saved == 0 ? "No re-KYC request " + _EkycSC.RequestNo : "Re-KYC request " + _EkycSC.RequestNo + (approve ? " approved" : " rejected");
         }
 
@@ -39,8 +39,8 @@ namespace BLL
 
         clsZipFile Request(string columns, REkycSC request, string filter, params OracleParameter[] more)
         {
-            var binds = new List<OracleParameter>(more) { Param(":no", request.RequestNo) };
-            return ToZipFile(GetDataTable("select requestno, clientcode, " + columns + " from rekycrequest where requestno = :no" + filter, binds.ToArray()));
+            var binds = new List<OracleParameter>(more) { Param(":no", request.RequestNo), Param(":firm", User?.FirmNumber) };
+            return ToZipFile(GetDataTable("select requestno, clientcode, " + columns + " from rekycrequest where requestno = :no and firmnumber = :firm" + filter, binds.ToArray()));
         }
 
         /// <summary>The client's re-KYC documents: of request EkycDocNo (all when 0) and type DocType (all when empty).</summary>
@@ -57,9 +57,9 @@ namespace BLL
 
         clsZipFile Documents(string columns, string clientCode, int requestNo, string docType)
         {
-            return ToZipFile(GetDataTable("select " + columns + " from rekycdocument d join rekycrequest r using (requestno) where r.clientcode = :code " +
+            return ToZipFile(GetDataTable("select " + columns + " from rekycdocument d join rekycrequest r using (requestno) where r.clientcode = :code and r.firmnumber = :firm " +
                 "and (:no = 0 or d.requestno = :no) and (:type = '' or d.doctype = :type) order by d.requestno, d.docno",
-                Param(":code", clientCode), Param(":no", requestNo), Param(":type", docType ?? "")));
+                Param(":code", clientCode), Param(":no", requestNo), Param(":type", docType ?? ""), Param(":firm", User?.FirmNumber)));
         }
 
         /// <summary>The firm's requests, of the dates (all when tcEntireDate), type, client and statuses given (empty: any).</summary>

@@ -27,9 +27,11 @@ namespace BLL
             var balances = new Dictionary<string, DataRow>();
             foreach (DataRow row in RiskFactorRows(firms, "", finUpto, haircut).Rows)
                 balances[row["firmnumber"] + "|" + row["clientcode"]] = row;
-            DataTable rows = GetDataTable("SELECT t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, c.clientname, c.email, t.scripcode, SUM(t.quantity) AS quantity, " +
+            DataTable rows = GetDataTable("SELECT t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, c.clientname, c.email, t.scripcode, SUM(t.quantity) - COALESCE(MAX(b.moved), 0) AS quantity, " +
                 "SUM(t.quantity * t.rate) AS purchasevalue, 0.0 AS ledgerbalance, 0.0 AS stockafterhaircut, 0.0 AS transferqty FROM trades t JOIN clientmaster c ON c.firmnumber = t.firmnumber AND c.clientcode = t.clientcode " +
-                "WHERE t.firmnumber = ANY(string_to_array(:firms, ',')) AND " + bllTransactionDeletion.SettlementIn + " AND t.tradedate <= :upto GROUP BY 1, 2, 3, 4, 5, 6, 7, 8 HAVING SUM(t.quantity) > 0 ORDER BY 5, 8",
+                "LEFT JOIN (SELECT firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode, SUM(quantity) AS moved FROM bentransfer GROUP BY 1, 2, 3, 4, 5, 6) b " +
+                "ON (b.firmnumber, b.exchangecode, b.booktypecode, b.settlementno, b.clientcode, b.scripcode) = (t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode) " +
+                "WHERE t.firmnumber = ANY(string_to_array(:firms, ',')) AND " + bllTransactionDeletion.SettlementIn + " AND t.tradedate <= :upto GROUP BY 1, 2, 3, 4, 5, 6, 7, 8 HAVING SUM(t.quantity) - COALESCE(MAX(b.moved), 0) > 0 ORDER BY 5, 8",
                 Param(":firms", firms), Param(":setl", settlements), Param(":upto", finUpto.Date));
             foreach (DataRow row in rows.Rows)
             {

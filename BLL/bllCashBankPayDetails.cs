@@ -30,19 +30,21 @@ namespace BLL
         }
 
         /// <summary>Posts rows (account, amount, narration, cash/bank row) as one voucher, new (type and next entry id) or replacing voucherNo's rows.</summary>
-        string Post(string voucherNo, string type, DateTime date, List<Tuple<string, decimal, string, bool>> rows, long? chequeNo, string series, string branch, string invoiceNo)
+        /// <summary>Writes the voucher's rows (account, amount, narration, cash/bank row); the cash/bank row takes its account's bank (setupaccounts) as bankcode.</summary>
+        internal string Post(string voucherNo, string type, DateTime date, List<Tuple<string, decimal, string, bool>> rows, string chequeNo, string series, string branch, string invoiceNo, string exchange = null)
         {
             if (string.IsNullOrWhiteSpace(voucherNo))
                 voucherNo = type + ExecuteScalar("select coalesce(max(entryid), 0) + 1 from ledger");
             else
                 ExecuteNonQuery("delete from ledger where firmnumber = :firm and voucherno = :no", Param(":firm", User.FirmNumber), Param(":no", voucherNo));
             foreach (var row in rows)
-                ExecuteNonQuery("insert into ledger (firmnumber, financialyear, voucherno, vouchertype, voucherdate, clientcode, amount, narration, cashbank, chequeno, seriescode, branchcode, invoiceno, enteredby) " +
-                    "values (:firm, :year, :no, :type, :vdate, :code, :amount, :narration, :cashbank, :cheque, :series, :branch, :invoice, :usr)",
+                ExecuteNonQuery("insert into ledger (firmnumber, financialyear, voucherno, vouchertype, voucherdate, clientcode, amount, narration, cashbank, chequeno, seriescode, branchcode, invoiceno, enteredby, exchangecode, bankcode) " +
+                    "values (:firm, :year, :no, :type, :vdate, :code, :amount, :narration, :cashbank, :cheque, :series, :branch, :invoice, :usr, :exch, case when :cashbank then " +
+                    "coalesce((select min(bankcode) from setupaccounts where firmnumber = :firm and accountcode = :code), :code) end)",
                     Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear), Param(":no", voucherNo), Param(":type", type), Param(":vdate", date.Date),
                     Param(":code", row.Item1.Trim()), Param(":amount", row.Item2), Param(":narration", row.Item3), Param(":cashbank", row.Item4),
-                    Param(":cheque", (object)chequeNo?.ToString() ?? DBNull.Value), Param(":series", (object)series ?? DBNull.Value),
-                    Param(":branch", (object)branch ?? DBNull.Value), Param(":invoice", (object)invoiceNo ?? DBNull.Value), Param(":usr", User.UserName));
+                    Param(":cheque", (object)chequeNo ?? DBNull.Value), Param(":series", (object)series ?? DBNull.Value),
+                    Param(":branch", (object)branch ?? DBNull.Value), Param(":invoice", (object)invoiceNo ?? DBNull.Value), Param(":usr", User.UserName), Param(":exch", (object)exchange ?? DBNull.Value));
             return voucherNo;
         }
 
@@ -53,7 +55,7 @@ namespace BLL
             int sign = (v.VoucherType ?? "").EndsWith("P", StringComparison.OrdinalIgnoreCase) ? 1 : -1;
             var rows = Lines(v.Details).Select(f => Tuple.Create(f[0], sign * Amount(f[1]), f.Length > 2 ? f[2] : v.Narration, false)).ToList();
             rows.Add(Tuple.Create(v.CashBankCode, -rows.Sum(r => r.Item2), v.Narration, true));
-            string voucherNo = Post(v.VoucherNo, v.VoucherType, v.VoucherDate, rows, v.ChequeNo == 0 ? (long?)null : v.ChequeNo, v.SeriesCode, v.BranchCode, null);
+            string voucherNo = Post(v.VoucherNo, v.VoucherType, v.VoucherDate, rows, v.ChequeNo == 0 ? null : v.ChequeNo.ToString(), v.SeriesCode, v.BranchCode, null);
             return "Voucher " + voucherNo + " saved";
         }
 

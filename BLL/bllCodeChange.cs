@@ -25,7 +25,7 @@ namespace BLL
                 "group by k.table_name having count(*) = 2 order by 1");
         }
 
-        /// <summary>Moves the client to the new code in every keyed table at once, when the old code is in clientmaster and the new one is not.</summary>
+        /// <summary>Moves the client to the new code in every table of the firm's client codes at once, when the old code is in clientmaster and the new one is not.</summary>
         public string GetCodeChangeUpdate(ModClientCodeChange vCodeChangeParam, string OptionName)
         {
             string oldCode = vCodeChangeParam.OldClientCode, newCode = vCodeChangeParam.NewClientCode;
@@ -35,8 +35,11 @@ namespace BLL
                 return "Client " + oldCode + " not found";
             if (Convert.ToInt32(held["new"]) > 0 || string.IsNullOrWhiteSpace(newCode))
                 return "Client " + newCode + " already exists";
-            string[] tables = KeyedTables().Rows.Cast<DataRow>().Select(r => (string)r[0]).ToArray();
-            int rows = ExecuteNonQuery(string.Concat(tables.Select(t => "update " + t + " set clientcode = :new where firmnumber = :firm and clientcode = :old;")),
+            string[] tables = GetDataTable("select c.table_name from information_schema.columns c join information_schema.tables t using (table_schema, table_name) where t.table_type = 'BASE TABLE' " +
+                "and c.column_name in ('firmnumber', 'clientcode') and c.table_schema = any(current_schemas(false)) group by c.table_name having count(*) = 2 order by 1").Rows.Cast<DataRow>().Select(r => (string)r[0]).ToArray();
+            int rows = ExecuteNonQuery(string.Concat(tables.Select(t => "update " + t + " set clientcode = :new where firmnumber = :firm and clientcode = :old;")) +
+                "update fiiconfformat set owncode = :new where firmnumber = :firm and owncode = :old; update brokeragerate set code = :new where firmnumber = :firm and code = :old and kind <> 'T'; " +
+                "update directclientmaster set mainclientcode = :new where firmnumber = :firm and mainclientcode = :old;",
                 Param(":firm", User.FirmNumber), Param(":old", oldCode), Param(":new", newCode));
             return "Client " + oldCode + " changed to " + newCode + ": " + rows + " row(s) in " + tables.Length + " table(s)";
         }

@@ -292,11 +292,13 @@ namespace BLL
             return ToZipFile(Inst("", "", 0, block[0], block.Length > 1 ? block[1] : ""));
         }
 
-        /// <summary>Writes the listed institutional trades (all of the clients filtered when none is listed) into one file for each client's STP provider;
+        /// <summary>Writes the listed institutional trades of the date and settlements (all of the clients filtered when none is listed) into one file for each client's STP provider;
         /// each count is the clients in its file. The trades take the batch number.</summary>
         public clsZipFile GetSTClient(string tcCashsettlementfilter, string tcExCashsettlementfilter, string tcClientfilter, DateTime tdTransactiondate, string tcFileformat, int tnBatchno, string tcExportforprovider, string tcfilepathforFT, string tcfilepathforNSDL, string tcfilepathforNSEIT, bool tbCashsegment, List<Institutionalsumm> mlist, out int tnFTcount, out int tnNSDLcount, out int tnNSEITcount, out clsZipFile tcFTfilename, out clsZipFile tcNSDLfilename, out clsZipFile tcNSEITfilename, int tnSinglestp, int tnNewformat, int tnIgnoretradebrkup, int tnClearingmethod)
         {
-            DataTable rows = Inst("", "", 0, tcClientfilter, "", mlist == null || mlist.Count == 0 ? "" : Ids(mlist.Select(t => (object)t.TradeId)));
+            DataTable rows = GetDataTable(InstSql + TradeFilter + " and t.tradedate = :d and " + bllTransactionDeletion.SettlementIn + " order by t.clientcode, t.scripcode, t.tradeid",
+                Filter("", "", 0, tcClientfilter, "", "", mlist == null || mlist.Count == 0 ? "" : Ids(mlist.Select(t => (object)t.TradeId)), Param(":d", tdTransactiondate.Date),
+                    Param(":setl", bllTransactionDeletion.Keys(tcCashsettlementfilter, tcExCashsettlementfilter))));
             var counts = new int[3];
             var files = new clsZipFile[3];
             string[] providers = { "FT", "NSDL", "NSEIT" }, names = { tcfilepathforFT, tcfilepathforNSDL, tcfilepathforNSEIT };

@@ -104,9 +104,9 @@ select clientcode, scripcode, case when :full = 1 then netqty else least(netqty,
         {
             var booked = new DataTable();
             foreach (string[] f in ReadUpload(tcFileName))
-                booked.Merge(GetDataTable("insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, productcode, scripcode, quantity, rate) " +
-                    "values (:firm, :exch, :book, :sett, :tdate, :code, :product, :scrip, :qty, :rate) returning tradeid, clientcode, scripcode, quantity, rate",
-                    Firm, Param(":exch", string.IsNullOrWhiteSpace(tcSqExchangecode) ? tcExchangecode : tcSqExchangecode),
+                booked.Merge(GetDataTable("insert into trades (firmnumber, financialyear, exchangecode, booktypecode, settlementno, tradedate, clientcode, branchcode, productcode, scripcode, quantity, rate) " +
+                    "values (:firm, :year, :exch, :book, :sett, :tdate, :code, (select branchcode from clientmaster where firmnumber = :firm and clientcode = :code), :product, :scrip, :qty, :rate) " +
+                    "returning tradeid, clientcode, scripcode, quantity, rate", Firm, Param(":year", User.FinancialYear), Param(":exch", string.IsNullOrWhiteSpace(tcSqExchangecode) ? tcExchangecode : tcSqExchangecode),
                     Param(":book", tcBooktypecode), Param(":sett", tnSettlement), Param(":tdate", tdTransactiondate.Date), Param(":product", tnProductcode.ToString()),
                     Param(":code", f[0]), Param(":scrip", f[1]), Param(":qty", -N(f[2])), Param(":rate", N(f[3]))));
             return ToZipFile(booked);

@@ -125,13 +125,14 @@ HAVING SUM(h.freeqty + h.pledgeqty) <> 0
                 string.Join(",", new[] { tcCashString, tcFoString }.Where(s => !string.IsNullOrEmpty(s))));
         }
 
-        /// <summary>Per client and scrip the open quantity, its cost (the trades' net amount), the last traded rate and notional = value at that rate less cost.</summary>
+        /// <summary>Per client and scrip the open quantity, its cost (at the average rate of the trades on its side, as the cost basis), the last traded rate and notional = value at that rate less cost.</summary>
         DataTable Notional(string clientColumn, string clients, string scrips, string exchanges)
         {
             return GetDataTable(HoldingsSql + @", cost AS (
-    SELECT clientcode, scripcode, SUM(quantity * rate) AS cost FROM trades
-     WHERE firmnumber = :firm AND (:exchanges = '' OR exchangecode = ANY(string_to_array(:exchanges, ','))) GROUP BY clientcode, scripcode)
-SELECT p.clientcode, c.clientname, p.scripcode, s.scripname, p.netqty, ROUND(k.cost, 2) AS cost, px.lastrate, ROUND(p.netqty * px.lastrate - k.cost, 2) AS notional
+    SELECT clientcode, scripcode, CASE WHEN SUM(quantity) > 0 THEN SUM(GREATEST(quantity, 0) * rate) / NULLIF(SUM(GREATEST(quantity, 0)), 0)
+           ELSE SUM(LEAST(quantity, 0) * rate) / NULLIF(SUM(LEAST(quantity, 0)), 0) END AS avgrate FROM trades
+     WHERE firmnumber = :firm AND tradedate <= :asof AND (:exchanges = '' OR exchangecode = ANY(string_to_array(:exchanges, ','))) GROUP BY clientcode, scripcode)
+SELECT p.clientcode, c.clientname, p.scripcode, s.scripname, p.netqty, ROUND(p.netqty * k.avgrate, 2) AS cost, px.lastrate, ROUND(p.netqty * (px.lastrate - k.avgrate), 2) AS notional
   FROM pos p JOIN cost k ON k.clientcode = p.clientcode AND k.scripcode = p.scripcode JOIN px ON px.scripcode = p.scripcode
   JOIN clientmaster c ON c.firmnumber = p.firmnumber AND c.clientcode = p.clientcode LEFT JOIN scripmaster s ON s.scripcode = p.scripcode
  WHERE (:codes = '' OR c." + clientColumn + @" = ANY(string_to_array(:codes, ','))) AND (:scrips = '' OR p.scripcode = ANY(string_to_array(:scrips, ',')))

@@ -112,12 +112,14 @@ namespace BLL
                     cheque = next[key].ToString();
                 }
                 if (amount > 0)
-                    paid.Merge(GetDataTable("insert into ledger (firmnumber, financialyear, voucherno, vouchertype, voucherdate, clientcode, exchangecode, amount, narration, bankcode, chequeno) " +
-                        "select :firm, :finyear, v.no, :vtype, :vdate, a.code, :exch, a.amount, :narration, :bank, :cheque " +
-                        "from (select 'BP' || coalesce(max(entryid), 0) + 1 as no from ledger) v, (values (:client, :amount), (coalesce((select min(accountcode) from setupaccounts " +
-                        "where firmnumber = :firm and bankcode = :bank), :bank), -:amount)) as a (code, amount) returning clientcode, amount, voucherno, bankcode, chequeno, narration",
-                        Param(":firm", User?.FirmNumber), Param(":finyear", User?.FinancialYear), Param(":vtype", rtgs ? "RTGS" : "BP"), Param(":vdate", tdVoucherdate.Date),
-                        Param(":client", f[0].Trim()), Param(":exch", tcExchangecode), Param(":amount", amount), Param(":narration", narration), Param(":bank", bank), Param(":cheque", cheque == "" ? null : cheque)));
+                {
+                    string account = Convert.ToString(ExecuteScalar("select coalesce(min(accountcode), :bank) from setupaccounts where firmnumber = :firm and bankcode = :bank",
+                        Param(":firm", User?.FirmNumber), Param(":bank", bank)));
+                    string voucherNo = new bllCashBankPayDetails(User).Post(null, rtgs ? "RTGS" : "BP", tdVoucherdate, new List<Tuple<string, decimal, string, bool>> {
+                        Tuple.Create(f[0].Trim(), amount, narration, false), Tuple.Create(account, -amount, narration, true) }, cheque == "" ? null : cheque, null, null, null, tcExchangecode);
+                    paid.Merge(GetDataTable("select clientcode, amount, voucherno, bankcode, chequeno, narration from ledger where firmnumber = :firm and voucherno = :no order by entryid",
+                        Param(":firm", User?.FirmNumber), Param(":no", voucherNo)));
+                }
             }
             return ToZipFile(paid);
         }

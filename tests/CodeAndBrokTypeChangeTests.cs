@@ -32,6 +32,8 @@ namespace Tests
         {
             Site.Sql("delete from clientmaster where clientcode in ('K7O', 'K7N'); delete from turnbrokstartdate where clientcode in ('K7O', 'K7N'); " +
                 "delete from branchcoderequest where oldclientcode = 'K7O'; insert into clientmaster (firmnumber, clientcode, clientname, branchcode) values ('01', 'K7O', 'Seven Old', 'K7B'); " +
+                "delete from trades where clientcode in ('K7O', 'K7N'); insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'NSE', '2026-11-20', 'K7O', 'K7S', 5, 10); " +
+                "delete from directclientmaster where clientcode = 'K7D'; insert into directclientmaster (firmnumber, clientcode, clientname, mainclientcode) values ('01', 'K7D', 'D', 'K7O'); " +
                 "insert into turnbrokstartdate values ('01', 'K7O', '2026-04-01'); insert into branchcoderequest values ('01', 'K7CC', 'K7O', 'K7N', 'K7B', '2026-11-20')");
             DataTable request = Rows("GetDetailsfromtbl", "ldStartDate", new DateTime(2026, 11, 1), "ldEndDate", new DateTime(2026, 11, 30), "OptionName", "K7CC");
             Assert.Equal("Seven Old K7N", request.Rows[0]["clientname"] + " " + request.Rows[0]["newclientcode"]);
@@ -39,7 +41,8 @@ namespace Tests
             Assert.Equal("K7B", Rows("GetDetailsfromImp", "OptionName", "K7CC", "lstClientcode", change).Rows[0]["branchcode"]);
             File.WriteAllLines(Site.DownloadFile("k7codes.txt"), new[] { "K7O|K7N" });
             Assert.StartsWith("Client K7O changed to K7N", (string)Rows("InsertCodeChange", "FileName", "k7codes.txt", "optionName", "K7CC").Rows[0]["result"]);
-            Assert.Equal("Seven Old K7B 1", Site.Sql("select clientname || ' ' || branchcode || ' ' || (select count(*) from turnbrokstartdate where clientcode = 'K7N') from clientmaster where clientcode = 'K7N'").Rows[0][0]);
+            Assert.Equal("Seven Old K7B 1 1 K7N", Site.Sql("select clientname || ' ' || branchcode || ' ' || (select count(*) from turnbrokstartdate where clientcode = 'K7N') || ' ' || " +
+                "(select count(*) from trades where clientcode = 'K7N') || ' ' || (select mainclientcode from directclientmaster where clientcode = 'K7D') from clientmaster where clientcode = 'K7N'").Rows[0][0]);
         }
 
         [Fact]

@@ -39,6 +39,7 @@ namespace Tests
             Assert.Equal("1 transfer(s) recorded", Set("bentocliinsert", "tcExchcode", "D2X", "tcBooktypecode", "N", "tnSettlement", 101, "tdTransferdate", new DateTime(2026, 6, 3),
                 "tcXmlFile", Site.Upload("d2ben.txt", "D2A|D2S|10")));
             Assert.Equal(10m, Site.Sql("select quantity from bentransfer where clientcode = 'D2A'").Rows[0][0]);
+            Assert.Equal("D2B", Get("beneficiarytoclient", "tcExchangecode", "D2X", "tcBooktypecode", "N", "tnSettlement", 101, "tdFinupto", new DateTime(2026, 6, 30), "tnHaircut", 20).Single()["clientcode"]);
         }
 
         [Fact]

@@ -134,10 +134,12 @@ namespace Tests
             Clear();
             Trade(10, 100);
             Trade(20, 100);
-            XElement stp = Call("GetSTPClientDet", "tcClientfilter", "D5I", "tnBatchno", 7, "tcfilepathforFT", "d5-ft.txt");
+            Site.Sql("update trades set settlementno = 4 where tradeid = :t; update trades set tradedate = tradedate - 1 where tradeid = :u", ":t", Trade(30, 100), ":u", Trade(40, 100));
+            XElement stp = Call("GetSTPClientDet", "tcCashsettlementfilter", "D5X|N|5", "tcClientfilter", "D5I", "tdTransactiondate", Day, "tnBatchno", 7, "tcfilepathforFT", "d5-ft.txt");
             Assert.Equal("1", stp.Value("tnFTcount"));
             Assert.Equal("0", stp.Value("tnNSDLcount"));
             Assert.Equal(2, File.ReadAllLines(Site.DownloadFile("d5-ft.txt")).Length);
+            Assert.Equal("10,20", Site.Sql("select string_agg(quantity::int::text, ',' order by quantity) from trades where clientcode = 'D5I' and stpbatchno = 7").Rows[0][0]);
         }
     }
 }

@@ -72,12 +72,16 @@ namespace Tests
         {
             Site.Sql("delete from rekycrequest where clientcode = 'R5'; insert into rekycrequest (firmnumber, clientcode, requesttype, requestdate, mobile) " +
                 "values ('01', 'R5', 'M', '2026-11-05', '98'); insert into rekycdocument values (lastval(), 1, 'PAN', 'p.pdf')");
-            Assert.Equal("p.pdf", Rows(Call("getEkycDocDetails", "Clientcode", "R5", "DocType", "PAN"))[0]["filename"]);
+            var other = new REkycSC { RequestNo = (int)Site.Sql("insert into rekycrequest (firmnumber, clientcode, requesttype, requestdate, mobile) values ('02', 'R5', 'M', '2026-11-05', '99') returning requestno").Rows[0][0] };
+            Site.Sql("insert into rekycdocument values (" + other.RequestNo + ", 1, 'PAN', 'q.pdf')");
+            Assert.Equal("p.pdf", Rows(Call("getEkycDocDetails", "Clientcode", "R5", "DocType", "PAN")).Single()["filename"]);
+            Assert.Null(Call("getMobileEmailDetails", "_EkycSC", other).Unzip<DataTable>("getMobileEmailDetailsResult"));
+            Assert.Equal("No re-KYC request " + other.RequestNo, Call("SaveREkycDetails", "icapproverejectStatus", "A", "_EkycSC", other).Value("SaveREkycDetailsResult"));
             var main = Call("getEkycMainDetails", "dtStart", new DateTime(2026, 11, 1), "dtEnd", new DateTime(2026, 11, 9), "tcClientCode", "R5");
             var request = new REkycSC { RequestNo = (int)Rows(main).Single()["requestno"] };
             Assert.Equal("98", Rows(Call("getMobileEmailDetails", "_EkycSC", request))[0]["mobile"]);
             Call("SaveREkycDetails", "icapproverejectStatus", "R", "_EkycSC", request, "icreqrejectionreason", "blur");
-            Assert.Equal("R blur", Site.Sql("select requeststatus || ' ' || rejectionreason from rekycrequest where clientcode = 'R5'").Rows[0][0]);
+            Assert.Equal("R blur", Site.Sql("select requeststatus || ' ' || rejectionreason from rekycrequest where clientcode = 'R5' and firmnumber = '01'").Rows[0][0]);
         }
 
         [Fact]

@@ -77,6 +77,7 @@ namespace Tests
             var found = Call("getSebiMtfSqrOff", "tnProductcode", 96, "tdTransactiondate", Day, "tdLedgerdate", Day, "tnManualvalfactor", 50, "tcSebimtfsqoff", "e6sq.txt");
             Assert.Equal(3m, found.Unzip<DataTable>("getSebiMtfSqrOffResult").Rows[0]["sqoffqty"]);
             Assert.Equal(-3m, Row("setSebiMtfSqrOff", "tcFileName", found.Value("tcResult"), "tcExchangecode", "NSE", "tdTransactiondate", Day, "tnProductcode", 96)["quantity"]);
+            Assert.Equal("2026-2027 E6R", Sql("select financialyear, branchcode from trades where clientcode = 'E6C' and quantity < 0"));
             Call("saveSEBIMtfOTP", "cTradexmlfile", "e6sq.txt", "_param", new ModPledOTSave { Otp = "6066" });
             Assert.Equal("6066 3", Sql("select otp, quantity from sebimtfotp"));
         }

@@ -35,12 +35,13 @@ namespace Tests
         [Fact]
         public void NotionalProfitLoss()
         {
-            Trades("Q5N", "Q5N1,Q5NS,10,10,01", "Q5N2,Q5NS,1,12,02");
+            Trades("Q5N", "Q5N1,Q5NS,10,10,01", "Q5N2,Q5NS,1,12,02", "Q5N1,Q5NS,-5,12,02");
+            Site.Sql("insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'NSE', '2099-01-01', 'Q5N1', 'Q5NS', 3, 11)");
             DataRow row = Table("getNotionalProfitLoss", "tcClientfilter", "Q5N1", "IsSMS", true).Rows[0];
-            Assert.Equal(20m, row["notional"]);
-            Assert.Contains("is 20", (string)row["smsmessage"]);
+            Assert.Equal(new object[] { 5m, 50m, 10m }, new[] { row["netqty"], row["cost"], row["notional"] });
+            Assert.Contains("is 10", (string)row["smsmessage"]);
             string name = Call("GetNotionalReportName", "objNotionalProfitLoss", new NotionalPrfLossFilterCriteria { OOWNCODE = "Q5N1" }).Value("GetNotionalReportNameResult");
-            Assert.Contains("<notional>20", File.ReadAllText(Path.Combine(Reports, name + "Output.txt")));
+            Assert.Contains("<notional>10", File.ReadAllText(Path.Combine(Reports, name + "Output.txt")));
         }
 
         [Fact]

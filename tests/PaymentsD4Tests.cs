@@ -75,7 +75,12 @@ namespace Tests
             File.WriteAllLines(Site.DownloadFile("d4pay.txt"), new[] { "D4PC1|500|D4BK|" });
             Site.Call(Svc, "Paytoreleasesave", Site.Login(), "tcPayxmlfile", "d4pay.txt", "tdVoucherdate", new DateTime(2026, 5, 2));
             Assert.Equal(0m, Balance("D4PC1"));
-            Assert.Equal("5001", Site.Sql("select chequeno from ledger where clientcode = 'D4PC1' and chequeno is not null").Rows[0][0]);
+            DataRow paid = Site.Sql("select chequeno, voucherno from ledger where clientcode = 'D4PC1' and chequeno is not null").Rows[0];
+            Assert.Equal("5001", paid["chequeno"]);
+            Assert.Equal("D4BK|500.0000", Site.Call(Svc, "getCashBankEdit", Site.Login(), "vVoucherNO", paid["voucherno"], "Mode", "EDIT", "tcFinyear", "").Value("ContraDetail"));
+            Site.Call(Svc, "CashBankProcedure", Site.Login(), "vCashBankParam", new Model.CashBankParam { VoucherType = "BP", VoucherDate = new DateTime(2026, 5, 3), CashBankCode = "D4BK", ChequeNo = 5002, Details = "D4PC2|10|x" });
+            var banks = Site.Call(Svc, "getLastChqNo", Site.Login(), "lotrfBank", new System.Collections.Generic.List<Model.DefaultBankDetails> { new Model.DefaultBankDetails { BankCode = "D4BK" } });
+            Assert.Equal("5002", banks.Descendants().First(e => e.Name.LocalName == "LastChqNo").Value);
         }
 
         [Fact]
