@@ -53,8 +53,10 @@ namespace BLL
             return GetDataTable(@"select clientcode, scripcode, -sum(least(quantity, 0)) as saleqty, -sum(least(quantity, 0) * rate) as salevalue,
        round(sum(greatest(quantity, 0) * rate) / nullif(sum(greatest(quantity, 0)), 0), 4) as buyrate,
        round(-sum(least(quantity, 0) * rate) + sum(least(quantity, 0)) * sum(greatest(quantity, 0) * rate) / nullif(sum(greatest(quantity, 0)), 0), 2) as profitloss
-  from trades where firmnumber = :firm and financialyear = :year group by clientcode, scripcode having sum(least(quantity, 0)) < 0 order by 1, 2",
-                Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear));
+  from trades where firmnumber = :firm and financialyear = :year and tradedate between :start and :end and :exch in ('', exchangecode)
+   and (:clients = '' or clientcode = any(string_to_array(:clients, ','))) group by clientcode, scripcode having sum(least(quantity, 0)) < 0 order by 1, 2",
+                Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear), Param(":start", p.StartDate.Date), Param(":end", p.EndDate.Date),
+                Param(":exch", p.ExchangeCode ?? ""), Param(":clients", p.ClientFilter ?? ""));
         }
 
         public clsZipFile getActualprofitloss(ModTurnoverSC _ActualprofitlossParam, string OptType)

@@ -27,9 +27,15 @@ select firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripco
                 Param(":setl", settlement), Param(":clients", bllBeneficiaryHolding.Codes(clients)), Param(":scrips", bllBeneficiaryHolding.Codes(scrips)), Param(":mismatch", onlyMismatch));
         }
 
+        /// <summary>The clients with trades in the cash or F&amp;O settlements listed up to the POA date, sorted by the column _Ordercriteria names (else by name with angle 1, or code).</summary>
         public clsZipFile getClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, DateTime tdPoadate)
         {
-            return ToZipFile(ClientPickList(_Angleselection, "", ""));
+            DataTable rows = GetDataTable("select c.clientcode, c.clientname, c.branchcode, c.familycode from clientmaster c where c.firmnumber = :firm and exists (select 1 from trades t " +
+                "where t.firmnumber = c.firmnumber and t.clientcode = c.clientcode and t.tradedate <= :poa and " + bllTransactionDeletion.SettlementIn + ") order by " + (_Angleselection == 1 ? "2" : "1"),
+                Param(":firm", User.FirmNumber), Param(":poa", tdPoadate.Date), Param(":setl", bllTransactionDeletion.Keys(_Cashstring, _Fostring)));
+            if (rows.Columns.Contains(_Ordercriteria ?? ""))
+                rows.DefaultView.Sort = _Ordercriteria;
+            return ToZipFile(rows.DefaultView.ToTable());
         }
 
         public clsZipFile getDelSharesDemat(DelSharesDematCriteria objDelSharesDematCriteria)

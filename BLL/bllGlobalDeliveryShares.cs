@@ -12,7 +12,7 @@ namespace BLL
 
         public clsZipFile getClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, DateTime tdPoadate)
         {
-            return ToZipFile(ClientPickList(_Angleselection, "", ""));
+            return new bllDelSharesDemat(User).getClientList(_Angleselection, _Ordercriteria, _Cashstring, _Fostring, tdPoadate);
         }
 
         public clsZipFile getDelSharesDemat(int tnAngleselection, int tnDatasessionid, string tcBackend, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcClientfilter, string tcScripfilter, int tnDematAngleSelection, string tcFirmFilter, string tcProductFilter, DateTime tdMarketdate)

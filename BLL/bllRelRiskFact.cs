@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Model;
@@ -36,10 +37,16 @@ namespace BLL
             return saved + " stock limit(s) saved";
         }
 
-        /// <summary>The margin funding risk factor (RiskFactorRows) of the firms and exchanges filtered, as on tdStartdate; also written to lcXmlFileName.</summary>
+        /// <summary>The margin funding risk factor (RiskFactorRows) of the firms, exchanges and clients (tcMainstring, tcSubstring) filtered, as on tdStartdate,
+        /// without nil balances (tnClearbalance 1) or stocks (tnClearStocks 1); also written to lcXmlFileName.</summary>
         public clsZipFile RelRiskFact(string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, string tcMainstring, string tcSubstring, bool tlCategoryclient, int tnIgnorespan, int tnClearbalance, double tnOssalesper, int tnClearStocks, string tcFirmFilter, string tcExchangeFilter, string tcDatacriteria, string tcFirmnumber, int tnBalancemargin, int tnProductgroup, int tnClitypeusd, int tnProdtypeusd, int tnBdrcodeusd, int tnClicatusd, int tnChargeInterest, int tnCreditInterest, DateTime tdIntstartdate, DateTime tdIntenddate, int tnExcludefo, int tnSetoff, string tcExchangecode, double tnChargeabove, int tnIncludemargin, DateTime tdCommoditydate, string tcComFirmnumber, double tnSchemeper, string p_Opt, int tnDelayedpaycharges, int tnDpCharges, DateTime tdDpStartdate, DateTime tdDpenddate, double tnBentopoolcharge, double tnIntercharge, double tnOffmarket, DateTime tdMarketdate, int tnInpercentage, int tnBothside, int tnPerscriponlyonce, string tcDematfilter, int tnExcludepoa, string tcFinancialYear, out string lcXmlFileName, int tnLoginFirm, int tnSpanchargecode, int tnFuturereceipt, DateTime tdSpandate, int tnIgnorecusaaccount, int tnIgnorePoabenefitflag, int tnage, int tnDeducttodayqty, DateTime tdPoadate, int tnIgnoreFundedstocks, int tnExcludeSebimtfledgerbalance, int tnFastmethod, int tnIntradaymargin)
         {
             DataTable rows = RiskFactorRows(Codes(string.IsNullOrWhiteSpace(tcFirmFilter) ? tcFirmnumber : tcFirmFilter), Codes(tcExchangeFilter), tdStartdate.Date, tnHaircut);
+            var picked = new HashSet<string>(ClientPickList(tnAngleselection, tcMainstring, tcSubstring).Rows.Cast<DataRow>().Select(r => (string)r["clientcode"]));
+            foreach (DataRow row in rows.Select())
+                if (!string.IsNullOrEmpty(tcMainstring + tcSubstring) && !picked.Contains((string)row["clientcode"]) || tnClearbalance == 1 && (decimal)row["ledgerbalance"] == 0
+                    || tnClearStocks == 1 && (decimal)row["stockvalue"] == 0)
+                    rows.Rows.Remove(row);
             lcXmlFileName = WriteReportFile(rows, "RelRiskFact_" + tdStartdate.ToString("yyyyMMdd") + ".xml", "RelRiskFact.xml", null)?.ZipName;
             return ToZipFile(rows);
         }

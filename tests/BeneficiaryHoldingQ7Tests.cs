@@ -82,6 +82,9 @@ namespace Tests
             DataRow row = Rows("getDelSharesDemat", "objDelSharesDematCriteria", criteria).Single();
             Assert.Equal(new object[] { 10m, 10m, 0m }, new[] { row["due"], row["delivered"], row["pending"] });
             Assert.Equal(10m, Rows("getGlobalDelSharesDemat", "tcExchangecode", "Q7X", "tcBooktypecode", "N", "tnStartsettlement", 701, "tcFirmFilter", "01").Single()["delivered"]);
+            Site.Sql("insert into clientmaster (firmnumber, clientcode, clientname) values ('01', 'Q7B', 'Q7B'); insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) " +
+                "values ('01', 'Q7X', 'N', 700, '2026-04-01', 'Q7B', 'Q7S', 1, 25)");
+            Assert.Equal(new[] { "Q7A" }, Rows("getDelSharesClList", "_Cashstring", "Q7X|N|701", "tdPoadate", May10).Select(r => (string)r["clientcode"]).Where(c => c.StartsWith("Q7")));
             Assert.Equal(new DateTime(2026, 5, 3), Rows("getSettleDate", "tcExchange", "Q7X", "tcBooktype", "N", "tnSettlement", 701)[0]["payindate"]);
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using Model;
 using Xunit;
 
@@ -71,7 +72,10 @@ namespace Tests
         public void ActualProfitLoss()
         {
             Trades("Q2E", "CM,10,10", "CM,-10,12");
-            Assert.Equal(20m, Call("getActualprofitloss", "_ActualprofitlossParam", new ModTurnoverSC()).Unzip<DataTable>("getActualprofitlossResult").Select("clientcode = 'Q2E'")[0]["profitloss"]);
+            Trades("Q2G", "CM,-5,12");
+            Site.Sql("insert into trades (firmnumber, financialyear, exchangecode, tradedate, clientcode, scripcode, quantity, rate) values ('01', '2026-2027', 'Q2X', '2026-06-03', 'Q2E', 'Q2S', -10, 20)");
+            var criteria = new ModTurnoverSC { ExchangeCode = "Q2X", ClientFilter = "Q2E", StartDate = Day, EndDate = Day.AddDays(1) };
+            Assert.Equal(20m, Call("getActualprofitloss", "_ActualprofitlossParam", criteria).Unzip<DataTable>("getActualprofitlossResult").Rows.Cast<DataRow>().Single()["profitloss"]);
         }
 
         [Fact]

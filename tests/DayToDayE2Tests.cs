@@ -61,8 +61,9 @@ namespace Tests
         [Fact]
         public void AutoPayVoucher()
         {
-            Given("E2AP1 -500,E2AP2 -50", "E2AP1", "E2AP2");
-            Assert.Equal(500m, Rows("payauto", "tdLastdate", Day, "tnIgnoreamount", 100).Single()["amount"]);
+            Given("E2AP1 -500,E2AP2 -50,E2AP3 -400", "E2AP1", "E2AP2", "E2AP3");
+            Site.Sql("update clientmaster set isnri = true where clientcode = 'E2AP3'; delete from clientmargin where clientcode = 'E2AP1'; insert into clientmargin values ('01', 'E2AP1', '2026-05-01', 100)");
+            Assert.Equal(400m, Rows("payauto", "tdLastdate", Day, "tnIgnoreamount", 100, "tnIgnoreNriclient", 1, "tnIncludemargin", 1).Single()["amount"]);
             File.WriteAllLines(Site.DownloadFile("e2p.txt"), new[] { "E2AP1|500" });
             Call("payautoSave", "tdVoucherdate", Day, "tcXmlFile", "e2p.txt", "tcCashbankcode", "E2BK", "tnCqddno", 7001);
             Assert.Equal(0m, Balance("E2AP1")[0]);

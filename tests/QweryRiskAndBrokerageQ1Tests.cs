@@ -62,7 +62,9 @@ namespace Tests
         public void RiskFactor()
         {
             Client("Q1R", 500, "Q1SR", 80, 25, 0);
-            Assert.Equal(50m, Of(Rows("RelRiskFact", "tnHaircut", 50, "tdStartdate", Day, "tcFirmFilter", "01"), "Q1R")["riskfactor"]);
+            Client("Q1Q", 300);
+            DataRow risk = Rows("RelRiskFact", "tnHaircut", 50, "tdStartdate", Day, "tcFirmFilter", "01", "tcMainstring", "Q1R", "tnClearStocks", 1).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { "Q1R", 50m }, new[] { risk["clientcode"], risk["riskfactor"] });
             Assert.Equal(1000m, Rows("RelRiskFactBreakup", "tnHaircut", 50, "tdStartdate", Day, "tcFirmFilter", "01", "tcClientcode", "Q1R").Rows[0]["stockafterhaircut"]);
             Site.Upload("q1limit.txt", "Q1SR|100");
             Call("SaveStockLimitFile", "tcFirmnumber", "01", "tcFilename", "q1limit.txt", "tdStartdate", Day);
