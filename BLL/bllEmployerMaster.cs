@@ -1,3 +1,4 @@
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -22,6 +23,8 @@ namespace BLL
         public clsZipFile getEmployer(out string[] RoleButton, string tcUseraction)
         {
             RoleButton = RoleButtons("Employer Master");
+            if (!RoleButton.Contains(new[] { "View", "Add", "Edit", "Delete" }[" AED".IndexOf(UserActionOf(tcUseraction))]))
+                return null;
             return ToZipFile(GetDataTable("select employercode, employername, address from employermaster where firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)));
         }
     }

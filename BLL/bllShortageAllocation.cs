@@ -57,17 +57,18 @@ namespace BLL
             return WriteReportFile(rows, FilePath, "ShortageAllocation.csv", null);
         }
 
-        /// <summary>The short deliveries per scrip set against the clients due to receive, in client order.</summary>
+        /// <summary>The short deliveries per scrip of the settlements and products filtered set against the clients due to receive, in client order.</summary>
         public clsZipFile InternalMarketShortage(string SettlementFilter, string Exchange, string BookType, int Settlement, int AllowReduction, string InternalCode, string tcProductfilter, DateTime tdMarketdate, out string[] RoleButton)
         {
             RoleButton = RoleButtons("ShortageAllocation");
-            return ToZipFile(GetDataTable(Positions + @", p as (select clientcode, scripcode, abs(netqty) as qty, netqty < 0 as short,
+            return ToZipFile(GetDataTable(Positions.Replace("from trades where firmnumber = :firm", "from trades where firmnumber = :firm and (:prod = '' or productcode = any(string_to_array(:prod, ',')))") +
+                @", p as (select clientcode, scripcode, abs(netqty) as qty, netqty < 0 as short,
  sum(abs(netqty)) over (partition by scripcode, netqty < 0 order by clientcode) as upto from pos where clientcode <> :internal)
 select s.scripcode, s.clientcode as shortclient, r.clientcode as receiveclient, least(s.upto, r.upto) - greatest(s.upto - s.qty, r.upto - r.qty) as quantity, px.rate
   from p s join p r on r.scripcode = s.scripcode and not r.short and least(s.upto, r.upto) > greatest(s.upto - s.qty, r.upto - r.qty)
   left join lateral (select rate from trades where firmnumber = :firm and scripcode = s.scripcode and tradedate <= :md order by tradedate desc, tradeid desc limit 1) px on true
- where s.short order by 1, 2, 3", Param(":firm", User.FirmNumber), Param(":setl", Key("", Exchange, BookType, Settlement)), Param(":internal", InternalCode ?? ""),
-                Param(":md", tdMarketdate.Date)));
+ where s.short order by 1, 2, 3", Param(":firm", User.FirmNumber), Param(":setl", Key(SettlementFilter, Exchange, BookType, Settlement)), Param(":internal", InternalCode ?? ""),
+                Param(":md", tdMarketdate.Date), Param(":prod", (tcProductfilter ?? "").Replace(" ", ""))));
         }
 
         /// <summary>The short clients with what they are due to receive of the scrip on other exchanges.</summary>

@@ -78,6 +78,9 @@ namespace Tests
             Assert.Equal(2, Get("GetTranasactionData", "Cashsettlementfilter", "D2X|N|101", "Scripfilter", "D2S", "Transactiontype", "B").Length);
             Assert.Equal("1 trade(s) deleted", Set("SetDeleteTransaction", "lcFileName", Site.Upload("d2del.txt", ids[0] + "")));
             Assert.Equal("D2B", Site.Sql("select clientcode from trades where clientcode like 'D2%'").Rows.Cast<DataRow>().Single()[0]);
+            Site.Sql("update trades set instmark = 1 where tradeid = :t; insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, instmark) " +
+                "values ('01', 'D2X', 'N', 101, '2026-06-02', 'D2A', 'D2S', 5, 100, 0), ('01', 'D2X', 'N', 102, '2026-06-02', 'D2A', 'D2S', 5, 100, 1)", ":t", ids[1]);
+            Assert.Equal(ids[1], Get("GetTranasactionData", "Cashsettlementfilter", "D2X|N|101,D2X|N|102", "tnInstitutionalmarker", 1, "Excashsettlementfilter", "D2X|N|102").Single()["tradeid"]);
         }
 
         [Fact]

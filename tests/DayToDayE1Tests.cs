@@ -74,8 +74,9 @@ namespace Tests
         [Fact]
         public void ShortageAllocated()
         {
-            Setup("('E1C', -10), ('E1D', 15)");
-            Assert.Equal(10m, Rows("ShortageAllocation", "Exchange", "E1X", "BookType", "N", "Settlement", 1, "tdMarketdate", Day).Select("receiveclient = 'E1D'")[0]["quantity"]);
+            Setup("('E1C', -10), ('E1D', 15), ('E1A', 5)");
+            Site.Sql("update trades set productcode = case clientcode when 'E1A' then 'P2' else 'P1' end where clientcode like 'E1%'");
+            Assert.Equal(10m, Rows("ShortageAllocation", "SettlementFilter", "E1X|N|1", "tcProductfilter", "P1", "tdMarketdate", Day).Select("receiveclient = 'E1D'")[0]["quantity"]);
         }
 
         [Fact]

@@ -84,11 +84,12 @@ namespace Tests
         public void CodeMasters()
         {
             Site.Sql(@"delete from poacategory where categorycode = 'G1P'; delete from employermaster where employercode = 'G1E'; delete from prospectclient where prospectcode = 'G1R';
- delete from categorymaster where categorycode = 'G1K'");
+ delete from categorymaster where categorycode = 'G1K'; insert into firmrights values ('01', 'fenra', 'Employer Master', true, true, false, false) on conflict do nothing");
             Said("ExProcPoacatMast", "vGetProcPoacatParam", new PoacategoryParam { CategoryCode = "G1P", CategoryName = "P1" }, "UserAction", "A");
             Assert.Contains("P1", Col("getPoacategory", "categoryname"));
             Said("ExProcEmpMast", "vGetProcEmpParam", new EmployerParam { EmployerCode = "G1E", EmployerName = "E1" }, "UserAction", "A");
             Assert.Contains("E1", Col("getEmployer", "employername", "tcUseraction", "A"));
+            Assert.Equal("", Col("getEmployer", "employername", "tcUseraction", "D"));
             Said("ExProcProsClientMast", "vGetProcPrClientParam", new ProspClientMastParam { ProspectCode = "G1R", ProspectName = "R1" }, "UserAction", "A");
             Assert.Contains("R1", Col("getProspClientDetails", "prospectname"));
             Said("ExProcCategoryMast", "vGetProcCategoryParam", new CategoryParam { OptionType = "G1O", CategoryCode = "G1K", CategoryName = "K1" }, "UserAction", "A");
