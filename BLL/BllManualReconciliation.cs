@@ -35,7 +35,7 @@ namespace BLL
         /// <summary>Each month from January of the start year to December of the end year: its name, number and year.</summary>
         public clsZipFile getMonthYearDetails(int tnStartYear, int tnEndYear)
         {
-            return ToZipFile(GetDataTable("select to_char(m, 'Month') as monthname, extract(month from m)::int as month, extract(year from m)::int as year " +
+            return ToZipFile(GetDataTable("select to_char(m, 'FMMonth') as monthname, extract(month from m)::int as month, extract(year from m)::int as year " +
                 "from generate_series(make_date(:sy, 1, 1), make_date(:ey, 12, 1), interval '1 month') m", Param(":sy", tnStartYear), Param(":ey", tnEndYear)));
         }
 

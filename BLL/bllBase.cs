@@ -252,11 +252,11 @@ namespace BLL
         {
             clsZipFile file = WriteReportFile(rows, fileType == 2 ? Path.ChangeExtension(SafeFileName(fileName, defaultName), ".xml") : fileName, defaultName + ".csv", captions);
             outputType = file == null ? "" : file.ZipName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "XML" : "CSV";
-            if (outputType == "CSV" && (companyName != null || copies > 1))
+            if (outputType == "CSV" && (!string.IsNullOrEmpty(companyName) || copies > 1))
             {
                 string[] lines = File.ReadAllLines(getDownloadPath(file.ZipName));
                 var report = new List<string>();
-                if (companyName != null)
+                if (!string.IsNullOrEmpty(companyName))
                     report.Add(companyName + "," + DateTime.Now.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture));
                 for (int copy = 0; copy < Math.Max(copies, 1); copy++)
                     report.AddRange(lines);
@@ -415,6 +415,13 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
             if (rows == 0)
                 return what + (action == 'A' ? " already exists" : " not found");
             return what + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+        }
+
+        /// <summary>"Client code not found" when the firm has no such client, else null.</summary>
+        protected string MissingClient(string code)
+        {
+            return ExecuteScalar("select 1 from clientmaster where firmnumber = :firm and clientcode = :code", Param(":firm", User?.FirmNumber), Param(":code", code ?? "")) == null
+                ? "Client " + code + " not found" : null;
         }
 
         /// <summary>Runs the add, change or delete statement that the UserAction asks for, with the values; its message, as Outcome gives it.</summary>

@@ -22,7 +22,7 @@ namespace BLL
         /// <summary>Prints the terminals to tcfilename; p_OutputType is the file's kind, XML or CSV (empty when there are none).</summary>
         public clsZipFile GetDosCTCLTerminal(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            return PrintFile(Terminals(), tcfilename, tnFileType, "ctclterminals", "Exchange,Terminal,Branch,Client", out p_OutputType);
+            return PrintFile(Terminals(), tcfilename, tnFileType, "ctclterminals", "Exchange,Terminal,Branch,Client", out p_OutputType, tcFirmname, tncopies);
         }
 
         public clsZipFile getCTCLterminal(out string[] RoleButton)

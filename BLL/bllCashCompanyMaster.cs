@@ -49,7 +49,7 @@ namespace BLL
  order by case when :o ilike '%name%' then companyname else companycode end, companycode",
                 Param(":firm", User?.FirmNumber), Param(":main", lcMainString ?? ""), Param(":c1", lcStartCode ?? ""), Param(":c2", lcEndCode ?? ""),
                 Param(":n1", lcStartName ?? ""), Param(":n2", lcEndName ?? ""), Param(":o", tcOrderBy ?? ""));
-            return PrintFile(rows, tcfilename, tnFileType, "CashCompanyMaster", "Code,Company,City", out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "CashCompanyMaster", "Code,Company,City", out p_OutputType, tcFirmname, tncopies);
         }
 
         public clsZipFile SearchCashCompanyMaster(string lcSearchstring, string lcSubString)

@@ -44,7 +44,7 @@ namespace BLL
 
         public clsZipFile getChequeDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(Books(), tcOutputFileName, "chequebook.csv", "Bank,Bank Name,From Cheque,To Cheque");
+            return PrintFile(Books(), tcOutputFileName, 1, "chequebook", "Bank,Bank Name,From Cheque,To Cheque", out _, tcCompnayName, tnNoOfCopies);
         }
 
         public clsZipFile getWholeChequeBookbll(string tcOptionType)

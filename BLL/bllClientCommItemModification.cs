@@ -24,7 +24,7 @@ namespace BLL
 
         public string GetClientCommItemUpdate(modclientcommitemModificationgrd vParam, string UserAction)
         {
-            return SaveByAction("Item " + vParam.ItemCode + " of client " + vParam.ClientCode, UserAction,
+            return (UserActionOf(UserAction) == 'A' ? MissingClient(vParam.ClientCode) : null) ?? SaveByAction("Item " + vParam.ItemCode + " of client " + vParam.ClientCode, UserAction,
                 "insert into clientcommitem select :firm, :code, :exch, :item, :qty where exists (select 1 from clientmaster where firmnumber = :firm and clientcode = :code) on conflict do nothing",
                 "update clientcommitem set maxquantity = :qty where firmnumber = :firm and clientcode = :code and exchangecode = :exch and itemcode = :item",
                 "delete from clientcommitem where firmnumber = :firm and clientcode = :code and exchangecode = :exch and itemcode = :item",

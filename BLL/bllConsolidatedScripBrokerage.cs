@@ -88,7 +88,7 @@ namespace BLL
 
         public clsZipFile GetConsolidatedScripView(int? vRecordnumber, bool AllRecords, bool SearchRecord, string lcOownCode, string tcOptionType, string lcDeviceNM, out int vCount, out double vMaxBrok, out string[] RoleButton)
         {
-            return View("S", vRecordnumber, AllRecords, SearchRecord, lcOownCode, tcOptionType ?? "Consolidated Scrip Brokerage", out vCount, out vMaxBrok, out RoleButton);
+            return View("S", vRecordnumber, AllRecords, SearchRecord, lcOownCode, string.IsNullOrEmpty(tcOptionType) ? "Consolidated Scrip Brokerage" : tcOptionType, out vCount, out vMaxBrok, out RoleButton);
         }
 
         /// <summary>Print file of the scrip rates of the own codes from tcStartCode to tcEndCode (open where blank) whose scrip starts with tcMainstring;

@@ -44,7 +44,7 @@ namespace BLL
             var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber) };
             string where = Selection(binds, "clientcode", "clientname", "clientcode", ctxtAlphaSelFrom, ctxtAlphaSelTo, ctxtCompNamFrom, ctxtCompNamTo, UDSstr, redAlpha, redRange, redUds, chkEntAcc);
             DataTable rows = GetDataTable(Columns + " and " + where + (chkAlphaSel == 1 ? " order by clientname" : " order by clientcode"), binds.ToArray());
-            return PrintFile(rows, tcfilename, tnFileType, "DirectClientMaster", "Code,Name,Main Client,DP,Institutional", out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "DirectClientMaster", "Code,Name,Main Client,DP,Institutional", out p_OutputType, tcFirmname, tncopies);
         }
 
         /// <summary>Institutional direct clients whose code or name holds the string.</summary>

@@ -20,7 +20,7 @@ namespace BLL
         /// <summary>The families (with vFamilyCode, that family's row); IsLoadCountry has no country list to load.</summary>
         public clsZipFile GetFamilyDetails(int? vRecordnumber, bool AllRecords, string vFamilyCode, bool IsLoadCountry, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(tcOptionType ?? "Family Master");
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Family Master" : tcOptionType);
             return ViewLoad(GetDataTable(Columns + "order by 1", Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vFamilyCode), vFamilyCode, out vCount, out int _);
         }
 
@@ -55,7 +55,7 @@ namespace BLL
         {
             DataTable rows = GetDataTable(Columns + "and (familycode ilike :s || '%' or familyname ilike :s || '%') order by case when :sel = 2 then familyname else familycode end",
                 Param(":firm", User?.FirmNumber), Param(":s", tcMainString ?? ""), Param(":sel", tnAngleSelection));
-            return string.IsNullOrWhiteSpace(tcOutputFileName) ? ToZipFile(rows) : WriteReportFile(rows, tcOutputFileName, "FamilyMaster.csv", "Code,Name,Branch,Segments");
+            return string.IsNullOrWhiteSpace(tcOutputFileName) ? ToZipFile(rows) : PrintFile(rows, tcOutputFileName, 1, "FamilyMaster", "Code,Name,Branch,Segments", out _, tcCompnayName, tnNoOfCopies);
         }
 
         public clsZipFile getfamilyMasterSearch(string tcMainstring)

@@ -33,7 +33,7 @@ namespace BLL
 
         public clsZipFile getHolidayDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName, string OptionName)
         {
-            return WriteReportFile(Holidays(), tcOutputFileName, "holidays.csv", null);
+            return PrintFile(Holidays(), tcOutputFileName, 1, "holidays", null, out _, tcCompnayName, tnNoOfCopies);
         }
     }
 }

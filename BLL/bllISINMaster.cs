@@ -31,7 +31,7 @@ namespace BLL
             var binds = new List<OracleParameter>();
             string where = Selection(binds, "left(companyname, 1)", "companyname", "isin", ctxtAlphaSelFrom, ctxtAlphaSelTo, ctxtCompNamFrom, ctxtCompNamTo, UDSstr, redAlpha, redRange, redUds, chkEntAcc);
             DataTable rows = GetDataTable(Columns + " where " + where + (chkAlphaSel == 1 ? " order by companyname" : " order by isin"), binds.ToArray());
-            return PrintFile(rows, tcfilename, tnFileType, "IsinMaster", "ISIN,Company,Security Type,Face Value", out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "IsinMaster", "ISIN,Company,Security Type,Face Value", out p_OutputType, tcFirmname, tncopies);
         }
 
         /// <summary>The ISINs whose code or company name holds tcMainstring (all when blank).</summary>

@@ -52,7 +52,7 @@ namespace BLL
         /// <summary>Print file of the instruments; tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
         public clsZipFile getDosInstMast(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            return PrintFile(Instruments(), tcfilename, tnFileType, "InstrumentMaster", "Code,Instrument", out p_OutputType);
+            return PrintFile(Instruments(), tcfilename, tnFileType, "InstrumentMaster", "Code,Instrument", out p_OutputType, tcFirmname, tncopies);
         }
 
         public clsZipFile getHSNDetails(out string[] RoleButton)

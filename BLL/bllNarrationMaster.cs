@@ -23,7 +23,7 @@ namespace BLL
         /// <summary>Print file of the narrations; tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
         public clsZipFile getDosNarrMast(string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            return PrintFile(Narrations(), tcfilename, tnFileType, "NarrationMaster", "Code,Narration,Option", out p_OutputType);
+            return PrintFile(Narrations(), tcfilename, tnFileType, "NarrationMaster", "Code,Narration,Option", out p_OutputType, tcFirmname, tncopies);
         }
 
         public clsZipFile getNarrtionMasterDetails(out string[] RoleButton)

@@ -21,11 +21,11 @@ namespace BLL
             char action = UserActionOf(UserAction);
             if (action == ' ')
                 return WriteReportFile(GetDataTable("select * from clientspectemplate where firmnumber = :firm order by templatecode", binds[0]), lcFile, "ClientSpecTemplate.csv", null)?.ZipName ?? "";
-            string sql = action == 'A' ? "insert into clientspectemplate values (:firm, :code, :name, :exch, :perc, :min)"
+            string sql = action == 'A' ? "insert into clientspectemplate values (:firm, :code, :name, :exch, :perc, :min) on conflict do nothing"
                 : action == 'E' ? "update clientspectemplate set templatename = :name, exchangecode = :exch, brokerageperc = :perc, minbrokerage = :min where firmnumber = :firm and templatecode = :code"
                 : "delete from clientspectemplate where firmnumber = :firm and templatecode = :code";
             int rows = ExecuteNonQuery(sql, action == 'D' ? new[] { binds[0], binds[1] } : binds);
-            return rows == 0 ? "No template " + t.TemplateCode : "Template " + t.TemplateCode + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return rows == 0 ? (action == 'A' ? "Template " + t.TemplateCode + " already exists" : "No template " + t.TemplateCode) : "Template " + t.TemplateCode + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
         /// <summary>The firm's brokerage rates (brokeragerate) of the comma-separated kinds: the one code (empty: all), codes holding match,

@@ -20,7 +20,7 @@ namespace BLL
             var rows = GetDataTable(Rows + " and (:allex = 1 or o.exchangecode = :exch) and (:allbr = 1 or o.branchcode = :branch) order by 1, 2, 3, 4",
                 Param(":firm", User?.FirmNumber), Param(":year", User?.FinancialYear), Param(":allex", nchkentExch), Param(":exch", ccboExch ?? ""),
                 Param(":allbr", nchkentBranch), Param(":branch", ccboBranch ?? ""));
-            return PrintFile(rows, tcfilename, tnFileType, "OpeningBalances", "Branch,Exchange,Product,Client,Name,Debit,Credit,Segments,Start Date", out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "OpeningBalances", "Branch,Exchange,Product,Client,Name,Debit,Credit,Segments,Start Date", out p_OutputType, tcFirmname, tncopies);
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace BLL
 
         public string getScanUpload(getClientListCrietria objGetClientListCrietria, string UserAction)
         {
-            return SaveByAction("Document " + objGetClientListCrietria.DocumentID + " of client " + objGetClientListCrietria.ClientCode, UserAction,
+            return (UserActionOf(UserAction) == 'A' ? MissingClient(objGetClientListCrietria.ClientCode) : null) ?? SaveByAction("Document " + objGetClientListCrietria.DocumentID + " of client " + objGetClientListCrietria.ClientCode, UserAction,
                 "insert into clientscandocument select :firm, :code, :doc, :name, :image where exists (select 1 from clientmaster where firmnumber = :firm and clientcode = :code) on conflict do nothing",
                 "update clientscandocument set documentname = :name, image = :image, uploaddate = current_date where firmnumber = :firm and clientcode = :code and documentid = :doc",
                 "delete from clientscandocument where firmnumber = :firm and clientcode = :code and documentid = :doc",

@@ -22,7 +22,7 @@ namespace BLL
         /// <summary>Print file of the accounts holding lcMainString: XML when tnFileType is 2, else CSV; p_OutputType says which.</summary>
         public clsZipFile GetDosSetupAccountsMaster(string lcMainString, string tcfilename, int tncopies, int tnFileType, string tcFirmname, out string p_OutputType)
         {
-            return PrintFile(Accounts(lcMainString), tcfilename, tnFileType, "SetupAccounts", "Account,Name,Bank,Bank Name,Bank Account,Unique No", out p_OutputType);
+            return PrintFile(Accounts(lcMainString), tcfilename, tnFileType, "SetupAccounts", "Account,Name,Bank,Bank Name,Bank Account,Unique No", out p_OutputType, tcFirmname, tncopies);
         }
 
         /// <summary>Adds, changes or deletes an account; an added account without a UniqueNo takes the firm's next one.</summary>

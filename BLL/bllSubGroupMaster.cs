@@ -15,7 +15,7 @@ namespace BLL
         /// <summary>The sub-groups (with vSubGroupCode, that one's row); IsLoadCountry has no country list to load.</summary>
         public clsZipFile GetSubGroupMaster(int? vRecordnumber, bool AllRecords, string vSubGroupCode, bool IsLoadCountry, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(tcOptionType ?? "Sub Group Master");
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Sub Group Master" : tcOptionType);
             return ViewLoad(GetDataTable(Columns + "order by 1", Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vSubGroupCode), vSubGroupCode, out vCount, out int _);
         }
 
@@ -25,7 +25,7 @@ namespace BLL
         {
             DataTable rows = GetDataTable(Columns + "and (subgroupcode ilike :s || '%' or subgroupname ilike :s || '%') order by case when :sel = 2 then subgroupname else subgroupcode end",
                 Param(":firm", User?.FirmNumber), Param(":s", tcMainString ?? ""), Param(":sel", tnAngleselection));
-            return string.IsNullOrWhiteSpace(cOutputFileName) ? ToZipFile(rows) : WriteReportFile(rows, cOutputFileName, "SubGroupMaster.csv", "Code,Name,Family");
+            return string.IsNullOrWhiteSpace(cOutputFileName) ? ToZipFile(rows) : PrintFile(rows, cOutputFileName, 1, "SubGroupMaster", "Code,Name,Family", out _, tcCompnayName, NoOfCopies);
         }
 
         /// <summary>Adds, changes or deletes the sub-group by UserAction; gMessage is the message returned.</summary>

@@ -123,7 +123,7 @@ namespace BLL
         /// <summary>Prints the terminals of the exchange (empty: all).</summary>
         public clsZipFile getTerminalDosFile(string ctxtFilename, string p_OutputType, int tnCopies, string companyName, string strExchange)
         {
-            return WriteReportFile(Terminals(exchange: strExchange), ctxtFilename, "terminals.csv", null);
+            return PrintFile(Terminals(exchange: strExchange), ctxtFilename, (p_OutputType ?? "").Trim().ToUpper() == "XML" ? 2 : 1, "terminals", null, out _, companyName, tnCopies);
         }
 
         /// <summary>The category's rows, one for each selected lookup value (no category code: every category's).</summary>

@@ -82,6 +82,7 @@ namespace Tests
             Client("clientcommitem");
             Add("GetClientCommItemUpdate", "vParam", new modclientcommitemModificationgrd { ClientCode = "K6A", ExchangeCode = "MCX", ItemCode = "GOLD", MaxQuantity = 5 });
             Assert.Equal(5m, List("GetClientCommID")["maxquantity"]);
+            Assert.Equal("Client K6Z not found", Add("GetClientCommItemUpdate", "vParam", new modclientcommitemModificationgrd { ClientCode = "K6Z", ExchangeCode = "MCX", ItemCode = "GOLD" }));
         }
 
         [Fact]

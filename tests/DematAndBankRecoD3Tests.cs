@@ -122,7 +122,8 @@ namespace Tests
             var param = new MannualBankRecoParam { FromDate = Day.AddDays(-9), ToDate = Day };
             Assert.Equal("1 row(s) reconciled", Said("SaveMannualRecoDetails", "tcBankrecoxmlfile", Upload("d3man", Rows("GetMannualRecoDetails", "MannualBankParam", param, "tcBankcode", "D3M").Rows[0]["entryid"]), "vBankCode", "D3M", "vClearenceDate", Day));
             Assert.Equal("12", Rows("GetMannualRecoDetails", "MannualBankParam", param, "tcBankcode", "D3M").Rows.Cast<DataRow>().Single()["chequeno"]);
-            Assert.Equal(24, Rows("getMonthYearDetails", "tnStartYear", 2026, "tnEndYear", 2027).Rows.Count);
+            DataTable months = Rows("getMonthYearDetails", "tnStartYear", 2026, "tnEndYear", 2027);
+            Assert.Equal("24 January", months.Rows.Count + " " + months.Rows[0]["monthname"]);
         }
     }
 }

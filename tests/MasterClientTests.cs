@@ -97,6 +97,7 @@ namespace Tests
             Site.Sql("delete from clientspectemplate where templatecode = 'T5'");
             Call("GetClientSpecTempMast", "lstClientSpecTempMastFinal", new ClientSpecificTemplateMasterSC { TemplateCode = "T5", BrokeragePerc = 0.05m }, "UserAction", "Add");
             Assert.Equal(0.05m, Site.Sql("select brokerageperc from clientspectemplate where templatecode = 'T5'").Rows[0][0]);
+            Assert.Equal("Template T5 already exists", Call("GetClientSpecTempMast", "lstClientSpecTempMastFinal", new ClientSpecificTemplateMasterSC { TemplateCode = "T5" }, "UserAction", "Add").Value("GetClientSpecTempMastResult"));
         }
 
         [Fact]

@@ -35,7 +35,9 @@ namespace Tests
             t.TerminalName = "D2";
             Said("UpdateTerminal", "o", t);
             Assert.Equal(new[] { "D2" }, Col("getTerminalAccCriteria", "terminalname", "strCondition", "h2t1"));
-            Assert.Contains("H2T1,D2,H2X", File.ReadAllText(Site.DownloadFile(Said("getTerminalDosFile", "ctxtFilename", "h2t.csv", "strExchange", "H2X"))));
+            string printed = File.ReadAllText(Site.DownloadFile(Said("getTerminalDosFile", "ctxtFilename", "h2t.csv", "strExchange", "H2X", "tnCopies", 2, "companyName", "Fenra Co", "p_OutputType", "CSV")));
+            Assert.StartsWith("Fenra Co,", printed);
+            Assert.Equal(2, printed.Split('\n').Count(l => l.Contains("H2T1,D2,H2X")));
             Assert.Equal(new[] { "H2C1", "H2C2" }, Col("getClientDetials", "clientcode", "ClientCode", "H2C"));
             Assert.Equal("Terminal H2T1 deleted", Said("DeleteTerminal", "o", t));
             Assert.Contains("Object reference", Assert.Throws<SoapFault>(() => Site.Call("Services/MasterService.svc", "getClientDetials", null, "ClientCode", "H2C")).Message);
