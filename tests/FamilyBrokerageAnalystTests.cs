@@ -54,7 +54,10 @@ namespace Tests
             Site.Sql("delete from familymaster where familycode = 'G7F'; insert into exchangemaster values ('G7X1', '', 'CM'), ('G7X2', '', 'FO') on conflict do nothing");
             var family = new FullFamilyMaster { FamilyCode = "G7F", FamilyName = "Family7", BranchCode = "HO", Segments = "G7X1" };
             Assert.Equal("Family G7F added", Call("SetFamilyDetails", "vFamilyParam", family, "UserAction", "A").Value("gMessage"));
-            Assert.Equal("Family7", Table("GetFamilyDetails", "AllRecords", true, "vFamilyCode", "G7F").Rows[0]["familyname"]);
+            Site.Sql("delete from firmrights where menuname = 'Family Master'; insert into firmrights values ('01', 'fenra', 'Family Master', true, true, false, false)");
+            var details = Call("GetFamilyDetails", "AllRecords", true, "vFamilyCode", "G7F", "tcOptionType", "");
+            Assert.Equal("ViewAdd", details.Elements().First(e => e.Name.LocalName == "RoleButton").Value);
+            Assert.Equal("Family7", details.Unzip<DataTable>("GetFamilyDetailsResult").Rows[0]["familyname"]);
             Assert.Equal("G7X1", Table("GetFamilySegmentActivation", "vFamilyCode", "G7F").Select("exchangecode like 'G7%' and active = 1").Single()["exchangecode"]);
             Assert.Equal(2, Table("GetBlankFamilySegmentActivation").Select("exchangecode like 'G7%' and active = 0").Length);
             Assert.Equal("G7F", Table("getfamilyMasterSearch", "tcMainstring", "mily7").Rows[0]["familycode"]);
