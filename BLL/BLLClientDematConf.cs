@@ -14,15 +14,15 @@ namespace BLL
         }
 
         /// <summary>The clients' demat in and out rows between the dates (with tnIncludebeneficiary, the transfers from the firm's beneficiary as well),
-        /// of the exchange (any with tnEntireexchange 1), for the clients the where-clause selects (c is clientmaster).</summary>
-        DataTable Transactions(DateTime from, DateTime to, int includeBeneficiary, int allExch, string exchange, string where, IEnumerable<OracleParameter> binds)
+        /// of the exchange (any with tnEntireexchange 1), for the clients the where-clause selects (c is clientmaster), in the order given.</summary>
+        DataTable Transactions(DateTime from, DateTime to, int includeBeneficiary, int allExch, string exchange, string where, IEnumerable<OracleParameter> binds, string order = "1, 3, 6")
         {
             return GetDataTable(@"select x.clientcode, c.clientname, x.transdate, x.exchangecode, x.settlementno, x.scripcode, x.trantype, x.quantity, x.dpid, x.beneficiaryid from (
 select firmnumber, clientcode, transdate, exchangecode, settlementno, scripcode, trantype, quantity, dpid, beneficiaryid from dematinout
  union all
 select firmnumber, clientcode, transferdate, exchangecode, settlementno, scripcode, 'B', quantity, null, null from bentransfer where :ben = 1) x
   join clientmaster c on c.firmnumber = x.firmnumber and c.clientcode = x.clientcode
- where x.firmnumber = :firm and x.transdate between :d1 and :d2 and (:ax = 1 or x.exchangecode = :exch) and " + where + " order by 1, 3, 6",
+ where x.firmnumber = :firm and x.transdate between :d1 and :d2 and (:ax = 1 or x.exchangecode = :exch) and " + where + " order by " + order,
                 binds.Concat(new[] { Param(":firm", User.FirmNumber), Param(":ben", includeBeneficiary), Param(":d1", from.Date), Param(":d2", to.Date), Param(":ax", allExch), Param(":exch", exchange ?? "") }).ToArray());
         }
 
@@ -47,7 +47,7 @@ select firmnumber, clientcode, transferdate, exchangecode, settlementno, scripco
         }
 
         /// <summary>The holding file for the digital provider: the net holdings (bllBase.HoldingsSql) up to the end date of the clients picked by
-        /// tcMainstring and tcSubstring, with their demat accounts; named after the provider and the date.</summary>
+        /// tcMainstring and tcSubstring, with their demat accounts, sorted by the column tcOrdercriteria names; named after the provider and the date.</summary>
         public clsZipFile getDematHldgsDatfiles(int tnAngleselection, int tnDatasessionid, string tcDbfalias, string tcOrdercriteria, string tcMainstring, string tcSubstring, string tcBackend, string ReportLocation, string tcDigitalprovider, DateTime tdStartdate, DateTime tdEnddate, string tcFilter)
         {
             string clients = string.Join(",", ClientPickList(tnAngleselection, tcMainstring, tcSubstring).Rows.Cast<DataRow>().Select(r => (string)r["clientcode"]));
@@ -55,14 +55,16 @@ select firmnumber, clientcode, transferdate, exchangecode, settlementno, scripco
   from pos p left join px on px.scripcode = p.scripcode left join scripmaster s on s.scripcode = p.scripcode
   left join clientdpaccount a on a.firmnumber = p.firmnumber and a.clientcode = p.clientcode and a.isdefault where p.netqty > 0 order by 1, 5",
                 Param(":asof", tdEnddate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", clients));
-            return WriteReportFile(rows, (tcDigitalprovider ?? "") + "Holdings" + tdEnddate.ToString("yyyyMMdd") + ".dat", "Holdings.dat", null);
+            if (rows.Columns.Contains(tcOrdercriteria ?? ""))
+                rows.DefaultView.Sort = tcOrdercriteria;
+            return WriteReportFile(rows.DefaultView.ToTable(), (tcDigitalprovider ?? "") + "Holdings" + tdEnddate.ToString("yyyyMMdd") + ".dat", "Holdings.dat", null);
         }
 
         public clsZipFile getDosdemattransaction(string tcDatacriteria, DateTime tdStartdate, DateTime tdEnddate, int tnIncludebeneficiary, int tnEntireexchange, string tcExchangecode, int tnConfirmationStment, int tnFileType, int tncopies, string tcfilename, string ctxtAlphaSelFrom, string ctxtAlphaSelTo, string ctxtCompNamFrom, string ctxtCompNamTo, string UDSstr, int redAlpha, int redRange, int redUds, int chkEntAcc, int chkAlphaSel, out string p_OutputType)
         {
             var binds = new List<OracleParameter>();
             string where = Selection(binds, "c.clientcode", "c.clientname", "c.clientcode", ctxtAlphaSelFrom, ctxtAlphaSelTo, ctxtCompNamFrom, ctxtCompNamTo, UDSstr, redAlpha, redRange, redUds, chkEntAcc);
-            return PrintFile(Transactions(tdStartdate, tdEnddate, tnIncludebeneficiary, tnEntireexchange, tcExchangecode, where, binds), tcfilename, tnFileType, "DematTransaction", null, out p_OutputType, null, tncopies);
+            return PrintFile(Transactions(tdStartdate, tdEnddate, tnIncludebeneficiary, tnEntireexchange, tcExchangecode, where, binds, chkAlphaSel == 1 ? "2, 1, 3, 6" : "1, 3, 6"), tcfilename, tnFileType, "DematTransaction", null, out p_OutputType, null, tncopies);
         }
     }
 }

@@ -58,10 +58,11 @@ namespace BLL
             return new bllBeneficiaryDivAllocation(User).getSearchClientlist(User.FirmNumber, tcOption, "", tcMainstring);
         }
 
-        /// <summary>The market rate with the client's normal brokerage % added for a buy, taken off for a sale.</summary>
+        /// <summary>The market rate with the client's normal brokerage % (of its code for the product, as fngetclientnetrate takes it) added for a buy, taken off for a sale.</summary>
         public string getClientNetRate(string tcExchcode, string tcExchangeoperation, string tcBooktypecode, int tnProductcode, string tcClientcode, string tcInternalclientcode, string tcScripcode, DateTime tdTransactiondate, string tcBuyselltype, double tnMarketrate, double tnStrikeprice, string tcInstrumenttype, double tnQuantity)
         {
-            return Convert.ToString(ExecuteScalar("select round(:rate * (1 + :sign * coalesce(r.brokerage, 0) / 100), 4)" + ClientRate, Param(":rate", (decimal)tnMarketrate),
+            return Convert.ToString(ExecuteScalar("select round(:rate * (1 + :sign * coalesce(r.brokerage, 0) / 100), 4)" + ClientRate.Replace("c.brokeragecode", "coalesce((select chargecode from brokeragevariation " +
+                "where firmnumber = :firm and clientcode = c.clientcode and chargetype = 'B' and productcode = :prod), c.brokeragecode)"), Param(":prod", tnProductcode), Param(":rate", (decimal)tnMarketrate),
                 Param(":sign", (tcBuyselltype ?? "").Trim().ToUpper().StartsWith("S") ? -1 : 1), Param(":exch", tcExchcode ?? ""), Param(":firm", User.FirmNumber), Param(":client", tcClientcode ?? "")), CultureInfo.InvariantCulture);
         }
     }

@@ -20,12 +20,12 @@ namespace BLL
         internal const string NextWorkingDay = "SELECT to_char(MIN(d), 'DD/MM/YYYY') FROM generate_series(current_date + 1, current_date + 10, interval '1 day') d " +
             "WHERE EXTRACT(isodow FROM d) < 6 AND d::date NOT IN (SELECT holidaydate FROM holidaymaster)";
 
-        /// <summary>POA holdings with the ledgerbalance; transferqty: while the debit (plus margin) is above ignoreAmount, the shares it needs at the rate after haircut.</summary>
-        DataTable Proposals(string firms, DateTime asOf, double haircut, double ignoreAmount, bool includeMargin)
+        /// <summary>POA holdings (where: PoaHoldings' condition) with the ledgerbalance; transferqty: while the debit (plus margin) is above ignoreAmount, the shares it needs at the rate after haircut.</summary>
+        DataTable Proposals(string firms, DateTime asOf, double haircut, double ignoreAmount, bool includeMargin, string where = "true", params OracleParameter[] binds)
         {
             firms = string.IsNullOrWhiteSpace(firms) ? User.FirmNumber : firms.Replace(" ", "");
             var balances = RiskFactorRows(firms, "", asOf, haircut).Rows.Cast<DataRow>().ToDictionary(r => r["firmnumber"] + "|" + r["clientcode"], r => (decimal)r["ledgerbalance"]);
-            DataTable rows = Payin.PoaHoldings(firms, "", asOf, "true");
+            DataTable rows = Payin.PoaHoldings(firms, "", asOf, where, binds);
             rows.Columns.Add("ledgerbalance", typeof(decimal));
             decimal need = 0, balance;
             string client = null;
@@ -44,7 +44,13 @@ namespace BLL
 
         public clsZipFile Poabenformula(int tnDatasessionid, int tnAngleselection, DateTime tdTransactiondate, DateTime tdEffectivedate, DateTime tdFinupto, int tnIgnoreamount, string tcDematsettlementfilter, string tcBackend, short tnDisplayledgerbalances, short tnClearbalance, short tnIgnorefirmnumber, string tcFirmfilter, short tnIncludefobal, string tcBranchFilter, string tcDematdetails, int tnIncludemargin, string tcCashsettlementfilter, double tnHaircut, double tnIgnorevalfactor, string tcXmlFile, DateTime tdPoadate, int tnTransfermodeclearance, DateTime tdSpandate, int tnIgnoreSebimtf)
         {
-            return ToZipFile(Proposals(tcFirmfilter, tdFinupto, tnHaircut, tnIgnoreamount, tnIncludemargin == 1));
+            string firms = tnIgnorefirmnumber == 1 ? string.Join(",", GetDataTable("select firmnumber from multicompany").Rows.Cast<DataRow>().Select(r => r[0])) : tcFirmfilter;
+            DataTable rows = Proposals(firms, tdFinupto, tnHaircut, tnIgnoreamount, tnIncludemargin == 1, "(:br = '' or c.branchcode = any(string_to_array(:br, ','))) and (:nomtf <> 1 or not c.sebimtf)",
+                Param(":br", bllTransactionDeletion.Keys(tcBranchFilter)), Param(":nomtf", tnIgnoreSebimtf));
+            if (tnDisplayledgerbalances != 1)
+                rows.Columns.Remove("ledgerbalance");
+            rows.DefaultView.Sort = tnAngleselection == 1 ? "clientname, scripcode" : "";
+            return ToZipFile(rows.DefaultView.ToTable());
         }
 
         public clsZipFile Poatobenexport(string tcCertificateSubject, string tcDpid, string tcDepository, string tcPoadepository, string tcPoaXmlfile, DateTime tdExecutiondate, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, string tcExchangeOperation, int tnSpicePoa, long tnChequeno, string tcPoadpid, int tnDirectexport, int tnNsdledpm, string tcDpcode, int tnSettlementPocket, string tcLastExportedFile, string tcReasoncode, string tcReasondesc, int tnPhysicaltransfer, int tnPrefixformat, string tcPrefix, string tcPoadpcode, out string WarningMsg)
@@ -73,9 +79,12 @@ namespace BLL
 
         public clsZipFile poatobeninstruction(int tnDatasessionid, DateTime tdPoadate, string tcDpid, int tnProductpickup, string tcDepository, string tcTransfercritieria, string tcBackend, DateTime tdExecutiondate, int tnBenapprovedscrips, int tnIlliquidscrips, string tcBendpid, string tcBendpcode, DateTime tdMarketdate, DateTime tdIlldate, string tcExchangecode, out string XmlFileName, string tcBooktypecode, int tnSebimtfapprovedscrips, int tnOnlySebimtfclients, int tnOnlyApprovedScrips, int tnAngleselection, string ImportfileName, string tcCashsettlementfilter, string tcPhysicalsettlementfilter, string tcDematsettlementfilter, int tnPeakshortage)
         {
-            DataTable rows = Proposals(User.FirmNumber, tdPoadate, 0, 0, true);
+            DataTable rows = Proposals(User.FirmNumber, tdPoadate, 0, 0, true, "(:dp = '' or a.dpid = :dp) and (:appr <> 1 or s.nbfcapproved) and (:mtfs <> 1 or s.mtfeligible) and (:mtfc <> 1 or c.sebimtf)",
+                Param(":dp", tcDpid ?? ""), Param(":appr", tnBenapprovedscrips | tnOnlyApprovedScrips), Param(":mtfs", tnSebimtfapprovedscrips), Param(":mtfc", tnOnlySebimtfclients));
             foreach (DataRow row in rows.Select("transferqty = 0"))
                 rows.Rows.Remove(row);
+            rows.DefaultView.Sort = tnAngleselection == 1 ? "clientname, scripcode" : "";
+            rows = rows.DefaultView.ToTable();
             XmlFileName = "poatoben" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".txt";
             File.WriteAllLines(getDownloadPath(XmlFileName), rows.Rows.Cast<DataRow>().Select(r => string.Join("|", tcExchangecode, tcBooktypecode, "", r["clientcode"], r["scripcode"], ((decimal)r["transferqty"]).ToString("0.####"))));
             return ToZipFile(rows);

@@ -31,17 +31,17 @@ namespace BLL
 
         public string poaofftonbfcUpdation(string tcFilePOAOffToNBFC, string tcExchCode, string tcBookType, int tnVallan, string tcTransferType, DateTime tdTranDate, string tcBendpid, string tcBendpcode, double tnToBeHold, string tcSecuritiesFirm)
         {
-            return Record("O", tcFilePOAOffToNBFC, tcExchCode, tcBookType, tnVallan, tdTranDate, tcBendpid, tcBendpcode, tcTransferType);
+            return Record("O", tcFilePOAOffToNBFC, tcExchCode, tcBookType, tnVallan, tdTranDate, tdTranDate, tcBendpid, tcBendpcode, tcTransferType);
         }
 
         public string poatonbfcUpdation(string tcFilePOAtoNBFC, string tcIsNegligible, DateTime tdPoadate, string tcExchCode, string tcBookType, int tnVallan, DateTime tdTranDate, string tcBendpid, string tcBendpcode, double tnToBeHold, string tcSecuritiesFirm, string tcTransferType, string tcReasonForTransfer)
         {
-            return Record("N", tcFilePOAtoNBFC, tcExchCode, tcBookType, tnVallan, tdTranDate, tcBendpid, tcBendpcode, tcReasonForTransfer);
+            return Record("N", tcFilePOAtoNBFC, tcExchCode, tcBookType, tnVallan, tdPoadate, tdTranDate, tcBendpid, tcBendpcode, tcReasonForTransfer);
         }
 
-        string Record(string kind, string file, string exchange, string bookType, int settlement, DateTime date, string bendpid, string bendpcode, string reason)
+        string Record(string kind, string file, string exchange, string bookType, int settlement, DateTime poaDate, DateTime date, string bendpid, string bendpcode, string reason)
         {
-            int rows = Payin.Record(kind, ReadUpload(file).Select(f => new[] { exchange ?? "", bookType ?? "", settlement.ToString() }.Concat(f.Skip(3)).ToArray()), date, date, bendpid, bendpcode, reason, "", "");
+            int rows = Payin.Record(kind, ReadUpload(file).Select(f => new[] { exchange ?? "", bookType ?? "", settlement.ToString() }.Concat(f.Skip(3)).ToArray()), poaDate, date, bendpid, bendpcode, reason, "", "");
             return rows + " holding(s) moved to the NBFC";
         }
 

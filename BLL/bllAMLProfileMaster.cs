@@ -29,7 +29,7 @@ namespace BLL
 
         public clsZipFile getAMLDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(GetDataTable(Rows + "order by profilecode"), tcOutputFileName, "AMLProfile.csv", "Profile Code,Description,Risk Level");
+            return PrintFile(GetDataTable(Rows + "order by profilecode"), tcOutputFileName, 1, "AMLProfile", "Profile Code,Description,Risk Level", out _, tcCompnayName, tnNoOfCopies);
         }
     }
 }

@@ -21,24 +21,24 @@ namespace BLL
             return active == null ? "Client " + Clientcode + " not found" : (bool)active ? "" : "Client " + Clientcode + " is inactive";
         }
 
-        /// <summary>Moves the trades listed in the file (a trade id a line) of the settlement to the clearing exchange, book type and settlement.</summary>
+        /// <summary>Moves the trades listed in the file (a trade id a line; only buys or sales with tcTrantype B or S) of the settlement to the clearing exchange, book type and settlement.</summary>
         public string UpdateClDailytranedit(string tcExchcode, string tcBooktypecode, int tnSettlement, string tcXmlfile, string tcTrantype, string tcClearexchcode, string tcClearbooktypecode, int tnClearsettlement)
         {
             int rows = ExecuteNonQuery("UPDATE trades SET exchangecode = :cx, booktypecode = :cb, settlementno = :cs WHERE firmnumber = :firm AND exchangecode = :x AND booktypecode = :b " +
-                "AND settlementno = :s AND CAST(tradeid AS varchar) = ANY(string_to_array(:ids, ','))", Param(":cx", tcClearexchcode), Param(":cb", tcClearbooktypecode),
+                "AND settlementno = :s AND CAST(tradeid AS varchar) = ANY(string_to_array(:ids, ',')) AND (:type NOT IN ('B', 'S') OR (:type = 'B') = (quantity > 0))", Param(":cx", tcClearexchcode), Param(":cb", tcClearbooktypecode),
                 Param(":cs", tnClearsettlement), Param(":firm", User.FirmNumber), Param(":x", tcExchcode), Param(":b", tcBooktypecode), Param(":s", tnSettlement),
-                Param(":ids", bllTransactionDeletion.Ids(tcXmlfile)));
+                Param(":ids", bllTransactionDeletion.Ids(tcXmlfile)), Param(":type", ((tcTrantype ?? "").Trim() + " ").Substring(0, 1).ToUpper()));
             return rows + " trade(s) moved to " + tcClearexchcode + " " + tcClearbooktypecode + " " + tnClearsettlement;
         }
 
-        /// <summary>Allocates the client's OFS trades in the scrip to the clients the file names, a "tradeid|clientcode" line each.</summary>
+        /// <summary>Allocates the client's OFS trades of the date in the scrip to the clients the file names, a "tradeid|clientcode" line each.</summary>
         public string UpdateOfsTrftran(List<getSettlementMaster> mList, string tcXmlfile, string tcClientcode, string tcScripcode, DateTime tdTrandate)
         {
             int rows = 0;
             foreach (string[] line in ReadUpload(tcXmlfile))
-                rows += ExecuteNonQuery("UPDATE trades t SET clientcode = :new WHERE firmnumber = :firm AND tradeid = :id AND clientcode = :client AND scripcode = :scrip AND " + bllTransactionDeletion.SettlementIn,
+                rows += ExecuteNonQuery("UPDATE trades t SET clientcode = :new WHERE firmnumber = :firm AND tradeid = :id AND clientcode = :client AND scripcode = :scrip AND tradedate = :d AND " + bllTransactionDeletion.SettlementIn,
                     Param(":new", line[1].Trim()), Param(":firm", User.FirmNumber), Param(":id", int.Parse(line[0])), Param(":client", tcClientcode), Param(":scrip", tcScripcode),
-                    Param(":setl", bllTransactionDeletion.Keys(mList)));
+                    Param(":setl", bllTransactionDeletion.Keys(mList)), Param(":d", tdTrandate.Date));
             return rows + " OFS trade(s) allocated";
         }
 
@@ -70,17 +70,17 @@ namespace BLL
         public clsZipFile getTransactionDataforBrTransfer(string tcCashsettlementfilter, string tcFosettlementfilter, DateTime tdStartdate, DateTime tdEnddate, string tcClientfilter, string tcScripfilter, string tcTerminalfilter, int tnInstitutionalmarker, string tcProductfilter, string tcTransactiontype, string tcTerminalcodefilter, string tchecklockstatus, string tcTradenumber, string tcTradesource, string tcCpCode, string tcTrfClientcode, DateTime tdTransactiondate, bool lbProductchange, int tnProductcode)
         {
             return ToZipFile(Lists.Trades(bllTransactionDeletion.Keys(tcCashsettlementfilter, tcFosettlementfilter), tdStartdate, tdEnddate, tcClientfilter, tcScripfilter, tcTransactiontype,
-                tcTerminalfilter, tcProductfilter, tcTradenumber));
+                tcTerminalfilter, tcProductfilter, tcTradenumber, "", tnInstitutionalmarker));
         }
 
-        /// <summary>Moves each trade the file lists, a "tradeid|clientcode|brokerage" line as getclientnetrate gives it, to that client and brokerage.</summary>
+        /// <summary>Moves each trade the file lists (institutional ones only with tnInstmarker 1), a "tradeid|clientcode|brokerage" line as getclientnetrate gives it, to that client and brokerage.</summary>
         public string setClienttradesforbrtrf(string lcFileName, int tnInstmarker)
         {
             int rows = 0;
             foreach (string[] line in ReadUpload(lcFileName))
                 rows += ExecuteNonQuery("UPDATE trades t SET clientcode = c.clientcode, branchcode = c.branchcode, brokerage = :brok FROM clientmaster c " +
-                    "WHERE t.firmnumber = :firm AND t.tradeid = :id AND c.firmnumber = t.firmnumber AND c.clientcode = :client",
-                    Param(":brok", decimal.Parse(line[2], System.Globalization.CultureInfo.InvariantCulture)), Param(":firm", User.FirmNumber), Param(":id", int.Parse(line[0])), Param(":client", line[1].Trim()));
+                    "WHERE t.firmnumber = :firm AND t.tradeid = :id AND c.firmnumber = t.firmnumber AND c.clientcode = :client AND (:inst <> 1 OR t.instmark = 1)",
+                    Param(":brok", decimal.Parse(line[2], System.Globalization.CultureInfo.InvariantCulture)), Param(":firm", User.FirmNumber), Param(":id", int.Parse(line[0])), Param(":client", line[1].Trim()), Param(":inst", tnInstmarker));
             return rows + " trade(s) transferred";
         }
     }

@@ -46,14 +46,14 @@ namespace BLL
         }
 
         /// <summary>Moves the rows in the file (lines transid|dpid|beneficiaryid) to that DP account, with the depository of its DP;
-        /// a transaction type given (In or Out) is set on them too. Physical rows when the option type starts with P.</summary>
+        /// a transaction type given (In or Out) is set on them too. Only rows of the client, scrip and date given (blank or no date: any). Physical rows when the option type starts with P.</summary>
         public string setClienttradesforModi(string lcFileName, string lcDematOptionType, string lcDematTransactionType, DateTime tdTransactionDate, string tcClientCode, string tcScripCode)
         {
             int rows = ReadUpload(lcFileName).Sum(line => ExecuteNonQuery(@"update dematinout set dpid = :dpid, beneficiaryid = :ben, trantype = coalesce(nullif(left(upper(:tt), 1), ''), trantype),
     depository = coalesce((select max(depository) from dpmaster where firmnumber = :firm and kind = 'D' and dpid = :dpid), depository)
- where firmnumber = :firm and kind = :kind and transid = :id and (:cl = '' or clientcode = :cl) and (:sc = '' or scripcode = :sc)",
+ where firmnumber = :firm and kind = :kind and transid = :id and (:cl = '' or clientcode = :cl) and (:sc = '' or scripcode = :sc) and (:td = '0001-01-01' or transdate = :td)",
                 Param(":firm", User?.FirmNumber), Param(":id", int.Parse(line[0])), Param(":dpid", line[1]), Param(":ben", line[2]), Param(":kind", bllDematShareDeletion.Kind(lcDematOptionType)),
-                Param(":tt", (lcDematTransactionType ?? "").Trim()), Param(":cl", tcClientCode ?? ""), Param(":sc", tcScripCode ?? "")));
+                Param(":tt", (lcDematTransactionType ?? "").Trim()), Param(":cl", tcClientCode ?? ""), Param(":sc", tcScripCode ?? ""), Param(":td", tdTransactionDate.Date)));
             return rows + " demat row(s) modified";
         }
 

@@ -56,7 +56,8 @@ namespace BLL
 
         public clsZipFile GetMasterDetails(string tcMainstring, string tcstring)
         {
-            return ToZipFile(GetDataTable("select scripcode, scripname, isin from scripmaster where scripcode ilike :s or scripname ilike :s order by 1", Param(":s", "%" + tcstring + "%")));
+            return ToZipFile(GetDataTable("select scripcode, scripname, isin from scripmaster where (scripcode ilike :s or scripname ilike :s) and (scripcode ilike :m or scripname ilike :m) order by 1",
+                Param(":s", "%" + tcstring + "%"), Param(":m", tcMainstring + "%")));
         }
 
         /// <summary>Each holder's dividend on the record date; tnDebitqtyforDiv 1 also charges those short.</summary>
@@ -129,7 +130,7 @@ namespace BLL
             return saved + " POA dividend(s) saved";
         }
 
-        /// <summary>The allotment file's lines matched to clients. Forms: common "client|scrip|quantity", DP28 "beneficiary id|ISIN|quantity",
+        /// <summary>The allotment file's lines matched to clients and the exchange's scrips (blank: any). Forms: common "client|scrip|quantity", DP28 "beneficiary id|ISIN|quantity",
         /// DP29 "DP id|beneficiary id|ISIN|quantity".</summary>
         public clsZipFile getipoallocation(int tnDatasessionid, string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcDp29file, DateTime tdTransactiondate, string tcBooktype, string tcExchangeOperation, bool IsNsdl, int IsDP28file, int IsCommonFile)
         {
@@ -137,10 +138,11 @@ namespace BLL
             bool common = IsCommonFile == 1;
             int o = common || IsDP28file == 1 ? 0 : 1;
             foreach (string[] f in ReadUpload(tcDp29file))
-                rows.Merge(GetDataTable("select c.clientcode, c.clientname, s.scripcode, cast(:q as numeric) as quantity from clientmaster c join scripmaster s on s.scripcode = :scrip or s.isin = :scrip " +
+                rows.Merge(GetDataTable("select c.clientcode, c.clientname, s.scripcode, cast(:q as numeric) as quantity from clientmaster c join scripmaster s on (s.scripcode = :scrip or s.isin = :scrip) " +
+                    "and (:exch = '' or s.exchangecode = :exch) " +
                     "where c.firmnumber = :firm and (c.clientcode = :client or exists (select 1 from clientdpaccount d where d.firmnumber = c.firmnumber and d.clientcode = c.clientcode " +
                     "and d.beneficiaryid = :ben and (:dp = '' or d.dpid = :dp)))", Param(":q", Num(f[o + 2])), Param(":scrip", f[o + 1].Trim()), Firm,
-                    Param(":client", common ? f[0].Trim() : ""), Param(":ben", common ? "" : f[o].Trim()), Param(":dp", o == 1 ? f[0].Trim() : "")));
+                    Param(":client", common ? f[0].Trim() : ""), Param(":ben", common ? "" : f[o].Trim()), Param(":dp", o == 1 ? f[0].Trim() : ""), Param(":exch", tcExchangecode ?? "")));
             return ToZipFile(rows);
         }
 

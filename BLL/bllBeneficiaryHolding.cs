@@ -83,9 +83,13 @@ select m.dpcode, x.exchangecode, x.transferdate, x.clientcode, x.scripcode, 'To 
             return GetMasterDetails(tcSelection);
         }
 
+        /// <summary>The client or company pick-list, sorted by the column tcOrdercriteria names (if any).</summary>
         public clsZipFile GetStockAgeingRangeUDS(int tnAngleselection, string tcMainstring, string tcSubstring, string tcOrdercriteria, bool IsClientOrCompany, string tcOptionName)
         {
-            return ToZipFile(IsClientOrCompany ? ClientPickList(tnAngleselection, tcMainstring, tcSubstring) : CompanyPickList(tnAngleselection, tcMainstring, tcSubstring));
+            DataTable rows = IsClientOrCompany ? ClientPickList(tnAngleselection, tcMainstring, tcSubstring) : CompanyPickList(tnAngleselection, tcMainstring, tcSubstring);
+            if (rows.Columns.Contains(tcOrdercriteria ?? ""))
+                rows.DefaultView.Sort = tcOrdercriteria;
+            return ToZipFile(rows.DefaultView.ToTable());
         }
 
         public clsZipFile getBenHolding(int tnEntireexchange, string tcExchange, DateTime tdTransactiondate, string tcBeneficiaryfilter, int tnEntirebranch, string tcBranchfilter, int tnEntireregion, string tcRegionfilter, int tnEntirezone, string tcZonefilter, DateTime tdMarketdate, string tcopt)
@@ -97,7 +101,7 @@ select m.dpcode, x.exchangecode, x.transferdate, x.clientcode, x.scripcode, 'To 
         {
             string outputType;
             return PrintFile(Holding(tnEntireexchange, tcExchange, tdTransactiondate, string.IsNullOrWhiteSpace(tcBeneficiaryfilter) ? tcBendpcode : tcBeneficiaryfilter,
-                tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter, tdMarketdate), tcFileName, 1, "BenHolding", null, out outputType, null, tnCopies);
+                tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter, tdMarketdate), tcFileName, p_OutputType == "XML" ? 2 : 1, "BenHolding", null, out outputType, null, tnCopies);
         }
 
         /// <summary>The firm's beneficiary accounts.</summary>
@@ -115,7 +119,7 @@ select m.dpcode, x.exchangecode, x.transferdate, x.clientcode, x.scripcode, 'To 
         {
             string outputType;
             return PrintFile(Ageing(tnEntireexchange, tcExchange, tdTransactiondate, string.IsNullOrWhiteSpace(tcBeneficiaryfilter) ? tcBendpcodefilter : tcBeneficiaryfilter,
-                tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter, tdMarketdate), tcFileName, 1, "StockAgeing", null, out outputType, null, tnCopies);
+                tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter, tdMarketdate), tcFileName, p_OutputType == "XML" ? 2 : 1, "StockAgeing", null, out outputType, null, tnCopies);
         }
 
         /// <summary>The POA transfers of the kind (N to the NBFC; any when empty) dated between the dates, of the exchange, depository (NSDL, CDSL) and clients

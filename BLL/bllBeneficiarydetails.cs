@@ -37,7 +37,7 @@ namespace BLL
         {
             string outputType;
             return PrintFile(Movements(tnEntireexchange, tcExchange, tdStartdate, tdEnddate, string.IsNullOrWhiteSpace(tcBeneficiaryfilter) ? tcBendpcode : tcBeneficiaryfilter, tcUploadTrantype,
-                tcScripfilter, tcClientfilter, tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter), tcFileName, 1, "BenDetails", null, out outputType, null, tnCopies);
+                tcScripfilter, tcClientfilter, tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter), tcFileName, p_OutputType == "XML" ? 2 : 1, "BenDetails", null, out outputType, null, tnCopies);
         }
     }
 }

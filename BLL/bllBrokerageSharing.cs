@@ -46,11 +46,11 @@ namespace BLL
         }
 
         /// <summary>The shares on the exchange tcMainstring (all when empty) of sharers from tcStartCode to tcEndCode (open when empty);
-        /// tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
+        /// tnFileType 2 writes XML, else CSV (tncopies times), as p_OutputType says.</summary>
         public clsZipFile GetDosBrokerageSharing(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
             DataTable rows = Shares(" and (:v0 = '' or exchangecode = :v0) and sharecode >= :v1 and (:v2 = '' or sharecode <= :v2)", tcMainstring, tcStartCode, tcEndCode);
-            return PrintFile(rows, tcfilename, tnFileType, "BrokerageSharing", null, out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "BrokerageSharing", null, out p_OutputType, null, tncopies);
         }
 
         /// <summary>The NRI clients whose code or name holds tcFilterString, or, with llUCCCategory, whose UCC category is tcFilterString (all when empty).</summary>

@@ -30,7 +30,7 @@ namespace BLL
 
         public clsZipFile GetDosCarryForwardBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
-            return Rates.Print("C", tcMainstring, tcfilename, tnFileType, "CarryForwardBrokerage", tcStartCode, tcEndCode, ref p_OutputType);
+            return PrintFile(Rates.Rates("C", "", tcMainstring, "", tcStartCode, tcEndCode), tcfilename, tnFileType, "CarryForwardBrokerage", null, out p_OutputType, null, tncopies);
         }
     }
 }

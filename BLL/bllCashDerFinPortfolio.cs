@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using Model;
 
 namespace BLL
@@ -11,9 +12,11 @@ namespace BLL
         }
 
         /// <summary>Per client the cash holdings (CM) at the last rate on the POA date, the derivatives' (FO) result between the dates at the
-        /// last rate and the finance ledger balance from the financial start to the end date; tcClientfilter lists codes (empty = all).</summary>
+        /// last rate and the finance ledger balance from the financial start to the end date; tcClientfilter lists codes (empty = all); the code (with
+        /// tnAngleselection 1, name) starts with tcMainstring and holds tcSubstring.</summary>
         public clsZipFile GetCashDerFinPortfolio(DateTime tdStartdate, DateTime tdEnddate, DateTime tdPoadate, DateTime tdFinancialstartdate, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname)
         {
+            string column = tnAngleselection == 1 ? "c.clientname" : "v.clientcode";
             return ToZipFile(GetDataTable(@"with r as (
     select t.clientcode, t.segment, t.tradedate, t.quantity, t.rate,
            (select x.rate from trades x where x.scripcode = t.scripcode and x.tradedate <= case when t.segment = 'CM' then :poa else :ed end order by x.tradedate desc, x.tradeid desc limit 1) as lastrate
@@ -28,14 +31,19 @@ select v.clientcode, c.clientname, round(sum(cashvalue), 2) as cashvalue, round(
   from v join clientmaster c on c.firmnumber = :firm and c.clientcode = v.clientcode
  where (:clients = '' or v.clientcode = any(string_to_array(:clients, ','))) and (:cfrom = '' or v.clientcode >= :cfrom) and (:cto = '' or v.clientcode <= :cto)
    and (:nfrom = '' or upper(c.clientname) >= upper(:nfrom)) and (:nto = '' or upper(c.clientname) <= upper(:nto))
+   and " + column + " ilike :main || '%' and " + column + @" ilike '%' || :sub || '%'
  group by v.clientcode, c.clientname order by v.clientcode",
                 Param(":firm", User.FirmNumber), Param(":sd", tdStartdate.Date), Param(":ed", tdEnddate.Date), Param(":poa", tdPoadate.Date), Param(":fsd", tdFinancialstartdate.Date),
-                Param(":clients", tcClientfilter ?? ""), Param(":cfrom", tcStartclientcode ?? ""), Param(":cto", tcEndclientcode ?? ""), Param(":nfrom", tcStartclientname ?? ""), Param(":nto", tcEndclientname ?? "")));
+                Param(":clients", tcClientfilter ?? ""), Param(":cfrom", tcStartclientcode ?? ""), Param(":cto", tcEndclientcode ?? ""), Param(":nfrom", tcStartclientname ?? ""), Param(":nto", tcEndclientname ?? ""),
+                Param(":main", tcMainstring ?? ""), Param(":sub", tcSubstring ?? "")));
         }
 
         public clsZipFile GetClientlisttable(int tnAngleselection, int tnDatasessionid, string tcDbfalias, string OrderCriteria, string tcMainstring, string tcSubstring, string tcBackend, string tcFirmfilter)
         {
-            return ToZipFile(ClientPickList(tnAngleselection, tcMainstring, tcSubstring));
+            DataTable rows = ClientPickList(tnAngleselection, tcMainstring, tcSubstring);
+            if (rows.Columns.Contains(OrderCriteria ?? ""))
+                rows.DefaultView.Sort = OrderCriteria;
+            return ToZipFile(rows.DefaultView.ToTable());
         }
     }
 }

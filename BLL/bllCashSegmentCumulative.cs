@@ -18,18 +18,20 @@ namespace BLL
             return string.Join(",", (filter ?? "").Split(',').Select(c => c.Trim(' ', '\'', '(', ')')).Where(c => c != ""));
         }
 
-        /// <summary>The firm's trades that the filters take (a 0 settlement bound or a blank list takes all), grouped as asked.</summary>
+        /// <summary>The firm's trades that the filters take (a 0 settlement bound or a blank list takes all), of clients whose code (angle 1, name)
+        /// starts with main and holds sub, grouped as asked.</summary>
         DataTable Trades(string select, string group, string segment, int entireExch, string exch, int entireBook, string book, int s1, int s2, DateTime d1, DateTime d2,
-            string clients, string firms, string products, string scrips)
+            string clients, string firms, string products, string scrips, int angle = 0, string main = "", string sub = "")
         {
+            string pick = angle == 1 ? "c.clientname" : "c.clientcode";
             return GetDataTable("select " + select + @" from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
  where t.firmnumber = any(string_to_array(:firms, ',')) and (:seg = '' or t.segment = :seg) and (:exch = '' or t.exchangecode = any(string_to_array(:exch, ',')))
    and (:book = '' or t.booktypecode = any(string_to_array(:book, ','))) and (:s2 = 0 or t.settlementno between :s1 and :s2) and t.tradedate between :d1 and :d2
    and (:clients = '' or t.clientcode = any(string_to_array(:clients, ','))) and (:products = '' or t.productcode = any(string_to_array(:products, ',')))
-   and (:scrips = '' or t.scripcode = any(string_to_array(:scrips, ','))) group by " + group + " order by " + group,
+   and (:scrips = '' or t.scripcode = any(string_to_array(:scrips, ','))) and " + pick + " ilike :main || '%' and " + pick + " ilike '%' || :sub || '%' group by " + group + " order by " + group,
                 Param(":firms", Codes(firms) == "" ? User.FirmNumber : Codes(firms)), Param(":seg", segment), Param(":exch", entireExch == 1 ? "" : Codes(exch)),
                 Param(":book", entireBook == 1 ? "" : Codes(book)), Param(":s1", s1), Param(":s2", s2), Param(":d1", d1.Date), Param(":d2", d2.Date),
-                Param(":clients", Codes(clients)), Param(":products", Codes(products)), Param(":scrips", Codes(scrips)));
+                Param(":clients", Codes(clients)), Param(":products", Codes(products)), Param(":scrips", Codes(scrips)), Param(":main", main ?? ""), Param(":sub", sub ?? ""));
         }
 
         const string Cumulative = @"t.clientcode, c.clientname, t.scripcode, sum(greatest(t.quantity, 0)) as buyqty, sum(greatest(t.quantity, 0) * t.rate) as buyvalue,
@@ -82,7 +84,7 @@ namespace BLL
         public clsZipFile getCashCumulativeDetails(int tnEntireExchange, string tcEXchangeCode, int tnEntirebooktype, string tcBooktypeCode, int tnStartsettlement, int tnEndsettlement, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcMainstring, string tcSubstring, int tnIgnoreexchange, string tchavingfilter, string tcTransactiontype, bool tlIgnorebroughtforward, string tcClientfilter, int tnIgnoreExtra, int tnMarkethistory, DateTime tdMarketdate, string tcFirmFilter, string tcProductfilter, string tcScripFilter, string OptType, int EntireAccounts, string tnReportOutType, bool IncludeCharges, int tnExcludeOptionsbf, out string tcOutputfile)
         {
             DataTable rows = Trades(Cumulative + (IncludeCharges ? Charges : ""), "t.clientcode, c.clientname, t.scripcode", "CM", tnEntireExchange, tcEXchangeCode, tnEntirebooktype, tcBooktypeCode,
-                tnStartsettlement, tnEndsettlement, tdStartdate, tdEnddate, EntireAccounts == 1 ? "" : tcClientfilter, tcFirmFilter, tcProductfilter, tcScripFilter);
+                tnStartsettlement, tnEndsettlement, tdStartdate, tdEnddate, EntireAccounts == 1 ? "" : tcClientfilter, tcFirmFilter, tcProductfilter, tcScripFilter, tnAngleselection, tcMainstring, tcSubstring);
             tcOutputfile = WriteReportFile(rows.Copy(), null, "CashSegment.csv", null)?.ZipName ?? "";
             return ToZipFile(rows);
         }
@@ -90,19 +92,30 @@ namespace BLL
         public clsZipFile getCashPlustTransDetails(int tnEntireExchange, string tcEXchangeCode, int tnEntirebooktype, string tcBooktypeCode, int tnStartsettlement, int tnEndsettlement, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcMainstring, string tcSubstring, int tnIgnoreexchange, string tchavingfilter, string tcCashTransactiontype, string tcFoTransactiontype, bool tlIgnorebroughtforward, string tcClientfilter, string tcFirmFilter, string tcProductfilter, string tcScripFilter, string OptType, out string tcFullFilePath)
         {
             DataTable rows = Trades("t.segment, " + Cumulative, "t.segment, t.clientcode, c.clientname, t.scripcode", "", tnEntireExchange, tcEXchangeCode, tnEntirebooktype, tcBooktypeCode,
-                tnStartsettlement, tnEndsettlement, tdStartdate, tdEnddate, tcClientfilter, tcFirmFilter, tcProductfilter, tcScripFilter);
+                tnStartsettlement, tnEndsettlement, tdStartdate, tdEnddate, tcClientfilter, tcFirmFilter, tcProductfilter, tcScripFilter, tnAngleselection, tcMainstring, tcSubstring);
             tcFullFilePath = WriteReportFile(rows.Copy(), null, "CashPlusFO.csv", null)?.ZipName ?? "";
             return ToZipFile(rows);
         }
 
+        /// <summary>The clients of the firms listed (the user's when none) whose code (angle 1, name) starts with main, sorted by that or the column order names.</summary>
+        DataTable ClientList(int angle, string order, string main, string firms)
+        {
+            string pick = angle == 1 ? "clientname" : "clientcode";
+            DataTable rows = GetDataTable("select clientcode, clientname, branchcode, familycode from clientmaster where firmnumber = any(string_to_array(:firms, ',')) and " + pick +
+                " ilike :main || '%' order by " + pick, Param(":firms", Codes(firms) == "" ? User.FirmNumber : Codes(firms)), Param(":main", main ?? ""));
+            if (rows.Columns.Contains(order ?? ""))
+                rows.DefaultView.Sort = order;
+            return rows.DefaultView.ToTable();
+        }
+
         public clsZipFile getCashSegmentClientList(int _Angleselection, string _Ordercriteria, string _MainString, string _tcFirmFilter)
         {
-            return ToZipFile(ClientPickList(_Angleselection, _MainString, ""));
+            return ToZipFile(ClientList(_Angleselection, _Ordercriteria, _MainString, _tcFirmFilter));
         }
 
         public clsZipFile getCashSegmentClientPDFList(int _Angleselection, string _Ordercriteria, string _MainString, string _tcFirmFilter, out clsZipFile _ClientDet, out string p_OutFile)
         {
-            DataTable rows = ClientPickList(_Angleselection, _MainString, "");
+            DataTable rows = ClientList(_Angleselection, _Ordercriteria, _MainString, _tcFirmFilter);
             _ClientDet = ToZipFile(rows);
             p_OutFile = WriteReportFile(rows.Copy(), null, "ClientList.csv", null)?.ZipName ?? "";
             return _ClientDet;
@@ -110,15 +123,15 @@ namespace BLL
 
         public clsZipFile getCashSegmentCostBasis(int tnEntireExchange, string tcEXchangeCode, int tnEntirebooktype, string tcBooktypeCode, int tnStartsettlement, int tnEndsettlement, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcClientfilter, string tcSubstring, string tchavingfilter, string tcFirmFilter, int tnMarkethistory, DateTime tdMarketdate, string tcProductfilter, int tnShowpendingtrades)
         {
-            return ToZipFile(CostRows(tnEntireExchange, tcEXchangeCode, tnEntirebooktype, tcBooktypeCode, tnStartsettlement, tnEndsettlement, tdStartdate, tdEnddate, tcClientfilter, tcFirmFilter, tcProductfilter));
+            return ToZipFile(CostRows(tnEntireExchange, tcEXchangeCode, tnEntirebooktype, tcBooktypeCode, tnStartsettlement, tnEndsettlement, tdStartdate, tdEnddate, tcClientfilter, tcFirmFilter, tcProductfilter, tnAngleselection, tcSubstring));
         }
 
-        DataTable CostRows(int entireExch, string exch, int entireBook, string book, int s1, int s2, DateTime d1, DateTime d2, string clients, string firms, string products)
+        DataTable CostRows(int entireExch, string exch, int entireBook, string book, int s1, int s2, DateTime d1, DateTime d2, string clients, string firms, string products, int angle = 0, string sub = "")
         {
             DataTable rows = Trades(@"t.clientcode, c.clientname, t.scripcode, sum(t.quantity) as netqty,
  round(sum(greatest(t.quantity, 0) * t.rate) / nullif(sum(greatest(t.quantity, 0)), 0), 4) as avgrate,
  round(sum(t.quantity) * sum(greatest(t.quantity, 0) * t.rate) / nullif(sum(greatest(t.quantity, 0)), 0), 2) as cost",
-                "t.clientcode, c.clientname, t.scripcode", "CM", entireExch, exch, entireBook, book, s1, s2, d1, d2, clients, firms, products, "");
+                "t.clientcode, c.clientname, t.scripcode", "CM", entireExch, exch, entireBook, book, s1, s2, d1, d2, clients, firms, products, "", angle, "", sub);
             foreach (DataRow row in rows.Select("netqty <= 0"))
                 rows.Rows.Remove(row);
             return rows;
@@ -146,7 +159,7 @@ namespace BLL
             return ToZipFile(Trades(@"t.clientcode, c.clientname, t.settlementno, sum(t.quantity * t.rate) as tradevalue, sum(t.brokerage) as brokerage, sum(t.servicetax) as servicetax,
  sum(t.trxcharges) as trxcharges, sum(t.sebifees) as sebifees, sum(t.stampduty) as stampduty, sum(t.quantity * t.rate + t.brokerage + t.servicetax + t.trxcharges + t.sebifees + t.stampduty) as billamount",
                 "t.clientcode, c.clientname, t.settlementno", "FO", tnEntireexchange, tcExchangecode, tnEntirebooktype, tcBooktypecode, tnStartsettlement, tnEndSettlement,
-                tdStartdate, tdEnddate, tcClientfilter, tcFirmfilter, tcProductfilter, tcScripfilter));
+                tdStartdate, tdEnddate, tcClientfilter, tcFirmfilter, tcProductfilter, tcScripfilter, tnAngleselection, tcMainstring, tcSubstring));
         }
 
         /// <summary>Adds the file's positions (client|scrip|quantity|rate a line) to the firm's global position; the position of those clients, also written to ExpFileName.</summary>
@@ -171,21 +184,23 @@ namespace BLL
                 "CM", tnEntireexchange, tcExchangecode, tnEntirebooktype, tcBooktypecode, tnStartsettlement, tnEndsettlement, tdStartdate, tdEnddate, tcClientfilter, tcFirmFilter, "", ""));
         }
 
-        DataTable PortfolioRows(string clients, DateTime marketDate, string firms)
+        DataTable PortfolioRows(string clients, DateTime marketDate, string firms, int angle, string main, string sub)
         {
+            string pick = angle == 1 ? "c.clientname" : "c.clientcode";
             return GetDataTable(HoldingsSql + @"select p.clientcode, c.clientname, p.scripcode, p.netqty, px.lastrate, round(p.netqty * coalesce(px.lastrate, 0), 2) as value
-  from pos p join clientmaster c on c.firmnumber = p.firmnumber and c.clientcode = p.clientcode left join px on px.scripcode = p.scripcode order by 1, 3",
-                Param(":asof", marketDate.Date), Param(":firms", Codes(firms) == "" ? User.FirmNumber : Codes(firms)), Param(":exchanges", ""), Param(":clients", Codes(clients)));
+  from pos p join clientmaster c on c.firmnumber = p.firmnumber and c.clientcode = p.clientcode left join px on px.scripcode = p.scripcode where " + pick + " ilike :main || '%' and " + pick + " ilike '%' || :sub || '%' order by 1, 3",
+                Param(":asof", marketDate.Date), Param(":firms", Codes(firms) == "" ? User.FirmNumber : Codes(firms)), Param(":exchanges", ""), Param(":clients", Codes(clients)),
+                Param(":main", main ?? ""), Param(":sub", sub ?? ""));
         }
 
         public clsZipFile getPortfolioDosFile(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, int tnMarkethistory, DateTime tdMarketdate, string tcFirmfilter, int tnFileType, int tncopies, string tcfilename, string tcOptionType, string tcCriteria, out string p_OutputType)
         {
-            return PrintFile(PortfolioRows(tcClientfilter, tdMarketdate, tcFirmfilter), tcfilename, tnFileType, "Portfolio", null, out p_OutputType, null, tncopies);
+            return PrintFile(PortfolioRows(tcClientfilter, tdMarketdate, tcFirmfilter, tnAngleselection, tcMainstring, tcSubstring), tcfilename, tnFileType, "Portfolio", null, out p_OutputType, null, tncopies);
         }
 
         public clsZipFile getPortfolioposition(DateTime tdStartdate, DateTime tdEnddate, int tnIgnorefirmnumber, int tnAngleselection, string tcBackend, string tcMainstring, string tcSubstring, string tcClientfilter, int tnMarkethistory, DateTime tdMarketdate, string tcFirmfilter, string OptType)
         {
-            return ToZipFile(PortfolioRows(tcClientfilter, tdMarketdate, tcFirmfilter));
+            return ToZipFile(PortfolioRows(tcClientfilter, tdMarketdate, tcFirmfilter, tnAngleselection, tcMainstring, tcSubstring));
         }
 
         public clsZipFile getTransactionDetailsDosFile(string ClientCode, CashSegmentClientEntitySC objCashPlusFilterCriteria, CashSegListParam _listParam, string tnReportOutType)

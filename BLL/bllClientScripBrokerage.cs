@@ -58,11 +58,11 @@ namespace BLL
         }
 
         /// <summary>The rates of the option type (all when empty) from tcStartCode to tcEndCode (open when empty), on the exchange tcMainstring (all when empty);
-        /// tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
+        /// tnFileType 2 writes XML, else CSV (tncopies times), as p_OutputType says.</summary>
         public clsZipFile GetDosClientScripBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
             DataTable rows = Rates(tcOptionType, " and (:v1 = '' or exchangecode = :v1) and clientcode >= :v2 and (:v3 = '' or clientcode <= :v3)", tcMainstring, tcStartCode, tcEndCode);
-            return PrintFile(rows, tcfilename, tnFileType, "ClientScripBrokerage", null, out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "ClientScripBrokerage", null, out p_OutputType, null, tncopies);
         }
 
         /// <summary>The rates, with client and scrip names, of clients whose code or name holds lcSearchstring, for scrips whose code or name holds lcSubString.</summary>

@@ -23,6 +23,7 @@ namespace BLL
                 "from clientmaster c where c.firmnumber = :firm and " + where + ") r where spanmargin is not null or previousmargin is not null order by clientcode", binds.ToArray());
         }
 
+        /// <summary>The pick-list's clients; with _CheckLedgerBalance only those with a ledger balance, with a scrip or exchange only those who traded it there.</summary>
         public clsZipFile getClientSpanClientList(int _Angleselection, string _MainString, string _ClientCode, string _ScripCode, string tcExchange, bool _CheckLedgerBalance)
         {
             DataTable clients = ClientPickList(_Angleselection, _MainString, _ClientCode);
@@ -31,6 +32,14 @@ namespace BLL
                 var owing = new HashSet<string>(GetDataTable("select clientcode from ledger where firmnumber = :firm group by clientcode having sum(amount) <> 0",
                     Param(":firm", User.FirmNumber)).Rows.Cast<DataRow>().Select(r => (string)r[0]));
                 foreach (DataRow row in clients.Select().Where(r => !owing.Contains((string)r["clientcode"])))
+                    row.Delete();
+                clients.AcceptChanges();
+            }
+            if (!string.IsNullOrWhiteSpace(_ScripCode + tcExchange))
+            {
+                var traded = new HashSet<string>(GetDataTable("select clientcode from trades where firmnumber = :firm and (:scrip = '' or scripcode = :scrip) and (:exch = '' or exchangecode = :exch)",
+                    Param(":firm", User.FirmNumber), Param(":scrip", (_ScripCode ?? "").Trim()), Param(":exch", (tcExchange ?? "").Trim())).Rows.Cast<DataRow>().Select(r => (string)r[0]));
+                foreach (DataRow row in clients.Select().Where(r => !traded.Contains((string)r["clientcode"])))
                     row.Delete();
                 clients.AcceptChanges();
             }

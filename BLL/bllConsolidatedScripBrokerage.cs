@@ -92,11 +92,11 @@ namespace BLL
         }
 
         /// <summary>Print file of the scrip rates of the own codes from tcStartCode to tcEndCode (open where blank) whose scrip starts with tcMainstring;
-        /// tnFileType 2 writes XML, else CSV, as p_OutputType says.</summary>
+        /// tnFileType 2 writes XML, else CSV (tncopies times), as p_OutputType says.</summary>
         public clsZipFile GetDosConsolidatedScripBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
             DataTable rows = Rows("S", "and scripcode ilike :main || '%' and (:start = '' or owncode >= :start) and (:end = '' or owncode <= :end)", Param(":main", tcMainstring ?? ""), Param(":start", tcStartCode ?? ""), Param(":end", tcEndCode ?? ""));
-            return PrintFile(rows, tcfilename, tnFileType, "ConsolidatedScripBrokerage", "Code,Slot,Scrip,Exchange,Brokerage %,Min Brokerage", out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "ConsolidatedScripBrokerage", "Code,Slot,Scrip,Exchange,Brokerage %,Min Brokerage", out p_OutputType, null, tncopies);
         }
 
         public clsZipFile GetInstrumentBrokAllBrowse(int tnAngelSelection, string tcMainstring, string tcSubstring, string tcOptionType, string tcCalledFor, ref string p_Error)

@@ -42,7 +42,7 @@ namespace BLL
 
         public clsZipFile getCTCLDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(Terminals(), tcOutputFileName, "ctclterminal.csv", "Exchange,Terminal,Terminal ID,Client,Client Name,Dealer");
+            return PrintFile(Terminals(), tcOutputFileName, 1, "ctclterminal", "Exchange,Terminal,Terminal ID,Client,Client Name,Dealer", out _, tcCompnayName, tnNoOfCopies);
         }
 
         /// <summary>The firm's clients whose name (angle 1) or code (else) holds str2.</summary>

@@ -20,8 +20,8 @@ namespace BLL
         {
             return ToZipFile(GetDataTable(@"select exchangecode, booktypecode, settlementno, clientcode, clientname, custodiancode, scripcode, sum(quantity) as quantity,
  bool_or(b.clientcode is not null) as breakup from trades t join clientmaster using (firmnumber, clientcode)
-  left join custodialdvpbreakup b using (firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode)
- where custodiancode is not null and firmnumber = :firm and " + bllTransactionDeletion.SettlementIn + " group by 1, 2, 3, 4, 5, 6, 7 order by 4, 7, 1, 3",
+  left join custodialdvpbreakup b using (firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode) left join (select scripcode, scripname from scripmaster) s using (scripcode)
+ where custodiancode is not null and firmnumber = :firm and " + bllTransactionDeletion.SettlementIn + " group by 1, 2, 3, 4, 5, 6, 7 order by " + (tnclientcodeAngle == 1 ? "5" : "4") + ", " + (tnScripCodeAngle == 1 ? "max(s.scripname)" : "7") + ", 1, 3",
                 Param(":firm", User.FirmNumber), Param(":setl", bllTransactionDeletion.Keys(tcCashstring, tcFostring))));
         }
     }

@@ -86,24 +86,29 @@ namespace BLL
                 Param(":firm", vFirmNumber.ToString()), Param(":code", p_ClientCode ?? "")));
         }
 
-        /// <summary>The client's details with its DP account at the depository, its holding and DP ledger balance; the signature its scanned
-        /// document SIGNATURE holds.</summary>
-        clsZipFile DpClient(string dep, object firm, string code, bool signature, out byte[] vSignature, out string vError)
+        /// <summary>The client's details with its DP accounts at the depository (of dpid; blank: any), its holding and DP ledger balance (each left out when
+        /// not asked); the signature its scanned document SIGNATURE holds.</summary>
+        clsZipFile DpClient(string dep, object firm, string code, bool signature, out byte[] vSignature, out string vError, string dpid = "", bool holding = true, bool ledger = true)
         {
             DataTable rows = GetDataTable(@"select c.clientcode, c.clientname, c.pan, c.address, c.mobileno, a.dpid, m.dpname, a.beneficiaryid,
  (select coalesce(sum(case d.trantype when 'I' then d.quantity else -d.quantity end), 0) from dematinout d where d.firmnumber = a.firmnumber and d.clientcode = a.clientcode and d.beneficiaryid = a.beneficiaryid) holding,
  (select coalesce(sum(amount), 0) from dpledger l where l.firmnumber = a.firmnumber and l.clientcode = a.clientcode and l.depository = m.depository) ledgerbalance
  from clientdpaccount a join clientmaster c using (firmnumber, clientcode) join dpmaster m on m.firmnumber = a.firmnumber and m.kind = 'D' and m.dpid = a.dpid
- where ltrim(a.firmnumber, '0') = ltrim(:firm, '0') and a.clientcode = :code and m.depository = :dep order by 6, 8", Param(":firm", firm.ToString()), Param(":code", code ?? ""), Param(":dep", dep));
+ where ltrim(a.firmnumber, '0') = ltrim(:firm, '0') and a.clientcode = :code and m.depository = :dep and (:dpid = '' or a.dpid = :dpid) order by 6, 8",
+                Param(":firm", firm.ToString()), Param(":code", code ?? ""), Param(":dep", dep), Param(":dpid", dpid ?? ""));
             vSignature = signature ? ExecuteScalar("select image from clientscandocument where ltrim(firmnumber, '0') = ltrim(:firm, '0') and clientcode = :code and documentid = 'SIGNATURE'",
                 Param(":firm", firm.ToString()), Param(":code", code ?? "")) as byte[] : null;
             vError = rows.Rows.Count == 0 ? "Client " + code + " has no " + dep + " account" : "";
+            if (!holding)
+                rows.Columns.Remove("holding");
+            if (!ledger)
+                rows.Columns.Remove("ledgerbalance");
             return ToZipFile(rows);
         }
 
         public clsZipFile NSDLClientInformation(string p_ClientCode, bool p_IsHolding, bool p_IsTransaction, bool p_IsLedgerBalance, bool p_IsInstruction, bool p_IsFees, bool p_IsSignature, bool p_IsDemat, bool p_IsRemat, string p_FinancialYear, bool IsNSDL, int vFirmNumber, string vDp_ID, bool vCDSLAllHolding, DateTime vCDSLFromDate, DateTime vCDSLToDate, out byte[] vSignature, out string vError)
         {
-            return DpClient("NSDL", vFirmNumber, p_ClientCode, p_IsSignature, out vSignature, out vError);
+            return DpClient("NSDL", vFirmNumber, p_ClientCode, p_IsSignature, out vSignature, out vError, vDp_ID, p_IsHolding, p_IsLedgerBalance);
         }
 
         public clsZipFile CDSLClientInformation(int vFirmNumber, string p_ClientCode, DateTime vCDSLFromDate, DateTime vCDSLToDate, string p_FinancialYear, bool vCDSLAllHolding, out byte[] vSignature)
@@ -112,8 +117,9 @@ namespace BLL
             return DpClient("CDSL", vFirmNumber, p_ClientCode, true, out vSignature, out error);
         }
 
-        /// <summary>The client's DP accounts at the depository (tcDpId blank: any), with the financial year and the last holding date.</summary>
-        clsZipFile DpParam(string dep, string dpid, string code, out string vError)
+        /// <summary>The client's DP accounts at the depository (tcDpId blank: any), with the DP's name, the financial year and the last holding date, each
+        /// only when its flag asks.</summary>
+        clsZipFile DpParam(string dep, string dpid, string code, out string vError, bool year, bool dpDetails, bool holdingDates)
         {
             DataTable rows = GetDataTable(@"select a.clientcode, a.dpid, m.dpname, a.beneficiaryid, :fy financialyear,
  (select max(transdate) from dematinout d where d.firmnumber = a.firmnumber and d.dpid = a.dpid) holdingdate
@@ -121,17 +127,20 @@ namespace BLL
  where a.firmnumber = :firm and a.clientcode = :code and m.depository = :dep and (:dpid = '' or a.dpid = :dpid) order by 2, 4",
                 Param(":fy", User?.FinancialYear ?? ""), Param(":firm", User?.FirmNumber), Param(":code", code ?? ""), Param(":dep", dep), Param(":dpid", dpid ?? ""));
             vError = rows.Rows.Count == 0 ? "Client " + code + " has no " + dep + " account" : "";
+            foreach (string column in new[] { year ? null : "financialyear", dpDetails ? null : "dpname", holdingDates ? null : "holdingdate" })
+                if (column != null)
+                    rows.Columns.Remove(column);
             return ToZipFile(rows);
         }
 
         public clsZipFile GetNSDLParam(string Clientcode, bool vIsFinanciaYear, bool vIsDpDetails, bool vIsHoldingDates, out string vError)
         {
-            return DpParam("NSDL", "", Clientcode, out vError);
+            return DpParam("NSDL", "", Clientcode, out vError, vIsFinanciaYear, vIsDpDetails, vIsHoldingDates);
         }
 
         public clsZipFile GetCDSLParam(string tcDpId, string Clientcode, bool vIsFinanciaYear, bool vIsDpDetails, bool vIsHoldingDates, out string vError)
         {
-            return DpParam("CDSL", tcDpId, Clientcode, out vError);
+            return DpParam("CDSL", tcDpId, Clientcode, out vError, vIsFinanciaYear, vIsDpDetails, vIsHoldingDates);
         }
 
         /// <summary>The last date of the firm's CDSL demat rows; a message when there is none.</summary>

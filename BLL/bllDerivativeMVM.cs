@@ -43,8 +43,8 @@ namespace BLL
 
         public clsZipFile getMVMDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(GetDataTable(Rows + "order by 1, 2, 4"), tcOutputFileName, "DerivativeMVM.csv",
-                "Exchange,Security,Name,Applicable From,Margin,Additional Long,Additional Short,Special Long,Special Short,Expiry,ASM Margin");
+            return PrintFile(GetDataTable(Rows + "order by 1, 2, 4"), tcOutputFileName, 1, "DerivativeMVM",
+                "Exchange,Security,Name,Applicable From,Margin,Additional Long,Additional Short,Special Long,Special Short,Expiry,ASM Margin", out _, tcCompnayName, tnNoOfCopies);
         }
 
         public clsZipFile getSecurityName(string SecurityCode)

@@ -62,10 +62,10 @@ namespace BLL
             return ToZipFile(GetDataTable("select scripcode, scripname, exchangecode from scripmaster order by scripcode"));
         }
 
-        /// <summary>Prints the contracts that lcMainString finds to the file named.</summary>
+        /// <summary>Prints the contracts that lcMainString finds to the file named, as PrintFile does.</summary>
         public clsZipFile getbllDerivativeDosFile(string ctxtFilename, string p_OutputType, int tnCopies, string companyName, string lcMainString, int tnFileType)
         {
-            return WriteReportFile(Find(Columns, lcMainString, ""), ctxtFilename, "Derivative.csv", null);
+            return PrintFile(Find(Columns, lcMainString, ""), ctxtFilename, tnFileType, "Derivative", null, out _, companyName, tnCopies);
         }
 
         public clsZipFile getbllDerivativeSearch(string lcFilter)

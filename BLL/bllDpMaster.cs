@@ -36,9 +36,9 @@ namespace BLL
                 Param(":dep", dp.Depository), Param(":dpid", dp.DpId), Param(":sebi", dp.SebiRegNo));
         }
 
-        clsZipFile Print(string kind, string search, string outputFileName, string defaultName)
+        clsZipFile Print(string kind, string search, string outputFileName, string defaultName, string company, int copies)
         {
-            return WriteReportFile(Rows(kind, search), outputFileName, defaultName, "Code,Name,Depository,DP Id,SEBI Reg No");
+            return PrintFile(Rows(kind, search), outputFileName, 1, defaultName, "Code,Name,Depository,DP Id,SEBI Reg No", out _, company, copies);
         }
 
         public clsZipFile GetBrokerAccCriteria(string searchCriteria)
@@ -84,16 +84,16 @@ namespace BLL
             return Save("D", vDpMaster, useraction);
         }
 
-        /// <summary>Print file of the brokers matching tcMainString (all when blank).</summary>
+        /// <summary>Print file of the brokers matching tcMainString (all when blank), with the company line and copies.</summary>
         public clsZipFile getBrokerDetails(string tcMainString, string tcOutputFileName, int tnNoOfCopies, string tcCompnayName, string tcAction)
         {
-            return Print("B", tcMainString, tcOutputFileName, "BrokerMaster.csv");
+            return Print("B", tcMainString, tcOutputFileName, "BrokerMaster", tcCompnayName, tnNoOfCopies);
         }
 
-        /// <summary>Print file of the DPs matching tcMainString (all when blank).</summary>
+        /// <summary>Print file of the DPs matching tcMainString (all when blank), with the company line and copies.</summary>
         public clsZipFile getDpDetails(string tcMainString, string tcOutputFileName, int tnNoOfCopies, string tcCompnayName, string tcAction)
         {
-            return Print("D", tcMainString, tcOutputFileName, "DpMaster.csv");
+            return Print("D", tcMainString, tcOutputFileName, "DpMaster", tcCompnayName, tnNoOfCopies);
         }
     }
 }

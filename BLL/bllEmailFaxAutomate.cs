@@ -40,18 +40,19 @@ namespace BLL
 
         /// <summary>
         /// The report rows of the client tcMainstring, or, without one, of the selection: all clients (chkEntAcc 1), a code range (redAlpha 1),
-        /// a name range (redRange 1) or the comma-separated codes of UDSstr (redUds 1). With DosReport, their print file (tnFileType 2 XML, else CSV).
+        /// a name range (redRange 1) or the comma-separated codes of UDSstr (redUds 1), by name when chkAlphaSel is 1. With DosReport, their print file (tnFileType 2 XML, else CSV)
+        /// with the firm name line and copies.
         /// </summary>
         public clsZipFile getEmailFaxAutomateGrid(string tcMainstring, bool DosReport, string tcfilename, string ctxtAlphaSelFrom, string ctxtAlphaSelTo, string ctxtCompNamFrom, string ctxtCompNamTo, string UDSstr, int tncopies, int tnFileType, int redAlpha, int redRange, int redUds, int chkEntAcc, int chkAlphaSel, string tcFirmname, out string p_OutputType)
         {
             var rows = GetDataTable("select e.clientcode, c.clientname, e.reportcode, e.reportname, e.byemail, e.byfax from emailfaxautomate e join clientmaster c using (firmnumber, clientcode) " +
                 "where e.firmnumber = :firm and (case when :one <> '' then e.clientcode = :one when :all = 1 then true when :alpha = 1 then e.clientcode between :cfrom and :cto " +
-                "when :range = 1 then c.clientname between :nfrom and :nto else :uds = 1 and e.clientcode = any(:codes) end) order by 1, 3",
+                "when :range = 1 then c.clientname between :nfrom and :nto else :uds = 1 and e.clientcode = any(:codes) end) order by " + (chkAlphaSel == 1 ? "2, 1, 3" : "1, 3"),
                 Param(":firm", User?.FirmNumber), Param(":one", tcMainstring ?? ""), Param(":all", chkEntAcc), Param(":alpha", redAlpha), Param(":cfrom", ctxtAlphaSelFrom ?? ""),
                 Param(":cto", ctxtAlphaSelTo ?? ""), Param(":range", redRange), Param(":nfrom", ctxtCompNamFrom ?? ""), Param(":nto", ctxtCompNamTo ?? ""), Param(":uds", redUds),
                 Param(":codes", (UDSstr ?? "").Split(',').Select(c => c.Trim()).ToArray()));
             p_OutputType = "";
-            return DosReport ? PrintFile(rows, tcfilename, tnFileType, "EmailFaxAutomate", "Client,Name,Report,Report Name,Email,Fax", out p_OutputType)
+            return DosReport ? PrintFile(rows, tcfilename, tnFileType, "EmailFaxAutomate", "Client,Name,Report,Report Name,Email,Fax", out p_OutputType, tcFirmname, tncopies)
                 : ToZipFile(rows);
         }
     }

@@ -34,22 +34,25 @@ namespace BLL
             return WriteExportFile(tcRiskfile, rows, "|", false);
         }
 
-        /// <summary>Per client the F&amp;O position of the settlement up to the date, the client's margin on it, its ledger balance and the violation
-        /// (margin plus debit balance) above the amount; with tnAllSms, the message to each client in violation (none is sent).</summary>
+        /// <summary>Per client the F&amp;O position of the settlement (in tcSettlementfilter when given) up to the date, the client's margin on it, its ledger balance up to
+        /// tdFinancedate and the violation (margin plus debit balance) above the amount, ordered by the column tcOrderdataby names; with tnAllSms, the message to each client in violation (none is sent).</summary>
         public clsZipFile derpossummary(int tnDatasessionid, string tcExchangecode, string tcBooktypecode, int tnVallan, DateTime tdTransactiondate, string tcDbfalias, int tnAngleselection, string tcBackend, int tnOnlyfofa, DateTime tdFinancedate, int tnExcludebillspan, bool tlFamily, int tnOnlyviolation, double tnViolationamount, string tcOrderdataby, int tnIgnoresubbroker, int tnClienttrades, int tnFoStocks, int tnMarginstock, string tcSettlementfilter, int tnIlliquidpickup, DateTime tdIlliquiddate, int tnAllSms, int tnCorporateCollateralfactor, out string vXmlFileName, int tnPickupltp, DateTime tdMarketdate)
         {
-            DataTable rows = GetDataTable(@"with p as (select clientcode, sum(quantity) as netqty, sum(quantity * rate) as positionvalue from trades
-  where firmnumber = :firm and segment = 'FO' and (:exch = '' or exchangecode = :exch) and (:book = '' or booktypecode = :book) and (:vallan = 0 or settlementno = :vallan)
+            DataTable rows = GetDataTable(@"with p as (select clientcode, sum(quantity) as netqty, sum(quantity * rate) as positionvalue from trades t
+  where " + bllTransactionDeletion.SettlementIn + @" and firmnumber = :firm and segment = 'FO' and (:exch = '' or exchangecode = :exch) and (:book = '' or booktypecode = :book) and (:vallan = 0 or settlementno = :vallan)
     and tradedate <= :d group by clientcode),
 r as (select p.*, c.clientname, c.mobileno, coalesce(m.marginamount, 0) as margin,
-             coalesce((select sum(amount) from ledger l where l.firmnumber = :firm and l.clientcode = p.clientcode and l.voucherdate <= :d), 0) as ledgerbalance
+             coalesce((select sum(amount) from ledger l where l.firmnumber = :firm and l.clientcode = p.clientcode and l.voucherdate <= :fin), 0) as ledgerbalance
         from p join clientmaster c on c.firmnumber = :firm and c.clientcode = p.clientcode
         left join clientmargin m on m.firmnumber = :firm and m.clientcode = p.clientcode and m.margindate = :d)
 select clientcode, clientname, mobileno, netqty, positionvalue, margin, ledgerbalance, greatest(margin + ledgerbalance, 0) as violation,
        case when :sms = 1 and margin + ledgerbalance > :amount then 'Dear ' || clientname || ', your margin shortfall on ' || to_char(cast(:d as date), 'DD/MM/YYYY') || ' is ' || round(margin + ledgerbalance, 2) end as smstext
   from r where :only = 0 or margin + ledgerbalance > :amount order by clientcode",
                 Param(":firm", User.FirmNumber), Param(":exch", tcExchangecode ?? ""), Param(":book", tcBooktypecode ?? ""), Param(":vallan", tnVallan), Param(":d", tdTransactiondate.Date),
-                Param(":sms", tnAllSms), Param(":amount", tnViolationamount), Param(":only", tnOnlyviolation));
+                Param(":sms", tnAllSms), Param(":amount", tnViolationamount), Param(":only", tnOnlyviolation), Param(":setl", bllTransactionDeletion.Keys(tcSettlementfilter)),
+                Param(":fin", tdFinancedate.Date));
+            rows.DefaultView.Sort = rows.Columns.Contains(tcOrderdataby ?? "") ? tcOrderdataby : "";
+            rows = rows.DefaultView.ToTable();
             vXmlFileName = WriteReportFile(rows.Copy(), null, "DerPosSummary.xml", null)?.ZipName ?? "";
             return ToZipFile(rows);
         }

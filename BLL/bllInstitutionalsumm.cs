@@ -24,12 +24,24 @@ namespace BLL
 
         const string OrderJoin = " from instorder o join trades t on t.firmnumber = o.firmnumber and t.orderno = o.orderno where";
 
+        const string OnDate = " and (:d = '0001-01-01' or t.tradedate = :d)", OfProduct = " and (:prod = 0 or t.productcode = :prod::text)",
+            InstOnly = " and (:inst = 0 or t.instmark = 1) and (:igc = 0 or not t.custodial)";
+
+        /// <summary>Cash (CM) or F&amp;O trades; institutional ones with inst 1; of the terminal and CTCL terminal id given.</summary>
+        const string OrderFilter = OfProduct + @" and (t.segment = 'CM') = :cash and (:inst = 0 or t.instmark = 1) and (:term = '' or t.terminalcode = :term)
+ and (:ctcl = '' or t.terminalcode in (select terminal from ctclterminal where firmnumber = :firm and exchangecode = t.exchangecode and terminalid = :ctcl))";
+
         OracleParameter Firm { get { return Param(":firm", User.FirmNumber); } }
 
         OracleParameter[] Filter(string exch, string book, int settl, string clients, string scrips, string bs, string ids = "", params OracleParameter[] more)
         {
             return new[] { Firm, Param(":exch", exch ?? ""), Param(":book", book ?? ""), Param(":settl", settl), Param(":clients", clients ?? ""),
                 Param(":scrips", scrips ?? ""), Param(":bs", bs ?? ""), Param(":ids", ids ?? "") }.Concat(more).ToArray();
+        }
+
+        OracleParameter[] Orders(string exch, string book, int settl, string client, string scrip, string bs, bool cash, int inst, int prod, string term, string ctcl)
+        {
+            return Filter(exch, book, settl, client, scrip, bs, "", Param(":cash", cash), Param(":inst", inst), Param(":prod", prod), Param(":term", term ?? ""), Param(":ctcl", ctcl ?? ""));
         }
 
         /// <summary>The ids comma-separated for TradeFilter's :ids; "-" (no trade) when there are none.</summary>
@@ -44,9 +56,9 @@ namespace BLL
             return Ids(ReadUpload(fileName).Select(line => line[0].Trim()));
         }
 
-        DataTable Inst(string exch, string book, int settl, string clients = "", string scrips = "", string ids = "")
+        DataTable Inst(string exch, string book, int settl, string clients = "", string scrips = "", string ids = "", DateTime date = default(DateTime))
         {
-            return GetDataTable(InstSql + TradeFilter + " order by t.clientcode, t.scripcode, t.tradeid", Filter(exch, book, settl, clients, scrips, "", ids));
+            return GetDataTable(InstSql + TradeFilter + OnDate + " order by t.clientcode, t.scripcode, t.tradeid", Filter(exch, book, settl, clients, scrips, "", ids, Param(":d", date.Date)));
         }
 
         clsZipFile Export(DataTable rows, string name, out string fileName, out clsZipFile detail)
@@ -72,16 +84,19 @@ namespace BLL
         {
             return ToZipFile(GetDataTable(@"select f.familycode, f.familyname, count(*) as clients from familymaster f
   join clientmaster c on c.firmnumber = f.firmnumber and c.familycode = f.familycode and c.isinstitution
- where f.firmnumber = :firm and f.familycode ilike :fam || '%' group by f.familycode, f.familyname order by 1", Firm, Param(":fam", tcFamily ?? "")));
+ where f.firmnumber = :firm and f.familycode ilike :fam || '%' and (:d = '0001-01-01' and :setl = '' or exists (select 1 from trades t where t.firmnumber = c.firmnumber
+ and t.clientcode = c.clientcode" + OnDate + " and " + bllTransactionDeletion.SettlementIn + @")) group by f.familycode, f.familyname order by 1",
+                Firm, Param(":fam", tcFamily ?? ""), Param(":d", tdTransactiondate.Date), Param(":setl", bllTransactionDeletion.Keys(tcExchgroupvallan))));
         }
 
         public clsZipFile getInstitutionalsumm(string tcExchangecode, string tcBooktype, int tnSettlement, string tcClientfilter, DateTime tdTransactiondate, int tnPrintbouncecontract, int tnOnlyfailures, bool tlContbillcombile, string tcExchoperation, string tcScripfilter, int tnSortorder, int tnEntirecontract, int tnstartcontractno, int tnendcontractno, int tnIgnoresubbrok, int tnIgnoreeconfirmation, int tnIgnorefamily, string tcSaudatype, string tcOptionname, int tnTurnoverautorein, int tnRunTurnbrokonrefresh, string tcBooktypecode, int tnManualoverride, int tnTerminalbrkup, int tnCtclTerminalbreakup, string tcStarttime, string tcEndtime, int tnOrignalMktaverage, string tcSettlementfilter, int tnClearingmethod, List<getSettlementMaster> lo)
         {
             return ToZipFile(GetDataTable(@"select clientcode, contractno, scripcode, case when quantity > 0 then 'B' else 'S' end as buysell, sum(abs(quantity)) as quantity,
- round(sum(abs(quantity) * rate) / sum(abs(quantity)), 4) as avgrate, sum(brokerage) as brokerage from (" + InstSql + TradeFilter + @" and t.tradedate = :d
+ round(sum(abs(quantity) * rate) / sum(abs(quantity)), 4) as avgrate, sum(brokerage) as brokerage from (" + InstSql + TradeFilter + @" and t.tradedate = :d and " + bllTransactionDeletion.SettlementIn + @"
  and (:whole = 1 or t.contractno between :c1 and :c2)) s group by 1, 2, 3, 4 order by 1, 2, 3, 4",
                 Filter(tcExchangecode, tcBooktypecode, tnSettlement, tcClientfilter, tcScripfilter, "", "", Param(":d", tdTransactiondate.Date),
-                    Param(":whole", tnEntirecontract), Param(":c1", tnstartcontractno), Param(":c2", tnendcontractno))));
+                    Param(":whole", tnEntirecontract), Param(":c1", tnstartcontractno), Param(":c2", tnendcontractno),
+                    Param(":setl", bllTransactionDeletion.Keys(tcSettlementfilter, bllTransactionDeletion.Keys(lo))))));
         }
 
         public clsZipFile GetFirmbehaviour()
@@ -125,14 +140,17 @@ namespace BLL
             return tcDefSendEmailId;
         }
 
-        /// <summary>Marks the trades of the file (lines tradeid|client|contract no|rate) institutional at their rate, keeping the market rate;
-        /// the trades of mCashrestlist go back to the market rate.</summary>
+        /// <summary>Marks the file's trades (lines tradeid|client|contract no|rate) that the filters keep institutional at their rate, keeping the market rate;
+        /// the trades of mCashrestlist go back to the market rate; then the turnover brokerage when asked.</summary>
         public string ExProcDataUpdation(string tcfilename, string tcExchcode, string tcgroupcode, int tnvallan, DateTime tdSaudadate, string tcScripcode, string tcScripname, string tcBuysell, string tcSaudatype, string tcOperation, int tnProduct, int tnSubProduct, string tcOldClientid, int tnBlockdeal, int tnAllturnbrokY, List<OrderTradeDet> mCashrestlist, bool tbCashsegment, int tnOldinstmrk, bool tbRunTurnoverBrokerage, bool tbTurnAutoreinitialize, string tcClearexchcode, string tcClearbooktypecode, string tcClearbooktype, int tnClearvallan, int tnClearingmethod)
         {
-            int marked = ReadUpload(tcfilename).Sum(line => ExecuteNonQuery(@"update trades set instmark = 1, clientcode = :client, contractno = :cno,
- marketrate = coalesce(marketrate, rate), rate = :rate where firmnumber = :firm and tradeid = :id", Firm, Param(":id", int.Parse(line[0])),
-                Param(":client", line[1].Trim()), Param(":cno", int.Parse(line[2])), Param(":rate", decimal.Parse(line[3], System.Globalization.CultureInfo.InvariantCulture))));
+            int marked = ReadUpload(tcfilename).Sum(line => ExecuteNonQuery(@"update trades t set instmark = 1, clientcode = :client, contractno = :cno,
+ marketrate = coalesce(marketrate, rate), rate = :rate where" + TradeFilter + OnDate + OfProduct, Filter(tcExchcode, tcgroupcode, tnvallan, tcOldClientid, tcScripcode, tcBuysell, line[0].Trim(),
+                Param(":client", line[1].Trim()), Param(":cno", int.Parse(line[2])), Param(":rate", decimal.Parse(line[3], System.Globalization.CultureInfo.InvariantCulture)),
+                Param(":d", tdSaudadate.Date), Param(":prod", tnProduct))));
             Restore("", "", 0, "", "", "", Ids((mCashrestlist ?? new List<OrderTradeDet>()).Select(t => (object)t.TradeId)));
+            if (tbRunTurnoverBrokerage)
+                ExProcCashTurnbrok(tcExchcode, "", tcgroupcode, tnvallan, tdSaudadate, 0, 0, 0, 1, 0, "", 0, "", 0, "", 0, "", 0, "", 0, "", "", "", 0);
             return marked + " trades marked";
         }
 
@@ -175,16 +193,18 @@ namespace BLL
                 Param(":type", tcSaudaType ?? ""), Param(":markup", decimal.Parse(line[1], System.Globalization.CultureInfo.InvariantCulture)))) + " markups saved";
         }
 
-        /// <summary>Each trade's brokerage = its value at the rate of the slab that its client's turnover in the trades filtered falls in.</summary>
+        /// <summary>Each trade's brokerage = its value at the rate of the slab that its client's turnover in the trades filtered (of the date and family; no custodial ones when asked) falls in.</summary>
         public string ExProcCashTurnbrok(string tcExchcode, string tcBooktype, string tcBooktypecode, int tnVallan, DateTime tdTrandate, int tnOptionpremiumcheck, int tnIgnorecustodiantrad, int tnManualoverride, int tnOnlyInst, int tnOnlyFamily, string tcStartfamily, int tnOnlyClient, string tcStartClient, int tnOnlyScrip, string tcStartscrip, int tnInstitutionalmarket, string tcOptionType, int tnSourceFlag, string tcSourceTable, int tnTargetFlag, string tcTargetTable, string tcStartCode, string tcEndCode, int tnClearingmethod)
         {
-            string where = TradeFilter + " and (:inst = 0 or t.instmark = 1)";
+            string where = TradeFilter + OnDate + InstOnly +
+                " and (:fam = '' or t.clientcode in (select clientcode from clientmaster where firmnumber = :firm and familycode = :fam))";
             return ExecuteNonQuery(@"with tv as (select t.clientcode, sum(abs(t.quantity * t.rate)) as turnover from trades t where" + where + @" group by t.clientcode),
  r as (select tv.clientcode, max(b.brokerage) as pct from tv join turnoverbrokerage b on b.firmnumber = :firm and b.code = tv.clientcode and b.exchangecode = :exch
    and b.optiontype in ('', :opt) and tv.turnover >= b.slabfrom and tv.turnover < b.slabto group by tv.clientcode)
  update trades t set brokerage = round(abs(t.quantity * t.rate) * r.pct / 100, 4) from r where t.clientcode = r.clientcode and" + where,
                 Filter(tcExchcode, tcBooktypecode, tnVallan, tnOnlyClient == 1 ? tcStartClient : "", tnOnlyScrip == 1 ? tcStartscrip : "", "", "",
-                    Param(":inst", tnOnlyInst), Param(":opt", tcOptionType ?? ""))) + " trades' brokerage recomputed";
+                    Param(":inst", tnOnlyInst), Param(":opt", tcOptionType ?? ""), Param(":d", tdTrandate.Date), Param(":igc", tnIgnorecustodiantrad),
+                    Param(":fam", tnOnlyFamily == 1 ? tcStartfamily ?? "" : ""))) + " trades' brokerage recomputed";
         }
 
         int Restore(string exch, string book, int settl, string client, string scrip, string bs, string ids = "")
@@ -202,11 +222,12 @@ namespace BLL
             return Restore(tcExchcode, tcBooktypecode, tnSettlement, tcClientcode ?? "-", tcScripcode ?? "-", tcBuySell) + " trades restored to market rate";
         }
 
-        /// <summary>Restores the trades of the file (a trade id a line) to the market rate; the lot variation is what their value changes by.</summary>
+        /// <summary>Restores the trades of the file (a trade id a line) of the date (institutional ones, no custodial ones, when asked) to the market rate; the lot variation is what their value changes by.</summary>
         public string ExProcTurnbrokrestoremktproc(string tcOption, string tcxmlfile, DateTime tdTrandate, int tnOptionpremiumcheck, int tnIgnorecustodiantrad, int tnManualoverride, int tnOnlyInst, string tcOptionType, int lnTerminalfilter, int lnCtclTerminalfilter, string tcStartTime, string tcEndTime, int tnClearingmethod)
         {
-            return "Lot variation " + Convert.ToDecimal(ExecuteScalar(@"with o as (select t.tradeid, (t.rate - t.marketrate) * t.quantity as v from trades t where t.marketrate is not null and" + TradeFilter + @"),
- u as (update trades t set rate = t.marketrate from o where t.tradeid = o.tradeid) select coalesce(sum(v), 0) from o", Filter("", "", 0, "", "", "", FileIds(tcxmlfile)))).ToString("0.00");
+            return "Lot variation " + Convert.ToDecimal(ExecuteScalar(@"with o as (select t.tradeid, (t.rate - t.marketrate) * t.quantity as v from trades t where t.marketrate is not null and" + TradeFilter + OnDate + InstOnly + @"),
+ u as (update trades t set rate = t.marketrate from o where t.tradeid = o.tradeid) select coalesce(sum(v), 0) from o", Filter("", "", 0, "", "", "", FileIds(tcxmlfile),
+                Param(":d", tdTrandate.Date), Param(":inst", tnOnlyInst), Param(":igc", tnIgnorecustodiantrad)))).ToString("0.00");
         }
 
         /// <summary>The trades of the file (a trade id a line), each with its share, by quantity, of the brokerage amount.</summary>
@@ -225,15 +246,15 @@ namespace BLL
 
         public clsZipFile getorderandtrade(string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcClientCode, string tcScripCode, int tnBlockdeal, int tnInstMark, string tcBuySell, Double tnStrikeprice, string tcOptiontype, bool tbCashSegment, string tcMenuOptiontype, int tnProductcode, string tcTerminal, string tcCtclTerminalid, string tcStarttime, string tcEndtime, int tnClearingmethod)
         {
-            return ToZipFile(GetDataTable("select o.orderno, o.ordertime, o.quantity as orderqty, o.rate as orderrate, t.tradeid, t.quantity, t.rate" + OrderJoin + TradeFilter + " order by o.orderno, t.tradeid",
-                Filter(tcExchangecode, tcBooktypecode, tnSettlement, tcClientCode, tcScripCode, tcBuySell)));
+            return ToZipFile(GetDataTable("select o.orderno, o.ordertime, o.quantity as orderqty, o.rate as orderrate, t.tradeid, t.quantity, t.rate" + OrderJoin + TradeFilter + OrderFilter + " order by o.orderno, t.tradeid",
+                Orders(tcExchangecode, tcBooktypecode, tnSettlement, tcClientCode, tcScripCode, tcBuySell, tbCashSegment, tnInstMark, tnProductcode, tcTerminal, tcCtclTerminalid)));
         }
 
         public clsZipFile getorderwisedet(string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcClientCode, string tcScripCode, int tnBlockdeal, int tnInstitutionallot, string tcBuySell, Double tnStrikeprice, string tcOptiontype, bool tbCashSegment, string tcMenuOptiontype, out string tcXMLFileName, int tnProductcode, string tcTerminal, string tcCtclTerminalid, string tcStarttime, string tcEndtime, int tnClearingmethod)
         {
             DataTable rows = GetDataTable(@"select o.orderno, o.clientcode, o.scripcode, o.quantity as orderqty, count(*) as trades, sum(abs(t.quantity)) as tradeqty,
- round(sum(abs(t.quantity) * t.rate) / sum(abs(t.quantity)), 4) as avgrate" + OrderJoin + TradeFilter + " group by o.orderno, o.clientcode, o.scripcode, o.quantity order by o.orderno",
-                Filter(tcExchangecode, tcBooktypecode, tnSettlement, tcClientCode, tcScripCode, tcBuySell));
+ round(sum(abs(t.quantity) * t.rate) / sum(abs(t.quantity)), 4) as avgrate" + OrderJoin + TradeFilter + OrderFilter + " group by o.orderno, o.clientcode, o.scripcode, o.quantity order by o.orderno",
+                Orders(tcExchangecode, tcBooktypecode, tnSettlement, tcClientCode, tcScripCode, tcBuySell, tbCashSegment, 0, tnProductcode, tcTerminal, tcCtclTerminalid));
             clsZipFile file = WriteReportFile(rows.Copy(), "Orderwise.xml", "Orderwise.xml", null);
             tcXMLFileName = file == null ? "" : file.ZipName;
             return ToZipFile(rows);
@@ -242,18 +263,19 @@ namespace BLL
         public clsZipFile getCumuClienttraddet(string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcClientCode, string tcScripCode, int tnBlockdeal, int tnInstmark, string tcBuySell, double tnStrikeprice, string tcOptiontype, bool tbCashSegment, string tcMenuOptiontype, int tnProductcode, string tcTerminal, string tcCtclTerminalid, string tcStarttime, string tcEndtime, int tnClearingmethod)
         {
             return ToZipFile(GetDataTable(@"select orderno, ordertime, scripcode, quantity, sum(quantity) over (order by ordertime, orderno) as cumulative from instorder
- where firmnumber = :firm and clientcode = :client and (:scrip = '' or scripcode = :scrip) order by ordertime, orderno",
-                Firm, Param(":client", tcClientCode ?? ""), Param(":scrip", tcScripCode ?? "")));
+ where firmnumber = :firm and orderno in (select t.orderno from trades t where" + TradeFilter + OrderFilter + ") order by ordertime, orderno",
+                Orders(tcExchangecode, tcBooktypecode, tnSettlement, tcClientCode, tcScripCode, tcBuySell, tbCashSegment, tnInstmark, tnProductcode, tcTerminal, tcCtclTerminalid)));
         }
 
-        /// <summary>The contract notes of the contracts listed (their trades), written as XML when tcOutput asks for it, else CSV; lcXmlFile names the file.</summary>
+        /// <summary>The contract notes of the contracts listed (their trades, of the product unless entire), written as XML when tcOutput asks for it, else CSV (in copies); lcXmlFile names the file.</summary>
         public clsZipFile ExContractPrint(List<Institutionalsumm> _ListContract, DateTime tdTrandate, int tnInstrateupdate, string tcOutput, int tnIgnoresubbroker, int tnIgnoreeconfirm, int tnIgnoreFamily, string tcScripfilter, int tnPrintbouncedcontract, string tcClientfilter, int tnOnlyfailures, int tnSortorder, int tnNewFormat, int tnUseStrikeprice, string tcOptionname, out string lcXmlFile, bool tblasttradedt, int tnNoofCopies, int tnGSTContract, string tcBuysellindicator, int tnEnableclearcorp, int tnentireproduct, int tnproductcode, bool tlTerminal, bool tlCtclTerminal, string tcStarttime, string tcEndtime, int tnClearingmethod, int tnPrintAnnx, int tnPrintsummary)
         {
             DataTable rows = GetDataTable(@"select t.contractno, t.clientcode, c.clientname, t.tradedate, t.scripcode, t.quantity, t.rate, t.brokerage
   from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
- where" + TradeFilter + " and t.contractno::text = any(string_to_array(:cnos, ',')) order by t.contractno, t.tradeid",
-                Filter("", "", 0, tcClientfilter, tcScripfilter, "", "", Param(":cnos", Ids(_ListContract.Select(c => (object)c.ContractNo)))));
-            clsZipFile file = WriteReportFile(rows, "Contract_" + tdTrandate.ToString("yyyyMMdd") + ((tcOutput ?? "").ToUpper().Contains("XML") ? ".xml" : ".csv"), "Contract.csv", null);
+ where" + TradeFilter + OfProduct + " and t.contractno::text = any(string_to_array(:cnos, ',')) order by t.contractno, t.tradeid",
+                Filter("", "", 0, tcClientfilter, tcScripfilter, "", "", Param(":cnos", Ids(_ListContract.Select(c => (object)c.ContractNo))), Param(":prod", tnentireproduct == 1 ? 0 : tnproductcode)));
+            bool xml = (tcOutput ?? "").ToUpper().Contains("XML");
+            clsZipFile file = PrintFile(rows, "Contract_" + tdTrandate.ToString("yyyyMMdd") + (xml ? ".xml" : ".csv"), xml ? 2 : 1, "Contract", null, out _, null, tnNoofCopies);
             lcXmlFile = file == null ? "" : file.ZipName;
             return file;
         }
@@ -262,8 +284,8 @@ namespace BLL
         public clsZipFile getBse6a7afile(string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdtrandate, string tcExchangeOperation, string tcOddlotbooktypecode, int tnOddlotsettlement, string tcResponsefile, out string tcBSE6a7afile, out clsZipFile vFileDetail, bool IsZoomCall, string[] tcZoomMenuDetails, string tcT1booktypecode, int tnT1Settlement, string tcOddlotT1booktypecode, int tnT1OddlotSettlement, int tnClearingmethod)
         {
             string confirmed = string.IsNullOrEmpty(tcResponsefile) ? "" : FileIds(tcResponsefile);
-            DataTable rows = GetDataTable("select s.*, case when s.tradeid::text = any(string_to_array(:confirmed, ',')) then 'Y' else 'N' end as confirmed from (" + InstSql + TradeFilter + ") s order by s.tradeid",
-                Filter(tcExchangecode, tcBooktypecode, tnSettlement, "", "", "", "", Param(":confirmed", confirmed)));
+            DataTable rows = GetDataTable("select s.*, case when s.tradeid::text = any(string_to_array(:confirmed, ',')) then 'Y' else 'N' end as confirmed from (" + InstSql + TradeFilter + OnDate + ") s order by s.tradeid",
+                Filter(tcExchangecode, tcBooktypecode, tnSettlement, "", "", "", "", Param(":confirmed", confirmed), Param(":d", tdtrandate.Date)));
             return Export(rows, "BSE6A7A_" + tnSettlement + ".txt", out tcBSE6a7afile, out vFileDetail);
         }
 
@@ -271,15 +293,15 @@ namespace BLL
         public clsZipFile getBlockOmgeoCl(string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdtrandate, string tcExchangeOperation, out string tcBlockOmgeo, out clsZipFile vFileDetail, int tnBlockfile, int tnMenuUniqueID, string tcCashsettlementfilter, bool tlLastTradetime, int tnClearingexchange)
         {
             DataTable rows = GetDataTable(@"select clientcode, custodiancode, scripcode, case when quantity > 0 then 'B' else 'S' end as buysell, sum(abs(quantity)) as quantity,
- round(sum(abs(quantity) * rate) / sum(abs(quantity)), 4) as avgrate, count(*) as trades from (" + InstSql + TradeFilter + ") s group by 1, 2, 3, 4 order by 1, 3, 4",
-                Filter(tcExchangecode, tcBooktypecode, tnSettlement, "", "", ""));
+ round(sum(abs(quantity) * rate) / sum(abs(quantity)), 4) as avgrate, count(*) as trades from (" + InstSql + TradeFilter + OnDate + " and " + bllTransactionDeletion.SettlementIn + ") s group by 1, 2, 3, 4 order by 1, 3, 4",
+                Filter(tcExchangecode, tcBooktypecode, tnSettlement, "", "", "", "", Param(":d", tdtrandate.Date), Param(":setl", bllTransactionDeletion.Keys(tcCashsettlementfilter))));
             return Export(rows, "OMGEO_BLOCK_" + tnSettlement + ".txt", out tcBlockOmgeo, out vFileDetail);
         }
 
         /// <summary>The trades that the settlement's Omgeo blocks break up into, also written to tcFilename when given.</summary>
         public clsZipFile GetOmgeoBreak(string tcExchangecode, string tcBookType, string tcBooktypecode, int tnSettlement, DateTime TdTrandate, string tcFilename, int tnClearingExchange)
         {
-            DataTable rows = Inst(tcExchangecode, tcBooktypecode, tnSettlement);
+            DataTable rows = Inst(tcExchangecode, tcBooktypecode, tnSettlement, date: TdTrandate);
             if (!string.IsNullOrEmpty(tcFilename) && rows.Rows.Count > 0)
                 WriteExportFile(SafeFileName(tcFilename, "OMGEO_BREAKUP.txt"), rows, "|", false);
             return ToZipFile(rows);
@@ -293,12 +315,13 @@ namespace BLL
         }
 
         /// <summary>Writes the listed institutional trades of the date and settlements (all of the clients filtered when none is listed) into one file for each client's STP provider;
-        /// each count is the clients in its file. The trades take the batch number.</summary>
+        /// each count is the clients in its file (only tcExportforprovider's when it names one), less tcExCashsettlementfilter's settlements. The trades take the batch number.</summary>
         public clsZipFile GetSTClient(string tcCashsettlementfilter, string tcExCashsettlementfilter, string tcClientfilter, DateTime tdTransactiondate, string tcFileformat, int tnBatchno, string tcExportforprovider, string tcfilepathforFT, string tcfilepathforNSDL, string tcfilepathforNSEIT, bool tbCashsegment, List<Institutionalsumm> mlist, out int tnFTcount, out int tnNSDLcount, out int tnNSEITcount, out clsZipFile tcFTfilename, out clsZipFile tcNSDLfilename, out clsZipFile tcNSEITfilename, int tnSinglestp, int tnNewformat, int tnIgnoretradebrkup, int tnClearingmethod)
         {
-            DataTable rows = GetDataTable(InstSql + TradeFilter + " and t.tradedate = :d and " + bllTransactionDeletion.SettlementIn + " order by t.clientcode, t.scripcode, t.tradeid",
+            DataTable rows = GetDataTable(InstSql + TradeFilter + " and t.tradedate = :d and " + bllTransactionDeletion.SettlementIn +
+                " and (t.exchangecode || '|' || t.booktypecode || '|' || t.settlementno = any(string_to_array(:ex, ','))) is not true order by t.clientcode, t.scripcode, t.tradeid",
                 Filter("", "", 0, tcClientfilter, "", "", mlist == null || mlist.Count == 0 ? "" : Ids(mlist.Select(t => (object)t.TradeId)), Param(":d", tdTransactiondate.Date),
-                    Param(":setl", bllTransactionDeletion.Keys(tcCashsettlementfilter, tcExCashsettlementfilter))));
+                    Param(":setl", bllTransactionDeletion.Keys(tcCashsettlementfilter)), Param(":ex", bllTransactionDeletion.Keys(tcExCashsettlementfilter))));
             var counts = new int[3];
             var files = new clsZipFile[3];
             string[] providers = { "FT", "NSDL", "NSEIT" }, names = { tcfilepathforFT, tcfilepathforNSDL, tcfilepathforNSEIT };
@@ -306,7 +329,7 @@ namespace BLL
             {
                 DataTable part = rows.Clone();
                 foreach (DataRow row in rows.Rows)
-                    if (Convert.ToString(row["stpprovider"]) == providers[i])
+                    if (Convert.ToString(row["stpprovider"]) == providers[i] && (!providers.Contains(tcExportforprovider) || tcExportforprovider == providers[i]))
                         part.ImportRow(row);
                 counts[i] = part.Rows.Cast<DataRow>().Select(r => r["clientcode"]).Distinct().Count();
                 files[i] = counts[i] == 0 ? null : WriteExportFile(SafeFileName(names[i], providers[i] + "_STP.txt"), part, ",", false);
@@ -317,11 +340,11 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>Lines: tradeid|brokerage.</summary>
+        /// <summary>Lines: tradeid|brokerage; trades of the date (any when none).</summary>
         public string UpdateBulkbrokerage(string tcXmlfilename, DateTime tdTransactiondate, bool tlProductchange, int tnProductcode, bool tlCashSegment, bool tlClientcodechange, string tcClientcode, bool tlTerminal, string tcStarttime, string tcEndtime, int tnClearingmethod)
         {
             return ReadUpload(tcXmlfilename).Sum(l => ExecuteNonQuery(@"update trades set brokerage = :brok, clientcode = case when :cc then :client else clientcode end,
- productcode = case when :pc then :prod else productcode end where firmnumber = :firm and tradeid = :id", Firm, Param(":id", int.Parse(l[0])),
+ productcode = case when :pc then :prod else productcode end where firmnumber = :firm and tradeid = :id and (:d = '0001-01-01' or tradedate = :d)", Firm, Param(":id", int.Parse(l[0])), Param(":d", tdTransactiondate.Date),
                 Param(":brok", decimal.Parse(l[1], System.Globalization.CultureInfo.InvariantCulture)), Param(":cc", tlClientcodechange), Param(":client", tcClientcode ?? ""),
                 Param(":pc", tlProductchange), Param(":prod", tnProductcode.ToString()))) + " trades updated";
         }
@@ -332,12 +355,12 @@ namespace BLL
                 Param(":ids", mList.Select(t => t.TradeId).ToArray())) + " trades blocked";
         }
 
-        /// <summary>Lines: trade ids. The brokerage is tnBrokerage % of the value when tcBroktype is P, else tnBrokerage a share.</summary>
+        /// <summary>Lines: trade ids, of the date (any when none). The brokerage is tnBrokerage % of the value when tcBroktype is P, else tnBrokerage a share.</summary>
         public clsZipFile getBulkbrokeragedet(string tcXmlfilename, double tnBrokerage, string tcBroktype, string tcOptionname, string tcBrokcode, DateTime tdTransactiondate, bool tlProductchange, int tnProductcode, bool tlCashSegment, bool tlClientcodechange, string tcClientcode, int tnIgnoreSpecialInd, bool tlTerminal, string tcStarttime, string tcEndtime, int tnClearingexchange)
         {
             return ToZipFile(GetDataTable(@"select tradeid, case when :cc then :client else clientcode end as clientcode, case when :pc then :prod else productcode end as productcode,
  scripcode, quantity, rate, brokerage as oldbrokerage, round(abs(quantity) * case when upper(:type) like 'P%' then rate / 100 else 1 end * :brok, 4) as brokerage
-  from trades t where" + TradeFilter + " order by t.tradeid", Filter("", "", 0, "", "", "", FileIds(tcXmlfilename), Param(":brok", (decimal)tnBrokerage), Param(":type", tcBroktype ?? ""),
+  from trades t where" + TradeFilter + OnDate + " order by t.tradeid", Filter("", "", 0, "", "", "", FileIds(tcXmlfilename), Param(":d", tdTransactiondate.Date), Param(":brok", (decimal)tnBrokerage), Param(":type", tcBroktype ?? ""),
                     Param(":cc", tlClientcodechange), Param(":client", tcClientcode ?? ""), Param(":pc", tlProductchange), Param(":prod", tnProductcode.ToString()))));
         }
 

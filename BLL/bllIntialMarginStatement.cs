@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -28,18 +29,24 @@ namespace BLL
             return ToZipFile(MarginRows(tcInitialMarginParam));
         }
 
-        /// <summary>The clients of the pick-list whose code lies from the start to the end code and whose name from the start to the end name (blank bounds take any).</summary>
+        /// <summary>The clients of the pick-list whose code lies from the start to the end code and whose name from the start to the end name (blank bounds take any),
+        /// of those listed in _ClientFilter and with trades in the F&amp;O settlements of _Fostring (when given), sorted by the column _Ordercriteria names.</summary>
         public clsZipFile getClientList(int _Angleselection, string _Ordercriteria, string _Fostring, string _StartClientCode, string _EndClientCode, string _StartClientName, string _EndClientName, string _ClientFilter)
         {
             DataTable rows = ClientPickList(_Angleselection, "", "");
+            string listed = "," + bllCashSegmentCumulative.Codes(_ClientFilter) + ",";
+            var traded = string.IsNullOrWhiteSpace(_Fostring) ? null : new bllTransactionDeletion(User).Clients(bllTransactionDeletion.Keys(_Fostring), "", "").Rows.Cast<DataRow>().Select(r => (string)r["clientcode"]).ToList();
             foreach (DataRow row in rows.Select())
             {
                 string code = row["clientcode"].ToString(), name = row["clientname"].ToString().ToUpper();
                 if (!string.IsNullOrEmpty(_StartClientCode) && string.CompareOrdinal(code, _StartClientCode) < 0 || !string.IsNullOrEmpty(_EndClientCode) && string.CompareOrdinal(code, _EndClientCode) > 0
-                    || !string.IsNullOrEmpty(_StartClientName) && string.CompareOrdinal(name, _StartClientName.ToUpper()) < 0 || !string.IsNullOrEmpty(_EndClientName) && string.CompareOrdinal(name, _EndClientName.ToUpper() + "\uffff") > 0)
+                    || !string.IsNullOrEmpty(_StartClientName) && string.CompareOrdinal(name, _StartClientName.ToUpper()) < 0 || !string.IsNullOrEmpty(_EndClientName) && string.CompareOrdinal(name, _EndClientName.ToUpper() + "\uffff") > 0
+                    || listed != ",," && !listed.Contains("," + code + ",") || traded != null && !traded.Contains(code))
                     rows.Rows.Remove(row);
             }
-            return ToZipFile(rows);
+            if (rows.Columns.Contains(_Ordercriteria ?? ""))
+                rows.DefaultView.Sort = _Ordercriteria;
+            return ToZipFile(rows.DefaultView.ToTable());
         }
 
         public clsZipFile getDosInitialmargin(InitialMarginParam tcInitialMarginParam, string tcfilename, int tncopies, int tnFileType, string OptionTyp, out string p_OutputType)

@@ -28,8 +28,8 @@ namespace BLL
 
         public clsZipFile getInvestorDosFile(string tcOutputFileName, int tnNoOfCopies, string tcCompnayName, string tcAction)
         {
-            return WriteReportFile(GetDataTable(Select, Param(":firm", User?.FirmNumber)), tcOutputFileName, "InvestorGroupMaster.csv",
-                "Group ID,Group Name,Address,City,Pincode,State,Country,Telephone,Fax,Email,PAN,Mobile");
+            return PrintFile(GetDataTable(Select, Param(":firm", User?.FirmNumber)), tcOutputFileName, 1, "InvestorGroupMaster",
+                "Group ID,Group Name,Address,City,Pincode,State,Country,Telephone,Fax,Email,PAN,Mobile", out _, tcCompnayName, tnNoOfCopies);
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -21,7 +23,8 @@ namespace BLL
             return new bllRelRiskFact(User).GetDates(tdTransactiondate, "");
         }
 
-        /// <summary>The margin funding risk factor (RiskFactorRows) as on tdStartdate, of the client tcClientcode when given; ExpFileDet the CSV,
+        /// <summary>The margin funding risk factor (RiskFactorRows) as on tdStartdate, of the client tcClientcode and those tcMainstring and tcSubstring pick
+        /// when given, without nil balances (tnClearbalance 1) or stocks (tnClearStocks 1); ExpFileDet the CSV,
         /// lcExpXmlFileName the XML (named lcXmlFileName when given) of the same rows; an error in p_Error.</summary>
         public clsZipFile MarginFundingriskfactor(string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, string tcMainstring, string tcSubstring, bool tlCategoryclient, int tnIgnorespan, int tnClearbalance, double tnOssalesper, int tnClearStocks, string tcFirmFilter, string tcExchangeFilter, string tcDatastring, string tcUserid, string tcUserpass, string tcDatacriteria, string tcFirmnumber, int tnBalancemargin, int tnProductgroup, int tnLoginFirmSetting, string lcXmlFileName, string tcFinancialyear, string OptionType, int tnFuturereceipt, int tnExcludeSuspendedscrip, DateTime tdSpandate, int tnIgnorePoabenefitflag, int tnChargeInterest, int tnCreditInterest, DateTime tdIntstartdate, DateTime tdIntenddate, int tnExcludefo, int tnSetoff, string tcExchangecode, double tnChargeabove, int tnIncludemargin, int tnTransfermodeclearance, int tnIgnoreAdhoc, ref string p_Error, out clsZipFile ExpFileDet, bool tlCallingfromDashBoard, string tcClientcode, int tnIgnorecusaaccount, int tnage, int tnIgnorePOAValuation, int tnDeducttodayqty, DateTime tdPoadate, out string lcExpXmlFileName, int tnIgnoreCashVarmargin, int tnExcludeSebimtfledgerbalance, int tnFastmethod, int tnIgnoreFundedstocks, int tnIntradaymargin, int tnUserdefined1, int tnUserdefined2, int tnUserdefined3, int tnUserdefined4, int tninterestnetmethod, int tnInterest5050mtf)
         {
@@ -30,9 +33,11 @@ namespace BLL
             try
             {
                 UseLogin(tcUserid, tcUserpass, tcDatastring);
-                DataTable rows = RiskFactorRows(bllRelRiskFact.Codes(tcFirmFilter), bllRelRiskFact.Codes(tcExchangeFilter), tdStartdate.Date, tnHaircut);
+                DataTable rows = RiskFactorRows(bllRelRiskFact.Codes(string.IsNullOrWhiteSpace(tcFirmFilter) ? tcFirmnumber : tcFirmFilter), bllRelRiskFact.Codes(tcExchangeFilter), tdStartdate.Date, tnHaircut);
+                var picked = new HashSet<string>(ClientPickList(tnAngleselection, tcMainstring, tcSubstring).Rows.Cast<DataRow>().Select(r => (string)r["clientcode"]));
                 foreach (DataRow row in rows.Select())
-                    if (!string.IsNullOrWhiteSpace(tcClientcode) && (string)row["clientcode"] != tcClientcode.Trim())
+                    if (!string.IsNullOrWhiteSpace(tcClientcode) && (string)row["clientcode"] != tcClientcode.Trim() || tcMainstring + tcSubstring != "" && !picked.Contains((string)row["clientcode"])
+                        || tnClearbalance == 1 && (decimal)row["ledgerbalance"] == 0 || tnClearStocks == 1 && (decimal)row["stockvalue"] == 0)
                         rows.Rows.Remove(row);
                 string name = "MarginFundingRiskFactor_" + tdStartdate.ToString("yyyyMMdd");
                 ExpFileDet = WriteReportFile(rows, name + ".csv", name + ".csv", null);

@@ -19,6 +19,14 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
 
         OracleParameter Firm => Param(":firm", User.FirmNumber);
 
+        /// <summary>MtfSql, its positions of the exchange :exch (blank: all).</summary>
+        static string Mtf => MtfSql.Replace("and tradedate", "and (:exch = '' or exchangecode = :exch) and tradedate");
+
+        static string Side(string type)
+        {
+            return string.IsNullOrWhiteSpace(type) ? "" : type.Trim().Substring(0, 1).ToUpper();
+        }
+
         static decimal N(string text)
         {
             return decimal.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
@@ -33,8 +41,8 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
 
         public clsZipFile NonEligibleScrips(int tnProductcode, string tcProducttype, DateTime tdTransactiondate, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, string tcExchangeOperation, out string tcOutputfile, int tnOdinfile, out clsZipFile vFileDetail)
         {
-            DataTable rows = GetDataTable(MtfSql + "select clientcode, scripcode, scripname, netqty, rate, netqty * rate as value from pos join scripmaster using (scripcode) left join px using (scripcode) " +
-                "where not mtfeligible order by 1, 2", Firm, Param(":product", tnProductcode.ToString()), Param(":asof", tdTransactiondate.Date));
+            DataTable rows = GetDataTable(Mtf + "select clientcode, scripcode, scripname, netqty, rate, netqty * rate as value from pos join scripmaster using (scripcode) left join px using (scripcode) " +
+                "where not mtfeligible order by 1, 2", Firm, Param(":product", tnProductcode.ToString()), Param(":asof", tdTransactiondate.Date), Param(":exch", tcExchangecode ?? ""));
             tcOutputfile = "NonEligible" + tdTransactiondate.ToString("ddMMyyyy") + (tnOdinfile == 1 ? ".txt" : ".csv");
             vFileDetail = WriteReportFile(rows.Copy(), tcOutputfile, tcOutputfile, null);
             return ToZipFile(rows);
@@ -46,13 +54,18 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
             return ToZipFile(RiskFactorRows(User.FirmNumber, "", DateTime.Today, 0));
         }
 
+        /// <summary>Net positions of the settlements listed (blank: all), of buys or sales as the cash (CM) and FO transaction types say ('B', 'S'; else both).</summary>
         public clsZipFile RefreshStrikePrice(int tnAngleselection, string tcClientfilter, string tcScripfilter, string tcCashhavingfilter, string tcFohavingfilter, string tcCashTransactiontype, string tcFoTransactiontype, string tcCashsettlementfilter, string tcFosettlementfilter, string tcNotionalfilter, bool tlIncludebf, out string[] RoleButton, bool tlOptionsatprevclose)
         {
             RoleButton = RoleButtons("Strike Price");
+            const string type = "case when segment = 'CM' then :ctype else :ftype end";
             return ToZipFile(GetDataTable("select clientcode, scripcode, sum(quantity) netqty, (select strikeprice from strikeprice where firmnumber = :firm and scripcode = t.scripcode " +
                 "order by transdate desc limit 1) strikeprice from trades t where firmnumber = :firm and (:bf or financialyear = :year) and (:clients = '' or clientcode = any(string_to_array(:clients, ','))) " +
-                "and (:scrips = '' or scripcode = any(string_to_array(:scrips, ','))) group by 1, 2 having sum(quantity) <> 0 order by case when :angle = 2 then scripcode else clientcode end, 1, 2",
-                Firm, Param(":bf", tlIncludebf), Param(":year", User.FinancialYear ?? ""), Param(":clients", tcClientfilter ?? ""), Param(":scrips", tcScripfilter ?? ""), Param(":angle", tnAngleselection)));
+                "and (:scrips = '' or scripcode = any(string_to_array(:scrips, ','))) and " + bllTransactionDeletion.SettlementIn +
+                " and (" + type + " not in ('B', 'S') or (" + type + " = 'B') = (quantity > 0)) group by 1, 2 having sum(quantity) <> 0 order by case when :angle = 2 then scripcode else clientcode end, 1, 2",
+                Firm, Param(":bf", tlIncludebf), Param(":year", User.FinancialYear ?? ""), Param(":clients", tcClientfilter ?? ""), Param(":scrips", tcScripfilter ?? ""), Param(":angle", tnAngleselection),
+                Param(":setl", bllTransactionDeletion.Keys(tcCashsettlementfilter, tcFosettlementfilter)),
+                Param(":ctype", Side(tcCashTransactiontype)), Param(":ftype", Side(tcFoTransactiontype))));
         }
 
         /// <summary>Saves the file's "scrip|price".</summary>
@@ -74,11 +87,11 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
         /// <summary>Clients whose debit exceeds stock × funding factor %; tcResult the file for setSebiMtfSqrOff.</summary>
         public clsZipFile getSebiMtfSqrOff(int tnProductcode, string tcProducttype, DateTime tdTransactiondate, DateTime tdLedgerdate, int tnOnlyproductcr, string OptionName, int tnMtfvalfactor, double tnManualvalfactor, DateTime tdPreviousDt, int tnFullsquareoff, int tnOnlinesquareoff, string tcSebimtfsqoff, string tcExchangecode, string tcBooktypecode, string tcExchangeOperation, string tcBooktype, int tnSettlement, int tnAboveaamount, out string tcResult)
         {
-            DataTable rows = GetDataTable(MtfSql + @", s as (select p.*, rate, (select sum(amount) from ledger where firmnumber = :firm and clientcode = p.clientcode and voucherdate <= :ldate)
+            DataTable rows = GetDataTable(Mtf + @", s as (select p.*, rate, (select sum(amount) from ledger where firmnumber = :firm and clientcode = p.clientcode and voucherdate <= :ldate)
     - sum(netqty * rate) over (partition by clientcode) * :factor / 100 shortfall from pos p join px using (scripcode))
 select clientcode, scripcode, case when :full = 1 then netqty else least(netqty, ceil(shortfall / rate)) end sqoffqty, rate, shortfall from s where shortfall > :above order by 1, 2",
                 Firm, Param(":product", tnProductcode.ToString()), Param(":asof", tdTransactiondate.Date), Param(":ldate", tdLedgerdate.Date),
-                Param(":factor", (decimal)(tnManualvalfactor > 0 ? tnManualvalfactor : tnMtfvalfactor)), Param(":full", tnFullsquareoff), Param(":above", tnAboveaamount));
+                Param(":factor", (decimal)(tnManualvalfactor > 0 ? tnManualvalfactor : tnMtfvalfactor)), Param(":full", tnFullsquareoff), Param(":above", tnAboveaamount), Param(":exch", tcExchangecode ?? ""));
             tcResult = SafeFileName(tcSebimtfsqoff, "MtfSqOff.txt");
             File.WriteAllLines(getDownloadPath(tcResult), rows.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Take(4))));
             return ToZipFile(rows);

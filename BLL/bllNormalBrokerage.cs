@@ -53,10 +53,10 @@ namespace BLL
             return rows;
         }
 
-        /// <summary>Prints the rates of codes start..end holding main to fileName, as PrintFile does.</summary>
-        internal clsZipFile Print(string kinds, string main, string fileName, int fileType, string defaultName, string start, string end, ref string outputType)
+        /// <summary>Prints the rates of codes start..end holding main to fileName, copies times, as PrintFile does.</summary>
+        internal clsZipFile Print(string kinds, string main, string fileName, int fileType, string defaultName, string start, string end, ref string outputType, int copies = 1)
         {
-            return PrintFile(Rates(kinds, "", main, "", start, end), fileName, fileType, defaultName, null, out outputType);
+            return PrintFile(Rates(kinds, "", main, "", start, end), fileName, fileType, defaultName, null, out outputType, null, copies);
         }
 
         /// <summary>Adds, changes or deletes by UserAction the rate of the kind for the code and exchange in the slot.</summary>
@@ -77,7 +77,7 @@ namespace BLL
 
         public clsZipFile GetDosNormalBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
-            return Print("N", tcMainstring, tcfilename, tnFileType, "NormalBrokerage", tcStartCode, tcEndCode, ref p_OutputType);
+            return Print("N", tcMainstring, tcfilename, tnFileType, "NormalBrokerage", tcStartCode, tcEndCode, ref p_OutputType, tncopies);
         }
 
         public clsZipFile GetNormalBrokerageBrowse(int tnAngelSelection, string tcMainstring, string tcSubstring, string tcOptionType, string tcCalledFor, ref string p_Error)

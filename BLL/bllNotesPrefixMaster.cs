@@ -45,7 +45,7 @@ namespace BLL
 
         public clsZipFile getNotesDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(NotesPrefixes(), tcOutputFileName, "notesprefix.csv", null);
+            return PrintFile(NotesPrefixes(), tcOutputFileName, 1, "notesprefix", null, out _, tcCompnayName, tnNoOfCopies);
         }
     }
 }

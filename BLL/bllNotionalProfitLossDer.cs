@@ -15,7 +15,7 @@ namespace BLL
 
         public clsZipFile getClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname, string tcClientfilter, int tnPrintbouncedContract, int tnOnlyFailure, int tnMergedContract, DateTime tdTransDate, out string tcFileName)
         {
-            DataTable rows = TradedClients(tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tdTransDate);
+            DataTable rows = TradedClients(tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tdTransDate, bllTransactionDeletion.Keys(_Cashstring, _Fostring), _Angleselection, _Ordercriteria);
             clsZipFile file = WriteReportFile(rows.Copy(), "ContractClients.csv", "ContractClients.csv", "");
             tcFileName = file == null ? "" : file.ZipName;
             return ToZipFile(rows);
@@ -23,18 +23,22 @@ namespace BLL
 
         public clsZipFile getContConfPDFClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname, string tcClientfilter, int tnPrintbouncedContract, int tnOnlyFailure, int tnMergedContract, DateTime tdTransDate)
         {
-            return ToZipFile(TradedClients(tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tdTransDate));
+            return ToZipFile(TradedClients(tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tdTransDate, bllTransactionDeletion.Keys(_Cashstring, _Fostring), _Angleselection, _Ordercriteria));
         }
 
-        DataTable TradedClients(string codeFrom, string codeTo, string nameFrom, string nameTo, string clients, DateTime date)
+        /// <summary>The clients traded on the date in the settlements listed, sorted by the column order names (else by name with angle 1, or code).</summary>
+        DataTable TradedClients(string codeFrom, string codeTo, string nameFrom, string nameTo, string clients, DateTime date, string settlements, int angle, string order)
         {
-            return GetDataTable(@"select c.clientcode, c.clientname, c.email, c.contractmode, count(*) as trades from trades t
+            DataTable rows = GetDataTable(@"select c.clientcode, c.clientname, c.email, c.contractmode, count(*) as trades from trades t
   join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
- where t.firmnumber = :firm and t.tradedate = :dt and (:clients = '' or c.clientcode = any(string_to_array(:clients, ',')))
+ where t.firmnumber = :firm and t.tradedate = :dt and " + bllTransactionDeletion.SettlementIn + @" and (:clients = '' or c.clientcode = any(string_to_array(:clients, ',')))
    and (:cfrom = '' or c.clientcode >= :cfrom) and (:cto = '' or c.clientcode <= :cto) and (:nfrom = '' or upper(c.clientname) >= upper(:nfrom)) and (:nto = '' or upper(c.clientname) <= upper(:nto))
- group by c.clientcode, c.clientname, c.email, c.contractmode order by c.clientcode",
+ group by c.clientcode, c.clientname, c.email, c.contractmode order by " + (angle == 1 ? "2" : "1"),
                 Param(":firm", User.FirmNumber), Param(":dt", date.Date), Param(":clients", clients ?? ""), Param(":cfrom", codeFrom ?? ""), Param(":cto", codeTo ?? ""),
-                Param(":nfrom", nameFrom ?? ""), Param(":nto", nameTo ?? ""));
+                Param(":nfrom", nameFrom ?? ""), Param(":nto", nameTo ?? ""), Param(":setl", settlements));
+            if (rows.Columns.Contains(order ?? ""))
+                rows.DefaultView.Sort = order;
+            return rows.DefaultView.ToTable();
         }
 
         public clsZipFile getCollateralStatement(int tnAngleselection, string tcClientfilter, string tcStartclientname, string tcEndclientname, DateTime tdStartTransactiondate, DateTime tdEndTransactiondate, string tcStatus, string tcExchangecode, string tcStartclientcode, string tcEndclientcode, string tcFileName, int tnNoOfCopies, int tnPageSkip, string tcReportselect)
@@ -45,10 +49,10 @@ namespace BLL
  where d.firmnumber = :firm and d.kind in ('P', 'U') and d.requestdate between :sd and :ed and (:st = '' or d.status = :st) and (:ex = '' or d.exchangecode = :ex)
    and (:clients = '' or d.clientcode = any(string_to_array(:clients, ','))) and (:cfrom = '' or d.clientcode >= :cfrom) and (:cto = '' or d.clientcode <= :cto)
    and (:nfrom = '' or upper(c.clientname) >= upper(:nfrom)) and (:nto = '' or upper(c.clientname) <= upper(:nto))
- order by d.clientcode, d.requestdate, d.instructionid",
+ order by " + (tnAngleselection == 1 ? "c.clientname, " : "") + "d.clientcode, d.requestdate, d.instructionid",
                 Param(":firm", User.FirmNumber), Param(":sd", tdStartTransactiondate.Date), Param(":ed", tdEndTransactiondate.Date), Param(":st", tcStatus ?? ""), Param(":ex", tcExchangecode ?? ""),
                 Param(":clients", tcClientfilter ?? ""), Param(":cfrom", tcStartclientcode ?? ""), Param(":cto", tcEndclientcode ?? ""), Param(":nfrom", tcStartclientname ?? ""), Param(":nto", tcEndclientname ?? ""));
-            return string.IsNullOrWhiteSpace(tcFileName) ? ToZipFile(rows) : WriteReportFile(rows, tcFileName, "CollateralStatement.csv", "");
+            return string.IsNullOrWhiteSpace(tcFileName) ? ToZipFile(rows) : PrintFile(rows, tcFileName, 1, "CollateralStatement", "", out _, null, tnNoOfCopies);
         }
 
         public clsZipFile getCompanyList(int _Angleselection, string _Substring)
@@ -58,7 +62,10 @@ namespace BLL
 
         public clsZipFile getDematClientList(int _Angleselection, string _Ordercriteria, string _Mainstring, string _Substring)
         {
-            return ToZipFile(ClientPickList(_Angleselection, _Mainstring, _Substring));
+            DataTable rows = ClientPickList(_Angleselection, _Mainstring, _Substring);
+            if (rows.Columns.Contains(_Ordercriteria ?? ""))
+                rows.DefaultView.Sort = _Ordercriteria;
+            return ToZipFile(rows.DefaultView.ToTable());
         }
 
         public clsZipFile getScripMaster(string tcMainString, string tcClientorScrip)
@@ -101,7 +108,7 @@ HAVING SUM(h.freeqty + h.pledgeqty) <> 0
 
         public clsZipFile getNotionalProfitLoss(int tnAngleselection, string tcClientfilter, string tcScripfilter, string tcCashhavingfilter, string tcFohavingfilter, string tcCashTransactiontype, string tcFoTransactiontype, string tcCashsettlementfilter, string tcFosettlementfilter, bool tlIncludebf, bool tlOptionsatprevclose, bool IsSMS)
         {
-            DataTable rows = Notional("clientcode", tcClientfilter, tcScripfilter, "");
+            DataTable rows = Notional("clientcode", tcClientfilter, tcScripfilter, "", bllTransactionDeletion.Keys(tcCashsettlementfilter, tcFosettlementfilter), tnAngleselection);
             if (IsSMS)
             {
                 rows.Columns.Add("smsmessage");
@@ -125,20 +132,21 @@ HAVING SUM(h.freeqty + h.pledgeqty) <> 0
                 string.Join(",", new[] { tcCashString, tcFoString }.Where(s => !string.IsNullOrEmpty(s))));
         }
 
-        /// <summary>Per client and scrip the open quantity, its cost (at the average rate of the trades on its side, as the cost basis), the last traded rate and notional = value at that rate less cost.</summary>
-        DataTable Notional(string clientColumn, string clients, string scrips, string exchanges)
+        /// <summary>Per client and scrip the open quantity, its cost (at the average rate of the trades on its side, as the cost basis), the last traded rate and notional = value at that rate less cost;
+        /// of the trades in the settlements listed, by client name with angle 1.</summary>
+        DataTable Notional(string clientColumn, string clients, string scrips, string exchanges, string settlements = "", int angle = 0)
         {
-            return GetDataTable(HoldingsSql + @", cost AS (
+            return GetDataTable(HoldingsSql.Replace("WHERE t.tradedate", "WHERE " + bllTransactionDeletion.SettlementIn + " AND t.tradedate") + @", cost AS (
     SELECT clientcode, scripcode, CASE WHEN SUM(quantity) > 0 THEN SUM(GREATEST(quantity, 0) * rate) / NULLIF(SUM(GREATEST(quantity, 0)), 0)
-           ELSE SUM(LEAST(quantity, 0) * rate) / NULLIF(SUM(LEAST(quantity, 0)), 0) END AS avgrate FROM trades
-     WHERE firmnumber = :firm AND tradedate <= :asof AND (:exchanges = '' OR exchangecode = ANY(string_to_array(:exchanges, ','))) GROUP BY clientcode, scripcode)
+           ELSE SUM(LEAST(quantity, 0) * rate) / NULLIF(SUM(LEAST(quantity, 0)), 0) END AS avgrate FROM trades t
+     WHERE " + bllTransactionDeletion.SettlementIn + @" AND firmnumber = :firm AND tradedate <= :asof AND (:exchanges = '' OR exchangecode = ANY(string_to_array(:exchanges, ','))) GROUP BY clientcode, scripcode)
 SELECT p.clientcode, c.clientname, p.scripcode, s.scripname, p.netqty, ROUND(p.netqty * k.avgrate, 2) AS cost, px.lastrate, ROUND(p.netqty * (px.lastrate - k.avgrate), 2) AS notional
   FROM pos p JOIN cost k ON k.clientcode = p.clientcode AND k.scripcode = p.scripcode JOIN px ON px.scripcode = p.scripcode
   JOIN clientmaster c ON c.firmnumber = p.firmnumber AND c.clientcode = p.clientcode LEFT JOIN scripmaster s ON s.scripcode = p.scripcode
  WHERE (:codes = '' OR c." + clientColumn + @" = ANY(string_to_array(:codes, ','))) AND (:scrips = '' OR p.scripcode = ANY(string_to_array(:scrips, ',')))
- ORDER BY p.clientcode, p.scripcode",
+ ORDER BY " + (angle == 1 ? "c.clientname, " : "") + "p.clientcode, p.scripcode",
                 Param(":firm", User.FirmNumber), Param(":asof", DateTime.Today), Param(":firms", User.FirmNumber), Param(":exchanges", exchanges ?? ""),
-                Param(":clients", ""), Param(":codes", clients ?? ""), Param(":scrips", scrips ?? ""));
+                Param(":clients", ""), Param(":codes", clients ?? ""), Param(":scrips", scrips ?? ""), Param(":setl", settlements));
         }
     }
 }

@@ -27,7 +27,7 @@ namespace BLL
         public clsZipFile GetDosOptionWriterBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
             DataTable rows = Rows(Brokerage, " and (:v0 = '' or exchangecode = :v0) and clientcode >= :v1 and (:v2 = '' or clientcode <= :v2)", tcMainstring, tcStartCode, tcEndCode);
-            return PrintFile(rows, tcfilename, tnFileType, "OptionWriterBrokerage", null, out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "OptionWriterBrokerage", null, out p_OutputType, null, tncopies);
         }
 
         /// <summary>The rates of clients whose code holds tcMainstring, on the exchange tcSubstring (all when empty).</summary>

@@ -59,12 +59,12 @@ namespace BLL
             return WriteReportFile(rows, name + "_" + executionDate.ToString("yyyyMMdd") + ".csv", "poa.csv", null);
         }
 
-        internal clsZipFile Slip(string kind, DateTime poaDate, string dpid, string fileName, int fileType, string defaultName, out string outputType)
+        internal clsZipFile Slip(string kind, DateTime poaDate, string dpid, string fileName, int fileType, string defaultName, out string outputType, int copies = 1)
         {
             return PrintFile(GetDataTable("SELECT t.*, c.clientname, s.isin, a.dpid, a.beneficiaryid FROM poatransfer t JOIN clientmaster c USING (firmnumber, clientcode) " +
                 "LEFT JOIN clientdpaccount a ON a.firmnumber = t.firmnumber AND a.clientcode = t.clientcode AND a.poa AND a.isdefault LEFT JOIN scripmaster s USING (scripcode) " +
                 "WHERE t.firmnumber = :firm AND kind = :kind AND poadate = :d AND (:dp = '' OR a.dpid = :dp) ORDER BY transferid",
-                Firm, Param(":kind", kind), Param(":d", poaDate.Date), Param(":dp", dpid ?? "")), fileName, fileType, defaultName, null, out outputType);
+                Firm, Param(":kind", kind), Param(":d", poaDate.Date), Param(":dp", dpid ?? "")), fileName, fileType, defaultName, null, out outputType, null, copies);
         }
 
         internal DataTable Settlements(string dateCondition, DateTime date)
@@ -80,12 +80,15 @@ namespace BLL
 
         public clsZipFile getDospoatomarketinstruction(string tcFilename, DateTime tdPoadate, string tcDpid, string tcTransfercritieria, DateTime tdExecutiondate, string CheqSeries, int tnFileType, int tncopies, string tcfilename, out string p_OutputType)
         {
-            return Slip("M", tdPoadate, tcDpid, tcfilename, tnFileType, "PoaPayinSlip", out p_OutputType);
+            return Slip("M", tdPoadate, tcDpid, tcfilename, tnFileType, "PoaPayinSlip", out p_OutputType, tncopies);
         }
 
+        /// <summary>The companies (scrips) traded on the date whose code (with angle selection 1, name) starts with main and holds sub, as CompanyPickList.</summary>
         public clsZipFile getcompaylist(int tnAngleselection, DateTime tdTransaction, string tcMainstring, string tcSubstring)
         {
-            return ToZipFile(GetDataTable("SELECT firmnumber, firmname FROM multicompany WHERE firmname ILIKE '%' || :m || '%' ORDER BY 1", Param(":m", tcMainstring ?? "")));
+            string k = tnAngleselection == 1 ? "scripname" : "scripcode";
+            return ToZipFile(GetDataTable("SELECT scripcode, scripname, isin, exchangecode FROM scripmaster WHERE scripcode IN (SELECT scripcode FROM trades WHERE firmnumber = :firm " +
+                "AND tradedate = :d) AND " + k + " ILIKE :m || '%' AND " + k + " ILIKE '%' || :s || '%' ORDER BY " + k, Firm, Param(":d", tdTransaction.Date), Param(":m", tcMainstring ?? ""), Param(":s", tcSubstring ?? "")));
         }
 
         public clsZipFile poaExport(int tnDatasessionid, string tcCertificateSubject, string tcDpid, long tnChequeno, int tnLasclients, string tcBackend, int tnHoldingbalance, string tcPoaFile, DateTime tdExecutiondate, int tnSpicePoa, string tcFilepath, int tnMultidp, int tnDirectexport, int tnNsdledpm, int tnSettlementPocket, string tcTransferto, string tcDepository, int tnPrefixformat, int tnReasoncode, string tcReasondesc, int tnPhysicaltransfer, string tcPoadpid, string tcPoadpcode, string tcPrefix, int tnBatchnumber, int tnOfferforbuy, int tnDireExpLDDp, DateTime tdPoadate, string tcOption, out string WarningMsg, int tnEasiformat, int tnNonpoastocks, int tnTransnetformat, int tnEdisnsdlearlypayin, int tnDirectAPI, int tnMarketHoursPayin, out clsZipFile loGrid, string tcExchangeOperation, string tcDdpiPoaid, string tcDdpiPoacode, int tnUccCompulsory, int tnCommonformat, string tcBooktype)
@@ -93,16 +96,18 @@ namespace BLL
             return Export(tcPoaFile, tcPrefix + "PoaPayin" + tnBatchnumber, tcDpid, tcTransferto, tdExecutiondate, tnDirectAPI + tnDirectexport + tnEdisnsdlearlypayin > 0, out WarningMsg, out loGrid);
         }
 
-        /// <summary>POA clients' net sales due in the settlements; transferqty: what the holding and earlier pay-ins leave of it.</summary>
+        /// <summary>POA clients' net sales due in the settlements, of the DP and scrips when given; transferqty: what the holding and earlier pay-ins leave of it.</summary>
         public clsZipFile poatomarketinstruction(int tnDatasessionid, string tcCashsettlementfilter, string tcPhysicalsettlementfilter, string tcDematsettlementfilter, DateTime tdPoadate, string tcDpid, int tnProductpickup, string tcDepository, string tcTransfercritieria, string tcBackend, DateTime tdExecutiondate, int tnTimeselection, DateTime tdStartdate, DateTime tdEnddate, int tnIgnorenbfcfirm, string tcNbfcFirmnumber, int tnOnlylasclient, int tnSpicepoa, int tnCheckholding, int multiDP, string tcResponseFile, int tnPoainNbfc, string tcSecuritiesFirmnumber, string OptionName, int tnOfferforbuy, string tcExchangecode, string tcBooktype, string tcBooktypecode, int tnSettlement, string tcOperation, int tnIgnoreSpanclient, DateTime tdTransactiondate, string tcScripfilter, string tcPoadpid, string tcPoadpcode, int tnOnlyFinance, DateTime tdFinancedate, int tnUseallPoaid, string tcEarlyPayinsettlement, int tnNonpoastocks, int tnUsedeemedpayin, int tnUseonlyunpledge, int tnChecksegment, int tnMarketHoursPayin, int tnOtprejectedrecords, DateTime tdOtpdate, int tnIncludepledgestocks, int tnNoTradeupload, string tcFilename, int tnOnlydefaultproduct)
         {
-            string settlements = string.Join(",", new[] { tcCashsettlementfilter, tcDematsettlementfilter }.Where(s => !string.IsNullOrWhiteSpace(s))).Replace(" ", "");
+            string settlements = bllTransactionDeletion.Keys(tcCashsettlementfilter, tcPhysicalsettlementfilter, tcDematsettlementfilter);
             return ToZipFile(GetDataTable(HoldingsSql + @", due AS (SELECT firmnumber, exchangecode, booktypecode, settlementno, clientcode, scripcode, -SUM(quantity) AS dueqty FROM trades t
  WHERE firmnumber = :firms AND " + bllTransactionDeletion.SettlementIn + @" GROUP BY 1, 2, 3, 4, 5, 6 HAVING SUM(quantity) < 0)
 SELECT d.*, a.dpid, a.beneficiaryid, COALESCE(p.netqty, 0) + dueqty AS holding, GREATEST(LEAST(dueqty, COALESCE(p.netqty, 0) + dueqty) - (SELECT COALESCE(SUM(quantity), 0) FROM poatransfer m WHERE kind = 'M'
  AND (m.firmnumber, m.exchangecode, m.booktypecode, m.settlementno, m.clientcode, m.scripcode) = (d.firmnumber, d.exchangecode, d.booktypecode, d.settlementno, d.clientcode, d.scripcode)), 0) AS transferqty
- FROM due d JOIN clientdpaccount a USING (firmnumber, clientcode) LEFT JOIN pos p USING (firmnumber, clientcode, scripcode) WHERE a.poa AND a.isdefault ORDER BY 2, 3, 4, 5, 6",
-                Param(":asof", tdPoadate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":setl", settlements)));
+ FROM due d JOIN clientdpaccount a USING (firmnumber, clientcode) LEFT JOIN pos p USING (firmnumber, clientcode, scripcode) WHERE a.poa AND a.isdefault AND (:dp = '' OR a.dpid = :dp)
+ AND (:scrips = '' OR d.scripcode = ANY(string_to_array(:scrips, ','))) ORDER BY 2, 3, 4, 5, 6",
+                Param(":asof", tdPoadate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":setl", settlements), Param(":dp", tcDpid ?? ""),
+                Param(":scrips", bllTransactionDeletion.Keys(tcScripfilter))));
         }
 
         public string setPoastkupdate(string tcPoaxmlfile, DateTime tdPoadate)

@@ -50,7 +50,7 @@ namespace BLL
 
         public clsZipFile getPaymentDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(GetDataTable(Payments + " order by p.branchcode", Param(":firm", User?.FirmNumber)), tcOutputFileName, "PaymentDetermination.csv", "Branch/HO Code,Bank Code,Bank Name");
+            return PrintFile(GetDataTable(Payments + " order by p.branchcode", Param(":firm", User?.FirmNumber)), tcOutputFileName, 1, "PaymentDetermination", "Branch/HO Code,Bank Code,Bank Name", out _, tcCompnayName, tnNoOfCopies);
         }
 
         public clsZipFile getPaymentSearch(string lcSearchFilter)

@@ -64,24 +64,28 @@ namespace BLL
                 "and (:bank = '' or bankcode = :bank)", Param(":firm", User?.FirmNumber), Param(":bank", bank ?? ""), Param(":rtgs", rtgs)));
         }
 
-        /// <summary>Credit balances payable: each client's credit (from RiskFactorRows as of tdStartdate, over the firm and exchange filters) less its latest
-        /// margin (clientmargin) when tnIncludemargin is 1, leaving out NRI clients when tnIgnoreNriclient is 1 and amounts not above tnChargeabove;
+        /// <summary>Credit balances payable: each client's credit (from RiskFactorRows as of tdStartdate, over the firm (else tcFirmnumber) and exchange filters)
+        /// less its latest margin (clientmargin) when tnIncludemargin is 1, of the clients tcMainstring and tcSubstring pick (as ClientPickList), leaving out
+        /// NRI clients when tnIgnoreNriclient is 1, clients without stock when tnClearStocks is 1 and amounts not above tnChargeabove;
         /// also written to CsvFileName.</summary>
         public clsZipFile Paytoreleasenormal(string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, string tcMainstring, string tcSubstring, bool tlCategoryclient, int tnIgnorespan, int tnClearbalance, double tnOssalesper, int tnClearStocks, string tcFirmFilter, string tcExchangeFilter, string tcDatacriteria, string tcFirmnumber, int tnBalancemargin, int tnProductgroup, int tnLoginfirm, string tcSeries, int tnClitypeusd, int tnProdtypeusd, int tnBdrcodeusd, int tnClicatusd, int tnChargeInterest, int tnCreditInterest, DateTime tdIntstartdate, DateTime tdIntenddate, int tnExcludefo, int tnSetoff, string tcExchangecode, double tnChargeabove, int tnIncludemargin, DateTime tdCommoditydate, string tcComFirmnumber, double tnSchemeper, int tnDelayedpaycharges, int tnDpcharges, DateTime tdDpstartdate, DateTime tdDpenddate, double tnBentopoolcharge, double tnIntercharge, double tnOffmarket, DateTime tdMarketdate, int tnInpercentage, int tnBothside, int tnPerscriponlyonce, string tcDematfilter, int tnIgnoremaxlogic, int tnRtgsgeneratechequeno, string tcRtgsseries, int tnExcludepoa, List<DefaultBankDetails> loDefBank, List<DefaultBankDetails> loTrsBank, string CsvFileName, int tnOnlyIntraday, int tnSpanchargecode, int tnFuturereceipt, int tnExcludeSuspendedscrip, DateTime tdSpandate, int tnIgnorePoabenefitflag, int tnTransfermodeclearance, int tnIgnoreAdhoc, int tnIgnorecusaaccount, int tnage, int tnIgnoreNriclient, int tnIgnorePOAValuation, int tnDeducttodayqty, DateTime tdPoadate, int tnIgnoreCashVarmargin, int tnIgnoreFundedstocks, int tnExcludeSebimtfledgerbalance, int tnFastmethod, int tnIntradaymargin, int tnMembernetMargin, int tninterestnetmethod, int tnInterest5050mtf)
         {
+            string firms = string.IsNullOrEmpty(tcFirmFilter) ? tcFirmnumber : tcFirmFilter, pick = tnAngleselection == 1 ? "c.clientname" : "c.clientcode";
             DataTable clients = GetDataTable("select c.firmnumber, c.clientcode, c.isnri, coalesce((select marginamount from clientmargin m where m.firmnumber = c.firmnumber and m.clientcode = c.clientcode " +
-                "and m.margindate <= :asof order by m.margindate desc limit 1), 0) as margin from clientmaster c where c.firmnumber = any(string_to_array(:firms, ','))",
-                Param(":asof", tdStartdate.Date), Param(":firms", string.IsNullOrEmpty(tcFirmFilter) ? User?.FirmNumber : tcFirmFilter));
+                "and m.margindate <= :asof order by m.margindate desc limit 1), 0) as margin from clientmaster c where c.firmnumber = any(string_to_array(:firms, ',')) and " + pick +
+                " ilike :main || '%' and " + pick + " ilike '%' || :sub || '%'", Param(":asof", tdStartdate.Date), Param(":firms", string.IsNullOrEmpty(firms) ? User?.FirmNumber : firms),
+                Param(":main", tcMainstring ?? ""), Param(":sub", tcSubstring ?? ""));
             DataTable payable = new DataTable("Table");
             foreach (string column in "firmnumber,clientcode,clientname,branchcode".Split(','))
                 payable.Columns.Add(column);
             foreach (string column in "ledgerbalance,margin,payable".Split(','))
                 payable.Columns.Add(column, typeof(decimal));
-            foreach (DataRow row in RiskFactorRows(tcFirmFilter ?? "", tcExchangeFilter ?? "", tdStartdate, tnHaircut).Rows)
+            foreach (DataRow row in RiskFactorRows(firms ?? "", tcExchangeFilter ?? "", tdStartdate, tnHaircut).Rows)
             {
                 DataRow client = clients.Select(string.Format("firmnumber = '{0}' and clientcode = '{1}'", row["firmnumber"], Convert.ToString(row["clientcode"]).Replace("'", "''"))).FirstOrDefault();
                 decimal balance = Convert.ToDecimal(row["ledgerbalance"]), margin = tnIncludemargin == 1 && client != null ? Convert.ToDecimal(client["margin"]) : 0;
-                if (client == null || tnIgnoreNriclient == 1 && Convert.ToBoolean(client["isnri"]) || -balance - margin <= Math.Max(0, (decimal)tnChargeabove))
+                if (client == null || tnIgnoreNriclient == 1 && Convert.ToBoolean(client["isnri"]) || -balance - margin <= Math.Max(0, (decimal)tnChargeabove)
+                    || tnClearStocks == 1 && (decimal)row["stockvalue"] == 0)
                     continue;
                 payable.Rows.Add(row["firmnumber"], row["clientcode"], row["clientname"], row["branchcode"], balance, margin, -balance - margin);
             }

@@ -26,7 +26,8 @@ namespace BLL
 
         public clsZipFile getPledgeeDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(GetDataTable(Rows), tcOutputFileName, "PledgeeMaster.csv", "Pledgee Code,Pledgee Name,DP ID,BO ID");
+            string outputType;
+            return PrintFile(GetDataTable(Rows), tcOutputFileName, 1, "PledgeeMaster", "Pledgee Code,Pledgee Name,DP ID,BO ID", out outputType, tcCompnayName, tnNoOfCopies);
         }
     }
 }

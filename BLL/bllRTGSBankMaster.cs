@@ -33,7 +33,7 @@ namespace BLL
 
         public clsZipFile getRTGSBankDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(GetDataTable(Select + " order by ifsccode"), tcOutputFileName, "RTGSBankMaster.csv", "IFSC Code,Bank Name,Branch,City,State,Address,MICR Code");
+            return PrintFile(GetDataTable(Select + " order by ifsccode"), tcOutputFileName, 1, "RTGSBankMaster", "IFSC Code,Bank Name,Branch,City,State,Address,MICR Code", out _, tcCompnayName, tnNoOfCopies);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace BLL
 
         public clsZipFile getRiskProfileDosFile(string tcOutputFileName, string tcAction, int tnNoOfCopies, string tcCompnayName)
         {
-            return WriteReportFile(Profiles(), tcOutputFileName, "riskprofile.csv", "Profile,B Haircut 1,B Haircut 2,B Haircut 3,A Haircut 1,A Haircut 2,A Haircut 3");
+            return PrintFile(Profiles(), tcOutputFileName, 1, "riskprofile", "Profile,B Haircut 1,B Haircut 2,B Haircut 3,A Haircut 1,A Haircut 2,A Haircut 3", out _, tcCompnayName, tnNoOfCopies);
         }
     }
 }

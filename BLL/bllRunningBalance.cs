@@ -24,7 +24,10 @@ namespace BLL
 
         public clsZipFile getClientListDetails(string tcMainString, string tcOrderCriteria, int tnAngleselection, int tnMarkettype)
         {
-            return ToZipFile(ClientPickList(tnAngleselection, tcMainString, ""));
+            DataTable rows = ClientPickList(tnAngleselection, tcMainString, "");
+            if (rows.Columns.Contains(tcOrderCriteria ?? ""))
+                rows.DefaultView.Sort = tcOrderCriteria;
+            return ToZipFile(rows.DefaultView.ToTable());
         }
 
         public clsZipFile getInterestCalculation(RunningBalanceCriteria objRunningBalanceCriteria, string tcClientFilter)

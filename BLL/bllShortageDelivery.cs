@@ -10,19 +10,20 @@ namespace BLL
         {
         }
 
-        /// <summary>Per client and scrip of the settlements, sales less the holding before them and (unless probable) demat deliveries in; byScrip: totals a scrip.</summary>
-        DataTable Shortages(string settlements, string main, string products, DateTime marketDate, bool probable, string scrip = "", bool byScrip = false)
+        /// <summary>Per client and scrip of the settlements, sales less the holding before them and (unless probable) demat deliveries in; byScrip: totals a scrip.
+        /// Firms and clients listed (the user's firm, any client when none), codes holding sub.</summary>
+        DataTable Shortages(string settlements, string main, string products, DateTime marketDate, bool probable, string scrip = "", bool byScrip = false, string firms = "", string clients = "", string sub = "")
         {
             return GetDataTable((byScrip ? "SELECT exchangecode, scripcode, SUM(shortqty) AS shortqty FROM (" : "") + HoldingsSql + @", sold AS (SELECT t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, -SUM(t.quantity) AS soldqty FROM trades t
- WHERE t.firmnumber = :firms AND t.quantity < 0 AND " + bllTransactionDeletion.SettlementIn + @" AND (:products = '' OR t.productcode = ANY(string_to_array(:products, ',')))
- AND t.clientcode ILIKE :main || '%' AND (:scrip = '' OR t.scripcode = :scrip) GROUP BY 1, 2, 3, 4, 5, 6),
+ WHERE t.firmnumber = ANY(string_to_array(:firms, ',')) AND t.quantity < 0 AND " + bllTransactionDeletion.SettlementIn + @" AND (:products = '' OR t.productcode = ANY(string_to_array(:products, ',')))
+ AND t.clientcode ILIKE :main || '%' AND t.clientcode ILIKE '%' || :sub || '%' AND (:clients = '' OR t.clientcode = ANY(string_to_array(:clients, ','))) AND (:scrip = '' OR t.scripcode = :scrip) GROUP BY 1, 2, 3, 4, 5, 6),
 s AS (SELECT s.*, c.clientname, GREATEST(COALESCE(p.netqty, 0) + soldqty, 0) AS holding, CASE WHEN :probable THEN 0 ELSE (SELECT COALESCE(SUM(quantity), 0) FROM dematinout d
  WHERE trantype = 'I' AND (d.firmnumber, d.exchangecode, d.booktypecode, d.settlementno, d.clientcode, d.scripcode) = (s.firmnumber, s.exchangecode, s.booktypecode, s.settlementno, s.clientcode, s.scripcode)) END AS delivered
  FROM sold s JOIN clientmaster c USING (firmnumber, clientcode) LEFT JOIN pos p USING (firmnumber, clientcode, scripcode))
 SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - delivered) * COALESCE(lastrate, 0), 2) AS shortvalue FROM s LEFT JOIN px USING (scripcode)
  WHERE soldqty > holding + delivered" + (byScrip ? ") x GROUP BY 1, 2 ORDER BY 1, 2" : " ORDER BY exchangecode, booktypecode, settlementno, clientcode, scripcode"),
-                Param(":asof", marketDate == DateTime.MinValue ? DateTime.Today : marketDate.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":main", main ?? ""),
-                Param(":setl", settlements), Param(":products", bllTransactionDeletion.Keys(products)), Param(":probable", probable), Param(":scrip", scrip ?? ""));
+                Param(":asof", marketDate == DateTime.MinValue ? DateTime.Today : marketDate.Date), Param(":firms", string.IsNullOrWhiteSpace(firms) ? User.FirmNumber : bllTransactionDeletion.Keys(firms)), Param(":exchanges", ""), Param(":clients", bllTransactionDeletion.Keys(clients)), Param(":main", main ?? ""),
+                Param(":setl", settlements), Param(":products", bllTransactionDeletion.Keys(products)), Param(":probable", probable), Param(":scrip", scrip ?? ""), Param(":sub", sub ?? ""));
         }
 
         DataTable Shortages(ShortageDeliveryEntity e, bool probable, bool byScrip = false)
@@ -68,7 +69,7 @@ SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - 
         public clsZipFile getShortageDelivery(int tnAngleselection, int tnDatasessionid, string tcBackEnd, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcExcelFileName, string tcFirmFilter, string tcProductfilter, DateTime tdMarketdate)
         {
             string settlements = bllTransactionDeletion.Keys(tcSettlementfilter, tcDematfilter, tnStartsettlement == 0 ? "" : tcExchangecode + "|" + tcBooktypecode + "|" + tnStartsettlement);
-            DataTable rows = Shortages(settlements, tcMainstring, tcProductfilter, tdMarketdate, false);
+            DataTable rows = Shortages(settlements, tcMainstring, tcProductfilter, tdMarketdate, false, firms: tcFirmFilter, sub: tcSubstring);
             if (!string.IsNullOrWhiteSpace(tcExcelFileName))
                 WriteReportFile(rows.Copy(), tcExcelFileName, "ShortageDelivery.csv", null);
             return ToZipFile(rows);
@@ -78,7 +79,8 @@ SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - 
         public string getShortageDeliveryRpt(int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, int tnEntireexchange, string tcTransactiontype, string tcExchangecode, string tcBooktype, int tnSettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcClientfilter, string tcProductfilter, DateTime tdMarketdate, ShortageDeliveryEntity objShortageDeliveryEntity)
         {
             bool probable = (tcTransactiontype ?? "").StartsWith("P", StringComparison.OrdinalIgnoreCase);
-            return WriteReportFile(Shortages(objShortageDeliveryEntity, probable), "ShortageDelivery" + tnSettlement + ".xml", "", null)?.ZipName ?? "";
+            string settlements = bllTransactionDeletion.Keys(tcSettlementfilter, tcDematfilter, tnSettlement == 0 ? "" : tcExchangecode + "|" + tcBooktype + "|" + tnSettlement);
+            return WriteReportFile(Shortages(settlements, tcMainstring, tcProductfilter, tdMarketdate, probable, objShortageDeliveryEntity?.ScripCode, clients: tcClientfilter), "ShortageDelivery" + tnSettlement + ".xml", "", null)?.ZipName ?? "";
         }
     }
 }

@@ -32,7 +32,7 @@ namespace BLL
         {
             DataTable rows = GetDataTable(Columns + " and (:alldep = 1 or depository = :dep) and (:alltype = 1 or booktype = :type) order by depository, bookno",
                 Param(":firm", User?.FirmNumber), Param(":alldep", nchkentDepo), Param(":dep", ccboDepository), Param(":alltype", nchkentSliptype), Param(":type", ccboDepositoryBooktype));
-            return PrintFile(rows, tcfilename, tnFileType, "SlipBookMaster", "Depository,Book Type,Book No,Slip From,Slip To,Client", out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "SlipBookMaster", "Depository,Book Type,Book No,Slip From,Slip To,Client", out p_OutputType, tcFirmname, tncopies);
         }
 
         public clsZipFile getslipbook(out string[] RoleButton)

@@ -13,7 +13,7 @@ namespace BLL
 
         public clsZipFile GetDosTerminalBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, ref string p_OutputType)
         {
-            return Rates.Print("T", tcMainstring, tcfilename, tnFileType, "TerminalBrokerage", tcStartCode, tcEndCode, ref p_OutputType);
+            return PrintFile(Rates.Rates("T", "", tcMainstring, "", tcStartCode, tcEndCode), tcfilename, tnFileType, "TerminalBrokerage", null, out p_OutputType, null, tncopies);
         }
 
         public clsZipFile GetTerminalBrokerageBrowse(string tcMainstring, string tcSubstring, string tcOptionType, ref string p_Error)

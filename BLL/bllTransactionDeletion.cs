@@ -44,18 +44,20 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":setl", settlements), Param(":f", filter ?? ""), Param(":branch", branch ?? ""));
         }
 
-        /// <summary>The trades the filters select, less those of the excluded settlements; type 'B' buys, 'S' sales, else both; institutional ones only with institutional 1.</summary>
+        /// <summary>The trades the filters select, less those of the excluded settlements (and of locked ones with lockCheck 1 or Y); type 'B' buys, 'S' sales, else both;
+        /// institutional ones only with institutional 1.</summary>
         internal DataTable Trades(string settlements, DateTime from, DateTime to, string clients, string scrips, string type, string terminals = "", string products = "", string tradeIds = "",
-            string excluded = "", int institutional = 0)
+            string excluded = "", int institutional = 0, string lockCheck = "")
         {
             return GetDataTable("SELECT t.tradeid, t.exchangecode, t.booktypecode, t.settlementno, t.tradedate, t.clientcode, c.clientname, t.scripcode, t.quantity, t.rate, t.brokerage, " +
                 "t.productcode, t.terminalcode FROM trades t JOIN clientmaster c ON c.firmnumber = t.firmnumber AND c.clientcode = t.clientcode WHERE t.firmnumber = :firm AND " + SettlementIn +
                 " AND t.tradedate BETWEEN :from AND :to AND (:type NOT IN ('B', 'S') OR (:type = 'B') = (t.quantity > 0))" + In("t.clientcode", ":clients") + In("t.scripcode", ":scrips") +
                 In("t.terminalcode", ":terminals") + In("t.productcode", ":products") + In("CAST(t.tradeid AS varchar)", ":ids") +
-                " AND (t.exchangecode || '|' || t.booktypecode || '|' || t.settlementno = ANY(string_to_array(:excluded, ','))) IS NOT TRUE AND (:inst <> 1 OR t.instmark = 1) ORDER BY t.tradeid",
+                " AND (t.exchangecode || '|' || t.booktypecode || '|' || t.settlementno = ANY(string_to_array(:excluded, ','))) IS NOT TRUE AND (:inst <> 1 OR t.instmark = 1) AND (:lk NOT IN ('1', 'Y') OR NOT EXISTS (SELECT 1 FROM settlementmaster s WHERE s.firmnumber = t.firmnumber " +
+                "AND s.exchangecode = t.exchangecode AND s.booktypecode = t.booktypecode AND s.settlementno = t.settlementno AND s.locked)) ORDER BY t.tradeid",
                 Param(":firm", User.FirmNumber), Param(":setl", settlements), Param(":from", from.Date), Param(":to", to == DateTime.MinValue ? DateTime.MaxValue.Date : to.Date),
                 Param(":type", string.IsNullOrWhiteSpace(type) ? "" : type.Trim().Substring(0, 1).ToUpper()), Param(":clients", Keys(clients)), Param(":scrips", Keys(scrips)),
-                Param(":terminals", Keys(terminals)), Param(":products", Keys(products)), Param(":ids", Keys(tradeIds)), Param(":excluded", excluded), Param(":inst", institutional));
+                Param(":terminals", Keys(terminals)), Param(":products", Keys(products)), Param(":ids", Keys(tradeIds)), Param(":excluded", excluded), Param(":inst", institutional), Param(":lk", lockCheck ?? ""));
         }
 
         public clsZipFile getClientlisttable(string tcCashstring, string tcFostring, string CalledFrom, string lcFilter)
@@ -66,7 +68,7 @@ namespace BLL
         public clsZipFile getTransactionData(string Cashsettlementfilter, string Fosettlementfilter, DateTime tdStartdate, string Clientfilter, string Scripfilter, int tnInstitutionalmarker, string Transactiontype, string Excashsettlementfilter, string ExFosettlementfilter, string tchecklockstatus, string tcTradesource)
         {
             return ToZipFile(Trades(Keys(Cashsettlementfilter, Fosettlementfilter), tdStartdate, DateTime.MinValue, Clientfilter, Scripfilter, Transactiontype, "", "", "",
-                Keys(Excashsettlementfilter, ExFosettlementfilter), tnInstitutionalmarker));
+                Keys(Excashsettlementfilter, ExFosettlementfilter), tnInstitutionalmarker, tchecklockstatus));
         }
 
         /// <summary>Deletes the trades whose ids the file lists, one a line.</summary>

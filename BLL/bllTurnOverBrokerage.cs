@@ -26,7 +26,7 @@ namespace BLL
         public clsZipFile GetDosTurnOverBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
             DataTable rows = Slabs(tcOptionType, " and (:v1 = '' or exchangecode = :v1) and code >= :v2 and (:v3 = '' or code <= :v3)", tcMainstring, tcStartCode, tcEndCode);
-            return PrintFile(rows, tcfilename, tnFileType, "TurnOverBrokerage", null, out p_OutputType);
+            return PrintFile(rows, tcfilename, tnFileType, "TurnOverBrokerage", null, out p_OutputType, null, tncopies);
         }
 
         /// <summary>The option type's slabs of codes holding tcMainstring, on the exchange tcSubstring (all when empty),

@@ -53,7 +53,7 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        /// <summary>The clients from the start to the end code (by name with angle selection 1; a blank end is open), or those listed in tcClientfilter.</summary>
+        /// <summary>The clients from the start to the end code (by name with angle selection 1; a blank end is open), or those listed in tcClientfilter; ordered by the column tcOrdercriteria names.</summary>
         public clsZipFile getTurnovrClient(int tnAngleselection, string tcOrdercriteria, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname, string tcClientfilter, string lcFilter)
         {
             DataTable rows = ClientPickList(tnAngleselection, "", lcFilter);
@@ -67,7 +67,8 @@ namespace BLL
                     !string.IsNullOrEmpty(to) && string.CompareOrdinal(value, to.ToUpperInvariant()) > 0)
                     rows.Rows.Remove(row);
             }
-            return ToZipFile(rows);
+            rows.DefaultView.Sort = rows.Columns.Contains(tcOrdercriteria ?? "") ? tcOrdercriteria : "";
+            return ToZipFile(rows.DefaultView.ToTable());
         }
     }
 }

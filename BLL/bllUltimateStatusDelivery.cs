@@ -38,7 +38,9 @@ namespace BLL
 
         public clsZipFile getNetFinalClientList(int _Angleselection, string _Ordercriteria, string _MainString, DateTime tdPoadate)
         {
-            return ToZipFile(ClientPickList(_Angleselection, _MainString, ""));
+            DataTable rows = ClientPickList(_Angleselection, _MainString, "");
+            rows.DefaultView.Sort = rows.Columns.Contains(_Ordercriteria ?? "") ? _Ordercriteria : "";
+            return ToZipFile(rows.DefaultView.ToTable());
         }
 
         /// <summary>The firms of tcFirmFilter (the login's with tnLoginfirm 1); the products of _ProductFilter with tnProductgroup 1.</summary>

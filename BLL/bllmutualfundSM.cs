@@ -17,17 +17,17 @@ namespace BLL
                 "left join exchangemaster e on e.exchangecode = s.exchangecode where m.scripcode = :scrip order by s.exchangecode", Param(":scrip", vmutualfsm.ScripCode)));
         }
 
-        /// <summary>Per client and scrip the opening, bought, sold and closing quantities of the dates; also written to lcuccrecofile.</summary>
+        /// <summary>Per client (by name with tnAngleselection 1) and scrip the opening, bought, sold and closing quantities of the dates; also written to lcuccrecofile.</summary>
         public clsZipFile getregofsec(DateTime tdStartDate, DateTime tdEndDate, string tcStartclientcode, string tcEndclientcode, string tcClientfilter, int tnAngleselection, string tcFirmfilter, string tcoptname, int tnEntireProduct, string tcProductfilter, out string lcuccrecofile)
         {
             DataTable rows = GetDataTable(@"select t.clientcode, c.clientname, t.scripcode, s.isin, coalesce(sum(quantity) filter (where tradedate < :start), 0) as opening,
  coalesce(sum(quantity) filter (where tradedate >= :start and quantity > 0), 0) as bought, coalesce(-sum(quantity) filter (where tradedate >= :start and quantity < 0), 0) as sold, sum(quantity) as closing
  from trades t join clientmaster c using (firmnumber, clientcode) left join scripmaster s using (scripcode) where t.firmnumber = any(string_to_array(:firms, ',')) and tradedate <= :end
  and (:clients = '' and t.clientcode >= :c1 and (:c2 = '' or t.clientcode <= :c2) or t.clientcode = any(string_to_array(:clients, ','))) and (:products = '' or t.productcode = any(string_to_array(:products, ',')))
- group by 1, 2, 3, 4 having sum(quantity) filter (where tradedate >= :start) is not null or sum(quantity) <> 0 order by 1, 3",
+ group by 1, 2, 3, 4 having sum(quantity) filter (where tradedate >= :start) is not null or sum(quantity) <> 0 order by case when :angle = 1 then c.clientname end, 1, 3",
                 Param(":start", tdStartDate.Date), Param(":end", tdEndDate.Date), Param(":firms", string.IsNullOrWhiteSpace(tcFirmfilter) ? User.FirmNumber : bllTransactionDeletion.Keys(tcFirmfilter)),
                 Param(":clients", bllTransactionDeletion.Keys(tcClientfilter)), Param(":c1", tcStartclientcode ?? ""), Param(":c2", tcEndclientcode ?? ""),
-                Param(":products", tnEntireProduct == 1 ? "" : bllTransactionDeletion.Keys(tcProductfilter)));
+                Param(":products", tnEntireProduct == 1 ? "" : bllTransactionDeletion.Keys(tcProductfilter)), Param(":angle", tnAngleselection));
             lcuccrecofile = WriteReportFile(rows.Copy(), "RegOfSec_" + tdEndDate.ToString("yyyyMMdd") + ".csv", "RegOfSec.csv", null)?.ZipName ?? "";
             return ToZipFile(rows);
         }

@@ -101,7 +101,7 @@ namespace Tests
         {
             Trades("Q2H", "FO,50,20");
             Site.Sql("insert into clientmargin values ('01', 'Q2H', :d, 1000); insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', :d, 'Q2H', -200)", "d", Day);
-            var reply = Call("derpossummary", "tdTransactiondate", Day, "tnOnlyviolation", 1, "tnAllSms", 1);
+            var reply = Call("derpossummary", "tdTransactiondate", Day, "tdFinancedate", Day, "tnOnlyviolation", 1, "tnAllSms", 1);
             DataRow row = reply.Unzip<DataTable>("derpossummaryResult").Select("clientcode = 'Q2H'")[0];
             Assert.Equal(800m, row["violation"]);
             Assert.Contains("800", row["smstext"].ToString());

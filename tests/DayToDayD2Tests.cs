@@ -106,7 +106,7 @@ namespace Tests
         {
             int[] ids = Setup();
             Assert.Equal(ids[0], Get("getOFSTrntrfdet", "mList", Settlement, "tdTransactiondate", new DateTime(2026, 6, 2), "tcClientcode", "D2A", "tcScripcode", "D2S", "tcBuysell", "B").Single()["tradeid"]);
-            Assert.Equal("1 OFS trade(s) allocated", Set("UpdateOfsTrftran", "mList", Settlement, "tcXmlfile", Site.Upload("d2ofs.txt", ids[0] + "|D2B"), "tcClientcode", "D2A", "tcScripcode", "D2S"));
+            Assert.Equal("1 OFS trade(s) allocated", Set("UpdateOfsTrftran", "mList", Settlement, "tcXmlfile", Site.Upload("d2ofs.txt", ids[0] + "|D2B"), "tcClientcode", "D2A", "tcScripcode", "D2S", "tdTrandate", new DateTime(2026, 6, 2)));
             Assert.Equal("1 trade(s) moved to D2Y N 7", Set("UpdateClDailytranedit", "tcExchcode", "D2X", "tcBooktypecode", "N", "tnSettlement", 101, "tcXmlfile", Site.Upload("d2edit.txt", ids[0] + ""),
                 "tcClearexchcode", "D2Y", "tcClearbooktypecode", "N", "tnClearsettlement", 7));
             Assert.Equal("D2B D2Y|N|7", Site.Sql("select clientcode || ' ' || exchangecode || '|' || booktypecode || '|' || settlementno from trades where tradeid = :id", ":id", ids[0]).Rows[0][0]);

@@ -97,8 +97,8 @@ namespace Tests
             Site.Sql("insert into instorder (firmnumber, orderno, clientcode, scripcode, ordertime, quantity, rate) values ('01', 'D5O', 'D5I', 'D5S', now(), 40, 0)");
             Trade(10, 100);
             Trade(30, 120);
-            Assert.Equal(2, Call("GetOrddetwithTrade", "tcClientCode", "D5I").Unzip<DataTable>("GetOrddetwithTradeResult").Rows.Count);
-            XElement orders = Call("GetOrderwisedetails", "tcClientCode", "D5I");
+            Assert.Equal(2, Call("GetOrddetwithTrade", "tcClientCode", "D5I", "tbCashSegment", true).Unzip<DataTable>("GetOrddetwithTradeResult").Rows.Count);
+            XElement orders = Call("GetOrderwisedetails", "tcClientCode", "D5I", "tbCashSegment", true);
             Assert.Equal(2L, orders.Unzip<DataTable>("GetOrderwisedetailsResult").Rows[0]["trades"]);
             Assert.Contains("D5O", File.ReadAllText(Site.DownloadFile(orders.Value("tcXMLFileName"))));
         }

@@ -66,7 +66,7 @@ namespace Tests
             Setup();
             Assert.Equal(10m, E4B(Get("poatonbfcinstruction", "tdPoadate", Day, "tnBenapprovedscrips", 1))["transferqty"]);
             Assert.Equal("1 holding(s) moved to the NBFC", Set("poatonbfcUpdation", "tcFilePOAtoNBFC", Upload("e4nbfc.txt", "|||E4B|E4S|10"), "tcExchCode", "E4X", "tcBookType", "N", "tnVallan", 202,
-                "tdTranDate", Day, "tcBendpid", "IN9"));
+                "tdTranDate", Day, "tdPoadate", Day, "tcBendpid", "IN9"));
             Assert.Equal("202 IN9", Site.Sql("select settlementno || ' ' || targetdpid from poatransfer where clientcode = 'E4B' and kind = 'N'").Rows[0][0]);
             Assert.DoesNotContain(Get("poaofftobeninstruction", "tdPoadate", Day), r => (string)r["clientcode"] == "E4B");
         }
