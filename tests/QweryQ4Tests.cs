@@ -50,8 +50,8 @@ namespace Tests
         {
             Setup("insert into ledger (firmnumber, voucherdate, clientcode, exchangecode, amount) values ('01', '2026-06-01', 'Q4B', 'Q4X', 500); " +
                 "insert into clientmargin (firmnumber, clientcode, margindate, marginamount) values ('01', 'Q4B', '2026-06-01', 150)");
-            XElement result = Call("ClientControl", "tdEnddate", Day, "tdSpandate", Day, "tdMarketdate", Day, "tnUptodate", 1, "tnEntireZone", 1, "tnEntireRegion", 1, "tnEntirebranch", 1);
-            DataRow row = result.Unzip<DataTable>("ClientControlResult").Rows.Cast<DataRow>().Single(r => (string)r["clientcode"] == "Q4B");
+            XElement result = Call("ClientControl", "tdEnddate", Day, "tdSpandate", Day, "tdMarketdate", Day, "tnUptodate", 1, "tnEntireZone", 1, "tnEntireRegion", 1, "tnEntirebranch", 1, "tcMainstring", "Q4B");
+            DataRow row = result.Unzip<DataTable>("ClientControlResult").Rows.Cast<DataRow>().Single();
             Assert.Equal("500 150 1000", string.Join(" ", new[] { "ledgerbalance", "margin", "stockvalue" }.Select(c => ((decimal)row[c]).ToString("0"))));
             Call("GetDosClientControl", "tdEnddate", Day, "tdMarketdate", Day, "tnUptodate", 1, "tnEntireZone", 1, "tnEntireRegion", 1, "tnEntirebranch", 1, "tcFirstExch", "Q4X",
                 "tcFilterBy", "D", "tcfilename", "q4control.csv");
