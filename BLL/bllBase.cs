@@ -294,6 +294,15 @@ namespace BLL
             return buttons.ToArray();
         }
 
+        /// <summary>Settlements whose period meets from..to ('' or 0: all).</summary>
+        protected DataTable SettlementRows(string firm, string exchange, string booktype, int settlement, DateTime from, DateTime to)
+        {
+            return GetDataTable(@"SELECT firmnumber, exchangecode, booktypecode, settlementno, startdate, enddate, payindate, payoutdate FROM settlementmaster
+ WHERE :firm IN ('', firmnumber) AND :ex IN ('', exchangecode) AND :bt IN ('', booktypecode) AND :st IN (0, settlementno)
+   AND (:st <> 0 OR :any = 1 OR (startdate <= CAST(:to AS date) AND enddate >= CAST(:from AS date))) ORDER BY 2, 3, 4",
+                Param(":firm", firm ?? ""), Param(":ex", exchange ?? ""), Param(":bt", booktype ?? ""), Param(":st", settlement), Param(":any", from == DateTime.MinValue ? 1 : 0), Param(":from", from.Date), Param(":to", to.Date));
+        }
+
         /// <summary>A master's paged load: all its rows, or (allRecords false) only the one at the 1-based record number (the first when none);
         /// count is the number of rows in all.</summary>
         protected static clsZipFile PagedLoad(DataTable rows, int? recordNumber, bool allRecords, out int count)

@@ -86,6 +86,32 @@ namespace BLL
             return Convert.ToString(ExecuteScalar("select depository from dpmaster where firmnumber = :firm and kind = 'D' and dpcode = :dp", Param(":firm", User.FirmNumber), Param(":dp", Dpcode ?? "")));
         }
 
+        /// <summary>Outs: previous trading day, bank day (any exchange's holiday), trading day two back.</summary>
+        public clsZipFile getSettlementmaster(int tnAngleSelection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdTranDate, out string PreTrdDate, out string PreBankDate, out string PreTrd2Date, out string DateSetting, out string[] RoleButton)
+        {
+            DataRow days = GetDataTable(@"WITH t AS (SELECT d::date AS d, NOT EXISTS (SELECT 1 FROM holidaymaster h WHERE h.holidaydate = d::date AND h.exchangecode = :ex) AS tr,
+ NOT EXISTS (SELECT 1 FROM holidaymaster h WHERE h.holidaydate = d::date) AS bk FROM generate_series(CAST(:d AS date) - 40, CAST(:d AS date) - 1, interval '1 day') d WHERE EXTRACT(isodow FROM d) < 6)
+SELECT (SELECT max(d) FROM t WHERE tr) || '', (SELECT max(d) FROM t WHERE bk) || '', (SELECT d FROM t WHERE tr ORDER BY d DESC OFFSET 1 LIMIT 1) || '',
+ (SELECT parametervalue FROM setupparameters WHERE firmnumber = :firm AND financialyear = :year AND parametername = 'DateSetting')",
+                Param(":ex", tcExchangecode ?? ""), Param(":d", tdTranDate.Date), Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear ?? "")).Rows[0];
+            PreTrdDate = Convert.ToString(days[0]);
+            PreBankDate = Convert.ToString(days[1]);
+            PreTrd2Date = Convert.ToString(days[2]);
+            DateSetting = Convert.ToString(days[3]);
+            RoleButton = RoleButtons("Settlement Master");
+            return ToZipFile(SettlementRows(User.FirmNumber, tcExchangecode, tcBooktypecode, tnSettlement, tdTranDate, tdTranDate));
+        }
+
+        public clsZipFile getSettlementmasterwithtwodates(int tnAngleSelection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdstartdate, DateTime tdendDate)
+        {
+            return ToZipFile(SettlementRows(User.FirmNumber, tcExchangecode, tcBooktypecode, tnSettlement, tdstartdate, tdendDate));
+        }
+
+        public clsZipFile getOtherFirmSettlementmaster(int tnAngleSelection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdTranDate, string OtherFirmNumber)
+        {
+            return ToZipFile(SettlementRows(OtherFirmNumber ?? "", tcExchangecode, tcBooktypecode, tnSettlement, tdTranDate, tdTranDate));
+        }
+
         /// <summary>The add, edit and delete roles named (a screen each) that the user's firmrights allow, as "Add", "Edit", "Delete".</summary>
         public string CommonRolesDetails(string AddRole, string EditRole, string DeleteRole, out string[] RoleButton)
         {

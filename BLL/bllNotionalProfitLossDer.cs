@@ -148,5 +148,11 @@ SELECT p.clientcode, c.clientname, p.scripcode, s.scripname, p.netqty, ROUND(p.n
                 Param(":firm", User.FirmNumber), Param(":asof", DateTime.Today), Param(":firms", User.FirmNumber), Param(":exchanges", exchanges ?? ""),
                 Param(":clients", ""), Param(":codes", clients ?? ""), Param(":scrips", scrips ?? ""), Param(":setl", settlements));
         }
+
+        public string GetConfirmReportNameBll(NotionalPrfLossFilterCriteria objNotionalProfitLoss)
+        {
+            var c = objNotionalProfitLoss ?? new NotionalPrfLossFilterCriteria();
+            return SafeFileName(string.Format("{0}Confirmation_{1}_{2:yyyyMMdd}.csv", c.FormType, c.EntireAccounts == 1 ? "ALL" : c.OOWNCODE ?? c.tcStartclientcode + "-" + c.tcEndclientcode, DateTime.Today), "");
+        }
     }
 }

@@ -101,5 +101,14 @@ namespace BLL
             WriteReportFile(rows, ExcelName, "PaymentRequests.csv", null);
             return result;
         }
+
+        /// <summary>Net mutual fund units (ISIN INF...) in demat rows of clients with no default bank account registered.</summary>
+        public clsZipFile getMutFundNotRegister()
+        {
+            return ToZipFile(GetDataTable("select d.clientcode, c.clientname, d.scripcode, s.scripname, s.isin, sum(case when d.trantype = 'I' then d.quantity else -d.quantity end) as quantity " +
+                "from dematinout d join scripmaster s on s.scripcode = d.scripcode join clientmaster c on c.firmnumber = d.firmnumber and c.clientcode = d.clientcode " +
+                "where d.firmnumber = :firm and s.isin like 'INF%' and not exists (select 1 from clientbankaccount a where a.firmnumber = d.firmnumber and a.clientcode = d.clientcode and a.isdefault) " +
+                "group by 1, 2, 3, 4, 5 having sum(case when d.trantype = 'I' then d.quantity else -d.quantity end) <> 0 order by 1, 3", Param(":firm", User?.FirmNumber)));
+        }
     }
 }

@@ -1011,20 +1011,7 @@ ON CONFLICT (firmnumber, transactiondate, clientcode) DO UPDATE
             {
                 UseLogin(p_UserName, p_Password, tcDatastring);
                 p_Error = string.Empty;
-                DataTable table = GetDataTable(@"SELECT firmnumber, exchangecode, booktypecode, settlementno, startdate, enddate, payindate, payoutdate
-  FROM settlementmaster
- WHERE (:firm = '' OR firmnumber = :firm)
-   AND (:exchange = '' OR exchangecode = :exchange)
-   AND (:booktype = '' OR booktypecode = :booktype)
-   AND (:settlement = 0 OR settlementno = :settlement)
-   AND (:settlement <> 0 OR :anydate = 1 OR CAST(:trandate AS date) BETWEEN startdate AND enddate)
- ORDER BY exchangecode, booktypecode, settlementno",
-                    Param(":firm", ReportsFirm(tcFirmnumber)),
-                    Param(":exchange", tcExchangecode ?? ""),
-                    Param(":booktype", tcBooktypecode ?? ""),
-                    Param(":settlement", tnSettlement),
-                    Param(":anydate", tdTransactiondate == DateTime.MinValue ? 1 : 0),
-                    Param(":trandate", tdTransactiondate.Date));
+                DataTable table = SettlementRows(ReportsFirm(tcFirmnumber), tcExchangecode, tcBooktypecode, tnSettlement, tdTransactiondate, tdTransactiondate);
                 return ToZipFile(table);
             }
             catch (Exception ex)

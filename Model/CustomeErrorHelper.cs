@@ -6,6 +6,15 @@ namespace Model
     [AttributeUsage(AttributeTargets.Method)]
     public class CustomeErrorHelper : Attribute
     {
+        public CustomeErrorHelper()
+        {
+        }
+
+        public CustomeErrorHelper(string errorMessage)
+        {
+            ErrorMessage = errorMessage;
+        }
+
         public string ErrorMessage { get; set; }
     }
 }

@@ -2028,3 +2028,70 @@ CREATE TABLE actualsettlement (
     securityvalue numeric(18,4) NOT NULL DEFAULT 0, settledamount numeric(18,4) NOT NULL DEFAULT 0, remarks varchar(200),
     PRIMARY KEY (firmnumber, transactiondate, clientcode)
 );
+
+-- MainReportsService: bllTransactionBook
+-- demat requests: status P pending, I in process
+CREATE TABLE IF NOT EXISTS dematrequest (requestid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL,
+    scripcode varchar(20) NOT NULL, quantity numeric(18,4) NOT NULL, drfno varchar(30), requestdate date NOT NULL, status varchar(1) NOT NULL DEFAULT 'P');
+
+-- MainReportsService: bllFinanceScreen,bllFinanceDematConfirmation,bllConfirmStatement,bllNotionalProfitLossDer,bllClientBill,bllClientBillZoom
+CREATE TABLE IF NOT EXISTS booktypemaster (
+    exchangecode varchar(10) NOT NULL, booktypecode varchar(10) NOT NULL, booktypename varchar(100) NOT NULL,
+    PRIMARY KEY (exchangecode, booktypecode)
+);
+
+-- MainReportsService: bllContractRegister,bllContracts,bllLDClassLibrary
+CREATE TABLE IF NOT EXISTS sebimtfshortfall (
+    firmnumber varchar(10) NOT NULL, trndate date NOT NULL, marketdate date, clientcode varchar(20) NOT NULL, shortfall numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, trndate, clientcode)
+);
+
+-- MainReportsService: BLLTrialBalance,BLLPLPeriodicalBalance,bllJournalRegister,BLLDebitCreditNote,bllSTTAnnexurePrintOut,BLLCourierRegister
+-- a group's head: A asset, L liability, I income, E expense
+ALTER TABLE accountgroup ADD COLUMN IF NOT EXISTS grouptype varchar(1);
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS productcode integer;
+CREATE TABLE IF NOT EXISTS budget (firmnumber varchar(10) NOT NULL, accountcode varchar(20) NOT NULL, budgetmonth date NOT NULL, amount numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, accountcode, budgetmonth));
+CREATE TABLE IF NOT EXISTS vouchersignature (firmnumber varchar(10) NOT NULL, voucherno varchar(30) NOT NULL, signature bytea, PRIMARY KEY (firmnumber, voucherno));
+
+-- MainReportsService: bllImportMarginStatement,bllImportDPCDetails,bllClientWiseDPCSummary,bllImportHairCut,bllNotionalProfitLossSummary,BLLDelChk,bllIFSCI
+-- delayed payment charges per client and day as the exchange's DPC file gives them
+CREATE TABLE IF NOT EXISTS dpcdetail (
+    firmnumber varchar(10) NOT NULL, exchangecode varchar(10) NOT NULL, transdate date NOT NULL, clientcode varchar(20) NOT NULL, amount numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, exchangecode, transdate, clientcode)
+);
+-- a client's yearly rate (%) of delayed payment charges on debit balances
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS dpcrate numeric(9,4) NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS inactivescrip (
+    exchangecode varchar(10) NOT NULL, scripcode varchar(20) NOT NULL, scripname varchar(100), PRIMARY KEY (exchangecode, scripcode)
+);
+CREATE TABLE IF NOT EXISTS pincodemaster (
+    pincode integer PRIMARY KEY, city varchar(50), state varchar(50)
+);
+-- the charge a copy of a report costs, and the copies printed for clients
+CREATE TABLE IF NOT EXISTS printingchargemaster (
+    firmnumber varchar(10) NOT NULL, reportcode varchar(20) NOT NULL, reportname varchar(100), chargepercopy numeric(18,4) NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, reportcode)
+);
+CREATE TABLE IF NOT EXISTS printingcharge (
+    entryid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, reportcode varchar(20) NOT NULL,
+    printdate date NOT NULL, copies integer NOT NULL, charge numeric(18,4) NOT NULL DEFAULT 0
+);
+
+-- MainReportsService: BLLPaymentDetails,bllPaymentDetail,bllCashBankStatement,bllCashBankRegi,bllCashBankLOGreg,bllCashBankChkrMaker
+-- a posting's product; a cheque or RTGS payment's export batch (its cash/bank row)
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS productcode integer, ADD COLUMN IF NOT EXISTS paymentbatch integer;
+
+-- MainReportsService: bllSMS,bllSMSDetailReport,bllIVRMaster,bllDigitallySignedReports,bllPrintingcharges,bllPositionSquareOff
+ALTER TABLE smscharge ADD COLUMN IF NOT EXISTS mobileno varchar(20), ADD COLUMN IF NOT EXISTS message varchar(500);
+-- the journal that charged a printing charge
+ALTER TABLE printingcharge ADD COLUMN IF NOT EXISTS voucherno varchar(30);
+-- a client's funds on their way to the firm, not yet in the ledger
+CREATE TABLE IF NOT EXISTS transitfund (
+    firmnumber varchar(10) NOT NULL, funddate date NOT NULL, clientcode varchar(20) NOT NULL, amount numeric(18,4) NOT NULL
+);
+-- the sales an automatic square-off saved for a day, by the method that proposed them
+CREATE TABLE IF NOT EXISTS autosquareoff (
+    firmnumber varchar(10) NOT NULL, trandate date NOT NULL, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL,
+    quantity numeric(18,4) NOT NULL, rate numeric(18,4) NOT NULL, brokerage numeric(18,4) NOT NULL DEFAULT 0, method varchar(20)
+);

@@ -11,12 +11,15 @@ using BLL;
 using Model;
 using System.ServiceModel.Activation;
 using App.Packaging;
+using ErrorHelperSrv = Model.CustomeErrorHelper;
+using FaultDetail = Model.CustomException;
 #endregion
 namespace FenraTo.Web.Services
 {
     [SilverlightFaultBehavior]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [ServiceContract(Namespace = "")]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class MainReportsService
     {
         private modUser AppUserObj = null;
