@@ -95,7 +95,7 @@ namespace Tests
         public void SmsCharges()
         {
             Given("");
-            Site.Sql("delete from smscharge where sentdate = '2026-06-01'; insert into smscharge (firmnumber, clientcode, sentdate, charge) select '01', c, '2026-06-01', 1.5 from unnest('{E2SM1,E2SM1,E2SM2}'::text[]) c");
+            Site.Sql("delete from smscharge where sentdate <= '2026-06-01'; insert into smscharge (firmnumber, clientcode, sentdate, charge) select '01', c, '2026-06-01', 1.5 from unnest('{E2SM1,E2SM1,E2SM2}'::text[]) c");
             Call("GenerateSmsCharges", "tdJournaldate", Day, "tcCreditAccount", "E2SMA");
             Assert.Equal(new[] { 3m, 1.5m, -4.5m }, Balance("E2SM1", "E2SM2", "E2SMA"));
         }
