@@ -82,5 +82,68 @@ namespace BLL
             return PrintFile(Pledges(tdHoldingupto, tdMarketdate, tcPledgefilter, tnEntirebranch, tcBranchfilter, tnEntireregion, tcRegionfilter, tnEntirezone, tcZonefilter),
                 tcFileName, p_OutputType == "XML" ? 2 : 1, "PledgeDetails", null, out outputType, null, tnCopies);
         }
+
+        public clsZipFile GetBusinessDetails(DateTime tdStartdate, DateTime tdEnddate, double tnOrderamount)
+        {
+            return ToZipFile(GetDataTable(@"select clientcode, count(*) orders, sum(abs(quantity * rate)) ordervalue from trades
+ where firmnumber = :firm and tradedate between :sd and :ed group by 1 having sum(abs(quantity * rate)) > :amt order by 3 desc",
+                Param(":firm", User.FirmNumber), Param(":sd", tdStartdate.Date), Param(":ed", tdEnddate.Date), Param(":amt", tnOrderamount)));
+        }
+
+        /// <summary>Per client the stock to pledge (P), dearest first, to cover its debit (up to capBal) and margin, each scrip up to capScrip;
+        /// needing no more than funds or short (noShort): left out. Creditors unpledge (U) what they pledged to the code.</summary>
+        DataTable Proposal(DateTime td, DateTime md, DateTime sd, double funds, int margin, int clear, int noShort, double capBal, string code, int creditor, double capScrip, string nonMtf, int poa)
+        {
+            DataTable rows = GetDataTable(HoldingsSql + @"select c.clientcode, coalesce((select sum(amount) from ledger l where l.firmnumber = :firms and l.clientcode = c.clientcode
+ and voucherdate <= :td and not (:clear = 1 and bounced)), 0) bal, case when :im = 1 then coalesce((select marginamount from clientmargin m where m.firmnumber = :firms
+ and m.clientcode = c.clientcode and margindate <= :sd order by margindate desc limit 1), 0) else 0 end margin, p.scripcode, p.netqty, coalesce(lastrate, 0) rate,
+ coalesce((select sum(quantity) from pledgestock s where s.firmnumber = :firms and not unmarked and pledgecode = :pc and s.clientcode = c.clientcode and s.scripcode = p.scripcode), 0) pledged,
+ min(p.netqty) over (partition by c.clientcode) minqty from pos p join clientmaster c using (firmnumber, clientcode) left join px using (scripcode)
+ where (:poa = 0 or c.poa) and not (:nonmtf and c.sebimtf) order by 1, p.netqty * coalesce(lastrate, 0) desc",
+                Param(":asof", md.Date), Param(":firms", User.FirmNumber), Param(":exchanges", ""), Param(":clients", ""), Param(":td", td.Date), Param(":clear", clear),
+                Param(":sd", sd.Date), Param(":pc", code ?? ""), Param(":im", margin), Param(":poa", poa), Param(":nonmtf", On(nonMtf)));
+            DataTable result = rows.Clone();
+            result.Columns.Add("kind");
+            result.Columns.AddRange(new[] { new DataColumn("quantity", typeof(decimal)), new DataColumn("value", typeof(decimal)) });
+            foreach (var client in rows.Rows.Cast<DataRow>().GroupBy(r => r[0]))
+            {
+                DataRow first = client.First();
+                decimal bal = (decimal)first["bal"], need = (capBal > 0 ? Math.Min(bal, (decimal)capBal) : bal) + (decimal)first["margin"];
+                bool unpledge = bal < 0 && creditor == 1;
+                if ((unpledge || need > (decimal)funds) && !(noShort == 1 && (decimal)first["minqty"] < 0))
+                    foreach (DataRow r in client)
+                    {
+                        decimal rate = (decimal)r["rate"], qty = unpledge ? (decimal)r["pledged"] : need <= 0 || rate <= 0 ? 0
+                            : Math.Min(Math.Max((decimal)r["netqty"], 0), Math.Ceiling((capScrip > 0 ? Math.Min(need, (decimal)capScrip) : need) / rate));
+                        need -= unpledge ? 0 : qty * rate;
+                        if (qty > 0)
+                            result.Rows.Add(r.ItemArray.Concat(new object[] { unpledge ? "U" : "P", qty, qty * rate }).ToArray());
+                    }
+            }
+            return result;
+        }
+
+        public clsZipFile GetPldgeUnPledgeDetails(DateTime tdTransdate, DateTime tdMarketdate, DateTime tdSpandate, double tnfundsrequire, int tnIncludemargin, int tnClearbal,
+            int tnExcludeShort, DateTime tcTplus2Date, double tnUptoLedBal, int tnfutureflag, DateTime tdFuturedate, string tcPledgeCode, int tnIncludeCreditor,
+            double tnUptoScripVal, int tnIncludeCashmargin, int tnIncludeExpPayout, string tcDPCode, string tcDpID, string OptionName, string tcNonSebiMTF, int tnPoaProcess, DateTime tdPoadate)
+        {
+            return ToZipFile(Proposal(tdTransdate, tdMarketdate, tdSpandate, tnfundsrequire, tnIncludemargin, tnClearbal, tnExcludeShort, tnUptoLedBal, tcPledgeCode,
+                tnIncludeCreditor, tnUptoScripVal, tcNonSebiMTF, tnPoaProcess));
+        }
+
+        public string SaveData(DateTime tdTransdate, DateTime tdMarketdate, DateTime tdSpandate, double tnfundsrequire, int tnIncludemargin, int tnClearbal, int tnExcludeShort,
+            DateTime tcTplus2Date, double tnUptoLedBal, double tnBrFund, double tnStockValue, int tnfutureflag, DateTime tdFuturedate, string tcPledgeCode, int tnIncludeCreditor,
+            double tnUptoScripVal, int tnIncludeCashmargin, int tnIncludeExpPayout, string tcDPCode, string tcDpID, string OptionName, string tcNonSebiMTF, int tnPoaProcess, DateTime tdPoadate)
+        {
+            return Proposal(tdTransdate, tdMarketdate, tdSpandate, tnfundsrequire, tnIncludemargin, tnClearbal, tnExcludeShort, tnUptoLedBal, tcPledgeCode,
+                tnIncludeCreditor, tnUptoScripVal, tcNonSebiMTF, tnPoaProcess).Rows.Cast<DataRow>().Sum(r => ExecuteNonQuery(@"insert into dpinstruction
+ (firmnumber, kind, requestdate, clientcode, scripcode, quantity, rate, pledgecode) values (:firm, :kind, :dt, :cl, :sc, :qty, :rate, :pc)", Param(":firm", User.FirmNumber),
+                    Param(":kind", r["kind"]), Param(":dt", tdTransdate.Date), Param(":cl", r[0]), Param(":sc", r["scripcode"]), Param(":qty", r["quantity"]), Param(":rate", r["rate"]), Param(":pc", tcPledgeCode ?? ""))) + " pledge instruction(s) saved";
+        }
+
+        public clsZipFile getPledgeCode()
+        {
+            return ToZipFile(GetDataTable("select pledgeecode, pledgeename, dpid, boid from pledgeemaster order by 1"));
+        }
     }
 }

@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
@@ -127,6 +129,163 @@ SELECT (SELECT max(d) FROM t WHERE tr) || '', (SELECT max(d) FROM t WHERE bk) ||
                 if (RoleButtons(roles[i]).Contains(buttons[i]))
                     allowed.Add(buttons[i]);
             return allowed;
+        }
+            public clsZipFile GetExchangeDetails()
+        {
+            return ToZipFile(GetDataTable("select e.exchangecode, e.exchangename, e.segment, b.booktypecode, b.booktypename from exchangemaster e " +
+                "left join booktypemaster b on b.exchangecode = e.exchangecode order by e.exchangecode, b.booktypecode"));
+        }
+
+        /// <summary>A layout file's keys from its name: reportcode_reportname_softwaretype.ext (missing parts empty).</summary>
+        static string[] LayoutKeys(string fileName)
+        {
+            string[] parts = Path.GetFileNameWithoutExtension(SafeFileName(fileName, "")).Split(new[] { '_' }, 3);
+            return new[] { parts[0], parts.Length > 1 ? parts[1] : "", parts.Length > 2 ? parts[2] : "" };
+        }
+
+        string StoreLayout(string fileName, string kind, bool update)
+        {
+            string name = SafeFileName(fileName, "");
+            string[] k = LayoutKeys(name);
+            byte[] data = File.ReadAllBytes(getDownloadPath(name));
+            Func<OracleParameter[]> binds = () => new[] { Param(":code", k[0]), Param(":name", k[1]), Param(":sw", k[2]), Param(":kind", kind), Param(":file", name), Param(":data", data), Param(":firm", User.FirmNumber) };
+            int rows = ExecuteNonQuery("update layoutfile set filename = :file, layoutdata = :data, saveddate = now() where firmnumber = :firm and kind = :kind and reportcode = :code and reportname = :name and softwaretype = :sw", binds());
+            if (rows == 0 && !update)
+                rows = ExecuteNonQuery("insert into layoutfile (firmnumber, kind, reportcode, reportname, softwaretype, filename, layoutdata) values (:firm, :kind, :code, :name, :sw, :file, :data)", binds());
+            return rows == 0 ? "No saved layout of " + k[0] + " " + k[1] : "Layout " + k[0] + " " + k[1] + (update ? " updated" : " saved");
+        }
+
+        DataTable LayoutRow(string kind, string reportCode, string reportName, string softwareType)
+        {
+            return GetDataTable("select filename, layoutdata from layoutfile where firmnumber = :firm and kind = :kind and reportcode = :code and reportname = :name and (:allsw = 1 or softwaretype = :sw)",
+                Param(":firm", User.FirmNumber), Param(":kind", kind), Param(":code", reportCode ?? ""), Param(":name", reportName ?? ""), Param(":allsw", softwareType == null ? 1 : 0), Param(":sw", softwareType ?? ""));
+        }
+
+        /// <summary>Writes the stored layout back into the download folder under its file name; null when none is saved.</summary>
+        clsZipFile LayoutFile(DataTable row)
+        {
+            if (row.Rows.Count == 0)
+                return null;
+            string name = Convert.ToString(row.Rows[0]["filename"]);
+            File.WriteAllBytes(getDownloadPath(name), (byte[])row.Rows[0]["layoutdata"]);
+            return new clsZipFile { ZipName = name };
+        }
+
+        public clsZipFile ExecuteGetLayoutLetter(string reportCode, string reportName)
+        {
+            return LayoutFile(LayoutRow("L", reportCode, reportName, null));
+        }
+
+        public clsZipFile GetLayoutStreamLetter(string reportCode, string reportName)
+        {
+            DataTable row = LayoutRow("L", reportCode, reportName, null);
+            return row.Rows.Count == 0 ? null : ToZipFile(row.Rows[0]["layoutdata"]);
+        }
+
+        public string SaveLaoyout(string path) => StoreLayout(path, "L", false);
+
+        public string UpdateLayout(string path) => StoreLayout(path, "L", true);
+
+        public string SaveLaoyoutGrid(string fileName) => StoreLayout(fileName, "G", false);
+
+        public string DeleteLayout(LetterLayout layout)
+        {
+            int rows = ExecuteNonQuery("delete from layoutfile where firmnumber = :firm and kind = 'L' and reportcode = :code and reportname = :name",
+                Param(":firm", User.FirmNumber), Param(":code", layout?.ReportCode ?? ""), Param(":name", layout?.ReportName ?? ""));
+            return rows == 0 ? "No saved layout" : "Layout deleted";
+        }
+
+        public string DeleteLayout(string fileName)
+        {
+            string[] k = LayoutKeys(fileName);
+            int rows = ExecuteNonQuery("delete from layoutfile where firmnumber = :firm and kind = 'G' and reportcode = :code and reportname = :name and softwaretype = :sw",
+                Param(":firm", User.FirmNumber), Param(":code", k[0]), Param(":name", k[1]), Param(":sw", k[2]));
+            return rows == 0 ? "No saved layout" : "Layout deleted";
+        }
+
+        public clsZipFile ExecuteGetLayout(string reportCode, string reportName, string cSoftwareType)
+        {
+            return LayoutFile(LayoutRow("G", reportCode, reportName, cSoftwareType ?? ""));
+        }
+
+        public byte[] GetLayoutStream(string reportCode, string reportName, string cSoftwaretype)
+        {
+            DataTable row = LayoutRow("G", reportCode, reportName, cSoftwaretype ?? "");
+            return row.Rows.Count == 0 ? null : (byte[])row.Rows[0]["layoutdata"];
+        }
+
+        public string SaveMailBody(string MailBody, string reportCode)
+        {
+            Func<OracleParameter[]> binds = () => new[] { Param(":firm", User.FirmNumber), Param(":code", reportCode ?? ""), Param(":body", MailBody ?? "") };
+            if (ExecuteNonQuery("update mailbody set body = :body where firmnumber = :firm and reportcode = :code", binds()) == 0)
+                ExecuteNonQuery("insert into mailbody (firmnumber, reportcode, body) values (:firm, :code, :body)", binds());
+            return "Mail body of " + reportCode + " saved";
+        }
+
+        /// <summary>Logs the mails a download-folder file lists, a line each: reportcode|to|cc|bcc|subject|attachment|status (Y sent, N not).</summary>
+        public string InsertEmailLog(string folder, string fileName)
+        {
+            int count = 0;
+            foreach (string[] f in File.ReadAllLines(PathCombine(folder, SafeFileName(fileName, ""))).Where(l => l.Trim() != "").Select(l => l.Split('|')))
+                count += ExecuteNonQuery(@"insert into emaillog (firmnumber, username, reportcode, toaddress, ccaddress, bccaddress, subject, attachmentpath, sendstatus)
+values (:firm, :usr, :code, :to, :cc, :bcc, :subj, :att, :st)", Param(":firm", User.FirmNumber), Param(":usr", User.UserName),
+                    Param(":code", f[0]), Param(":to", f.ElementAtOrDefault(1)), Param(":cc", f.ElementAtOrDefault(2)), Param(":bcc", f.ElementAtOrDefault(3)),
+                    Param(":subj", f.ElementAtOrDefault(4)), Param(":att", f.ElementAtOrDefault(5)), Param(":st", (f.ElementAtOrDefault(6) ?? "Y").Trim() == "N" ? "N" : "Y"));
+            return count + " mail(s) logged";
+        }
+
+        /// <summary>Packs a download-folder file into a zip archive beside it (name.zip) and names that.</summary>
+        public clsZipFile DownloadFileBll(string FileName)
+        {
+            string name = SafeFileName(FileName, "");
+            byte[] bytes = File.ReadAllBytes(getDownloadPath(name, false));
+            using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(getDownloadPath(name + ".zip"))))
+            {
+                zip.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(name));
+                zip.Write(bytes, 0, bytes.Length);
+            }
+            return new clsZipFile { ZipName = name + ".zip" };
+        }
+
+        /// <summary>The turnover screen's choices: exchanges, products, branches.</summary>
+        public clsZipFile getAdvanceSelection()
+        {
+            return ToZipFile(GetDataSet("select exchangecode, exchangename, segment from exchangemaster order by 1; select productcode, productname from productmaster order by 1; " +
+                "select branchcode, branchname from branchmaster where firmnumber = :firm order by 1", Param(":firm", User.FirmNumber)));
+        }
+
+        /// <summary>The rows of a download-folder file written by getFirmTurnplusbrok (XML, or CSV with a header), columns to properties by name.</summary>
+        public List<getFirmTurnplusbrok> getChartData(string vFileName)
+        {
+            string name = SafeFileName(vFileName, "");
+            var table = new DataTable();
+            if (name.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
+            {
+                var set = new DataSet();
+                set.ReadXml(getDownloadPath(name, false));
+                table = set.Tables.Count > 0 ? set.Tables[0] : table;
+            }
+            else
+            {
+                string[] lines = File.ReadAllLines(getDownloadPath(name, false));
+                foreach (string column in lines[0].Split(','))
+                    table.Columns.Add(column);
+                foreach (string line in lines.Skip(1))
+                    table.Rows.Add(line.Split(','));
+            }
+            var rows = new List<getFirmTurnplusbrok>();
+            foreach (DataRow row in table.Rows)
+            {
+                var item = new getFirmTurnplusbrok();
+                foreach (var prop in typeof(getFirmTurnplusbrok).GetProperties())
+                {
+                    DataColumn column = table.Columns.Cast<DataColumn>().FirstOrDefault(c => c.ColumnName.Equals(prop.Name, StringComparison.OrdinalIgnoreCase));
+                    if (column != null && row[column] != DBNull.Value)
+                        prop.SetValue(item, prop.PropertyType == typeof(double) ? Convert.ToDouble(row[column], System.Globalization.CultureInfo.InvariantCulture) : (object)Convert.ToString(row[column]));
+                }
+                rows.Add(item);
+            }
+            return rows;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using Model;
 
@@ -31,6 +32,26 @@ namespace BLL
             DataTable rows = Limits(User.FirmNumber, User.FirmNumber, tdTransactionDate);
             tcXmlFileName = WriteReportFile(rows.Copy(), "StockLimit" + tdTransactionDate.ToString("ddMMyyyy") + (tlExport ? ".csv" : ".xml"), "StockLimit.csv", null)?.ZipName ?? "";
             return ToZipFile(rows);
+        }
+
+        /// <summary>Per voucher type the period's entries, debits and credits of this year and the previous one named.</summary>
+        public clsZipFile getInspBookofAccounts(DateTime tdStartDate, DateTime tdEndDate, string PreFinancialYear)
+        {
+            return ToZipFile(GetList<InspBookofAcctsSC>(@"select coalesce(vouchertype, '') vouchertype, count(*) entries, sum(greatest(amount, 0)) debit,
+ sum(greatest(-amount, 0)) credit from ledger where firmnumber = :firm and voucherdate between :sd and :ed
+ and coalesce(financialyear, :fy) in (:fy, :pfy) group by 1 order by 1",
+                Param(":firm", User.FirmNumber), Param(":sd", tdStartDate.Date), Param(":ed", tdEndDate.Date), Param(":fy", User.FinancialYear ?? ""), Param(":pfy", PreFinancialYear ?? "")));
+        }
+
+        public clsZipFile ExportInspBookofAccounts(List<InspBookofAcctsSC> _listBookAc, out string tcBookAcfile, out clsZipFile vFileDetail)
+        {
+            var table = new DataTable();
+            foreach (string c in "VOUCHERTYPE ENTRIES DEBIT CREDIT".Split(' '))
+                table.Columns.Add(c, c == "VOUCHERTYPE" ? typeof(string) : typeof(double));
+            _listBookAc.ForEach(b => table.Rows.Add(b.VOUCHERTYPE, b.ENTRIES, b.DEBIT, b.CREDIT));
+            vFileDetail = WriteReportFile(table, "InspBookofAccounts" + DateTime.Now.Ticks + ".csv", "", null);
+            tcBookAcfile = vFileDetail?.ZipName ?? "";
+            return ToZipFile(_listBookAc);
         }
     }
 }

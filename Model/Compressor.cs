@@ -35,6 +35,20 @@ namespace BLL
             }
         }
 
+        /// <summary>Zips the files into zipName (".zip" added when missing) beside the first file.</summary>
+        public static Model.clsZipFile createZip(string zipName, string[] files)
+        {
+            string name = Path.GetFileName(zipName) + (zipName.EndsWith(".zip") ? "" : ".zip");
+            using (var zip = new ZipOutputStream(File.Create(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(files[0])), name))))
+                foreach (string file in files)
+                {
+                    zip.PutNextEntry(new ZipEntry(Path.GetFileName(file)));
+                    byte[] data = File.ReadAllBytes(file);
+                    zip.Write(data, 0, data.Length);
+                }
+            return new Model.clsZipFile { ZipName = name };
+        }
+
         public static T DecompExecute<T>(byte[] data, string password = "")
         {
             return (T)Serialization.Server.Deserialize(getUncompressByteArray(data, password));

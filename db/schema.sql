@@ -2095,3 +2095,73 @@ CREATE TABLE IF NOT EXISTS autosquareoff (
     firmnumber varchar(10) NOT NULL, trandate date NOT NULL, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL,
     quantity numeric(18,4) NOT NULL, rate numeric(18,4) NOT NULL, brokerage numeric(18,4) NOT NULL DEFAULT 0, method varchar(20)
 );
+
+-- MISReportsService
+ALTER TABLE auditdatabase ADD COLUMN IF NOT EXISTS firmnumber varchar(10), ADD COLUMN IF NOT EXISTS accountcode varchar(20), ADD COLUMN IF NOT EXISTS voucherno varchar(30),
+    ADD COLUMN IF NOT EXISTS voucherdate date, ADD COLUMN IF NOT EXISTS exchangecode varchar(10), ADD COLUMN IF NOT EXISTS booktypecode varchar(10), ADD COLUMN IF NOT EXISTS settlementno integer;
+
+-- MISReportsService
+-- a letter (L) or grid (G) layout file saved per report code, name and software type
+CREATE TABLE IF NOT EXISTS layoutfile (
+    firmnumber varchar(10) NOT NULL, kind varchar(1) NOT NULL, reportcode varchar(50) NOT NULL, reportname varchar(100) NOT NULL,
+    softwaretype varchar(10) NOT NULL, filename varchar(200) NOT NULL, layoutdata bytea NOT NULL, saveddate timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (firmnumber, kind, reportcode, reportname, softwaretype)
+);
+CREATE TABLE IF NOT EXISTS mailbody (firmnumber varchar(10) NOT NULL, reportcode varchar(50) NOT NULL, body text NOT NULL, PRIMARY KEY (firmnumber, reportcode));
+ALTER TABLE auditmenu ADD COLUMN IF NOT EXISTS softwaretype varchar(10) NOT NULL DEFAULT '';
+
+-- MISReportsService
+-- batchno: a flush-out payment's batch; drawnaccount: the account a received cheque is drawn on
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS batchno integer, ADD COLUMN IF NOT EXISTS drawnaccount varchar(30);
+CREATE TABLE IF NOT EXISTS sebireport (
+    firmnumber varchar(10) NOT NULL, transdate date NOT NULL, payindate date, modeofsettle varchar(20), totalclient integer,
+    filename varchar(200), voucherdate date, batchno varchar(20), savedby varchar(50), saveddate timestamp NOT NULL DEFAULT now()
+);
+CREATE TABLE IF NOT EXISTS clienttransfer (
+    firmnumber varchar(10) NOT NULL, transdate date NOT NULL, clientcode varchar(20) NOT NULL, fromexchange varchar(10),
+    settlementno varchar(20), toexchange varchar(10), amount numeric(18,4) NOT NULL DEFAULT 0
+);
+
+-- MISReportsService
+-- client risk templates, and the template (with its details and square-off time) each client has
+CREATE TABLE IF NOT EXISTS clientrisktemplate (
+    firmnumber varchar(10) NOT NULL, riskid integer NOT NULL, templatecode varchar(20) NOT NULL, details varchar(2000), squareofftime varchar(10),
+    PRIMARY KEY (firmnumber, riskid), UNIQUE (firmnumber, templatecode)
+);
+CREATE TABLE IF NOT EXISTS clientriskdetail (
+    firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, templatecode varchar(20) NOT NULL, details varchar(2000), squareofftime varchar(10),
+    PRIMARY KEY (firmnumber, clientcode)
+);
+-- a client's sub-family (subgroupmaster), introducer, relationship manager and team leader
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS subgroupcode varchar(20), ADD COLUMN IF NOT EXISTS introducercode varchar(20),
+    ADD COLUMN IF NOT EXISTS rmcode varchar(20), ADD COLUMN IF NOT EXISTS teamleadercode varchar(20);
+-- the charge an order placed through the dealer (a trade not online) costs, by product ('' any other)
+CREATE TABLE IF NOT EXISTS orderassistcharge (
+    firmnumber varchar(10) NOT NULL, productcode varchar(20) NOT NULL DEFAULT '', rate numeric(18,4) NOT NULL, PRIMARY KEY (firmnumber, productcode)
+);
+-- the branches an operator may work on
+CREATE TABLE IF NOT EXISTS branchoperator (
+    firmnumber varchar(10) NOT NULL, operator varchar(50) NOT NULL, branchcode varchar(20) NOT NULL, PRIMARY KEY (firmnumber, operator, branchcode)
+);
+
+-- MISReportsService
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS introducercode varchar(20);
+CREATE TABLE IF NOT EXISTS exchangeturnover (exchangecode varchar(10) NOT NULL, tradedate date NOT NULL, turnover numeric(18,4) NOT NULL, PRIMARY KEY (exchangecode, tradedate));
+
+-- MISReportsService
+CREATE TABLE IF NOT EXISTS hrrtreport (firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, reportdate date NOT NULL, riskcategory varchar(20), remarks varchar(200));
+
+-- MISReportsService
+CREATE TABLE IF NOT EXISTS exchangetrade (
+    firmnumber varchar(10) NOT NULL, exchangecode varchar(10) NOT NULL, booktypecode varchar(10) NOT NULL, settlementno integer NOT NULL,
+    tradedate date NOT NULL, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL, quantity numeric NOT NULL, rate numeric NOT NULL
+);
+ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS listedshares numeric(18,0);
+
+-- MISReportsService
+ALTER TABLE auditdatabase ADD COLUMN IF NOT EXISTS accountcode varchar(20), ADD COLUMN IF NOT EXISTS exchangecode varchar(10),
+    ADD COLUMN IF NOT EXISTS booktypecode varchar(10), ADD COLUMN IF NOT EXISTS settlementno integer;
+CREATE TABLE IF NOT EXISTS navrate (
+    firmnumber varchar(10) NOT NULL, navdate date NOT NULL, schemecode varchar(20) NOT NULL, schemename varchar(100), navrate numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, navdate, schemecode)
+);

@@ -20,6 +20,7 @@ namespace FenraTo.Web.Services
     [SilverlightFaultBehavior]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [ServiceKnownType("GetKnownTypes", typeof(System.Web.ApplicationServices.KnownTypesProvider))]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class MISReportsService
     {
         #region Constructor
@@ -844,7 +845,7 @@ namespace FenraTo.Web.Services
         #endregion Debt_Credit
 
         [OperationContract]
-        private byte[] DownloadPDF(string DocUrl, long Offset, int BufferSize)
+        public byte[] DownloadPDF(string DocUrl, long Offset, int BufferSize)
         {
             return new Helper.DownloadEngine().DownloadReportPDF(DocUrl, Offset, BufferSize);
         }

@@ -1,0 +1,27 @@
+using System;
+using System.Data;
+using Model;
+
+namespace BLL
+{
+    public class BLLDormantAcc : bllBase
+    {
+        public BLLDormantAcc(modUser user) : base(user)
+        {
+        }
+
+        /// <summary>Clients without trades (tldormant false: with) in the tnTotaldays before the date; tcDormantAccfile their file.</summary>
+        public clsZipFile getDormantaccountdetails(DateTime ldTranDate, int tnTotaldays, int tnIncludepreviousyear, string OptionType, out string tcDormantAccfile,
+            bool tldormant, int tnIncludeInstclient, bool tlUnused)
+        {
+            DataTable rows = GetDataTable(@"select c.clientcode, clientname, max(tradedate) lasttradedate, cast(:asof as date) - max(tradedate) idledays
+ from clientmaster c left join trades t on t.firmnumber = c.firmnumber and t.clientcode = c.clientcode and t.tradedate <= :asof
+ and (:prev = 1 or coalesce(t.financialyear, :fy) = :fy) where c.firmnumber = :firm and (:inst = 1 or not c.isinstitution)
+ group by 1, 2 having (coalesce(max(tradedate), date '1900-01-01') < cast(:asof as date) - :days) = :dormant order by 1",
+                Param(":asof", ldTranDate.Date), Param(":prev", tnIncludepreviousyear), Param(":fy", User.FinancialYear ?? ""), Param(":firm", User.FirmNumber),
+                Param(":inst", tnIncludeInstclient), Param(":days", tnTotaldays), Param(":dormant", tldormant));
+            tcDormantAccfile = WriteReportFile(rows.Copy(), "DormantAcc" + ldTranDate.ToString("ddMMyyyy") + ("XML".Equals(OptionType) ? ".xml" : ".csv"), "", null)?.ZipName ?? "";
+            return ToZipFile(rows);
+        }
+    }
+}
