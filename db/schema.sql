@@ -2080,7 +2080,7 @@ CREATE TABLE IF NOT EXISTS printingcharge (
 
 -- MainReportsService: BLLPaymentDetails,bllPaymentDetail,bllCashBankStatement,bllCashBankRegi,bllCashBankLOGreg,bllCashBankChkrMaker
 -- a posting's product; a cheque or RTGS payment's export batch (its cash/bank row)
-ALTER TABLE ledger ADD COLUMN IF NOT EXISTS productcode integer, ADD COLUMN IF NOT EXISTS paymentbatch integer;
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS paymentbatch integer;
 
 -- MainReportsService: bllSMS,bllSMSDetailReport,bllIVRMaster,bllDigitallySignedReports,bllPrintingcharges,bllPositionSquareOff
 ALTER TABLE smscharge ADD COLUMN IF NOT EXISTS mobileno varchar(20), ADD COLUMN IF NOT EXISTS message varchar(500);
@@ -2145,7 +2145,6 @@ CREATE TABLE IF NOT EXISTS branchoperator (
 );
 
 -- MISReportsService
-ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS introducercode varchar(20);
 CREATE TABLE IF NOT EXISTS exchangeturnover (exchangecode varchar(10) NOT NULL, tradedate date NOT NULL, turnover numeric(18,4) NOT NULL, PRIMARY KEY (exchangecode, tradedate));
 
 -- MISReportsService
@@ -2159,8 +2158,6 @@ CREATE TABLE IF NOT EXISTS exchangetrade (
 ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS listedshares numeric(18,0);
 
 -- MISReportsService
-ALTER TABLE auditdatabase ADD COLUMN IF NOT EXISTS accountcode varchar(20), ADD COLUMN IF NOT EXISTS exchangecode varchar(10),
-    ADD COLUMN IF NOT EXISTS booktypecode varchar(10), ADD COLUMN IF NOT EXISTS settlementno integer;
 CREATE TABLE IF NOT EXISTS navrate (
     firmnumber varchar(10) NOT NULL, navdate date NOT NULL, schemecode varchar(20) NOT NULL, schemename varchar(100), navrate numeric(18,4) NOT NULL,
     PRIMARY KEY (firmnumber, navdate, schemecode)

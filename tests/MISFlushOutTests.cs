@@ -89,5 +89,14 @@ namespace Tests
             Assert.Equal("1 record(s) saved.", Call("DebtCrdtSave", "p_Str", "M2A1|300|aged", "p_Error", "").Value("DebtCrdtSaveResult"));
             Assert.Equal(300m, Convert.ToDecimal(Site.Sql("select amount from debtcrdtanalysis where clientcode = 'M2A1'").Rows[0][0]));
         }
+
+        [Fact]
+        public void BatchFilesAreCopiedToTheFtpServer()
+        {
+            string name = Site.Upload("m2fin.csv", "M2F1,5000");
+            Assert.Equal("1 file(s) copied", Call("CopyFiletoServer", "tdVoucherdate", Day, "tcFinfilename", name, "tnBatchnumber", 7).Value("CopyFiletoServerResult"));
+            string copied = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Site.DownloadFile(name)), "../../../.run/ftp/7_20260615_m2fin.csv");
+            Assert.Equal("M2F1,5000", System.IO.File.ReadAllText(copied).Trim());
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace Tests
 
             var tax = Site.Call(Svc, "LD_GetServicetaxPayable", Site.Login(), "tdFromdate", May4, "tdTodate", May31, "tcScripcharges", "Y", "tcTrxCharges", "N", "tcSebifees", "N", "tcMultifirm", "01", "p_Error", "", "p_Date", "");
             DataTable rows = tax.Unzip<DataTable>("LD_GetServicetaxPayableResult");
-            Assert.Equal(37.7m, (decimal)rows.Rows[0]["total"]);
+            Assert.Equal(37.7m, (decimal)rows.Select("exchangecode = 'NSE' and segment = 'CM'")[0]["total"]);
             Assert.False(rows.Columns.Contains("sebifees"));
         }
 
