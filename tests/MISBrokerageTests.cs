@@ -73,6 +73,7 @@ namespace Tests
             var row = reply.Unzip<System.Collections.Generic.List<getFirmTurnplusbrok>>("getFirmTurnplusbrokResult").Single();
             Assert.Equal("03/09/2030 1000 600 600 2200", row.DTRANSACTIONDATE + " " + row.NCASHVOL + " " + row.NFUTVOL + " " + row.NOPTVOL + " " + row.NTOTALVOL);
             Assert.Contains("<NCASHVOL>1000", System.IO.File.ReadAllText(Site.DownloadFile(reply.Value("tcXMLFileName"))));
+            Assert.Equal("1000", Site.Call(Svc, "GetChartData", Site.Login(), "vFileName", reply.Value("tcXMLFileName")).Descendants().First(e => e.Name.LocalName == "NCASHVOL").Value);
         }
     }
 }
