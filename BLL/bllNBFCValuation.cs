@@ -124,5 +124,41 @@ select clientcode, scripcode, case when :full = 1 then netqty else least(netqty,
                     Param(":code", f[0]), Param(":scrip", f[1]), Param(":qty", -N(f[2])), Param(":rate", N(f[3]))));
             return ToZipFile(booked);
         }
+
+        public clsZipFile getProductMaster()
+        {
+            return ToZipFile(GetDataTable("select productcode, productname, optiontype from productmaster order by 1"));
+        }
+
+        static string Key(string exch, string book, int sett)
+        {
+            return exch + "|" + book + "|" + sett;
+        }
+
+        DataTable MtfRows(int product, string type, DateTime asOf, string settlements, string segment, int ignorePrevious, DateTime previous, DateTime market, DateTime finance)
+        {
+            return GetDataTable("select t.clientcode, t.scripcode, sum(t.quantity) netqty, sum(t.quantity) * coalesce((select rate from trades where scripcode = t.scripcode and tradedate <= :mkt " +
+                "order by tradedate desc, tradeid desc limit 1), 0) value, (select coalesce(sum(amount), 0) from ledger where firmnumber = :firm and clientcode = t.clientcode and voucherdate <= :fin) ledger " +
+                "from trades t join productmaster p on p.productcode || '' = t.productcode where t.firmnumber = :firm and t.productcode = :product and :ptype in ('', p.optiontype) and t.tradedate <= :asof " +
+                "and (:ign = 0 or t.tradedate > :prev) and :seg in ('', t.segment) and " + bllTransactionDeletion.SettlementIn + " group by 1, 2 having sum(t.quantity) <> 0 order by 1, 2",
+                Firm, Param(":product", product.ToString()), Param(":ptype", type ?? ""), Param(":asof", asOf.Date), Param(":ign", ignorePrevious), Param(":prev", previous.Date),
+                Param(":seg", segment ?? ""), Param(":setl", settlements), Param(":mkt", market.Date), Param(":fin", finance.Date));
+        }
+
+        public clsZipFile getSEBIMTFDetails(int tnProductcode, string tcProducttype, DateTime tdTransactiondate, string tcExchangecode, string tcBooktypecode, int tnSettlement, string tcSecExchangecode, string tcSecBooktypecode, int tnSecSettlement, string tcBuyExchangecode, string tcBuyBooktypecode, int tnBuySettlement, string tcSecBuyExchangecode, string tcSecBuyBooktypecode, int tnSecBuySettlement, int tnIgnorePrevioustrades, DateTime tdPreviousdate, int tnPartialsquareoff, string tcT1Booktypecode, int tnT1Settlement, string tcT1SqBooktypecode, int tnT1SqSettlement, string tcExchangeOperation, int tnStoredOpeningposition, int tnMultiexchange, int tnNewCircular)
+        {
+            return ToZipFile(MtfRows(tnProductcode, tcProducttype, tdTransactiondate, string.Join(",", Key(tcExchangecode, tcBooktypecode, tnSettlement), Key(tcSecExchangecode, tcSecBooktypecode, tnSecSettlement),
+                Key(tcBuyExchangecode, tcBuyBooktypecode, tnBuySettlement), Key(tcSecBuyExchangecode, tcSecBuyBooktypecode, tnSecBuySettlement), Key(tcExchangecode, tcT1Booktypecode, tnT1Settlement),
+                Key(tcExchangecode, tcT1SqBooktypecode, tnT1SqSettlement)), tcExchangeOperation, tnIgnorePrevioustrades, tdPreviousdate, tdTransactiondate, tdTransactiondate));
+        }
+
+        public clsZipFile ExportSEBIMTFDetails(int tnProductcode, string tcProducttype, DateTime tdTransactiondate, string tcOperation, string tcXmlFilename, double tnTotalfundsrequired, string tcBuyExchangecode, string tcBuyBooktypecode, int tnBuySettlement, string tcSecOperation, string tcBuySecExchangecode, string tcBuySecBooktypecode, int tnBuySecSettlement, DateTime tdMarketdate, int tnApplyelmrate, int tnNewformat, DateTime tdFinancedate, out clsZipFile loGrid, DateTime tdFinanceplusdate, int tnIncluderepledgestocks, int tnActualLedgermethod, string tcSqExchangecode, string tcSqBooktypecode, int tnSqSettlement, int tnIgnorePrevioustrades, DateTime tdPreviousdate, int tnPartialsquareoff, int tnUseAgreementnumber, string tcT1Booktypecode, int tnT1Settlement, string tcT1SqBooktypecode, int tnT1SqSettlement, int tnMtfcashmargin, int tnCompleteMtfreporting, int tnNewCircular, int tnGrossSettlement, int tnMultiexchange, DateTime tdVardate)
+        {
+            DataTable rows = MtfRows(tnProductcode, tcProducttype, tdTransactiondate, string.Join(",", Key(tcBuyExchangecode, tcBuyBooktypecode, tnBuySettlement),
+                Key(tcBuySecExchangecode, tcBuySecBooktypecode, tnBuySecSettlement), Key(tcSqExchangecode, tcSqBooktypecode, tnSqSettlement), Key(tcBuyExchangecode, tcT1Booktypecode, tnT1Settlement),
+                Key(tcBuyExchangecode, tcT1SqBooktypecode, tnT1SqSettlement)), tcOperation, tnIgnorePrevioustrades, tdPreviousdate, tdMarketdate, tdFinancedate);
+            loGrid = ToZipFile(rows);
+            return WriteReportFile(rows, tcXmlFilename, "SEBIMTF" + tdTransactiondate.ToString("ddMMyyyy") + ".csv", null);
+        }
     }
 }

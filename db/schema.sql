@@ -2162,3 +2162,170 @@ CREATE TABLE IF NOT EXISTS navrate (
     firmnumber varchar(10) NOT NULL, navdate date NOT NULL, schemecode varchar(20) NOT NULL, schemename varchar(100), navrate numeric(18,4) NOT NULL,
     PRIMARY KEY (firmnumber, navdate, schemecode)
 );
+
+-- SystemSupportService
+
+-- SystemSupportService, group 1
+-- an operator's branch and machine settings (UpdateUserBranchMaster), one row a firm
+CREATE TABLE IF NOT EXISTS userbranchmaster (
+    operator varchar(50) NOT NULL, firmnumber varchar(10) NOT NULL, accountcodeprefix text, allowldlogin integer, biosvendor text, biosversion text,
+    entirebranch integer, branchcode text, computername text, dnsserveripaddress text, fileextension text, floppydriveno text, ipaddress text,
+    ipfilter integer, logincreatedby text, macaddress text, mainboardname text, mainboardserialno text, mainboardversion text,
+    motherboardmanufacturer text, networkcarddescription text, vpnlogin integer, vpnuser text, biosdate date, cdrompresent integer, dealer integer,
+    drivecapacity integer, family integer, introducer integer, largediskspace integer, lddiet integer, logicaldrivecapacity integer, memorysize integer,
+    osbuild integer, ostype integer, osversion integer, processorspeed integer, relationshipcode integer, subfamily integer, subho integer,
+    teamleader integer, standardversion integer, softwaretype text, string text, string2 text, firmfilter text, brokstring text, email text,
+    mobileno text, emailpdf text, whatsapppdf text, dealeraccesscontrol integer, PRIMARY KEY (firmnumber, operator)
+);
+-- an operator's Ie users with their machine and brokerage code
+CREATE TABLE IF NOT EXISTS ieusermaster (
+    firmnumber varchar(10) NOT NULL, operator varchar(50) NOT NULL, ieuser varchar(50) NOT NULL, computername varchar(100), ipaddress varchar(50),
+    macaddress varchar(50), brokcode varchar(20), allowlogin integer NOT NULL DEFAULT 1, PRIMARY KEY (firmnumber, operator, ieuser)
+);
+-- the master screens of each software type (BO, DP, ...)
+CREATE TABLE IF NOT EXISTS softwaremaster (softwaretype varchar(10) NOT NULL, mastername varchar(100) NOT NULL, PRIMARY KEY (softwaretype, mastername));
+-- the operators' log-in sessions on record
+CREATE TABLE IF NOT EXISTS loginsession (
+    firmnumber varchar(10) NOT NULL, username varchar(50) NOT NULL, computername varchar(100), logintime timestamp NOT NULL DEFAULT now()
+);
+-- whether the operator may log in on the (sub-)branch
+ALTER TABLE branchoperator ADD COLUMN IF NOT EXISTS allowldlogin varchar(1);
+-- an option trade's strike price (its rate is the premium)
+ALTER TABLE trades ADD COLUMN IF NOT EXISTS strikeprice numeric(18,4);
+
+-- SystemSupportService
+
+-- SystemSupportService: users, groups, profiles and settings
+-- user groups: a group's password profile and software type, awaiting approval until approved = 'Y'
+CREATE TABLE IF NOT EXISTS usergroup (groupid varchar(20) PRIMARY KEY, groupname varchar(100), profilename varchar(30), softwaretype varchar(10), approved varchar(1) NOT NULL DEFAULT 'N');
+-- the menus of a user group
+CREATE TABLE IF NOT EXISTS usergroupmenu (groupid varchar(20) NOT NULL, menuname varchar(100) NOT NULL, PRIMARY KEY (groupid, menuname));
+-- password profiles (Oracle's profiles) and their limits
+CREATE TABLE IF NOT EXISTS passwordprofile (profileid varchar(30) PRIMARY KEY, faillogattempt varchar(20), pwdlifetime varchar(20), pwdreusetime varchar(20), pwdreusemax varchar(20),
+    pwdlocktime varchar(20), pwdgracetime varchar(20), approved varchar(1) NOT NULL DEFAULT 'N', minpswlength integer NOT NULL DEFAULT 0, concurrentsession varchar(20));
+ALTER TABLE usermaster ADD COLUMN IF NOT EXISTS fullname varchar(100), ADD COLUMN IF NOT EXISTS department varchar(50), ADD COLUMN IF NOT EXISTS passexpired varchar(1) NOT NULL DEFAULT 'N',
+    ADD COLUMN IF NOT EXISTS groupid varchar(20), ADD COLUMN IF NOT EXISTS locked varchar(1) NOT NULL DEFAULT 'N', ADD COLUMN IF NOT EXISTS branchcode varchar(20), ADD COLUMN IF NOT EXISTS psid varchar(30),
+    ADD COLUMN IF NOT EXISTS emailid varchar(100), ADD COLUMN IF NOT EXISTS loginstatus varchar(10), ADD COLUMN IF NOT EXISTS useridstatus varchar(10), ADD COLUMN IF NOT EXISTS fromdate date,
+    ADD COLUMN IF NOT EXISTS todate date, ADD COLUMN IF NOT EXISTS profilename varchar(30), ADD COLUMN IF NOT EXISTS mobile numeric(15), ADD COLUMN IF NOT EXISTS dormant varchar(1),
+    ADD COLUMN IF NOT EXISTS dormantdate date, ADD COLUMN IF NOT EXISTS approved varchar(1) NOT NULL DEFAULT 'Y', ADD COLUMN IF NOT EXISTS createddate timestamp NOT NULL DEFAULT now();
+-- chat messages between operators
+CREATE TABLE IF NOT EXISTS chatmessage (sentat timestamp NOT NULL DEFAULT now(), sender varchar(50) NOT NULL, message text NOT NULL);
+-- a firm's system configuration: servers and folders it works with
+CREATE TABLE IF NOT EXISTS systemconfigure (firmnumber varchar(10) PRIMARY KEY, serverpath varchar(300), ftppath varchar(300), smtpserver varchar(100), smtpport integer, emailid varchar(100));
+-- the client program's settings by software type
+CREATE TABLE IF NOT EXISTS appwebconfig (softwaretype integer NOT NULL, configkey varchar(100) NOT NULL, configvalue varchar(500), PRIMARY KEY (softwaretype, configkey));
+-- a user screen's change to a database login: A create (or take over one left from an earlier database), E change, D drop, P the caller's own password. Lock 'Y' gives NOLOGIN, p_until
+-- the last valid day; dropping or locking ends the login's sessions. A password shorter than its user's profile allows is refused.
+-- Logins with superuser or create-role rights are left alone.
+CREATE OR REPLACE FUNCTION setuserlogin(p_user text, p_password text, p_lock text, p_until date, p_action text) RETURNS integer
+LANGUAGE plpgsql SECURITY DEFINER SET search_path = account, pg_temp AS $$
+DECLARE r text := CASE WHEN p_action = 'P' THEN session_user ELSE p_user END;
+BEGIN
+    IF EXISTS (SELECT 1 FROM pg_roles WHERE rolname = r AND (rolsuper OR rolcreaterole)) OR (p_action <> 'A' AND NOT EXISTS (SELECT 1 FROM usermaster WHERE username = r)) THEN
+        RAISE EXCEPTION 'Login % can not be changed here', r;
+    END IF;
+    IF p_action = 'D' THEN
+        PERFORM pg_terminate_backend(pid) FROM pg_stat_activity WHERE usename = r AND pid <> pg_backend_pid();
+        IF EXISTS (SELECT 1 FROM pg_roles WHERE rolname = r) THEN EXECUTE format('DROP OWNED BY %I; DROP ROLE %I', r, r); END IF;
+        RETURN 1;
+    END IF;
+    IF coalesce(p_password, '') <> '' AND length(p_password) < (SELECT p.minpswlength FROM usermaster u JOIN passwordprofile p ON p.profileid = u.profilename WHERE u.username = r) THEN
+        RAISE EXCEPTION 'Password shorter than the profile of % allows', r;
+    END IF;
+    IF p_action = 'A' THEN
+        IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = r) THEN EXECUTE format('CREATE ROLE %I LOGIN', r); END IF;
+        EXECUTE format('GRANT USAGE ON SCHEMA account TO %I; GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA account TO %I;
+            GRANT USAGE, SELECT ON ALL SEQUENCES IN SCHEMA account TO %I; GRANT EXECUTE ON ALL FUNCTIONS IN SCHEMA account TO %I', r, r, r, r);
+    END IF;
+    IF coalesce(p_password, '') <> '' THEN EXECUTE format('ALTER ROLE %I PASSWORD %L', r, p_password); END IF;
+    IF p_action <> 'P' THEN
+        EXECUTE format('ALTER ROLE %I %s VALID UNTIL %L', r, CASE WHEN p_lock = 'Y' THEN 'NOLOGIN' ELSE 'LOGIN' END, coalesce((p_until + 1)::text, 'infinity'));
+        PERFORM pg_terminate_backend(pid) FROM pg_stat_activity WHERE usename = r AND p_lock = 'Y' AND pid <> pg_backend_pid();
+    END IF;
+    RETURN 1;
+END $$;
+REVOKE EXECUTE ON FUNCTION setuserlogin(text, text, text, date, text) FROM PUBLIC;
+
+-- SystemSupportService
+
+-- SystemSupportService: menu-level security, operator settings, report mail setup
+-- the app roles each login belongs to
+CREATE TABLE IF NOT EXISTS userrole (username varchar(50) NOT NULL, rolename varchar(50) NOT NULL, PRIMARY KEY (username, rolename));
+ALTER TABLE usermaster ADD COLUMN IF NOT EXISTS isadmin boolean NOT NULL DEFAULT false;
+-- the menu/tile hierarchy of each software type
+CREATE TABLE IF NOT EXISTS menumaster (softwaretype varchar(10) NOT NULL, menuname varchar(100) NOT NULL, parentmenu varchar(100), istile boolean NOT NULL DEFAULT false,
+    sortorder integer NOT NULL DEFAULT 0, PRIMARY KEY (softwaretype, menuname));
+-- an app role's rights on menus
+CREATE TABLE IF NOT EXISTS rolemenu (rolename varchar(50) NOT NULL, menuname varchar(100) NOT NULL, allowview boolean NOT NULL, allowadd boolean NOT NULL,
+    allowedit boolean NOT NULL, allowdelete boolean NOT NULL, PRIMARY KEY (rolename, menuname));
+-- a login's theme items (Background, Foreground, Wallpaper, Logo)
+CREATE TABLE IF NOT EXISTS usertheme (username varchar(50) NOT NULL, itemname varchar(50) NOT NULL, itemvalue bytea, PRIMARY KEY (username, itemname));
+-- an operator's right on each option of an option type, with the option's log-in settings
+CREATE TABLE IF NOT EXISTS operatoroption (firmnumber varchar(10) NOT NULL, username varchar(50) NOT NULL, optiontype varchar(20) NOT NULL, optionname varchar(100) NOT NULL,
+    allowed boolean NOT NULL DEFAULT true, allowclient integer, allowusr2save integer, regloginno integer, regedno varchar(50), deviceinfo varchar(200),
+    PRIMARY KEY (firmnumber, username, optiontype, optionname));
+-- an operator's password profile and pro client
+CREATE TABLE IF NOT EXISTS operatorprofile (firmnumber varchar(10) NOT NULL, username varchar(50) NOT NULL, profilecode varchar(20), proclientcode varchar(20),
+    PRIMARY KEY (firmnumber, username));
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS proaccount boolean NOT NULL DEFAULT false;
+ALTER TABLE mailbody ADD COLUMN IF NOT EXISTS reportname varchar(100), ADD COLUMN IF NOT EXISTS subject varchar(200), ADD COLUMN IF NOT EXISTS calledfrom varchar(50);
+
+-- SystemSupportService
+-- the exchange files each import option takes (DDMMYYYY in the name stands for the date)
+CREATE TABLE IF NOT EXISTS exchangeimport (
+    firmnumber varchar(10) NOT NULL, optionname varchar(50) NOT NULL, exchangecode varchar(10) NOT NULL, groupcode varchar(10) NOT NULL,
+    groupname varchar(50), filename varchar(200) NOT NULL
+);
+-- files imported (kind I) and exported (E), with their rows
+CREATE TABLE IF NOT EXISTS fileimpexp (
+    firmnumber varchar(10) NOT NULL, kind varchar(1) NOT NULL, optionname varchar(50), exchangecode varchar(10), groupcode varchar(10),
+    transdate date NOT NULL, filename varchar(200) NOT NULL, rowsread integer NOT NULL DEFAULT 0, loggedat timestamp NOT NULL DEFAULT now()
+);
+-- illiquid scrips of an exchange from a date
+CREATE TABLE IF NOT EXISTS illiquidscrip (exchangecode varchar(10) NOT NULL, scripcode varchar(20) NOT NULL, transdate date NOT NULL, PRIMARY KEY (exchangecode, scripcode, transdate));
+-- exposure margin rate (%) of a scrip on a date
+CREATE TABLE IF NOT EXISTS exposuremargin (
+    firmnumber varchar(10) NOT NULL, exchangecode varchar(10) NOT NULL, transdate date NOT NULL, scripcode varchar(20) NOT NULL, marginrate numeric(9,4) NOT NULL,
+    PRIMARY KEY (firmnumber, exchangecode, transdate, scripcode)
+);
+
+-- SystemSupportService
+-- SystemSupportService imports
+-- margins per date: SPAN and VAR per scrip, PC per client
+CREATE TABLE IF NOT EXISTS exchmargin (firmnumber varchar(10), margindate date, exchangecode varchar(10), kind varchar(4), code varchar(20), value numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, margindate, exchangecode, kind, code));
+ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS marketlot integer NOT NULL DEFAULT 1;
+-- sample import files per option
+CREATE TABLE IF NOT EXISTS samplefile (optionname varchar(50), exchangecode varchar(10), filename varchar(200), PRIMARY KEY (optionname, exchangecode, filename));
+-- market rates imported, by kind
+CREATE TABLE IF NOT EXISTS marketrate (firmnumber varchar(10), kind varchar(50), ratedate date, exchangecode varchar(10), scripcode varchar(20), rate numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, kind, ratedate, exchangecode, scripcode));
+-- bank statement formats: delimiter, 1-based columns
+CREATE TABLE IF NOT EXISTS bankrecoformat (filetype varchar(20) PRIMARY KEY, countryname varchar(50) NOT NULL, bankname varchar(100), delimiter varchar(1) NOT NULL,
+    datecol integer NOT NULL, chequecol integer NOT NULL, amountcol integer NOT NULL, narrationcol integer NOT NULL, dateformat varchar(20) NOT NULL DEFAULT 'dd/MM/yyyy');
+-- adhoc amounts (or stock holding values) per client and date
+CREATE TABLE IF NOT EXISTS adhocamount (firmnumber varchar(10), optionname varchar(50), adhocdate date, clientcode varchar(20), stockhold boolean, amount numeric(18,4) NOT NULL,
+    PRIMARY KEY (firmnumber, optionname, adhocdate, clientcode, stockhold));
+
+-- SystemSupportService
+
+-- SystemSupportService payouts (group 6)
+-- an uploaded file's lines (blank ones left out), in order, each split at '|'
+CREATE OR REPLACE FUNCTION uploadrows(t text) RETURNS TABLE(n bigint, f text[]) LANGUAGE sql IMMUTABLE AS $$
+    SELECT u.n, string_to_array(rtrim(u.l, chr(13)), '|') FROM unnest(string_to_array(coalesce(t, ''), chr(10))) WITH ORDINALITY u(l, n) WHERE trim(u.l) <> '' $$;
+-- where a demat row came from: PAYOUT, DIRECT (direct payout), BEN (beneficiary upload), OPENING
+ALTER TABLE dematinout ADD COLUMN IF NOT EXISTS source varchar(10);
+-- beneficiary file rows kept as invalid, by the option that read them
+CREATE TABLE IF NOT EXISTS beninvalid (
+    firmnumber varchar(10) NOT NULL, optionname varchar(50), dpid varchar(20), beneficiaryid varchar(20), isin varchar(12), quantity numeric(18,4), remarks varchar(100)
+);
+-- a depository's POA holding file of a date, by POA id; pledged when the margin pledge file lists it
+CREATE TABLE IF NOT EXISTS poastock (
+    firmnumber varchar(10) NOT NULL, valuedate date NOT NULL, depository varchar(10), poacode varchar(20), clientcode varchar(20) NOT NULL,
+    dpid varchar(20), beneficiaryid varchar(20), isin varchar(12) NOT NULL, quantity numeric(18,4) NOT NULL, pledged boolean NOT NULL DEFAULT false
+);
+
+-- SystemSupportService
+
+-- the client margin file's breakup saved by globalmarginsave: a client's margin per exchange on a date
+CREATE TABLE IF NOT EXISTS marginbreakup (firmnumber varchar(10) NOT NULL, margindate date NOT NULL, clientcode varchar(20) NOT NULL, exchangecode varchar(10) NOT NULL, amount numeric(18,4) NOT NULL);

@@ -45,12 +45,22 @@ namespace Tests
             }
             var envelope = new XElement(Soap + "Envelope", header, new XElement(Soap + "Body", body));
             var request = new HttpRequestMessage(HttpMethod.Post, service.StartsWith("http") ? service : Url + service) { Content = new StringContent(envelope.ToString(), Encoding.UTF8, "text/xml") };
-            request.Headers.Add("SOAPAction", "\"urn:" + Path.GetFileNameWithoutExtension(service) + "/" + operation + "\"");
+            request.Headers.Add("SOAPAction", "\"urn:" + Contract(service) + "/" + operation + "\"");
             string reply = Http.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
             XElement result = XDocument.Parse(reply).Root.Element(Soap + "Body").Elements().First();
             if (result.Name == Soap + "Fault")
                 throw new SoapFault((string)result.Element("faultstring"));
             return result;
+        }
+
+        /// <summary>The contract of a .svc: the last part of the class its markup names.</summary>
+        static string Contract(string service)
+        {
+            string markup = Path.Combine(Root, "src", service);
+            if (!File.Exists(markup))
+                return Path.GetFileNameWithoutExtension(service);
+            string type = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(markup), "Service=\"([^\"]+)\"").Groups[1].Value;
+            return type.Substring(type.LastIndexOf('.') + 1);
         }
 
         static object ToXml(object value)

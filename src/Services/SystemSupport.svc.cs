@@ -1,25 +1,7 @@
 using BLL;
-using BLL.InterestDetails;
-using BLL.MarginMonitoring;
-using BLL.MarginMonitoring.CashDeposit;
-using BLL.ProductBSE;
 using BLL.SystemSupport;
-using BLL.UCC;
 using DevExpress.XtraReports.UI;
-using LD.Model;
-using LDAddon.bll;
 using Model;
-using Model.AccountsExchange;
-using Model.Addon;
-using Model.ASBADownload;
-using Model.InterestDetails;
-using Model.MarginMonitoring;
-using Model.MarginMonitoring.CashDeposit;
-using Model.ProductBSE;
-using Model.SystemSupport;
-using Model.UCC;
-using Model.UCCInterface;
-using Model.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +22,8 @@ namespace FenraTo.Web.Services
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [ServiceKnownType("GetKnownTypes", typeof(System.Web.ApplicationServices.KnownTypesProvider))]
     [ServiceContract(Namespace = "")]
-    [FenraTo.Web.Services.SilverlightFaultBehavior]
+    [FenraTo.Web.SilverlightFaultBehavior]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class SystemSupportService
     {
         /// <summary>
