@@ -23,5 +23,13 @@ namespace BLL
             tcDormantAccfile = WriteReportFile(rows.Copy(), "DormantAcc" + ldTranDate.ToString("ddMMyyyy") + ("XML".Equals(OptionType) ? ".xml" : ".csv"), "", null)?.ZipName ?? "";
             return ToZipFile(rows);
         }
+
+        /// <summary>The file's first field: a client.</summary>
+        public string UpdateDormantAcc(string tcDormantAccfile, bool tldormant, string tcRemark)
+        {
+            return ExecuteNonQuery(@"update clientmaster set dormant = :dormant, dormantremark = :remark where firmnumber = :firm and clientcode in
+ (select split_part(f[1], ',', 1) from uploadrows(:f))", Param(":dormant", tldormant), Param(":remark", tcRemark), Param(":firm", User.FirmNumber),
+                Param(":f", bllBeneficiaryupload.FileText(tcDormantAccfile))) + " accounts marked";
+        }
     }
 }

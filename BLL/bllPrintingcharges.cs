@@ -105,5 +105,35 @@ namespace BLL
         {
             return ToZipFile(GetDataTable("select exchangecode, exchangename, segment from exchangemaster order by 1"));
         }
+
+        /// <summary>Per scrip, the client's dividends against those credited to it.</summary>
+        public clsZipFile getDivReconcilation(string tcClientcode, DateTime tdUptoDate) => ToZipFile(GetDataTable("select *, dividend - credited as difference from (select scripcode, scripname, " +
+            "sum(amount) as dividend, (select coalesce(-sum(amount), 0) from ledger l where firmnumber = :firm and clientcode = :cl and voucherdate <= :d and narration ilike 'Dividend ' || scripname || '%') " +
+            "as credited from poadividend join scripmaster using (scripcode) where firmnumber = :firm and clientcode = :cl and recorddate <= :d group by 1, 2) x order by 1",
+            Param(":firm", User.FirmNumber), Param(":cl", tcClientcode), Param(":d", tdUptoDate.Date)));
+
+        public clsZipFile getpaymentrecpt(string tcClientcode, DateTime tdEnddate, out string vFileName)
+        {
+            DataTable rows = GetDataTable("select clientcode, voucherno, amount, voucherdate from ledger where firmnumber = :firm and clientcode = :cl and voucherdate <= :d and not cashbank and " +
+                "vouchertype similar to '%(P|R)' order by entryid", Param(":firm", User.FirmNumber), Param(":cl", tcClientcode), Param(":d", tdEnddate.Date));
+            vFileName = WriteExportFile("PayRecpt_" + SafeFileName(tcClientcode, "") + ".txt", rows, "|", false).ZipName;
+            return ToZipFile(rows);
+        }
+
+        /// <summary>Moves the file's entries to tcDebitac in a journal and receives their total into the bank.</summary>
+        public clsZipFile updatepaymententries(string tcxmlfilename, string tcJvseriescode, string tcDebitac, string tcNarration1, string tcNarration2, string tcNarration3, string tcNarration4, DateTime tdJvdate, string tcReceiptseriescode, string tcbankcode, string tcChequenumber, out string vFileName, out string tcRecfile)
+        {
+            string text = string.Join(" ", tcNarration1, tcNarration2, tcNarration3, tcNarration4).Trim();
+            var lines = ReadUpload(tcxmlfilename).Select(f => Tuple.Create(f[0], -decimal.Parse(f[2], System.Globalization.CultureInfo.InvariantCulture), text, false)).ToList();
+            decimal total = -lines.Sum(l => l.Item2);
+            lines.Add(Tuple.Create(tcDebitac, total, text, false));
+            var post = new bllCashBankPayDetails(User);
+            Func<string, DataTable> voucher = no => GetDataTable("select voucherno, clientcode, amount, chequeno from ledger where voucherno = :no", Param(":no", no));
+            string jv = post.Post(null, "JV", tdJvdate, lines, null, tcJvseriescode, null, null), br = post.Post(null, "BR", tdJvdate, new[] { Tuple.Create(tcbankcode, total, text, true),
+                Tuple.Create(tcDebitac, -total, text, false) }.ToList(), tcChequenumber, tcReceiptseriescode, null, null);
+            vFileName = WriteExportFile(jv + ".csv", voucher(jv), ",", true).ZipName;
+            tcRecfile = WriteExportFile(br + ".csv", voucher(br), ",", true).ZipName;
+            return ToZipFile(voucher(jv));
+        }
     }
 }

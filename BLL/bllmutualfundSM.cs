@@ -31,5 +31,20 @@ namespace BLL
             lcuccrecofile = WriteReportFile(rows.Copy(), "RegOfSec_" + tdEndDate.ToString("yyyyMMdd") + ".csv", "RegOfSec.csv", null)?.ZipName ?? "";
             return ToZipFile(rows);
         }
+
+        /// <summary>The IPO applications of the dates into IPO_yyyyMMdd.txt; null when none.</summary>
+        public clsZipFile ipofileexp(DateTime tdStartdate, DateTime tdEnddate)
+        {
+            DataTable rows = GetDataTable(@"select a.clientcode, c.clientname, c.pan, a.scripcode, s.isin, a.quantity, a.price from ipoapplication a join clientmaster c using (firmnumber, clientcode)
+ left join scripmaster s using (scripcode) where a.firmnumber = :firm and a.applieddate between :sd and :ed order by 1, 4", Param(":firm", User.FirmNumber), Param(":sd", tdStartdate.Date), Param(":ed", tdEnddate.Date));
+            return rows.Rows.Count == 0 ? null : WriteExportFile("IPO_" + tdEnddate.ToString("yyyyMMdd") + ".txt", rows, "|", false);
+        }
+
+        /// <summary>Lines "scrip|Y or N"; returns the scrips set.</summary>
+        public clsZipFile physicalflag(string tcFilename, string tcMainFilename)
+        {
+            return ToZipFile(GetDataTable("update scripmaster s set physical = upper(trim(f[2])) = 'Y' from uploadrows(:f) where s.scripcode = trim(f[1]) returning s.scripcode, s.scripname, s.physical",
+                Param(":f", bllBeneficiaryupload.FileText(tcFilename))));
+        }
     }
 }

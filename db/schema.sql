@@ -2329,3 +2329,76 @@ CREATE TABLE IF NOT EXISTS poastock (
 
 -- the client margin file's breakup saved by globalmarginsave: a client's margin per exchange on a date
 CREATE TABLE IF NOT EXISTS marginbreakup (firmnumber varchar(10) NOT NULL, margindate date NOT NULL, clientcode varchar(20) NOT NULL, exchangecode varchar(10) NOT NULL, amount numeric(18,4) NOT NULL);
+
+-- UtilityService
+-- clients trading online; the offline-to-online export sets it
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS onlineclient boolean NOT NULL DEFAULT false;
+-- the CTCL software a terminal runs on
+ALTER TABLE ctclterminal ADD COLUMN IF NOT EXISTS ctclsoftware integer NOT NULL DEFAULT 1;
+-- scrips held in physical form
+ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS physical boolean NOT NULL DEFAULT false;
+-- a client's maximum position on an exchange, by quantity or value
+CREATE TABLE IF NOT EXISTS maxposlimit (firmnumber varchar(10), clientcode varchar(20), exchangecode varchar(10), valuebased boolean, poslimit numeric(18,2),
+    PRIMARY KEY (firmnumber, clientcode, exchangecode));
+-- clients' IPO applications
+CREATE TABLE IF NOT EXISTS ipoapplication (firmnumber varchar(10), applieddate date, clientcode varchar(20), scripcode varchar(20), quantity numeric(18,4), price numeric(18,4));
+
+-- UtilityService
+
+-- UtilityService group 3
+-- a firm's borrowed fund by date
+CREATE TABLE IF NOT EXISTS borrowedfund (firmnumber varchar(10), funddate date, amount numeric NOT NULL, PRIMARY KEY (firmnumber, funddate));
+-- Finacle response files recorded as imported
+CREATE TABLE IF NOT EXISTS finacleresponse (firmnumber varchar(10), filename text, PRIMARY KEY (firmnumber, filename));
+-- clients' lien amounts by date, pay-in (I) or pay-out (O)
+CREATE TABLE IF NOT EXISTS lienpayinpayout (firmnumber varchar(10), clientcode varchar(20), liendate date, lienamount numeric NOT NULL, paytype varchar(1), PRIMARY KEY (firmnumber, clientcode, liendate));
+-- a firm's Rakshak act registration
+CREATE TABLE IF NOT EXISTS rakshakact (firmnumber varchar(10) PRIMARY KEY, registrationno text, registrationdate date, remarks text);
+-- clients' interest rates (% a year)
+CREATE TABLE IF NOT EXISTS interestrate (firmnumber varchar(10), clientcode varchar(20), rate numeric NOT NULL, PRIMARY KEY (firmnumber, clientcode));
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS dormant boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS dormantremark text;
+
+-- UtilityService
+
+-- UtilityService ledgers (group 4)
+-- clients' debit balances beyond the age limit, saved from the age violation file
+CREATE TABLE IF NOT EXISTS ageviolation (firmnumber varchar(10) NOT NULL, savedate date NOT NULL, clientcode varchar(20) NOT NULL, amount numeric(18,4) NOT NULL);
+-- the date a scrip was pledged
+ALTER TABLE pledgestock ADD COLUMN IF NOT EXISTS pledgedate date NOT NULL DEFAULT current_date;
+
+-- UtilityService
+-- a sub-broker's SEBI registration number; none: unregistered
+ALTER TABLE remissiermaster ADD COLUMN IF NOT EXISTS sebiregno varchar(30);
+
+-- UtilityService
+
+-- UtilityService print setups
+-- pre-printed cheque, bill and contract layouts: each field's print position per setup kind, bank or exchange ('' common) and branch ('' all)
+CREATE TABLE IF NOT EXISTS printsetup (
+    firmnumber varchar(10) NOT NULL, kind varchar(15) NOT NULL, code varchar(20) NOT NULL, branchcode varchar(20) NOT NULL,
+    fieldname varchar(30) NOT NULL, toppos numeric NOT NULL DEFAULT 0, leftpos numeric NOT NULL DEFAULT 0,
+    PRIMARY KEY (firmnumber, kind, code, branchcode, fieldname)
+);
+
+-- UtilityService
+
+-- UtilityService (group 7)
+-- a scrip's licence act, read from the act file
+ALTER TABLE scripmaster ADD COLUMN IF NOT EXISTS licenseact varchar(50);
+-- the clearing codes of the segregation allocation
+CREATE TABLE IF NOT EXISTS clearingcode (firmnumber varchar(10) NOT NULL, cccode varchar(20) NOT NULL, ccname varchar(100), PRIMARY KEY (firmnumber, cccode));
+-- a clearing code's segregation allocation response of a date, per client
+CREATE TABLE IF NOT EXISTS segallocation (firmnumber varchar(10) NOT NULL, cccode varchar(20) NOT NULL, transdate date NOT NULL, clientcode varchar(20) NOT NULL,
+    amount numeric(18,4) NOT NULL, status varchar(20));
+
+-- UtilityService
+
+-- UtilityService (group 8)
+-- the issue size of an exchange's scrips, with the file it came from
+CREATE TABLE IF NOT EXISTS scripissuesize (exchangecode varchar(10) NOT NULL, scripcode varchar(20) NOT NULL, issuesize numeric(20,2) NOT NULL, filename varchar(200), filesize bigint,
+    PRIMARY KEY (exchangecode, scripcode));
+-- the FO exchange a contract trades on
+ALTER TABLE derivativemaster ADD COLUMN IF NOT EXISTS exchangecode varchar(10);
+-- a client's lock or unlock, with the cash/bank receipt, payment and journal dates it holds from
+CREATE TABLE IF NOT EXISTS clientlock (firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, locked boolean NOT NULL, receiptdate date, paymentdate date, journaldate date,
+    lockdate date NOT NULL DEFAULT current_date, PRIMARY KEY (firmnumber, clientcode));

@@ -5,7 +5,6 @@ using Model;
 using BLL;
 using System.ServiceModel.Activation;
 using System.Web.ApplicationServices;
-using FenraTo.Web.Addon.Services.NoDependency;
 using System.ServiceModel;
 
 namespace FenraTo.Web.Services
@@ -21,6 +20,7 @@ namespace FenraTo.Web.Services
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [SilverlightFaultBehavior]
     [ServiceKnownType("GetKnownTypes", typeof(KnownTypesProvider))]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
 
     public class UtilityService
     {

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.Linq;
+using Model;
+
+namespace BLL
+{
+    public class BLLFTOdinMarginUpload : bllBase
+    {
+        public BLLFTOdinMarginUpload(modUser user) : base(user)
+        {
+        }
+
+        /// <summary>The terminals on the CTCL software with their client's latest margin.</summary>
+        public clsZipFile getFtOdinMarginDetails(int ctclSoftware)
+        {
+            return ToZipFile(GetDataTable(@"select t.clientcode, c.clientname, t.exchangecode, t.terminal, coalesce((select marginamount from clientmargin m where m.firmnumber = t.firmnumber
+ and m.clientcode = t.clientcode order by margindate desc limit 1), 0) margin from ctclterminal t join clientmaster c using (firmnumber, clientcode) where t.firmnumber = :firm and t.ctclsoftware = :sw order by 3, 4",
+                Param(":firm", User.FirmNumber), Param(":sw", ctclSoftware)));
+        }
+
+        /// <summary>Lines "client|exchange|amount" of the firm's clients into one file an exchange, loadedForm_exchange.txt.</summary>
+        public clsZipFile getOdinMarginUploadExport(string fileName, string loadedForm, out List<List<string>> zipFileNames)
+        {
+            var rows = GetDataTable(@"select f[2] exchangecode, c.clientcode, cast(f[3] as numeric) amount from uploadrows(:f) join clientmaster c on c.firmnumber = :firm and c.clientcode = f[1] order by 1, n",
+                Param(":f", bllBeneficiaryupload.FileText(fileName)), Param(":firm", User.FirmNumber));
+            zipFileNames = bllMaxPosLmt.Files(rows, 0, loadedForm + "_{0}.txt").Select(f => new List<string> { f.ZipName }).ToList();
+            return ToZipFile(rows);
+        }
+
+        public List<clsZipFile> getOdinGridData(string[] fileName)
+        {
+            return fileName.Select(f => ToZipFile(GetDataTable(@"select f[2] clientcode, c.clientname, cast(f[3] as numeric) amount from uploadrows(:f)
+ left join clientmaster c on c.firmnumber = :firm and c.clientcode = f[2] order by n", Param(":f", bllBeneficiaryupload.FileText(f)), Param(":firm", User.FirmNumber)))).ToList();
+        }
+    }
+}

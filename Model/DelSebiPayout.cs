@@ -1,0 +1,17 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Model
+{
+    [Serializable, DataContract]
+    public class DelSebiPayout
+    {
+        [DataMember] public string ExchangeCode { get; set; }
+        [DataMember] public string BookTypeCode { get; set; }
+        [DataMember] public int SettlementNo { get; set; }
+        [DataMember] public DateTime PayoutDate { get; set; }
+        [DataMember] public string ClientCode { get; set; }
+        [DataMember] public string ScripCode { get; set; }
+        [DataMember] public decimal Quantity { get; set; }
+    }
+}
