@@ -45,12 +45,16 @@ namespace Tests
         [Fact]
         public void MenusAndDalvezoRights()
         {
-            Site.Sql("delete from menumaster where menuname like 'Z3%'; delete from rolemenu where rolename = 'Z3R'");
+            Site.Sql("delete from menumaster where menuname like 'Z3%'; delete from rolemenu where rolename = 'Z3R'; " +
+                "delete from usertheme where username in ('fenra', 'z3t'); insert into usertheme values ('z3t', 'Foreground', 'Z3')");
             R("UpdateMenusTiles", "tcXmlfile", Site.Upload("z3x", "<m><r type='DALVEZO' menu='Z3D1' tile='1'/><r type='DALVEZO' menu='Z3D2'/><r type='BO' menu='Z3B1' tile='1'/></m>"));
             Assert.Equal("Z3B1,Z3D1", Col("menuname", "getMenuDetaila", "tilemasterForm", true));
             Assert.Equal("Z3D1,Z3D2", Col("menuname", "getDalvezoMenu"));
             R("UpdateDalvezoMenuSecurity", "CfileName", Site.Upload("z3r", "Z3D1|1"), "CroleID", "Z3R");
             Assert.Equal("True,False", Col("allowview", "getRoleGridDetails", "lcRole", "Z3R", "OpType", "DALVEZO"));
+            Assert.Equal("2 theme item(s) saved", R("UpdateTilesThm", "_Param", new Model.Z3.Theme { ["Background"] = new byte[] { 90, 51 }, ["Logo"] = new byte[] { 1, 2 } }));
+            var t = C("getBackImgColr");
+            Assert.Equal("Background,Logo|Z3||AQI=", string.Join("|", new[] { "getBackImgColrResult", "mBackground", "mForeground", "MyLogo" }.Select(n => t.Value(n))));
         }
 
         [Fact]
@@ -83,4 +87,11 @@ namespace Tests
             Assert.Equal("ftp_path: OK", R("CheckingDependencies", "vParam", "ftp_path"));
         }
     }
+}
+
+namespace Model.Z3
+{
+    /// <summary>The Dictionary&lt;string, byte[]&gt; UpdateTilesThm takes, as a Model type Site.Call serializes.</summary>
+    [System.Runtime.Serialization.CollectionDataContract(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays", ItemName = "KeyValueOfstringbase64Binary")]
+    public class Theme : Dictionary<string, byte[]> { }
 }

@@ -25,7 +25,7 @@ namespace Tests
         {
             Site.Upload(F, lines);
             Site.Sql(Del("clientcode", "clientdpaccount", "clientmaster", "dematinout", "trades", "openingstock", "ledger", "pledgestock") + Del("scripcode", "scripmaster") +
-                Del("dpid", "beninvalid") + Del("poaid", "poaidmaster") + Del("exchangecode", "ctclterminal") + @"
+                Del("dpid", "beninvalid") + Del("poaid", "poaidmaster") + Del("exchangecode", "ctclterminal", "exchangemaster") + Del("dpcode", "dpmaster") + Del("branchcode", "branchmaster") + Del("firmnumber", "multicompany") + @"
 insert into clientmaster values ('01', 'Z6A', 'Z6 A'), ('01', 'Z6B', 'Z6 B'); insert into clientdpaccount values ('01', 'Z6A', 'Z6D', 'B1', true, true), ('01', 'Z6B', 'Z6D', 'B2', true, false);
 insert into scripmaster values ('Z6S', 'Z6', 'Z6I', 'NSE'), ('Z6T', 'Z6', 'Z6J', 'BSE'); insert into poaidmaster values ('01', 'Z6', 'Z6P');
 insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) select '01', 'NSE', 'Z6', s, current_date, c, 'Z6S', q, r
@@ -34,7 +34,8 @@ insert into dematinout (firmnumber, transdate, clientcode, scripcode, trantype, 
 insert into pledgestock (firmnumber, pledgecode, clientcode, scripcode, quantity) values ('01', 'Z6', 'Z6A', 'Z6S', 2);
 insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', current_date, 'Z6B', 500), ('01', current_date, 'Z6A', -200);
 insert into ctclterminal values ('01', 'Z6X', 'T1', 'ID1', 'Z6A'), ('01', 'Z6X', 'T2', null, 'Z6B');
-insert into openingstock values ('01', 'P', 'Z6A', 'Z6T', 1, 0)");
+insert into openingstock values ('01', 'P', 'Z6A', 'Z6T', 1, 0); insert into multicompany values ('Z6', 'Z6'); insert into exchangemaster values ('Z6X', 'Z6 X');
+insert into dpmaster values ('01', 'B', 'Z6D', 'Z6 D'), ('Z6', 'B', 'Z6E', 'e'); insert into branchmaster values ('01', 'Z6R', 'Z6 R'), ('Z6', 'Z6Q', 'q')");
         }
 
         [Fact]
@@ -46,6 +47,8 @@ insert into openingstock values ('01', 'P', 'Z6A', 'Z6T', 1, 0)");
             Equal("1 holdings booked", V("Execubentoclient", "tcXmlfile", F, "_listExch", new List<BenExchlist> { new BenExchlist { ExchangeCode = "NSE", Selected = true } }));
             Equal("Client not mapped", Single(C("SaveInvalidBenfecRec", "objlstbenup", rows.Skip(2).ToList(), "lcOption", "Z6").Unzip<List<Beneficiaryupload>>("SaveInvalidBenfecRecResult")).Remarks);
             Eq(T("CheckClientCode", "tcClientcode", "Z6A"), "dpid", "Z6D");
+            Equal("Z6D", Single(T("GetBenDPlist").Select("dpcode like 'Z6%'"))["dpcode"]);
+            Eq(T("GetCompDetails"), "firmnumber", "01");
             Null(T("CheckClientCode", "tcClientcode", "Z6X"));
         }
 
@@ -78,6 +81,7 @@ insert into openingstock values ('01', 'P', 'Z6A', 'Z6T', 1, 0)");
         {
             Reset("NSE|61|Z6A|Z6S|4", "NSE|61|Z6Q|Z6S|2", "BSE|61|Z6B|Z6T|3");
             Eq(T("getDirectPayoutddetails", "fileName", F), "clientname", "Z6 A", null, "Z6 B");
+            Equal("Z6 R", Single(T("getBranchCode").Select("branchcode like 'Z6%'"))["branchname"]);
             Eq(T("getAutobenformula", "fileName", F), "beneficiaryid", "B1", null, "B2");
             Equal("2 direct payout rows saved", V("SaveDirectpayout", "fileName", F));
             var p = new modDirectPayoutparam { ExchangeCode = "NSE", SettlementNo = 61, AsOnDate = DateTime.Today, FileName = F };
@@ -85,6 +89,7 @@ insert into openingstock values ('01', 'P', 'Z6A', 'Z6T', 1, 0)");
             p.ExchangeCode = "BSE";
             Equal("Z6B,Z6T,-3.0000", Line("ExportNotionalDemat", "param", p));
             Equal("A,T1,ID1,Z6A,", Line("CtclExport", "tcExchange", "Z6X", "tcOperation", "A", "tnchkSuccessflag", 1));
+            Equal("Z6 X", Single(T("getExchangeSecurityCode").Select("exchangecode = 'Z6X'"))["exchangename"]);
             Equal("Z6A,Z6S,7.0000,2.4286", Line("Myportfoliotransfer", "tnTrfsettlement", 61, "tnOnlyPortclient", 1, "tcExchangecode", "NSE", "tlOnlyFile", false));
             Eq(Site.Sql("select quantity q from openingstock where scripcode = 'Z6S'"), "q", 7m);
         }

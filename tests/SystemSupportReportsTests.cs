@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Model;
 using Xunit;
 
@@ -16,6 +17,11 @@ namespace Tests
         {
             foreach (string t in new[] { "ledger", "clientucc", "clientmaster" })
                 Site.Sql($"delete from {t} where clientcode like 'Z8%'");
+            Site.Sql("insert into multicompany (firmnumber, firmname) values ('Z8', 'Z8 firm') on conflict do nothing; insert into branchmaster values ('01', 'Z8BR', 'Z8 br'), " +
+                "('Z8', 'Z8BQ', 'Z8 bq') on conflict do nothing; insert into exchangemaster values ('Z8X', 'Z8 ex') on conflict do nothing; insert into productmaster values " +
+                "(808, 'Z8 prod') on conflict do nothing; insert into setupaccounts values ('01', 'Z8INT', 'Z8 int'), ('Z8', 'Z8CG', 'Z8 cg') on conflict do nothing; " +
+                "insert into firmrights values ('01', 'fenra', 'UccRegistration', true, false, true, false), ('Z8', 'fenra', 'UccRegistration', true, true, true, true), " +
+                "('01', 'fenra', 'InterestCalc', false, true, false, false) on conflict do nothing");
         }
 
         static void Client(string code, string branch = "Z8BR", string seg = "Z8X", string pan = "P1", bool active = true, string firm = "01") =>
@@ -24,6 +30,12 @@ namespace Tests
 
         static void Ledger(string code, DateTime day, decimal amount) =>
             Site.Sql("insert into ledger (firmnumber, voucherdate, clientcode, exchangecode, amount) values ('01', :d, :c, 'Z8X', :a)", ":d", day, ":c", code, ":a", amount);
+
+        /// <summary>The rows of a list result that name a Z8 code, their columns space-separated.</summary>
+        static string L(XElement x) => string.Join(",", x.Unzip<DataTable>(x.Name.LocalName.Replace("Response", "Result")).Rows.Cast<DataRow>()
+            .Select(r => string.Join(" ", r.ItemArray)).Where(s => s.Contains("Z8")));
+
+        static string L(string op, params object[] a) => L(Site.Call(Svc, op, Site.Login(), a));
 
         static DataRow[] Rows(DataTable t) => t.Rows.Cast<DataRow>().Where(r => r["clientcode"].ToString().StartsWith("Z8")).ToArray();
 
@@ -41,16 +53,18 @@ namespace Tests
             Assert.Equal("Z8one.dat", Site.Call(Svc, "CreateDAT", Site.Login(), "lstFileName", new[] { "Z8one.dat" }, "lstFileData", new[] { "hello" }).Value("CreateDATResult"));
             string zip = Site.Call(Svc, "CreateZip", Site.Login(), "arr", new[] { "Z8one.dat", "Z8fund.dat" }).Value("CreateZipResult");
             Assert.Contains("Z8fund.dat", File.ReadAllText(Site.DownloadFile(zip)));
+            Assert.Equal("Z8X Z8 ex CM", L("getExchMaster"));
         }
 
         [Fact]
         public void ClientsActiveState()
         {
             Clean();
-            Site.Sql("insert into multicompany (firmnumber, firmname) values ('Z8', 'Z8 firm') on conflict do nothing");
             Client("Z8A"); Client("Z8B", active: false); Client("Z8C", firm: "Z8");
             var rows = Rows(Site.Call(Svc, "getActInactClient", Site.Login()).Unzip<DataTable>("getActInactClientResult"));
             Assert.Equal(new[] { "Z8A A", "Z8B I" }, rows.Select(r => r["clientcode"] + " " + r["status"]));
+            Assert.Equal("Z8X Z8 ex CM", L("getExchForActInAct"));
+            Assert.Equal("Z8act.zip", Site.Call(Svc, "CreateZipForActInact", Site.Login(), "lstFileName", new[] { "", Site.Upload("Z8act.txt", "Z8A") }).Value("CreateZipForActInactResult"));
         }
 
         [Fact]
@@ -58,7 +72,14 @@ namespace Tests
         {
             Clean();
             Client("Z8A"); Client("Z8B"); Client("Z8C", branch: "HO");
+            Client("Z8D", firm: "Z8");
             Ledger("Z8A", D1, 1000); Ledger("Z8B", D1, -500); Ledger("Z8C", D1, 1000);
+            var x = Site.Call(Svc, "getDetails", Site.Login());
+            Assert.Equal("Z8INT Z8 int Add", L(x) + " " + x.Value("RoleButton"));
+            Assert.Equal("Z8 Z8 firm", L("getIntCalcFirm"));
+            Assert.Equal("Z8BR Z8 br", L("getIntCalcBranch"));
+            Assert.Equal("808 Z8 prod", L("getIntCalcProduct"));
+            Assert.Equal("Z8A Z8A,Z8B Z8B,Z8C Z8C", L("getClientList"));
             var r = Site.Call(Svc, "InterestCalc", Site.Login(), "dtJournal", D10, "dtStartDate", D1, "dtEndDate", D10, "lnInterestAmt", 18.25, "lcSeriesCode", "Z8J",
                 "lcAccountCode", "Z8INT", "lcBranchCode", "Z8BR", "lnSetOffExch", 1, "lcFirmNum", "01", "lnEntireProduct", 1, "tccgstaccount", "Z8CG", "tcsgstaccount", "Z8SG",
                 "tnapplygst", 1, "tcServicestate", "MH");
@@ -74,7 +95,12 @@ namespace Tests
         public void UccFilesAndResponse()
         {
             Clean();
-            Client("Z8A"); Client("Z8B", pan: ""); Client("Z8C", seg: "Z8Y");
+            Client("Z8A"); Client("Z8B", pan: ""); Client("Z8C", "Z8BQ", "Z8Y");
+            Assert.Equal("Z8A Z8A Z8BR,Z8B Z8B Z8BR", L("GetSearchClientforUcc", "tcfirmfilter", "01", "tcBranchFilter", "Z8BR", "tcSubmainstring", "z8"));
+            Assert.Equal("Z8 Z8 firm", L("GetfirmDet"));
+            Assert.Equal("01 Z8BR Z8 br,Z8 Z8BQ Z8 bq", L("GetBranch"));
+            var e = Site.Call(Svc, "GetExchforUCC", Site.Login());
+            Assert.Equal("Z8X Z8 ex CM ViewEdit", L(e) + " " + e.Value("RoleButton"));
             var l = Site.Call(Svc, "getUccClient", Site.Login(), "tcExchcode", "Z8X", "tnOnlyUnexportedClients", 1, "tnExportOnlyPan", 1, "tnEntireclient", 1,
                 "tnentirebranch", 1, "tlEntiredate", true, "tcfirmnumber", "01").Unzip<DataTable>("getUccClientResult");
             Assert.Equal("Z8A", Assert.Single(Rows(l))["clientcode"]);

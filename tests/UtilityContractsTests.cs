@@ -20,7 +20,7 @@ namespace Tests
 
         public UtilityContractsTests() => Site.Sql(string.Concat("clientmaster.client,trades.client,ledger.client,poadividend.client,adhocamount.client,subbrokvariation.client,settlementmaster.exchange,exchangemaster.exchange,scripmaster.scrip"
             .Split(',').Select(t => $"delete from {t}code like 'UW5%';".Replace(".", " where "))) + @"insert into clientmaster values($#A','A'),($#B','B');insert into scripmaster values(#S','S');
-insert into exchangemaster values(#C','','CM'),(#F','','FO');insert into settlementmaster values($#C','N',1,:d,:d),($#F','N',2,:d,:d);
+insert into exchangemaster values(#C','','CM'),(#F','','FO'),(#M','','COM');insert into settlementmaster values($#C','N',1,:d,:d),($#F','N',2,:d,:d),('UW5',#M','N',3,:d,:d),('UW5B',#C','N',3,:d,:d);
 insert into trades(firmnumber,exchangecode,segment,booktypecode,settlementno,tradedate,clientcode,scripcode,quantity,rate,brokerage)values($#C','CM','N',1,:d,#A',#S',1,5,2),($#F','FO','N',2,:d,#A',#S',4,1,1),($#C','CM','N',1,:e,#B',#S',1,1,9);
 insert into ledger(firmnumber,voucherdate,clientcode,amount,vouchertype,narration)values($:d,#A',100,'BP',''),($:d,#A',-30,'BR',''),($:d,#A',-20,'','Dividend S');insert into poadividend values($#A',#S',:d,1,50);
 insert into adhocamount values($'',:d,#A',false,12.5);insert into subbrokvariation values($#Q',#A',#C',25),($#Q',#B',#C',10)".Replace("#", "'UW5").Replace("$", "'01',"), ":d", D, ":e", E);
@@ -32,6 +32,8 @@ insert into adhocamount values($'',:d,#A',false,12.5);insert into subbrokvariati
             s.AddRange(M("getDerSett", "startDate", D, "endDate", D, "lstFinalSettle", s));
             var r = C("GenerateContract", "startDate", D, "endDate", E, "lstFinalSettle", s, "lstFinalClient", C("GetClient", "startDate", D, "endDate", D).Unzip<List<ContractFileGenerationSc>>("GetClientResult"));
             Equal(2, s.Count);
+            Equal(new object[] { D }, T("GetDateRange", "tradedate", "startDate", D, "endDate", D));
+            Equal("10", string.Concat(new[] { "UW5", "UW5B" }.Select(f => C("GetCommodity", "tcFirmNumber", f).Value("GetCommodityResult"))));
             Contains("\nUW5A,UW5S,4.0000", L(r, "VOpenPosFile"));
             Contains("\nUW5A,50.0000", L(r, "VFinanceBalFile"));
             Contains("<quantity>4.0000<", L(C("derivativescontractPDF", "lstFinalClient", s, "tnEntirecontract", 1), "vXmlFileName"));
@@ -60,6 +62,7 @@ insert into adhocamount values($'',:d,#A',false,12.5);insert into subbrokvariati
         [Fact]
         public void SubBrokers()
         {
+            Equal("UW5A", Single(T("getClientlisttable", "clientcode", "tcMainstring", "UW5", "tcSubstring", "A")));
             Equal(.5m, Single(T("getUnregisteredSubBrokDetails", "share", "Clientcode", "UW5A", "ldStartDate", D, "ldEndDate", E)));
             Equal(new object[] { -.5m, .5m }, T("SaveUnRegiSubBrok", "amount", "tdStartdate", D, "tdEndDate", E, "tcExchcode", "UW5C", "tcOffsetaccount", "UW5O", "tcXmlFilename", Site.Upload("uw5u", "UW5A")));
         }

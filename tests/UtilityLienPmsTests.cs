@@ -22,14 +22,17 @@ insert into ledger (clientcode, amount, voucherdate, firmnumber, exchangecode) s
         [Fact]
         public void Pms()
         {
-            Site.Sql("insert into trades (clientcode, quantity, firmnumber, exchangecode, tradedate, scripcode, rate) select *, '01', 'NSE', date '2026-05-02', 'S', 5 from (values ('UW3E',10), ('UW3F',4)) v");
+            Site.Sql("insert into investorgroup values ('01','UW3G',''), ('UW3','UW3H','') on conflict do nothing;insert into trades (clientcode, quantity, firmnumber, exchangecode, tradedate, scripcode, rate) select *, '01', 'NSE', date '2026-05-02', 'S', 5 from (values ('UW3E',10), ('UW3F',4)) v");
+            Assert.Equal("UW3G", Assert.Single(C("SelectInvestorSegment").Unzip<DataTable>("SelectInvestorSegmentResult").Select("code like 'UW3%'"))[0]);
             Assert.EndsWith("UW3E,S,10.0000,5.0000,0.0000", F(C("UpExportToPMS", "InvestorGroup", "G", "Exchange", "NSE", "Segment", "CM", "FromDate", "01/05/2026", "ToDate", "31/05/2026"), "ocFilename"));
         }
 
         [Fact]
         public void Finacle()
         {
-            var x = C("UpExportFinacle", "Exchange", "UW3X", "TranDate", "04/05/2026", "ExpTranDate", "05/05/2026", "tcIgnoreExpiry", "Y");
+            object[] f = { "Exchange", "UW3X", "TranDate", "04/05/2026", "ExpTranDate", "05/05/2026", "tcIgnoreExpiry", "Y" };
+            Assert.Equal(800m, Z("UpGetFinacle", "amount", f));
+            var x = C("UpExportFinacle", f);
             Assert.Equal("AE|800.0000|UW3E\nAH|50.0000|UW3H AF|300.0000|UW3F", F(x, "ocFilename1") + " " + F(x, "ocFilename2"));
             object[] a = { "tcDebitfile", Site.Upload("UW3d", "UW3E|800|S", "UW3H|50|F"), "tcCreditfile", Site.Upload("UW3c", "UW3F|300|S") };
             x = C("ImportFinacleresponce", a);
