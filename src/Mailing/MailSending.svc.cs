@@ -2,7 +2,7 @@ using DevExpress.XtraReports.Service;
 using FenraTo.Web.Helper;
 using System.ServiceModel;
 using BLL;
-using FenraTo.Model;
+using Model;
 
 
 namespace FenraTo.Web.Mailing

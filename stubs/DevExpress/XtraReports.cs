@@ -2,16 +2,72 @@
 // uses. Nothing is rendered; the report files add the members they call as they come into the build.
 namespace DevExpress.XtraReports.UI
 {
-    /// <summary>A report; the project's report classes derive from it.</summary>
-    public class XtraReport
+    using System.Collections.Generic;
+
+    /// <summary>A report: a component holding its bands, parameters and data source. Nothing prints it, so no row is ever being printed.</summary>
+    public class XtraReport : System.ComponentModel.Component, System.ComponentModel.ISupportInitialize
     {
+        public object DataSource { get; set; }
+        public Parameters.ParameterCollection Parameters { get; } = new Parameters.ParameterCollection();
+        public List<Band> Bands { get; } = new List<Band>();
+
+        public object GetCurrentRow()
+        {
+            return null;
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+
+    public class Band
+    {
+        public float HeightF { get; set; }
+    }
+
+    public class DetailBand : Band { }
+    public class TopMarginBand : Band { }
+    public class BottomMarginBand : Band { }
+    public class GroupHeaderBand : Band { }
+
+    /// <summary>A control of a band: what it shows.</summary>
+    public class XRControl
+    {
+        public string Text { get; set; }
+    }
+
+    public class XRTable : XRControl { }
+    public class XRTableRow : XRControl { }
+    public class XRTableCell : XRControl { }
+    public class XRPictureBox : XRControl { }
+    public class XRRichText : XRControl { }
+    public class XRPageBreak : XRControl { }
+}
+
+namespace DevExpress.XtraReports.Parameters
+{
+    /// <summary>A report parameter: its name and value.</summary>
+    public class Parameter
+    {
+        public string Name { get; set; }
+        public object Value { get; set; }
+    }
+
+    public class ParameterCollection : System.Collections.Generic.List<Parameter>
+    {
+        public Parameter this[string name] => Find(p => p.Name == name);
     }
 }
 
 namespace DevExpress.XtraReports.Service
 {
-    /// <summary>Holds the namespace that the services' using lines name; they call nothing in it.</summary>
-    public static class ServiceNamespace
+    /// <summary>The report viewer's service, which the renderer would serve; the project's report services derive from it.</summary>
+    public class ReportService
     {
     }
 }
