@@ -63,7 +63,7 @@ start() {
     ftp() { sed -n 's/.*<add key="'"$1"'" value="\([^"]*\)".*/\1/p' "$ROOT/src/web.config"; }
     python3 "$ROOT/stubs/ftp/ftp_sink.py" 127.0.0.1 2121 "$RUN/ftp" "$(ftp ftp_username)" "$(ftp ftp_password)" > "$RUN/ftp.log" 2>&1 &
     echo $! > "$RUN/ftp.pid"
-    mkdir -p "$ROOT/src/App_Data" "$ROOT/src/Reports/WebDownload"
+    mkdir -p "$ROOT/src/App_Data" "$ROOT/src/Reports/WebDownload" "$ROOT/src/DownloadServices/BAK"
     fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/mono.log" 2>&1 &
     echo $! > "$RUN/mono.pid"
     cat > "$RUN/nginx.conf" <<CONF

@@ -197,7 +197,7 @@ namespace FenraTo.Web
                 vErrorSC = "Không thể upload file ! Lỗi : " + Environment.NewLine + ex.Message;
             }
 
-            return result;
+            return uploadFile;
         }
         private string GetRootStoragePath()
         {

@@ -130,6 +130,12 @@ namespace Tests
             return (int)response.StatusCode + " " + response.Content.ReadAsStringAsync().Result;
         }
 
+        public static string Post(string pathAndQuery, string body)
+        {
+            HttpResponseMessage response = Http.PostAsync(Url + pathAndQuery, new StringContent(body)).Result;
+            return (int)response.StatusCode + " " + response.Content.ReadAsStringAsync().Result;
+        }
+
         /// <summary>Runs SQL as the seeded login, binds given as name/value pairs.</summary>
         public static DataTable Sql(string sql, params object[] binds)
         {

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using FenraTo.Model;
+using Model;
 using System.IO;
 using System.Web.SessionState;
 

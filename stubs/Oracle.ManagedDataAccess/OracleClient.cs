@@ -12,6 +12,11 @@ namespace Oracle.ManagedDataAccess.Client
     {
         internal readonly NpgsqlConnection Inner;
 
+        public OracleConnection()
+        {
+            Inner = new NpgsqlConnection();
+        }
+
         public OracleConnection(string connectionString)
         {
             Inner = new NpgsqlConnection(ToNpgsql(connectionString));
@@ -51,10 +56,55 @@ namespace Oracle.ManagedDataAccess.Client
     {
         internal readonly NpgsqlParameter Inner;
 
+        public OracleParameter()
+        {
+            Inner = new NpgsqlParameter();
+        }
+
         public OracleParameter(string parameterName, object value)
         {
             Inner = new NpgsqlParameter(parameterName.TrimStart(':'), value ?? DBNull.Value);
         }
+
+        public string ParameterName
+        {
+            get { return Inner.ParameterName; }
+            set { Inner.ParameterName = value.TrimStart(':'); }
+        }
+
+        public object Value
+        {
+            get { return Inner.Value; }
+            set { Inner.Value = value ?? DBNull.Value; }
+        }
+
+        public OracleDbType OracleDbType
+        {
+            set
+            {
+                Inner.NpgsqlDbType = value == OracleDbType.Blob ? NpgsqlTypes.NpgsqlDbType.Bytea : value == OracleDbType.Double ? NpgsqlTypes.NpgsqlDbType.Double
+                    : value == OracleDbType.Char ? NpgsqlTypes.NpgsqlDbType.Char : NpgsqlTypes.NpgsqlDbType.Varchar;
+            }
+        }
+    }
+
+    public enum OracleDbType
+    {
+        Blob,
+        Char,
+        Double,
+        Varchar2
+    }
+
+    /// <summary>An error the Oracle server reports, with its ORA- number.</summary>
+    public class OracleException : DbException
+    {
+        public OracleException(string message, int number) : base(message, number)
+        {
+            Number = number;
+        }
+
+        public int Number { get; private set; }
     }
 
     public class OracleParameterCollection

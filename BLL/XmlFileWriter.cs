@@ -1,0 +1,11 @@
+namespace BLL
+{
+    public static class XmlFileWriter
+    {
+        /// <summary>Appends the text to today's log named after name, in App_Data/Log under the site, whatever the WriteLog setting.</summary>
+        public static void FileWrite(string name, string text)
+        {
+            bllBase.WriteLog("App_Data/Log", text, "_" + name + ".txt", isForceWrite: true);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="FenraTo.Web.Handler.ImportHairCut" %>
