@@ -20,7 +20,7 @@ namespace BLL
         public clsZipFile getMarginDetails(string FileName, string tcBooktype)
         {
             return ToZipFile(GetDataTable("select split_part(l, '|', 1) clientcode, split_part(l, '|', 2) booktype, cast(split_part(l, '|', 3) as numeric) margin" + bllMarginMoney.FileRows +
-                " and :b in ('', split_part(l, '|', 2))", bllMarginMoney.FileText(FileName), Param(":b", tcBooktype ?? "")));
+                " and :b in ('', split_part(l, '|', 2))", Param(":l", FileText(FileName)), Param(":b", tcBooktype ?? "")));
         }
     }
 }

@@ -29,7 +29,7 @@ namespace BLL
         {
             return ExecuteNonQuery(@"update clientmaster set dormant = :dormant, dormantremark = :remark where firmnumber = :firm and clientcode in
  (select split_part(f[1], ',', 1) from uploadrows(:f))", Param(":dormant", tldormant), Param(":remark", tcRemark), Param(":firm", User.FirmNumber),
-                Param(":f", bllBeneficiaryupload.FileText(tcDormantAccfile))) + " accounts marked";
+                Param(":f", FileText(tcDormantAccfile))) + " accounts marked";
         }
     }
 }

@@ -22,7 +22,7 @@ namespace BLL
         public clsZipFile getOdinMarginUploadExport(string fileName, string loadedForm, out List<List<string>> zipFileNames)
         {
             var rows = GetDataTable(@"select f[2] exchangecode, c.clientcode, cast(f[3] as numeric) amount from uploadrows(:f) join clientmaster c on c.firmnumber = :firm and c.clientcode = f[1] order by 1, n",
-                Param(":f", bllBeneficiaryupload.FileText(fileName)), Param(":firm", User.FirmNumber));
+                Param(":f", FileText(fileName)), Param(":firm", User.FirmNumber));
             zipFileNames = bllMaxPosLmt.Files(rows, 0, loadedForm + "_{0}.txt").Select(f => new List<string> { f.ZipName }).ToList();
             return ToZipFile(rows);
         }
@@ -30,7 +30,7 @@ namespace BLL
         public List<clsZipFile> getOdinGridData(string[] fileName)
         {
             return fileName.Select(f => ToZipFile(GetDataTable(@"select f[2] clientcode, c.clientname, cast(f[3] as numeric) amount from uploadrows(:f)
- left join clientmaster c on c.firmnumber = :firm and c.clientcode = f[2] order by n", Param(":f", bllBeneficiaryupload.FileText(f)), Param(":firm", User.FirmNumber)))).ToList();
+ left join clientmaster c on c.firmnumber = :firm and c.clientcode = f[2] order by n", Param(":f", FileText(f)), Param(":firm", User.FirmNumber)))).ToList();
         }
     }
 }

@@ -348,6 +348,12 @@ namespace BLL
             return File.ReadAllLines(getDownloadPath(SafeFileName(fileName, ""))).Where(line => line.Trim() != "").Select(line => line.Split('|')).ToList();
         }
 
+        /// <summary>The whole text of an uploaded file in the download folder; empty when no file is named.</summary>
+        protected static string FileText(string fileName)
+        {
+            return string.IsNullOrWhiteSpace(fileName) ? "" : File.ReadAllText(getDownloadPath(SafeFileName(fileName, "")));
+        }
+
         /// <summary>The highest brokerage the firm allows (MaxBrokAllowed of its software behaviour); 0 when none is saved.</summary>
         protected double MaxBrokerage()
         {

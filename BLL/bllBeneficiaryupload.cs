@@ -13,11 +13,6 @@ namespace BLL
         }
 
         /// <summary>The text of a file in the download folder, for uploadrows(); empty when no name is given.</summary>
-        internal static string FileText(string fileName)
-        {
-            return string.IsNullOrWhiteSpace(fileName) ? "" : File.ReadAllText(getDownloadPath(SafeFileName(fileName, "")));
-        }
-
         /// <summary>The file's rows with the client of each DP account; Remarks says why a row can't be booked.</summary>
         public clsZipFile GetBeneficiarydet(string tcXmlfile)
         {

@@ -18,7 +18,7 @@ namespace BLL
         {
             DataTable rows = GetDataTable(@"select f[2] clientcode, c.clientname, f[3] scripcode, s.scripname, CAST(f[4] AS numeric) quantity from uploadrows(:f) u
  join scripmaster s on s.scripcode = f[3] and s.exchangecode = :ex left join clientmaster c on c.firmnumber = :firm and c.clientcode = f[2]
- where upper(f[1]) = upper(:op) order by n", Param(":f", bllBeneficiaryupload.FileText(tcfilename)), Param(":ex", tcExchange ?? ""), Param(":firm", User.FirmNumber), Param(":op", tcOperation ?? ""));
+ where upper(f[1]) = upper(:op) order by n", Param(":f", FileText(tcfilename)), Param(":ex", tcExchange ?? ""), Param(":firm", User.FirmNumber), Param(":op", tcOperation ?? ""));
             lcError = string.Join(", ", rows.Select("clientname is null").Select(r => "Client " + r["clientcode"] + " not found"));
             return ToZipFile(rows);
         }
@@ -54,7 +54,7 @@ namespace BLL
         public string GetFOContractMultiplier(string tcfilename, string tcExchangecode, out clsZipFile loZipData)
         {
             DataTable rows = GetDataTable(@"update derivativemaster set multiplier = CAST(f[2] AS integer) from uploadrows(:f) where internalcode = f[1] and exchangecode = :ex
- returning internalcode, scripname, multiplier", Param(":f", bllBeneficiaryupload.FileText(tcfilename)), Param(":ex", tcExchangecode ?? ""));
+ returning internalcode, scripname, multiplier", Param(":f", FileText(tcfilename)), Param(":ex", tcExchangecode ?? ""));
             loZipData = ToZipFile(rows);
             return rows.Rows.Count + " contract multipliers updated";
         }
@@ -98,7 +98,7 @@ namespace BLL
  cross join LATERAL (select case when :p = 1 then array['JV', :jt || :jc] when CAST(f[2] AS numeric) > 0 then array['PY', :pt || :pc] else array['RE', :rt || :rc] end v) x
  join clientmaster c on c.firmnumber = :firm and c.clientcode = case when :bo = 1 then (select clientcode from clientdpaccount b where b.firmnumber = :firm and b.beneficiaryid = f[1] limit 1) else f[1] end order by n
  returning voucherno, vouchertype, clientcode, amount", Param(":firm", User.FirmNumber), Param(":fy", User.FinancialYear), Param(":d", dtTransactiondate.Date), Param(":ex", tcExchange ?? ""),
-                Param(":f", bllBeneficiaryupload.FileText(tcFiletouse)), Param(":p", tnPurpose), Param(":bo", tnchkClientbocode), Param(":jt", tcJvSeriestag ?? ""), Param(":jc", tcJvSeriescode ?? ""),
+                Param(":f", FileText(tcFiletouse)), Param(":p", tnPurpose), Param(":bo", tnchkClientbocode), Param(":jt", tcJvSeriestag ?? ""), Param(":jc", tcJvSeriescode ?? ""),
                 Param(":pt", tcPySeriestag ?? ""), Param(":pc", tcPySeriescode ?? ""), Param(":rt", tcReSeriestag ?? ""), Param(":rc", tcReSeriescode ?? "")));
         }
 

@@ -55,7 +55,7 @@ namespace BLL
         {
             return ExecuteNonQuery(@"insert into clientlock select :firm, c.clientcode, upper(f[2]) = 'L', :r, :p, :j from uploadrows(:f) join clientmaster c on c.firmnumber = :firm and c.clientcode = f[1]
  on conflict (firmnumber, clientcode) do update set locked = excluded.locked, receiptdate = :r, paymentdate = :p, journaldate = :j, lockdate = current_date",
-                Param(":firm", User.FirmNumber), Param(":r", dtCBRec.Date), Param(":p", dtCBPay.Date), Param(":j", DtJouEntry.Date), Param(":f", bllBeneficiaryupload.FileText(tcLockUnlockfile))) + " client locks updated";
+                Param(":firm", User.FirmNumber), Param(":r", dtCBRec.Date), Param(":p", dtCBPay.Date), Param(":j", DtJouEntry.Date), Param(":f", FileText(tcLockUnlockfile))) + " client locks updated";
         }
 
         const string Bills = @"select voucherno, voucherdate, clientcode, exchangecode, amount from ledger where firmnumber = :firm and vouchertype = :o and voucherdate between :f and :t

@@ -75,7 +75,7 @@ namespace BLL
                 Param(":st", tnSettlement), Param(":src", tlDirectupload ? "DIRECT" : "PAYOUT") };
             ExecuteNonQuery(@"insert into dematinout (firmnumber, kind, exchangecode, booktypecode, settlementno, transdate, clientcode, scripcode, trantype, quantity, depository, dpid, beneficiaryid, source)
  select :firm, 'D', :ex, :bt, :st, :d, f[1], f[2], 'O', CAST(f[3] AS numeric), :dep, f[4], f[5], :src from uploadrows(:f)",
-                keys().Concat(new[] { Param(":d", tdPayoutdate.Date), Param(":dep", tcDepository ?? ""), Param(":f", bllBeneficiaryupload.FileText(tcPayoutxmlfile)) }).ToArray());
+                keys().Concat(new[] { Param(":d", tdPayoutdate.Date), Param(":dep", tcDepository ?? ""), Param(":f", FileText(tcPayoutxmlfile)) }).ToArray());
             return ToZipFile(GetDataTable(@"select clientcode, scripcode, quantity, dpid, beneficiaryid, transdate from dematinout
  where firmnumber = :firm and exchangecode = :ex and booktypecode = :bt and settlementno = :st and source = :src order by 1, 2", keys()));
         }

@@ -21,7 +21,7 @@ namespace BLL
         {
             return ToZipFile(GetDataTable("select r.exchangecode, r.settlementno, r.clientcode, c.clientname, c.branchcode, r.scripcode, r.quantity from (" + FileRows +
                 ") r left join clientmaster c on c.firmnumber = :firm and c.clientcode = r.clientcode order by r.n",
-                Param(":f", bllBeneficiaryupload.FileText(fileName)), Param(":firm", User.FirmNumber)));
+                Param(":f", FileText(fileName)), Param(":firm", User.FirmNumber)));
         }
 
         /// <summary>The demat account (the client's default) each line of the file is paid out to.</summary>
@@ -29,7 +29,7 @@ namespace BLL
         {
             return ToZipFile(GetDataTable("select r.clientcode, r.scripcode, r.quantity, a.dpid, a.beneficiaryid from (" + FileRows +
                 ") r left join clientdpaccount a on a.firmnumber = :firm and a.clientcode = r.clientcode and a.isdefault order by r.n",
-                Param(":f", bllBeneficiaryupload.FileText(fileName)), Param(":firm", User.FirmNumber)));
+                Param(":f", FileText(fileName)), Param(":firm", User.FirmNumber)));
         }
 
         /// <summary>Books the lines of the firm's clients, dated today, to their default demat account.</summary>
@@ -38,7 +38,7 @@ namespace BLL
             int rows = ExecuteNonQuery(@"insert into dematinout (firmnumber, kind, exchangecode, settlementno, transdate, clientcode, scripcode, trantype, quantity, dpid, beneficiaryid, source)
  select :firm, 'D', r.exchangecode, r.settlementno, current_date, r.clientcode, r.scripcode, 'O', r.quantity, a.dpid, a.beneficiaryid, 'DIRECT' from (" + FileRows + @") r
  join clientmaster c on c.firmnumber = :firm and c.clientcode = r.clientcode left join clientdpaccount a on a.firmnumber = :firm and a.clientcode = r.clientcode and a.isdefault",
-                Param(":f", bllBeneficiaryupload.FileText(fileName)), Param(":firm", User.FirmNumber));
+                Param(":f", FileText(fileName)), Param(":firm", User.FirmNumber));
             return rows + " direct payout rows saved";
         }
 

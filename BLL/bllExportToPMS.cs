@@ -55,7 +55,7 @@ namespace BLL
             string lines = @" from (select 'R' t, :rs s, -1 sg, :dn fn, * from uploadrows(:d) union all select 'P', :ps, 1, :cn, * from uploadrows(:c)) u
  where fn not in (select filename from finacleresponse where firmnumber = :firm) and upper(f[3])";
             Func<Oracle.ManagedDataAccess.Client.OracleParameter[]> binds = () => new[] { Param(":rs", tcRecSeriescode), Param(":ps", tcPayseriescode), Param(":dn", tcDebitfile),
-                Param(":cn", tcCreditfile), Param(":d", bllBeneficiaryupload.FileText(tcDebitfile)), Param(":c", bllBeneficiaryupload.FileText(tcCreditfile)),
+                Param(":cn", tcCreditfile), Param(":d", FileText(tcDebitfile)), Param(":c", FileText(tcCreditfile)),
                 Param(":firm", User.FirmNumber), Param(":ex", tcExchange) };
             tcFailurefilename = WriteReportFile(GetDataTable("select fn, array_to_string(f, '|') line" + lines + " <> 'S'", binds()), "FinacleFailure.csv", "", null);
             return ToZipFile(GetDataTable(@"insert into ledger (firmnumber, voucherno, vouchertype, voucherdate, clientcode, exchangecode, amount)

@@ -36,7 +36,7 @@ namespace BLL
         public clsZipFile ReversePaymentdet(string tcPaymentfile)
         {
             return ToZipFile(GetDataTable("select l.voucherno, l.clientcode, l.amount " + Payments,
-                Param(":f", bllBeneficiaryupload.FileText(tcPaymentfile)), Param(":firm", User.FirmNumber)));
+                Param(":f", FileText(tcPaymentfile)), Param(":firm", User.FirmNumber)));
         }
 
         /// <summary>Reverses the file's payments of tdTransactiondate: a journal from the client to tcDebitAc, a receipt from it to the bank.</summary>
@@ -50,7 +50,7 @@ namespace BLL
  select :firm, x.sr || '-' || l.voucherno, x.vt, x.d, x.code, x.amt, x.narr, x.sr, x.cb from (select l.* " + Payments + @" and l.voucherdate = :td) l
  join ledger b on b.firmnumber = l.firmnumber and b.voucherno = l.voucherno and b.amount < 0 cross join lateral (values ('JV', :js, :jd, l.clientcode, -l.amount, :jn, false),
  ('JV', :js, :jd, :dr, l.amount, :jn, false), ('BR', :rs, :rd, :dr, -l.amount, :rn, false), ('BR', :rs, :rd, b.clientcode, l.amount, :rn, true)) x(vt, sr, d, code, amt, narr, cb)
- returning clientcode, amount, narration", Param(":f", bllBeneficiaryupload.FileText(tcPaymentfile)), Param(":firm", User.FirmNumber), Param(":td", tdTransactiondate.Date),
+ returning clientcode, amount, narration", Param(":f", FileText(tcPaymentfile)), Param(":firm", User.FirmNumber), Param(":td", tdTransactiondate.Date),
                 Param(":dr", tcDebitAc ?? ""), Param(":js", tcJvseriescode ?? ""), Param(":jd", tdJvdate.Date), Param(":rs", tcReceiptseriescode ?? ""), Param(":rd", tdRecdate.Date),
                 Param(":jn", narr(tcJvnarrationcode, new[] { tcJvnarration1, tcJvnarration2, tcJvnarration3, tcJvnarration4 })),
                 Param(":rn", narr(tcRecNarrationcode, new[] { tcRecnarration1, tcRecnarration2, tcRecnarration3, tcRecnarration4 }))));
@@ -60,7 +60,7 @@ namespace BLL
         public string UpdateReversalPayReq(string tcPaymentreversal)
         {
             int rows = ExecuteNonQuery("update paymentrequest p set status = 'R' where p.firmnumber = :firm and (p.clientcode, p.amount) in (select l.clientcode, l.amount " + Payments + ")",
-                Param(":f", bllBeneficiaryupload.FileText(tcPaymentreversal)), Param(":firm", User.FirmNumber));
+                Param(":f", FileText(tcPaymentreversal)), Param(":firm", User.FirmNumber));
             return rows + " reversed";
         }
     }

@@ -10,7 +10,7 @@ namespace BLL
         public string UpdateInterestRate(string tcFilename)
         {
             return ExecuteNonQuery(@"insert into interestrate select firmnumber, clientcode, cast(f[2] as numeric) from uploadrows(:f) join clientmaster on firmnumber = :firm and clientcode = f[1]
- on conflict (firmnumber, clientcode) do update set rate = excluded.rate", Param(":firm", User.FirmNumber), Param(":f", bllBeneficiaryupload.FileText(tcFilename))) + " interest rates updated";
+ on conflict (firmnumber, clientcode) do update set rate = excluded.rate", Param(":firm", User.FirmNumber), Param(":f", FileText(tcFilename))) + " interest rates updated";
         }
     }
 }

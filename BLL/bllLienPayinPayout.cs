@@ -47,7 +47,7 @@ namespace BLL
                 Param(":whole", tnPickupentirelien), Param(":cap", tnLientodebit), Param(":nocr", tnIgnorecredit), Param(":ex", tcExchangecode ?? ""), Param(":cl", tcClientcode ?? ""),
                 Param(":all", tnEntirecompanies), Param(":firms", tcFirmFilter), Param(":firm", User.FirmNumber), Param(":f1", tdFinancestartdate), Param(":f2", tdFinanceenddate),
                 Param(":p1", tdProjstartdate), Param(":p2", tdProjenddate), Param(":q1", tdProj1startdate), Param(":q2", tdProj1enddate),
-                Param(":lf", bllBeneficiaryupload.FileText(tcLienfile)), Param(":bank", tcBankcode ?? ""), Param(":nomg", tnIgnoremarginac));
+                Param(":lf", FileText(tcLienfile)), Param(":bank", tcBankcode ?? ""), Param(":nomg", tnIgnoremarginac));
             mRecPayContainer = new[] { Book(rows, "credit", "P", tcPayseries, tdVoucherdate, tcCashbankcode, tcExchangecode, tcPaymentline1, tcPaymentline2, tcPaymentline3, tcPaymentline4),
                 Book(rows, "debit", "R", tcRecseries, tdVoucherdate, tcCashbankcode, tcExchangecode, tcReceiptline1, tcReceiptline2, tcReceiptline3, tcReceiptline4) }
                 .Select(v => new ListContainer { ListItem = Compressor.getCompressByteArray(Serialization.Server.Serialize(v), "") }).ToList();

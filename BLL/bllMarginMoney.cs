@@ -17,11 +17,6 @@ namespace BLL
         /// <summary>A "|" file's lines as SQL rows l, bound to :l.</summary>
         internal const string FileRows = " from unnest(string_to_array(replace(:l, E'\\r', ''), E'\\n')) l where l <> ''";
 
-        internal static Oracle.ManagedDataAccess.Client.OracleParameter FileText(string file)
-        {
-            return Param(":l", string.IsNullOrWhiteSpace(file) ? "" : File.ReadAllText(getDownloadPath(SafeFileName(file, ""))));
-        }
-
         /// <summary>Files "client|margin" to "client|exchange|margin"; headers "exchange|date|rows".</summary>
         public clsZipFile Margin(string tdTransactiondate, int tnEntireclients, out string NcdxHeader, out string tcXmlmarginfile, out string Icexheader, out string NmceHeader, List<getExchangemaster> loExchGrd, int tnCommonfileformat)
         {
@@ -42,9 +37,9 @@ namespace BLL
         public bool globalmarginsave(DateTime tdTransactiondate, string tcXmlmarginfile, string tcMarginbreakupXmlfile)
         {
             ExecuteNonQuery("insert into clientmargin select :firm, split_part(l, '|', 1), :d, sum(cast(split_part(l, '|', 3) as numeric))" + FileRows + " group by 2 " +
-                "on conflict (firmnumber, clientcode, margindate) do update set marginamount = excluded.marginamount", Param(":firm", User.FirmNumber), Param(":d", tdTransactiondate.Date), FileText(tcXmlmarginfile));
+                "on conflict (firmnumber, clientcode, margindate) do update set marginamount = excluded.marginamount", Param(":firm", User.FirmNumber), Param(":d", tdTransactiondate.Date), Param(":l", FileText(tcXmlmarginfile)));
             ExecuteNonQuery("delete from marginbreakup where firmnumber = :firm and margindate = :d; insert into marginbreakup select :firm, :d, split_part(l, '|', 1), split_part(l, '|', 2), " +
-                "cast(split_part(l, '|', 3) as numeric)" + FileRows, Param(":firm", User.FirmNumber), Param(":d", tdTransactiondate.Date), FileText(tcMarginbreakupXmlfile));
+                "cast(split_part(l, '|', 3) as numeric)" + FileRows, Param(":firm", User.FirmNumber), Param(":d", tdTransactiondate.Date), Param(":l", FileText(tcMarginbreakupXmlfile)));
             return true;
         }
 

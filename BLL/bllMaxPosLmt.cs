@@ -34,7 +34,7 @@ namespace BLL
         {
             return ExecuteNonQuery(@"insert into maxposlimit select c.firmnumber, c.clientcode, f[2], :vb = 1, cast(f[3] as numeric) from uploadrows(:f) join clientmaster c on c.firmnumber = :firm and c.clientcode = f[1]
  on conflict (firmnumber, clientcode, exchangecode) do update set valuebased = excluded.valuebased, poslimit = excluded.poslimit",
-                Param(":f", bllBeneficiaryupload.FileText(tcFileName)), Param(":firm", string.IsNullOrWhiteSpace(tcFirm) ? User.FirmNumber : tcFirm), Param(":vb", tnValuebased)) + " limit(s) transferred";
+                Param(":f", FileText(tcFileName)), Param(":firm", string.IsNullOrWhiteSpace(tcFirm) ? User.FirmNumber : tcFirm), Param(":vb", tnValuebased)) + " limit(s) transferred";
         }
 
         /// <summary>Clients with a mobile number, created or modified over the dates; marked online with convert 1.</summary>

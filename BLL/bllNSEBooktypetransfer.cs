@@ -10,7 +10,7 @@ namespace BLL
     {
         public bllNSEBooktypetransfer(modUser user) : base(user) { }
 
-        static string Text(string file) => bllBeneficiaryupload.FileText(file);
+        static string Text(string file) => FileText(file);
 
         /// <summary>File: scrip|book type.</summary>
         public string TransferNSEbooktype(string tcFilename, string tcExch, string tcExchOperation, int tnCorporateaction, string OptionName, string tcBooktype, DateTime dtTrans,

@@ -39,12 +39,12 @@ namespace BLL
             OracleParameter[] keys() => new[] { Param(":firm", User.FirmNumber), Param(":d", tdValuedate.Date), Param(":dep", tcDepository ?? ""), Param(":poa", tcPoacode ?? "") };
             if (nIncrementalfile == 0)
                 ExecuteNonQuery("delete from poastock where firmnumber = :firm and valuedate = :d and depository = :dep and poacode = :poa", keys());
-            string text = bllBeneficiaryupload.FileText(tcFilename);
+            string text = FileText(tcFilename);
             int rows = ExecuteNonQuery(@"insert into poastock select :firm, :d, :dep, :poa, a.clientcode, f[1], f[2], f[3], CAST(f[4] AS numeric),
  exists (select 1 from uploadrows(:pl) p where p.f[1] = u.f[1] and p.f[2] = u.f[2] and p.f[3] = u.f[3])
  from uploadrows(:f) u join clientdpaccount a on a.firmnumber = :firm and a.dpid = f[1] and a.beneficiaryid = f[2]
  join clientmaster c on c.firmnumber = a.firmnumber and c.clientcode = a.clientcode where (:inact = 0 or c.active) and (:nonpoa = 0 or a.poa)",
-                keys().Concat(new[] { Param(":f", text), Param(":pl", bllBeneficiaryupload.FileText(cMarginFileName)), Param(":inact", nIgnoreinactive), Param(":nonpoa", nIgnorenonpoa) }).ToArray());
+                keys().Concat(new[] { Param(":f", text), Param(":pl", FileText(cMarginFileName)), Param(":inact", nIgnoreinactive), Param(":nonpoa", nIgnorenonpoa) }).ToArray());
             lcError = (text.Split('\n').Count(line => line.Trim() != "") - rows) + " lines left out";
             return ToZipFile(GetDataTable("select clientcode, dpid, beneficiaryid, isin, quantity, pledged from poastock where firmnumber = :firm and valuedate = :d and depository = :dep and poacode = :poa order by clientcode, isin", keys()));
         }

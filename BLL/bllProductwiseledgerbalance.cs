@@ -35,7 +35,7 @@ namespace BLL
         public string getSaveAgeViolation(string tcFileName)
         {
             int rows = ExecuteNonQuery("insert into ageviolation select :firm, current_date, f[1], cast(f[2] as numeric) from uploadrows(:f)",
-                Param(":firm", User.FirmNumber), Param(":f", bllBeneficiaryupload.FileText(tcFileName)));
+                Param(":firm", User.FirmNumber), Param(":f", FileText(tcFileName)));
             return rows + " saved";
         }
     }

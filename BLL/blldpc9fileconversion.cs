@@ -20,7 +20,7 @@ namespace BLL
         {
             return ToZipFile(GetList<Dpc9fileconvert>(@"select :ex exchangecode, :st settlementno, f[3] clientcode, f[2] isin, CAST(f[4] AS numeric) quantity
  from uploadrows(:f) where f[1] in (:bt, :cbt) and CAST(f[5] AS date) between :a and :b order by n",
-                Param(":ex", tcExhange ?? ""), Param(":st", tnSettlement), Param(":f", bllBeneficiaryupload.FileText(tcDp9file)), Param(":bt", tcBooktype),
+                Param(":ex", tcExhange ?? ""), Param(":st", tnSettlement), Param(":f", FileText(tcDp9file)), Param(":bt", tcBooktype),
                 Param(":cbt", tcCDSLBooktype), Param(":a", tdStarddt.Date), Param(":b", tdEnddate.Date)));
         }
 

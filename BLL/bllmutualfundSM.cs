@@ -44,7 +44,7 @@ namespace BLL
         public clsZipFile physicalflag(string tcFilename, string tcMainFilename)
         {
             return ToZipFile(GetDataTable("update scripmaster s set physical = upper(trim(f[2])) = 'Y' from uploadrows(:f) where s.scripcode = trim(f[1]) returning s.scripcode, s.scripname, s.physical",
-                Param(":f", bllBeneficiaryupload.FileText(tcFilename))));
+                Param(":f", FileText(tcFilename))));
         }
     }
 }
