@@ -46,6 +46,19 @@ namespace BLL
             return Path.Combine(path1, path2.TrimStart('/', '\\'));
         }
 
+        /// <summary>A row value as text: "" for a null or DBNull value, trimmed when asked.</summary>
+        public static string String(object value, bool trim)
+        {
+            string text = value == null || value == DBNull.Value ? "" : Convert.ToString(value);
+            return trim ? text.Trim() : text;
+        }
+
+        /// <summary>A row value as a number: 0 for a null or DBNull value.</summary>
+        public static int Int32(object value)
+        {
+            return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
+        }
+
         /// <summary>The financial year (April to March) that today falls in, as "2026-2027".</summary>
         public static string getCurFinYear()
         {

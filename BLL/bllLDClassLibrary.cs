@@ -15,6 +15,26 @@ namespace BLL
         {
         }
 
+        /// <summary>The last connection's fault; empty when it opened.</summary>
+        public string gcErrormessage { get; private set; } = "";
+
+        /// <summary>Opens a session with the login on the data source: gcErrormessage takes the fault when it can't, and the
+        /// session's client address (ipAddress) comes back.</summary>
+        public string Initconnection(string dataString, string userName, string password, string firmNumber, string financialYear, string ipAddress,
+            string buildNoGateway, short buildNo, DateTime date, string branchPrefix, bool isDemoMode, string connectionVia, int connectTimeout)
+        {
+            try
+            {
+                UseLogin(userName, password, dataString);
+                return Convert.ToString(ExecuteScalar("select coalesce(host(inet_client_addr()), :ip)", Param(":ip", ipAddress)));
+            }
+            catch (Exception e)
+            {
+                gcErrormessage = e.Message;
+                return "";
+            }
+        }
+
         /// <summary>
         /// Accrued against realized, per client of the user's firm: the ledger's debits (accrued) and credits (realized)
         /// posted between the dates, and what is still open. The exchange and book type codes (comma-separated lists, empty

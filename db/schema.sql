@@ -2402,3 +2402,58 @@ ALTER TABLE derivativemaster ADD COLUMN IF NOT EXISTS exchangecode varchar(10);
 -- a client's lock or unlock, with the cash/bank receipt, payment and journal dates it holds from
 CREATE TABLE IF NOT EXISTS clientlock (firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, locked boolean NOT NULL, receiptdate date, paymentdate date, journaldate date,
     lockdate date NOT NULL DEFAULT current_date, PRIMARY KEY (firmnumber, clientcode));
+
+-- the mail jobs' log (MailFactory.SendEmail): the job, the client's settlement and contract, the sender and body a resend takes
+ALTER TABLE emaillog ADD COLUMN IF NOT EXISTS jobname varchar(100), ADD COLUMN IF NOT EXISTS jobtype varchar(30), ADD COLUMN IF NOT EXISTS clientcode varchar(20),
+    ADD COLUMN IF NOT EXISTS familycode varchar(20), ADD COLUMN IF NOT EXISTS exchangecode varchar(10), ADD COLUMN IF NOT EXISTS booktypecode varchar(10),
+    ADD COLUMN IF NOT EXISTS settlementno bigint, ADD COLUMN IF NOT EXISTS contractno varchar(20), ADD COLUMN IF NOT EXISTS segment varchar(10),
+    ADD COLUMN IF NOT EXISTS formatno varchar(20), ADD COLUMN IF NOT EXISTS recipient varchar(100), ADD COLUMN IF NOT EXISTS tradedate date,
+    ADD COLUMN IF NOT EXISTS useraction varchar(30), ADD COLUMN IF NOT EXISTS financialyear varchar(9), ADD COLUMN IF NOT EXISTS sender varchar(100),
+    ADD COLUMN IF NOT EXISTS body text;
+
+-- ServiceAddon (group 1)
+-- the countries a domicile can be
+CREATE TABLE IF NOT EXISTS countrymaster (countrycode varchar(10) PRIMARY KEY, countryname varchar(50) NOT NULL);
+INSERT INTO countrymaster VALUES ('IN', 'India'), ('UK', 'United Kingdom'), ('US', 'United States') ON CONFLICT DO NOTHING;
+-- a client's or family's domicile country for the firm and year
+CREATE TABLE IF NOT EXISTS domicilecountry (firmnumber varchar(10) NOT NULL, financialyear varchar(9) NOT NULL, isfamily boolean NOT NULL, code varchar(20) NOT NULL,
+    countrycode varchar(10) NOT NULL, PRIMARY KEY (firmnumber, financialyear, isfamily, code));
+-- to whom a client's or family's contracts are delivered
+CREATE TABLE IF NOT EXISTS rulestodeliver (firmnumber varchar(10) NOT NULL, isfamily boolean NOT NULL, code varchar(20) NOT NULL, deliverto varchar(20) NOT NULL,
+    PRIMARY KEY (firmnumber, isfamily, code));
+-- the mail jobs: sender, subject, body and time of each
+CREATE TABLE IF NOT EXISTS mailjobmaster (firmnumber varchar(10) NOT NULL, financialyear integer NOT NULL, jobname varchar(100) NOT NULL, jobtype varchar(30) NOT NULL,
+    sender varchar(100), subject varchar(200), body text, jobtime varchar(5), username varchar(50), PRIMARY KEY (firmnumber, jobtype, jobname));
+-- every save or delete of the three tables above, by operator (the database login)
+CREATE TABLE IF NOT EXISTS mailaudit (auditid serial PRIMARY KEY, tablename varchar(30) NOT NULL, firmnumber varchar(10), operator varchar(50) NOT NULL DEFAULT current_user,
+    auditdate timestamp NOT NULL DEFAULT now(), action varchar(10) NOT NULL, detail text);
+CREATE OR REPLACE FUNCTION mail_audit() RETURNS trigger LANGUAGE plpgsql AS $$
+DECLARE r jsonb := to_jsonb(CASE TG_OP WHEN 'DELETE' THEN OLD ELSE NEW END);
+BEGIN
+    INSERT INTO mailaudit (tablename, firmnumber, action, detail) VALUES (TG_TABLE_NAME, r->>'firmnumber', TG_OP, r::text);
+    RETURN NULL;
+END $$;
+DO $$ DECLARE t text; BEGIN FOREACH t IN ARRAY ARRAY['domicilecountry', 'rulestodeliver', 'mailjobmaster'] LOOP
+    EXECUTE format('CREATE OR REPLACE TRIGGER %1$s_audit AFTER INSERT OR UPDATE OR DELETE ON %1$s FOR EACH ROW EXECUTE FUNCTION mail_audit()', t);
+END LOOP; END $$;
+
+-- ServiceAddon: a client's contract mails: documents to send (1 yes), contract note format (PDF/HTML), which addresses get them, opt-out, SCB address,
+-- subject and body; ukus 1: client, SCB, family get UK-US files
+CREATE TABLE IF NOT EXISTS contractmail (firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, contractnote integer NOT NULL DEFAULT 0,
+    contractnotepath varchar(10), marginnote integer NOT NULL DEFAULT 0, billmemo integer NOT NULL DEFAULT 0, billing integer NOT NULL DEFAULT 0,
+    iscontractemail integer NOT NULL DEFAULT 0, isothercontractemail integer NOT NULL DEFAULT 0, emailaddress2 varchar(300), optout boolean NOT NULL DEFAULT false,
+    scbemail varchar(300), mailsubject varchar(200), mailbody text, clientukus integer, scbukus integer, familyukus integer, PRIMARY KEY (firmnumber, clientcode));
+-- the US-UK report's exchange groups: each exchange of a group, the group's mail addresses and the job type that sends it
+CREATE TABLE IF NOT EXISTS ukusreportgroup (firmnumber varchar(10) NOT NULL, exchangegrpcode varchar(50) NOT NULL, exchangecode varchar(10) NOT NULL,
+    emailid varchar(300), jobtype varchar(30), PRIMARY KEY (firmnumber, exchangegrpcode, exchangecode));
+-- the operator who entered an order
+ALTER TABLE offlineorder ADD COLUMN IF NOT EXISTS operator varchar(50);
+-- a client's cc and bcc addresses for its mails, a family's address
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS ccemail varchar(200), ADD COLUMN IF NOT EXISTS bccemail varchar(200);
+ALTER TABLE familymaster ADD COLUMN IF NOT EXISTS email varchar(300);
+-- the trade's contract note was sent
+ALTER TABLE trades ADD COLUMN IF NOT EXISTS contractsent boolean NOT NULL DEFAULT false;
+-- an FII format's file options (1: buy/sell, exchange-wise files) and its mail
+ALTER TABLE fiiconfformat ADD COLUMN IF NOT EXISTS buysellseparate integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS splfmts varchar(20),
+    ADD COLUMN IF NOT EXISTS exchangewisefile integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS emailid varchar(300), ADD COLUMN IF NOT EXISTS emailsubject varchar(200),
+    ADD COLUMN IF NOT EXISTS emailbody text, ADD COLUMN IF NOT EXISTS verticalcontract varchar(1) NOT NULL DEFAULT 'N';

@@ -13,6 +13,7 @@ stop() {
     [ -f "$RUN/mono.pid" ] && kill "$(cat "$RUN/mono.pid")" 2>/dev/null || true
     [ -f "$RUN/mono-ad.pid" ] && kill "$(cat "$RUN/mono-ad.pid")" 2>/dev/null || true
     [ -f "$RUN/smtp.pid" ] && kill "$(cat "$RUN/smtp.pid")" 2>/dev/null || true
+    [ -f "$RUN/pop3.pid" ] && kill "$(cat "$RUN/pop3.pid")" 2>/dev/null || true
     [ -f "$RUN/ftp.pid" ] && kill "$(cat "$RUN/ftp.pid")" 2>/dev/null || true
     [ -f "$RUN/ad.pid" ] && kill "$(cat "$RUN/ad.pid")" 2>/dev/null || true
     rm -f "$RUN"/*.pid
@@ -59,11 +60,14 @@ start() {
     # mail stand-in for the mail jobs (stubs/smtp)
     python3 "$ROOT/stubs/smtp/smtp_sink.py" 127.0.0.1 2525 "$RUN/mail" > "$RUN/smtp.log" 2>&1 &
     echo $! > "$RUN/smtp.pid"
+    # bounce mailbox stand-in (stubs/pop3; settings BounceMailHost/BounceMailPort): serves .run/bounces to one login
+    python3 "$ROOT/stubs/pop3/pop3_box.py" 127.0.0.1 2110 "$RUN/bounces" bounce Bounce#2026 > "$RUN/pop3.log" 2>&1 &
+    echo $! > "$RUN/pop3.pid"
     # FTP stand-in for the flush-out's file copy (stubs/ftp), with the login the settings give
     ftp() { sed -n 's/.*<add key="'"$1"'" value="\([^"]*\)".*/\1/p' "$ROOT/src/web.config"; }
     python3 "$ROOT/stubs/ftp/ftp_sink.py" 127.0.0.1 2121 "$RUN/ftp" "$(ftp ftp_username)" "$(ftp ftp_password)" > "$RUN/ftp.log" 2>&1 &
     echo $! > "$RUN/ftp.pid"
-    mkdir -p "$ROOT/src/App_Data" "$ROOT/src/Reports/WebDownload" "$ROOT/src/DownloadServices/BAK"
+    mkdir -p "$ROOT/src/App_Data" "$ROOT/src/XLS/Addon/XLS" "$ROOT/src/Reports/WebDownload" "$ROOT/src/DownloadServices/BAK" "$ROOT/src/Stored"
     fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/mono.log" 2>&1 &
     echo $! > "$RUN/mono.pid"
     cat > "$RUN/nginx.conf" <<CONF

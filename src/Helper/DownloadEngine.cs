@@ -126,7 +126,7 @@ namespace FenraTo.Web.Helper
 
 		public int GetHashCode(ClientDetail obj1)
 		{
-			return obj1.CLientCode.GetHashCode();
+			return (obj1.CLientCode ?? "").GetHashCode();
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Model = LD.Model.Models.Standard;
 using System.Data;
 using Serialization;
 using System.IO;
@@ -10,7 +9,6 @@ using BLL.Mailing;
 using Mails = BLL.Mailing;
 using System.Collections;
 using System.Web.UI.WebControls;
-using BLL.Generator;
 using System.ServiceModel;
 using System.Resources;
 using System.Data.OleDb;

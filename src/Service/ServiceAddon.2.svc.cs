@@ -57,7 +57,7 @@ namespace FenraTo.Web.Service
                                     Printable1 = string.IsNullOrEmpty(Convert.ToString(dr["MailPrintable1"])) ? string.Empty : Convert.ToString(dr["MailPrintable1"]),
                                     Printable2 = string.IsNullOrEmpty(Convert.ToString(dr["MailPrintable2"])) ? string.Empty : Convert.ToString(dr["MailPrintable2"]),
                                     ExchangeCode = Convert.ToString(dr["ExchangeCode"]),
-                                    GroupCode = Convert.ToInt16(dr["GroupCode"]),
+                                    GroupCode = Convert.ToString(dr["GroupCode"]),
                                     FirmNumber = settlememtDetails.FirmNumber,
                                     IsLocked = Convert.ToBoolean(dr["IsLocked"]),
                                     FileNameFormate = settlememtDetails.FileNameFormate,
@@ -275,7 +275,7 @@ namespace FenraTo.Web.Service
                                                 DataSet DS = new DataSet();
                                                 DS.Tables.Add(dtLocData);
                                                 dtLocData.TableName = "FII Student Details";
-                                                SolvoRa.bll.Helper.ExcelGenerator g = new SolvoRa.bll.Helper.ExcelGenerator();
+                                                BLL.Helper.ExcelGenerator g = new BLL.Helper.ExcelGenerator();
                                                 g.Create(FilePath, DS, false, "", null, null, true, 0, false);
 
                                                 int fileindex = Files.Add(FilePath);
@@ -306,7 +306,7 @@ namespace FenraTo.Web.Service
         }
 
         [OperationContract]
-        void getETL(string JobType, DateTime rptDate, string ManualPath)
+        public void getETL(string JobType, DateTime rptDate, string ManualPath)
         {
             EmailLog emailDB = new EmailLog()
             {

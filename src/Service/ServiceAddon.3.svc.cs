@@ -80,7 +80,7 @@ namespace FenraTo.Web.Service
                     DataSet dsDataTable = new DataSet();
                     dsDataTable.Tables.Add(dtTPRDetails);
                     dsDataTable.Tables.Add(dtAllTaxingDetails);
-                    new SolvoRa.bll.Helper.ExcelGenerator()
+                    new BLL.Helper.ExcelGenerator()
                         .Create(attachementPath, dsDataTable, false, "", null, null, true, 0, false);
 
                     int atCount = lstDocument.Add(attachementPath);

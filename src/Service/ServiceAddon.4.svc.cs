@@ -56,7 +56,7 @@ namespace FenraTo.Web.Service
                 {
                     List<FiiFormats> FormatsFii = new List<FiiFormats>();
                     List<ClientDetail> cnctList = new List<ClientDetail>();
-                    result = new { dtSchedule1Report = dt.Select(e => new ClientDetail { CLientCode = e.ClientCode, FormatNo = e.Formats, Clientname = e.ClientName, FamilyCode = e.FamilyCode, FamilyName = e.FamilyName, ContractNo = e.ContractNo, Booktype = e.Booktype, ClientCountry = e.cClientdomicilecountry, FamilyCountry = e.cFamilydomicilecountry, IsFamilyFormat = false, Segment = e.segmentFii }).ToList() };
+                    result = new { dtSchedule1Report = dt.Select(e => new ClientDetail { CLientCode = e.ClientCode, FormatNo = e.Formats, Clientname = e.ClientName, FamilyCode = e.FamilyCode, FamilyName = e.FamilyName, ContractNo = e.ContractNo, Booktype = e.Booktype, ClientCountry = e.cClientdomicilecountry, FamilyCountry = e.cFamilydomicilecountry, IsFamilyFormat = false, Segment = e.segmentFii, Exchange = e.Exchange }).ToList() };
                     // Only this de-duplicated list drives the per-client format lookups, so each
                     // client and segment pair is queried once according to ListComparer.
                     result = new { dtSchedule1Report = result.dtSchedule1Report.Distinct(new ListComparer()).ToList() };
@@ -77,7 +77,7 @@ namespace FenraTo.Web.Service
                         }
                         // Rebuilt from dt, so the Distinct result above is replaced and duplicate
                         // contract rows come back for the family pass and the joins below.
-                        result = new { dtSchedule1Report = dt.Select(e => new ClientDetail { CLientCode = e.ClientCode, FormatNo = e.Formats, Clientname = e.ClientName, FamilyCode = e.FamilyCode, FamilyName = e.FamilyName, ContractNo = e.ContractNo, Booktype = e.Booktype, ClientCountry = e.cClientdomicilecountry, FamilyCountry = e.cFamilydomicilecountry, IsFamilyFormat = false, Segment = e.segmentFii }).ToList() };
+                        result = new { dtSchedule1Report = dt.Select(e => new ClientDetail { CLientCode = e.ClientCode, FormatNo = e.Formats, Clientname = e.ClientName, FamilyCode = e.FamilyCode, FamilyName = e.FamilyName, ContractNo = e.ContractNo, Booktype = e.Booktype, ClientCountry = e.cClientdomicilecountry, FamilyCountry = e.cFamilydomicilecountry, IsFamilyFormat = false, Segment = e.segmentFii, Exchange = e.Exchange }).ToList() };
                         var FamilyClients = result.dtSchedule1Report.Select(e => e.FamilyCode).Distinct().ToList();
                         foreach (var family in FamilyClients)
                         {

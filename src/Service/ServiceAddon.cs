@@ -51,8 +51,8 @@ namespace FenraTo.Web.Service
                         CR = (from r in item
                               select new Model.ClientDetail
                               {
-                                  ClientCode = r.ContractClientCode,
-                                  ClientName = r.ContractClientCode + "-" + r.ContractClientName,
+                                  CLientCode = r.ContractClientCode,
+                                  Clientname = r.ContractClientCode + "-" + r.ContractClientName,
                                   FamilyGrp = r.ContractFamGrp,
                                   ClientEmail=r.ClientEmail,
                                   ClientBCC=r.ClientBcc,
@@ -235,7 +235,7 @@ namespace FenraTo.Web.Service
 
                 List<Model.Contract> LstCompany = new List<Model.Contract>();
                 LstCompany = (from r in RptInboxlst
-                              where r.FirmNumber == 1
+                              where r.FirmNumber == "1"
                               select r).ToList();
 
                 string CompRptFileName = string.Empty;

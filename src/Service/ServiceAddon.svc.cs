@@ -10,13 +10,13 @@ namespace FenraTo.Web.Service
     using System.Text;
     using App.Packaging;
     using BLL;
-    using Ldcommon;
     using Model;
     using BLL.Mailing;
 
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [SilverlightFaultBehavior]
     [ServiceContract(Namespace = "")]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public partial class ServiceAddon
     {
         /// <summary>
@@ -37,6 +37,8 @@ namespace FenraTo.Web.Service
         
         static string branchPrefix="";
         static bool isDemoMode = false;
+        const string FlLogGen = "{0}GenerateReportLog.txt";
+        const string ZipDownloadPath = "{0}{1}Statement.zip";
        
 
         public static bool HasError(string vErrDetails)
@@ -49,7 +51,7 @@ namespace FenraTo.Web.Service
             else
                 return true;
         }
-        public static string Initconnection(string DataString, string UserName, string Password, string FirmNumber, string FinancialYear, Ldcommon.ldclasslibrary LDClassLib)
+        public static string Initconnection(string DataString, string UserName, string Password, string FirmNumber, string FinancialYear, bllLDClassLibrary LDClassLib)
         {
             try
             {

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace Model
+{
+    [DataContract]
+    public enum JobType
+    {
+        [EnumMember] Statement,
+        [EnumMember] ContractNote,
+        [EnumMember] Report,
+        [EnumMember] Standard
+    }
+}
