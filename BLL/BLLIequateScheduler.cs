@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using Model;
 
 namespace BLL
@@ -39,6 +40,75 @@ namespace BLL
                 WriteReportFile(poa, tcPoafile, "Poa.csv", "");
             }
             return WriteReportFile(rows, tcStockfile, "Stock.csv", "");
+        }
+    
+
+        public BLLIequateScheduler() : base(null)
+        {
+        }
+
+        /// <summary>Each scheduled job (jobscheduler) with today's runs from the log.</summary>
+        public clsZipFile getScheduledJobLog()
+        {
+            return ToZipFile(GetDataTable(@"select j.jobname, j.frequency, l.exchange, l.filename, l.status, l.startdate from jobscheduler j
+ left join equatejoblog l on l.jobname = j.jobname and l.startdate >= current_date order by 1, 6"));
+        }
+
+        /// <summary>Adds (isDelete: removes) the file of job kind naspuniqueid; that kind's files.</summary>
+        public clsZipFile InsertJobDetails(string fileName, bool isDelete, int naspuniqueid)
+        {
+            ExecuteNonQuery(isDelete ? "delete from equatejob where jobfor = :job and filename = :f"
+                : "insert into equatejob (jobfor, filename) values (:job, :f) on conflict do nothing", Param(":job", naspuniqueid), Param(":f", fileName ?? ""));
+            return getjobs(naspuniqueid);
+        }
+
+        /// <summary>Today's runs of the job kind, the latest first.</summary>
+        public clsZipFile GetFinishJobDetails(int jobFor)
+        {
+            return ToZipFile(GetDataTable("select jobname, exchange, filename, status, startdate from equatejoblog where jobfor = :job and startdate >= current_date order by startdate desc",
+                Param(":job", jobFor)));
+        }
+
+        /// <summary>Today's trades of the firm per exchange: how many came online and offline.</summary>
+        public clsZipFile getOnlineOfflineData()
+        {
+            return ToZipFile(GetDataTable(@"select exchangecode, count(*) filter (where online) online, count(*) filter (where not online) offline from trades
+ where firmnumber = :firm and tradedate = current_date group by 1 order by 1", Param(":firm", User?.FirmNumber)));
+        }
+
+        public clsZipFile getjobs(int jobFor)
+        {
+            return ToZipFile(GetDataTable("select jobfor, filename from equatejob where jobfor = :job order by 2", Param(":job", jobFor)));
+        }
+
+        /// <summary>Stores the names of the SPAN files taken for the exchange (SpanSplit: its mail addresses).</summary>
+        public string InsertEquateSpanfiledetails(string[] fileName, string ExchangeCode, string Param3 = null, string Param4 = null, string Param5 = null)
+        {
+            foreach (string file in fileName)
+                ExecuteNonQuery("insert into equatespanfile (exchangecode, filename) values (:ex, :f)", Param(":ex", ExchangeCode ?? ""), Param(":f", Path.GetFileName(file)));
+            return "Success";
+        }
+
+        /// <summary>getIequateScheduler under the login the call names; its stock file also in toGridVal, a failure's text in p_Error.</summary>
+        public clsZipFile IequateScheduler(string tcDataString, string tcUserid, string tcUserpass, string branchID, string tcDataCriteria, string tcFirmFilter, DateTime tdPOAdate, string tcStockfile, string tcPOAFile, string tcFilePath, string tcFirmnumber, string tcFinancialYear, string tcExportdatafor, int tnPoaSeperateFile, int tnTodelben, int tnPoaseperatefile, int tnIgnoresales, int tnVarmargin, double tnCreditforsalehaircut, string tcVersioncontrol, int tnBranchsort, int tnEntirestock, string tcStockOutputFilename, string tcPoaOutputFilename, int tnExternalpoa, int tnDeducttodayqty, int tnStocklogic, int tnCfshaircut, string tcAppType, int tnModified, DateTime tdStartdate, DateTime tdEnddate, FTPositionExportParam vParam, int tnNriclearstocks, ref string p_Error, ref clsZipFile toGridVal, ref IequateFinishJobLog finishJobParam, int tnIgnorePoabenefitflag, int tnIgnoreprovider, int tnPersonalhaircut, int tnIncludemarginstock, int tnCostaverageprice, int tnIgnoreSebimtfmarginstock, int tnStockbifurcation, int tnGlobalaverageprice, int tnPoabankseperatefile, double tnPoabankhaircut, int tnClearstocksfornonpoa, int tnAboveage, int tnVaratcfhaircut, int tnPledgeinvocation, string tcExchangeoperation, DateTime tdTransactiondate, int tnIgnoreofferforbuy, DateTime tdTransactionMindate, int tnPledgenosell, int tnIncludenonpoa, int tnIgnorecusastocks, double tnSarsforsalehaircut, DateTime tdEndTransactiondate, int tnIncludenonpoafreestocks, int tnIgnoreSebimtf, int tnOnlybencusaccount, int tnFastmethod)
+        {
+            try
+            {
+                UseLogin(tcUserid, tcUserpass, tcDataString);
+                p_Error = "";
+                return toGridVal = getIequateScheduler(tcDataCriteria, tcFirmFilter, tdPOAdate, string.IsNullOrWhiteSpace(tcStockOutputFilename) ? tcStockfile : tcStockOutputFilename,
+                    string.IsNullOrWhiteSpace(tcPoaOutputFilename) ? tcPOAFile : tcPoaOutputFilename, tcFilePath, tcFirmnumber, tcFinancialYear, tcExportdatafor, tnPoaSeperateFile, tnTodelben,
+                    tnPoaseperatefile, tnIgnoresales, tnVarmargin, tnCreditforsalehaircut, tcVersioncontrol, tnBranchsort, tnEntirestock, tnExternalpoa, tnDeducttodayqty, tnStocklogic,
+                    tnCfshaircut, tnNriclearstocks, 0, tnIgnoreprovider, tnPersonalhaircut, tnIncludemarginstock, 0, tnCostaverageprice, tnIgnoreSebimtfmarginstock, tnStockbifurcation,
+                    tnGlobalaverageprice, 0, tnPoabankseperatefile, tnPoabankhaircut, tnClearstocksfornonpoa, tnAboveage, tnVaratcfhaircut, tnPledgeinvocation, tcExchangeoperation,
+                    tdTransactiondate, tnIgnoreofferforbuy, tdTransactionMindate, tnPledgenosell, tnIncludenonpoa, tnIgnorecusastocks, tnSarsforsalehaircut, tdEndTransactiondate,
+                    tnIncludenonpoafreestocks, tnIgnoreSebimtf, tnOnlybencusaccount, tnFastmethod);
+            }
+            catch (Exception e)
+            {
+                p_Error = e.Message;
+                return null;
+            }
         }
     }
 }

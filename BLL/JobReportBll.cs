@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Model;
 
 namespace BLL
@@ -44,23 +45,23 @@ namespace BLL
                 Param(":firm", FirmNumber), Param(":d", rptDate.Date));
         }
 
-        public DataTable getUkUsReport(string UserName, string Password, string DataString, string FirmNumber, string ExchangeGroup, string Settlement, DateTime rptDate)
+        public DataTable getUkUsReport(string UserName, string Password, string DataString, string FirmNumber, string ExchangeGroup, string Settlement, DateTime? rptDate = null)
         {
             UseLogin(UserName, Password, DataString);
             return GetDataTable(@"select t.clientcode, c.clientname, coalesce(c.city, '') as location, t.exchangecode, t.scripcode, t.quantity, t.rate
  from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
  join ukusreportgroup g on g.firmnumber = t.firmnumber and g.exchangecode = t.exchangecode
- where t.firmnumber = :firm and g.exchangegrpcode = :grp and :st in ('', t.settlementno::text) and t.tradedate = :d order by t.tradeid",
-                Param(":firm", FirmNumber), Param(":grp", ExchangeGroup), Param(":st", Settlement ?? ""), Param(":d", rptDate.Date));
+ where t.firmnumber = :firm and g.exchangegrpcode = :grp and :st in ('', t.settlementno::text) and t.tradedate = coalesce(cast(:d as date), t.tradedate) order by t.tradeid",
+                Param(":firm", FirmNumber), Param(":grp", ExchangeGroup), Param(":st", Settlement ?? ""), Param(":d", rptDate?.Date));
         }
 
-        public DataTable getOrderreport(string UserName, string Password, string DataString, string FirmNumber, string Operator, DateTime stDate)
+        public DataTable getOrderreport(string UserName, string Password, string DataString, string FirmNumber, string Operator, DateTime? stDate)
         {
             UseLogin(UserName, Password, DataString);
             return GetDataTable(@"select o.orderno, o.clientcode, c.clientname as name, o.scripcode, o.buysell, o.quantity, o.rate from offlineorder o
  left join clientmaster c on c.firmnumber = o.firmnumber and c.clientcode = o.clientcode
- where o.firmnumber = :firm and o.orderdate = :d and :op in ('', o.operator) order by o.orderno, o.lineno",
-                Param(":firm", FirmNumber), Param(":d", stDate.Date), Param(":op", Operator ?? ""));
+ where o.firmnumber = :firm and o.orderdate = coalesce(cast(:d as date), o.orderdate) and :op in ('', o.operator) order by o.orderno, o.lineno",
+                Param(":firm", FirmNumber), Param(":d", stDate?.Date), Param(":op", Operator ?? ""));
         }
 
         /// <summary>The firm's clients (ClientCode, or all when empty) with ledger postings of the financial year between the dates,
@@ -78,6 +79,34 @@ namespace BLL
             rows.ForEach(r => r.ClientDetails = new ClientDetail { CLientCode = r.ClientCode, Clientname = r.ClientName, FamilyCode = r.FamilyCode,
                 ClientEmail = r.ClientEmail, ClientCC = r.ClientCC, ClientBCC = r.ClientBCC, FamEmail = r.FamEmail });
             return rows;
+        }
+
+        /// <summary>The firm's mail jobs of the year by name and type (either blank: all), as the job runner takes them; a statement job's period ends today.</summary>
+        public List<MailClientParameter> chkJob(string UserName, string Password, string DataString, string jobName, string jobtype, string FirmNumber, int FinancialYear)
+        {
+            UseLogin(UserName, Password, DataString);
+            DataTable jobs = GetDataTable(@"select * from mailjobmaster where firmnumber = :firm and financialyear = :year and :name in ('', jobname) and :type in ('', jobtype) order by jobname",
+                Param(":firm", FirmNumber), Param(":year", FinancialYear), Param(":name", jobName ?? ""), Param(":type", jobtype ?? ""));
+            return jobs.Rows.Cast<DataRow>().Select(r => new MailClientParameter
+            {
+                FirmName = (string)r["firmnumber"], FinancialYear = (int)r["financialyear"], JobName = (string)r["jobname"], jobType = (JobType)Enum.Parse(typeof(JobType), (string)r["jobtype"]),
+                SenderAddress = String(r["sender"], false), MailSubject = String(r["subject"], false), MailBody = String(r["body"], false), JobTime = String(r["jobtime"], false),
+                IsSingle = (bool)r["issingle"], TransReportPeriod = String(r["transreportperiod"], false), TransReportDate = DateTime.Today
+            }).ToList();
+        }
+
+        /// <summary>The first day of the period (Monthly, Quarterly, HalfYearly, Yearly; else a month) that ends on date.</summary>
+        public DateTime GetNewFromDate(DateTime date, string period)
+        {
+            int months = (period ?? "").StartsWith("Q", StringComparison.OrdinalIgnoreCase) ? 3 : (period ?? "").StartsWith("H", StringComparison.OrdinalIgnoreCase) ? 6
+                : (period ?? "").StartsWith("Y", StringComparison.OrdinalIgnoreCase) ? 12 : 1;
+            return date.Date.AddMonths(-months).AddDays(1);
+        }
+
+        /// <summary>Every client's statement rows of the period ending on ToDate.</summary>
+        public List<MonthlyTransectionDetail> getStatement(modUser modUser, DateTime ToDate, string Period, int FinancialYear)
+        {
+            return getStatement(modUser, ToDate, "", FinancialYear, GetNewFromDate(ToDate, Period));
         }
 
         // group 3

@@ -464,5 +464,11 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
         {
             User = null;
         }
+
+        /// <summary>A fresh file name, without extension.</summary>
+        public static string getFileName()
+        {
+            return Guid.NewGuid().ToString("N");
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System.Xml;
+using System.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,6 +54,33 @@ namespace BLL
                 deleted += ExecuteNonQuery("delete from paymentrequest where requestid = :id and firmnumber = :firm and status = :status",
                     Param(":id", int.Parse(field[0])), Param(":firm", tcFirm), Param(":status", Processreq ? "A" : "P"));
             return deleted + " payment request(s) deleted";
+        }
+
+        /// <summary>The client's payable amount as XML (PaymentRequest: clientcode, clientname, ledgerbalance, margin, amount): its credit balance,
+        /// with today's vouchers when tnIntraday is 1, plus its latest margin deposit when IncludeMarginAc is 1.</summary>
+        public XmlDocument LD_Britevan_PayReq_API(string tcClientCode, int tnIntraday, int IncludeMarginAc)
+        {
+            DataTable rows = GetDataTable(@"select clientcode, clientname, ledgerbalance, margin, ledgerbalance + margin amount from (select c.clientcode, c.clientname,
+ coalesce((select -sum(amount) from ledger l where l.firmnumber = c.firmnumber and l.clientcode = c.clientcode and (l.voucherdate < current_date or :intra = 1)), 0) ledgerbalance,
+ case when :margin = 1 then coalesce((select marginamount from clientmargin m where m.firmnumber = c.firmnumber and m.clientcode = c.clientcode order by margindate desc limit 1), 0) else 0 end margin
+ from clientmaster c where c.firmnumber = :firm and c.clientcode = :client) r", Param(":intra", tnIntraday == 1 ? 1 : 0), Param(":margin", IncludeMarginAc == 1 ? 1 : 0),
+                Param(":firm", User.FirmNumber), Param(":client", tcClientCode));
+            rows.TableName = "PaymentRequest";
+            var doc = new XmlDocument();
+            doc.LoadXml(new DataSet("Britevan") { Tables = { rows } }.GetXml());
+            return doc;
+        }
+
+        /// <summary>Adds a pending request for each PaymentRequest element (clientcode, amount) of the document.</summary>
+        public String LD_Britevan_PayReq_Save(XmlDocument _XmlDocument, int tnProductCode, String tcEntryDoneAt, String tcOptionCalled)
+        {
+            int added = 0;
+            foreach (XmlNode request in _XmlDocument.SelectNodes("//PaymentRequest"))
+                added += ExecuteNonQuery("insert into paymentrequest (firmnumber, financialyear, clientcode, productcode, amount, entrydoneat, optioncalled) " +
+                    "values (:firm, :finyear, :client, :product, :amount, :entrydoneat, :optioncalled)", Param(":firm", User.FirmNumber), Param(":finyear", User.FinancialYear),
+                    Param(":client", request["clientcode"].InnerText), Param(":product", tnProductCode), Param(":amount", decimal.Parse(request["amount"].InnerText, System.Globalization.CultureInfo.InvariantCulture)),
+                    Param(":entrydoneat", tcEntryDoneAt), Param(":optioncalled", tcOptionCalled));
+            return added + " payment request(s) added";
         }
     }
 }

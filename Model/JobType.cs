@@ -8,6 +8,11 @@ namespace Model
         [EnumMember] Statement,
         [EnumMember] ContractNote,
         [EnumMember] Report,
-        [EnumMember] Standard
+        [EnumMember] Standard,
+        [EnumMember] TradeTransactionSummary,
+        [EnumMember] UkUsReport,
+        [EnumMember] CompliancReport,
+        [EnumMember] OrderSummary,
+        [EnumMember] TransectionReport
     }
 }

@@ -2421,9 +2421,10 @@ CREATE TABLE IF NOT EXISTS domicilecountry (firmnumber varchar(10) NOT NULL, fin
 -- to whom a client's or family's contracts are delivered
 CREATE TABLE IF NOT EXISTS rulestodeliver (firmnumber varchar(10) NOT NULL, isfamily boolean NOT NULL, code varchar(20) NOT NULL, deliverto varchar(20) NOT NULL,
     PRIMARY KEY (firmnumber, isfamily, code));
--- the mail jobs: sender, subject, body and time of each
+-- the mail jobs: sender, subject, body and time of each, whether a client at a time, a statement job's period
 CREATE TABLE IF NOT EXISTS mailjobmaster (firmnumber varchar(10) NOT NULL, financialyear integer NOT NULL, jobname varchar(100) NOT NULL, jobtype varchar(30) NOT NULL,
-    sender varchar(100), subject varchar(200), body text, jobtime varchar(5), username varchar(50), PRIMARY KEY (firmnumber, jobtype, jobname));
+    sender varchar(100), subject varchar(200), body text, jobtime varchar(5), issingle boolean NOT NULL DEFAULT false, transreportperiod varchar(10), username varchar(50),
+    PRIMARY KEY (firmnumber, jobtype, jobname));
 -- every save or delete of the three tables above, by operator (the database login)
 CREATE TABLE IF NOT EXISTS mailaudit (auditid serial PRIMARY KEY, tablename varchar(30) NOT NULL, firmnumber varchar(10), operator varchar(50) NOT NULL DEFAULT current_user,
     auditdate timestamp NOT NULL DEFAULT now(), action varchar(10) NOT NULL, detail text);
@@ -2457,3 +2458,22 @@ ALTER TABLE trades ADD COLUMN IF NOT EXISTS contractsent boolean NOT NULL DEFAUL
 ALTER TABLE fiiconfformat ADD COLUMN IF NOT EXISTS buysellseparate integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS splfmts varchar(20),
     ADD COLUMN IF NOT EXISTS exchangewisefile integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS emailid varchar(300), ADD COLUMN IF NOT EXISTS emailsubject varchar(200),
     ADD COLUMN IF NOT EXISTS emailbody text, ADD COLUMN IF NOT EXISTS verticalcontract varchar(1) NOT NULL DEFAULT 'N';
+-- ImportService (group 5)
+-- the exchange's haircut (%) per scrip and date, from its haircut file
+CREATE TABLE IF NOT EXISTS scriphaircut (exchangecode varchar(10) NOT NULL, transdate date NOT NULL, scripcode varchar(20) NOT NULL, haircut numeric(9,4) NOT NULL,
+    PRIMARY KEY (exchangecode, transdate, scripcode));
+-- the payment import batch a voucher came in with
+ALTER TABLE ledger ADD COLUMN IF NOT EXISTS batchno integer;
+-- clients marked as arbitrage clients (ImportService arbitrage and delivery files)
+CREATE TABLE IF NOT EXISTS arbitrageclient (firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, PRIMARY KEY (firmnumber, clientcode));
+
+-- a client's additional margin % on a scrip (iTrade client scrip additional margin)
+CREATE TABLE IF NOT EXISTS clientscripaddmargin (firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL,
+    addmargin numeric(9,4) NOT NULL, PRIMARY KEY (firmnumber, clientcode, scripcode));
+-- the files the equate scheduler takes for a kind of job (jobfor)
+CREATE TABLE IF NOT EXISTS equatejob (jobfor integer NOT NULL, filename varchar(200) NOT NULL, PRIMARY KEY (jobfor, filename));
+-- one row a run of an equate scheduler job
+CREATE TABLE IF NOT EXISTS equatejoblog (jobname varchar(100) NOT NULL, jobfor integer, exchange varchar(10), filename varchar(200), status varchar(20),
+    startdate timestamp NOT NULL DEFAULT now());
+-- the SPAN files taken for an exchange
+CREATE TABLE IF NOT EXISTS equatespanfile (exchangecode varchar(100) NOT NULL, filename varchar(200) NOT NULL, loaddate timestamp NOT NULL DEFAULT now());

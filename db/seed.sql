@@ -21,3 +21,12 @@ VALUES ('fenra', '01', 'EMP001', 'Fenra#2026', current_date);
 INSERT INTO account.firmrights (firmnumber, username, menuname, allowview, allowadd, allowedit, allowdelete)
 VALUES ('01', 'fenra', 'Masters', true, true, true, true);
 INSERT INTO account.versionmaster (versionno, remarks) VALUES ('1.0.0', 'First release');
+-- the fixed login ImportService.ImportJVApi uses
+DO $$ BEGIN
+    IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'Appcall') THEN
+        CREATE ROLE "Appcall" LOGIN PASSWORD 'Appcall';
+    END IF;
+END $$;
+GRANT USAGE ON SCHEMA account TO "Appcall";
+GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA account TO "Appcall";
+GRANT USAGE, SELECT ON ALL SEQUENCES IN SCHEMA account TO "Appcall";

@@ -15,6 +15,7 @@ stop() {
     [ -f "$RUN/smtp.pid" ] && kill "$(cat "$RUN/smtp.pid")" 2>/dev/null || true
     [ -f "$RUN/pop3.pid" ] && kill "$(cat "$RUN/pop3.pid")" 2>/dev/null || true
     [ -f "$RUN/ftp.pid" ] && kill "$(cat "$RUN/ftp.pid")" 2>/dev/null || true
+    [ -f "$RUN/ftapi.pid" ] && kill "$(cat "$RUN/ftapi.pid")" 2>/dev/null || true
     [ -f "$RUN/ad.pid" ] && kill "$(cat "$RUN/ad.pid")" 2>/dev/null || true
     rm -f "$RUN"/*.pid
 }
@@ -67,6 +68,9 @@ start() {
     ftp() { sed -n 's/.*<add key="'"$1"'" value="\([^"]*\)".*/\1/p' "$ROOT/src/web.config"; }
     python3 "$ROOT/stubs/ftp/ftp_sink.py" 127.0.0.1 2121 "$RUN/ftp" "$(ftp ftp_username)" "$(ftp ftp_password)" > "$RUN/ftp.log" 2>&1 &
     echo $! > "$RUN/ftp.pid"
+    # FT API sign-in stand-in (stubs/FTApiCallSvc) at the web.config client endpoint's port
+    python3 "$ROOT/stubs/FTApiCallSvc/usercreation.py" 127.0.0.1 "$(sed -n 's|.*address="http://127.0.0.1:\([0-9]*\)/UserCreation.svc".*|\1|p' "$ROOT/src/web.config")" > "$RUN/ftapi.log" 2>&1 &
+    echo $! > "$RUN/ftapi.pid"
     mkdir -p "$ROOT/src/App_Data" "$ROOT/src/XLS/Addon/XLS" "$ROOT/src/Reports/WebDownload" "$ROOT/src/DownloadServices/BAK" "$ROOT/src/Stored"
     fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/mono.log" 2>&1 &
     echo $! > "$RUN/mono.pid"

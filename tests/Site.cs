@@ -31,12 +31,16 @@ namespace Tests
         }
 
         /// <summary>Calls an operation with its arguments as name/value pairs, in order; returns the response element or throws the fault's text.</summary>
+        /// <remarks>An operation given as a whole action ("http://tempuri.org/IX/Op") is sent in its namespace.</remarks>
         public static XElement Call(string service, string operation, modUser user, params object[] args)
         {
-            var body = new XElement(operation);
+            int slash = operation.LastIndexOf('/');
+            string action = slash < 0 ? "urn:" + Contract(service) + "/" + operation : operation;
+            XNamespace space = slash < 0 ? "" : operation.Substring(0, operation.LastIndexOf('/', slash - 1) + 1);
+            var body = new XElement(space + operation.Substring(slash + 1));
             for (int i = 0; i < args.Length; i += 2)
                 if (args[i + 1] != null)
-                    body.Add(new XElement((string)args[i], ToXml(args[i + 1])));
+                    body.Add(new XElement(space + (string)args[i], ToXml(args[i + 1])));
             var header = new XElement(Soap + "Header");
             if (user != null)
             {
@@ -45,7 +49,7 @@ namespace Tests
             }
             var envelope = new XElement(Soap + "Envelope", header, new XElement(Soap + "Body", body));
             var request = new HttpRequestMessage(HttpMethod.Post, service.StartsWith("http") ? service : Url + service) { Content = new StringContent(envelope.ToString(), Encoding.UTF8, "text/xml") };
-            request.Headers.Add("SOAPAction", "\"urn:" + Contract(service) + "/" + operation + "\"");
+            request.Headers.Add("SOAPAction", "\"" + action + "\"");
             string reply = Http.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
             XElement result = XDocument.Parse(reply).Root.Element(Soap + "Body").Elements().First();
             if (result.Name == Soap + "Fault")
@@ -71,6 +75,8 @@ namespace Tests
                 return (bool)value ? "true" : "false";
             if (value is byte[])
                 return Convert.ToBase64String((byte[])value);
+            if (value is XNode)
+                return value;
             if (value.GetType().Namespace.StartsWith("Model") || value is IEnumerable && value.GetType().GetGenericArguments().Any(t => t.Namespace.StartsWith("Model")))
                 return DataContract(value);
             if (value is IEnumerable && !(value is string))

@@ -23,6 +23,12 @@ namespace BLL.Mailing
             SendEmail(To, Sender, Subject, Body, Attachments, emailLog, FinYear, null, null, false, "", null, "", null);
         }
 
+        /// <summary>With cc and bcc; a body text given is added below the body.</summary>
+        public void SendEmail(string[] To, string Sender, string Subject, string Body, string[] Attachments, EmailLog emailLog, string FinYear, string[] Cc, string[] Bcc, bool IsHtml = false, string BodyText = "")
+        {
+            SendEmail(To, Sender, Subject, string.IsNullOrEmpty(BodyText) ? Body : Body + Environment.NewLine + BodyText, Attachments, emailLog, FinYear, Cc, Bcc, IsHtml, "", null, "", null);
+        }
+
         /// <summary>Blank addresses and attachments with no file are left out. The log takes a row per entry of emailLogs when
         /// given, else a row per contract number (with the format) when given, else emailLog's row.</summary>
         public void SendEmail(string[] To, string Sender, string Subject, string Body, string[] Attachments, EmailLog emailLog, string FinYear, string[] Cc, string[] Bcc, bool IsFii, string FileName, List<string> ContractNos, string FormatNo, List<EmailLog> emailLogs)

@@ -43,10 +43,12 @@ namespace BLL.Mailing
         public string InsertJobMaster(modUser modUser, MailClientParameter MailClientParameter)
         {
             MailClientParameter p = MailClientParameter;
-            ExecuteNonQuery(@"insert into mailjobmaster values (:firm, :year, :name, :type, :sender, :subject, :body, :time, :usr)
- on conflict (firmnumber, jobtype, jobname) do update set financialyear = :year, sender = :sender, subject = :subject, body = :body, jobtime = :time, username = :usr",
+            ExecuteNonQuery(@"insert into mailjobmaster values (:firm, :year, :name, :type, :sender, :subject, :body, :time, :single, :period, :usr)
+ on conflict (firmnumber, jobtype, jobname) do update set financialyear = :year, sender = :sender, subject = :subject, body = :body, jobtime = :time, username = :usr,
+ issingle = :single, transreportperiod = :period",
                 Param(":firm", p.FirmName ?? modUser.FirmNumber), Param(":year", p.FinancialYear), Param(":name", p.JobName), Param(":type", p.jobType.ToString()),
-                Param(":sender", p.SenderAddress), Param(":subject", p.MailSubject), Param(":body", p.MailBody), Param(":time", p.JobTime), Param(":usr", modUser.UserName));
+                Param(":sender", p.SenderAddress), Param(":subject", p.MailSubject), Param(":body", p.MailBody), Param(":time", p.JobTime), Param(":usr", modUser.UserName),
+                Param(":single", p.IsSingle), Param(":period", p.TransReportPeriod));
             return "Job saved.";
         }
 

@@ -1,5 +1,18 @@
 using System;
 
+namespace FenraTo.Web
+{
+    /// <summary>A client and its family's name (JobService's order summary), equal when both are.</summary>
+    public class ClientFamilyPair<TClient, TFamily> : Tuple<TClient, TFamily>
+    {
+        public ClientFamilyPair(TClient clientCode, TFamily familyName) : base(clientCode, familyName) { }
+
+        public TClient ClientCode => Item1;
+
+        public TFamily FamilyName => Item2;
+    }
+}
+
 namespace FenraTo.Web.Controllers
 {
     /// <summary>Join keys of the mail jobs' queries: equal when their parts are equal.</summary>

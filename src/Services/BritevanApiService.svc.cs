@@ -185,7 +185,7 @@ namespace FenraTo.Web.Services
 
               
                 SmtpClient smtpClient = new SmtpClient();
-                Configuration configurationFile = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+                Configuration configurationFile = WebConfigurationManager.OpenWebConfiguration(HostingEnvironment.ApplicationVirtualPath);
                 SmtpSection section = (SmtpSection)configurationFile.GetSectionGroup("system.net").SectionGroups[0].Sections[0];
 
 
@@ -215,7 +215,7 @@ namespace FenraTo.Web.Services
                 }
 
                 smtpClient.Send(message);
-               
+                message.Dispose();
 
                 var successout = new jsonoutput() { Status = "Success", result =  "Sucessfully send the mail to "  + tcClientcode  };
                 return new JavaScriptSerializer().Serialize(successout);

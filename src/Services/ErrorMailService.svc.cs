@@ -17,6 +17,7 @@ using System.Web.Configuration;
 
 namespace FenraTo.Web.Services
 {
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     [ServiceContract(Namespace = ""), AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed), SilverlightFaultBehavior]
     public class ErrorMailService
     {
@@ -45,11 +46,11 @@ namespace FenraTo.Web.Services
             byte[] byteArray = vMemoryStreamArray[0].ToArray();
             string ErrorString = System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
 
-            Configuration configurationFile = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+            Configuration configurationFile = WebConfigurationManager.OpenWebConfiguration(HttpRuntime.AppDomainAppVirtualPath);
             SmtpSection section = (SmtpSection)configurationFile.GetSectionGroup("system.net").SectionGroups[0].Sections[0];
 
-            String lcSessionErrorFile = "ErrorLog_" + HttpContext.Current.Session.SessionID + ".txt";
-            String lcCurErrorPath = vHttpContext.Server.MapPath(@"~/Files\") + @"CurrentErrors";
+            String lcSessionErrorFile = "ErrorLog_" + Guid.NewGuid() + ".txt";
+            String lcCurErrorPath = HttpRuntime.AppDomainAppPath + @"Files\" + @"CurrentErrors";
 
             if (!Directory.Exists(lcCurErrorPath))
             {

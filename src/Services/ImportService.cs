@@ -13,6 +13,7 @@ using Oracle.ManagedDataAccess.Client;
 namespace FenraTo.Web.Services
 {
     [ServiceContract(Namespace = "")]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [SilverlightFaultBehavior]
     [ServiceKnownType("GetKnownTypes", typeof(System.Web.ApplicationServices.KnownTypesProvider))]

@@ -5,6 +5,7 @@ namespace FenraTo.Web.Services
     [SilverlightFaultBehavior]
     [System.ServiceModel.Activation.AspNetCompatibilityRequirements(RequirementsMode = System.ServiceModel.Activation.AspNetCompatibilityRequirementsMode.Allowed)]
     [System.ServiceModel.ServiceContract(Namespace = "")]
+    [System.ServiceModel.ServiceBehavior(InstanceContextMode = System.ServiceModel.InstanceContextMode.PerCall)]
     public class RakshakService
     {
 

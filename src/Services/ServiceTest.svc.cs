@@ -6,6 +6,7 @@ namespace FenraTo.Web.Services
     [SilverlightFaultBehavior]
     [System.ServiceModel.Activation.AspNetCompatibilityRequirements(RequirementsMode = System.ServiceModel.Activation.AspNetCompatibilityRequirementsMode.Allowed)]
     [System.ServiceModel.ServiceContract(Namespace = "")]
+    [System.ServiceModel.ServiceBehavior(InstanceContextMode = System.ServiceModel.InstanceContextMode.PerCall)]
     public class ServiceTest
     {
 

@@ -319,7 +319,7 @@ namespace FenraTo.Web.Services
                                                 // data set. Every branch workbook uses the same
                                                 // table name.
                                                 UKUSdt_SplitByBranch.TableName = "Transactions";
-                                                new SolvoRa.bll.Helper.ExcelGenerator().Create(outPath, ds_UKUSdt_SplitByBranch, false, "", null, null, true, 0, false);
+                                                new BLL.Helper.ExcelGenerator().Create(outPath, ds_UKUSdt_SplitByBranch, false, "", null, null, true, 0, false);
                                                 // The mail is sent only if at least one workbook was
                                                 // created for this row.
                                                 int count = AttachFileList.Add(outPath);
@@ -449,7 +449,7 @@ namespace FenraTo.Web.Services
                     System.Data.DataSet ds = new System.Data.DataSet();
                     ds.Tables.Add(modSubRemisier);
                     ds.Tables.Add(dtRemisier);
-                    new SolvoRa.bll.Helper.ExcelGenerator().Create(stroutPath, ds, false, "", null, null, true, 0, false);
+                    new BLL.Helper.ExcelGenerator().Create(stroutPath, ds, false, "", null, null, true, 0, false);
 
                     int count = AttachFileList.Add(stroutPath);
                     System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), stroutPath);
@@ -686,9 +686,8 @@ namespace FenraTo.Web.Services
             {
                 trans = jobbll.getStatement(mmodUser, item.TransReportDate, item.TransReportPeriod.Trim(), item.FinancialYear);
                 DateTime fromDate = jobbll.GetNewFromDate(item.TransReportDate, item.TransReportPeriod.Trim());
-                // Both placeholders are filled with fromDate in dd-MMM-yyyy form. For example, 5
-                // March 2024 gives "05-Mar-2024".
-                strBody = string.Format("This email contains Portfolio Reports for the period from {0} to {1}", fromDate.ToString("dd-MMM-yyyy"), fromDate.ToString("dd-MMM-yyyy"));
+                // The period runs from fromDate to TransReportDate, in dd-MMM-yyyy form (5 March 2024 gives "05-Mar-2024").
+                strBody = string.Format("This email contains Portfolio Reports for the period from {0} to {1}", fromDate.ToString("dd-MMM-yyyy"), item.TransReportDate.ToString("dd-MMM-yyyy"));
 
                 if (trans.Count > 0)
                 {

@@ -10,6 +10,7 @@ using Oracle.ManagedDataAccess.Client;
 namespace FenraTo.Web.Services
 {  
     [ServiceContract(Namespace = "")]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [SilverlightFaultBehavior]
 

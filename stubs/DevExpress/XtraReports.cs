@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress report library (a renderer, which can't be had here): only the names the project
-// uses. Nothing is rendered; the report files add the members they call as they come into the build.
+// uses. Nothing is rendered (ExportToPdf writes the rows as text); the report files add the members they call as they come into the build.
 namespace DevExpress.XtraReports.UI
 {
     using System.Collections.Generic;
@@ -14,6 +14,15 @@ namespace DevExpress.XtraReports.UI
         public object GetCurrentRow()
         {
             return null;
+        }
+
+        /// <summary>Nothing is laid out: the file at path holds the data source's rows, a line each, their members' values.</summary>
+        public void ExportToPdf(string path)
+        {
+            var lines = new List<string>();
+            foreach (object row in DataSource as System.Collections.IEnumerable ?? new object[0])
+                lines.Add(string.Join(" ", System.Linq.Enumerable.Select(row.GetType().GetProperties(), p => System.Convert.ToString(p.GetValue(row)))));
+            System.IO.File.WriteAllLines(path, lines);
         }
 
         public void BeginInit()
@@ -92,6 +101,22 @@ namespace DevExpress.Compression
 {
     /// <summary>Holds the namespace that the services' using lines name; they call nothing in it.</summary>
     public static class CompressionNamespace
+    {
+    }
+}
+
+namespace DevExpress.Data.Filtering
+{
+    /// <summary>Holds the namespace that the services' using lines name; they call nothing in it.</summary>
+    public static class FilteringNamespace
+    {
+    }
+}
+
+namespace DevExpress.XtraReports.Web.ClientControls
+{
+    /// <summary>Holds the namespace that the services' using lines name; they call nothing in it.</summary>
+    public static class ClientControlsNamespace
     {
     }
 }
