@@ -2462,8 +2462,6 @@ ALTER TABLE fiiconfformat ADD COLUMN IF NOT EXISTS buysellseparate integer NOT N
 -- the exchange's haircut (%) per scrip and date, from its haircut file
 CREATE TABLE IF NOT EXISTS scriphaircut (exchangecode varchar(10) NOT NULL, transdate date NOT NULL, scripcode varchar(20) NOT NULL, haircut numeric(9,4) NOT NULL,
     PRIMARY KEY (exchangecode, transdate, scripcode));
--- the payment import batch a voucher came in with
-ALTER TABLE ledger ADD COLUMN IF NOT EXISTS batchno integer;
 -- clients marked as arbitrage clients (ImportService arbitrage and delivery files)
 CREATE TABLE IF NOT EXISTS arbitrageclient (firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, PRIMARY KEY (firmnumber, clientcode));
 

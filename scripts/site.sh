@@ -20,14 +20,14 @@ stop() {
     rm -f "$RUN"/*.pid
 }
 
-# With WITH_AD_SITE set, the same site is also served on $AD_PORT with the AD login on (BradeLinAD), from
+# With WITH_AD_SITE set, the same site is also served on $AD_PORT with the AD login on (BradeLinAD) and no mail sender, from
 # .run/adsite (links to src/ and a web.config pointing at the AD stand-in, stubs/BradeLinAD, on 127.0.0.1:8091).
 start_ad_site() {
     AD_PORT="${AD_PORT:-8081}"
     rm -rf "$RUN/adsite" && mkdir -p "$RUN/adsite"
     for f in "$ROOT"/src/*; do [ "$(basename "$f")" != web.config ] && ln -s "$f" "$RUN/adsite/"; done
     sed -e 's|<add key="BradeLinAD" value="false" />|<add key="BradeLinAD" value="true" />|' \
-        -e 's|<add key="BradeLinService" value="" />|<add key="BradeLinService" value="http://127.0.0.1:8091/" />|' "$ROOT/src/web.config" > "$RUN/adsite/web.config"
+        -e 's|<add key="BradeLinService" value="" />|<add key="BradeLinService" value="http://127.0.0.1:8091/" />|' -e 's|<smtp from="[^"]*">|<smtp>|' "$ROOT/src/web.config" > "$RUN/adsite/web.config"
     key=$(sed -n 's/.*<add key="AdityCydatixKey" value="\([^"]*\)".*/\1/p' "$ROOT/src/web.config")
     mono "$ROOT/stubs/BradeLinAD/bin/Debug/net48/BradeLinAD.exe" http://127.0.0.1:8091/ "$key" "$ROOT/stubs/BradeLinAD/accounts.txt" > "$RUN/ad.log" 2>&1 &
     echo $! > "$RUN/ad.pid"

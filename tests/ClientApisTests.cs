@@ -13,10 +13,12 @@ namespace Tests
 
         static void Rows()
         {
-            Site.Sql(@"delete from trades where clientcode like 'TW8%'; delete from ledger where clientcode like 'TW8%'; delete from clientmaster where clientcode like 'TW8%'; delete from paymentrequest where clientcode like 'TW8%';
+            foreach (string t in new[] { "trades", "ledger", "clientmaster", "paymentrequest" })
+                Site.Sql("delete from " + t + " where clientcode like 'TW8%'");
+            Site.Sql(@"
  insert into clientmaster (firmnumber, clientcode, clientname, email) values ('01', 'TW8A', 'Tw8', 'tw8a@client.test');
- insert into trades (firmnumber, exchangecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, brokerage, productcode) values
- ('01', 'NSE', 1, '2026-03-10', 'TW8A', 'TW8S', 10, 100, 5, 'P1'), ('01', 'NSE', 1, '2026-03-10', 'TW8A', 'TW8S', -4, 110, 2, 'P1'), ('01', 'NSE', 2, '2026-04-20', 'TW8A', 'TW8S', 7, 120, 0, 'P1');
+ insert into trades (firmnumber, exchangecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, brokerage, productcode)
+ select '01', 'NSE', s, d::date, 'TW8A', 'TW8S', q, r, b, 'P1' from (values (1, '2026-03-10', 10, 100, 5), (1, '2026-03-10', -4, 110, 2), (2, '2026-04-20', 7, 120, 0)) v(s, d, q, r, b);
  insert into ledger (firmnumber, voucherno, voucherdate, clientcode, amount) values ('01', 'TW8V1', '2026-03-05', 'TW8A', -500), ('01', 'TW8V2', current_date, 'TW8A', -100)");
         }
 

@@ -30,8 +30,7 @@ namespace Tests
             return new modUser { UserName = "fenra", Password = password, DataString = DataString, FirmNumber = "01", FinancialYear = "2026-2027", BranchID = "HO" };
         }
 
-        /// <summary>Calls an operation with its arguments as name/value pairs, in order; returns the response element or throws the fault's text.</summary>
-        /// <remarks>An operation given as a whole action ("http://tempuri.org/IX/Op") is sent in its namespace.</remarks>
+        /// <summary>Calls an operation (or a whole action, in its namespace) with its arguments as name/value pairs, in order; returns the response element or throws the fault's text.</summary>
         public static XElement Call(string service, string operation, modUser user, params object[] args)
         {
             int slash = operation.LastIndexOf('/');

@@ -108,9 +108,10 @@ namespace Tests
                 }
             string name = "TW7err" + DateTime.Now.Ticks;
             Site.Call(Mail, "SendErrorMail", Site.Login(), "vFilename", name, "vContent", zip.ToArray());
+            Assert.Empty(V("http://127.0.0.1:8081/" + Mail, "SendErrorMail", "vFilename", name + "x", "vContent", zip.ToArray()));
             Thread.Sleep(2000);
             string sent = Directory.GetFiles(Site.DownloadFile("../../../.run/mail")).Select(File.ReadAllText).Single(m => m.Contains("filename=" + name));
-            Assert.Contains("VFc3IGxvZw==", sent); // "TW7 log"
+            Assert.Contains("VFc3IGxvZw==", sent);
         }
     }
 }
