@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Model;
@@ -46,5 +47,20 @@ namespace BLL
                 ToZipFile(GetDataTable("select c.clientcode, c.clientname " + clients + " order by 1", binds()))
             };
         }
-    }
+
+        public string SaveData(ModFEPreferenceDetails mTempSetting, string UserAction)
+        {
+            const string key = " where firmnumber = :firm and clientcode = :client and exchangecode = :exch and instrumentcode = :instr";
+            ModFEPreferenceDetails m = mTempSetting;
+            return SaveByAction("Preference of " + m.ClientCode, UserAction, "insert into frontendpref values (:firm, :client, :exch, :instr, :pref) on conflict do nothing",
+                "update frontendpref set preference = :pref" + key, "delete from frontendpref" + key, Param(":firm", User?.FirmNumber), Param(":client", m.ClientCode),
+                Param(":exch", m.ExchangeCode), Param(":instr", m.InstrumentCode), Param(":pref", m.Preference));
+        }
+
+        public clsZipFile GetFrontendTempData()
+        {
+            return ToZipFile(GetDataTable("select clientcode, exchangecode, instrumentcode, preference from frontendpref where firmnumber = :firm order by 1, 2, 3",
+                Param(":firm", User?.FirmNumber)));
+        }
+}
 }

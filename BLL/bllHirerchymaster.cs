@@ -1,3 +1,4 @@
+using System;
 using Model;
 
 namespace BLL
@@ -31,5 +32,35 @@ namespace BLL
                 "delete from stategstaccount where firmnumber = :firm and statecode = :state",
                 Param(":firm", User?.FirmNumber), Param(":state", param.StateCode), Param(":gstin", param.Gstin), Param(":acc", param.AccountCode));
         }
-    }
+
+        const string Levels = "select hierarchycode, hierarchyname, parentcode, levelno from hierarchymaster where firmnumber = :firm ";
+
+        public clsZipFile GetHirerchyDetails()
+        {
+            return ToZipFile(GetDataTable(Levels + "order by levelno, 1", Param(":firm", User.FirmNumber)));
+        }
+
+        /// <summary>Adds, changes or deletes a level as UserAction says; one under a parent is a level below it.</summary>
+        public string AddHirerchyMaster(ModHirerchyMaster param)
+        {
+            const string level = "coalesce((select levelno + 1 from hierarchymaster where firmnumber = :firm and hierarchycode = :parent), 1)";
+            return SaveByAction("Hierarchy " + param.HierarchyCode, param.UserAction, "insert into hierarchymaster values (:firm, :code, :name, :parent, " + level + ") on conflict do nothing",
+                "update hierarchymaster set hierarchyname = :name, parentcode = :parent, levelno = " + level + " where firmnumber = :firm and hierarchycode = :code",
+                "delete from hierarchymaster where firmnumber = :firm and hierarchycode = :code",
+                Param(":firm", User.FirmNumber), Param(":code", param.HierarchyCode), Param(":name", param.HierarchyName), Param(":parent", param.ParentCode ?? ""));
+        }
+
+        public clsZipFile GetHierarchyDetails(int? vRecordnumber, bool AllRecords, string OptionType, out int vCount, out string[] RoleButton)
+        {
+            RoleButton = RoleButtons(OptionType ?? "Hierarchy Master");
+            return PagedLoad(GetDataTable(Levels + "order by 1", Param(":firm", User.FirmNumber)), vRecordnumber, AllRecords, out vCount);
+        }
+
+        /// <summary>The levels whose code starts with tcSearchKey and whose name holds tcsubstring.</summary>
+        public clsZipFile HierarchyExcelDet(string tcSearchKey, string tcsubstring)
+        {
+            return ToZipFile(GetDataTable(Levels + "and hierarchycode ilike :key || '%' and hierarchyname ilike '%' || :sub || '%' order by 1",
+                Param(":firm", User.FirmNumber), Param(":key", tcSearchKey ?? ""), Param(":sub", tcsubstring ?? "")));
+        }
+}
 }

@@ -307,5 +307,137 @@ values (:firm, :usr, :code, :to, :cc, :bcc, :subj, :att, :st)", Param(":firm", U
             }
             return rows;
         }
+
+        public clsZipFile getKycDoc(string ClientCode, string FileType)
+        {
+            return ToZipFile(ExecuteScalar("select image from clientscandocument where firmnumber = :firm and clientcode = :code and documentid = :doc",
+                Param(":firm", User.FirmNumber), Param(":code", ClientCode ?? ""), Param(":doc", FileType ?? "")) as byte[]);
+        }
+
+        public byte[] getSampleFiles(string cFileType, string cInternalFileFormat)
+        {
+            string name = Convert.ToString(ExecuteScalar("select filename from samplefile where optionname = :opt and exchangecode = :fmt order by filename limit 1",
+                Param(":opt", cFileType ?? ""), Param(":fmt", cInternalFileFormat ?? "")));
+            return name == "" ? null : File.ReadAllBytes(getDownloadPath(SafeFileName(name, ""), false));
+        }
+
+        /// <summary>Saves the login's default setting of a report, which GetFormDefaultParam reads back.</summary>
+        public string SaveDefSetting(LayoutSC mParam)
+        {
+            ExecuteNonQuery("insert into reportlayout (reportid, reportname, username, layoutdata) values (:id, :name, :usr, :data) " +
+                "on conflict (reportid, reportname, username) do update set layoutdata = :data, saveddate = now()",
+                Param(":id", mParam.ReportID), Param(":name", mParam.ReportName), Param(":usr", User?.UserName), Param(":data", mParam.LayoutData));
+            return "Default setting of " + mParam.ReportName + " saved";
+        }
+
+        public string getExchfilename(string tcExchange, DateTime tdTransactiondate, string tcFileType, string tcBooktypecode, string tcBankcode, string tcBankfileformat, int tnSettlement, out string tcFileFormat)
+        {
+            DataTable row = GetDataTable("select namepattern, fileformat from exchfilename where exchangecode = :ex and filetype = :ft and booktypecode in ('', :bt) and bankcode in ('', :bank) " +
+                "and bankformat in ('', :bf) order by booktypecode desc, bankcode desc, bankformat desc limit 1", Param(":ex", tcExchange ?? ""), Param(":ft", tcFileType ?? ""),
+                Param(":bt", tcBooktypecode ?? ""), Param(":bank", tcBankcode ?? ""), Param(":bf", tcBankfileformat ?? ""));
+            tcFileFormat = row.Rows.Count == 0 ? "" : String(row.Rows[0][1], true);
+            return row.Rows.Count == 0 ? "" : string.Format(System.Globalization.CultureInfo.InvariantCulture, String(row.Rows[0][0], true), tdTransactiondate, tnSettlement);
+        }
+
+        public string GetNewVersionNo(string vApplicationName, string vVersionFolderName, string DevDllVer, string vCurrentVersionNo, string lcDevexVer, out string vVersionZipName, out int vNoOfFilesInZip)
+        {
+            string version = Convert.ToString(ExecuteScalar("select versionno from versionmaster where string_to_array(versionno, '.')::int[] > string_to_array(:cur, '.')::int[] " +
+                "order by string_to_array(versionno, '.')::int[] desc limit 1", Param(":cur", vCurrentVersionNo ?? "")));
+            string zip = SafeFileName(vVersionFolderName, "") + "/" + SafeFileName(vApplicationName, "") + "_" + version + ".zip";
+            bool found = version != "" && File.Exists(getDownloadPath(zip, false));
+            vVersionZipName = found ? zip : "";
+            vNoOfFilesInZip = found ? (int)new ICSharpCode.SharpZipLib.Zip.ZipFile(getDownloadPath(zip, false)).Count : 0;
+            return version;
+        }
+
+        public void Logout(string cOperator)
+        {
+            ExecuteNonQuery("delete from loginsession where firmnumber = :firm and username = :op", Param(":firm", User.FirmNumber), Param(":op", cOperator ?? User.UserName));
+        }
+
+        public void OptionHistory(string MainMenu, string MenuName, int nAspUniqueid, string Visible, string Param1, string Param2, int Param3, bool Param4, int Param5)
+        {
+            ExecuteNonQuery("insert into auditmenu (firmnumber, financialyear, operator, mainmenu, menuname, aspuniqueid, operation) values (:firm, :year, :op, :main, :menu, :asp, 'Open')",
+                Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear), Param(":op", User.UserName), Param(":main", MainMenu), Param(":menu", MenuName), Param(":asp", nAspUniqueid));
+        }
+
+        public void OptionHistoryBase(string vMenuName, string vState)
+        {
+            ExecuteNonQuery("insert into auditmenu (firmnumber, financialyear, operator, menuname, operation) values (:firm, :year, :op, :menu, :state)",
+                Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear), Param(":op", User.UserName), Param(":menu", vMenuName), Param(":state", vState));
+        }
+
+        public clsZipFile FiletoClszip(string mZipFileLocation)
+        {
+            string path = Path.GetFullPath((mZipFileLocation ?? "").Replace('\\', '/')), name = SafeFileName(path, "");
+            if (!path.StartsWith(AppDomain.CurrentDomain.BaseDirectory) || name == "")
+                throw new ArgumentException("Invalid file name.");
+            File.Copy(path, getDownloadPath(name), true);
+            return new clsZipFile { ZipName = name };
+        }
+
+        public void DuplicateChequeNo(string CashBank, string ChequeNo, string VoucherNo)
+        {
+            ChequeUsed("clientcode = :bank and cashbank and amount < 0", CashBank, ChequeNo, VoucherNo);
+        }
+
+        public void DuplClientChqNo(string CashBank, string ChequeNo, string VoucherNo)
+        {
+            ChequeUsed(":bank in (bankcode, booktypecode) and not cashbank and amount < 0", CashBank, ChequeNo, VoucherNo);
+        }
+
+        public bool IsAuthenticatedBll()
+        {
+            try
+            {
+                return Convert.ToInt32(ExecuteScalar("select count(*) from usermaster where firmnumber = :firm and username = :usr", Param(":firm", User.FirmNumber), Param(":usr", User.UserName))) > 0;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public clsZipFile GetFirmDetailsBll(String cUpdaterVersionNo, out String p_Error, out string p_DllVersion, out string ReportURI, out string ChatURI, out string tcBrokerName, out string RegAdd1, out string RegAdd2, out string RegAdd3, out string CorrAdd1, out string CorrAdd2, out string CorrAdd3, out bool DuplexEnable, out bool MultiLogin, out int NetTCPPort, out List<SoftwareInstallRecord> lotblLd, out clsZipFile oUpdaterBytes)
+        {
+            DataTable firm = GetDataTable("select firmnumber, firmname, regadd1, regadd2, regadd3, corradd1, corradd2, corradd3, " +
+                "(select versionno from versionmaster order by versiondate desc limit 1) dllversion from multicompany where firmnumber = :firm", Param(":firm", User.FirmNumber));
+            var set = GetDataTable("select parametername, parametervalue from setupparameters where firmnumber = :firm and financialyear = :year", Param(":firm", User.FirmNumber),
+                Param(":year", User.FinancialYear ?? "")).Rows.Cast<DataRow>().ToDictionary(r => String(r[0], true), r => String(r[1], true));
+            Func<string, string> s = k => set.ContainsKey(k) ? set[k] : "";
+            Func<int, string> f = i => firm.Rows.Count == 0 ? "" : String(firm.Rows[0][i], true);
+            p_Error = firm.Rows.Count == 0 ? "Firm " + User.FirmNumber + " not found" : "";
+            tcBrokerName = f(1); RegAdd1 = f(2); RegAdd2 = f(3); RegAdd3 = f(4); CorrAdd1 = f(5); CorrAdd2 = f(6); CorrAdd3 = f(7); p_DllVersion = f(8);
+            ReportURI = s("ReportURI"); ChatURI = s("ChatURI"); DuplexEnable = s("DuplexEnable") == "Y"; MultiLogin = s("MultiLogin") == "Y";
+            NetTCPPort = int.TryParse(s("NetTCPPort"), out int port) ? port : 0;
+            lotblLd = GetList<SoftwareInstallRecord>("select username, computername, ipaddress, installdate, otpverified from softwareinstall where username = :usr", Param(":usr", User.UserName));
+            string updater = getDownloadPath("LDUpdater.exe", false);
+            oUpdaterBytes = File.Exists(updater) && System.Reflection.AssemblyName.GetAssemblyName(updater).Version.ToString() != cUpdaterVersionNo ? DownloadFileBll("LDUpdater.exe") : null;
+            return ToZipFile(firm);
+        }
+
+        public clsZipFile getClientlisttable(int tnAngleselection, int tnDatasessionid, string tcDbfalias, string tcOrdercriteria, string tcMainstring, string tcSubstring, string tcBackend)
+        {
+            DataTable rows = ClientPickList(tnAngleselection, tcMainstring, tcSubstring);
+            if (rows.Columns.Contains((tcOrdercriteria ?? "").Split(' ')[0]))
+                rows.DefaultView.Sort = tcOrdercriteria;
+            return ToZipFile(rows.DefaultView.ToTable());
+        }
+
+        public string getstockexhcangecode(string tcOperationtype)
+        {
+            return Convert.ToString(ExecuteScalar("select string_agg(cexchangecode, ',' order by cexchangecode) from exchangesetup where firmnumber = :firm and coperation = :op",
+                Param(":firm", User.FirmNumber), Param(":op", tcOperationtype)));
+        }
+
+        // group 6
+        /// <summary>Faults when the bank's cheque is already on another voucher than voucherNo (where: which ledger rows count).</summary>
+        void ChequeUsed(string where, string bank, string cheque, string voucherNo)
+        {
+            object used = ExecuteScalar("select voucherno from ledger where firmnumber = :firm and chequeno = :chq and voucherno is distinct from :vno and " + where + " limit 1",
+                Param(":firm", User.FirmNumber), Param(":bank", bank), Param(":chq", cheque), Param(":vno", voucherNo));
+            if (used != null)
+                throw new InvalidOperationException("Cheque " + cheque + " already used in voucher " + used);
+        }
     }
 }

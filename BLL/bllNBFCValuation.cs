@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -160,5 +161,23 @@ select clientcode, scripcode, case when :full = 1 then netqty else least(netqty,
             loGrid = ToZipFile(rows);
             return WriteReportFile(rows, tcXmlFilename, "SEBIMTF" + tdTransactiondate.ToString("ddMMyyyy") + ".csv", null);
         }
-    }
+
+        /// <summary>Saves the MIS market rates (marketrate of kind MIS) given; the rows saved.</summary>
+        public clsZipFile MarketRateFile(List<NBFCValData> lstMisMarketRateData)
+        {
+            var saved = new DataTable();
+            foreach (NBFCValData r in lstMisMarketRateData)
+                saved.Merge(GetDataTable("insert into marketrate values (:firm, 'MIS', :d, :ex, :scrip, :rate) on conflict (firmnumber, kind, ratedate, exchangecode, scripcode) " +
+                    "do update set rate = :rate returning scripcode, exchangecode, ratedate, rate", Firm, Param(":d", r.RateDate.Date), Param(":ex", r.ExchangeCode ?? ""), Param(":scrip", r.ScripCode), Param(":rate", r.Rate)));
+            return ToZipFile(saved);
+        }
+
+        /// <summary>The latest MIS market rate of each scrip and exchange.</summary>
+        public clsZipFile RefreshMisMarketRate(out string[] RoleButton)
+        {
+            RoleButton = RoleButtons("MIS Market Rate");
+            return ToZipFile(GetDataTable("select distinct on (scripcode, exchangecode) scripcode, exchangecode, ratedate, rate from marketrate where firmnumber = :firm and kind = 'MIS' " +
+                "order by scripcode, exchangecode, ratedate desc", Firm));
+        }
+}
 }

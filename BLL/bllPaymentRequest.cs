@@ -82,5 +82,62 @@ namespace BLL
                     Param(":entrydoneat", tcEntryDoneAt), Param(":optioncalled", tcOptionCalled));
             return added + " payment request(s) added";
         }
-    }
+
+        /// <summary>The payable clients (see Payable) of the firms, financial year, codes, categories, products and (tnBranch 1) branches listed, each
+        /// comma-separated ('' for all); tnIgnoreSubBroker 1 leaves out sub-brokers' clients. p_Date is the date the balances run to.</summary>
+        public clsZipFile LD_Payrequest(string tcFirmselection, string tcFinancialyear, string tcCodeSelection, string tcPaycategory, string tcProducts, string tcBranch, int tnBranch, string tcNBFC, int tnIntraday, int tnIncludeMargin, int tnIgnoreSubBroker, ref string p_Error, ref string p_Date, int tnClearBal)
+        {
+            try
+            {
+                p_Error = "";
+                p_Date = DateTime.Today.AddDays(tnIntraday == 1 ? 0 : -1).ToString("dd/MM/yyyy");
+                return ToZipFile(Payable(@"(:firms = '' or c.firmnumber = any(string_to_array(:firms, ','))) and (:fy = '' or l.financialyear = :fy)
+ and (:codes = '' or c.clientcode = any(string_to_array(:codes, ','))) and (:cats = '' or c.category::text = any(string_to_array(:cats, ',')))
+ and (:prods = '' or l.productcode::text = any(string_to_array(:prods, ','))) and (:selbr = 0 or c.branchcode = any(string_to_array(:br, ',')))
+ and (:nosub = 0 or c.remissiercode is null)", tnIntraday, tnIncludeMargin, tnClearBal, false, Param(":firms", tcFirmselection ?? ""), Param(":fy", tcFinancialyear ?? ""),
+                    Param(":codes", tcCodeSelection ?? ""), Param(":cats", tcPaycategory ?? ""), Param(":prods", tcProducts ?? ""), Param(":selbr", tnBranch), Param(":br", tcBranch ?? ""),
+                    Param(":nosub", tnIgnoreSubBroker)));
+            }
+            catch (Exception error)
+            {
+                p_Error = error.Message;
+                return null;
+            }
+        }
+
+        public clsZipFile PayReqLoad()
+        {
+            return ToZipFile(new bllPaymentDetail(User).Requests("r.status = 'P'"));
+        }
+
+        public clsZipFile LD_SCSIPayProcessDetails()
+        {
+            return ToZipFile(new bllPaymentDetail(User).Requests("r.status = 'I'"));
+        }
+
+        public clsZipFile LD_Britevan_PaymentReqClientlist(string tcMainstring)
+        {
+            return ToZipFile(ClientPickList(0, tcMainstring, ""));
+        }
+
+        /// <summary>The client's payable row (see Payable); tnLastReqAmtToken: the amounts of its pending requests.</summary>
+        public clsZipFile LD_Britevan_PaymentReq(string tcClientCode, int tnIntraday, int IncludeMarginAc, int tnClearBal, out List<double> tnLastReqAmtToken)
+        {
+            tnLastReqAmtToken = GetDataTable("select amount from paymentrequest where firmnumber = :firm and clientcode = :client and status = 'P' order by requestid",
+                Param(":firm", User.FirmNumber), Param(":client", tcClientCode ?? "")).Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r[0])).ToList();
+            return ToZipFile(Payable("c.firmnumber = :firm and c.clientcode = :client", tnIntraday, IncludeMarginAc, tnClearBal, true, Param(":firm", User.FirmNumber), Param(":client", tcClientCode ?? "")));
+        }
+
+        // group 1
+        /// <summary>Clients (c) the condition selects with their credit balance of the ledger rows (l) it keeps: before today unless intraday is 1,
+        /// uncleared cheques left out when clear is 1; plus the latest margin when margin is 1; amount is their sum; only those with one above 0 unless all.</summary>
+        DataTable Payable(string where, int intraday, int margin, int clear, bool all, params Oracle.ManagedDataAccess.Client.OracleParameter[] binds)
+        {
+            return GetDataTable(@"select *, ledgerbalance + margin amount from (select c.firmnumber, c.clientcode, c.clientname, c.branchcode,
+ coalesce(-sum(l.amount) filter (where (l.voucherdate < current_date or :intra = 1) and (:clear = 0 or l.chequeno is null or l.clearancedate is not null)), 0) ledgerbalance,
+ case when :margin = 1 then coalesce((select marginamount from clientmargin m where m.firmnumber = c.firmnumber and m.clientcode = c.clientcode order by margindate desc limit 1), 0) else 0 end margin
+ from clientmaster c left join ledger l on l.firmnumber = c.firmnumber and l.clientcode = c.clientcode where " + where + @" group by 1, 2, 3, 4) r
+ where :all = 1 or ledgerbalance + margin > 0 order by 1, 2", binds.Concat(new[] { Param(":intra", intraday), Param(":margin", margin), Param(":clear", clear), Param(":all", all ? 1 : 0) }).ToArray());
+        }
+}
 }

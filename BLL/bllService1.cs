@@ -1147,5 +1147,23 @@ ON CONFLICT (firmnumber, transactiondate, clientcode) DO UPDATE
             string flag = (value ?? "").Trim().ToUpperInvariant();
             return flag.Length > 0 && flag != "0" && flag != "N" && flag != "NO" && flag != "F" && flag != "FALSE" && flag != ".F.";
         }
-    }
+
+        /// <summary>Each client's holding per scrip on tdPoadate (that day's own trades counted only with tnDeducttodayqty 1; buys only with tnIgnoresales 1) of the firms
+        /// (the login's with tnLoginFirm 1), exchanges and book types listed ('' for all), valued at the last rate less tnCreditforsalehaircut %, written to
+        /// tcFirstexfile; active clients only, and SEBI MTF, NRI or (tnClearstocksfornonpoa 1) non-POA clients left out, as their flags ask.</summary>
+        public clsZipFile Manualposition(string tcDatacriteria, string tcFirmfilter, DateTime tdPoadate, string tcFirstexfile, string tcSecondexfile, string tcExportdatafor, Int32 tnIgnoresales, Int32 tnVarmargin, double tnCreditforsalehaircut, string tcVersioncontrol, Int32 tnDeducttodayqty, Int32 tnStocklogic, Int32 tnCfshaircut, Int32 tnIpaddress, Int32 tnLoginFirm, Int32 tnSoftwareprovider, Int32 tnActiveclients, Int32 tnNricfs, Int32 tnNriclearstocks, Int32 tnIgnorePoabenefitflag, Int32 tnIgnoreprovider, Int32 tnPersonalhaircut, Int32 tnIncludemarginstock, Int32 tnIgnoreSebimtfmarginstock, Int32 tnClearstocksfornonpoa, Int32 tnAboveage, string tcExchangecode, string tcBooktypecode, string tcExchangeoperation, Int32 tnDealermaster, Int32 tnDealerfrontcode, Int32 tnIgnoreofferforbuy, out clsZipFile toGridVal, Int32 tnIgnoreSebimtf)
+        {
+            DataTable rows = GetDataTable(@"select t.firmnumber, t.clientcode, c.clientname, t.scripcode, sum(t.quantity) quantity, round(sum(t.quantity) * (select rate from trades p
+ where p.scripcode = t.scripcode and p.tradedate <= :d order by p.tradedate desc, p.tradeid desc limit 1) * (100 - cast(:hc as numeric)) / 100, 2) creditvalue
+ from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
+ where (t.tradedate < :d or :today = 1 and t.tradedate = :d) and (:nosale = 0 or t.quantity > 0) and (:firms = '' or t.firmnumber = any(string_to_array(:firms, ',')))
+ and (:ex = '' or t.exchangecode = any(string_to_array(:ex, ','))) and (:bt = '' or t.booktypecode = any(string_to_array(:bt, ','))) and (:act = 0 or c.active)
+ and (:nomtf = 0 or not c.sebimtf) and (:nri = 0 or not c.isnri) and (:poa = 0 or c.poa) group by 1, 2, 3, 4 having sum(t.quantity) > 0 order by 1, 2, 4",
+                Param(":d", tdPoadate.Date), Param(":hc", tnCreditforsalehaircut), Param(":today", tnDeducttodayqty), Param(":nosale", tnIgnoresales),
+                Param(":firms", tnLoginFirm == 1 ? User.FirmNumber : tcFirmfilter ?? ""), Param(":ex", tcExchangecode ?? ""), Param(":bt", tcBooktypecode ?? ""),
+                Param(":act", tnActiveclients), Param(":nomtf", tnIgnoreSebimtf), Param(":nri", tnNriclearstocks), Param(":poa", tnClearstocksfornonpoa));
+            toGridVal = ToZipFile(rows);
+            return WriteReportFile(rows, tcFirstexfile, "ManualPosition.csv", null);
+        }
+}
 }

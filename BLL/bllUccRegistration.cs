@@ -123,5 +123,14 @@ namespace BLL
             }
             return all == null ? null : ToZipFile(all);
         }
-    }
+
+        /// <summary>Writes Lanrorex_yyyyMMdd.txt of the date's demat transactions of the CDSL DP's firm (tnCDSLFirm) and the NSDL DP's (tnNSDLfirm); its name.</summary>
+        public string LanrorexInterface(DateTime tdTransactiondate, Int32 tnCDSLFirm, Int32 tnNSDLfirm)
+        {
+            DataTable rows = GetDataTable(@"select d.depository, d.dpid, d.beneficiaryid, d.clientcode, s.isin, d.scripcode, d.trantype, d.quantity, d.transdate from dematinout d
+ left join scripmaster s on s.scripcode = d.scripcode where d.transdate = :d and ltrim(d.firmnumber, '0') = cast(case d.depository when 'CDSL' then :cdsl when 'NSDL' then :nsdl end as text)
+ order by 1, 4, 6", Param(":d", tdTransactiondate.Date), Param(":cdsl", tnCDSLFirm), Param(":nsdl", tnNSDLfirm));
+            return WriteExportFile("Lanrorex_" + tdTransactiondate.ToString("yyyyMMdd") + ".txt", rows, "|", false).ZipName;
+        }
+}
 }

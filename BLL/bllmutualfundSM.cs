@@ -46,5 +46,37 @@ namespace BLL
             return ToZipFile(GetDataTable("update scripmaster s set physical = upper(trim(f[2])) = 'Y' from uploadrows(:f) where s.scripcode = trim(f[1]) returning s.scripcode, s.scripname, s.physical",
                 Param(":f", FileText(tcFilename))));
         }
-    }
+
+        /// <summary>The clients' default bank accounts (all with tnEntireClient 1, else the range or the list) in CanaraClientBank with FileExt.</summary>
+        public clsZipFile getCanclibank(string tcOpt, int tnEntireClient, string tcStartclientcode, string tcEndclientcode, string tcClientfilter, string FileExt)
+        {
+            return WriteReportFile(ClientBanks(tnEntireClient, tcStartclientcode, tcEndclientcode, tcClientfilter), "CanaraClientBank" + FileExt, "CanaraClientBank.csv", null);
+        }
+
+        public clsZipFile getcanaraexport(string tcfilename)
+        {
+            return WriteReportFile(ClientBanks(1, "", "", ""), tcfilename, "CanaraExport.csv", null);
+        }
+
+        /// <summary>The dealers (of the branch; blank: all) ranked by the brokerage of their clients' trades of the dates, also in lcFilename.</summary>
+        public clsZipFile getdealerrank(dealerranking vparam, out string lcFilename, out clsZipFile tcdealerfile)
+        {
+            DataTable rows = GetDataTable(@"select rank() over (order by sum(brokerage) desc) dealerrank, dealercode, dealername, count(distinct clientcode) clients, sum(abs(quantity) * rate) turnover,
+ sum(brokerage) brokerage from trades t join clientmaster c using (firmnumber, clientcode) left join dealermaster d using (firmnumber, dealercode) where firmnumber = :firm and dealercode > ''
+ and tradedate between :from and :to and :br in ('', d.branchcode) group by 2, 3 order by 1, 2", Param(":firm", User.FirmNumber), Param(":from", vparam.FromDate.Date), Param(":to", vparam.ToDate.Date),
+                Param(":br", vparam.BranchCode ?? ""));
+            lcFilename = "DealerRank_" + vparam.ToDate.ToString("yyyyMMdd") + ".csv";
+            tcdealerfile = WriteReportFile(rows.Copy(), lcFilename, lcFilename, null);
+            return ToZipFile(rows);
+        }
+
+        // group 8
+        DataTable ClientBanks(int all, string from, string to, string clients)
+        {
+            return GetDataTable(@"select c.clientcode, c.clientname, c.pan, b.bankcode, m.bankname, b.accountno, b.ifsccode from clientmaster c join clientbankaccount b using (firmnumber, clientcode)
+ left join bankmaster m on m.firmnumber = c.firmnumber and m.bankcode = b.bankcode where c.firmnumber = :firm and b.isdefault and (:all = 1 or :clients = '' and c.clientcode >= :c1 and (:c2 = '' or c.clientcode <= :c2)
+ or c.clientcode = any(string_to_array(:clients, ','))) order by 1", Param(":firm", User.FirmNumber), Param(":all", all), Param(":c1", from ?? ""), Param(":c2", to ?? ""),
+                Param(":clients", bllTransactionDeletion.Keys(clients)));
+        }
+}
 }

@@ -39,13 +39,7 @@ namespace BLL
         public static Model.clsZipFile createZip(string zipName, string[] files)
         {
             string name = Path.GetFileName(zipName) + (zipName.EndsWith(".zip") ? "" : ".zip");
-            using (var zip = new ZipOutputStream(File.Create(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(files[0])), name))))
-                foreach (string file in files)
-                {
-                    zip.PutNextEntry(new ZipEntry(Path.GetFileName(file)));
-                    byte[] data = File.ReadAllBytes(file);
-                    zip.Write(data, 0, data.Length);
-                }
+            createZip(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(files[0])), name), false, files);
             return new Model.clsZipFile { ZipName = name };
         }
 
@@ -53,5 +47,23 @@ namespace BLL
         {
             return (T)Serialization.Server.Deserialize(getUncompressByteArray(data, password));
         }
-    }
+
+        /// <summary>Zips the files (each under its own name) into the file at zipPath, as it is named; returns that path.</summary>
+        public static string createZip(string zipPath, bool Param2, string[] files)
+        {
+            using (var zip = new ZipOutputStream(File.Create(zipPath)))
+                foreach (string file in files)
+                {
+                    zip.PutNextEntry(new ZipEntry(Path.GetFileName(file.Replace('\\', '/'))));
+                    byte[] data = File.ReadAllBytes(file);
+                    zip.Write(data, 0, data.Length);
+                }
+            return zipPath;
+        }
+
+        public static byte[] ConvertFileToByteArr(string path)
+        {
+            return File.ReadAllBytes(path);
+        }
+}
 }

@@ -2475,3 +2475,53 @@ CREATE TABLE IF NOT EXISTS equatejoblog (jobname varchar(100) NOT NULL, jobfor i
     startdate timestamp NOT NULL DEFAULT now());
 -- the SPAN files taken for an exchange
 CREATE TABLE IF NOT EXISTS equatespanfile (exchangecode varchar(100) NOT NULL, filename varchar(200) NOT NULL, loaddate timestamp NOT NULL DEFAULT now());
+
+-- AddonService (group 3)
+-- a login's own settings and the template it picked
+CREATE TABLE IF NOT EXISTS userconfig (username varchar(50) PRIMARY KEY, theme varchar(50), fontname varchar(50), fontsize integer NOT NULL DEFAULT 0, templateid integer);
+-- the templates a login may pick
+CREATE TABLE IF NOT EXISTS uitemplate (templateid integer PRIMARY KEY, templatename varchar(100) NOT NULL);
+-- codes issued to a login: purpose V a verification code or OTP, T a sign-in token; each valid up to a time
+CREATE TABLE IF NOT EXISTS usercode (username varchar(50) NOT NULL, purpose varchar(1) NOT NULL, code varchar(100) NOT NULL, validupto timestamp NOT NULL, PRIMARY KEY (username, purpose, code));
+
+-- AddonService (AddonCashBank): a returned cheque receipt (ledger entryid), its return code and the bounce box series it is filed in
+CREATE TABLE IF NOT EXISTS chequereturn (firmnumber varchar(10) NOT NULL, entryid integer PRIMARY KEY, returndate date NOT NULL, returncode varchar(10), boxseries varchar(20));
+-- a client's contract note signed digitally: by whom and when
+CREATE TABLE IF NOT EXISTS digitalcontract (firmnumber varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, contractno integer NOT NULL, tradedate date NOT NULL,
+    signedby varchar(50), signedon timestamp, PRIMARY KEY (firmnumber, clientcode, contractno, tradedate));
+-- trades: STT charged on a trade (Form 10DB)
+ALTER TABLE trades ADD COLUMN IF NOT EXISTS stt numeric(18,4) NOT NULL DEFAULT 0;
+-- clientmaster: clients marked for loans against shares
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS lasclient boolean NOT NULL DEFAULT false;
+-- the hierarchy master's levels: a code and name under its parent, levelno counted from the top
+CREATE TABLE IF NOT EXISTS hierarchymaster (firmnumber varchar(10) NOT NULL, hierarchycode varchar(20) NOT NULL, hierarchyname varchar(100) NOT NULL,
+    parentcode varchar(20) NOT NULL DEFAULT '', levelno integer NOT NULL, PRIMARY KEY (firmnumber, hierarchycode));
+
+-- AddonService (group 4)
+-- the firm's CTCL mirroring templates
+CREATE TABLE IF NOT EXISTS ctcltemplate (templateid serial PRIMARY KEY, firmnumber varchar(10) NOT NULL, templatecode varchar(20) NOT NULL, templatename varchar(100),
+    UNIQUE (firmnumber, templatecode));
+-- a template's contracts (derivativemaster.internalcode) with the side mirrored
+CREATE TABLE IF NOT EXISTS ctcltemplatedet (templateid integer NOT NULL REFERENCES ctcltemplate ON DELETE CASCADE, code varchar(20) NOT NULL, buysell varchar(1) NOT NULL,
+    PRIMARY KEY (templateid, code));
+-- a contract's series, option type and strike
+ALTER TABLE derivativemaster ADD COLUMN IF NOT EXISTS series varchar(10), ADD COLUMN IF NOT EXISTS optiontype varchar(2), ADD COLUMN IF NOT EXISTS strikeprice numeric(18,4);
+-- the sides a trade takes
+CREATE TABLE IF NOT EXISTS buysellmaster (buysell varchar(1) PRIMARY KEY, description varchar(10) NOT NULL);
+INSERT INTO buysellmaster VALUES ('B', 'Buy'), ('S', 'Sell') ON CONFLICT DO NOTHING;
+-- kind G: a global offset (a debit in firstexchange set off by a credit in secondexchange through offsetac, in order of preference); kind H: an HRT entry
+CREATE TABLE IF NOT EXISTS globaloffset (firmnumber varchar(10) NOT NULL, kind varchar(1) NOT NULL, orderpreference integer NOT NULL, firstexchange varchar(10) NOT NULL,
+    secondexchange varchar(10) NOT NULL, offsetac varchar(20), PRIMARY KEY (firmnumber, kind, orderpreference));
+-- exchanges' span margin penalties by client and settlement; voucherno: the JV that charged them
+CREATE TABLE IF NOT EXISTS spanpenalty (firmnumber varchar(10) NOT NULL, exchangecode varchar(10) NOT NULL, booktypecode varchar(10) NOT NULL, settlementno integer NOT NULL,
+    clientcode varchar(20) NOT NULL, amount numeric(18,4) NOT NULL, voucherno varchar(30));
+
+-- AddonService client start-up (group 2)
+-- the firm's registered and correspondence addresses
+ALTER TABLE multicompany ADD COLUMN IF NOT EXISTS regadd1 varchar(100), ADD COLUMN IF NOT EXISTS regadd2 varchar(100), ADD COLUMN IF NOT EXISTS regadd3 varchar(100),
+    ADD COLUMN IF NOT EXISTS corradd1 varchar(100), ADD COLUMN IF NOT EXISTS corradd2 varchar(100), ADD COLUMN IF NOT EXISTS corradd3 varchar(100);
+-- the main menu and page id of a menu opened
+ALTER TABLE auditmenu ADD COLUMN IF NOT EXISTS mainmenu varchar(100), ADD COLUMN IF NOT EXISTS aspuniqueid integer;
+-- an exchange file's name (a format: {0} the date, {1} the settlement) and format; '' keys match any
+CREATE TABLE IF NOT EXISTS exchfilename (exchangecode varchar(10), filetype varchar(50), booktypecode varchar(10) DEFAULT '', bankcode varchar(20) DEFAULT '',
+    bankformat varchar(50) DEFAULT '', namepattern varchar(200) NOT NULL, fileformat varchar(50), PRIMARY KEY (exchangecode, filetype, booktypecode, bankcode, bankformat));

@@ -16,6 +16,7 @@ stop() {
     [ -f "$RUN/pop3.pid" ] && kill "$(cat "$RUN/pop3.pid")" 2>/dev/null || true
     [ -f "$RUN/ftp.pid" ] && kill "$(cat "$RUN/ftp.pid")" 2>/dev/null || true
     [ -f "$RUN/ftapi.pid" ] && kill "$(cat "$RUN/ftapi.pid")" 2>/dev/null || true
+    [ -f "$RUN/sms.pid" ] && kill "$(cat "$RUN/sms.pid")" 2>/dev/null || true
     [ -f "$RUN/ad.pid" ] && kill "$(cat "$RUN/ad.pid")" 2>/dev/null || true
     rm -f "$RUN"/*.pid
 }
@@ -71,7 +72,11 @@ start() {
     # FT API sign-in stand-in (stubs/FTApiCallSvc) at the web.config client endpoint's port
     python3 "$ROOT/stubs/FTApiCallSvc/usercreation.py" 127.0.0.1 "$(sed -n 's|.*address="http://127.0.0.1:\([0-9]*\)/UserCreation.svc".*|\1|p' "$ROOT/src/web.config")" > "$RUN/ftapi.log" 2>&1 &
     echo $! > "$RUN/ftapi.pid"
-    mkdir -p "$ROOT/src/App_Data" "$ROOT/src/XLS/Addon/XLS" "$ROOT/src/Reports/WebDownload" "$ROOT/src/DownloadServices/BAK" "$ROOT/src/Stored"
+    # SMS gateway stand-in (stubs/sms) at the port of the SMSGateway setting
+    python3 "$ROOT/stubs/sms/sms_gateway.py" 127.0.0.1 "$(sed -n 's|.*key="SMSGateway" value="http://127.0.0.1:\([0-9]*\)/".*|\1|p' "$ROOT/src/web.config")" "$RUN/sms" > "$RUN/sms.log" 2>&1 &
+    echo $! > "$RUN/sms.pid"
+    mkdir -p "$ROOT/src/App_Data" "$ROOT/src/XLS/Addon/XLS" "$ROOT/src/Reports/WebDownload" "$ROOT/src/DownloadServices/BAK" "$ROOT/src/Stored" "$ROOT/src/Pdf" "$ROOT/src/ServerBinaries"
+    ln -sf ../bin/FenraTo.Web.dll "$ROOT/src/ServerBinaries/LD.Web.dll"
     fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/mono.log" 2>&1 &
     echo $! > "$RUN/mono.pid"
     cat > "$RUN/nginx.conf" <<CONF

@@ -21,6 +21,7 @@ namespace FenraTo.Web.Services
 {
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [ServiceContract(Namespace = "")]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     [SilverlightFaultBehavior]
     public class AddonService
     {
@@ -103,7 +104,7 @@ namespace FenraTo.Web.Services
                 Assembly VersionAssembly = Assembly.LoadFile(lcDllPath);
                 object objectHandle = VersionAssembly.CreateInstance(typeof(Versioning).FullName);
                 Type objectType = objectHandle.GetType();
-                object[] Arguments = { (HttpContext.Current.Server.MapPath(@"\")+ lcDllFileName) };
+                object[] Arguments = { (HttpRuntime.AppDomainAppPath+ lcDllFileName) };
                 MethodInfo GetMethodInfo = objectType.GetMethod("LoadDll");
                 object Result = GetMethodInfo.Invoke(objectHandle, Arguments);
 
@@ -114,7 +115,7 @@ namespace FenraTo.Web.Services
                 }                
 
                 GetMethodInfo = objectType.GetMethod("SetFileName");
-                Arguments = new object[] { (HttpContext.Current.Server.MapPath("").ToString() + @"\" + XAPFileName) };
+                Arguments = new object[] { (HttpRuntime.AppDomainAppPath + @"\" + XAPFileName) };
                 Result = GetMethodInfo.Invoke(objectHandle, Arguments);
 
                 if ((bool)Result == false)
@@ -125,7 +126,7 @@ namespace FenraTo.Web.Services
 
                 XAPFileName = "LDWebControls.dll";
                 MethodInfo GetOtherArgumentMethod = objectType.GetMethod("LoadSilverlightLD", new Type[] { typeof(string) });
-                Arguments = new object[] { (HttpContext.Current.Server.MapPath("").ToString() + @"\" + XAPFileName) };
+                Arguments = new object[] { (HttpRuntime.AppDomainAppPath + @"\" + XAPFileName) };
                 dynamic ReturnValue = GetOtherArgumentMethod.Invoke(objectHandle, Arguments);
                 byte[] returnValueByte = null;
 
@@ -151,7 +152,7 @@ namespace FenraTo.Web.Services
                         asm = null;
                         try
                         {
-                            UpdateFile = File.ReadAllBytes(HttpContext.Current.Server.MapPath("").ToString() + @"\LDWebControls.dll");
+                            UpdateFile = File.ReadAllBytes(HttpRuntime.AppDomainAppPath + @"\LDWebControls.dll");
                         }
                         catch (FileNotFoundException) 
                         {
