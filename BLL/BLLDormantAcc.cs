@@ -10,9 +10,9 @@ namespace BLL
         {
         }
 
-        /// <summary>Clients without trades (tldormant false: with) in the tnTotaldays before the date; tcDormantAccfile their file.</summary>
+        /// <summary>Clients without trades (tldormant false: with) in the tnTotaldays before the date; tcDormantAccfile their file; tlWebService: the list as an SMS file.</summary>
         public clsZipFile getDormantaccountdetails(DateTime ldTranDate, int tnTotaldays, int tnIncludepreviousyear, string OptionType, out string tcDormantAccfile,
-            bool tldormant, int tnIncludeInstclient, bool tlUnused)
+            bool tldormant, int tnIncludeInstclient, bool tlWebService)
         {
             DataTable rows = GetDataTable(@"select c.clientcode, clientname, max(tradedate) lasttradedate, cast(:asof as date) - max(tradedate) idledays
  from clientmaster c left join trades t on t.firmnumber = c.firmnumber and t.clientcode = c.clientcode and t.tradedate <= :asof
@@ -21,7 +21,7 @@ namespace BLL
                 Param(":asof", ldTranDate.Date), Param(":prev", tnIncludepreviousyear), Param(":fy", User.FinancialYear ?? ""), Param(":firm", User.FirmNumber),
                 Param(":inst", tnIncludeInstclient), Param(":days", tnTotaldays), Param(":dormant", tldormant));
             tcDormantAccfile = WriteReportFile(rows.Copy(), "DormantAcc" + ldTranDate.ToString("ddMMyyyy") + ("XML".Equals(OptionType) ? ".xml" : ".csv"), "", null)?.ZipName ?? "";
-            return ToZipFile(rows);
+            return tlWebService ? bllChequeDishonour.SmsFile(rows) : ToZipFile(rows);
         }
 
         /// <summary>The file's first field: a client.</summary>

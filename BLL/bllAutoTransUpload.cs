@@ -25,7 +25,7 @@ namespace BLL
             DateTime date = tnAngleselection == 1 ? DateTime.MinValue : tdTransactiondate;
             List<ModSettleExchMast> rows = SettlementRows(User.FirmNumber, tcExchangecode, tcBooktypecode, tnSettlement, date, date).Select().Select(r => new ModSettleExchMast
             {
-                EXCHANGECODE = (string)r[1], BOOKTYPECODE = (string)r[2], SETTLEMENTNO = (int)r[3], CFILENAME = "Trades_" + r[1] + "_" + r[2] + "_" + r[3] + "_" + tdTransactiondate.ToString("yyyyMMdd") + ".txt"
+                EXCHANGECODE = (string)r[1], BOOKTYPECODE = (string)r[2], CBOOKTYPECODE = (string)r[2], SETTLEMENTNO = (int)r[3], CFILENAME = "Trades_" + r[1] + "_" + r[2] + "_" + r[3] + "_" + tdTransactiondate.ToString("yyyyMMdd") + ".txt"
             }).ToList();
             rows.ForEach(r => r.IMPORT_FLAG = (r.Nselect = File.Exists(getDownloadPath(r.CFILENAME))) ? 1 : 0);
             _clientList = rows.FindAll(r => r.Nselect);
@@ -84,6 +84,20 @@ namespace BLL
                     Param(":firm", User.FirmNumber), Param(":exch", cExchCode), Param(":seg", cExchangeOperation ?? ""), Param(":book", cBooktypeCode), Param(":d", dTransactionDate.Date),
                     Param(":old", cOldClientCode), Param(":scrip", f[1]), Param(":qty", Qty(f))));
             return ToZipFile(moved);
+        }
+
+        /// <summary>Each selected settlement's trade file (FileName when given) checked as the 3-argument form does, and booked into the settlement.</summary>
+        public clsZipFile getAuotTrdUpload(string FileName, string TrnDate, ref List<ModAutoUploadResponse> loResponse, List<ModSettleExchMast> lstSettlement)
+        {
+            var lines = new List<ModAutoUploadResponse>();
+            foreach (ModSettleExchMast s in lstSettlement.Where(s => s.Nselect))
+            {
+                string file = string.IsNullOrEmpty(FileName) ? s.CFILENAME : FileName;
+                getAuotTrdUpload(file, TrnDate, ref lines);
+                Tradeupload(s.EXCHANGECODE, s.BOOKTYPECODE, s.SETTLEMENTNO, file, "", DateTime.Parse(TrnDate, CultureInfo.InvariantCulture), "", "", false);
+            }
+            loResponse.AddRange(lines);
+            return ToZipFile(lines);
         }
     }
 }

@@ -34,12 +34,24 @@ namespace BLL
                         decimal amount;
                         if (DateTime.TryParseExact(col("datecol"), (string)fmt["dateformat"], CultureInfo.InvariantCulture, 0, out date) && date <= x.DBANKRECOIMPORTDATE
                             && decimal.TryParse(col("amountcol"), NumberStyles.Number, CultureInfo.InvariantCulture, out amount))
-                            saved.Merge(GetDataTable("insert into bankstatement (firmnumber, bankcode, linedate, chequeno, amount, narration) values (:firm, :bank, :d, :chq, :amt, :narr) returning *",
-                                Param(":firm", User.FirmNumber), Param(":bank", x.CBANKNAME), Param(":d", date), Param(":chq", col("chequecol")), Param(":amt", amount), Param(":narr", col("narrationcol"))));
+                            saved.Merge(GetDataTable("insert into bankstatement (firmnumber, bankcode, linedate, chequeno, amount, narration, accountno, owncode, filetype, importdate, filename) " +
+                                "values (:firm, :bank, :d, :chq, :amt, :narr, :acc, :own, :t, :imp, :file) returning *", Param(":firm", User.FirmNumber), Param(":bank", x.CBANKNAME), Param(":d", date),
+                                Param(":chq", col("chequecol")), Param(":amt", amount), Param(":narr", col("narrationcol")), Param(":acc", x.CACCOUNTNO), Param(":own", x.OOWNCODE), Param(":t", x.FileType),
+                                Param(":imp", x.DBANKRECOIMPORTDATE.Date), Param(":file", x.tcOrignalfilename ?? x.NEWFILENAME)));
                         else
                             lcError += line + " rejected. ";
                     }
-            return ToZipFile(saved);
+            Func<object, byte[]> pack = data => Compressor.getCompressByteArray(Serialization.Server.Serialize(data), "");
+            clsZipFile zip = ToZipFile(saved) ?? new clsZipFile();
+            zip.ZipStream = pack(new ListContainer { ListItem = pack(saved) });
+            return zip;
+        }
+
+
+        public bool CheckIsFileImported(string tcFileType, DateTime tdImportDate, string tcFileName)
+        {
+            return Convert.ToInt64(ExecuteScalar("select count(*) from bankstatement where firmnumber = :firm and filetype = :t and importdate = :d and filename = :f",
+                Param(":firm", User.FirmNumber), Param(":t", tcFileType ?? ""), Param(":d", tdImportDate.Date), Param(":f", tcFileName ?? ""))) > 0;
         }
     }
 }

@@ -81,10 +81,10 @@ namespace BLL
                 "and (:clients = '' or clientcode = any(string_to_array(:clients, ','))) order by voucherdate, voucherno, entryid", Param(":firm", User.FirmNumber), Param(":clients", _FilterCriteria ?? "")));
         }
 
+        /// <summary>The firm's saved bill options, one row an exchange and group.</summary>
         public clsZipFile getSavedSettlements()
         {
-            return ToZipFile(GetDataTable("select exchangecode, booktypecode, settlementno, max(voucherdate) billdate, count(*) bills, sum(amount) amount from ledger where firmnumber = :firm " +
-                "and vouchertype = 'BL' group by 1, 2, 3 order by 1, 2, 3", Param(":firm", User.FirmNumber)));
+            return ToZipFile(GetList<BillDataGenerationEntity>("select * from billoption where firmnumber = :firm order by exchangename, groupcode", Param(":firm", User.FirmNumber)));
         }
 
         /// <summary>The settlements of the exchange and book type (blank: all; settlement 0: all) starting by the date, with their trades and whether billed;
@@ -106,10 +106,16 @@ namespace BLL
             return ToZipFile(Settlements(lcSeriesTag, "", 0, DateTime.MaxValue, 0));
         }
 
-        /// <summary>nCommodity is 1 for a commodity exchange (segment COM).</summary>
+        /// <summary>nCommodity is 1 for a commodity exchange (segment COM). Angle selection 9: the settlements running on the date as bills of that date (group: book type),
+        /// with their saved common-contract and global-bill options.</summary>
         public clsZipFile getSettlementMaster(int tnDatasessionid, int tnAngleselection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdTransactiondate, out int nCommodity)
         {
             nCommodity = Convert.ToInt32(ExecuteScalar("select count(*) from exchangemaster where exchangecode = :exch and segment = 'COM'", Param(":exch", tcExchangecode ?? "")));
+            if (tnAngleselection == 9)
+                return ToZipFile(GetList<BillDataGenerationEntity>("select s.exchangecode, s.exchangecode exchangename, s.booktypecode, s.booktypecode groupcode, s.settlementno settlement, :d billdate, " +
+                    "o.gencomcontno, o.processglobalbilldone from settlementmaster s left join billoption o on o.firmnumber = s.firmnumber and o.exchangename = s.exchangecode and o.groupcode = s.booktypecode " +
+                    "where s.firmnumber = :firm and :d between s.startdate and s.enddate and :exch in ('', s.exchangecode) and :book in ('', s.booktypecode) and :sett in (0, s.settlementno) order by 1, 3, 5",
+                    Param(":firm", User.FirmNumber), Param(":d", tdTransactiondate.Date), Param(":exch", tcExchangecode ?? ""), Param(":book", tcBooktypecode ?? ""), Param(":sett", tnSettlement)));
             return ToZipFile(Settlements(tcExchangecode, tcBooktypecode, tnSettlement, tdTransactiondate, tnAngleselection));
         }
     }

@@ -104,5 +104,11 @@ namespace BLL
         {
             return ToZipFile(GetDataTable("select exchangecode, exchangename, segment from exchangemaster order by exchangecode"));
         }
+
+        /// <summary>Whether the date's brokerage billed on the exchange's trades tallies with the ledger in every branch.</summary>
+        public bool VallanTally(DateTime tdTransactiondate, string tcExchange, int tnIncludecustodian)
+        {
+            return getBrokTallydt(tdTransactiondate, "", "", "", 0, tcExchange, "", tnIncludecustodian).Rows.Cast<DataRow>().All(r => Convert.ToDecimal(r[r.Table.Columns.Count - 1]) == 0);
+        }
     }
 }

@@ -17,17 +17,17 @@ namespace BLL
             return ToZipFile(new bllCashBankRegi(User).Accounts(0, ""));
         }
 
-        /// <summary>The logged rows of the cash/bank account (all when empty), by account (angle selection 1) or date.</summary>
+        /// <summary>The logged rows of the cash/bank account (all when empty), by account (angle selection 1) or date; IsSMS: as an SMS file.</summary>
         public clsZipFile getCashCankLOGregRefresh(string tcCashbankcode, DateTime tdStartdate, DateTime tdEnddate, int tnParticularexchange, string tcExchangecode, int tnEntirebranch, string tcBranchcode, int tnProductcode, int tnEntireZone, string tcZonefilter, int tnEntireregion, string tcRegionfilter, int tnAngleselection, string PreFinancialYear, bool IsSMS)
         {
-            DataTable rows = new bllCashBankRegi(User).Register(tcCashbankcode, tdStartdate, tdEnddate, tnParticularexchange, tcExchangecode, tnEntirebranch, tcBranchcode, tnEntireZone,
+            DataTable rows = new bllCashBankRegi(User).Register(tcCashbankcode, tdStartdate, tdEnddate, string.IsNullOrEmpty(tcExchangecode) ? 0 : tnParticularexchange, tcExchangecode, tnEntirebranch, tcBranchcode, tnEntireZone,
                 tcZonefilter, tnEntireregion, tcRegionfilter, year: PreFinancialYear, product: tnProductcode, where: "l.makerpending");
             if (tnAngleselection == 1)
             {
                 rows.DefaultView.Sort = "account, voucherdate";
                 rows = rows.DefaultView.ToTable();
             }
-            return ToZipFile(rows);
+            return IsSMS ? bllChequeDishonour.SmsFile(rows) : ToZipFile(rows);
         }
 
         /// <summary>Each logged voucher selected takes the next number of the series picked and is checked by the user; LcFileNamePath names their file.</summary>

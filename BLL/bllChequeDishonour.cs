@@ -54,5 +54,18 @@ select :firm, :sr || '-' || s.clientcode, case when :sj = 'Y' then 'SJ' else 'JV
             vFileDetail = WriteExportFile("pledge.txt", file, ",", false);
             return ToZipFile(file);
         }
+
+        /// <summary>Cheque receipts returned in the dates, of the client ('' all).</summary>
+        public clsZipFile GetChequesDishonour(DateTime tdFromDate, DateTime tdToDate, string tcClientcode, bool tlWebService)
+        {
+            DataTable rows = GetDataTable(@"select r.returndate, l.clientcode, c.clientname, c.mobileno, l.chequeno, -l.amount amount, r.returncode from chequereturn r join ledger l using (entryid)
+ left join clientmaster c on c.firmnumber = l.firmnumber and c.clientcode = l.clientcode where r.firmnumber = :firm and r.returndate between :sd and :ed and :client in ('', l.clientcode) order by 1, 2",
+                Param(":firm", User.FirmNumber), Param(":sd", tdFromDate.Date), Param(":ed", tdToDate.Date), Param(":client", tcClientcode ?? ""));
+            return tlWebService ? SmsFile(rows) : ToZipFile(rows);
+        }
+
+        // group 7
+        /// <summary>An SMS list's web-service form: the rows as the file NDT....txt; null when there are none.</summary>
+        internal static clsZipFile SmsFile(DataTable rows) => rows.Rows.Count == 0 ? null : WriteExportFile(Model.Statements.SuccessfulMessage + getFileName() + ".txt", rows, "|", true);
     }
 }

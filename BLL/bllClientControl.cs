@@ -47,12 +47,12 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
                     .Concat(Enumerable.Range(0, 4).Select(i => Param(":e" + (i + 1), i < exchanges.Length ? exchanges[i] ?? "" : ""))).ToArray());
         }
 
-        public clsZipFile ClientControl(DateTime tdStartdate, DateTime tdEnddate, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, int tnIgnorefirmnumber, int tnIgnoresubbroker, DateTime tdSpandate, int tnApplycredit, int tnIncludebenbalance, DateTime tdPoadate, string tcFirmfilter, int tnEntireZone, string tcZoneFilter, int tnEntireRegion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcFamilyfilter, string tcSubgroupfilter, string tcTeamleaderfilter, string tcIntroducerfilter, string tcRelmanagerfilter, string tcDealerfilter, DateTime tdMarketdate, int tnUptodate, string PreFinancialYear, out string p_OutputType, int tnApprovedscrips, bool tlApprovedOnly, int tnIgnoreCuspastocks, int tnIncludecashmargin, int tnCompletemaster)
+        public clsZipFile ClientControl(DateTime tdStartdate, DateTime tdEnddate, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, int tnIgnorefirmnumber, int tnIgnoresubbroker, DateTime tdSpandate, int tnApplycredit, int tnIncludebenbalance, DateTime tdPoadate, string tcFirmfilter, int tnEntireZone, string tcZoneFilter, int tnEntireRegion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcFamilyfilter, string tcSubgroupfilter, string tcTeamleaderfilter, string tcIntroducerfilter, string tcRelmanagerfilter, string tcDealerfilter, DateTime tdMarketdate, int tnUptodate, string PreFinancialYear, out string p_OutputType, int tnApprovedscrips, bool tlWebService, int tnIgnoreCuspastocks, int tnIncludecashmargin, int tnCompletemaster)
         {
             DataTable rows = Controls(tdStartdate, tdEnddate, tnUptodate, tdSpandate, tdMarketdate, tcFirmfilter, List(tcZoneFilter, tnEntireZone), List(tcRegionfilter, tnEntireRegion),
                 List(tcBranchfilter, tnEntirebranch), tcFamilyfilter, tcDealerfilter, tnCompletemaster, tnAngleselection, tcMainstring, tcSubstring);
             p_OutputType = rows.Rows.Count == 0 ? "" : "GRID";
-            return ToZipFile(rows);
+            return tlWebService ? bllShortageDelivery.SmsList(rows) : ToZipFile(rows);
         }
 
         /// <summary>The branches with their region and zone.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using Model;
 
@@ -14,10 +15,12 @@ namespace BLL
         /// <summary>Status A: active clients, I: inactive, else all.</summary>
         const string Status = " and case upper(:st) when 'A' then c.active when 'I' then not c.active else true end order by 1";
 
-        public clsZipFile GetClientOpeningDate(DateTime ldStartDate, DateTime ldEndDate, string lcStatus, bool tlUnused)
+        /// <summary>Clients opened in the dates; tlWebService: as an SMS file.</summary>
+        public clsZipFile GetClientOpeningDate(DateTime ldStartDate, DateTime ldEndDate, string lcStatus, bool tlWebService)
         {
-            return ToZipFile(GetDataTable("select clientcode, clientname, branchcode, createddate, active from clientmaster c where firmnumber = :firm and createddate between :sd and :ed" + Status,
-                Param(":firm", User.FirmNumber), Param(":sd", ldStartDate.Date), Param(":ed", ldEndDate.Date), Param(":st", lcStatus ?? "")));
+            DataTable rows = GetDataTable("select clientcode, clientname, branchcode, createddate, active from clientmaster c where firmnumber = :firm and createddate between :sd and :ed" + Status,
+                Param(":firm", User.FirmNumber), Param(":sd", ldStartDate.Date), Param(":ed", ldEndDate.Date), Param(":st", lcStatus ?? ""));
+            return tlWebService ? bllChequeDishonour.SmsFile(rows) : ToZipFile(rows);
         }
 
         /// <summary>NAV rates of the period; with tnOnlyTdaybalance only those of its last day.</summary>

@@ -29,21 +29,21 @@ namespace BLL
             }).ToList());
         }
 
-        /// <summary>Span files: "scrip|rate".</summary>
+        /// <summary>Span files: "scrip|rate", raised by the row's extra margin % (TNEXTRAMARGIN).</summary>
         public clsZipFile Importspanexchangemargin(List<ExchSpanMarginSC> lstExchSpn, DateTime tdTransactiondate, ref string lcError)
         {
             List<ExchSpanMarginSC> chosen = lstExchSpn.FindAll(x => x.Nselect);
             foreach (ExchSpanMarginSC x in chosen)
-                try { ReadUpload(x.NEWFILENAME ?? x.TCEXCHMARGINFILE).ForEach(f => SaveMargin(tdTransactiondate, x.EXCHCODE, "SPAN", f)); }
+                try { ReadUpload(x.NEWFILENAME ?? x.TCEXCHMARGINFILE).ForEach(f => SaveMargin(tdTransactiondate, x.EXCHCODE, "SPAN", f, 1 + (decimal)x.TNEXTRAMARGIN / 100)); }
                 catch (IOException e) { lcError += e.Message; }
             return ToZipFile(GetDataTable("select exchangecode, code scripcode, value spanrate from exchmargin where firmnumber = :firm and margindate = :d and kind = 'SPAN' " +
                 "and exchangecode = any(:ex) order by 1, 2", Param(":firm", User.FirmNumber), Param(":d", tdTransactiondate.Date), Param(":ex", chosen.Select(x => x.EXCHCODE).ToArray())));
         }
 
-        int SaveMargin(DateTime date, string exchange, string kind, string[] f)
+        int SaveMargin(DateTime date, string exchange, string kind, string[] f, decimal factor = 1)
         {
             return ExecuteNonQuery("insert into exchmargin values (:firm, :d, :ex, :kind, :code, :v) on conflict (firmnumber, margindate, exchangecode, kind, code) do update set value = :v",
-                Param(":firm", User.FirmNumber), Param(":d", date.Date), Param(":ex", exchange ?? ""), Param(":kind", kind), Param(":code", f[0].Trim()), Param(":v", decimal.Parse(f[1], CultureInfo.InvariantCulture)));
+                Param(":firm", User.FirmNumber), Param(":d", date.Date), Param(":ex", exchange ?? ""), Param(":kind", kind), Param(":code", f[0].Trim()), Param(":v", decimal.Parse(f[1], CultureInfo.InvariantCulture) * factor));
         }
 
         public clsZipFile OddLotconversion(List<getSettlementMaster> Param)
@@ -71,6 +71,15 @@ namespace BLL
         public string SaveFrrNowVarmargin(DateTime tdTransct, string tcSaveFile)
         {
             return ReadUpload(tcSaveFile).Sum(f => SaveMargin(tdTransct, "BSE", "VAR", f)) + " VaR margin(s) saved";
+        }
+
+        /// <summary>The option's files (exchangeimport) of the groups with a settlement on the date, selected; TCEXCHANGE the file site's folder.</summary>
+        public List<ExchSpanMarginSC> getTransactiondateDetailsList(DateTime tdTransactiondate, string OptionName)
+        {
+            return GetList<ExchSpanMarginSC>(@"select true nselect, e.exchangecode exchcode, e.exchangecode cexchange, e.groupcode, e.groupcode cgroupcode, e.groupname, s.settlementno vallan, :d dopdate,
+ replace(e.filename, 'DDMMYYYY', to_char(:d, 'DDMMYYYY')) tcexchmarginfile, e.sitepath tcexchange from exchangeimport e join settlementmaster s on s.firmnumber = e.firmnumber
+ and s.exchangecode = e.exchangecode and s.booktypecode = e.groupcode and :d between s.startdate and s.enddate where e.firmnumber = :firm and e.optionname = :opt order by 2, 4",
+                Param(":firm", User.FirmNumber), Param(":d", tdTransactiondate.Date), Param(":opt", OptionName ?? ""));
         }
     }
 }

@@ -23,16 +23,18 @@ namespace BLL
 
         /// <summary>Reads each selected file's lines (split at '|', bound as :f0, :f1, ...) through sql, with :firm, :exch, :grp, :vallan and :tdate (date, else the file's DOPDATE);
         /// logs the file and sets its ErrorFlag: "F" when read, else why not (gathered in error). Returns the files.</summary>
-        clsZipFile Import(List<ExchSpanMarginSC> files, string option, string sql, ref string error, DateTime? date = null)
+        clsZipFile Import(List<ExchSpanMarginSC> files, string option, string sql, ref string error, DateTime? date = null, string mark = "F")
         {
             foreach (ExchSpanMarginSC f in files.Where(x => x.Nselect))
                 try
                 {
-                    DateTime day = (date ?? f.DOPDATE).Date;
+                    DateTime day = (date ?? (f.DOPDATE == default ? DateTime.Today : f.DOPDATE)).Date;
                     int rows = ReadUpload(f.NEWFILENAME).Sum(r => ExecuteNonQuery(sql, new[] { Firm, Param(":exch", f.EXCHCODE ?? ""), Param(":grp", f.GROUPCODE ?? ""),
-                        Param(":vallan", f.VALLAN), Param(":tdate", day) }.Concat(r.Select((v, i) => Param(":f" + i, v.Trim()))).ToArray()));
+                        Param(":vallan", f.VALLAN), Param(":tdate", day), Param(":napp", f.NAPPROVEDSCRIPS), Param(":ncoll", f.NCOLLSCRIPS), Param(":valf", f.NVALUFACTR),
+                        Param(":mf", f.NMUTUALFUNDHC), Param(":col", f.NAPPCOLHAIRCUT), Param(":exh", f.NEXCHHAIRCUT), Param(":t2t", f.NT2TSCRIP), Param(":nifty", f.NNIFTYSCRIP) }
+                        .Concat(r.Select((v, i) => Param(":f" + i, v.Trim()))).ToArray()));
                     Log("I", option, f.EXCHCODE, f.GROUPCODE, day, f.NEWFILENAME, rows);
-                    f.ErrorFlag = "F";
+                    f.ErrorFlag = mark;
                 }
                 catch (Exception ex)
                 {
@@ -57,24 +59,27 @@ namespace BLL
         /// <summary>The option's files for the date, in the settlement the date falls in; those imported for the date already unselected, with ErrorFlag "F".</summary>
         public clsZipFile getImportExchangeTransdate(DateTime tdTransactiondate, string OptionName)
         {
-            return ToZipFile(GetList<ExchSpanMarginSC>(@"select e.exchangecode exchcode, e.groupcode, e.groupname, coalesce(s.settlementno, 0) vallan, f.filename newfilename,
- f.filename tcexchmarginfile, :d dopdate, l.filename is null nselect, case when l.filename is not null then 'F' end errorflag
- from exchangeimport e cross join lateral (select replace(e.filename, 'DDMMYYYY', to_char(:d, 'DDMMYYYY')) filename) f
- left join settlementmaster s on s.firmnumber = e.firmnumber and s.exchangecode = e.exchangecode and s.booktypecode = e.groupcode and :d between s.startdate and s.enddate
- left join (select distinct firmnumber, filename from fileimpexp where kind = 'I' and transdate = :d) l on l.firmnumber = e.firmnumber and l.filename = f.filename
- where e.firmnumber = :firm and e.optionname = :opt order by 1, 2", Firm, Param(":d", tdTransactiondate.Date), Param(":opt", OptionName ?? "")));
+            return ToZipFile(SetupRows(tdTransactiondate, OptionName, -1));
         }
 
-        /// <summary>Lines "client|scrip|quantity|rate" into the exchange's trades of the settlement.</summary>
+        /// <summary>STT files (options STT, PDF): lines "client|stt"; VaR files (VARC, VAR_IMPORT): lines "scrip|var %", the haircut var % times the valuation factor;
+        /// else lines "client|scrip|quantity|rate" into the exchange's trades of the settlement. A read file's ErrorFlag is the mark its option's caller reads:
+        /// "*" (PDF), "SUCCESS" (STAMP_IMPORT, VAR_IMPORT), else "F".</summary>
         public clsZipFile ImportExchange(List<ExchSpanMarginSC> lstExch, string OptionName, ref string lcError)
         {
-            return Import(lstExch, OptionName, "insert into exchangetrade values (:firm, :exch, :grp, :vallan, :tdate, :f0, :f1, cast(:f2 as numeric), cast(:f3 as numeric))", ref lcError);
+            if (OptionName == "Sp_ImportCommodityPosition")
+                return CommodityPosition(lstExch, OptionName, ref lcError);
+            string o = OptionName ?? "";
+            return Import(lstExch, OptionName, o == "STT" || o == "PDF" ? "insert into exchangestt values (:firm, :exch, :grp, :vallan, :tdate, :f0, cast(:f1 as numeric))"
+                : o == "VARC" || o == "VAR_IMPORT" ? @"insert into scripvarmargin values (:firm, :exch, :tdate, :f0, cast(:f1 as numeric), cast(:f1 as numeric) * :valf, :mf, :col, :exh, :t2t, :nifty)
+ on conflict (firmnumber, exchangecode, transdate, scripcode) do update set varrate = excluded.varrate, haircut = excluded.haircut, mfhaircut = :mf, colhaircut = :col, exchhaircut = :exh, t2t = :t2t, nifty = :nifty"
+                : "insert into exchangetrade values (:firm, :exch, :grp, :vallan, :tdate, :f0, :f1, cast(:f2 as numeric), cast(:f3 as numeric))", ref lcError, null, o == "PDF" ? "*" : o.EndsWith("_IMPORT") ? "SUCCESS" : "F");
         }
 
-        /// <summary>Lines "scrip".</summary>
+        /// <summary>Lines "scrip", marked for the approved (NAPPROVEDSCRIPS) and collateral (NCOLLSCRIPS) lists.</summary>
         public clsZipFile ImportIlliquid(List<ExchSpanMarginSC> lstExch, string OptionName, DateTime dtTransaction, ref string lcError)
         {
-            return Import(lstExch, OptionName, "insert into illiquidscrip values (:exch, :f0, :tdate) on conflict do nothing", ref lcError, dtTransaction);
+            return Import(lstExch, OptionName, "insert into illiquidscrip values (:exch, :f0, :tdate, :napp, :ncoll) on conflict (exchangecode, scripcode, transdate) do update set approved = :napp, collateral = :ncoll", ref lcError, dtTransaction);
         }
 
         /// <summary>Lines "scheme|name|nav".</summary>
@@ -210,6 +215,54 @@ namespace BLL
         {
             return ToZipFile(GetDataTable(@"select kind, optionname, exchangecode, groupcode, transdate, filename, rowsread, loggedat from fileimpexp where firmnumber = :firm
  and case when :chk = 1 then transdate else cast(loggedat as date) end between :sd and :ed order by loggedat, filename", Firm, Param(":chk", tnTrandatechk), Param(":sd", tdStartdate.Date), Param(":ed", tdEnddate.Date)));
+        }
+
+        /// <summary>The option's rows with the settlement the date falls in.</summary>
+        public List<ExchSpanMarginSC> getSettlement(string OptionName, DateTime tdTransactiondate)
+        {
+            return GetList<ExchSpanMarginSC>(@"select e.exchangecode exchcode, e.groupcode, e.groupname, e.operation, s.settlementno vallan, :d dopdate from exchangeimport e
+ join settlementmaster s on s.firmnumber = e.firmnumber and s.exchangecode = e.exchangecode and s.booktypecode = e.groupcode and :d between s.startdate and s.enddate
+ where e.firmnumber = :firm and e.optionname = :opt order by 1, 2", Firm, Param(":d", tdTransactiondate.Date), Param(":opt", OptionName ?? ""));
+        }
+
+        /// <summary>As the 2-argument form, the rows whose provisional flag is tnProvisional, packed in the first ListItem; null when there are none.</summary>
+        public List<ListContainer> getImportExchangeTransdate(string OptionName, DateTime tdTransactiondate, int tnProvisional)
+        {
+            List<ExchSpanMarginSC> rows = SetupRows(tdTransactiondate, OptionName, tnProvisional);
+            return rows.Count == 0 ? null : new List<ListContainer> { new ListContainer { ListItem = Compressor.getCompressByteArray(Serialization.Server.Serialize(rows), "") } };
+        }
+
+        // group 4
+        List<ExchSpanMarginSC> SetupRows(DateTime day, string option, int provisional)
+        {
+            return GetList<ExchSpanMarginSC>(@"select e.exchangecode exchcode, e.groupcode, e.groupname, coalesce(s.settlementno, 0) vallan, f.filename newfilename,
+ f.filename tcexchmarginfile, :d dopdate, l.filename is null nselect, case when l.filename is not null then 'F' end errorflag, e.cdslgroup tccheckforcdslgroup
+ from exchangeimport e cross join lateral (select replace(e.filename, 'DDMMYYYY', to_char(:d, 'DDMMYYYY')) filename) f
+ left join settlementmaster s on s.firmnumber = e.firmnumber and s.exchangecode = e.exchangecode and s.booktypecode = e.groupcode and :d between s.startdate and s.enddate
+ left join (select distinct firmnumber, filename from fileimpexp where kind = 'I' and transdate = :d) l on l.firmnumber = e.firmnumber and l.filename = f.filename
+ where e.firmnumber = :firm and e.optionname = :opt and (:prov < 0 or e.provisional = :prov) order by 1, 2", Firm, Param(":d", day.Date), Param(":opt", option ?? ""), Param(":prov", provisional));
+        }
+
+        // group 3
+        /// <summary>Lines "client|scrip|quantity|rate": a file's positions of its execution date, segment and operation, replacing those of the settlement.</summary>
+        clsZipFile CommodityPosition(List<ExchSpanMarginSC> files, string option, ref string error)
+        {
+            foreach (ExchSpanMarginSC f in files.Where(x => x.Nselect))
+                try
+                {
+                    Log("I", option, f.EXCHCODE, f.GROUPCODE, f.DEXCUTIONDT, f.NEWFILENAME, ExecuteNonQuery(@"with d as (delete from commodityposition where firmnumber = :firm and exchangecode = :exch
+ and booktypecode = :grp and settlementno = :vallan and positiondate = :d and segment = :seg and operation = :op)
+ insert into commodityposition select :firm, :exch, :grp, :vallan, :d, :seg, :op, f[1], f[2], cast(f[3] as numeric), cast(f[4] as numeric) from uploadrows(:t)",
+                        Firm, Param(":exch", f.EXCHCODE ?? ""), Param(":grp", f.GROUPCODE ?? ""), Param(":vallan", f.VALLAN), Param(":d", f.DEXCUTIONDT.Date),
+                        Param(":seg", f.CSEGMENTPERMITTED ?? ""), Param(":op", f.OPERATION ?? ""), Param(":t", FileText(f.NEWFILENAME))));
+                    f.ErrorFlag = "F";
+                }
+                catch (Exception ex)
+                {
+                    f.ErrorFlag = ex.Message;
+                    error += f.NEWFILENAME + ": " + ex.Message + Environment.NewLine;
+                }
+            return ToZipFile(files);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace BLL
         }
 
         /// <summary>File: dpid|client|scrip|quantity; clearing type 1 margin pledges, 2 others, 0 all.</summary>
-        public clsZipFile GetCitiBankLienDetails(string tcFilename, string OptionName, DateTime dtTrans, string tcpledgeedpid, string tcpledgeedpcode, int lnclearingtype, int tnCommRepledge, modSelectioncmmon mselection)
+        public clsZipFile GetCitiBankLienDetails(string tcFilename, string OptionName, DateTime dtTrans, string tcpledgeedpid, string tcpledgeedpcode, int lnclearingtype, int tnCommRepledge, modSelectioncmmon mselection = null)
         {
             return ToZipFile(GetDataTable(@"with f as (select f[2] clientcode, f[3] scripcode, CAST(f[4] AS numeric) lien from uploadrows(:f) where f[1] = :dp),
  p as (select clientcode, scripcode, sum(quantity) pledged from pledgestock where firmnumber = :firm and pledgecode = :pc and :ct in (0, case when marginaccount then 1 else 2 end) group by 1, 2)
@@ -115,6 +115,11 @@ namespace BLL
         public clsZipFile getCCLookup()
         {
             return ToZipFile(GetDataTable("select cccode, ccname from clearingcode where firmnumber = :firm order by 1", Param(":firm", User.FirmNumber)));
+        }
+
+        public void TransferNSEbooktype(string tcFilename, string tcExch, string tcExchOperation, int tnCorporateaction, string OptionName, string tcBooktype, DateTime dtTrans, ref string lcMessage)
+        {
+            lcMessage = TransferNSEbooktype(tcFilename, tcExch, tcExchOperation, tnCorporateaction, OptionName, tcBooktype, dtTrans, out List<BookTypeTransfer> scrips, "", out clsZipFile file, 0, 0);
         }
     }
 }

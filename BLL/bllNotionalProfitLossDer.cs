@@ -108,14 +108,14 @@ HAVING SUM(h.freeqty + h.pledgeqty) <> 0
 
         public clsZipFile getNotionalProfitLoss(int tnAngleselection, string tcClientfilter, string tcScripfilter, string tcCashhavingfilter, string tcFohavingfilter, string tcCashTransactiontype, string tcFoTransactiontype, string tcCashsettlementfilter, string tcFosettlementfilter, bool tlIncludebf, bool tlOptionsatprevclose, bool IsSMS)
         {
-            DataTable rows = Notional("clientcode", tcClientfilter, tcScripfilter, "", bllTransactionDeletion.Keys(tcCashsettlementfilter, tcFosettlementfilter), tnAngleselection);
+            DataTable rows = Notional("clientcode", tcClientfilter, tcScripfilter, "", bllTransactionDeletion.Keys(bllShortageDelivery.SettlementKeys(tcCashsettlementfilter), bllShortageDelivery.SettlementKeys(tcFosettlementfilter)), tnAngleselection);
             if (IsSMS)
             {
                 rows.Columns.Add("smsmessage");
                 foreach (DataRow row in rows.Rows)
                     row["smsmessage"] = string.Format("Dear {0}, your notional profit/loss on {1} ({2} at {3}) is {4}.", row["clientname"], row["scripcode"], row["netqty"], row["lastrate"], row["notional"]);
             }
-            return ToZipFile(rows);
+            return IsSMS ? bllShortageDelivery.SmsList(rows) : ToZipFile(rows);
         }
 
         public clsZipFile getNotionalProfitLossDosFile(string Clientcodes, NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria)

@@ -45,7 +45,9 @@ namespace BLL
  from uploadrows(:f) u join clientdpaccount a on a.firmnumber = :firm and a.dpid = f[1] and a.beneficiaryid = f[2]
  join clientmaster c on c.firmnumber = a.firmnumber and c.clientcode = a.clientcode where (:inact = 0 or c.active) and (:nonpoa = 0 or a.poa)",
                 keys().Concat(new[] { Param(":f", text), Param(":pl", FileText(cMarginFileName)), Param(":inact", nIgnoreinactive), Param(":nonpoa", nIgnorenonpoa) }).ToArray());
-            lcError = (text.Split('\n').Count(line => line.Trim() != "") - rows) + " lines left out";
+            int left = text.Split('\n').Count(line => line.Trim() != "") - rows;
+            if (left > 0)
+                lcError += left + " lines left out";
             return ToZipFile(GetDataTable("select clientcode, dpid, beneficiaryid, isin, quantity, pledged from poastock where firmnumber = :firm and valuedate = :d and depository = :dep and poacode = :poa order by clientcode, isin", keys()));
         }
     }

@@ -1165,5 +1165,12 @@ ON CONFLICT (firmnumber, transactiondate, clientcode) DO UPDATE
             toGridVal = ToZipFile(rows);
             return WriteReportFile(rows, tcFirstexfile, "ManualPosition.csv", null);
         }
-}
+
+        /// <summary>The firm's licence date on record; DateTime.MinValue when none.</summary>
+        public DateTime getLicDate()
+        {
+            object date = ExecuteScalar("select licencedate from firmlicence where firmnumber = :firm", Param(":firm", User.FirmNumber));
+            return date is DateTime ? (DateTime)date : DateTime.MinValue;
+        }
+    }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Model;
 
 namespace BLL
@@ -52,11 +55,11 @@ SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - 
             return ToZipFile(Shortages(param, true));
         }
 
-        /// <summary>The exchange's and book type's settlements (the one asked, else those started by the date), latest first.</summary>
+        /// <summary>The exchange's and book type's settlements of the date (or the one asked), with EXCHCODE, GROUPCODE (the book type), VALLAN and TRAN_DATE (the date) as the SMS lists read them.</summary>
         public clsZipFile getSettlementDetails(int tnDatasessionid, int tnAngleselection, string tcExchangecode, string tcBooktypecode, int tnSettlement, DateTime tdTransactiondate, string OptionName)
         {
-            return ToZipFile(GetDataTable("select exchangecode, booktypecode, settlementno, startdate, enddate, payindate, payoutdate from settlementmaster where firmnumber = :firm " +
-                "and (:ex = '' or exchangecode = :ex) and (:book = '' or booktypecode = :book) and (settlementno = :setl or :setl = 0 and startdate <= :dt) order by enddate desc, settlementno desc",
+            return ToZipFile(GetList<getSettlementMaster>("select s.*, exchangecode exchcode, booktypecode groupcode, settlementno vallan, :dt tran_date from settlementmaster s where firmnumber = :firm " +
+                "and (:ex = '' or exchangecode = :ex) and (:book = '' or booktypecode = :book) and (settlementno = :setl or :setl = 0 and :dt between startdate and enddate) order by 2, 3, 4",
                 Param(":firm", User.FirmNumber), Param(":ex", tcExchangecode ?? ""), Param(":book", tcBooktypecode ?? ""), Param(":setl", tnSettlement), Param(":dt", tdTransactiondate.Date)));
         }
 
@@ -66,13 +69,13 @@ SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - 
         }
 
         /// <summary>Also written to tcExcelFileName when one is named.</summary>
-        public clsZipFile getShortageDelivery(int tnAngleselection, int tnDatasessionid, string tcBackEnd, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcExcelFileName, string tcFirmFilter, string tcProductfilter, DateTime tdMarketdate)
+        public clsZipFile getShortageDelivery(int tnAngleselection, int tnDatasessionid, string tcBackEnd, string tcMainstring, string tcSubstring, int tnOnlymismatch, string tcShortagecriteria, string tcExchangecode, string tcBooktypecode, int tnStartsettlement, string tcNodelfilter, string tcPhysicalfilter, string tcDematfilter, string tcSettlementfilter, string tcExcelFileName, string tcFirmFilter, string tcProductfilter, DateTime tdMarketdate, bool tlWebService = false)
         {
-            string settlements = bllTransactionDeletion.Keys(tcSettlementfilter, tcDematfilter, tnStartsettlement == 0 ? "" : tcExchangecode + "|" + tcBooktypecode + "|" + tnStartsettlement);
+            string settlements = bllTransactionDeletion.Keys(SettlementKeys(tcSettlementfilter), SettlementKeys(tcDematfilter), tnStartsettlement == 0 ? "" : tcExchangecode + "|" + tcBooktypecode + "|" + tnStartsettlement);
             DataTable rows = Shortages(settlements, tcMainstring, tcProductfilter, tdMarketdate, false, firms: tcFirmFilter, sub: tcSubstring);
             if (!string.IsNullOrWhiteSpace(tcExcelFileName))
                 WriteReportFile(rows.Copy(), tcExcelFileName, "ShortageDelivery.csv", null);
-            return ToZipFile(rows);
+            return tlWebService ? SmsList(rows) : ToZipFile(rows);
         }
 
         /// <summary>The shortages (probable with transaction type P) as an XML file; its name, "" when none.</summary>
@@ -81,6 +84,24 @@ SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - 
             bool probable = (tcTransactiontype ?? "").StartsWith("P", StringComparison.OrdinalIgnoreCase);
             string settlements = bllTransactionDeletion.Keys(tcSettlementfilter, tcDematfilter, tnSettlement == 0 ? "" : tcExchangecode + "|" + tcBooktype + "|" + tnSettlement);
             return WriteReportFile(Shortages(settlements, tcMainstring, tcProductfilter, tdMarketdate, probable, objShortageDeliveryEntity?.ScripCode, clients: tcClientfilter), "ShortageDelivery" + tnSettlement + ".xml", "", null)?.ZipName ?? "";
+        }
+
+        // group 6
+        /// <summary>A list's web-service form: the rows compressed in NDT....zip in the download folder; null when none.</summary>
+        internal static clsZipFile SmsList(DataTable rows)
+        {
+            if (rows.Rows.Count == 0)
+                return null;
+            string name = Statements.SuccessfulMessage + getFileName() + ".zip";
+            File.WriteAllBytes(getDownloadPath(name), Compressor.getCompressByteArray(Serialization.Server.Serialize(rows), ""));
+            return new clsZipFile { ZipName = name };
+        }
+
+        /// <summary>The exchange|book|settlement keys of a selection text the SMS lists build, of ('E','G',N) items or of Exchcode ='E' And Groupcode ='G' And wsmargin = N; keys as they are.</summary>
+        internal static string SettlementKeys(string text)
+        {
+            return (text ?? "").Contains("'") ? string.Join(",", Regex.Matches(text, @"'([^']*)'\s*(?:,|And Groupcode\s*=)\s*'([^']*)'\s*(?:,|And wsmargin\s*=)\s*(\d+)", RegexOptions.IgnoreCase)
+                .Cast<Match>().Select(m => m.Groups[1].Value + "|" + m.Groups[2].Value + "|" + m.Groups[3].Value)) : bllTransactionDeletion.Keys(text);
         }
     }
 }

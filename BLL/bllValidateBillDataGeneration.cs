@@ -36,9 +36,18 @@ namespace BLL
             }));
         }
 
+        /// <summary>Without a licence firm (_gcLicval): whether the settlement may be billed. With one (Bill): refused when billed after the user's licence date,
+        /// else billed (posted with tlPost and its PostingEnable option); "" when done.</summary>
         public string ValidateBillDataGeneration(BillDataGenerationEntity _objBillDataGenerationEntity, bool tlPost)
         {
-            return Check(_objBillDataGenerationEntity) ?? Name(_objBillDataGenerationEntity) + " may be billed";
+            var e = _objBillDataGenerationEntity;
+            string refused = Check(e);
+            if (e._gcLicval == null)
+                return refused ?? Name(e) + " may be billed";
+            refused = refused ?? (e.BillDate > User.dLicencedt ? "Licence expired on " + User.dLicencedt.ToString("dd/MM/yyyy") : null);
+            if (refused == null)
+                new bllBillDataGeneration(User).ExecuteProcedures(e, tlPost && e.PostingEnable);
+            return refused ?? "";
         }
     }
 }

@@ -12,5 +12,6 @@ namespace Model
         [DataMember] public int SETTLEMENTNO { get; set; }
         [DataMember] public string CFILENAME { get; set; }
         [DataMember] public int IMPORT_FLAG { get; set; }
+        [DataMember] public string CBOOKTYPECODE { get; set; }
     }
 }

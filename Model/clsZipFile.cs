@@ -8,5 +8,6 @@ namespace Model
     public class clsZipFile
     {
         [DataMember] public string ZipName { get; set; }
+        [DataMember(EmitDefaultValue = false)] public byte[] ZipStream { get; set; }
     }
 }

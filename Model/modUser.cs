@@ -23,5 +23,6 @@ namespace Model
         public void Dispose()
         {
         }
+        [DataMember] public DateTime dLicencedt { get; set; }
     }
 }

@@ -2525,3 +2525,38 @@ ALTER TABLE auditmenu ADD COLUMN IF NOT EXISTS mainmenu varchar(100), ADD COLUMN
 -- an exchange file's name (a format: {0} the date, {1} the settlement) and format; '' keys match any
 CREATE TABLE IF NOT EXISTS exchfilename (exchangecode varchar(10), filetype varchar(50), booktypecode varchar(10) DEFAULT '', bankcode varchar(20) DEFAULT '',
     bankformat varchar(50) DEFAULT '', namepattern varchar(200) NOT NULL, fileformat varchar(50), PRIMARY KEY (exchangecode, filetype, booktypecode, bankcode, bankformat));
+-- group 1 (LDSifiService): a statement line's account, own code, and the file (type, import date, server path) it came from
+ALTER TABLE bankstatement ADD COLUMN IF NOT EXISTS accountno varchar(30), ADD COLUMN IF NOT EXISTS owncode varchar(20), ADD COLUMN IF NOT EXISTS filetype varchar(20),
+    ADD COLUMN IF NOT EXISTS importdate date, ADD COLUMN IF NOT EXISTS filename varchar(500);
+-- the book type and settlement a closing market rate was imported for
+ALTER TABLE marketrate ADD COLUMN IF NOT EXISTS booktypecode varchar(10), ADD COLUMN IF NOT EXISTS settlementno integer;
+-- LDSifiService, group 2
+-- the segment of an import option's row (getSettlement)
+ALTER TABLE exchangeimport ADD COLUMN IF NOT EXISTS operation varchar(10);
+-- illiquid scrips: taken for the approved and the collateral scrip lists (1)
+ALTER TABLE illiquidscrip ADD COLUMN IF NOT EXISTS approved integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS collateral integer NOT NULL DEFAULT 0;
+-- STT the exchange charged a client in a settlement (STT files)
+CREATE TABLE IF NOT EXISTS exchangestt (firmnumber varchar(10) NOT NULL, exchangecode varchar(10) NOT NULL, booktypecode varchar(10) NOT NULL, settlementno integer NOT NULL,
+    transdate date NOT NULL, clientcode varchar(20) NOT NULL, stt numeric(18,4) NOT NULL);
+-- a scrip's VaR margin (%) on a date, its haircut and the import's flags (fund, collateral, exchange haircut, T2T, Nifty)
+CREATE TABLE IF NOT EXISTS scripvarmargin (firmnumber varchar(10) NOT NULL, exchangecode varchar(10) NOT NULL, transdate date NOT NULL, scripcode varchar(20) NOT NULL,
+    varrate numeric(9,4) NOT NULL, haircut numeric(9,4) NOT NULL, mfhaircut integer, colhaircut integer, exchhaircut integer, t2t integer, nifty integer,
+    PRIMARY KEY (firmnumber, exchangecode, transdate, scripcode));
+-- exchangeimport: a set-up row's provisional flag (the Auto_ imports pick by it) and its CDSL-group check ('F': not a CDSL group)
+ALTER TABLE exchangeimport ADD COLUMN IF NOT EXISTS provisional integer NOT NULL DEFAULT 0;
+ALTER TABLE exchangeimport ADD COLUMN IF NOT EXISTS cdslgroup varchar(1) NOT NULL DEFAULT 'F';
+-- LDSifiService auto imports (group 5): an option's file set-up rows; import_flag 1: the auto job fetches it; sitepath: its folder on the exchange file site
+ALTER TABLE exchangeimport ADD COLUMN IF NOT EXISTS import_flag integer NOT NULL DEFAULT 1, ADD COLUMN IF NOT EXISTS sitepath varchar(100);
+
+-- LDSifiService, group 3
+-- a commodity position file's rows: a client's position in a scrip on an execution date, by settlement, segment and operation
+CREATE TABLE IF NOT EXISTS commodityposition (
+    firmnumber varchar(10) NOT NULL, exchangecode varchar(10) NOT NULL, booktypecode varchar(10) NOT NULL, settlementno integer NOT NULL, positiondate date NOT NULL,
+    segment varchar(10) NOT NULL, operation varchar(10) NOT NULL, clientcode varchar(20) NOT NULL, scripcode varchar(20) NOT NULL, quantity numeric(18,4) NOT NULL, rate numeric(18,4) NOT NULL
+);
+-- a firm's licence date: bills dated after it are refused
+CREATE TABLE IF NOT EXISTS firmlicence (firmnumber varchar(10) PRIMARY KEY, licencedate date NOT NULL);
+-- a firm's saved bill options per exchange and group (book type)
+CREATE TABLE IF NOT EXISTS billoption (firmnumber varchar(10) NOT NULL, exchangename varchar(10) NOT NULL, groupcode varchar(10) NOT NULL,
+    gencomcontno boolean NOT NULL DEFAULT false, processglobalbilldone boolean NOT NULL DEFAULT false, postingenable boolean NOT NULL DEFAULT true,
+    PRIMARY KEY (firmnumber, exchangename, groupcode));

@@ -15,6 +15,7 @@ stop() {
     [ -f "$RUN/smtp.pid" ] && kill "$(cat "$RUN/smtp.pid")" 2>/dev/null || true
     [ -f "$RUN/pop3.pid" ] && kill "$(cat "$RUN/pop3.pid")" 2>/dev/null || true
     [ -f "$RUN/ftp.pid" ] && kill "$(cat "$RUN/ftp.pid")" 2>/dev/null || true
+    [ -f "$RUN/sifi.pid" ] && kill "$(cat "$RUN/sifi.pid")" 2>/dev/null || true
     [ -f "$RUN/ftapi.pid" ] && kill "$(cat "$RUN/ftapi.pid")" 2>/dev/null || true
     [ -f "$RUN/sms.pid" ] && kill "$(cat "$RUN/sms.pid")" 2>/dev/null || true
     [ -f "$RUN/ad.pid" ] && kill "$(cat "$RUN/ad.pid")" 2>/dev/null || true
@@ -69,6 +70,9 @@ start() {
     ftp() { sed -n 's/.*<add key="'"$1"'" value="\([^"]*\)".*/\1/p' "$ROOT/src/web.config"; }
     python3 "$ROOT/stubs/ftp/ftp_sink.py" 127.0.0.1 2121 "$RUN/ftp" "$(ftp ftp_username)" "$(ftp ftp_password)" > "$RUN/ftp.log" 2>&1 &
     echo $! > "$RUN/ftp.pid"
+    # the exchange file site the LDSifiService imports fetch from (stubs/ftp again, settings SifiFtp*): serves .run/sifi
+    python3 "$ROOT/stubs/ftp/ftp_sink.py" 127.0.0.1 2122 "$RUN/sifi" "$(ftp SifiFtpUser)" "$(ftp SifiFtpPassword)" > "$RUN/sifi.log" 2>&1 &
+    echo $! > "$RUN/sifi.pid"
     # FT API sign-in stand-in (stubs/FTApiCallSvc) at the web.config client endpoint's port
     python3 "$ROOT/stubs/FTApiCallSvc/usercreation.py" 127.0.0.1 "$(sed -n 's|.*address="http://127.0.0.1:\([0-9]*\)/UserCreation.svc".*|\1|p' "$ROOT/src/web.config")" > "$RUN/ftapi.log" 2>&1 &
     echo $! > "$RUN/ftapi.pid"

@@ -1,16 +1,9 @@
 using App.Packaging;
 using DevExpress.XtraReports.UI;
-using LD.Model.SPDetails;
-using FenraTo.Web.Forms;
-using FenraTo.Web.Helpers;
 using FenraTo.Web.Reports;
-using FenraTo.Web.Reports.Annexure_II_Reduction;
 using FenraTo.Web.Services;
-using FenraTo.Web.ServiceUtility;
 using Microsoft.Win32;
 using Oracle.ManagedDataAccess.Client;
-using Oracle.ManagedDataAccess.Types;
-using ProdDataBase;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -20,7 +13,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Web;
-using static FenraTo.Web.Model.LDGLCode;
 
 namespace FenraTo.Web.Services
 {

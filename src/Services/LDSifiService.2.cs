@@ -8,14 +8,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.IO;
 using System.Collections.Generic;
-using FenraTo.Model;
-using FenraTo.BLL;
-using FenraTo.BLL.Services;
+using Model;
+using BLL;
 using System.ServiceModel.Web;
 using System.ServiceModel.Channels;
-using EHoldingsReport.Services;
 using System.ServiceModel.Activation;
-using LDAddonModules.BLL;
 using System.Linq;
 
 namespace FenraTo.Web.Services
@@ -82,13 +79,13 @@ namespace FenraTo.Web.Services
                 }
 
                 if (!string.IsNullOrWhiteSpace(tcSel))
-                    tcSel = string.Format("({0})", tcSel.Substring(0, tcSel.Length - 2));
+                    tcSel = string.Format("({0})", tcSel.Substring(0, tcSel.Length - 1));
                 if (!string.IsNullOrWhiteSpace(tcClientcodesel_CalendarSpread))
-                    tcClientcodesel_CalendarSpread = string.Format("({0})", tcClientcodesel_CalendarSpread.Substring(0, tcClientcodesel_CalendarSpread.Length - 2));
+                    tcClientcodesel_CalendarSpread = string.Format("({0})", tcClientcodesel_CalendarSpread.Substring(0, tcClientcodesel_CalendarSpread.Length - 1));
                 if (!string.IsNullOrWhiteSpace(tcClientcodesel_InterGroup))
-                    tcClientcodesel_InterGroup = string.Format("({0})", tcClientcodesel_InterGroup.Substring(0, tcClientcodesel_InterGroup.Length - 2));
+                    tcClientcodesel_InterGroup = string.Format("({0})", tcClientcodesel_InterGroup.Substring(0, tcClientcodesel_InterGroup.Length - 1));
                 if (!string.IsNullOrWhiteSpace(tcClientcodesel_InterSegment))
-                    tcClientcodesel_InterSegment = string.Format("({0})", tcClientcodesel_InterSegment.Substring(0, tcClientcodesel_InterSegment.Length - 2));
+                    tcClientcodesel_InterSegment = string.Format("({0})", tcClientcodesel_InterSegment.Substring(0, tcClientcodesel_InterSegment.Length - 1));
 
 
                 clsZipFile ocls = new bllShortageDelivery(mod).getShortageDelivery(Convert.ToInt32(tnAngleselection), 1, "Outward", string.Empty, string.Empty, 1, tcShortagecriteria,
@@ -235,10 +232,10 @@ namespace FenraTo.Web.Services
                 }
 
                 if (tcsel.Length > 0)
-                    tcsel = string.Format("({0})", tcsel.Substring(0, tcsel.Length - 2));
+                    tcsel = string.Format("({0})", tcsel.Substring(0, tcsel.Length - 0));
 
                 if (tcClientcodesel.Length > 0)
-                    tcClientcodesel = string.Format("({0})", tcClientcodesel.Substring(0, tcClientcodesel.Length - 2));
+                    tcClientcodesel = string.Format("({0})", tcClientcodesel.Substring(0, tcClientcodesel.Length - 0));
 
                 clsZipFile ocls = new bllNotionalProfitLossDer(mod).getNotionalProfitLoss(Convert.ToInt32(tnAngleselection), string.Empty, string.Empty,
                                                                                           string.Empty, string.Empty, string.Empty, string.Empty, tcsel, tcClientcodesel,

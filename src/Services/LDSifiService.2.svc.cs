@@ -35,7 +35,7 @@ namespace FenraTo.Web.Services
                         string tcWritePath = ((tEXCHCODE.Trim() == "1" || tEXCHCODE.Trim() == "2") ? "HavalaRates_BSE" : tEXCHCODE.Trim() == "104" ? "HavalaRates_MCX" : "HavalaRates_NCDEX");
                         if (!TryDownloadSifi(objLogin, tEXCHCODE.Trim(), tOrignalfilename, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), tfilename), false, null, tcWritePath, "DateWise", ""))
                             return "Folder Not Created.";
-                        tcFilepath = (Path.GetExtension(BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), tfilename)).ToLower() == ".csv" ? DecompressGzip(BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), tfilename)) : tfilename);
+                        tcFilepath = (Path.GetExtension(BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), tfilename)).ToLower() == ".zip" ? DecompressGzip(BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), tfilename)) : tfilename);
                         if (string.IsNullOrWhiteSpace(tcFilepath))
                             return "Error Occured While Copying File";
                     }

@@ -1,6 +1,6 @@
 using App.Packaging;
-using FenraTo.BLL;
-using FenraTo.Model;
+using BLL;
+using Model;
 using System;
 using System.IO;
 using System.Linq;
@@ -15,8 +15,8 @@ namespace FenraTo.Web.Services
     {       
         private static string DownloadFilePath(string fileName)
         {
-            string downloadPath = FenraTo.BLL.bllBase.getDownloadPath("");
-            string target = FenraTo.BLL.bllBase.PathCombine(downloadPath, fileName);
+            string downloadPath = BLL.bllBase.getDownloadPath("");
+            string target = BLL.bllBase.PathCombine(downloadPath, fileName);
             string baseFull = Path.GetFullPath(string.IsNullOrEmpty(downloadPath) ? "." : downloadPath);
             string targetFull = Path.GetFullPath(string.IsNullOrEmpty(target) ? "." : target);
             if (!baseFull.EndsWith(Path.DirectorySeparatorChar.ToString()))
@@ -74,7 +74,7 @@ namespace FenraTo.Web.Services
                     
                     foreach (var item in Directory.GetFiles(tzipFile))
 		            {
-			            File.Copy(item, FenraTo.BLL.bllBase.PathCombine(FenraTo.BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
+			            File.Copy(item, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
 			       
 	                    tcFilenameSC[0].NEWFILENAME = new System.IO.FileInfo(item).Name;
 	                    tcFilenameSC[0].tcMainFilename = item;
@@ -126,7 +126,7 @@ namespace FenraTo.Web.Services
                       
                       foreach (var item in Directory.GetFiles(tzipFile))
 		              {
-			            File.Copy(item, FenraTo.BLL.bllBase.PathCombine(FenraTo.BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
+			            File.Copy(item, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
 			       
                     	ls_Msg1 = new bllImportMarginStatement(user).GetImportMarginStatement(new System.IO.FileInfo(item).Name, StringTable.ReadString(22146), Convert.ToDateTime(tdTransactiondate), MarginListSC, string.Empty,string.Empty,string.Empty,0, item);
                       }
@@ -174,7 +174,7 @@ namespace FenraTo.Web.Services
 		            
 		            foreach (var item in Directory.GetFiles(tzipFile))
 		            {
-			            File.Copy(item, FenraTo.BLL.bllBase.PathCombine(FenraTo.BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
+			            File.Copy(item, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
 			       
                 	   MarketBookTypeCodeList.Add(new ModClMktBkpTyp() { CNEWFILENAME = new System.IO.FileInfo(item).Name, CEXCHANGE = tCEXCHANGE, COPERATION = tCOPERATION, DTRANDATE = Convert.ToDateTime(tdTransactiondate), CBOOKTYPECODE = tCBOOKTYPECODE, NSettlement = Convert.ToInt32(tNSettlement), CSEGMENTPERMITTED = string.Empty, DENDDATE = Convert.ToDateTime(tdTransactiondate), CFILETYPE = string.Empty, tcMainFilename = item  });
 		            }
@@ -221,7 +221,7 @@ namespace FenraTo.Web.Services
                      
                      foreach (var item in Directory.GetFiles(tzipFile))
 		             {
-			            File.Copy(item, FenraTo.BLL.bllBase.PathCombine(FenraTo.BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
+			            File.Copy(item, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
 			       
                     	MarketBookTypeCodeList.Add(new ModClMktBkpTyp() { CNEWFILENAME = new System.IO.FileInfo(item).Name, CEXCHANGE = tCEXCHANGE, COPERATION = tCOPERATION, DTRANDATE = Convert.ToDateTime(tdTransactiondate), CBOOKTYPECODE = tCBOOKTYPECODE, NSettlement = Convert.ToInt32(tNSettlement), CSEGMENTPERMITTED = string.Empty, DENDDATE = Convert.ToDateTime(tdTransactiondate), CFILETYPE = string.Empty, tcMainFilename = item  });
                      }
@@ -341,7 +341,7 @@ namespace FenraTo.Web.Services
                     
                     foreach (var item in Directory.GetFiles(tzipFile))
 		            {
-			            File.Copy(item, FenraTo.BLL.bllBase.PathCombine(FenraTo.BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
+			            File.Copy(item, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
 			       
 	                    tcFilenameSC[0].NEWFILENAME = new System.IO.FileInfo(item).Name;
 	                    tcFilenameSC[0].tcMainFilename = item;
@@ -401,7 +401,7 @@ namespace FenraTo.Web.Services
                     
                     foreach (var item in Directory.GetFiles(tzipFile))
 		            {
-			            File.Copy(item, FenraTo.BLL.bllBase.PathCombine(FenraTo.BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
+			            File.Copy(item, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
 			       
 	                    tcMainFilename = item;
 		                tcNEWFILENAME = new System.IO.FileInfo(item).Name;
@@ -448,7 +448,7 @@ namespace FenraTo.Web.Services
                      
                      foreach (var item in Directory.GetFiles(tzipFile))
 		             {
-			            File.Copy(item, FenraTo.BLL.bllBase.PathCombine(FenraTo.BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
+			            File.Copy(item, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath(""), new System.IO.FileInfo(item).Name), true);
 			       
                         tcMainFilename = item;
                         tcNEWFILENAME = new System.IO.FileInfo(item).Name;

@@ -1,5 +1,5 @@
-using LD.BLL;
-using LD.Model;
+using BLL;
+using Model;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -180,11 +180,11 @@ namespace FenraTo.Web.Services
             if (BillType == -1)
                 lstSettlementMaster.Where(x => x.BSE_Depo == false).ToList().ForEach(x => x.SubscriptionEnable1 = true);
             if(BillType == 0)
-                lstSettlementMaster.Where(_modBase.CheckOperationSegmentPermitted).ToList().ForEach(x => x.NSE_Depo = true);
+                lstSettlementMaster.Where(_modBase.CheckOperationSegmentPermitted).ToList().ForEach(x => x.Normal_Flag = true);
             if (BillType == 1)
                 lstSettlementMaster.Where(_modBase.CheckOperationSegmentPermittedTwo).ToList().ForEach(x => x.BSE_Depo = true);
             if (BillType == 2)
-                lstSettlementMaster.Where(_modBase.CheckOperationSegmentPermittedThree).ToList().ForEach(x => x.NSE_Odd = true);
+                lstSettlementMaster.Where(_modBase.CheckOperationSegmentPermittedThree).ToList().ForEach(x => x.Odd_Flag = true);
             if (BillType == 3)
                 lstSettlementMaster.Where(_modBase.CheckOperationSegmentPermittedFour).ToList().ForEach(x => x.BSE_Odd = true);
 

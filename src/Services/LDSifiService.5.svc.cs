@@ -105,7 +105,7 @@ namespace FenraTo.Web.Services
                                 // Both paths are rebuilt from the download folder plus the bare
                                 // file name, and an existing copy is overwritten.
                                 File.Copy((bllBase.getDownloadPath("", false) + Path.GetFileName(filename)), bllBase.getDownloadPath("", false) + Path.GetFileName(sCopyConfirmTargetPath), true);
-                                item.NSelect = true;
+                                item.Nselect = true;
                                 // The method returns after the first item that downloads and
                                 // copies successfully, so later items in the collection are never
                                 // processed.
@@ -117,7 +117,7 @@ namespace FenraTo.Web.Services
                     // This is reached only when no item succeeded, because a success returns
                     // earlier. NSelect is set only just before that return, so this count is zero
                     // for items set by this loop.
-                    if (itemCollection.Where(x => x.NSelect == true).Count() > 0)
+                    if (itemCollection.Where(x => x.Nselect == true).Count() > 0)
                     {
                         result = new Model.clsZipFile();
                         bllBase.WriteLog("MktRateFile", filename, "", true, true);

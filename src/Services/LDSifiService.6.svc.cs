@@ -7,11 +7,8 @@ using System.Data.Common;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Data.OleDb;
-using FenraTo.Model;
-using FenraTo.BLL;
-using LDAddon.BLL;
-using LDAddon.Model;
-using FenraTo.BLL.MTF;
+using Model;
+using BLL;
 using System.ServiceModel.Activation;
 
 namespace FenraTo.Web.Services
@@ -197,7 +194,7 @@ namespace FenraTo.Web.Services
                            : Model.TradeLabFileVariables.BSEProvisionalMarginDownloadPath);
 
 
-                if (!TryDownloadSifi(loUser, tcExchange.Trim(), Path.Combine(bllBase.getDownloadPath(), lcNewFileName), bllBase.PathCombine(bllBase.getDownloadPath(), lcNewFileName),
+                if (!TryDownloadSifi(loUser, tcExchange.Trim(), lcNewFileName, bllBase.PathCombine(bllBase.getDownloadPath(), lcNewFileName),
                         false,
                         null, tcWebaddress, Model.Statements.ImportIncorrectFilePath, Model.Statements.FTPcredentialsErrorPath))
                     return Model.Statements.DonotExistWebPath;
@@ -341,6 +338,29 @@ namespace FenraTo.Web.Services
             }
         }
 
+
+        [System.ServiceModel.Web.WebGet(ResponseFormat = System.ServiceModel.Web.WebMessageFormat.Json)]
+        public string SMS_DormantAccounts(string tFinancialYear, string tFirmNumber, string tdTransactiondate, int tnTotaldays, int tnIncludepreviousyear, int tnoption, int tnIncludeInstclient)
+        {
+            try
+            {
+                modUser loUser = new modUser { UserName = bllBase.WebConfigVal(null, "UserName").ToUpper(), Password = bllBase.WebConfigVal(null, "Password"), DataString = bllBase.WebConfigVal(null, "DataString"), FinancialYear = tFinancialYear, FirmNumber = tFirmNumber };
+                string lcFile;
+                Model.clsZipFile loclsZipFile = new BLL.BLLDormantAcc(loUser).getDormantaccountdetails(Convert.ToDateTime(tdTransactiondate), tnTotaldays, tnIncludepreviousyear,
+                    tnoption.ToString(), out lcFile, true, tnIncludeInstclient, true);
+
+                if (loclsZipFile == null) return "No Records Found";
+                string lcError = loclsZipFile.ZipName;
+                if (lcError.Substring(0, 3) != Model.Statements.SuccessfulMessage)
+                    return "ERR_" + lcError;
+                else
+                    return lcError;
+            }
+            catch (Exception e)
+            {
+                return string.Format(Model.Statements.ErrorStatement, e.Message, Environment.NewLine, e.StackTrace);
+            }
+        }
 
         [System.ServiceModel.Web.WebGet(ResponseFormat = System.ServiceModel.Web.WebMessageFormat.Json)]
         public string SMS_AccountsOpening(string tFinancialYear, string tFirmNumber, string tdAcOpeningdate)

@@ -1,5 +1,5 @@
-using FenraTo.BLL;
-using FenraTo.Model;
+using BLL;
+using Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -21,32 +21,14 @@ namespace FenraTo.Web.Services
         {
         }
 
-        private static string DownloadFilePath(string fileName)
-        {
-            string baseDir = bllBase.getDownloadPath("", false);
-            string target = bllBase.PathCombine(baseDir, fileName);
-            string fullBase = System.IO.Path.GetFullPath(string.IsNullOrEmpty(baseDir) ? "." : baseDir)
-                                .TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar)
-                                + System.IO.Path.DirectorySeparatorChar;
-            string fullTarget = System.IO.Path.GetFullPath(target);
-            if (!fullTarget.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase))
-            {
-                throw new ArgumentException("Invalid file name.");
-            }
-            return target;
-        }
-
-
-
-
         [WebGet(ResponseFormat = WebMessageFormat.Json)]
 
         public string GetDatabase()
         {
             String result = "";
             result = "{\"OrgDBString\":\"" + BLL.bllBase.WebConfigVal(null, "SifiDbUserName").ToUpper() + "\"," +
-                "\"UserName\":\"" + BLL.bllBase.WebConfigVal(null, "SifiUserName") + "\"," +
-                "\"Password\" : \"" + BLL.bllBase.WebConfigVal(null, "SifiUserPassword") + "\"}";
+                "\"Password\":\"" + BLL.bllBase.WebConfigVal(null, "SifiUserName") + "\"," +
+                "\"DataString\" : \"" + BLL.bllBase.WebConfigVal(null, "SifiUserPassword") + "\"}";
 
             return result;
         }

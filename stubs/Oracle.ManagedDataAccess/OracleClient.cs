@@ -17,12 +17,24 @@ namespace Oracle.ManagedDataAccess.Client
             Inner = new NpgsqlConnection();
         }
 
+        readonly string asGiven;
+
         public OracleConnection(string connectionString)
         {
-            Inner = new NpgsqlConnection(ToNpgsql(connectionString));
+            Inner = new NpgsqlConnection(ToNpgsql(connectionString, true));
+            asGiven = ToNpgsql(connectionString, false);
         }
 
-        public void Open() { Inner.Open(); }
+        /// <summary>An unquoted login is tried first as PostgreSQL folds names (lower case), then as written: Oracle matches it whatever its case.</summary>
+        public void Open()
+        {
+            try { Inner.Open(); }
+            catch (PostgresException e) when (e.SqlState.StartsWith("28") && asGiven != Inner.ConnectionString)
+            {
+                Inner.ConnectionString = asGiven;
+                Inner.Open();
+            }
+        }
 
         public void Close() { Inner.Close(); }
 
@@ -30,7 +42,7 @@ namespace Oracle.ManagedDataAccess.Client
 
         public void Dispose() { Inner.Dispose(); }
 
-        static string ToNpgsql(string connectionString)
+        static string ToNpgsql(string connectionString, bool fold)
         {
             var oracle = new DbConnectionStringBuilder { ConnectionString = connectionString };
             var npgsql = new NpgsqlConnectionStringBuilder();
@@ -43,7 +55,8 @@ namespace Oracle.ManagedDataAccess.Client
                 npgsql.Port = int.Parse(hostAndPort[1]);
             if (hostAndDb.Length > 1)
                 npgsql.Database = hostAndDb[1];
-            npgsql.Username = Convert.ToString(oracle["User Id"]);
+            string user = Convert.ToString(oracle["User Id"]);
+            npgsql.Username = user.StartsWith("\"") ? user.Trim('"') : fold ? user.ToLowerInvariant() : user;
             npgsql.Password = Convert.ToString(oracle["Password"]);
             // Under Mono the site's connections were seen enlisting in an ambient transaction that nothing
             // ends, and staying open in it; the project uses no ambient transaction, so none is joined.
@@ -171,6 +184,10 @@ namespace Oracle.ManagedDataAccess.Client
         public OracleDataAdapter(OracleCommand command)
         {
             inner = new NpgsqlDataAdapter(command.Inner);
+        }
+
+        public OracleDataAdapter(string selectCommandText, string connectionString) : this(new OracleCommand(selectCommandText, new OracleConnection(connectionString)))
+        {
         }
 
         public int Fill(DataTable table) { return inner.Fill(table); }
