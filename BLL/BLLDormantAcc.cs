@@ -21,7 +21,7 @@ namespace BLL
                 Param(":asof", ldTranDate.Date), Param(":prev", tnIncludepreviousyear), Param(":fy", User.FinancialYear ?? ""), Param(":firm", User.FirmNumber),
                 Param(":inst", tnIncludeInstclient), Param(":days", tnTotaldays), Param(":dormant", tldormant));
             tcDormantAccfile = WriteReportFile(rows.Copy(), "DormantAcc" + ldTranDate.ToString("ddMMyyyy") + ("XML".Equals(OptionType) ? ".xml" : ".csv"), "", null)?.ZipName ?? "";
-            return tlWebService ? bllChequeDishonour.SmsFile(rows) : ToZipFile(rows);
+            return tlWebService ? SmsFile(rows) : ToZipFile(rows);
         }
 
         /// <summary>The file's first field: a client.</summary>

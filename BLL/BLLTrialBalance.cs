@@ -138,7 +138,7 @@ namespace BLL
                 "", "", select, check, noSubBrok, clients);
             for (int i = 0; i < named.Length; i++)
                 rows.Columns["x" + i].ColumnName = named[i];
-            return Output(webService ? bllShortageDelivery.SmsList(rows) : ToZipFile(rows), output, "ExchangewiseBalance");
+            return Output(webService ? SmsList(rows) : ToZipFile(rows), output, "ExchangewiseBalance");
         }
 
         public clsZipFile getExchangewisedrcrDosFile(DateTime start, DateTime end, int noFirm, int angle, int session, string backend, string clients, string firms, string products, string ex1, string ex2, string ex3, string ex4, string ex5, string ex6, int allZn, string zn, int allRg, string rg, int allBr, string br, string file, int copies, string company, string report, string balance, bool setupDate, bool setupTime, string reportNo, string breakupFlag, string type, int noSubBrok, string prevYear)

@@ -109,7 +109,6 @@ namespace BLL
             return getStatement(modUser, ToDate, "", FinancialYear, GetNewFromDate(ToDate, Period));
         }
 
-        // group 3
         /// <summary>The day's contracts with mail settings; fii 1: FII clients' by segment and code (type Family: family code), a row a format.</summary>
         List<Contract> Contracts(string userName, string password, string dataString, string firm, DateTime date, int year, int fii, string type, string code, string segment)
         {

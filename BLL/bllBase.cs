@@ -460,6 +460,22 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
             return sql == null ? what + ": unknown action " + userAction : Outcome(what, action, ExecuteNonQuery(sql, values));
         }
 
+        /// <summary>An SMS list's web-service form: the rows as the file NDT....txt ("|" between values, a header line); null when there are none.</summary>
+        protected static clsZipFile SmsFile(DataTable rows)
+        {
+            return rows.Rows.Count == 0 ? null : WriteExportFile(Statements.SuccessfulMessage + getFileName() + ".txt", rows, "|", true);
+        }
+
+        /// <summary>An SMS list's web-service form for the lists also mailed from the pool: the rows compressed in NDT....zip; null when none.</summary>
+        protected static clsZipFile SmsList(DataTable rows)
+        {
+            if (rows.Rows.Count == 0)
+                return null;
+            string name = Statements.SuccessfulMessage + getFileName() + ".zip";
+            File.WriteAllBytes(getDownloadPath(name), Compressor.getCompressByteArray(Serialization.Server.Serialize(rows), ""));
+            return new clsZipFile { ZipName = name };
+        }
+
         public void Dispose()
         {
             User = null;

@@ -30,7 +30,7 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":tdate", tdTransactiondate.Date), Param(":ldate", tdLedgerdate.Date), Param(":setts", bllShortageDelivery.SettlementKeys(tcBillsumfilter)),
                 Param(":jv", tnIncludejv), Param(":clear", tnClearbalance), Param(":margin", tnIncludeMargin), Param(":clients", tlWebService ? "" : tcLedgersumfilter ?? ""),
                 Param(":swap", tlWebService ? bllShortageDelivery.SettlementKeys(tcLedgersumfilter) : ""), Param(":angle", tnAngleselection));
-            return tlWebService ? bllShortageDelivery.SmsList(rows) : ToZipFile(rows);
+            return tlWebService ? SmsList(rows) : ToZipFile(rows);
         }
 
         /// <summary>The bill summary rows that cZipFileName holds, written under the name calledFor gives.</summary>

@@ -27,7 +27,7 @@ namespace BLL
                 rows.DefaultView.Sort = "account, voucherdate";
                 rows = rows.DefaultView.ToTable();
             }
-            return IsSMS ? bllChequeDishonour.SmsFile(rows) : ToZipFile(rows);
+            return IsSMS ? SmsFile(rows) : ToZipFile(rows);
         }
 
         /// <summary>Each logged voucher selected takes the next number of the series picked and is checked by the user; LcFileNamePath names their file.</summary>

@@ -63,9 +63,5 @@ select :firm, :sr || '-' || s.clientcode, case when :sj = 'Y' then 'SJ' else 'JV
                 Param(":firm", User.FirmNumber), Param(":sd", tdFromDate.Date), Param(":ed", tdToDate.Date), Param(":client", tcClientcode ?? ""));
             return tlWebService ? SmsFile(rows) : ToZipFile(rows);
         }
-
-        // group 7
-        /// <summary>An SMS list's web-service form: the rows as the file NDT....txt; null when there are none.</summary>
-        internal static clsZipFile SmsFile(DataTable rows) => rows.Rows.Count == 0 ? null : WriteExportFile(Model.Statements.SuccessfulMessage + getFileName() + ".txt", rows, "|", true);
     }
 }

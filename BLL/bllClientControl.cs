@@ -52,7 +52,7 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
             DataTable rows = Controls(tdStartdate, tdEnddate, tnUptodate, tdSpandate, tdMarketdate, tcFirmfilter, List(tcZoneFilter, tnEntireZone), List(tcRegionfilter, tnEntireRegion),
                 List(tcBranchfilter, tnEntirebranch), tcFamilyfilter, tcDealerfilter, tnCompletemaster, tnAngleselection, tcMainstring, tcSubstring);
             p_OutputType = rows.Rows.Count == 0 ? "" : "GRID";
-            return tlWebService ? bllShortageDelivery.SmsList(rows) : ToZipFile(rows);
+            return tlWebService ? SmsList(rows) : ToZipFile(rows);
         }
 
         /// <summary>The branches with their region and zone.</summary>

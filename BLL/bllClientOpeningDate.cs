@@ -20,7 +20,7 @@ namespace BLL
         {
             DataTable rows = GetDataTable("select clientcode, clientname, branchcode, createddate, active from clientmaster c where firmnumber = :firm and createddate between :sd and :ed" + Status,
                 Param(":firm", User.FirmNumber), Param(":sd", ldStartDate.Date), Param(":ed", ldEndDate.Date), Param(":st", lcStatus ?? ""));
-            return tlWebService ? bllChequeDishonour.SmsFile(rows) : ToZipFile(rows);
+            return tlWebService ? SmsFile(rows) : ToZipFile(rows);
         }
 
         /// <summary>NAV rates of the period; with tnOnlyTdaybalance only those of its last day.</summary>

@@ -18,7 +18,7 @@ namespace BLL
             DataTable rows = GetDataTable(@"select t.firmnumber, t.clientcode, c.clientname, c.pan, sum(abs(t.quantity) * t.rate) tradevalue, sum(t.stt) stt, coalesce(c.pan, '') <> '' verified
  from trades t join clientmaster c using (firmnumber, clientcode) where (:ign = 1 or t.firmnumber = :firm) and t.tradedate between :sd and :ed group by 1, 2, 3, 4 order by 1, 2",
                 Param(":ign", q.intIgnoreFirmNumber), Param(":firm", q.strFirmNumber ?? User.FirmNumber), Param(":sd", q.dtStartDate.Date), Param(":ed", q.dtEndDate.Date));
-            return !asFile ? ToZipFile(rows) : rows.Rows.Count == 0 ? null : WriteExportFile("NDT" + getFileName() + ".txt", rows, "|", true);
+            return asFile ? SmsFile(rows) : ToZipFile(rows);
         }
 
         /// <summary>The firms; ScripExcep: the scrips listed in lcException (codes separated by commas).</summary>

@@ -232,7 +232,6 @@ namespace BLL
             return rows.Count == 0 ? null : new List<ListContainer> { new ListContainer { ListItem = Compressor.getCompressByteArray(Serialization.Server.Serialize(rows), "") } };
         }
 
-        // group 4
         List<ExchSpanMarginSC> SetupRows(DateTime day, string option, int provisional)
         {
             return GetList<ExchSpanMarginSC>(@"select e.exchangecode exchcode, e.groupcode, e.groupname, coalesce(s.settlementno, 0) vallan, f.filename newfilename,
@@ -243,7 +242,6 @@ namespace BLL
  where e.firmnumber = :firm and e.optionname = :opt and (:prov < 0 or e.provisional = :prov) order by 1, 2", Firm, Param(":d", day.Date), Param(":opt", option ?? ""), Param(":prov", provisional));
         }
 
-        // group 3
         /// <summary>Lines "client|scrip|quantity|rate": a file's positions of its execution date, segment and operation, replacing those of the settlement.</summary>
         clsZipFile CommodityPosition(List<ExchSpanMarginSC> files, string option, ref string error)
         {

@@ -261,7 +261,6 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":ex", tcOperation ?? ""), Param(":f", FileText(tcFilename)), Param(":add", tnAddpercentage), Param(":cur", tnAddVarToCurrent)));
         }
 
-        // group 6
         /// <summary>A settlement's net delivery per client and scrip (trades up to td) to the default demat account of the depository asked ('' all):
         /// sales for a PAYIN operation, else purchases; arb 1 only arbitrage clients; direct 1 books them in dematinout (DIRECT) on exec. Written to file.</summary>
         clsZipFile Delivery(string file, string ex, string bt, int st, DateTime td, string dep, string op, int direct, string nsdlBook, string cdslBook, DateTime exec, string sep, int arb,

@@ -430,7 +430,6 @@ values (:firm, :usr, :code, :to, :cc, :bcc, :subj, :att, :st)", Param(":firm", U
                 Param(":firm", User.FirmNumber), Param(":op", tcOperationtype)));
         }
 
-        // group 6
         /// <summary>Faults when the bank's cheque is already on another voucher than voucherNo (where: which ledger rows count).</summary>
         void ChequeUsed(string where, string bank, string cheque, string voucherNo)
         {

@@ -115,7 +115,7 @@ HAVING SUM(h.freeqty + h.pledgeqty) <> 0
                 foreach (DataRow row in rows.Rows)
                     row["smsmessage"] = string.Format("Dear {0}, your notional profit/loss on {1} ({2} at {3}) is {4}.", row["clientname"], row["scripcode"], row["netqty"], row["lastrate"], row["notional"]);
             }
-            return IsSMS ? bllShortageDelivery.SmsList(rows) : ToZipFile(rows);
+            return IsSMS ? SmsList(rows) : ToZipFile(rows);
         }
 
         public clsZipFile getNotionalProfitLossDosFile(string Clientcodes, NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria)

@@ -128,7 +128,6 @@ namespace BLL
             return ToZipFile(Payable("c.firmnumber = :firm and c.clientcode = :client", tnIntraday, IncludeMarginAc, tnClearBal, true, Param(":firm", User.FirmNumber), Param(":client", tcClientCode ?? "")));
         }
 
-        // group 1
         /// <summary>Clients (c) the condition selects with their credit balance of the ledger rows (l) it keeps: before today unless intraday is 1,
         /// uncleared cheques left out when clear is 1; plus the latest margin when margin is 1; amount is their sum; only those with one above 0 unless all.</summary>
         DataTable Payable(string where, int intraday, int margin, int clear, bool all, params Oracle.ManagedDataAccess.Client.OracleParameter[] binds)

@@ -86,17 +86,6 @@ SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - 
             return WriteReportFile(Shortages(settlements, tcMainstring, tcProductfilter, tdMarketdate, probable, objShortageDeliveryEntity?.ScripCode, clients: tcClientfilter), "ShortageDelivery" + tnSettlement + ".xml", "", null)?.ZipName ?? "";
         }
 
-        // group 6
-        /// <summary>A list's web-service form: the rows compressed in NDT....zip in the download folder; null when none.</summary>
-        internal static clsZipFile SmsList(DataTable rows)
-        {
-            if (rows.Rows.Count == 0)
-                return null;
-            string name = Statements.SuccessfulMessage + getFileName() + ".zip";
-            File.WriteAllBytes(getDownloadPath(name), Compressor.getCompressByteArray(Serialization.Server.Serialize(rows), ""));
-            return new clsZipFile { ZipName = name };
-        }
-
         /// <summary>The exchange|book|settlement keys of a selection text the SMS lists build, of ('E','G',N) items or of Exchcode ='E' And Groupcode ='G' And wsmargin = N; keys as they are.</summary>
         internal static string SettlementKeys(string text)
         {

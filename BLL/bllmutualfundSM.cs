@@ -70,7 +70,6 @@ namespace BLL
             return ToZipFile(rows);
         }
 
-        // group 8
         DataTable ClientBanks(int all, string from, string to, string clients)
         {
             return GetDataTable(@"select c.clientcode, c.clientname, c.pan, b.bankcode, m.bankname, b.accountno, b.ifsccode from clientmaster c join clientbankaccount b using (firmnumber, clientcode)

@@ -194,13 +194,11 @@ namespace BLL.Mailing
                 Param(":firm", modUser.FirmNumber), Param(":d", rptDate.Date));
         }
 
-        // group 1
         byte[] Serialize(string sql, params Oracle.ManagedDataAccess.Client.OracleParameter[] binds)
         {
             return Serialization.Server.Serialize(GetDataTable(sql, binds));
         }
 
-        // group 2
         /// <summary>Trades by firm, exchange, book type, settlement (0 all), client ("" all) and date (MinValue: any).</summary>
         DataTable TradeRows(string firm, string exchange, string group, int settlement, string client, DateTime date)
         {
@@ -210,7 +208,6 @@ namespace BLL.Mailing
                 Param(":any", date == DateTime.MinValue ? 1 : 0), Param(":d", date.Date));
         }
 
-        // group 3
         /// <summary>The text with each {ReplaceParams member} replaced.</summary>
         static string FiiText(object text, ReplaceParams values)
         {

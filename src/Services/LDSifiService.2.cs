@@ -232,10 +232,10 @@ namespace FenraTo.Web.Services
                 }
 
                 if (tcsel.Length > 0)
-                    tcsel = string.Format("({0})", tcsel.Substring(0, tcsel.Length - 0));
+                    tcsel = string.Format("({0})", tcsel);
 
                 if (tcClientcodesel.Length > 0)
-                    tcClientcodesel = string.Format("({0})", tcClientcodesel.Substring(0, tcClientcodesel.Length - 0));
+                    tcClientcodesel = string.Format("({0})", tcClientcodesel);
 
                 clsZipFile ocls = new bllNotionalProfitLossDer(mod).getNotionalProfitLoss(Convert.ToInt32(tnAngleselection), string.Empty, string.Empty,
                                                                                           string.Empty, string.Empty, string.Empty, string.Empty, tcsel, tcClientcodesel,
