@@ -113,5 +113,10 @@ namespace BLL
             tcdealerfile = new clsZipFile { ZipName = file };
             return ToZipFile(rows);
         }
+
+        public string setDirectLimit(string clientCode, double amount)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Model;
@@ -31,6 +32,11 @@ namespace BLL
         {
             return fileName.Select(f => ToZipFile(GetDataTable(@"select f[2] clientcode, c.clientname, cast(f[3] as numeric) amount from uploadrows(:f)
  left join clientmaster c on c.firmnumber = :firm and c.clientcode = f[2] order by n", Param(":f", FileText(f)), Param(":firm", User.FirmNumber)))).ToList();
+        }
+
+        public string Sp_EquateMarginImport(string zipName)
+        {
+            throw new NotImplementedException();
         }
     }
 }

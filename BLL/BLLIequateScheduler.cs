@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using Model;
 
@@ -51,7 +53,7 @@ namespace BLL
         public clsZipFile getScheduledJobLog()
         {
             return ToZipFile(GetDataTable(@"select j.jobname, j.frequency, l.exchange, l.filename, l.status, l.startdate from jobscheduler j
- left join equatejoblog l on l.jobname = j.jobname and l.startdate >= current_date order by 1, 6"));
+ left join iequate_schedulertrans l on l.jobname = j.jobname and l.startdate >= current_date order by 1, 6"));
         }
 
         /// <summary>Adds (isDelete: removes) the file of job kind naspuniqueid; that kind's files.</summary>
@@ -65,7 +67,7 @@ namespace BLL
         /// <summary>Today's runs of the job kind, the latest first.</summary>
         public clsZipFile GetFinishJobDetails(int jobFor)
         {
-            return ToZipFile(GetDataTable("select jobname, exchange, filename, status, startdate from equatejoblog where jobfor = :job and startdate >= current_date order by startdate desc",
+            return ToZipFile(GetDataTable("select jobname, exchange, filename, status, startdate from iequate_schedulertrans where jobfor = :job and startdate >= current_date order by startdate desc",
                 Param(":job", jobFor)));
         }
 
@@ -109,6 +111,99 @@ namespace BLL
                 p_Error = e.Message;
                 return null;
             }
+        }
+
+        /// <summary>Under the login of the decoded token "user|password|datastring|branch|firm|year"; an empty text is the site's own login.</summary>
+        public BLLIequateScheduler(string login) : base(null)
+        {
+            string[] f = (login ?? "").Split('|');
+            if (f.Length >= 6)
+                User = new modUser { UserName = f[0], Password = f[1], DataString = f[2], BranchID = f[3], FirmNumber = f[4], FinancialYear = f[5] };
+        }
+
+        static readonly string[] DateForms = { "yyyy-MM-dd", "dd-MMM-yyyy", "dd/MM/yyyy", "dd/MMM/yyyy", "dd-MM-yyyy", "dd-MMM-yy" };
+
+        static DateTime JobDate(string date)
+        {
+            return DateTime.ParseExact(date.Trim(), DateForms, CultureInfo.InvariantCulture, DateTimeStyles.None);
+        }
+
+        /// <summary>Whether the date (in any of the forms the job pages send) is a holiday of any exchange.</summary>
+        public bool checkForHoliday(string date)
+        {
+            return Convert.ToInt32(ExecuteScalar("select count(*) from holidaymaster where holidaydate = :d", Param(":d", JobDate(date)))) > 0;
+        }
+
+        /// <summary>Records a run of a scheduled job; the text the pages write back.</summary>
+        public string InsertFinishedJobDetails(IequateFinishJobLog log)
+        {
+            ExecuteNonQuery("insert into iequate_schedulertrans (jobname, jobfor, exchange, filename, status, startdate, starttime, remarks) values (:job, :for, :ex, :file, :st, :sd, :stt, :rem)",
+                Param(":job", log.JobName ?? ""), Param(":for", log.jobFor), Param(":ex", log.Exchange), Param(":file", log.FileName), Param(":st", log.Status),
+                Param(":sd", log.StartDate == DateTime.MinValue ? DateTime.Now : log.StartDate), Param(":stt", log.StartTime), Param(":rem", log.JobRemarks));
+            return "Job " + log.JobName + " recorded " + log.Status;
+        }
+
+        /// <summary>The job's recorded runs of the day (date in any form the pages send).</summary>
+        public List<IequateFinishJobLog> GetFinishJobDetails(int jobFor, string jobName, string date)
+        {
+            return GetList<IequateFinishJobLog>(@"select jobname, jobfor, exchange, filename, status, startdate, starttime, remarks jobremarks from iequate_schedulertrans
+ where jobfor = :for and jobname = :job and startdate::date = :d order by startdate",
+                Param(":for", jobFor), Param(":job", jobName ?? ""), Param(":d", JobDate(date)));
+        }
+
+        /// <summary>The job's file-site location and login (jobscheduler), or null when the job has no row.</summary>
+        public ModelIequateScheduler GetFTPDetails(string jobName)
+        {
+            DataTable rows = GetDataTable("select ftplocation, ftpusername, ftppassword from jobscheduler where jobname = :job", Param(":job", jobName ?? ""));
+            return rows.Rows.Count == 0 ? null : new ModelIequateScheduler { JobName = jobName, FTPLocation = String(rows.Rows[0]["ftplocation"], true),
+                FTPUserName = String(rows.Rows[0]["ftpusername"], true), FTPPassword = String(rows.Rows[0]["ftppassword"], false) };
+        }
+
+        /// <summary>The n-th trading day before the date in the format; with none, as yyyyMMdd.</summary>
+        public string LastTradedDate(DateTime date, int days, string format)
+        {
+            return new bllLDClassLibrary(User).TradedDate(date.Date, days).ToString(format ?? "yyyyMMdd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The trading day before today.</summary>
+        public DateTime calculatePreviousDate()
+        {
+            return new bllLDClassLibrary(User).TradedDate(DateTime.Today, 1);
+        }
+
+        public string InsertLiveData(string parameters, string param2, string param3, string mailServer)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string InsertVarMarginBSE(string file, string exchange, DateTime date)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string InsertVarMarginNSE(string file, string exchange, DateTime date)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string InsertMVMMarginNSE(string file, string exchange, DateTime date, int fileIndex)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string inserNSEpo93(string[] files, string exchange)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string InsertSpreadInst(string file, string exchange)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string InsertScripMasterNSE(string file, string exchange, DateTime date, string sourceFile, string dividendFile, string dateFile)
+        {
+            throw new NotImplementedException();
         }
     }
 }

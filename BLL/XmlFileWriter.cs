@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 namespace BLL
 {
     public static class XmlFileWriter
@@ -6,6 +8,11 @@ namespace BLL
         public static void FileWrite(string name, string text)
         {
             bllBase.WriteLog("App_Data/Log", text, "_" + name + ".txt", isForceWrite: true);
+        }
+
+        public static string DataSetToXml(DataSet data, string name)
+        {
+            throw new NotImplementedException();
         }
     }
 }

@@ -46,6 +46,12 @@ namespace BLL
             return Path.Combine(path1, path2.TrimStart('/', '\\'));
         }
 
+        /// <summary>The folder's files whose names match the pattern; none when the folder isn't there.</summary>
+        public static string[] getFileDet(string folder, string pattern)
+        {
+            return Directory.Exists(folder) ? Directory.GetFiles(folder, pattern) : new string[0];
+        }
+
         /// <summary>A row value as text: "" for a null or DBNull value, trimmed when asked.</summary>
         public static string String(object value, bool trim)
         {

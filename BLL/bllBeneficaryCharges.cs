@@ -23,5 +23,10 @@ namespace BLL
             return ToZipFile(GetDataTable("SELECT exchangecode, booktypecode, chargerate, minimumcharge FROM benchargesetup WHERE firmnumber = :firm AND optionname = :opt ORDER BY 1, 2",
                 Param(":firm", User.FirmNumber), Param(":opt", pOptionName)));
         }
+
+        public void bllInsertData(BenCharParam param, string scheduleId, string fileGenerate, ref string functionName, ref clsZipFile zipFile, ref string errorCode, ref string errorMessage, ref string returnThrow)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

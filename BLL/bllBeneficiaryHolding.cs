@@ -163,5 +163,25 @@ select m.dpcode, x.exchangecode, x.transferdate, x.clientcode, x.scripcode, 'To 
             tcexporfile = file == null ? "" : file.ZipName;
             return file;
         }
+
+        public string getNSEHoldStatApi(byte[] body, string url, string token, string name, string value1, string value2)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DataSet NewtonsoftConvertDataSet(string json)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DataTable JsonStringToDataTable(string json)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string GunUnZip(byte[] gzip, string encoding)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

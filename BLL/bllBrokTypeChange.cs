@@ -75,5 +75,10 @@ namespace BLL
             }
             return ToZipFile(result);
         }
+
+        public string BrokTypeChange(string value1, string value2, string value3)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

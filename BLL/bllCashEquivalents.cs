@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 using System.Linq;
 using Model;
 using Oracle.ManagedDataAccess.Client;
@@ -36,6 +38,11 @@ namespace BLL
         public clsZipFile getCompanyDetails(string tcMainstring)
         {
             return ToZipFile(GetDataTable("select firmnumber, firmname from multicompany where firmnumber ilike :s || '%' or firmname ilike :s || '%' order by 1", Param(":s", tcMainstring ?? "")));
+        }
+
+        public List<CollateralDetailSC> getCollatEmail()
+        {
+            throw new NotImplementedException();
         }
     }
 }

@@ -207,5 +207,10 @@ namespace BLL
         {
             return WriteReportFile(CumulativeRows("", objCashPlusFilterCriteria, ClientCode), _listParam?.FileName, "GlobalNetPosition.csv", null);
         }
+
+        public string SYDALIA_getCashSegmentCumulative(DateTime fromDate, DateTime toDate)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

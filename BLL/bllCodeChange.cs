@@ -115,5 +115,10 @@ namespace BLL
             return ToZipFile(GetDataTable("select scripcode, scripname, isin, exchangecode from scripmaster where scripcode || ' ' || scripname ilike '%' || :sub || '%' order by 1",
                 Param(":sub", tcSubString ?? "")));
         }
+
+        public string CodeChange(string value1, string value2, string value3)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

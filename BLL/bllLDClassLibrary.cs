@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using Model;
 using Oracle.ManagedDataAccess.Client;
@@ -13,6 +14,12 @@ namespace BLL
     {
         public bllLDClassLibrary(modUser user) : base(user)
         {
+        }
+
+        /// <summary>The rows of the query the job pages give, under this login.</summary>
+        public DataTable LD_DataTable(string sql)
+        {
+            return GetDataTable(sql);
         }
 
         /// <summary>The last connection's fault; empty when it opened.</summary>
@@ -437,6 +444,43 @@ values (:firm, :usr, :code, :to, :cc, :bcc, :subj, :att, :st)", Param(":firm", U
                 Param(":firm", User.FirmNumber), Param(":bank", bank), Param(":chq", cheque), Param(":vno", voucherNo));
             if (used != null)
                 throw new InvalidOperationException("Cheque " + cheque + " already used in voucher " + used);
+        }
+
+        /// <summary>The n-th trading day (a weekday that is no holiday of any exchange) before the date; for n below 0, after it.</summary>
+        public DateTime TradedDate(DateTime date, int days)
+        {
+            var holidays = new HashSet<DateTime>();
+            foreach (DataRow row in GetDataTable("select distinct holidaydate from holidaymaster").Rows)
+                holidays.Add(Convert.ToDateTime(row[0]));
+            for (int n = Math.Abs(days); n > 0;)
+            {
+                date = date.AddDays(days < 0 ? 1 : -1);
+                if (date.DayOfWeek != DayOfWeek.Saturday && date.DayOfWeek != DayOfWeek.Sunday && !holidays.Contains(date.Date))
+                    n--;
+            }
+            return date;
+        }
+
+        /// <summary>The n-th trading day before the date, as dd-MMM-yyyy.</summary>
+        public string LastTradedDate(DateTime date, int days)
+        {
+            return TradedDate(date.Date, days).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The n-th trading day after the date, at its time, as dd/MMM/yyyy hh:mm:ss tt.</summary>
+        public string NextTradedDate(DateTime date, int days)
+        {
+            return TradedDate(date, -days).ToString("dd/MMM/yyyy hh:mm:ss tt", new CultureInfo("en-US"));
+        }
+
+        public string Serverfileupload(string fileName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string Omnesys_Stockfile(string firmNumber, DateTime stockDate, string fileName1, string fileName2, string param, int recordType, string accountCode, ref DataTable table1, ref DataTable table2, int option1, int option2, ref DataTable table3, int option3, int option4, string fileName3, string fileName4, string fileName5, string fileName6, string fileName7, string fileName8, int option5, ref DataTable table4, string fileName9, string fileName10, int option6, int option7, string fileName11, bool includeAll, int stockFile, int option8, int option9, int option10, string fileName12, int option11, string fileName13, int cashSegment, int option12, int option15, int option13, int option14, int option16)
+        {
+            throw new NotImplementedException();
         }
     }
 }

@@ -1172,5 +1172,25 @@ ON CONFLICT (firmnumber, transactiondate, clientcode) DO UPDATE
             object date = ExecuteScalar("select licencedate from firmlicence where firmnumber = :firm", Param(":firm", User.FirmNumber));
             return date is DateTime ? (DateTime)date : DateTime.MinValue;
         }
+
+        public string SetDirectLimit(string clientCode, double amount)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string OdinProductSave()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string CTCLFinEntries()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string AbmlProductupdation(string firmNumber, string financialYear)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

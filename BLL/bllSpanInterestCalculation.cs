@@ -1,3 +1,4 @@
+using System;
 using Model;
 
 namespace BLL
@@ -16,6 +17,11 @@ namespace BLL
             return ToZipFile(option.StartsWith("E") ? GetDataTable("select exchangecode, exchangename, segment from exchangemaster order by 1")
                 : option.StartsWith("F") ? GetDataTable("select firmnumber, firmname from multicompany order by 1")
                 : ClientPickList(0, "", ""));
+        }
+
+        public void Spaninterestcalculation(string boardStatusDir, DateTime fromDate, DateTime toDate, int userKey, int userLevel, int roleType, string code, int isRateCode, double contractAmount, int billingType, SpanInterest threshold, string level, string spanInterestURL, string interestToDate, string localPath, ref string resultPath, string d, string p, string z, string x, int interestException, string listSettlementType, ref clsZipFile zipFile)
+        {
+            throw new NotImplementedException();
         }
     }
 }

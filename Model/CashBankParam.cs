@@ -15,5 +15,12 @@ namespace Model
         [DataMember] public string BranchCode { get; set; }
         [DataMember] public string Narration { get; set; }
         [DataMember] public string Details { get; set; }
+        [DataMember] public string iccashbankvouchernumber { get; set; }
+        [DataMember] public string icuseraction { get; set; }
+        [DataMember] public string icfirmnumber { get; set; }
+        [DataMember] public string icfinancialyear { get; set; }
+        [DataMember] public string iccashbankmain { get; set; }
+        [DataMember] public string iccashbankdetail { get; set; }
+        [DataMember] public bool icAutoVoucher { get; set; }
     }
 }

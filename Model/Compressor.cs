@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 
@@ -65,5 +67,10 @@ namespace BLL
         {
             return File.ReadAllBytes(path);
         }
-}
+
+        public static List<string> ExtractZipFile(string archive, string password, string folder)
+        {
+            throw new NotImplementedException();
+        }
+    }
 }

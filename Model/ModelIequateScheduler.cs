@@ -12,5 +12,8 @@ namespace Model
         [DataMember] public int JobHour { get; set; }
         [DataMember] public int JobMinute { get; set; }
         [DataMember] public string Frequency { get; set; }
+        [DataMember] public string FTPLocation { get; set; }
+        [DataMember] public string FTPUserName { get; set; }
+        [DataMember] public string FTPPassword { get; set; }
     }
 }

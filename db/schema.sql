@@ -216,7 +216,10 @@ CREATE TABLE jobscheduler (
     username   varchar(50),
     password   varchar(100),
     datastring varchar(100),
-    frequency  varchar(20)
+    frequency  varchar(20),
+    ftplocation varchar(500),
+    ftpusername varchar(100),
+    ftppassword varchar(100)
 );
 
 -- Margin funding rows saved by LD_MarginFundingSave: one row a client and scrip funded on a date under a product group.
@@ -2470,9 +2473,9 @@ CREATE TABLE IF NOT EXISTS clientscripaddmargin (firmnumber varchar(10) NOT NULL
     addmargin numeric(9,4) NOT NULL, PRIMARY KEY (firmnumber, clientcode, scripcode));
 -- the files the equate scheduler takes for a kind of job (jobfor)
 CREATE TABLE IF NOT EXISTS equatejob (jobfor integer NOT NULL, filename varchar(200) NOT NULL, PRIMARY KEY (jobfor, filename));
--- one row a run of an equate scheduler job
-CREATE TABLE IF NOT EXISTS equatejoblog (jobname varchar(100) NOT NULL, jobfor integer, exchange varchar(10), filename varchar(200), status varchar(20),
-    startdate timestamp NOT NULL DEFAULT now());
+-- one row a run of a scheduled job (InsertFinishedJobDetails): the job pages' and the equate scheduler's
+CREATE TABLE IF NOT EXISTS iequate_schedulertrans (jobname varchar(100) NOT NULL, jobfor integer, exchange varchar(20), filename varchar(200), status varchar(30),
+    startdate timestamp NOT NULL DEFAULT now(), starttime varchar(20), remarks text);
 -- the SPAN files taken for an exchange
 CREATE TABLE IF NOT EXISTS equatespanfile (exchangecode varchar(100) NOT NULL, filename varchar(200) NOT NULL, loaddate timestamp NOT NULL DEFAULT now());
 

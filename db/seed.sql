@@ -30,3 +30,13 @@ END $$;
 GRANT USAGE ON SCHEMA account TO "Appcall";
 GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA account TO "Appcall";
 GRANT USAGE, SELECT ON ALL SEQUENCES IN SCHEMA account TO "Appcall";
+-- the fixed login the online/offline brokerage and PASM job pages use (password: the DefaultUserPassword setting)
+DO $$ BEGIN
+    IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'iequateonline') THEN
+        CREATE ROLE iequateonline LOGIN PASSWORD 'Iequate#2026';
+    END IF;
+END $$;
+GRANT USAGE ON SCHEMA account TO iequateonline;
+GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA account TO iequateonline;
+GRANT USAGE, SELECT ON ALL SEQUENCES IN SCHEMA account TO iequateonline;
+GRANT EXECUTE ON ALL FUNCTIONS IN SCHEMA account TO iequateonline;

@@ -79,7 +79,7 @@ start() {
     # SMS gateway stand-in (stubs/sms) at the port of the SMSGateway setting
     python3 "$ROOT/stubs/sms/sms_gateway.py" 127.0.0.1 "$(sed -n 's|.*key="SMSGateway" value="http://127.0.0.1:\([0-9]*\)/".*|\1|p' "$ROOT/src/web.config")" "$RUN/sms" > "$RUN/sms.log" 2>&1 &
     echo $! > "$RUN/sms.pid"
-    mkdir -p "$ROOT/src/App_Data" "$ROOT/src/XLS/Addon/XLS" "$ROOT/src/Reports/WebDownload" "$ROOT/src/DownloadServices/BAK" "$ROOT/src/Stored" "$ROOT/src/Pdf" "$ROOT/src/ServerBinaries"
+    mkdir -p "$ROOT/src/App_Data/Download/Logs" "$ROOT/src/XLS/Addon/XLS" "$ROOT/src/Reports/WebDownload" "$ROOT/src/DownloadServices/BAK" "$ROOT/src/Stored" "$ROOT/src/Pdf" "$ROOT/src/ServerBinaries"
     ln -sf ../bin/FenraTo.Web.dll "$ROOT/src/ServerBinaries/LD.Web.dll"
     fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/mono.log" 2>&1 &
     echo $! > "$RUN/mono.pid"

@@ -39,7 +39,7 @@ namespace FenraTo.Web
             String strInsertJObstatus = string.Empty;
             string emailBody = string.Empty;
 
-            FenraTo.Model.IequateFinishJobLog logIequate = new Model.IequateFinishJobLog();
+            Model.IequateFinishJobLog logIequate = new Model.IequateFinishJobLog();
             logIequate.StartDate = System.DateTime.Now;
             logIequate.StartTime = System.DateTime.Now.ToString("hh:mm:ss tt");
             logIequate.JobName = "Position Reconciliation";

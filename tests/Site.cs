@@ -1,11 +1,14 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Runtime.Serialization;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using BLL;
 using Model;
@@ -138,6 +141,23 @@ namespace Tests
         public static string Post(string pathAndQuery, string body)
         {
             HttpResponseMessage response = Http.PostAsync(Url + pathAndQuery, new StringContent(body)).Result;
+            return (int)response.StatusCode + " " + response.Content.ReadAsStringAsync().Result;
+        }
+
+        /// <summary>A job page's login token (Protector's form): the text in URL-safe base64 without padding.</summary>
+        public static string Token(string text = "fenra|Fenra#2026|" + DataString + "|HO|01|2026-2027")
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+        }
+
+        /// <summary>Posts a page's form back: its hidden fields from a GET, then the given name/value pairs.</summary>
+        public static string PostForm(string path, params string[] fields)
+        {
+            var values = Regex.Matches(Get(path), "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\"").Cast<Match>()
+                .Select(m => new KeyValuePair<string, string>(m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value))).ToList();
+            for (int i = 0; i < fields.Length; i += 2)
+                values.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
+            HttpResponseMessage response = Http.PostAsync(Url + path, new FormUrlEncodedContent(values)).Result;
             return (int)response.StatusCode + " " + response.Content.ReadAsStringAsync().Result;
         }
 

@@ -6,7 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using BLL;
-using FenraTo.Model;
+using Model;
 using System.IO;
 
 namespace FenraTo.Web.AutoJob

@@ -346,7 +346,7 @@ namespace FenraTo.Web.AutoJob
 
                 FileStream fs = File.OpenRead(compressedFile);
                 
-                fileToDecompress = new ZipFile(fs);
+                fileToDecompress = new ICSharpCode.SharpZipLib.Zip.ZipFile(fs);
 
                 var outputDir = bllBase.getDownloadPath("", false);
 

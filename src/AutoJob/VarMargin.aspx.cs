@@ -6,13 +6,13 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Model;
 using BLL;
-using LDAddon.DAL;
+using FenraTo.Web;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using BLLIequateScheduler = BLL.BLLIequateScheduler;
-using LDAddon.DAL.Iequate;
-using LDAddon.DAL.LdmReports;
-using LDAddon.DAL.LDMReports.ClientReports;
+using FenraTo.Web;
+using FenraTo.Web;
+using FenraTo.Web;
 using DevExpress.XtraReports.Wizard;
 
 namespace FenraTo.Web.AutoJob

@@ -120,3 +120,11 @@ namespace DevExpress.XtraReports.Web.ClientControls
     {
     }
 }
+
+namespace DevExpress.XtraReports.Wizard
+{
+    /// <summary>Holds the namespace that the pages' using lines name; they call nothing in it.</summary>
+    public static class WizardNamespace
+    {
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ExecutePASMfile.aspx.cs" Inherits="FenraTo.Web.ExecutePASMjob" %>
