@@ -114,9 +114,12 @@ namespace BLL
             return ToZipFile(rows);
         }
 
+        /// <summary>Sets the client's direct trading limit (the login's firm).</summary>
         public string setDirectLimit(string clientCode, double amount)
         {
-            throw new NotImplementedException();
+            int n = ExecuteNonQuery("update clientmaster set directlimit = :a where firmnumber = :firm and clientcode = :c",
+                Param(":a", amount), Param(":firm", User.FirmNumber), Param(":c", clientCode ?? ""));
+            return n == 0 ? "Client " + clientCode + " not found" : "Direct limit of " + clientCode + " set to " + amount;
         }
     }
 }

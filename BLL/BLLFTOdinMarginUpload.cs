@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using System.Linq;
 using Model;
 
@@ -34,9 +36,13 @@ namespace BLL
  left join clientmaster c on c.firmnumber = :firm and c.clientcode = f[2] order by n", Param(":f", FileText(f)), Param(":firm", User.FirmNumber)))).ToList();
         }
 
+        /// <summary>The export's rows (exchange, client, amount) as the firm's margin breakup of today, replacing those clients' rows of the exchange.</summary>
         public string Sp_EquateMarginImport(string zipName)
         {
-            throw new NotImplementedException();
+            DataTable rows = Compressor.DecompExecute<DataTable>(File.ReadAllBytes(getDownloadPath(zipName)), "");
+            return ExecuteNonQuery(@"with f as (select f[1] e, f[2] c, cast(f[3] as numeric) a from uploadrows(:f)), d as (delete from marginbreakup m using f
+ where m.firmnumber = :firm and m.margindate = current_date and m.clientcode = f.c and m.exchangecode = f.e) insert into marginbreakup select :firm, current_date, c, e, a from f",
+                Param(":f", string.Join("\n", rows.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)))), Param(":firm", User.FirmNumber)) + " margin row(s) imported";
         }
     }
 }

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace BLL
 {
@@ -91,20 +93,22 @@ namespace BLL
             return "Success";
         }
 
-        /// <summary>getIequateScheduler under the login the call names; its stock file also in toGridVal, a failure's text in p_Error.</summary>
+        /// <summary>getIequateScheduler under the login the call names; its stock file also in toGridVal. p_Error: "Server.aspx: &lt;stock file&gt;" when one is written
+        /// (ExecuteIequate's mark of a completed run), empty without rows, else the failure's text.</summary>
         public clsZipFile IequateScheduler(string tcDataString, string tcUserid, string tcUserpass, string branchID, string tcDataCriteria, string tcFirmFilter, DateTime tdPOAdate, string tcStockfile, string tcPOAFile, string tcFilePath, string tcFirmnumber, string tcFinancialYear, string tcExportdatafor, int tnPoaSeperateFile, int tnTodelben, int tnPoaseperatefile, int tnIgnoresales, int tnVarmargin, double tnCreditforsalehaircut, string tcVersioncontrol, int tnBranchsort, int tnEntirestock, string tcStockOutputFilename, string tcPoaOutputFilename, int tnExternalpoa, int tnDeducttodayqty, int tnStocklogic, int tnCfshaircut, string tcAppType, int tnModified, DateTime tdStartdate, DateTime tdEnddate, FTPositionExportParam vParam, int tnNriclearstocks, ref string p_Error, ref clsZipFile toGridVal, ref IequateFinishJobLog finishJobParam, int tnIgnorePoabenefitflag, int tnIgnoreprovider, int tnPersonalhaircut, int tnIncludemarginstock, int tnCostaverageprice, int tnIgnoreSebimtfmarginstock, int tnStockbifurcation, int tnGlobalaverageprice, int tnPoabankseperatefile, double tnPoabankhaircut, int tnClearstocksfornonpoa, int tnAboveage, int tnVaratcfhaircut, int tnPledgeinvocation, string tcExchangeoperation, DateTime tdTransactiondate, int tnIgnoreofferforbuy, DateTime tdTransactionMindate, int tnPledgenosell, int tnIncludenonpoa, int tnIgnorecusastocks, double tnSarsforsalehaircut, DateTime tdEndTransactiondate, int tnIncludenonpoafreestocks, int tnIgnoreSebimtf, int tnOnlybencusaccount, int tnFastmethod)
         {
             try
             {
                 UseLogin(tcUserid, tcUserpass, tcDataString);
-                p_Error = "";
-                return toGridVal = getIequateScheduler(tcDataCriteria, tcFirmFilter, tdPOAdate, string.IsNullOrWhiteSpace(tcStockOutputFilename) ? tcStockfile : tcStockOutputFilename,
+                toGridVal = getIequateScheduler(tcDataCriteria, tcFirmFilter, tdPOAdate, string.IsNullOrWhiteSpace(tcStockOutputFilename) ? tcStockfile : tcStockOutputFilename,
                     string.IsNullOrWhiteSpace(tcPoaOutputFilename) ? tcPOAFile : tcPoaOutputFilename, tcFilePath, tcFirmnumber, tcFinancialYear, tcExportdatafor, tnPoaSeperateFile, tnTodelben,
                     tnPoaseperatefile, tnIgnoresales, tnVarmargin, tnCreditforsalehaircut, tcVersioncontrol, tnBranchsort, tnEntirestock, tnExternalpoa, tnDeducttodayqty, tnStocklogic,
                     tnCfshaircut, tnNriclearstocks, 0, tnIgnoreprovider, tnPersonalhaircut, tnIncludemarginstock, 0, tnCostaverageprice, tnIgnoreSebimtfmarginstock, tnStockbifurcation,
                     tnGlobalaverageprice, 0, tnPoabankseperatefile, tnPoabankhaircut, tnClearstocksfornonpoa, tnAboveage, tnVaratcfhaircut, tnPledgeinvocation, tcExchangeoperation,
                     tdTransactiondate, tnIgnoreofferforbuy, tdTransactionMindate, tnPledgenosell, tnIncludenonpoa, tnIgnorecusastocks, tnSarsforsalehaircut, tdEndTransactiondate,
                     tnIncludenonpoafreestocks, tnIgnoreSebimtf, tnOnlybencusaccount, tnFastmethod);
+                p_Error = toGridVal == null ? "" : "Server.aspx: " + toGridVal.ZipName;
+                return toGridVal;
             }
             catch (Exception e)
             {
@@ -171,39 +175,88 @@ namespace BLL
             return new bllLDClassLibrary(User).TradedDate(DateTime.Today, 1);
         }
 
+        /// <summary>Stores a live run (its parameter names, the two settings and mail server) for the login's firm; "TRUE" once stored.</summary>
         public string InsertLiveData(string parameters, string param2, string param3, string mailServer)
         {
-            throw new NotImplementedException();
+            return ExecuteNonQuery("insert into liverun (firmnumber, parameters, param2, param3, mailserver) values (:firm, :p, :p2, :p3, :mail)", Param(":firm", User?.FirmNumber),
+                Param(":p", parameters ?? ""), Param(":p2", param2), Param(":p3", param3), Param(":mail", mailServer)) == 1 ? "TRUE" : "FALSE";
         }
 
+        /// <summary>The BSE VaR margin dBase table: per record not deleted, the scrip (first field), VaR % (second) and applicable margin % (last).</summary>
         public string InsertVarMarginBSE(string file, string exchange, DateTime date)
         {
-            throw new NotImplementedException();
+            byte[] b = File.ReadAllBytes(file);
+            int count = BitConverter.ToInt32(b, 4), head = BitConverter.ToInt16(b, 8), size = BitConverter.ToInt16(b, 10);
+            var widths = new List<int>();
+            for (int p = 32; b[p] != 0x0D; p += 32)
+                widths.Add(b[p + 16]);
+            var lines = new List<string>();
+            for (int r = 0, at = head; r < count; r++, at += size)
+            {
+                int pos = at + 1;
+                string[] f = widths.Select(w => { pos += w; return System.Text.Encoding.ASCII.GetString(b, pos - w, w).Trim(); }).ToArray();
+                if (b[at] != '*')
+                    lines.Add(f[0] + "|" + f[1] + "|" + f[f.Length - 1]);
+            }
+            return VarMargins(lines, exchange, date, false);
         }
 
+        /// <summary>NSE's CM VaR file: records "10,symbol,series,ISIN,security VaR,index VaR,VaR margin,ELM,adhoc,applicable margin".</summary>
         public string InsertVarMarginNSE(string file, string exchange, DateTime date)
         {
-            throw new NotImplementedException();
+            return VarMargins(File.ReadLines(file).Select(l => l.Split(',')).Where(f => f.Length > 9 && f[0].Trim() == "10").Select(f => f[1] + "|" + f[6] + "|" + f[9]), exchange, date, false);
         }
 
+        /// <summary>A margin file of lines "scrip,VaR %" (others, as a header, left out); file 0 replaces the exchange's margins of the date, file 1 adds to them.</summary>
         public string InsertMVMMarginNSE(string file, string exchange, DateTime date, int fileIndex)
         {
-            throw new NotImplementedException();
+            decimal rate;
+            return VarMargins(File.ReadLines(file).Select(l => l.Split(',')).Where(f => f.Length > 1 && decimal.TryParse(f[1], NumberStyles.Number, CultureInfo.InvariantCulture, out rate))
+                .Select(f => f[0] + "|" + f[1] + "|" + f[1]), exchange, date, fileIndex == 0);
         }
 
+        /// <summary>Loads NSCCL's position file (files[0], the unpacked CSV) as the exchange's positions of its dates: client, symbol, expiry,
+        /// net quantity (post exercise long less short) and settlement price; the dates' earlier rows replaced.</summary>
         public string inserNSEpo93(string[] files, string exchange)
         {
-            throw new NotImplementedException();
+            int n = ExecuteNonQuery(@"with t as (select f from uploadrows(:t) where array_length(f, 1) > 32 and f[29] ~ '^[0-9]'),
+ d as (delete from nseposition where firmnumber = :firm and exchangecode = :ex and positiondate in (select cast(f[1] as date) from t))
+ insert into nseposition select :firm, :ex, cast(f[1] as date), f[8], f[10], cast(nullif(f[11], '') as date), cast(f[29] as numeric) - cast(f[31] as numeric), cast(f[33] as numeric) from t",
+                Param(":t", File.ReadAllText(files[0]).Replace(',', '|')), Param(":firm", User?.FirmNumber), Param(":ex", exchange ?? ""));
+            return n > 0 ? "CompletedSuccessfuly" : "No Records Found";
         }
 
         public string InsertSpreadInst(string file, string exchange)
         {
-            throw new NotImplementedException();
+            return LoadFileRows("SPREAD", exchange, DateTime.Today, file) + " spread instrument rows loaded";
         }
 
+        /// <summary>Loads the scrip master file and, where given, the source, dividend and date files beside it, each under its kind.</summary>
         public string InsertScripMasterNSE(string file, string exchange, DateTime date, string sourceFile, string dividendFile, string dateFile)
         {
-            throw new NotImplementedException();
+            return LoadFileRows("SCRIP", exchange, date, file) + LoadFileRows("SOURCE", exchange, date, sourceFile) + LoadFileRows("DIVIDEND", exchange, date, dividendFile)
+                + LoadFileRows("DATE", exchange, date, dateFile) + " scrip master rows loaded";
+        }
+
+        /// <summary>Stores the file's lines under the kind, exchange and date; the count stored.</summary>
+        int LoadFileRows(string kind, string exchange, DateTime date, string file)
+        {
+            return string.IsNullOrWhiteSpace(file) ? 0 : ExecuteNonQuery(@"insert into exchangefilerow select :kind, :ex, :d, :fn, n, rtrim(l, chr(13))
+ from unnest(string_to_array(:t, chr(10))) with ordinality u(l, n) where trim(l) <> ''", Param(":kind", kind), Param(":ex", exchange ?? ""), Param(":d", date.Date),
+                Param(":fn", Path.GetFileName(file)), Param(":t", File.ReadAllText(file)));
+        }
+
+        /// <summary>Stores lines "scrip|VaR %|haircut %" as the exchange's VaR margins of the date (replacing the date's first when asked); the count loaded.</summary>
+        string VarMargins(IEnumerable<string> lines, string exchange, DateTime date, bool replace)
+        {
+            Func<OracleParameter[]> binds = () => new[] { Param(":firm", User?.FirmNumber), Param(":ex", (exchange ?? "").Replace("_COMMODITY", "")), Param(":d", date.Date) };
+            if (replace)
+                ExecuteNonQuery("delete from scripvarmargin where firmnumber = :firm and exchangecode = :ex and transdate = :d", binds());
+            int n = ExecuteNonQuery(@"insert into scripvarmargin (firmnumber, exchangecode, transdate, scripcode, varrate, haircut)
+ select :firm, :ex, :d, trim(f[1]), cast(f[2] as numeric), cast(f[3] as numeric) from uploadrows(:t)
+ on conflict (firmnumber, exchangecode, transdate, scripcode) do update set varrate = excluded.varrate, haircut = excluded.haircut",
+                binds().Concat(new[] { Param(":t", string.Join("\n", lines)) }).ToArray());
+            return n + " margins loaded";
         }
     }
 }

@@ -10,9 +10,12 @@ namespace BLL
             bllBase.WriteLog("App_Data/Log", text, "_" + name + ".txt", isForceWrite: true);
         }
 
+        /// <summary>Writes the data set as XML into the download folder under the name; returns its path.</summary>
         public static string DataSetToXml(DataSet data, string name)
         {
-            throw new NotImplementedException();
+            string path = bllBase.getDownloadPath(System.IO.Path.GetFileName(name));
+            data.WriteXml(path);
+            return path;
         }
     }
 }

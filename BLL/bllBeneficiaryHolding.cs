@@ -164,24 +164,41 @@ select m.dpcode, x.exchangecode, x.transferdate, x.clientcode, x.scripcode, 'To 
             return file;
         }
 
+        /// <summary>POSTs the body to the URL (with the token as a bearer Authorization header when there is one) and returns the answer's text.</summary>
         public string getNSEHoldStatApi(byte[] body, string url, string token, string name, string value1, string value2)
         {
-            throw new NotImplementedException();
+            using (var web = new System.Net.WebClient())
+            {
+                web.Headers["Content-Type"] = "application/json";
+                if (!string.IsNullOrWhiteSpace(token))
+                    web.Headers["Authorization"] = "Bearer " + token;
+                return System.Text.Encoding.UTF8.GetString(web.UploadData(url, "POST", body));
+            }
         }
 
+        /// <summary>The tables of an XML text, or of a JSON object whose members are arrays of rows.</summary>
         public DataSet NewtonsoftConvertDataSet(string json)
         {
-            throw new NotImplementedException();
+            if (!json.TrimStart().StartsWith("<"))
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<DataSet>(json);
+            var data = new DataSet();
+            data.ReadXml(new StringReader(json));
+            return data;
         }
 
+        /// <summary>The rows of a JSON array of objects; a single object gives one row.</summary>
         public DataTable JsonStringToDataTable(string json)
         {
-            throw new NotImplementedException();
+            string text = (json ?? "").Trim();
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<DataTable>(text.StartsWith("{") ? "[" + text + "]" : text);
         }
 
+        /// <summary>The text inside gzip bytes, read in the encoding named (UTF-8 when none).</summary>
         public string GunUnZip(byte[] gzip, string encoding)
         {
-            throw new NotImplementedException();
+            using (var reader = new StreamReader(new System.IO.Compression.GZipStream(new MemoryStream(gzip), System.IO.Compression.CompressionMode.Decompress),
+                string.IsNullOrEmpty(encoding) ? System.Text.Encoding.UTF8 : System.Text.Encoding.GetEncoding(encoding)))
+                return reader.ReadToEnd();
         }
     }
 }

@@ -40,9 +40,13 @@ namespace BLL
             return ToZipFile(GetDataTable("select firmnumber, firmname from multicompany where firmnumber ilike :s || '%' or firmname ilike :s || '%' order by 1", Param(":s", tcMainstring ?? "")));
         }
 
+        /// <summary>The firm's approved cash equivalents not yet due, with their exchange's NSDL CM BP ID; the value is the valid cash equivalent.</summary>
         public List<CollateralDetailSC> getCollatEmail()
         {
-            throw new NotImplementedException();
+            return GetList<CollateralDetailSC>(@"select e.valuedate dcolrecdate, e.clientcode coowncode, (select max(cnsdlcmbpid) from exchangesetup s where s.firmnumber = e.firmnumber
+ and s.cexchangecode = e.exchangecode) fibsacct, e.isin cscripcode, i.companyname cscripname, e.value nquantity, e.haircut nhaircut, e.duedate dexpirydate,
+ round(e.value * (1 - e.haircut / 100), 2) nestvalue, e.remarks ccollateralremarks from cashequivalent e left join isinmaster i using (isin)
+ where e.firmnumber = :firm and e.approved and e.duedate >= current_date order by e.clientcode, e.id", Firm);
         }
     }
 }

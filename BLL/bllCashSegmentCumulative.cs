@@ -208,9 +208,15 @@ namespace BLL
             return WriteReportFile(CumulativeRows("", objCashPlusFilterCriteria, ClientCode), _listParam?.FileName, "GlobalNetPosition.csv", null);
         }
 
+        /// <summary>The firm's cash segment turnover and obligation per client over the dates, as CSV text with a header line.</summary>
         public string SYDALIA_getCashSegmentCumulative(DateTime fromDate, DateTime toDate)
         {
-            throw new NotImplementedException();
+            DataTable rows = Trades(@"t.clientcode, c.clientname, sum(greatest(t.quantity, 0) * t.rate) as buyvalue, -sum(least(t.quantity, 0) * t.rate) as salevalue,
+ sum(abs(t.quantity) * t.rate) as turnover, sum(t.quantity * t.rate + t.brokerage + t.servicetax + t.trxcharges + t.sebifees + t.stampduty) as obligation",
+                "t.clientcode, c.clientname", "CM", 1, "", 1, "", 0, 0, fromDate, toDate, "", "", "", "");
+            Func<object, string> text = v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
+            return string.Join(Environment.NewLine, new[] { "clientcode,clientname,buyvalue,salevalue,turnover,obligation" }
+                .Concat(rows.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray.Select(v => text(v).Contains(",") ? "\"" + text(v) + "\"" : text(v))))));
         }
     }
 }

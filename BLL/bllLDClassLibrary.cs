@@ -473,14 +473,20 @@ values (:firm, :usr, :code, :to, :cc, :bcc, :subj, :att, :st)", Param(":firm", U
             return TradedDate(date, -days).ToString("dd/MMM/yyyy hh:mm:ss tt", new CultureInfo("en-US"));
         }
 
+        /// <summary>Copies the file at the path given into the download folder under its own name.</summary>
         public string Serverfileupload(string fileName)
         {
-            throw new NotImplementedException();
+            string target = getDownloadPath(SafeFileName(fileName, ""));
+            File.Copy(fileName, target, true);
+            return Path.GetFileName(target) + " saved";
         }
 
+        /// <summary>The firm's stock holdings as of stockDate (client, scrip, net quantity, last rate, value) into table1 and the file fileName1; its name, "" when none.</summary>
         public string Omnesys_Stockfile(string firmNumber, DateTime stockDate, string fileName1, string fileName2, string param, int recordType, string accountCode, ref DataTable table1, ref DataTable table2, int option1, int option2, ref DataTable table3, int option3, int option4, string fileName3, string fileName4, string fileName5, string fileName6, string fileName7, string fileName8, int option5, ref DataTable table4, string fileName9, string fileName10, int option6, int option7, string fileName11, bool includeAll, int stockFile, int option8, int option9, int option10, string fileName12, int option11, string fileName13, int cashSegment, int option12, int option15, int option13, int option14, int option16)
         {
-            throw new NotImplementedException();
+            table1 = GetDataTable(HoldingsSql + @"select p.clientcode, p.scripcode, p.netqty, px.lastrate, round(p.netqty * coalesce(px.lastrate, 0), 2) as value
+  from pos p left join px on px.scripcode = p.scripcode order by 1, 2", Param(":asof", stockDate.Date), Param(":firms", firmNumber ?? ""), Param(":exchanges", ""), Param(":clients", ""));
+            return table1.Rows.Count == 0 ? "" : WriteExportFile(SafeFileName(fileName1, "OmnesysStock.txt"), table1, ",", true).ZipName;
         }
     }
 }

@@ -1175,22 +1175,32 @@ ON CONFLICT (firmnumber, transactiondate, clientcode) DO UPDATE
 
         public string SetDirectLimit(string clientCode, double amount)
         {
-            throw new NotImplementedException();
+            return new BLLClientMasterExport(User).setDirectLimit(clientCode, amount);
         }
 
+        /// <summary>Adds to productmaster each numeric product code of the firm's trades (from the Odin front end) that it lacks.</summary>
         public string OdinProductSave()
         {
-            throw new NotImplementedException();
+            return ExecuteNonQuery(@"insert into productmaster (productcode, productname) select distinct productcode::int, productcode from trades
+ where firmnumber = :firm and productcode ~ '^[0-9]+$' on conflict (productcode) do nothing", Param(":firm", User.FirmNumber)) + " product(s) saved";
         }
 
+        /// <summary>Posts today's brokerage of the firm's terminal (CTCL) trades to the ledger: one debit a client, exchange and terminal not yet posted today.</summary>
         public string CTCLFinEntries()
         {
-            throw new NotImplementedException();
+            return ExecuteNonQuery(@"insert into ledger (firmnumber, financialyear, vouchertype, voucherdate, clientcode, exchangecode, amount, narration)
+select t.firmnumber, :year, 'CTCL', current_date, t.clientcode, t.exchangecode, sum(t.brokerage), 'CTCL ' || t.terminalcode from trades t
+ where t.firmnumber = :firm and t.tradedate = current_date and t.terminalcode <> '' and not exists (select 1 from ledger l where l.firmnumber = t.firmnumber
+   and l.vouchertype = 'CTCL' and l.voucherdate = current_date and l.clientcode = t.clientcode and l.exchangecode = t.exchangecode and l.narration = 'CTCL ' || t.terminalcode)
+ group by t.firmnumber, t.clientcode, t.exchangecode, t.terminalcode having sum(t.brokerage) <> 0", Param(":firm", User.FirmNumber), Param(":year", User.FinancialYear)) + " entries posted";
         }
 
+        /// <summary>Gives the firm's postings of the year that have no product the product of their client's trades in that exchange and settlement.</summary>
         public string AbmlProductupdation(string firmNumber, string financialYear)
         {
-            throw new NotImplementedException();
+            return ExecuteNonQuery(@"update ledger l set productcode = t.product from (select clientcode, exchangecode, settlementno, min(productcode::int) as product from trades
+ where firmnumber = :firm and productcode ~ '^[0-9]+$' group by 1, 2, 3) t where l.firmnumber = :firm and l.financialyear = :year and l.productcode is null
+   and t.clientcode = l.clientcode and t.exchangecode = l.exchangecode and t.settlementno = l.settlementno", Param(":firm", firmNumber), Param(":year", financialYear)) + " posting(s) updated";
         }
     }
 }

@@ -68,9 +68,24 @@ namespace BLL
             return File.ReadAllBytes(path);
         }
 
+        /// <summary>Unpacks the zip archive (password when one is given) into folder, "" beside it; the paths of the files unpacked.</summary>
         public static List<string> ExtractZipFile(string archive, string password, string folder)
         {
-            throw new NotImplementedException();
+            string target = string.IsNullOrEmpty(folder) ? Path.GetDirectoryName(Path.GetFullPath(archive)) : folder;
+            var files = new List<string>();
+            using (var zip = new ZipInputStream(File.OpenRead(archive)))
+            {
+                if (!string.IsNullOrEmpty(password))
+                    zip.Password = password;
+                for (ZipEntry entry; (entry = zip.GetNextEntry()) != null;)
+                    if (entry.IsFile)
+                    {
+                        files.Add(Path.Combine(target, Path.GetFileName(entry.Name)));
+                        using (FileStream file = File.Create(files[files.Count - 1]))
+                            zip.CopyTo(file);
+                    }
+            }
+            return files;
         }
     }
 }

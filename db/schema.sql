@@ -2563,3 +2563,19 @@ CREATE TABLE IF NOT EXISTS firmlicence (firmnumber varchar(10) PRIMARY KEY, lice
 CREATE TABLE IF NOT EXISTS billoption (firmnumber varchar(10) NOT NULL, exchangename varchar(10) NOT NULL, groupcode varchar(10) NOT NULL,
     gencomcontno boolean NOT NULL DEFAULT false, processglobalbilldone boolean NOT NULL DEFAULT false, postingenable boolean NOT NULL DEFAULT true,
     PRIMARY KEY (firmnumber, exchangename, groupcode));
+
+-- a cash equivalent's value date, due date and remarks
+ALTER TABLE cashequivalent ADD COLUMN IF NOT EXISTS valuedate date, ADD COLUMN IF NOT EXISTS duedate date, ADD COLUMN IF NOT EXISTS remarks varchar(100);
+-- the margin files stored for the equate margin upload, by key
+CREATE TABLE IF NOT EXISTS equatemarginfile (filekey varchar(50) PRIMARY KEY, filedata bytea NOT NULL);
+CREATE OR REPLACE FUNCTION fn_equate_margin_file(k text) RETURNS bytea LANGUAGE sql STABLE AS $$ SELECT filedata FROM equatemarginfile WHERE filekey = k $$;
+-- raw lines of exchange files loaded by the scheduled jobs (spread instruments, scrip masters), by kind
+CREATE TABLE IF NOT EXISTS exchangefilerow (kind varchar(10), exchangecode varchar(20), filedate date, filename varchar(200), lineno bigint, line text);
+-- NSE positions from NSCCL's position file: a client's net quantity and settlement price per contract on a date
+CREATE TABLE IF NOT EXISTS nseposition (firmnumber varchar(10), exchangecode varchar(10), positiondate date, clientcode varchar(20), scripcode varchar(20),
+    expirydate date, quantity numeric(18,4) NOT NULL, rate numeric(18,4) NOT NULL);
+-- a client's direct trading limit (Live.aspx DirectRequest)
+ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS directlimit numeric(18,2);
+-- live schedule runs: the schedule's parameter names, Param2/Param3 and the mail server
+CREATE TABLE IF NOT EXISTS liverun (runid serial PRIMARY KEY, firmnumber varchar(10), parameters varchar(300) NOT NULL, param2 varchar(100), param3 varchar(100),
+    mailserver varchar(100), rundate timestamp NOT NULL DEFAULT now());

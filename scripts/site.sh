@@ -16,6 +16,7 @@ stop() {
     [ -f "$RUN/pop3.pid" ] && kill "$(cat "$RUN/pop3.pid")" 2>/dev/null || true
     [ -f "$RUN/ftp.pid" ] && kill "$(cat "$RUN/ftp.pid")" 2>/dev/null || true
     [ -f "$RUN/sifi.pid" ] && kill "$(cat "$RUN/sifi.pid")" 2>/dev/null || true
+    [ -f "$RUN/sifiweb.pid" ] && kill "$(cat "$RUN/sifiweb.pid")" 2>/dev/null || true
     [ -f "$RUN/ftapi.pid" ] && kill "$(cat "$RUN/ftapi.pid")" 2>/dev/null || true
     [ -f "$RUN/sms.pid" ] && kill "$(cat "$RUN/sms.pid")" 2>/dev/null || true
     [ -f "$RUN/ad.pid" ] && kill "$(cat "$RUN/ad.pid")" 2>/dev/null || true
@@ -73,13 +74,16 @@ start() {
     # the exchange file site the LDSifiService imports fetch from (stubs/ftp again, settings SifiFtp*): serves .run/sifi
     python3 "$ROOT/stubs/ftp/ftp_sink.py" 127.0.0.1 2122 "$RUN/sifi" "$(ftp SifiFtpUser)" "$(ftp SifiFtpPassword)" > "$RUN/sifi.log" 2>&1 &
     echo $! > "$RUN/sifi.pid"
+    # the exchange web site VarMargin (BSE) fetches from: the same folder over HTTP
+    mkdir -p "$RUN/sifi"; python3 -m http.server 2123 --bind 127.0.0.1 --directory "$RUN/sifi" > "$RUN/sifiweb.log" 2>&1 &
+    echo $! > "$RUN/sifiweb.pid"
     # FT API sign-in stand-in (stubs/FTApiCallSvc) at the web.config client endpoint's port
     python3 "$ROOT/stubs/FTApiCallSvc/usercreation.py" 127.0.0.1 "$(sed -n 's|.*address="http://127.0.0.1:\([0-9]*\)/UserCreation.svc".*|\1|p' "$ROOT/src/web.config")" > "$RUN/ftapi.log" 2>&1 &
     echo $! > "$RUN/ftapi.pid"
     # SMS gateway stand-in (stubs/sms) at the port of the SMSGateway setting
     python3 "$ROOT/stubs/sms/sms_gateway.py" 127.0.0.1 "$(sed -n 's|.*key="SMSGateway" value="http://127.0.0.1:\([0-9]*\)/".*|\1|p' "$ROOT/src/web.config")" "$RUN/sms" > "$RUN/sms.log" 2>&1 &
     echo $! > "$RUN/sms.pid"
-    mkdir -p "$ROOT/src/App_Data/Download/Logs" "$ROOT/src/XLS/Addon/XLS" "$ROOT/src/Reports/WebDownload" "$ROOT/src/DownloadServices/BAK" "$ROOT/src/Stored" "$ROOT/src/Pdf" "$ROOT/src/ServerBinaries"
+    mkdir -p "$ROOT/src/App_Data/Download/Logs" "$ROOT/src/XLS/Addon/XLS" "$ROOT/src/Reports/WebDownload" "$ROOT/src/Reports/Mails" "$ROOT/src/DownloadServices/BAK" "$ROOT/src/Stored" "$ROOT/src/Pdf" "$ROOT/src/ServerBinaries"
     ln -sf ../bin/FenraTo.Web.dll "$ROOT/src/ServerBinaries/LD.Web.dll"
     fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/mono.log" 2>&1 &
     echo $! > "$RUN/mono.pid"

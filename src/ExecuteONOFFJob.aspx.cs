@@ -49,13 +49,13 @@ namespace FenraTo.Web
                 string dateRange = Request.QueryString["p1"];
                 string UserId = Request.QueryString["userid"];
 
+                this.logFileName1 = "Executing Online OffLine Job.log";
                 if (Request.QueryString["header"] == null)
                 {
                     throw (new Exception("Credential header not passed"));
                 }
 
                 string UserCode = Request.QueryString["header"].ToString();
-                this.logFileName1 = "Executing Online OffLine Job.log";
 
                 WriteErrorLog("Start");
                 WriteErrorLog(logIequate.StartDate.ToString());

@@ -51,13 +51,13 @@ namespace FenraTo.Web
                 string dateRange = Request.QueryString["p1"];
                 string UserId = Request.QueryString["userid"];
 
+                this.logFileName1 = "ExecutingPositionReconciliationJob" + System.DateTime.Now.ToString("ddMMyyyyhhmmtt") + ".log";
                 if (Request.QueryString["header"] == null)
                 {
                     throw (new Exception("Credential header not passed"));
                 }
 
                 string UserCode = Request.QueryString["header"].ToString();
-                this.logFileName1 = "ExecutingPositionReconciliationJob" + System.DateTime.Now.ToString("ddMMyyyyhhmmtt") + ".log";
 
                 WriteErrorLog("Start");
                 WriteErrorLog(logIequate.StartDate.ToString());
@@ -99,13 +99,13 @@ namespace FenraTo.Web
                     {
                         SettlementType = "Running Account Settlement";
                     }
-                    else if (logIequate.JobName.Contains("Custodial Settlement"))
-                    {
-                        SettlementType = "Custodial Settlement";
-                    }
                     else if (logIequate.JobName.Contains("Non Custodial Settlement"))
                     {
                         SettlementType = "Non Custodial Settlement";
+                    }
+                    else if (logIequate.JobName.Contains("Custodial Settlement"))
+                    {
+                        SettlementType = "Custodial Settlement";
                     }
                     strImportStausMessage = UploadPositionReconciliationFile(Datastring, SettlementType);
 
@@ -160,7 +160,7 @@ namespace FenraTo.Web
             Service1 obj = new Service1();
             string status = obj.LD_AutoPASMfile(sUsercode, ref fileName, vstrSettlementType);
         
-            return fileName + "   " + vstrSettlementType;
+            return status + "   " + vstrSettlementType;
            
         }
 

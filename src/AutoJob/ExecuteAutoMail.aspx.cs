@@ -23,7 +23,7 @@ namespace FenraTo.Web.AutoJob
         {
             try
             {
-                string ssKey = HttpUtility.UrlDecode(Request.QueryString["Key"]);
+                string[] ssKey = Protector.DeCodeData(HttpUtility.UrlDecode(Request.QueryString["Key"])).Split('|');
                 exchange = HttpUtility.UrlDecode(Request.QueryString["exchange"]);
                 jobName = HttpUtility.UrlDecode(Request.QueryString["jobName"]);
                 jobdate = HttpUtility.UrlDecode(Request.QueryString["jobdate"]);
@@ -32,7 +32,7 @@ namespace FenraTo.Web.AutoJob
                 jobFor = int.Parse(HttpUtility.UrlDecode(Request.QueryString["jobFor"]));
 
                 JobService jService = new JobService();
-                jService.chkJob(exchange, jobName, jobdate, ssKey, connection, item, jobFor);
+                jService.chkJob(ssKey[0], ssKey[1], ssKey[2], jobName, connection, item, int.Parse(jobdate));
                 Label1.Text = ("Job completed successfully");
             }
             catch (Exception ex)

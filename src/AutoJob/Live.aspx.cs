@@ -14,7 +14,7 @@ namespace FenraTo.Web.AutoJob
     {
         protected System.Web.UI.HtmlControls.HtmlForm form1;
         private modUser RetRequestDetails = null;
-        private string _FileName = string.Empty;
+        private string _FileName = "Live.txt";
         private List<IequateFinishJobLog> _jobComp = null;
         private IequateFinishJobLog JobDetail = new IequateFinishJobLog();
         private string Status = string.Empty;

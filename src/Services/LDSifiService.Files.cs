@@ -18,13 +18,7 @@ namespace FenraTo.Web.Services
                 .Where(part => !string.IsNullOrWhiteSpace(part)));
             try
             {
-                var request = (FtpWebRequest)WebRequest.Create(bllBase.WebConfigVal(user, "SifiFtpPath") + path);
-                request.Method = WebRequestMethods.Ftp.DownloadFile;
-                request.Credentials = new NetworkCredential(bllBase.WebConfigVal(user, "SifiFtpUser"), bllBase.WebConfigVal(user, "SifiFtpPassword"));
-                using (WebResponse response = request.GetResponse())
-                using (Stream stream = response.GetResponseStream())
-                using (FileStream file = File.Create(target))
-                    stream.CopyTo(file);
+                FileDownloader.Fetch(bllBase.WebConfigVal(user, "SifiFtpPath") + path, bllBase.WebConfigVal(user, "SifiFtpUser"), bllBase.WebConfigVal(user, "SifiFtpPassword"), target);
                 return true;
             }
             catch (WebException error)

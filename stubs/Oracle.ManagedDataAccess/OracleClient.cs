@@ -61,6 +61,10 @@ namespace Oracle.ManagedDataAccess.Client
             // Under Mono the site's connections were seen enlisting in an ambient transaction that nothing
             // ends, and staying open in it; the project uses no ambient transaction, so none is joined.
             npgsql.Enlist = false;
+            // Npgsql sends what outgrows its first write buffer asynchronously, and under Mono that send was seen to stall until the command
+            // timed out (the server waiting on the client) for a command of many statements, such as a code change's update of every client-code
+            // table: one buffer holds such a command whole.
+            npgsql.WriteBufferSize = 131072;
             return npgsql.ConnectionString;
         }
     }
