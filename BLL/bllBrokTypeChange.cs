@@ -76,9 +76,12 @@ namespace BLL
             return ToZipFile(result);
         }
 
+        /// <summary>InsertBrokTypeData of the file (value1), flag (value2) and option (value3) as a job: its result lines.</summary>
         public string BrokTypeChange(string value1, string value2, string value3)
         {
-            throw new NotImplementedException();
+            clsZipFile done = InsertBrokTypeData(value1, value2, value3);
+            return done == null ? "No lines in " + value1 : string.Join(Environment.NewLine, Compressor.DecompExecute<DataTable>(
+                System.IO.File.ReadAllBytes(getDownloadPath(done.ZipName, false)), "").Rows.Cast<DataRow>().Select(r => r["result"]));
         }
     }
 }

@@ -116,9 +116,10 @@ namespace BLL
                 Param(":sub", tcSubString ?? "")));
         }
 
+        /// <summary>GetCodeChangeUpdate as a job: the old code (value1) to the new one (value2) under the option (value3).</summary>
         public string CodeChange(string value1, string value2, string value3)
         {
-            throw new NotImplementedException();
+            return GetCodeChangeUpdate(new ModClientCodeChange { OldClientCode = value1, NewClientCode = value2 }, value3);
         }
     }
 }

@@ -2579,3 +2579,5 @@ ALTER TABLE clientmaster ADD COLUMN IF NOT EXISTS directlimit numeric(18,2);
 -- live schedule runs: the schedule's parameter names, Param2/Param3 and the mail server
 CREATE TABLE IF NOT EXISTS liverun (runid serial PRIMARY KEY, firmnumber varchar(10), parameters varchar(300) NOT NULL, param2 varchar(100), param3 varchar(100),
     mailserver varchar(100), rundate timestamp NOT NULL DEFAULT now());
+-- a demat row's transfer type for the beneficiary charges (P ben-to-pool, I inter-depository, O off-market) and the journal that charged it
+ALTER TABLE dematinout ADD COLUMN IF NOT EXISTS transfertype varchar(1), ADD COLUMN IF NOT EXISTS benvoucher varchar(30);
