@@ -20,7 +20,7 @@ namespace BLL
         /// <summary>Per client as of asOf: ledger balance (debit positive), margin, stock before and after haircut; fundrelease = credit beyond
         /// margin and retain; stockrelease (clear) = stock after haircut beyond debit and margin.</summary>
         DataTable Flush(DateTime asOf, int angle, string main, string sub, string clients, string branch, string exchanges, int margin, int noHaircut, int clear,
-            double retain, int inactive, int onlyCredit, int zero)
+            double retain, int inactive, int onlyCredit, int zero, int pro = 0, int inst = 0, int mtf = 0)
         {
             string col = angle == 1 ? "c.clientname" : "c.clientcode";
             return GetDataTable(HoldingsSql + @", s AS (SELECT p.clientcode, SUM(p.netqty * COALESCE(px.lastrate, 0)) AS v, SUM(p.netqty * COALESCE(px.lastrate, 0) *
@@ -31,13 +31,13 @@ m AS (SELECT DISTINCT ON (clientcode) clientcode, marginamount AS m FROM clientm
 r AS (SELECT c.clientcode, c.clientname, c.branchcode, COALESCE(b.b, 0) AS ledgerbalance, COALESCE(m.m, 0) AS margin, ROUND(COALESCE(s.v, 0), 2) AS stockvalue,
   ROUND(COALESCE(s.hv, 0), 2) AS stockafterhaircut FROM clientmaster c LEFT JOIN b USING (clientcode) LEFT JOIN m USING (clientcode) LEFT JOIN s USING (clientcode)
   WHERE c.firmnumber = :firms AND " + col + " ILIKE :main || '%' AND " + col + @" ILIKE '%' || :sub || '%' AND (:clients = '' OR c.clientcode = ANY(string_to_array(:clients, ',')))
-  AND :branch IN ('', c.branchcode) AND (:inactive = 0 OR c.active))
+  AND :branch IN ('', c.branchcode) AND (:inactive = 0 OR c.active) AND NOT (:pro = 1 AND c.proaccount OR :inst = 1 AND c.isinstitution OR :mtf = 1 AND c.sebimtf))
 SELECT r.*, GREATEST(-ledgerbalance - margin - :retain, 0) AS fundrelease, LEAST(GREATEST(-ledgerbalance, 0), margin + :retain) AS fundretain,
   CASE WHEN :clear = 1 THEN GREATEST(stockafterhaircut - GREATEST(ledgerbalance + margin, 0), 0) ELSE 0 END AS stockrelease
   FROM r WHERE (:credit = 0 OR ledgerbalance < 0) AND (:zero = 1 OR ledgerbalance <> 0 OR stockvalue <> 0) ORDER BY 1",
                 Param(":asof", asOf.Date), Param(":firms", User.FirmNumber), Param(":exchanges", (exchanges ?? "").Replace(" ", "")), Param(":clients", (clients ?? "").Replace(" ", "")),
                 Param(":nohc", noHaircut), Param(":mar", margin), Param(":main", main ?? ""), Param(":sub", sub ?? ""), Param(":branch", branch ?? ""), Param(":inactive", inactive),
-                Param(":retain", (decimal)retain), Param(":clear", clear), Param(":credit", onlyCredit), Param(":zero", zero));
+                Param(":retain", (decimal)retain), Param(":clear", clear), Param(":credit", onlyCredit), Param(":zero", zero), Param(":pro", pro), Param(":inst", inst), Param(":mtf", mtf));
         }
 
         public string SebiReportSave(DateTime TransDate, DateTime PayinDate, string ModeofSettle, int TotalClient, string lcFileName, DateTime tdVoucherDate, string BatchNo)
@@ -65,7 +65,7 @@ SELECT r.*, GREATEST(-ledgerbalance - margin - :retain, 0) AS fundrelease, LEAST
         public clsZipFile ClientSEBIComplianceQTR(int tnDatasessionid, string tcBackend, string tcMainstring, string tcSubstring, string tcLedgerFilter, DateTime tdTodaydate, int tnAngleselection, string tcClientFilter, string tcCollateralFilter, string tcDbfalias, int tnScripvarmargin, int tnClearbalance, int tnEntireexchange, DateTime tdMarketdate, DateTime tdPoadate, DateTime tdMaxdate, int tnIgnoreIlliquid, double tnCloseout, double tnAdditionalmargin, string tcDatacriteria, int tnChargeInterest, int tnCreditInterest, DateTime tdIntstartdate, DateTime tdIntenddate, int tnIncludemargin, int tnExcludefo, int tnSetoff, string tcExchangecode, double interestAbove, int tnIgnoreHaircut, int tnClearstocks, int Collateraladd, double tnStocktimes, int tnEntirebank, string tcBankcode, short tnIgnorespanmaster, short tnIgnoreInstitution, int tnIngoreInactiveClient, short tnConsideralldone, int tnProcessall, int tnIncludeTurnover, DateTime tdIlliquiddate, int tnIgnoresebimtfclient, int tnTotaldays, int tnIgnoreProaccounts, int tnIgnoreSebimtfproduct, int tnPledgeignore, DateTime tdPledgedate, int tnExcludeFutureoffmarket, int tnIgnoreAdhoc, double tnMaximumretentionamount, int tnIgnorecusaaccount, int tnZeroAccount, DateTime tdSettlementdate, int tnOnlycreditaccount, double tnAdditionalpercentage, DateTime tdPayindate, int tnExcludeExceptionalclients, string tcFilename, int tnFastmethod, string tcCashbankcode, int tnUseCommonSequence, out string xmlFileName, int tnOddlotnetoff, int tnIncludePrevYearBal, int tnOnlyZeroFund, int tnIgnorecashmargin)
         {
             DataTable rows = Flush(tdTodaydate, tnAngleselection, tcMainstring, tcSubstring, tcClientFilter, "", tnEntireexchange == 1 ? "" : tcExchangecode, tnIncludemargin,
-                tnIgnoreHaircut, tnClearstocks, tnMaximumretentionamount, tnIngoreInactiveClient, tnOnlycreditaccount, tnZeroAccount);
+                tnIgnoreHaircut, tnClearstocks, tnMaximumretentionamount, tnIngoreInactiveClient, tnOnlycreditaccount, tnZeroAccount, tnIgnoreProaccounts, tnIgnoreInstitution, tnIgnoresebimtfclient);
             foreach (DataRow r in rows.Select(tnOnlyZeroFund == 1 ? "fundrelease <> 0" : "false"))
                 rows.Rows.Remove(r);
             clsZipFile file = WriteReportFile(rows.Copy(), tcFilename, "SEBIComplianceQTR.xml", null);

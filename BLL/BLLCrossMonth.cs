@@ -37,7 +37,7 @@ namespace BLL
             int allRegion, string regions, int allBranch, string branches, string firms, string products, int stkPrice, string xmlFile, string fileName, int copies, int option,
             string company, bool setupDate, bool setupTime, string client, string clientName, string optionType, string output)
             => getCrossmonth(allDates, allExch, exch, allBook, book, s1, s2, from, to, ignoreFirm, angle, 0, "", "", main, sub, ignoreExch, 0, 0, prevYear, allZone, zones,
-            allRegion, regions, allBranch, branches, firms, products, stkPrice, "", "", fileName ?? "", client, output, company, copies);
+            allRegion, regions, allBranch, branches, firms, products, stkPrice, "", "", ((output ?? "").ToUpper().Contains("XML") ? xmlFile : fileName) ?? "", client, output, company, copies);
 
         public clsZipFile getExtraCharges(int allExch, string exch, int allBook, string book, int s1, int s2, DateTime from, DateTime to, int ignoreFirm, int angle, int sessionId,
             string backend, string alias, string main, string sub, int allZone, string zones, int allRegion, string regions, int allBranch, string branches, string firms,

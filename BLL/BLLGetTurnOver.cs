@@ -28,6 +28,6 @@ namespace BLL
             string company, bool setupDate, bool setupTime, string firms, int allZone, string zones, int allRegion, string regions, int allBranch, string branches, string optType,
             string output, string products, int allProduct, int otherIncome, int topX, int methodType)
             => GetTurnover(allExch, exch, allBook, book, s1, s2, from, to, ignoreFirm, angle, 0, "", main, sub, ignoreExch, 0, 0, firms, allZone, zones, allRegion, regions,
-            allBranch, branches, "", "", "", "", products, allProduct, 0, topX, 0, "", fileName ?? "", output, company, copies);
+            allBranch, branches, "", "", "", "", products, allProduct, 0, topX, 0, "", ((output ?? "").ToUpper().Contains("XML") ? xmlFile : fileName) ?? "", output, company, copies);
     }
 }

@@ -18,8 +18,8 @@ namespace BLL
         {
             var binds = new List<OracleParameter> { Param(":firm", User?.FirmNumber), Param(":d1", from.Date), Param(":d2", to.Date), Param(":md", market.Date) };
             string where = BLLClientwiseBrokerage.Area(binds, entireZone, zones, entireRegion, regions, entireBranch, branches, 0, main, sub);
-            return GetDataTable("with q as (select t.scripcode, sum(t.quantity) netqty from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode " +
-                "where t.firmnumber = :firm and t.tradedate between :d1 and :d2 and" + where + "group by 1 having sum(t.quantity) > 0) " +
+            return GetDataTable("with q as (select scripcode, sum(netqty) netqty from (select t.clientcode, t.scripcode, sum(t.quantity) netqty from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode " +
+                "where t.firmnumber = :firm and t.segment = 'CM' and t.tradedate between :d1 and :d2 and" + where + "group by 1, 2 having sum(t.quantity) > 0) p group by 1) " +
                 "select q.scripcode, s.scripname, q.netqty, r.rate, round(q.netqty * coalesce(r.rate, 0), 2) exposure from q left join scripmaster s on s.scripcode = q.scripcode " +
                 "left join lateral (select rate from trades where scripcode = q.scripcode and tradedate <= :md order by tradedate desc, tradeid desc limit 1) r on true order by 1", binds.ToArray());
         }

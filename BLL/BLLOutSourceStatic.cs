@@ -19,7 +19,7 @@ namespace BLL
  from clientmaster c where c.firmnumber = :firm and exists (select 1 from trades t join exchangemaster e using (exchangecode)
  where t.firmnumber = c.firmnumber and t.clientcode = c.clientcode and t.tradedate between :sd and :ed and (e.segment = 'COM') = (:com = 1))
  and (:codes = '' or c.clientcode = any(string_to_array(:codes, ',')))
- and (:bounced = 0 or exists (select 1 from emaillog m where m.firmnumber = c.firmnumber and m.toaddress = c.email and m.sendstatus = 'N' and m.sentat::date between :sd and :ed))
+ and (:bounced = 0 or exists (select 1 from emaillog m where m.firmnumber = c.firmnumber and lower(m.toaddress) = lower(c.email) and m.sendstatus = 'N' and m.sentat::date between :sd and :ed))
  order by c.clientcode",
                 Param(":firm", string.IsNullOrEmpty(firm) ? User.FirmNumber : firm), Param(":sd", from.Date), Param(":ed", to.Date), Param(":com", commodity), Param(":codes", codes), Param(":bounced", bounced));
         }

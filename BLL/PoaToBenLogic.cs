@@ -25,16 +25,18 @@ namespace BLL
         {
             firms = string.IsNullOrWhiteSpace(firms) ? User.FirmNumber : firms.Replace(" ", "");
             var balances = RiskFactorRows(firms, "", asOf, haircut).Rows.Cast<DataRow>().ToDictionary(r => r["firmnumber"] + "|" + r["clientcode"], r => (decimal)r["ledgerbalance"]);
+            var moved = GetDataTable(HoldingsSql + "SELECT firmnumber || '|' || clientcode AS client, SUM(quantity * lastrate) AS value FROM poatransfer JOIN px USING (scripcode) WHERE kind = 'B' GROUP BY 1",
+                Param(":asof", asOf.Date), Param(":firms", firms), Param(":exchanges", ""), Param(":clients", "")).Rows.Cast<DataRow>().ToDictionary(r => (string)r["client"], r => (decimal)r["value"]);
             DataTable rows = Payin.PoaHoldings(firms, "", asOf, where, binds);
             rows.Columns.Add("ledgerbalance", typeof(decimal));
-            decimal need = 0, balance;
+            decimal need = 0, balance, value;
             string client = null;
             foreach (DataRow row in rows.Rows)
             {
                 balances.TryGetValue(row["firmnumber"] + "|" + row["clientcode"], out balance);
                 row["ledgerbalance"] = balance;
                 if (client != (client = row["firmnumber"] + "|" + row["clientcode"]))
-                    need = balance + (includeMargin ? (decimal)row["margin"] : 0);
+                    need = balance + (includeMargin ? (decimal)row["margin"] : 0) - (moved.TryGetValue(client, out value) ? value * (1 - (decimal)haircut / 100) : 0);
                 decimal price = (decimal)row["rate"] * (1 - (decimal)haircut / 100), qty = need <= (decimal)ignoreAmount || price <= 0 ? 0 : Math.Min((decimal)row["holding"], Math.Ceiling(need / price));
                 row["transferqty"] = qty;
                 need -= qty * price;

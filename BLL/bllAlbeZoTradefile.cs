@@ -51,7 +51,7 @@ namespace BLL
         public string getDigitalContract_Api(string tcClientcode, DateTime ldStartdate, DateTime ldEnddate, string Product, string Exchange, string lcSelect)
         {
             return ClientTrades(@"t.tradedate, t.exchangecode, t.settlementno, t.scripcode, sum(t.quantity) quantity, round(sum(t.quantity * t.rate) / nullif(sum(t.quantity), 0), 4) rate,
- sum(t.brokerage) brokerage, sum(t.servicetax + t.trxcharges + t.sebifees + t.stampduty) charges", "1, 2, 3, 4", tcClientcode, ldStartdate, ldEnddate, Product, Exchange);
+ sum(t.brokerage) brokerage, sum(t.servicetax + t.trxcharges + t.sebifees + t.stampduty) charges", "1, 2, 3, 4, sign(t.quantity)", tcClientcode, ldStartdate, ldEnddate, Product, Exchange);
         }
 
         /// <summary>Per settlement: bought and sold value, charges and the net (positive: the client pays).</summary>

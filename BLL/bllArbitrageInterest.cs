@@ -41,7 +41,7 @@ select * from r where interest <> 0 order by 1, 2", Param(":firms", BLLDuplicate
  where c.isinstitution and t.tradedate between :sd and :ed and (:firms = '' or t.firmnumber = any(string_to_array(:firms, ',')))
    and (:br = '' or c.branchcode = any(string_to_array(:br, ','))) and (:pr = '' or t.productcode = any(string_to_array(:pr, ',')))
  group by 1, 2, 3, 4 order by 1, 2, 4",
-                Param(":stk", tnInclstkprice), Param(":sd", tdStartdate.Date), Param(":ed", tdEnddate.Date), Param(":firms", BLLDuplicateEntryReports.List(tcFirmfilter)), Param(":br", BLLDuplicateEntryReports.List(tcBranchFilter)), Param(":pr", BLLDuplicateEntryReports.List(tcProductFilter))));
+                Param(":stk", tnInclstkprice), Param(":sd", tdStartdate.Date), Param(":ed", tdEnddate.Date), Param(":firms", BLLDuplicateEntryReports.List(tcFirmfilter) == "" ? User.FirmNumber : BLLDuplicateEntryReports.List(tcFirmfilter)), Param(":br", BLLDuplicateEntryReports.List(tcBranchFilter)), Param(":pr", BLLDuplicateEntryReports.List(tcProductFilter))));
         }
     }
 }

@@ -26,12 +26,12 @@ namespace BLL
         public clsZipFile getAuditTransactionChanges(DateTime vAuditStartDate, DateTime vAuditEndDate, int vOperator, string vAccountFilter,
             int vIgnoreAcctOpnName, int vAcctorOperator, string vExchangeFilter, string vBookTypeFilter, string vSettlementFilter, string vOperation)
         {
-            return ToZipFile(GetDataTable(@"select * from auditdatabase where auditdate::date between :sd and :ed
+            return ToZipFile(GetDataTable(@"select * from auditdatabase where firmnumber = :firm and auditdate::date between :sd and :ed
  and (:ign = 1 or :acc = '' or (case when :byacc = 1 then accountcode else operator end) = any(string_to_array(:acc, ',')))
  and (:ex = '' or exchangecode = any(string_to_array(:ex, ','))) and (:bt = '' or booktypecode = any(string_to_array(:bt, ',')))
  and (:setl = '' or exchangecode || '|' || booktypecode || '|' || settlementno = any(string_to_array(:setl, ',')))
  and (:op = '' or operation = any(string_to_array(:op, ','))) order by auditdate",
-                Param(":sd", vAuditStartDate.Date), Param(":ed", vAuditEndDate.Date), Param(":ign", vIgnoreAcctOpnName),
+                Param(":firm", User.FirmNumber), Param(":sd", vAuditStartDate.Date), Param(":ed", vAuditEndDate.Date), Param(":ign", vIgnoreAcctOpnName),
                 Param(":acc", bllTransactionDeletion.Keys(vAccountFilter)), Param(":byacc", vAcctorOperator), Param(":ex", bllTransactionDeletion.Keys(vExchangeFilter)), Param(":bt", bllTransactionDeletion.Keys(vBookTypeFilter)),
                 Param(":setl", bllTransactionDeletion.Keys(vSettlementFilter)), Param(":op", bllTransactionDeletion.Keys(vOperation))));
         }

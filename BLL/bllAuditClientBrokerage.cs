@@ -11,9 +11,9 @@ namespace BLL
         public clsZipFile getAuditClBrok(AuditClBrokerageparam param)
         {
             return ToZipFile(GetDataTable(@"select auditdate, operator, accountcode, oldvalue, newvalue from auditdatabase
- where tablename = 'clientbrokerage' and auditdate::date between :sd and :ed
+ where firmnumber = :firm and tablename = 'clientbrokerage' and auditdate::date between :sd and :ed
  and :cl in ('', accountcode) and :op in ('', operator) order by 1",
-                Param(":sd", param.StartDate.Date), Param(":ed", param.EndDate.Date), Param(":cl", param.ClientCode ?? ""), Param(":op", param.Operator ?? "")));
+                Param(":firm", User.FirmNumber), Param(":sd", param.StartDate.Date), Param(":ed", param.EndDate.Date), Param(":cl", param.ClientCode ?? ""), Param(":op", param.Operator ?? "")));
         }
 
         public clsZipFile getusername()

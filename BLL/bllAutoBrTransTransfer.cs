@@ -70,7 +70,7 @@ namespace BLL
         public clsZipFile getTransactionDataforBrTransfer(string tcCashsettlementfilter, string tcFosettlementfilter, DateTime tdStartdate, DateTime tdEnddate, string tcClientfilter, string tcScripfilter, string tcTerminalfilter, int tnInstitutionalmarker, string tcProductfilter, string tcTransactiontype, string tcTerminalcodefilter, string tchecklockstatus, string tcTradenumber, string tcTradesource, string tcCpCode, string tcTrfClientcode, DateTime tdTransactiondate, bool lbProductchange, int tnProductcode)
         {
             return ToZipFile(Lists.Trades(bllTransactionDeletion.Keys(tcCashsettlementfilter, tcFosettlementfilter), tdStartdate, tdEnddate, tcClientfilter, tcScripfilter, tcTransactiontype,
-                tcTerminalfilter, tcProductfilter, tcTradenumber, "", tnInstitutionalmarker));
+                tcTerminalfilter, tcProductfilter, tcTradenumber, "", tnInstitutionalmarker, tchecklockstatus));
         }
 
         /// <summary>Moves each trade the file lists (institutional ones only with tnInstmarker 1), a "tradeid|clientcode|brokerage" line as getclientnetrate gives it, to that client and brokerage.</summary>

@@ -22,7 +22,7 @@ namespace BLL
             DataTable rows = GetDataTable(@"with r as (select to_date(f[x.datecol], upper(x.dateformat)) linedate, f[x.chequecol] chequeno, cast(f[x.amountcol] as numeric) amount, f[x.narrationcol] narration
  from bankrecoformat x, unnest(string_to_array(:t, chr(10))) l, string_to_array(rtrim(l, chr(13)), x.delimiter) f where x.filetype = :ft and trim(l) <> '')
 select :bank bankcode, r.linedate, r.chequeno, r.amount, c.clientcode from r left join clientmaster c on c.firmnumber = :firm
- and r.narration ilike '%' || case when :angle = 1 then c.clientname else c.clientcode end || '%' where r.linedate <= :to order by 2, 3",
+ and r.narration ~* ('(^|\W)' || regexp_replace(case when :angle = 1 then c.clientname else c.clientcode end, '\W', '\\\&', 'g') || '(\W|$)') where r.linedate <= :to order by 2, 3",
                 Param(":t", FileText(tcFileName)), Param(":ft", obj.FileType ?? ""), Param(":bank", obj.BankCode ?? ""), Param(":firm", User.FirmNumber),
                 Param(":angle", tnAngleselection), Param(":to", obj.ToDate.Date));
             tcFiletoimport = WriteExportFile("bankreceipt.txt", new DataView(rows, "amount > 0", "", DataViewRowState.CurrentRows).ToTable(), "|", false).ZipName;

@@ -384,7 +384,7 @@ namespace BLL
         protected const string HoldingsSql = @"WITH pos AS (
     SELECT t.firmnumber, t.clientcode, t.scripcode, SUM(t.quantity) AS netqty
       FROM trades t
-     WHERE t.tradedate <= :asof
+     WHERE t.tradedate <= :asof AND t.segment = 'CM'
        AND (:firms = '' OR t.firmnumber = ANY(string_to_array(:firms, ',')))
        AND (:exchanges = '' OR t.exchangecode = ANY(string_to_array(:exchanges, ',')))
        AND (:clients = '' OR t.clientcode = ANY(string_to_array(:clients, ',')))
@@ -397,11 +397,11 @@ px AS (
      ORDER BY scripcode, tradedate DESC, tradeid DESC)
 ";
 
-        /// <summary>Per client: ledger balance up to asOf, value of the net long stock at the last traded rate, that value after the
+        /// <summary>Per client: ledger balance up to asOf (financeDate), value of the net long stock (up to poaDate) at the last traded rate, that value after the
         /// haircut %, and riskfactor = the debit balance as % of the value after haircut (empty without a debit or stock).</summary>
-        protected DataTable RiskFactorRows(string firms, string exchanges, DateTime asOf, double haircut)
+        protected DataTable RiskFactorRows(string firms, string exchanges, DateTime asOf, double haircut, DateTime? financeDate = null, DateTime? poaDate = null)
         {
-            return GetDataTable(HoldingsSql + @", stock AS (
+            return GetDataTable(HoldingsSql.Replace("t.tradedate <= :asof", "t.tradedate <= :poa") + @", stock AS (
     SELECT p.firmnumber, p.clientcode, SUM(p.netqty * COALESCE(px.lastrate, 0)) AS stockvalue
       FROM pos p
       LEFT JOIN px ON px.scripcode = p.scripcode
@@ -410,7 +410,7 @@ px AS (
 bal AS (
     SELECT l.firmnumber, l.clientcode, SUM(l.amount) AS ledgerbalance
       FROM ledger l
-     WHERE l.voucherdate <= :asof
+     WHERE l.voucherdate <= :fin
        AND (:firms = '' OR l.firmnumber = ANY(string_to_array(:firms, ',')))
      GROUP BY l.firmnumber, l.clientcode),
 r AS (
@@ -424,7 +424,8 @@ SELECT r.firmnumber, r.clientcode, c.clientname, c.branchcode, r.ledgerbalance, 
   FROM r
   JOIN clientmaster c ON c.firmnumber = r.firmnumber AND c.clientcode = r.clientcode
  ORDER BY riskfactor DESC NULLS LAST, r.firmnumber, r.clientcode",
-                Param(":asof", asOf.Date), Param(":firms", firms), Param(":exchanges", exchanges), Param(":clients", ""), Param(":haircut", haircut));
+                Param(":asof", asOf.Date), Param(":firms", firms), Param(":exchanges", exchanges), Param(":clients", ""), Param(":haircut", haircut),
+                Param(":fin", (financeDate ?? asOf).Date), Param(":poa", (poaDate ?? asOf).Date));
         }
 
         /// <summary>A pick-list of the firm's clients: those whose code (with angle selection 1, name) starts with main and holds sub; blank takes any.</summary>

@@ -101,8 +101,8 @@ namespace BLL
         /// <summary>Havala (settlement) rates, lines "scrip|rate", as market rates of kind HAVALA.</summary>
         public clsZipFile getHavalaCopy(List<ExchSpanMarginSC> lstBasketBreakUp, ref string errorout)
         {
-            return Import(lstBasketBreakUp, f => f.TCEXCHMARGINFILE ?? f.NEWFILENAME, @"insert into marketrate values (:firm, 'HAVALA', :d, :exch, :f0, cast(:f1 as numeric))
- on conflict (firmnumber, kind, ratedate, exchangecode, scripcode) do update set rate = excluded.rate", null, ref errorout);
+            return Import(lstBasketBreakUp, f => f.TCEXCHMARGINFILE ?? f.NEWFILENAME, @"insert into marketrate values (:firm, 'HAVALA', :d, :exch, :f0, cast(:f1 as numeric), :grp, :vallan)
+ on conflict (firmnumber, kind, ratedate, exchangecode, scripcode) do update set rate = excluded.rate, booktypecode = :grp, settlementno = :vallan", null, ref errorout);
         }
 
         /// <summary>Net delivery per client and scrip, valued at the scrip's last havala rate.</summary>

@@ -54,9 +54,10 @@ select m.dpcode, x.exchangecode, x.transferdate, x.clientcode, x.scripcode, 'To 
 
         DataTable Ageing(int allExch, string exch, DateTime asOf, string bens, int allBranch, string branches, int allRegion, string regions, int allZone, string zones, DateTime market)
         {
-            Func<int, int, string> range = (from, to) => ", sum(case when cast(:asof as date) - transdate between " + from + " and " + to + " then quantity else 0 end) as days" + from + "to" + to;
+            Func<int, int, string> range = (from, to) => ", sum(case when cast(:asof as date) - transdate between " + from + " and " + to + " then aq else 0 end) as days" + from + "to" + to;
             return Moves(Valued("select beneficiaryid, scripcode" + range(0, 30) + range(31, 90) + range(91, 180) + range(181, 365) + range(366, 99999) +
-                ", sum(quantity) as quantity from mv where transdate <= :asof group by 1, 2 having sum(quantity) <> 0"),
+                ", sum(quantity) as quantity from (select *, greatest(least(quantity, sum(greatest(quantity, 0)) over (w order by transdate rows unbounded preceding) + sum(least(quantity, 0)) over w), 0) as aq" +
+                " from mv where transdate <= :asof window w as (partition by beneficiaryid, scripcode)) a group by 1, 2 having sum(quantity) <> 0"),
                 allExch, exch, bens, allBranch, branches, allRegion, regions, allZone, zones, Param(":asof", asOf.Date), Param(":mkt", market.Date));
         }
 

@@ -22,7 +22,7 @@ namespace BLL
             nCclposting = Convert.ToInt32(ExecuteScalar("select coalesce(max(ncclposting), 0) from softwarebehaviour where firmnumber = :firm", Param(":firm", User.FirmNumber)));
             DataTable rows = GetDataTable(@"select clientcode, clientname, bill, ledger, bill + ledger net, margin from (select c.clientcode, c.clientname,
     coalesce(sum(l.amount) filter (where l.vouchertype = 'BL' and l.voucherdate = :tdate and (:setts = '' or string_to_array(:setts, ',') && array[l.settlementno::text, concat_ws('|', l.exchangecode, l.booktypecode, l.settlementno)])), 0) bill,
-    coalesce(sum(l.amount) filter (where l.vouchertype <> 'BL' and l.voucherdate <= :ldate and (l.vouchertype <> 'JV' or :jv = 1 and (:swap = '' or concat_ws('|', l.exchangecode, l.booktypecode, l.settlementno) = any(string_to_array(:swap, ',')))) and (:clear = 0 or l.chequeno is null or l.clearancedate is not null)), 0) ledger,
+    coalesce(sum(l.amount) filter (where (l.vouchertype <> 'BL' or l.voucherdate <> :tdate) and l.voucherdate <= :ldate and (l.vouchertype <> 'JV' or :jv = 1 and (:swap = '' or concat_ws('|', l.exchangecode, l.booktypecode, l.settlementno) = any(string_to_array(:swap, ',')))) and (:clear = 0 or l.chequeno is null or l.clearancedate is not null)), 0) ledger,
     case when :margin = 1 then (select marginamount from clientmargin m where m.firmnumber = c.firmnumber and m.clientcode = c.clientcode and margindate <= :ldate order by margindate desc limit 1) end margin
   from clientmaster c join ledger l on l.firmnumber = c.firmnumber and l.clientcode = c.clientcode
  where c.firmnumber = :firm and (:clients = '' or c.clientcode = any(string_to_array(:clients, ','))) group by c.firmnumber, c.clientcode, c.clientname) b
@@ -80,7 +80,7 @@ namespace BLL
             string narration = string.Join(" ", new[] { tcNarration1, tcNarration2, tcNarration3, tcNarration4 }.Where(n => !string.IsNullOrWhiteSpace(n)));
             var funded = moved.Rows.Cast<DataRow>().GroupBy(r => (string)r["clientcode"], r => Convert.ToDecimal(r["value"])).ToDictionary(g => g.Key, g => g.Sum().ToString(CultureInfo.InvariantCulture));
             string journal = new bllCashBankPayDetails(User).JournalProcedure(new JournalParam { VoucherDate = tdVoucherdate, Narration = narration,
-                Details = string.Join("\n", funded.Select(g => g.Key + "|0|" + g.Value).Concat(new[] { tcOffsettaccount + "|" + Convert.ToString(moved.Compute("sum(value)", ""), CultureInfo.InvariantCulture) + "|0" })) });
+                Details = string.Join("\n", funded.Select(g => g.Key + "|0|" + g.Value).Concat(new[] { tcOffsettaccount + "|" + Convert.ToString(moved.Compute("sum(value)", ""), CultureInfo.InvariantCulture) + "|0" })) }, tcVoucherseries);
             moved.Columns.Add("voucher");
             foreach (DataRow row in moved.Rows)
                 row["voucher"] = journal;

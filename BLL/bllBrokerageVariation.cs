@@ -59,8 +59,8 @@ namespace BLL
 
         public clsZipFile getproductCode(string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(tcOptionType ?? "Brokerage Variation");
-            return ToZipFile(GetDataTable("select productcode, productname from productmaster order by 1"));
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Brokerage Variation" : tcOptionType);
+            return ToZipFile(GetDataTable("select productcode, productname from productmaster where optiontype is null or optiontype = :opt order by 1", Param(":opt", tcOptionType ?? "")));
         }
     }
 }

@@ -79,7 +79,7 @@ namespace BLL
         {
             var o = objInstruTempDetParams;
             const string id = "(select templateid from ctcltemplate where firmnumber = :firm and templatecode = :tc)";
-            return SaveByAction("Contract " + o.Code + " of template " + o.TemplateCode, o.UserAction,
+            return (UserActionOf(o.UserAction) == 'A' && ExecuteScalar(id, Param(":firm", User?.FirmNumber), Param(":tc", o.TemplateCode)) == null ? "Template " + o.TemplateCode + " not found" : null) ?? SaveByAction("Contract " + o.Code + " of template " + o.TemplateCode, o.UserAction,
                 "insert into ctcltemplatedet select templateid, :code, :bs from ctcltemplate where firmnumber = :firm and templatecode = :tc on conflict do nothing",
                 "update ctcltemplatedet set buysell = :bs where templateid = " + id + " and code = :code", "delete from ctcltemplatedet where templateid = " + id + " and code = :code",
                 Param(":firm", User?.FirmNumber), Param(":tc", o.TemplateCode), Param(":code", o.Code), Param(":bs", o.BuySell));

@@ -49,24 +49,24 @@ namespace BLL
         }
 
         /// <summary>Details lines "account|amount|narration" are debited (payments, type ending in P) or credited; the cash/bank account takes the total.</summary>
-        public string CashBankProcedure(CashBankParam vCashBankParam)
+        public string CashBankProcedure(CashBankParam vCashBankParam, string exchange = null)
         {
             CashBankParam v = vCashBankParam;
             int sign = (v.VoucherType ?? "").EndsWith("P", StringComparison.OrdinalIgnoreCase) ? 1 : -1;
             var rows = Lines(v.Details).Select(f => Tuple.Create(f[0], sign * Amount(f[1]), f.Length > 2 ? f[2] : v.Narration, false)).ToList();
             rows.Add(Tuple.Create(v.CashBankCode, -rows.Sum(r => r.Item2), v.Narration, true));
-            string voucherNo = Post(v.VoucherNo, v.VoucherType, v.VoucherDate, rows, v.ChequeNo == 0 ? null : v.ChequeNo.ToString(), v.SeriesCode, v.BranchCode, null);
+            string voucherNo = Post(v.VoucherNo, v.VoucherType, v.VoucherDate, rows, v.ChequeNo == 0 ? null : v.ChequeNo.ToString(), v.SeriesCode, v.BranchCode, null, exchange);
             return "Voucher " + voucherNo + " saved";
         }
 
         /// <summary>Posts the journal's Details lines "account|debit|credit|narration" when its debits equal its credits.</summary>
-        public string JournalProcedure(JournalParam vJournalParam)
+        public string JournalProcedure(JournalParam vJournalParam, string series = null)
         {
             var rows = Lines(vJournalParam.Details).Select(f => Tuple.Create(f[0], Amount(f[1]) - Amount(f[2]), f.Length > 3 ? f[3] : vJournalParam.Narration, false)).ToList();
             decimal debits = rows.Where(r => r.Item2 > 0).Sum(r => r.Item2), credits = -rows.Where(r => r.Item2 < 0).Sum(r => r.Item2);
             if (debits != credits || debits == 0)
                 return "Debits " + debits + " and credits " + credits + " differ: journal not saved";
-            return "Voucher " + Post(vJournalParam.VoucherNo, "JV", vJournalParam.VoucherDate, rows, null, null, null, vJournalParam.InvoiceNo) + " saved";
+            return "Voucher " + Post(vJournalParam.VoucherNo, "JV", vJournalParam.VoucherDate, rows, null, series, null, vJournalParam.InvoiceNo) + " saved";
         }
 
         /// <summary>The client's ledger: debits, credits and balance.</summary>

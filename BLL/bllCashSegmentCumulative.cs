@@ -168,7 +168,8 @@ namespace BLL
             List<string[]> lines = ReadUpload(tcXmlfile);
             foreach (string[] l in lines)
                 ExecuteNonQuery(@"insert into globalposition (firmnumber, clientcode, scripcode, quantity, rate) values (:firm, :client, :scrip, :qty, :rate)
- on conflict (firmnumber, clientcode, scripcode) do update set rate = (globalposition.quantity * globalposition.rate + excluded.quantity * excluded.rate) / nullif(globalposition.quantity + excluded.quantity, 0),
+ on conflict (firmnumber, clientcode, scripcode) do update set rate = case when globalposition.quantity * excluded.quantity >= 0 then (globalposition.quantity * globalposition.rate + excluded.quantity * excluded.rate) / nullif(globalposition.quantity + excluded.quantity, 0)
+ when abs(excluded.quantity) <= abs(globalposition.quantity) then globalposition.rate else excluded.rate end,
  quantity = globalposition.quantity + excluded.quantity", Param(":firm", User.FirmNumber), Param(":client", l[0].Trim()), Param(":scrip", l[1].Trim()),
                     Param(":qty", decimal.Parse(l[2])), Param(":rate", decimal.Parse(l[3])));
             DataTable rows = GetDataTable("select clientcode, scripcode, quantity, rate, quantity * rate as value from globalposition where firmnumber = :firm and clientcode = any(string_to_array(:clients, ',')) order by 1, 2",

@@ -13,7 +13,7 @@ namespace BLL
 
         public string GetNomineeUpdate(CliNomineeDetailsParam vNomineeParam, string UserAction)
         {
-            return SaveByAction("Nominee " + vNomineeParam.NomineeNo + " of client " + vNomineeParam.ClientCode, UserAction,
+            return (UserActionOf(UserAction) == 'A' ? MissingClient(vNomineeParam.ClientCode) : null) ?? SaveByAction("Nominee " + vNomineeParam.NomineeNo + " of client " + vNomineeParam.ClientCode, UserAction,
                 "insert into clientnominee select :firm, :code, :no, :name, :relation, :share" + ClientExists,
                 "update clientnominee set nomineename = :name, relation = :relation, sharepercent = :share where firmnumber = :firm and clientcode = :code and nomineeno = :no",
                 "delete from clientnominee where firmnumber = :firm and clientcode = :code and nomineeno = :no",
@@ -32,7 +32,7 @@ namespace BLL
 
         public string GetUccUpdate(CliUccDetailsParam vUccParam, string UserAction)
         {
-            return SaveByAction("UCC " + vUccParam.ExchangeCode + " of client " + vUccParam.ClientCode, UserAction,
+            return (UserActionOf(UserAction) == 'A' ? MissingClient(vUccParam.ClientCode) : null) ?? SaveByAction("UCC " + vUccParam.ExchangeCode + " of client " + vUccParam.ClientCode, UserAction,
                 "insert into clientucc select :firm, :code, :exch, :ucc, :status" + ClientExists,
                 "update clientucc set ucccode = :ucc, status = :status where firmnumber = :firm and clientcode = :code and exchangecode = :exch",
                 "delete from clientucc where firmnumber = :firm and clientcode = :code and exchangecode = :exch",

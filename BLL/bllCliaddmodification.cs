@@ -14,7 +14,7 @@ namespace BLL
 
         public string GetAddressDetails(CliAddModificationParam vAddressParam, string UserAction)
         {
-            return SaveByAction("Address " + vAddressParam.AddressType + " of client " + vAddressParam.ClientCode, UserAction,
+            return (UserActionOf(UserAction) == 'A' ? MissingClient(vAddressParam.ClientCode) : null) ?? SaveByAction("Address " + vAddressParam.AddressType + " of client " + vAddressParam.ClientCode, UserAction,
                 "insert into clientaddress select :firm, :code, :type, :a1, :a2, :city, :state, :pin, :mobile where exists " +
                 "(select 1 from clientmaster where firmnumber = :firm and clientcode = :code) on conflict do nothing",
                 "update clientaddress set address1 = :a1, address2 = :a2, city = :city, state = :state, pincode = :pin, mobile = :mobile where firmnumber = :firm and clientcode = :code and addresstype = :type",

@@ -28,7 +28,7 @@ namespace BLL
 
         /// <summary>Per client with a balance or stock (any with complete 1) whose code (angle 1: name) starts with main and holds sub: the ledger balance, of four exchanges too (ex1..ex4), the latest margin and the stock at the last rate.</summary>
         DataTable Controls(DateTime start, DateTime end, int upToDate, DateTime spanDate, DateTime marketDate, string firms, string zones, string regions, string branches,
-            string families, string dealers, int complete, int angle, string main, string sub, params string[] exchanges)
+            string families, string dealers, string subgroups, string teamleaders, string introducers, string rms, int noSub, int complete, int angle, string main, string sub, params string[] exchanges)
         {
             string col = angle == 1 ? "c.clientname" : "c.clientcode";
             string ex = string.Concat(Enumerable.Range(1, 4).Select(i => ", SUM(amount) FILTER (WHERE exchangecode = :e" + i + ") AS ex" + i));
@@ -39,10 +39,12 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
  ROUND(COALESCE(stockvalue, 0), 2) AS stockvalue FROM clientmaster c LEFT JOIN bal b USING (firmnumber, clientcode) LEFT JOIN stock s USING (firmnumber, clientcode)
  LEFT JOIN branchmaster br ON br.firmnumber = c.firmnumber AND br.branchcode = c.branchcode LEFT JOIN regionmaster r ON r.firmnumber = c.firmnumber AND r.regioncode = br.regioncode
  WHERE (:all OR b.clientcode IS NOT NULL OR s.clientcode IS NOT NULL) AND " + col + " ILIKE :main || '%' AND " + col + " ILIKE '%' || :sub || '%'" + In("c.firmnumber", ":firms") + In("r.zonecode", ":zones") + In("br.regioncode", ":regions") + In("c.branchcode", ":branches") +
- In("c.familycode", ":families") + In("c.dealercode", ":dealers") + " ORDER BY 1, 2",
+ In("c.familycode", ":families") + In("c.dealercode", ":dealers") + In("c.subgroupcode", ":subgroups") + In("c.teamleadercode", ":teamleaders") + In("c.introducercode", ":introducers") +
+ In("c.rmcode", ":rms") + " AND NOT (:nosub AND c.clientcode IN (SELECT clientcode FROM subbrokvariation v WHERE v.firmnumber = c.firmnumber)) ORDER BY 1, 2",
                 new[] { Param(":asof", marketDate.Date), Param(":firms", Firms(firms)), Param(":exchanges", ""), Param(":clients", ""),
                     Param(":end", end == DateTime.MinValue ? DateTime.MaxValue.Date : end.Date), Param(":upto", upToDate == 1), Param(":start", start.Date), Param(":span", spanDate.Date),
                     Param(":zones", zones), Param(":regions", regions), Param(":branches", branches), Param(":families", List(families)), Param(":dealers", List(dealers)),
+                    Param(":subgroups", List(subgroups)), Param(":teamleaders", List(teamleaders)), Param(":introducers", List(introducers)), Param(":rms", List(rms)), Param(":nosub", noSub == 1),
                     Param(":all", complete == 1), Param(":main", main ?? ""), Param(":sub", sub ?? "") }
                     .Concat(Enumerable.Range(0, 4).Select(i => Param(":e" + (i + 1), i < exchanges.Length ? exchanges[i] ?? "" : ""))).ToArray());
         }
@@ -50,7 +52,7 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
         public clsZipFile ClientControl(DateTime tdStartdate, DateTime tdEnddate, int tnAngleselection, int tnDatasessionid, string tcBackend, string tcDbfalias, string tcMainstring, string tcSubstring, int tnIgnorefirmnumber, int tnIgnoresubbroker, DateTime tdSpandate, int tnApplycredit, int tnIncludebenbalance, DateTime tdPoadate, string tcFirmfilter, int tnEntireZone, string tcZoneFilter, int tnEntireRegion, string tcRegionfilter, int tnEntirebranch, string tcBranchfilter, string tcFamilyfilter, string tcSubgroupfilter, string tcTeamleaderfilter, string tcIntroducerfilter, string tcRelmanagerfilter, string tcDealerfilter, DateTime tdMarketdate, int tnUptodate, string PreFinancialYear, out string p_OutputType, int tnApprovedscrips, bool tlWebService, int tnIgnoreCuspastocks, int tnIncludecashmargin, int tnCompletemaster)
         {
             DataTable rows = Controls(tdStartdate, tdEnddate, tnUptodate, tdSpandate, tdMarketdate, tcFirmfilter, List(tcZoneFilter, tnEntireZone), List(tcRegionfilter, tnEntireRegion),
-                List(tcBranchfilter, tnEntirebranch), tcFamilyfilter, tcDealerfilter, tnCompletemaster, tnAngleselection, tcMainstring, tcSubstring);
+                List(tcBranchfilter, tnEntirebranch), tcFamilyfilter, tcDealerfilter, tcSubgroupfilter, tcTeamleaderfilter, tcIntroducerfilter, tcRelmanagerfilter, tnIgnoresubbroker, tnCompletemaster, tnAngleselection, tcMainstring, tcSubstring);
             p_OutputType = rows.Rows.Count == 0 ? "" : "GRID";
             return tlWebService ? SmsList(rows) : ToZipFile(rows);
         }
@@ -86,7 +88,7 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
         {
             string[] exchanges = { tcFirstExch, tcSecondExch, tcThirdExch, tcFourthExch };
             DataTable rows = Controls(tdStartdate, tdEnddate, tnUptodate, tdSpandate, tdMarketdate, tcFirmfilter, List(tcZoneFilter, tnEntireZone), List(tcRegionfilter, tnEntireRegion),
-                List(tcBranchfilter, tnEntirebranch), tcFamilyfilter, tcDealerfilter, tnCompletemaster, tnAngleselection, tcMainstring, tcSubstring, exchanges);
+                List(tcBranchfilter, tnEntirebranch), tcFamilyfilter, tcDealerfilter, tcSubgroupfilter, tcTeamleaderfilter, tcIntroducerfilter, tcRelmanagerfilter, tnIgnoresubbroker, tnCompletemaster, tnAngleselection, tcMainstring, tcSubstring, exchanges);
             for (int i = 3; i >= 0; i--)
                 if (string.IsNullOrWhiteSpace(exchanges[i]) || rows.Columns.Contains(exchanges[i]))
                     rows.Columns.Remove("ex" + (i + 1));

@@ -19,7 +19,7 @@ namespace BLL
 
         public string getclientglobalupdate(CliGlobalOptionParam vGlobalParam, string UserAction)
         {
-            return SaveByAction("Option " + vGlobalParam.OptionName + " of client " + vGlobalParam.ClientCode, UserAction,
+            return (UserActionOf(UserAction) == 'A' ? MissingClient(vGlobalParam.ClientCode) : null) ?? SaveByAction("Option " + vGlobalParam.OptionName + " of client " + vGlobalParam.ClientCode, UserAction,
                 "insert into clientglobaloption select :firm, :code, :name, :value where exists (select 1 from clientmaster where firmnumber = :firm and clientcode = :code) on conflict do nothing",
                 "update clientglobaloption set optionvalue = :value where firmnumber = :firm and clientcode = :code and optionname = :name",
                 "delete from clientglobaloption where firmnumber = :firm and clientcode = :code and optionname = :name",

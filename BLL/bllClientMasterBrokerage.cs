@@ -11,7 +11,7 @@ namespace BLL
 
         public string GetBrokUpdate(CliMasterParam vUccParam, string UserAction)
         {
-            return SaveByAction(vUccParam.TableName + " code of client " + vUccParam.ClientCode + " on " + vUccParam.ExchangeCode, UserAction,
+            return (UserActionOf(UserAction) == 'A' ? MissingClient(vUccParam.ClientCode) : null) ?? SaveByAction(vUccParam.TableName + " code of client " + vUccParam.ClientCode + " on " + vUccParam.ExchangeCode, UserAction,
                 "insert into clientbrokerage select :firm, :code, :table, :exch, :brok where exists (select 1 from clientmaster where firmnumber = :firm and clientcode = :code) on conflict do nothing",
                 "update clientbrokerage set brokcode = :brok where firmnumber = :firm and clientcode = :code and tablename = :table and exchangecode = :exch",
                 "delete from clientbrokerage where firmnumber = :firm and clientcode = :code and tablename = :table and exchangecode = :exch",

@@ -37,11 +37,11 @@ namespace BLL
                 Param(":firm", User.FirmNumber), Param(":dt", n.NAVDATE.Date), Param(":sc", n.SCHEMECODE), Param(":sn", n.SCHEMENAME), Param(":rate", n.NAVRATE))) + " NAV rate(s) saved";
         }
 
-        /// <summary>The clients the file lists, with their branch's RMs.</summary>
+        /// <summary>The clients the file lists, with their RMs.</summary>
         public clsZipFile GetRMClientDetails(string tcStatus, string fileName)
         {
-            return ToZipFile(GetDataTable(@"select c.clientcode, clientname, c.branchcode, rmcode, rmname from clientmaster c left join relationshipmaster r
- on r.firmnumber = c.firmnumber and r.branchcode = c.branchcode where c.firmnumber = :firm and clientcode = any(string_to_array(:codes, ','))" + Status,
+            return ToZipFile(GetDataTable(@"select c.clientcode, clientname, c.branchcode, c.rmcode, rmname from clientmaster c left join relationshipmaster r
+ on r.firmnumber = c.firmnumber and r.rmcode = c.rmcode where c.firmnumber = :firm and clientcode = any(string_to_array(:codes, ','))" + Status,
                 Param(":firm", User.FirmNumber), Param(":codes", string.Join(",", ReadUpload(fileName).Select(f => f[0].Trim()))), Param(":st", tcStatus ?? "")));
         }
 

@@ -32,7 +32,7 @@ namespace BLL
 
         public string GetdpidDetails(ClientmasterSplitdpid vAddressParam, string UserAction)
         {
-            return SaveByAction("DP ID " + vAddressParam.DpId + " " + vAddressParam.BeneficiaryId + " of client " + vAddressParam.ClientCode, UserAction,
+            return (UserActionOf(UserAction) == 'A' ? MissingClient(vAddressParam.ClientCode) : null) ?? SaveByAction("DP ID " + vAddressParam.DpId + " " + vAddressParam.BeneficiaryId + " of client " + vAddressParam.ClientCode, UserAction,
                 "insert into clientdpaccount (firmnumber, clientcode, dpid, beneficiaryid, isdefault) select :firm, :code, :dpid, :ben, :def where exists " +
                 "(select 1 from clientmaster where firmnumber = :firm and clientcode = :code) on conflict do nothing",
                 "update clientdpaccount set isdefault = :def where firmnumber = :firm and clientcode = :code and dpid = :dpid and beneficiaryid = :ben",

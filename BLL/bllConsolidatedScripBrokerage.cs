@@ -69,7 +69,7 @@ namespace BLL
         /// <summary>RoleButton to RoleButton4 are the rights on the one screen of the four tabs.</summary>
         public clsZipFile GetConsolidatedBrokAllView(int? vRecordnumber, bool AllRecords, bool SearchRecord, string lcOownCode, string lcDevice, string lcOptionType, string lcCalledFor, out int vCount, out double vMaxBrok, out string[] RoleButton, out string[] RoleButton2, out string[] RoleButton3, out string[] RoleButton4)
         {
-            clsZipFile rows = View("C", vRecordnumber, AllRecords, SearchRecord, lcOownCode, lcOptionType ?? "Consolidated Brokerage", out vCount, out vMaxBrok, out RoleButton);
+            clsZipFile rows = View("C", vRecordnumber, AllRecords, SearchRecord, lcOownCode, string.IsNullOrEmpty(lcOptionType) ? "Consolidated Brokerage" : lcOptionType, out vCount, out vMaxBrok, out RoleButton);
             RoleButton2 = RoleButton3 = RoleButton4 = RoleButton;
             return rows;
         }
@@ -113,7 +113,7 @@ namespace BLL
         /// <summary>RoleButton to RoleButton4 are the rights on the one screen of the four tabs.</summary>
         public clsZipFile GetInstrumentBrokAllView(int? vRecordnumber, bool AllRecords, bool SearchRecord, string lcOownCode, string lcDevice, string lcOptionType, string lcCalledFor, out int vCount, out double vMaxBrok, out string[] RoleButton, out string[] RoleButton2, out string[] RoleButton3, out string[] RoleButton4)
         {
-            clsZipFile rows = View("I", vRecordnumber, AllRecords, SearchRecord, lcOownCode, lcOptionType ?? "Instrument Brokerage", out vCount, out vMaxBrok, out RoleButton);
+            clsZipFile rows = View("I", vRecordnumber, AllRecords, SearchRecord, lcOownCode, string.IsNullOrEmpty(lcOptionType) ? "Instrument Brokerage" : lcOptionType, out vCount, out vMaxBrok, out RoleButton);
             RoleButton2 = RoleButton3 = RoleButton4 = RoleButton;
             return rows;
         }

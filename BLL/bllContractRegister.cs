@@ -73,7 +73,7 @@ namespace BLL
         DataTable Nbfc(int clearBalance, int clearStocks, string firms, string poaFirm, DateTime poaDate, DateTime financeDate, DateTime marketDate, int order = 0)
         {
             firms = string.IsNullOrEmpty(firms) ? User.FirmNumber : firms;
-            return GetDataTable(@"WITH b AS (SELECT firmnumber, clientcode, sum(amount) AS balance FROM ledger WHERE voucherdate <= :fd AND firmnumber" + Any + @":firms, ',')) GROUP BY 1, 2),
+            return GetDataTable(@"WITH b AS (SELECT firmnumber, clientcode, sum(amount) AS balance FROM ledger JOIN clientmaster USING (firmnumber, clientcode) WHERE voucherdate <= :fd AND firmnumber" + Any + @":firms, ',')) GROUP BY 1, 2),
 s AS (SELECT clientcode, scripcode, sum(quantity) AS qty FROM trades WHERE tradedate <= :pd AND firmnumber" + Any + @":pf, ',')) GROUP BY 1, 2 HAVING sum(quantity) > 0),
 x AS (SELECT x.*, x.qty * " + Last + @" AS v FROM s x)
 SELECT b.firmnumber, b.clientcode, b.balance, coalesce(sum(x.v), 0) AS stockvalue FROM b LEFT JOIN x ON x.clientcode = b.clientcode

@@ -43,9 +43,10 @@ namespace BLL
 
         public clsZipFile Contdigitalclifilter(DateTime tdTransactiondate, int tnAngleselection, int tnDatasessionid, string tcClientfilter, string tcClientnamefilter, string tcDigitalprovider, int tnPrintonlybounced, int tnPrintonlyFailures, string tcCashsettlementfilter, string tcFosettlementfilter, int tnIgnoreeconfirm, int tnIgnoreFamily, int tnMergecontract, int tnEntirecontract, double tnStartcontractno, double tnEndcontractno, string tcContractselfilter, int tnIgnoresubbroker, string tcFileLocation, int tnIgnoreinstitution, int tnSegment, int tnOnlyQrcodeclients, int tnOnlycommodityclients)
         {
-            var b = new List<OracleParameter> { Param(":pr", tcDigitalprovider ?? ""), Param(":sg", tnSegment) };
+            var b = new List<OracleParameter> { Param(":pr", tcDigitalprovider ?? ""), Param(":sg", tnSegment), Param(":oc", tnOnlycommodityclients) };
             string where = Filter(b, tdTransactiondate, tcClientfilter, bllTransactionDeletion.Keys(tcCashsettlementfilter, tcFosettlementfilter), tnPrintonlybounced | tnPrintonlyFailures, tnEntirecontract,
-                tnStartcontractno, tnEndcontractno, tnIgnoresubbroker, tnIgnoreeconfirm, tnIgnoreFamily, tnIgnoreinstitution) + " AND :pr IN ('', c.stpprovider) AND (:sg = 0 OR t.segment = CASE :sg WHEN 1 THEN 'CM' ELSE 'FO' END)";
+                tnStartcontractno, tnEndcontractno, tnIgnoresubbroker, tnIgnoreeconfirm, tnIgnoreFamily, tnIgnoreinstitution) + " AND :pr IN ('', c.stpprovider) AND (:sg = 0 OR t.segment = CASE :sg WHEN 1 THEN 'CM' ELSE 'FO' END)" +
+                " AND (:oc = 0 OR EXISTS (SELECT 1 FROM exchangemaster e WHERE e.segment = 'COM' AND e.exchangecode" + Any + "c.segments, ','))))";
             return WriteReportFile(Due(b, where, tnMergecontract, tnAngleselection, tcClientnamefilter), tcFileLocation, "digitalcontracts.csv", "");
         }
 
@@ -65,12 +66,13 @@ namespace BLL
 
         public clsZipFile MergedContract(string tcCashsettlementfilter, string tcFosettlementfilter, string tcSettlementfilter, string tcLedgerfilter, string tcDigitalfilter, string tcContractFilter, string tcBillChargesFilter, string tcClientfilter, string tcExchangefilter, DateTime tdTransactiondate, int tnPrintbouncedcontract, int tnOnlyfailures, int tnAnglselection, bool tlContbillcombine, string tcExchangeOperation, string tcScripfilter, int tnSortorder, int tnEntirecontract, double tnStartcontractno, double tnEndcontractno, int tnIgnoresubbroker, int tnIgnoreeconfirm, int tnIgnoreFamily, string tcCliinstfilter, int tnIgnoreinstitution, string tcStartClientCode, string tcEndClientCode, string tcDeliverystatus, int tnPrintatHo, out DataSet ds, out List<string> lstFiles, out string vXmlFileName, out string VOpenPosFile, bool tlLastTradetime, out string VFinanceBalFile, int tnClubbedmastersettings)
         {
-            var b = new List<OracleParameter> { Param(":ex", tcExchangefilter ?? "") };
+            var b = new List<OracleParameter> { Param(":ex", tcExchangefilter ?? ""), Param(":scr", tcScripfilter ?? ""), Param(":lf", tcLedgerfilter ?? ""), Param(":cn", tcContractFilter ?? "") };
             DataTable rows = GetDataTable("SELECT t.*, " +
                 "-t.quantity * t.rate - t.brokerage - t.servicetax - t.trxcharges - t.sebifees - t.stampduty AS net, (SELECT sum(l.amount) FROM ledger l WHERE l.firmnumber = t.firmnumber " +
-                "AND l.clientcode = t.clientcode AND l.voucherdate <= :d) AS balance" + Filter(b, tdTransactiondate, tcClientfilter, bllTransactionDeletion.Keys(tcCashsettlementfilter, tcFosettlementfilter, tcSettlementfilter),
+                "AND l.clientcode = t.clientcode AND l.voucherdate <= :d AND (:lf = '' OR l.clientcode" + Any + ":lf, ',')))) AS balance" + Filter(b, tdTransactiondate, tcClientfilter, bllTransactionDeletion.Keys(tcCashsettlementfilter, tcFosettlementfilter, tcSettlementfilter),
                 tnPrintbouncedcontract | tnOnlyfailures, tnEntirecontract, tnStartcontractno, tnEndcontractno, tnIgnoresubbroker, tnIgnoreeconfirm, tnIgnoreFamily, tnIgnoreinstitution, tcStartClientCode, tcEndClientCode) +
-                " AND (:ex = '' OR t.exchangecode" + Any + ":ex, ','))) ORDER BY t.clientcode, 1", b.ToArray());
+                " AND (:ex = '' OR t.exchangecode" + Any + ":ex, ','))) AND (:scr = '' OR t.scripcode" + Any + ":scr, ','))) AND (:cn = '' OR t.contractno::text" + Any + ":cn, ','))) ORDER BY " +
+                (tnSortorder == 1 ? "t.scripcode, 1" : "t.clientcode, 1"), b.ToArray());
             ds = new DataSet();
             ds.Tables.Add(rows);
             lstFiles = new[] { rows, new DataView(rows, "segment = 'FO'", "", DataViewRowState.CurrentRows).ToTable(), new DataView(rows).ToTable(true, "clientcode", "balance") }

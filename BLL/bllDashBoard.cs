@@ -30,7 +30,8 @@ namespace BLL
 
         const string Transaction = "select d.transdate, d.clientcode, a.beneficiaryid, d.scripcode, s.isin, d.trantype, d.quantity, d.settlementno" + Dp + "and d.transdate between :d1 and :d2 order by ";
 
-        const string DpLedger = @"select l.voucherdate, l.clientcode, l.narration, l.amount, sum(l.amount) over (partition by l.clientcode order by l.voucherdate, l.entryid) balance
+        const string DpLedger = @"select l.voucherdate, l.clientcode, l.narration, l.amount, sum(l.amount) over (partition by l.clientcode order by l.voucherdate, l.entryid)
+ + coalesce((select sum(o.amount) from dpledger o where o.firmnumber = l.firmnumber and o.depository = l.depository and o.clientcode = l.clientcode and o.voucherdate < :d1), 0) balance
  from dpledger l where ltrim(l.firmnumber, '0') = ltrim(:firm, '0') and l.depository = :dep and l.clientcode between :c1 and :c2 and l.voucherdate between :d1 and :d2 order by ";
 
         public clsZipFile NSDLClientWiseHolding(DateTime p_HoldingDate, DateTime p_ClosingDate, string p_FromClientCode, string p_ToClientCode, string p_FinYear, bool p_Ledgerbal, bool p_NoHolding, bool IsNSDL, int vFirmNumber, string vDp_ID, out string vError)
@@ -203,11 +204,11 @@ namespace BLL
                 Param(":firm", User?.FirmNumber), Param(":code", tcClientCode ?? ""), Param(":bank", MISCDataContext?.IsBank ?? true), Param(":dp", MISCDataContext?.IsDp ?? true)));
         }
 
-        /// <summary>The NBFC control: each client's ledger balance and stock (the risk factor's, as of the market date) of the firms listed
+        /// <summary>The NBFC control: each client's ledger balance (to the finance date) and stock (to the POA date, at the market date's rates) of the firms listed
         /// (blank: the user's); without the balances (tnClearbalance 1) or stocks (tnClearstocks 1) that are nil.</summary>
         public clsZipFile Nbfcctrl(int tnClearbalance, int tnClearstocks, string tcFirmFilter, DateTime tdPoadate, DateTime tdFinancedate, DateTime tdMarketdate, int tnTransfermodeclearance, string tcClientcode)
         {
-            DataTable rows = RiskFactorRows(string.IsNullOrWhiteSpace(tcFirmFilter) ? User?.FirmNumber : tcFirmFilter.Replace("'", "").Replace(" ", ""), "", tdMarketdate, 0);
+            DataTable rows = RiskFactorRows(string.IsNullOrWhiteSpace(tcFirmFilter) ? User?.FirmNumber : tcFirmFilter.Replace("'", "").Replace(" ", ""), "", tdMarketdate, 0, tdFinancedate, tdPoadate);
             for (int i = rows.Rows.Count - 1; i >= 0; i--)
             {
                 DataRow row = rows.Rows[i];

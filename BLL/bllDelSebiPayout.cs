@@ -95,7 +95,7 @@ namespace BLL
         {
             return ToZipFile(GetDataTable(@"insert into ledger (firmnumber, financialyear, voucherno, vouchertype, voucherdate, clientcode, exchangecode, amount, narration)
  select :firm, :fy, v[2] || '/' || n, v[1], :d, c.clientcode, :ex, CAST(f[2] AS numeric), 'Funds transfer' from uploadrows(:f)
- cross join LATERAL (select case when :p = 1 then array['JV', :jt || :jc] when CAST(f[2] AS numeric) > 0 then array['PY', :pt || :pc] else array['RE', :rt || :rc] end v) x
+ cross join LATERAL (select case when :p = 1 then array['JV', :jt || :jc] when CAST(f[2] AS numeric) > 0 then array['BP', :pt || :pc] else array['BR', :rt || :rc] end v) x
  join clientmaster c on c.firmnumber = :firm and c.clientcode = case when :bo = 1 then (select clientcode from clientdpaccount b where b.firmnumber = :firm and b.beneficiaryid = f[1] limit 1) else f[1] end order by n
  returning voucherno, vouchertype, clientcode, amount", Param(":firm", User.FirmNumber), Param(":fy", User.FinancialYear), Param(":d", dtTransactiondate.Date), Param(":ex", tcExchange ?? ""),
                 Param(":f", FileText(tcFiletouse)), Param(":p", tnPurpose), Param(":bo", tnchkClientbocode), Param(":jt", tcJvSeriestag ?? ""), Param(":jc", tcJvSeriescode ?? ""),

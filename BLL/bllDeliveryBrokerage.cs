@@ -30,7 +30,7 @@ namespace BLL
 
         public clsZipFile GetDosDeliveryBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)
         {
-            return Rates.Print("D", tcMainstring, tcfilename, tnFileType, "DeliveryBrokerage", tcStartCode, tcEndCode, ref p_OutputType);
+            return Rates.Print("D", tcMainstring, tcfilename, tnFileType, "DeliveryBrokerage", tcStartCode, tcEndCode, ref p_OutputType, tncopies);
         }
     }
 }

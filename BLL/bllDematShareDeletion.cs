@@ -23,7 +23,7 @@ namespace BLL
             return string.Join(",", lists.Where(l => !string.IsNullOrWhiteSpace(l)));
         }
 
-        clsZipFile Rows(string kind, string settlements, DateTime start, DateTime end, string clients, string scrips, string tranType, string depository, string lockCheck)
+        clsZipFile Rows(string kind, string settlements, DateTime start, DateTime end, string clients, string scrips, string tranType, string depository, string lockCheck, string excluded = "")
         {
             return ToZipFile(GetDataTable(@"select d.transid, d.exchangecode, d.booktypecode, d.settlementno, d.transdate, d.clientcode, d.scripcode, d.trantype, d.quantity,
        d.depository, d.dpid, d.beneficiaryid, coalesce(s.locked, false) as locked
@@ -31,10 +31,10 @@ namespace BLL
  where d.firmnumber = :firm and d.kind = :kind and d.transdate between :sd and :ed
    and (:st = '' or d.settlementno::text = any(string_to_array(:st, ','))) and (:cl = '' or d.clientcode = any(string_to_array(:cl, ',')))
    and (:sc = '' or d.scripcode = any(string_to_array(:sc, ','))) and (:tt = '' or d.trantype = :tt) and (:dep = '' or d.depository = :dep)
-   and (:lk not in ('1', 'Y') or not coalesce(s.locked, false))
+   and (:lk not in ('1', 'Y') or not coalesce(s.locked, false)) and (d.settlementno::text = any(string_to_array(:ex, ','))) is not true
  order by d.transdate, d.clientcode, d.transid",
                 Param(":firm", User?.FirmNumber), Param(":kind", kind), Param(":sd", start.Date), Param(":ed", end.Date), Param(":st", settlements ?? ""),
-                Param(":cl", clients ?? ""), Param(":sc", scrips ?? ""), Param(":tt", (tranType ?? "").Trim()), Param(":dep", (depository ?? "").Trim()), Param(":lk", lockCheck ?? "")));
+                Param(":cl", clients ?? ""), Param(":sc", scrips ?? ""), Param(":tt", (tranType ?? "").Trim()), Param(":dep", (depository ?? "").Trim()), Param(":lk", lockCheck ?? ""), Param(":ex", excluded ?? "")));
         }
 
         string Delete(string kind, string fileName, string client, string scrip)
@@ -67,7 +67,7 @@ namespace BLL
 
         public clsZipFile getDematTransactionData(string tcDematsettlementfilter, DateTime tdStartdate, DateTime tdEnddate, string tcClientfilter, string tcScripfilter, string tcMethod, string tcTrantype, string tcDepository, string tcExcashsettlementfilter, string tchecklockstatus, string Option)
         {
-            return Rows(Kind(Option), Joined(tcDematsettlementfilter, tcExcashsettlementfilter), tdStartdate, tdEnddate, tcClientfilter, tcScripfilter, tcTrantype, tcDepository, tchecklockstatus);
+            return Rows(Kind(Option), Joined(tcDematsettlementfilter), tdStartdate, tdEnddate, tcClientfilter, tcScripfilter, tcTrantype, tcDepository, tchecklockstatus, tcExcashsettlementfilter);
         }
 
         public clsZipFile getPhysicalSharesForDelete(string tcPhysicalsettlementfilter, DateTime tdStartdate, DateTime tdEnddate, string tcClientfilter, string tcScripfilter)

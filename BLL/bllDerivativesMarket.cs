@@ -50,10 +50,10 @@ namespace BLL
             if (action == ' ')
                 return "Unknown action " + UserAction;
             string sql = action == 'D' ? "delete from derivativemaster where internalcode = :p0"
-                : action == 'A' ? "insert into derivativemaster (" + Columns + ") values (:p" + string.Join(", :p", Enumerable.Range(0, names.Length)) + ")"
+                : action == 'A' ? "insert into derivativemaster (" + Columns + ") values (:p" + string.Join(", :p", Enumerable.Range(0, names.Length)) + ") on conflict do nothing"
                 : "update derivativemaster set " + string.Join(", ", names.Select((n, i) => n + " = :p" + i)) + " where internalcode = :p0";
             int rows = ExecuteNonQuery(sql, (action == 'D' ? values.Take(1) : values).Select((v, i) => Param(":p" + i, v)).ToArray());
-            return rows == 0 ? "No contract " + icinternalcode : "Contract " + icinternalcode + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
+            return rows == 0 ? (action == 'A' ? "Contract " + icinternalcode + " already exists" : "No contract " + icinternalcode) : "Contract " + icinternalcode + (action == 'A' ? " added" : action == 'E' ? " changed" : " deleted");
         }
 
         /// <summary>The securities a contract's cash search code can name.</summary>

@@ -48,7 +48,7 @@ namespace BLL
 
         public clsZipFile GetBrokerDetails(int? vRecordnumber, bool AllRecords, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            return Load("B", vRecordnumber, AllRecords, tcOptionType ?? "Broker Master", out vCount, out RoleButton);
+            return Load("B", vRecordnumber, AllRecords, string.IsNullOrEmpty(tcOptionType) ? "Broker Master" : tcOptionType, out vCount, out RoleButton);
         }
 
         public clsZipFile GetDpAccCriteria(string searchCriteria)
@@ -58,7 +58,7 @@ namespace BLL
 
         public clsZipFile GetDpDetails(int? vRecordnumber, bool AllRecords, string tcOptiontype, out int vCount, out string[] RoleButton)
         {
-            return Load("D", vRecordnumber, AllRecords, tcOptiontype ?? "DP Master", out vCount, out RoleButton);
+            return Load("D", vRecordnumber, AllRecords, string.IsNullOrEmpty(tcOptiontype) ? "DP Master" : tcOptiontype, out vCount, out RoleButton);
         }
 
         /// <summary>The DPs to pick from: DP id, name and depository.</summary>

@@ -115,7 +115,7 @@ select clientcode, clientname, voucherdate, voucherno, narration, greatest(amoun
             return ToZipFile(Sorted(ClientPickList(tnAngleselection, tcMainstring, tcSubstring), OrderCriteria));
         }
 
-        static DataTable Sorted(DataTable rows, string order)
+        internal static DataTable Sorted(DataTable rows, string order)
         {
             if (rows.Columns.Contains(order ?? ""))
                 rows.DefaultView.Sort = order;

@@ -81,13 +81,14 @@ namespace BLL
             string message = SaveByAction("User " + lcUserID, UserAction,
                 "insert into usermaster (username, employeepass, approved, " + columns + ") values (:id, :pw, 'N', " + values + ") on conflict do nothing",
                 "update usermaster set (" + columns + ") = (" + values + "), approved = 'N', employeepass = coalesce(nullif(:pw, ''), employeepass), " +
-                "passchangedate = case when :pw = '' then passchangedate else current_date end where username = :id",
+                "passchangedate = case when :pw = '' then passchangedate else current_date end where username = :id; select setuserlogin(:id, :pw, :lck, cast(:td as date), 'E') from usermaster where username = :id",
                 "delete from usermaster where username = :id", Param(":id", lcUserID ?? ""), Param(":nm", lcUserName), Param(":dept", lcDepartment), Param(":exp", Flag(lcPassExpired)),
                 Param(":pw", lcPassword ?? ""), Param(":grp", lcGroupID), Param(":lck", Flag(lcLock)), Param(":br", lcBranch), Param(":psid", lcPSID), Param(":mail", lcEmailID),
                 Param(":ls", lcLoginStatus), Param(":us", lcUserIDStatus), Param(":fd", Day(ldFromDate)), Param(":td", Day(ldToDate)), Param(":prof", lcProfileName),
                 Param(":firm", string.IsNullOrEmpty(lcFirm) ? User.FirmNumber : lcFirm), Param(":mob", lnMobile), Param(":dor", Flag(lcDormant)), Param(":dd", Day(ldDormantdate)));
-            if ((action == 'A' || action == 'E') && message.EndsWith("ed"))
-                SetLogin(lcUserID, lcPassword, Flag(lcLock), Day(ldToDate), action);
+            if (action == 'A' && message.EndsWith("ed"))
+                try { SetLogin(lcUserID, lcPassword, Flag(lcLock), Day(ldToDate), action); }
+                catch { ExecuteNonQuery("delete from usermaster where username = :id", Param(":id", lcUserID)); throw; }
             Audit("usermaster", lcUserID, UserAction, message);
             return message;
         }

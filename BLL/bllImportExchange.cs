@@ -146,7 +146,7 @@ namespace BLL
             return _listFoclose.Where(f => f.Nselect).Select(f =>
             {
                 DataTable rows = GetDataTable(@"insert into closeout (firmnumber, kind, exchangecode, booktypecode, settlementno, clientcode, scripcode, quantity, rate)
- select firmnumber, 'F', exchangecode, booktypecode, settlementno, clientcode, scripcode, -sum(quantity), (select rate from trades p where p.scripcode = t.scripcode and p.tradedate <= :d order by tradedate desc, tradeid desc limit 1)
+ select firmnumber, 'F', exchangecode, booktypecode, settlementno, clientcode, scripcode, -sum(quantity), (select rate from trades p where p.firmnumber = t.firmnumber and p.exchangecode = t.exchangecode and p.scripcode = t.scripcode and p.tradedate <= :d order by tradedate desc, tradeid desc limit 1)
  from trades t where firmnumber = :firm and exchangecode = :exch and booktypecode = :grp and settlementno = :vallan and tradedate <= :d group by 1, 3, 4, 5, 6, 7 having sum(quantity) <> 0
  returning clientcode, scripcode, quantity, rate", Firm, Param(":d", Dtransaction.Date), Param(":exch", f.EXCHCODE ?? ""), Param(":grp", f.GROUPCODE ?? ""), Param(":vallan", f.VALLAN));
                 string name = SafeFileName("CloseOut_" + f.EXCHCODE + "_" + f.GROUPCODE + "_" + f.VALLAN + ".txt", "CloseOut.txt");

@@ -19,7 +19,7 @@ namespace BLL
   left join lateral (select string_agg(distinct exchangecode, ',') as exchanges, string_agg(distinct productcode, ',') as products from trades
                       where firmnumber = m.firmnumber and clientcode = m.clientcode and tradedate = m.margindate) t on true
  where m.firmnumber = :firm and m.margindate = :d and (:clients = '' or m.clientcode = any(string_to_array(:clients, ',')))
-   and (:exch = '' or t.exchanges like '%' || :exch || '%') and (:prod = '' or t.products like '%' || :prod || '%') order by 1",
+   and (:exch = '' or :exch = any(string_to_array(t.exchanges, ','))) and (:prod = '' or :prod = any(string_to_array(t.products, ','))) order by 1",
                 Param(":firm", User.FirmNumber), Param(":d", p.TransactionDate.Date), Param(":clients", bllCashSegmentCumulative.Codes(p.ClientFilter)),
                 Param(":exch", p.ExchangeCode ?? ""), Param(":prod", p.ProductCode ?? ""));
         }

@@ -17,7 +17,7 @@ namespace BLL
 t as (select t.* from trades t, sel where t.firmnumber = :firm and t.tradedate = :d and (:sel = '' or t.branchcode = any(sel.codes) or t.clientcode = any(sel.codes))),
 l as (select l.* from ledger l left join clientmaster c on c.firmnumber = l.firmnumber and c.clientcode = l.clientcode, sel
  where l.firmnumber = :firm and l.voucherdate = :d and (:sel = '' or c.branchcode = any(sel.codes) or l.clientcode = any(sel.codes)))
-select x.exchangecode, count(t.tradeid) as trades, count(distinct t.clientcode) as clients, coalesce(sum(t.quantity * t.rate), 0) as turnover,
+select x.exchangecode, count(t.tradeid) as trades, count(distinct t.clientcode) as clients, coalesce(sum(abs(t.quantity) * t.rate), 0) as turnover,
  coalesce(sum(t.brokerage), 0) as brokerage,
  (select coalesce(sum(amount), 0) from l where l.exchangecode = x.exchangecode and amount > 0) as debits,
  (select coalesce(-sum(amount), 0) from l where l.exchangecode = x.exchangecode and amount < 0) as credits

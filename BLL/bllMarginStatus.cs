@@ -19,7 +19,7 @@ namespace BLL
         /// approved cash-equivalent collateral after haircut; stock pledged for margin, with sw[1] POA stock moved to the pool up to pool, with sw[2] personal stock
         /// (openingstock X), at the last rate up to market (at the client's scrip valuation % with sw[3]); shortfall = margin less credit, collateral and stock.
         /// Clients: codes listed, code (angle 1: name) starting with main and holding sub, name holding name, with ledger rows from since, of the digital provider;
-        /// leaving out e-contract (sw[4]), institution (sw[7]), custodial (sw[8]), SEBI MTF (sw[9]) clients; only bounced cheques (sw[5]) or failed mails (sw[6]).</summary>
+        /// leaving out e-contract (sw[4]), institution (sw[7]), custodial (sw[8]), SEBI MTF (sw[9]), commodity (sw[10]) clients; only bounced cheques (sw[5]) or failed mails (sw[6]).</summary>
         DataTable Status(int[] sw, DateTime asOf, DateTime t1, DateTime market, DateTime pool, string exchange, string clients, string main, string sub, string name, int angle,
             DateTime since = default(DateTime), string provider = "")
         {
@@ -37,6 +37,7 @@ namespace BLL
  from clientmaster c where c.firmnumber = :firm and (cardinality(:cl) = 0 or c.clientcode = any(:cl)) and " + col + " ilike :main || '%' and " + col + @" ilike '%' || :sub || '%'
  and c.clientname ilike '%' || :nm || '%' and (:prov = '' or c.contractmode = 'E' and c.stpprovider = :prov) and (:s4 = 0 or coalesce(c.contractmode, '') <> 'E')
  and (:s7 = 0 or not c.isinstitution) and (:s8 = 0 or c.custodiancode is null) and (:s9 = 0 or not c.sebimtf)
+ and (:s10 = 0 or not exists (select 1 from exchangemaster e where e.segment = 'COM' and e.exchangecode = any(string_to_array(c.segments, ','))))
  and (:since = '0001-01-01' or exists (select 1 from ledger x where x.firmnumber = c.firmnumber and x.clientcode = c.clientcode and x.voucherdate between :since and :d))
  and (:s5 = 0 or exists (select 1 from ledger b where b.firmnumber = c.firmnumber and b.clientcode = c.clientcode and b.bounced))
  and (:s6 = 0 or exists (select 1 from emaillog e where e.firmnumber = c.firmnumber and e.toaddress = c.email and e.sendstatus = 'N')))
@@ -54,7 +55,7 @@ select *, round(greatest(margindue - credit - collateral - stock, 0), 2) shortfa
         /// <summary>One margin-call letter (PDF) per client in shortfall; their file names.</summary>
         public string[] GetDataMarginexcircallPDF(int tnLatestcircular, DateTime tdEnddate, string tcMainstring, string tcSubstring, string tcClispecfilter, DateTime tdTodaydate, DateTime tdBentopooldate, int tnAngleselection, string tcClientfilter, int tnIncludePoastocks, int tnScripvarmargin, int tnPersonalstocks, DateTime tdT1receiptsdate, int tnClearbalance, int tnEntireexchange, string tcExchangetype, DateTime tdMarketdate, DateTime tdVardate, int tnMasterstock, string tcClientNameFilter, int tnExcludeeconfirm, string FileMiddleName, int tnCustomreport, string reportTypeName, int tnPrintonlybounced, int tnPrintonlyFailures, int tnIgnoreinstitution, int tnMasterAsAddition, int tnBenToPoolActual, int tnIgnorecusaaccount, DateTime tdBentopoolenddate, int tnIncludelasclientstock, int tnSegment, int tnPersonalvalfactor, int tnUseAgreementNumber, int tnExcludecommodityclients, int tnIgnoreSEBIMTF, int tnEarlyPayinatfullvalue, int tnTransfermodeclearance)
         {
-            var sw = new[] { tnClearbalance, tnIncludePoastocks, tnPersonalstocks, tnScripvarmargin, tnExcludeeconfirm, tnPrintonlybounced, tnPrintonlyFailures, tnIgnoreinstitution, tnIgnorecusaaccount, tnIgnoreSEBIMTF };
+            var sw = new[] { tnClearbalance, tnIncludePoastocks, tnPersonalstocks, tnScripvarmargin, tnExcludeeconfirm, tnPrintonlybounced, tnPrintonlyFailures, tnIgnoreinstitution, tnIgnorecusaaccount, tnIgnoreSEBIMTF, tnExcludecommodityclients };
             DataTable rows = Short(Status(sw, tdEnddate, tdT1receiptsdate, tdMarketdate, tdBentopooldate, tnEntireexchange == 1 ? "" : tcExchangetype, tcClientfilter, tcMainstring, tcSubstring, tcClientNameFilter, tnAngleselection));
             if (GlobalFontSettings.FontResolver == null)
                 GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
@@ -76,7 +77,7 @@ select *, round(greatest(margindue - credit - collateral - stock, 0), 2) shortfa
         /// <summary>The margin status rows; vXmlFileName the file holding them, ClientDet the clients in shortfall, loCompanyDetails the firm's name.</summary>
         public clsZipFile Marginexcircall(int tnLatestcircular, DateTime tdEnddate, string tcMainstring, string tcSubstring, string tcClispecfilter, DateTime tdTodaydate, DateTime tdBentopooldate, int tnAngleselection, string tcClientfilter, int tnIncludePoastocks, int tnScripvarmargin, int tnPersonalstocks, DateTime tdT1receiptsdate, int tnClearbalance, int tnEntireexchange, string tcExchangetype, DateTime tdMarketdate, DateTime tdVardate, int tnMasterstock, string tcClientNameFilter, int tnExcludeeconfirm, string FileMiddleName, int tnCustomreport, int tnPrintonlybounced, int tnPrintonlyFailures, int tnIgnoreinstitution, int tnMasterAsAddition, int tnBenToPoolActual, int tnIgnorecusaaccount, DateTime tdBentopoolenddate, int tnIncludelasclientstock, out List<string> vXmlFileName, out clsZipFile ClientDet, out string loCompanyDetails, int tnSegment, int tnPersonalvalfactor, int tnUseAgreementNumber, int tnExcludecommodityclients, int tnIgnoreSEBIMTF, int tnEarlyPayinatfullvalue, int tnTransfermodeclearance)
         {
-            var sw = new[] { tnClearbalance, tnIncludePoastocks, tnPersonalstocks, tnScripvarmargin, tnExcludeeconfirm, tnPrintonlybounced, tnPrintonlyFailures, tnIgnoreinstitution, tnIgnorecusaaccount, tnIgnoreSEBIMTF };
+            var sw = new[] { tnClearbalance, tnIncludePoastocks, tnPersonalstocks, tnScripvarmargin, tnExcludeeconfirm, tnPrintonlybounced, tnPrintonlyFailures, tnIgnoreinstitution, tnIgnorecusaaccount, tnIgnoreSEBIMTF, tnExcludecommodityclients };
             DataTable rows = Status(sw, tdEnddate, tdT1receiptsdate, tdMarketdate, tdBentopooldate, tnEntireexchange == 1 ? "" : tcExchangetype, tcClientfilter, tcMainstring, tcSubstring, tcClientNameFilter, tnAngleselection);
             clsZipFile file = WriteReportFile(rows.Copy(), "MarginStatus_" + FileMiddleName + ".csv", "MarginStatus.csv", null);
             vXmlFileName = file == null ? new List<string>() : new List<string> { file.ZipName };
@@ -88,13 +89,13 @@ select *, round(greatest(margindue - credit - collateral - stock, 0), 2) shortfa
         /// <summary>The clients in shortfall on the date who have a mail address.</summary>
         public clsZipFile GetMarginEmailDetails(DateTime tdTransDate)
         {
-            DataTable rows = Short(Status(new int[10], tdTransDate, tdTransDate, tdTransDate, tdTransDate, "", "", "", "", "", 0));
+            DataTable rows = Short(Status(new int[11], tdTransDate, tdTransDate, tdTransDate, tdTransDate, "", "", "", "", "", 0));
             return ToZipFile(new DataView(rows, "email <> ''", "", DataViewRowState.CurrentRows).ToTable());
         }
 
         public clsZipFile Margincsvexport(int tnDatasessionid, string tcBackend, DateTime tdEnddate, DateTime tdTodaydate, DateTime tdBentopooldate, DateTime tdMarketdate, DateTime tdVardate, string tcFilepath, out string tcCsvfile, int tnScripvarmargin, int tnIgnoreSEBIMTF)
         {
-            clsZipFile file = WriteReportFile(Status(new[] { 0, 1, 0, tnScripvarmargin, 0, 0, 0, 0, 0, tnIgnoreSEBIMTF }, tdEnddate, tdEnddate, tdMarketdate, tdBentopooldate, "", "", "", "", "", 0),
+            clsZipFile file = WriteReportFile(Status(new[] { 0, 1, 0, tnScripvarmargin, 0, 0, 0, 0, 0, tnIgnoreSEBIMTF, 0 }, tdEnddate, tdEnddate, tdMarketdate, tdBentopooldate, "", "", "", "", "", 0),
                 tcFilepath, "MarginStatus.csv", null);
             tcCsvfile = file == null ? "" : file.ZipName;
             return file;
@@ -103,7 +104,7 @@ select *, round(greatest(margindue - credit - collateral - stock, 0), 2) shortfa
         /// <summary>The clients with a margin on the date and ledger rows from tdTranlessdate; p_ClientCntActiveFdr the active ones among them.</summary>
         public clsZipFile MarginClientList(DateTime tdTodaydate, DateTime tdTranlessdate, int tnAngleNumber, string tcClientfilter, string tcClientNameFilter, int tnExcludeeconfirm, int tnPrintonlybounced, int tnPrintonlyFailures, int tnIgnoreinstitution, DateTime tdVardate, int tnSegment, out int p_ClientCntActiveFdr, int tnExcludecommodityclients, int tnIgnoreSEBIMTF)
         {
-            DataTable rows = Status(new[] { 0, 0, 0, 0, tnExcludeeconfirm, tnPrintonlybounced, tnPrintonlyFailures, tnIgnoreinstitution, 0, tnIgnoreSEBIMTF },
+            DataTable rows = Status(new[] { 0, 0, 0, 0, tnExcludeeconfirm, tnPrintonlybounced, tnPrintonlyFailures, tnIgnoreinstitution, 0, tnIgnoreSEBIMTF, tnExcludecommodityclients },
                 tdTodaydate, tdTodaydate, tdTodaydate, tdTodaydate, "", tcClientfilter, "", "", tcClientNameFilter, tnAngleNumber, tdTranlessdate);
             p_ClientCntActiveFdr = Convert.ToInt32(ExecuteScalar("select count(*) from clientmaster where firmnumber = :firm and active and clientcode = any(:cl)",
                 Param(":firm", User.FirmNumber), Param(":cl", rows.Rows.Cast<DataRow>().Select(r => (string)r["clientcode"]).ToArray())));
@@ -113,7 +114,7 @@ select *, round(greatest(margindue - credit - collateral - stock, 0), 2) shortfa
         /// <summary>As MarginClientList, for the e-contract clients of the digital provider, written to tcFilepath.</summary>
         public clsZipFile Marginclientdigitallist(DateTime tdTransactiondate, DateTime tdTranlessdate, int tnAngleselection, int tnDatasessionid, string tcClientfilter, string tcClientnamefilter, int tnExcludeeconfirm, string tcDigitalprovider, string tcFilepath, string ExistingZipFileName, int tnPrintonlybounced, int tnPrintonlyFailures, int tnIgnoreinstitution, DateTime tdVardate, int tnSegment, int tnExcludecommodityclients, int tnIgnoreSEBIMTF)
         {
-            return WriteReportFile(Status(new[] { 0, 0, 0, 0, tnExcludeeconfirm, tnPrintonlybounced, tnPrintonlyFailures, tnIgnoreinstitution, 0, tnIgnoreSEBIMTF },
+            return WriteReportFile(Status(new[] { 0, 0, 0, 0, tnExcludeeconfirm, tnPrintonlybounced, tnPrintonlyFailures, tnIgnoreinstitution, 0, tnIgnoreSEBIMTF, tnExcludecommodityclients },
                 tdTransactiondate, tdTransactiondate, tdTransactiondate, tdTransactiondate, "", tcClientfilter, "", "", tcClientnamefilter, tnAngleselection, tdTranlessdate, tcDigitalprovider ?? ""), tcFilepath, "MarginDigital.csv", null);
         }
 

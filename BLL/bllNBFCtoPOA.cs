@@ -38,8 +38,10 @@ namespace BLL
 
         public clsZipFile getBentoBendetails(List<BranchHoldDetails> filterBranchcode, modNBFCtoPOAparam param)
         {
-            return ToZipFile(Holdings(param, "select clientcode, branchcode, scripcode, netqty from pos join clientmaster using (firmnumber, clientcode) where netqty > 0 and branchcode = any(:branches) order by 1, 3",
-                Param(":branches", filterBranchcode.Select(b => b.BranchCode).ToArray())));
+            return ToZipFile(Holdings(param, "select clientcode, branchcode, scripcode, sum(netqty) netqty from (select firmnumber, clientcode, scripcode, netqty from pos union all select firmnumber, " +
+                "unnest(array[fromclient, clientcode]), scripcode, unnest(array[-quantity, quantity]) from bentransfer where reason = 'Ben to ben') p join clientmaster using (firmnumber, clientcode) " +
+                "where firmnumber = :firms and (:clients = '' or clientcode = any(string_to_array(:clients, ','))) and branchcode = any(:branches) and :scrip in ('', scripcode) group by 1, 2, 3 " +
+                "having sum(netqty) > 0 order by 1, 3", Param(":branches", filterBranchcode.Select(b => b.BranchCode).ToArray()), Param(":scrip", param.ScripCode ?? "")));
         }
 
         public clsZipFile getNBFCtoPOAdetails(modNBFCtoPOAparam param)

@@ -44,8 +44,8 @@ namespace BLL
             CashBankParam nbfc = voucher("BP", idnbfcvoucherdate, icnbfccashbank, icnbfcvoucherseries, innbfcvoucherno, icnbfcnarrationline1 + icnbfcnarrationline2 + icnbfcnarrationline3 + icnbfcnarrationline4);
             nbfc.ChequeNo = long.TryParse(icnbfcchequenumber, out long cheque) ? cheque : 0;
             var securities = new modUser { UserName = User.UserName, Password = User.Password, DataString = User.DataString, FirmNumber = icsecuritiesfirmnumber, FinancialYear = User.FinancialYear };
-            return "NBFC: " + new bllCashBankPayDetails(User).CashBankProcedure(nbfc) + "; securities: " + new bllCashBankPayDetails(securities).CashBankProcedure(voucher("BR", idsecuritiesvoucherdate,
-                icsecuritiescashbank, icsecuritiesvoucherseries, insecuritiesvoucherno, icsecuritiesnarrationline1 + icsecuritiesnarrationline2 + icsecuritiesnarrationline3 + icsecuritiesnarrationline4));
+            return "NBFC: " + new bllCashBankPayDetails(User).CashBankProcedure(nbfc, icnbfcexchange) + "; securities: " + new bllCashBankPayDetails(securities).CashBankProcedure(voucher("BR", idsecuritiesvoucherdate,
+                icsecuritiescashbank, icsecuritiesvoucherseries, insecuritiesvoucherno, icsecuritiesnarrationline1 + icsecuritiesnarrationline2 + icsecuritiesnarrationline3 + icsecuritiesnarrationline4), icsecuritiesexchange);
         }
 
         public clsZipFile getNBFCtoSecuritiesDetails()

@@ -136,7 +136,7 @@ HAVING SUM(h.freeqty + h.pledgeqty) <> 0
         /// of the trades in the settlements listed, by client name with angle 1.</summary>
         DataTable Notional(string clientColumn, string clients, string scrips, string exchanges, string settlements = "", int angle = 0)
         {
-            return GetDataTable(HoldingsSql.Replace("WHERE t.tradedate", "WHERE " + bllTransactionDeletion.SettlementIn + " AND t.tradedate") + @", cost AS (
+            return GetDataTable(HoldingsSql.Replace("WHERE t.tradedate", "WHERE " + bllTransactionDeletion.SettlementIn + " AND t.tradedate").Replace(" AND t.segment = 'CM'", "") + @", cost AS (
     SELECT clientcode, scripcode, CASE WHEN SUM(quantity) > 0 THEN SUM(GREATEST(quantity, 0) * rate) / NULLIF(SUM(GREATEST(quantity, 0)), 0)
            ELSE SUM(LEAST(quantity, 0) * rate) / NULLIF(SUM(LEAST(quantity, 0)), 0) END AS avgrate FROM trades t
      WHERE " + bllTransactionDeletion.SettlementIn + @" AND firmnumber = :firm AND tradedate <= :asof AND (:exchanges = '' OR exchangecode = ANY(string_to_array(:exchanges, ','))) GROUP BY clientcode, scripcode)

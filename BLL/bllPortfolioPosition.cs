@@ -28,7 +28,8 @@ namespace BLL
             DataTable rows = GetDataTable(positions, binds());
             if (!tlOnlyFile)
                 ExecuteNonQuery(@"insert into openingstock (firmnumber, kind, clientcode, scripcode, quantity, rate) select :firm, 'P', x.* from (" + positions + @") x
- on conflict (firmnumber, kind, clientcode, scripcode) do update set quantity = openingstock.quantity + excluded.quantity", binds());
+ on conflict (firmnumber, kind, clientcode, scripcode) do update set quantity = openingstock.quantity + excluded.quantity,
+ rate = coalesce(round((openingstock.quantity * openingstock.rate + excluded.quantity * excluded.rate) / nullif(openingstock.quantity + excluded.quantity, 0), 4), openingstock.rate)", binds());
             return WriteReportFile(rows, "portfolio_" + tcExchangecode + "_" + tnTrfsettlement + ".csv", "portfolio.csv", null);
         }
     }

@@ -20,7 +20,8 @@ namespace BLL
             return GetDataTable((byScrip ? "SELECT exchangecode, scripcode, SUM(shortqty) AS shortqty FROM (" : "") + HoldingsSql + @", sold AS (SELECT t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, -SUM(t.quantity) AS soldqty FROM trades t
  WHERE t.firmnumber = ANY(string_to_array(:firms, ',')) AND t.quantity < 0 AND " + bllTransactionDeletion.SettlementIn + @" AND (:products = '' OR t.productcode = ANY(string_to_array(:products, ',')))
  AND t.clientcode ILIKE :main || '%' AND t.clientcode ILIKE '%' || :sub || '%' AND (:clients = '' OR t.clientcode = ANY(string_to_array(:clients, ','))) AND (:scrip = '' OR t.scripcode = :scrip) GROUP BY 1, 2, 3, 4, 5, 6),
-s AS (SELECT s.*, c.clientname, GREATEST(COALESCE(p.netqty, 0) + soldqty, 0) AS holding, CASE WHEN :probable THEN 0 ELSE (SELECT COALESCE(SUM(quantity), 0) FROM dematinout d
+s AS (SELECT s.*, c.clientname, GREATEST(COALESCE(p.netqty, 0) + soldqty - (SELECT COALESCE(SUM(l.quantity), 0) FROM trades l WHERE (l.firmnumber, l.clientcode, l.scripcode) = (s.firmnumber, s.clientcode, s.scripcode)
+ AND l.tradedate <= :asof AND l.tradedate > (SELECT MAX(o.tradedate) FROM trades o WHERE (o.firmnumber, o.exchangecode, o.booktypecode, o.settlementno) = (s.firmnumber, s.exchangecode, s.booktypecode, s.settlementno))), 0) AS holding, CASE WHEN :probable THEN 0 ELSE (SELECT COALESCE(SUM(quantity), 0) FROM dematinout d
  WHERE trantype = 'I' AND (d.firmnumber, d.exchangecode, d.booktypecode, d.settlementno, d.clientcode, d.scripcode) = (s.firmnumber, s.exchangecode, s.booktypecode, s.settlementno, s.clientcode, s.scripcode)) END AS delivered
  FROM sold s JOIN clientmaster c USING (firmnumber, clientcode) LEFT JOIN pos p USING (firmnumber, clientcode, scripcode))
 SELECT *, soldqty - holding - delivered AS shortqty, ROUND((soldqty - holding - delivered) * COALESCE(lastrate, 0), 2) AS shortvalue FROM s LEFT JOIN px USING (scripcode)

@@ -19,7 +19,7 @@ namespace BLL
        round(coalesce(h.holdqty, 0) * 100 / nullif(l.limitqty, 0), 2) utilised, coalesce(h.holdqty, 0) * coalesce(px.lastrate, 0) as value
   FROM (select distinct on (scripcode) scripcode, limitqty from stocklimit where firmnumber = :firm and startdate <= :asof order by scripcode, startdate desc) l
   LEFT JOIN scripmaster s ON s.scripcode = l.scripcode
-  LEFT JOIN (select scripcode, sum(netqty) holdqty from pos group by 1) h ON h.scripcode = l.scripcode
+  LEFT JOIN (select scripcode, sum(netqty) holdqty from pos where netqty > 0 group by 1) h ON h.scripcode = l.scripcode
   LEFT JOIN px ON px.scripcode = l.scripcode",
                 Param(":firm", limitFirm ?? ""), Param(":firms", holdingFirms ?? ""), Param(":exchanges", ""), Param(":clients", ""), Param(":asof", asOf.Date));
             rows.DefaultView.Sort = column + (ascending ? "" : " DESC");

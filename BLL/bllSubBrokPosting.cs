@@ -17,12 +17,12 @@ namespace BLL
 
         /// <summary>Each sub-broker's share (subbrokvariation) of the brokerage in the uploaded file's lines "client|exchange|brokerage"
         /// (brokerage in field Position when given), for the clients of the branch unless tnEntirebranch is 1.</summary>
-        DataTable Shares(string fileName, int tnEntirebranch, string tcBranchcode, int Position)
+        DataTable Shares(string fileName, int tnEntirebranch, string tcBranchcode, int tnRegisteredsubroker, int Position)
         {
             var brokerage = ReadUpload(fileName).GroupBy(f => f[0].Trim() + "|" + f[1].Trim())
                 .ToDictionary(g => g.Key, g => g.Sum(f => decimal.Parse(f[Position > 0 ? Position - 1 : 2], CultureInfo.InvariantCulture)));
             DataTable rows = GetDataTable("select v.subbrokercode, v.clientcode, v.exchange, v.sharepercent from subbrokvariation v join clientmaster c on c.firmnumber = v.firmnumber " +
-                "and c.clientcode = v.clientcode where v.firmnumber = :firm and (:all = 1 or c.branchcode = :branch)", Param(":firm", User.FirmNumber), Param(":all", tnEntirebranch), Param(":branch", tcBranchcode ?? ""));
+                "and c.clientcode = v.clientcode where v.firmnumber = :firm and (:all = 1 or c.branchcode = :branch) and (:reg = 0 or v.subbrokercode in (select remissiercode from remissiermaster where firmnumber = v.firmnumber and sebiregno > ''))", Param(":firm", User.FirmNumber), Param(":all", tnEntirebranch), Param(":branch", tcBranchcode ?? ""), Param(":reg", tnRegisteredsubroker));
             var shares = new DataTable();
             shares.Columns.Add("subbrokercode");
             shares.Columns.Add("brokerage", typeof(decimal));
@@ -40,7 +40,7 @@ namespace BLL
         /// Writes the postings to tcBrokPostingFile.</summary>
         public clsZipFile UpdateSubBrokPosting(string tcSubBrokFile, string tcBrokPostingFile, int tnEntirebranch, string tcBranchcode, int tnRegisteredsubroker, int Position, int tnUseselectedSeries, double tnTdspercentage, string tcTdsperaccount, DateTime tdStartdate, DateTime tdEnddate, int tnApplygst, string tcCgstAccountcode, string tcSgstAccountcode, string tcIgstAccountcode, string tcUgstAccountcode, int tnUseStoreddata)
         {
-            DataTable shares = Shares(tcSubBrokFile, tnEntirebranch, tcBranchcode, Position);
+            DataTable shares = Shares(tcSubBrokFile, tnEntirebranch, tcBranchcode, tnRegisteredsubroker, Position);
             foreach (string column in new[] { "gst", "tds", "net", "voucher" })
                 shares.Columns.Add(column, column == "voucher" ? typeof(string) : typeof(decimal));
             string narration = "Sub-brokerage " + tdStartdate.ToString("dd/MM/yyyy") + " to " + tdEnddate.ToString("dd/MM/yyyy");
@@ -76,7 +76,7 @@ namespace BLL
 
         public clsZipFile getSubBrokerage(string FileName, int tnEntirebranch, string tcBranchcode, int tnRegisteredsubroker, int Position, ref string mResult)
         {
-            DataTable shares = Shares(FileName, tnEntirebranch, tcBranchcode, Position);
+            DataTable shares = Shares(FileName, tnEntirebranch, tcBranchcode, tnRegisteredsubroker, Position);
             mResult = shares.Rows.Count + " sub-brokers, share " + shares.Rows.Cast<DataRow>().Sum(r => (decimal)r["share"]).ToString(CultureInfo.InvariantCulture);
             return ToZipFile(shares);
         }

@@ -18,7 +18,7 @@ namespace BLL
             "sharepercent";
 
         public clsZipFile getClientlisttable(int tnAngleselection, int tnDatasessionid, string tcDbfalias, string OrderCriteria, string tcMainstring, string tcSubstring, string tcBackend) =>
-            ToZipFile(ClientPickList(tnAngleselection, tcMainstring, tcSubstring));
+            ToZipFile(bllFinanceScreen.Sorted(ClientPickList(tnAngleselection, tcMainstring, tcSubstring), OrderCriteria));
 
         public clsZipFile getUnregisteredSubBrok(string Clientcode, DateTime ldStartDate, DateTime ldEndDate) => ToZipFile(GetDataTable(Shares + " order by 1, 2, 3", Param(":firm", User.FirmNumber),
             Param(":cl", Clientcode), Param(":d1", ldStartDate.Date), Param(":d2", ldEndDate.Date), Param(":ex", ""), Param(":prod", 0)));

@@ -42,7 +42,7 @@ namespace BLL
 
         public clsZipFile GetAccountNumber(string ClientCode, string AccountNumber, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(tcOptionType ?? "YesBankReceipt");
+            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "YesBankReceipt" : tcOptionType);
             return ToZipFile(GetDataTable("select clientcode, bankcode, accountno, ifsccode, isdefault from clientbankaccount where firmnumber = :firm " +
                 "and (:code = '' or clientcode = :code) and (:acc = '' or accountno = :acc) order by 1, 3",
                 Param(":firm", User.FirmNumber), Param(":code", ClientCode ?? ""), Param(":acc", AccountNumber ?? "")));
@@ -84,7 +84,7 @@ namespace BLL
             foreach (DataRow line in lines.Select("clientcode is not null"))
                 line["voucherno"] = poster.CashBankProcedure(new CashBankParam { VoucherType = "BR", VoucherDate = tdVoucherdate, CashBankCode = tcCashbankcode, SeriesCode = tcSeriescode,
                     ChequeNo = long.TryParse(Convert.ToString(line["reference"]), out long cheque) ? cheque : 0, Narration = narration,
-                    Details = line["clientcode"] + "|" + Convert.ToDecimal(line["amount"]).ToString(CultureInfo.InvariantCulture) }).Split(' ')[1];
+                    Details = line["clientcode"] + "|" + Convert.ToDecimal(line["amount"]).ToString(CultureInfo.InvariantCulture) }, tcExchangecode).Split(' ')[1];
             vFileDetail = WriteReportFile(lines.Copy(), tcFilepath, "YesBankVouchers.csv", null);
             tcVoucherfile = vFileDetail?.ZipName ?? "";
             return ToZipFile(lines);

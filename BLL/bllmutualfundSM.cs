@@ -22,7 +22,7 @@ namespace BLL
         {
             DataTable rows = GetDataTable(@"select t.clientcode, c.clientname, t.scripcode, s.isin, coalesce(sum(quantity) filter (where tradedate < :start), 0) as opening,
  coalesce(sum(quantity) filter (where tradedate >= :start and quantity > 0), 0) as bought, coalesce(-sum(quantity) filter (where tradedate >= :start and quantity < 0), 0) as sold, sum(quantity) as closing
- from trades t join clientmaster c using (firmnumber, clientcode) left join scripmaster s using (scripcode) where t.firmnumber = any(string_to_array(:firms, ',')) and tradedate <= :end
+ from trades t join clientmaster c using (firmnumber, clientcode) left join scripmaster s using (scripcode) where t.firmnumber = any(string_to_array(:firms, ',')) and t.segment = 'CM' and tradedate <= :end
  and (:clients = '' and t.clientcode >= :c1 and (:c2 = '' or t.clientcode <= :c2) or t.clientcode = any(string_to_array(:clients, ','))) and (:products = '' or t.productcode = any(string_to_array(:products, ',')))
  group by 1, 2, 3, 4 having sum(quantity) filter (where tradedate >= :start) is not null or sum(quantity) <> 0 order by case when :angle = 1 then c.clientname end, 1, 3",
                 Param(":start", tdStartDate.Date), Param(":end", tdEndDate.Date), Param(":firms", string.IsNullOrWhiteSpace(tcFirmfilter) ? User.FirmNumber : bllTransactionDeletion.Keys(tcFirmfilter)),

@@ -48,6 +48,15 @@ namespace Tests
         }
 
         [Fact]
+        public void BankRecoVoucherDate()
+        {
+            Site.Sql("delete from ledger where clientcode like 'AD6%'; insert into ledger (firmnumber, financialyear, voucherno, vouchertype, voucherdate, clientcode, amount, reconciled, clearancedate) " +
+                "select '01', y, 'AD6W', t, '2026-06-01', c, 1, c = 'AD6BK', '2026-12-08' from (values ('2026-2027', 'BP', 'AD6BK'), ('2026-2027', 'BP', 'AD6C'), ('2025-2026', 'BP', 'AD6J'), ('2026-2027', 'JV', 'AD6J')) v(y, t, c)");
+            Assert.Equal("2 voucher row(s) updated", Site.Call(Svc, "UpdateBankRecoVoucherDate", Site.Login(), "objBankRecoVoucherDateRequestSC",
+                new BankRecoVoucherDateRequestSC { BankCode = "AD6BK", FromDate = D, ToDate = D.AddYears(1) }).Value("UpdateBankRecoVoucherDateResult"));
+        }
+
+        [Fact]
         public void DigitalContracts()
         {
             Site.Sql("delete from trades where clientcode like 'AD6%'; delete from digitalcontract where clientcode like 'AD6%'; insert into trades " +

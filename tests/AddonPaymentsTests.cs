@@ -34,7 +34,7 @@ insert into dematinout (firmnumber, transdate, clientcode, scripcode, trantype, 
             var d = Call("PaymentRequest_View", l).Descendants("Britevan").Single();
             Assert.Equal(380m, (decimal)d.Descendants("amount").Single());
             Assert.Equal("1 payment request(s) added", Call("PaymentRequest_Save", l.Concat(new object[] { "_XmlDocument", d }).ToArray()).Value("PaymentRequest_SaveResult"));
-            Assert.Single(Site.Sql("select 1 from paymentrequest where clientcode = 'AD1A' and amount = 380").Rows);
+            Assert.Single(Site.Sql("select 1 from paymentrequest where clientcode = 'AD1A' and amount = 380 and optioncalled = 'Payout_britevan_live'").Rows);
         }
 
         [Fact]

@@ -27,6 +27,7 @@ namespace Tests
             Assert.Equal("Buy Sell", Col("fillBuySell", "description", ""));
             Assert.Equal("CTCL template AD4T added", Said("getCTCLTemplateMasterSave", "vMasterGrid", "AD4C1|B~AD4C2|S", "vMasterData", "AD4T", "UserAction", "A"));
             Said("UpdateInstruTempDetails", "objInstruTempDetParams", new InstruTempDetailsParams { TemplateCode = "AD4T", Code = "AD4C4", BuySell = "S", UserAction = "A" });
+            Assert.Equal("Template AD4Z not found", Said("UpdateInstruTempDetails", "objInstruTempDetParams", new InstruTempDetailsParams { TemplateCode = "AD4Z", Code = "AD4C4", UserAction = "A" }));
             Assert.Equal("B S S AD4C1 AD4C2 AD4C4", Col("GetCTCLTemplateMasterGrid", "buysell", "", "InstTempCode", "AD4T") + " " + Col("getCTCLTemplateInstrumentDetail", "code", "templatecode = 'AD4T'"));
             Assert.Equal("3", Col("GetCTCLTemplateMasterRecords", "instruments", "templatecode = 'AD4T'", "AllRecords", true));
             Assert.Equal("CTCL template AD4T deleted", Said("getCTCLTemplateMasterSave", "vMasterData", "AD4T", "UserAction", "D"));

@@ -51,9 +51,10 @@ namespace Tests
         public void StockAgeingRanges()
         {
             Setup();
+            Site.Sql("insert into bentransfer (firmnumber, exchangecode, clientcode, scripcode, quantity, transferdate) values ('01', 'Q7X', 'Q7A', 'Q7T', 2, '2026-05-05')");
             DataRow[] rows = Rows("getStockAgeing", Filters.Concat(new object[] { "tdHoldingdate", May10 }).ToArray());
             Assert.Equal(6m, rows.Single(r => (string)r["scripcode"] == "Q7S")["days0to30"]);
-            Assert.Equal(5m, rows.Single(r => (string)r["scripcode"] == "Q7T")["days366to99999"]);
+            Assert.Equal(3m, rows.Single(r => (string)r["scripcode"] == "Q7T")["days366to99999"]);
         }
 
         [Fact]

@@ -35,8 +35,8 @@ namespace Tests
             Assert.Equal(kind + "1=0.25", Rates(viewed, "Get" + name + "ViewResult"));
             Assert.Equal(Site.Sql("select count(*) from brokeragerate where kind = :k", ":k", kind).Rows[0][0] + "", viewed.Value("vCount"));
             Assert.Equal("ViewAddEditDelete", viewed.Value("RoleButton"));
-            Assert.Equal("CSV", Call("GetDos" + name, "tcMainstring", code, "tcfilename", code + ".csv", "tcStartCode", code, "tcEndCode", code).Value("p_OutputType"));
-            Assert.Contains(code + ",G5X," + kind + ",1,0.25", File.ReadAllText(Site.DownloadFile(code + ".csv")));
+            Assert.Equal("CSV", Call("GetDos" + name, "tcMainstring", code, "tcfilename", code + ".csv", "tncopies", 2, "tcStartCode", code, "tcEndCode", code).Value("p_OutputType"));
+            Assert.Equal(2, File.ReadAllLines(Site.DownloadFile(code + ".csv")).Count(l => l.Contains(code + ",G5X," + kind + ",1,0.25")));
             return viewed;
         }
 

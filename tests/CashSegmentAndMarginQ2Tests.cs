@@ -64,7 +64,7 @@ namespace Tests
         [Fact]
         public void Portfolio()
         {
-            Trades("Q2D", "CM,10,25");
+            Trades("Q2D", "CM,10,25", "FO,-2,25");
             Assert.Equal(250m, Row("getPortfolioposition", "tcClientfilter", "Q2D", "tdMarketdate", Day)["value"]);
         }
 
@@ -93,6 +93,8 @@ namespace Tests
             Site.Sql("delete from globalposition where clientcode = 'Q2G'");
             var reply = Call("getGlobalposadd", "tcXmlfile", Site.Upload("q2pos.txt", "Q2G|Q2S|5|10"));
             Assert.Equal(5m, reply.Unzip<DataTable>("getGlobalposaddResult").Rows[0]["quantity"]);
+            DataRow row = Call("getGlobalposadd", "tcXmlfile", Site.Upload("q2pos.txt", "Q2G|Q2S|-2|11", "Q2G|Q2S|-3|12")).Unzip<DataTable>("getGlobalposaddResult").Rows[0];
+            Assert.Equal(new object[] { 0m, 10m }, new[] { row["quantity"], row["rate"] });
             Assert.Equal("Q2 Road", Call("getAccountaddress", "tcAccountFilter", "Q2G").Value("getAccountaddressResult"));
         }
 
@@ -118,6 +120,7 @@ namespace Tests
             Site.Sql("insert into clientmargin values ('01', 'Q2I', :d, 500)", "d", Day);
             DataRow row = Row("getIntialMarginGrid", "tcInitialMarginParam", new InitialMarginParam { TransactionDate = Day, ClientFilter = "Q2I" });
             Assert.Equal(new object[] { 500m, "Q2X" }, new[] { row["marginamount"], row["exchanges"] });
+            Assert.Null(Call("getIntialMarginGrid", "tcInitialMarginParam", new InitialMarginParam { TransactionDate = Day, ClientFilter = "Q2I", ExchangeCode = "Q2" }).Unzip<DataTable>("getIntialMarginGridResult"));
             Assert.Single(Call("getExchProductDetails", "tdTransactiondate", Day).Unzip<DataTable>("getExchProductDetailsResult").Select("exchangecode = 'Q2X'"));
             Assert.Equal("CSV", Call("getDosInitialmargin", "tcInitialMarginParam", new InitialMarginParam { TransactionDate = Day, ClientFilter = "Q2I" }, "tcfilename", "q2im.csv").Value("p_OutputType"));
             Assert.Contains("Q2I,Name Q2I,Q2X", File.ReadAllText(Site.DownloadFile("q2im.csv")));

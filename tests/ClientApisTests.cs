@@ -64,7 +64,7 @@ namespace Tests
         {
             Rows();
             object[] args = { "tcClientcode", "TW8A", "tdStartdate", new DateTime(2026, 3, 1), "tdEnddate", new DateTime(2026, 3, 31) };
-            Assert.Matches("Success.*'10-03-2026'.*'TW8S','quantity':6.0000",
+            Assert.Matches("Success.*'10-03-2026'.*'TW8S','quantity':-4.0000,'rate':110.0000,.*'TW8S','quantity':10.0000,'rate':100.0000",
                 Call(Britevan, "getContractDetails", args));
             Assert.Contains("'voucherno':'TW8V1'", Call(Britevan, "getFinancialstatement", args));
             Assert.Contains("'closing':-500.0000", Call(Britevan, "getGlobalCashfostatement", args));

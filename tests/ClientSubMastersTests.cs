@@ -28,6 +28,7 @@ namespace Tests
             Client("clientdpaccount");
             Site.Sql("delete from dpmaster where dpcode = 'K6D'; insert into dpmaster values ('01', 'D', 'K6D', 'D K6', 'CDSL', 'K6DP')");
             Add("GetdpidDetails", "vAddressParam", new ClientmasterSplitdpid { ClientCode = "K6A", DpId = "K6DP", BeneficiaryId = "61" });
+            Assert.Equal("Client K6Z not found", Add("GetdpidDetails", "vAddressParam", new ClientmasterSplitdpid { ClientCode = "K6Z" }));
             Assert.Equal("D K6", List("GetClientMastDPID")["dpname"]);
             Assert.Equal("CDSL K6DP 61", Rows("GetSplitDPMaster", "dpid", "K6DP")[0]["depository"] + " " + Rows("getdpSearchMaster", "tnAngleselection", 1, "lcFilter", "d k6")[0]["dpid"]
                 + " " + Rows("DematDetailsCheck", "lcClientcode", "K6A")[0]["beneficiaryid"]);
@@ -60,6 +61,7 @@ namespace Tests
         {
             Client("clientglobaloption");
             Add("GetGlobalOptUpdate", "vGlobalParam", new CliGlobalOptionParam { ClientCode = "K6A", OptionName = "K6O", OptionValue = "Y" });
+            Assert.Equal("Client K6Z not found", Add("GetGlobalOptUpdate", "vGlobalParam", new CliGlobalOptionParam { ClientCode = "K6Z" }));
             Assert.Equal("Y", Rows("getClientGlobalOption", "OptionName", "K6O")[0]["optionvalue"]);
         }
 
@@ -74,6 +76,7 @@ namespace Tests
             Assert.Equal("K6A", Rows("GetClientMastBrok", "AllRecords", true, "TableName", "Brok", "brcode", "K6B", "familycode", "K6F").Single()[0]);
             Assert.Contains(Rows("GetBrokMaster", "Tablename", "N"), r => (string)r["code"] == "K6R");
             Assert.Contains(Rows("GetChargeCodeMaster", "Tablename", "B"), r => (string)r["chargename"] == "Q6");
+            Assert.Equal("Client K6Z not found", Add("GetBrokUpdate", "vUccParam", new CliMasterParam { ClientCode = "K6Z" }));
         }
 
         [Fact]

@@ -84,6 +84,15 @@ namespace Tests
         }
 
         [Fact]
+        public void BrTransLeavesLockedSettlementOut()
+        {
+            Setup();
+            Site.Sql("update trades set settlementno = 102 where clientcode = 'D2B'; delete from settlementmaster where exchangecode = 'D2X'; " +
+                "insert into settlementmaster values ('01', 'D2X', 'N', 102, '2026-06-02', '2026-06-02', null, null, false, true)");
+            Assert.Equal("D2A", Get("GetBrTrans", "tcCashsettlementfilter", "D2X|N|101,D2X|N|102", "tchecklockstatus", "Y").Single()["clientcode"]);
+        }
+
+        [Fact]
         public void TradeMovedToAnotherClientTakesItsRate()
         {
             int[] ids = Setup();

@@ -34,8 +34,9 @@ namespace Tests
         {
             Given("", "E2YB1", "E2YB2");
             File.WriteAllLines(Site.DownloadFile("e2y.txt"), new[] { "E2YB1|100", "E2YB2|250.5" });
-            Call("YesBankAdd", "tcYesbankXmlfile", "e2y.txt", "tdVoucherdate", Day, "tcCashbankcode", "E2BK");
+            Call("YesBankAdd", "tcYesbankXmlfile", "e2y.txt", "tdVoucherdate", Day, "tcCashbankcode", "E2BK", "tcExchangecode", "NSE");
             Assert.Equal(new[] { -100m, -250.5m, 350.5m }, Balance("E2YB1", "E2YB2", "E2BK"));
+            Assert.Equal(4L, Site.Sql("select count(*) from ledger where clientcode like 'E2%' and exchangecode = 'NSE'").Rows[0][0]);
         }
 
         [Fact]

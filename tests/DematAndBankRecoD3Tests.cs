@@ -92,6 +92,8 @@ namespace Tests
             Clear("insert into dpmaster values ('01', 'D', 'D3DP', 'DP', 'NSDL', 'IN303') " +
                 "on conflict do nothing; insert into clientdpaccount values ('01', 'D3A', 'IN303', '3030') on conflict do nothing");
             int id = Demat("D", 301, 10);
+            Demat("D", 302, 10);
+            Assert.Equal(1, Rows("GetAutoDematTransModification", "tdStartdate", Day, "tdEnddate", Day, "tcDematsettlementfilter", "301,302", "tcExcashsettlementfilter", "302").Rows.Count);
             Assert.Equal("D3DP", Rows("getDpCodeIDDep", "tcClientCode", "D3A").Rows[0]["dpcode"]);
             Assert.Equal("1 demat row(s) modified", Said("setClientradesforModi", "lcFileName", Upload("d3mod", id + "|IN303|3030"), "lcDematOptionType", "Demat"));
             DataRow row = Rows("GetAutoDematTransModification", Filters("")).Rows[0];

@@ -102,9 +102,10 @@ namespace Tests
         [Fact]
         public void ExchangeMaster()
         {
-            Site.Sql("delete from exchangemaster where exchangecode = 'K3X'");
+            Site.Sql("delete from exchangemaster where exchangecode = 'K3X'; delete from firmrights where menuname = 'Exchange Master'; insert into firmrights values ('01', 'fenra', 'Exchange Master', true, false, false, false)");
             Call("GetExchangeMasterDetail", "vExchParam", new getExchangeMast { ExchangeCode = "K3X", ExchangeName = "Ex", Segment = "FO" }, "UserAction", "A");
             Assert.Contains("K3X Ex FO", Rows("getExchangeMaster", "AllRecords", true));
+            Assert.Equal("View", Call("getExchangeMaster", "AllRecords", true, "tcOptionType", "").Value("RoleButton"));
         }
 
         [Fact]

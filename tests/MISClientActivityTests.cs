@@ -86,11 +86,21 @@ namespace Tests
         public void TransactionAudit()
         {
             Site.Sql("delete from auditdatabase where accountcode like 'M7%'");
-            Site.Sql("insert into auditdatabase (auditdate, accountcode, exchangecode, booktypecode, settlementno) select :d, 'M7T1', 'NSE', 'N', " +
-                "generate_series(5, 6)", ":d", Day);
+            Site.Sql("insert into auditdatabase (auditdate, firmnumber, tablename, accountcode, exchangecode, booktypecode, settlementno) select :d, f, 'clientbrokerage', 'M7T1', 'NSE', 'N', " +
+                "generate_series(5, 6) from unnest(array['01', '02']) f", ":d", Day);
             var reply = Site.Call(Svc, "getAuditTransactionChanges", Site.Login(), "vAuditStartDate", Day, "vAuditEndDate", Day, "vAccountFilter", "M7T1",
                 "vAcctorOperator", 1, "vSettlementFilter", "NSE|N|5");
             Assert.Equal(5, Row(reply, "getAuditTransactionChangesResult", "accountcode", "M7")["settlementno"]);
+            Assert.Equal(2, Site.Call(Svc, "getAuditClBrok", Site.Login(), "param", new AuditClBrokerageparam { StartDate = Day, EndDate = Day, ClientCode = "M7T1" }).Unzip<DataTable>("getAuditClBrokResult").Rows.Count);
+        }
+
+        [Fact]
+        public void RMClientDetails()
+        {
+            Clients("M7R1");
+            Site.Sql("update clientmaster set branchcode = 'M7', rmcode = 'M7B' where clientcode = 'M7R1'; delete from relationshipmaster where rmcode like 'M7%'; " +
+                "insert into relationshipmaster values ('01', 'M7A', 'A', 'M7'), ('01', 'M7B', 'B', 'M7')");
+            Assert.Equal("B", Row(Site.Call(Svc, "GetRMClientDetails", Site.Login(), "fileName", Site.Upload("m7rm", "M7R1")), "GetRMClientDetailsResult", "clientcode", "M7")["rmname"]);
         }
     }
 }

@@ -55,6 +55,10 @@ namespace Tests
             Trade("M5O3", "M5X", "2031-08-01");
             Assert.Equal(new[] { "M5O1", "M5O2" }, Codes(Call("OutSourceStatic", "tcfirmnumber", "01", "tdFromdate", new DateTime(2031, 7, 1),
                 "tdTodate", new DateTime(2031, 7, 31)).Unzip<DataTable>("OutSourceStaticResult")));
+            Site.Sql("update clientmaster set email = 'M5O2@X' where clientcode = 'M5O2'; delete from emaillog where toaddress = 'm5o2@x'; " +
+                "insert into emaillog (firmnumber, toaddress, sendstatus, sentat) values ('01', 'm5o2@x', 'N', '2031-07-09')");
+            Assert.Single(Lines(Call("OutSourceStaticnewformat", "tdFromdate", new DateTime(2031, 7, 1), "tdTodate", new DateTime(2031, 7, 31), "tnBounceContract", 1)
+                .Value("OutSourceStaticnewformatResult"), "M5O"));
         }
 
         [Fact]
@@ -104,6 +108,18 @@ namespace Tests
             Assert.Equal(10L, Convert.ToInt64(row["debitdays"]));
             Assert.Equal(10m, row["interest"]);
             Assert.Single(Lines(r.Value("CsvFileName"), "M5I1"));
+        }
+
+        [Fact]
+        public void InstTurnBrokerageTakesTheUsersFirm()
+        {
+            Clients("M5J1", "M5J2");
+            Trade("M5J1", "M5X", "2031-03-02");
+            Trade("M5J2", "M5X", "2031-03-02");
+            Site.Sql("update clientmaster set isinstitution = true where clientcode like 'M5J%'; update trades set firmnumber = '02' where clientcode = 'M5J2'; " +
+                "update clientmaster set firmnumber = '02' where clientcode = 'M5J2'");
+            var r = Call("getInstturnbrokerage", "tcFirmfilter", "", "tdStartdate", new DateTime(2031, 3, 1), "tdEnddate", new DateTime(2031, 3, 31));
+            Assert.Equal(new[] { "M5J1" }, Codes(r.Unzip<DataTable>("getInstturnbrokerageResult")));
         }
     }
 }

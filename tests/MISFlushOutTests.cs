@@ -48,6 +48,15 @@ namespace Tests
         }
 
         [Fact]
+        public void SebiQuarterLeavesIgnoredAccountsOut()
+        {
+            Clients("M2Q1", "M2Q2");
+            Site.Sql("update clientmaster set proaccount = true where clientcode = 'M2Q1'");
+            Assert.Equal("M2Q2", Call("ClientSEBIComplianceQTR", "tdTodaydate", Day, "tcMainstring", "M2Q", "tnZeroAccount", 1, "tnIgnoreProaccounts", 1)
+                .Unzip<DataTable>("ClientSEBIComplianceQTRResult").Rows[0]["clientcode"]);
+        }
+
+        [Fact]
         public void ReleasePostedAsPaymentOfNewBatch()
         {
             Clients("M2P1");
@@ -62,6 +71,17 @@ namespace Tests
                 .Element("lastchequenoAndShowCashResult").Elements().Select(e => e.Value).ToArray();
             Assert.Equal("1", cash[0]);
             Assert.Equal(7000m, decimal.Parse(cash[1], System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
+        public void ProgressOfAnExportCutShort()
+        {
+            Clients("M2P1", "M2P2");
+            Post("M2P1", 3, -3000);
+            Post("M2P2", 3, -3000);
+            Assert.Throws<SoapFault>(() => Call("findemexport", "tdVoucherdate", Day, "lcFileName", Site.Upload("M2cut.txt", "M2P1|x\nM2P2"), "tdTodaydate", Day));
+            var reply = Call("FinDemExportProgress");
+            Assert.Equal("1 2", reply.Value("FinDemExportProgressResult") + " " + reply.Value("TotalRecords"));
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace Tests
         public void MISDashGivesTheDaysTurnoverAndBrokerage()
         {
             Site.Sql("delete from trades where clientcode like 'M1%'; insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate, brokerage) values " +
-                "('01', 'M1D', '2026-05-06', 'M1C1', 'S', 10, 100, 5), ('01', 'M1D', '2026-05-06', 'M1C1', 'S', 20, 50, 3), ('01', 'M1D', '2026-05-07', 'M1C1', 'S', 1, 9, 9), " +
+                "('01', 'M1D', '2026-05-06', 'M1C1', 'S', 10, 100, 5), ('01', 'M1D', '2026-05-06', 'M1C1', 'S', -20, 50, 3), ('01', 'M1D', '2026-05-07', 'M1C1', 'S', 1, 9, 9), " +
                 "('01', 'M1D', '2026-05-06', 'M1C2', 'S', 1, 9, 9)");
             DataRow row = Rows("fnMISDash", "tdTransactiondate", Day, "lcSelection", "M1C1").Rows[0];
             Assert.Equal(2000m, Convert.ToDecimal(row["turnover"]));

@@ -101,6 +101,15 @@ namespace Tests
         }
 
         [Fact]
+        public void XmlPrintFiles()
+        {
+            T("G6X1", 6, 1, 10);
+            foreach (string op in new[] { "getTurnOverDosFile", "getCrossMonthDosFile" })
+                Assert.Equal(op + ".xml", Site.Call("Services/MISReportsService.svc", op, Site.Login(), "tdStartdate", D, "tdEnddate", D,
+                    "p_XmlFileName", op + ".xml", "ctxtFileName", "G6X.txt", "tnReportOutput", "XML").Value(op + "Result"));
+        }
+
+        [Fact]
         public void SlabListed()
         {
             T("G6L1", 4, 1, 1);

@@ -46,12 +46,31 @@ namespace Tests
         }
 
         [Fact]
+        public void DigitalAndMergedContractFilters()
+        {
+            Trades("('M2A', '2020-05-11', 7, 'CM', 5, 100, 1), ('M2B', '2020-05-11', 7, 'CM', 3, 100, 1)");
+            Site.Sql("delete from exchangemaster where exchangecode = 'M2M'; insert into exchangemaster values ('M2M', 'M2 Commodity', 'COM'); " +
+                "update clientmaster set segments = 'M2X,M2M' where clientcode = 'M2A'; update trades set scripcode = 'M2T' where clientcode = 'M2B'");
+            C("Contdigitalclifilter", "tdTransactiondate", D, "tnEntirecontract", 1, "tnOnlycommodityclients", 1, "tcFileLocation", "m2digital.csv");
+            Assert.Equal(new[] { "M2A" }, System.IO.File.ReadAllLines(Site.DownloadFile("m2digital.csv")).Where(l => l.StartsWith("M2")).Select(l => l.Split(',')[0]));
+            Assert.Equal(new[] { "M2A" }, Rows(C("MergedContract", "tdTransactiondate", D, "tnEntirecontract", 1, "tcScripfilter", "M2S", "UserName", "")).Select(x => x["clientcode"]));
+        }
+
+        [Fact]
         public void BrokerageOfTwoPeriods()
         {
             Trades("('M2A', '2020-05-11', 9, 'CM', 2, 10, 10), ('M2A', '2020-04-13', 8, 'CM', 2, 10, 4), ('M2A', '2020-03-13', 7, 'CM', 2, 10, 50)");
             DataRow row = C("getbrokdatecompare", "tnEntireexchange", 1, "tnEntirebooktype", 1, "tdStartdate", M(5, 1), "tdEnddate", M(5, 31), "tdPrevstartdate", M(4, 1),
                 "tdPrevenddate", M(4, 30), "tcMainstring", "M2A").Unzip<DataTable>("getbrokdatecompareResult").Rows[0];
             Assert.Equal(new object[] { 10m, 4m }, new[] { row["currentbrokerage"], row["previousbrokerage"] });
+        }
+
+        [Fact]
+        public void NbfcControlListsOnlyClients()
+        {
+            Trades("('M2A', '2020-05-11', 9, 'CM', 10, 50, 0)");
+            Site.Sql("delete from ledger where clientcode like 'M2%'; insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', '2020-05-11', 'M2A', 100), ('01', '2020-05-11', 'M2K', 1000)");
+            Assert.Equal(new[] { "M2A" }, Rows(C("Nbfcctrl", "tdPoadate", D, "tdFinancedate", D, "tdMarketdate", D)).Select(x => x["clientcode"]));
         }
 
         [Fact]

@@ -31,12 +31,13 @@ namespace Tests
         [Fact]
         public void MarginShortfall()
         {
-            Clear(@"insert into clientmaster (firmnumber, clientcode, clientname) values ('01', 'G6A', 'Alpha'), ('01', 'G6B', 'Beta');
-insert into clientmargin values ('01', 'G6A', '2026-12-09', 1000), ('01', 'G6B', '2026-12-09', 100);
+            Clear(@"insert into clientmaster (firmnumber, clientcode, clientname, segments) values ('01', 'G6A', 'Alpha', null), ('01', 'G6B', 'Beta', null), ('01', 'G6C', 'Gamma', 'G6M');
+delete from exchangemaster where exchangecode = 'G6M'; insert into exchangemaster values ('G6M', 'G6 Commodity', 'COM');
+insert into clientmargin values ('01', 'G6A', '2026-12-09', 1000), ('01', 'G6B', '2026-12-09', 100), ('01', 'G6C', '2026-12-09', 100);
 insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', '2026-12-01', 'G6A', -300), ('01', '2026-12-01', 'G6B', -500);
 insert into cashequivalent (firmnumber, clientcode, exchangecode, value, haircut, approved) values ('01', 'G6A', 'NSE', 250, 20, true)");
             var reply = Call("Marginexcircall", "tdEnddate", Day, "tdT1receiptsdate", Day, "tdMarketdate", Day, "tdBentopooldate", Day, "tnEntireexchange", 1,
-                "tcClientfilter", "G6A,G6B", "FileMiddleName", "g6");
+                "tcClientfilter", "G6A,G6B,G6C", "FileMiddleName", "g6", "tnExcludecommodityclients", 1);
             DataTable rows = Rows(reply, "MarginexcircallResult");
             Assert.Equal(new[] { 500m, 0m }, rows.Rows.Cast<DataRow>().Select(r => (decimal)r["shortfall"]));
             Assert.Equal("G6A", Rows(reply, "ClientDet").Rows.Cast<DataRow>().Single()["clientcode"]);

@@ -56,9 +56,10 @@ namespace Tests
         [Fact]
         public void CashEquivalentIsCreditPlusMargin()
         {
-            Clients("MR0C1");
-            Ledger("('01', :d, 'MR0C1', -1000), ('01', '2026-07-01', 'MR0C1', -300)");
-            Assert.Equal("MR0C1:1300.0000", List(Call("getCashEquivalentBalance", "tdStartdate", Day.AddDays(-5), "tdEnddate", Day, "tnMargin", 1), "MR0C", "cashequivalent"));
+            Clients("MR0C1", "MR0C2");
+            Ledger("('01', :d, 'MR0C1', -1000), ('01', '2026-07-01', 'MR0C1', -300), ('01', :d, 'MR0C2', -50)");
+            Site.Sql("update clientmaster set proaccount = true where clientcode = 'MR0C2'");
+            Assert.Equal("MR0C1:1300.0000", List(Call("getCashEquivalentBalance", "tdStartdate", Day.AddDays(-5), "tdEnddate", Day, "tnMargin", 1, "tnExcludepro", 1), "MR0C", "cashequivalent"));
         }
 
         [Fact]
@@ -75,6 +76,21 @@ namespace Tests
             Assert.Equal("MR0P1:20.0000", list());
             Call("PoaTransferadd", "tcInstructionxmlfile", Site.Upload("mr0poa.txt", "MR0|N|4|MR0P1|MR0SC|20"), "tcOption", "POA");
             Assert.Equal("", list());
+        }
+
+        [Fact]
+        public void DeliveriesOfDepository()
+        {
+            Clients("MR0I1", "MR0I2");
+            Site.Sql("delete from settlementmaster where exchangecode = 'MR0'; insert into settlementmaster values ('01', 'MR0', 'N', 5, :d, :d, null, :d), ('01', 'MR0', 'N', 6, :d, :d, :d, null); " +
+                "insert into clientdpaccount values ('01', 'MR0I1', 'IN3', 'B1', true), ('01', 'MR0I2', '120', 'B2', true)", ":d", Day);
+            foreach (string c in new[] { "MR0I1", "MR0I2" })
+            {
+                Trade(c, 5, 0, 10);
+                Trade(c, 6, 0, -4);
+            }
+            Assert.Equal("MR0I1:10.0000", List(Call("Autoholdsettlementinstruction", "tdStartdate", Day, "tdEnddate", Day, "tcDepository", "NSDL"), "MR0", "transferqty"));
+            Assert.Equal("MR0I1:4.0000", List(Call("getInterSettleDelivery", "tdStartdate", Day, "tdEnddate", Day, "tdExecutiondate", Day, "tcDepository", "NSDL"), "MR0", "quantity"));
         }
 
         [Fact]

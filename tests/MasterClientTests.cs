@@ -112,6 +112,7 @@ namespace Tests
         {
             Site.Sql("delete from derivativemaster where internalcode = 'D5'");
             Call("SetDerivativeMarketOpr", "icinternalcode", "D5", "icscripname", "FUT5", "icinstrutype", "FUTIDX", "intradeablelot", 75, "UserAction", "A");
+            Assert.Equal("Contract D5 already exists", Call("SetDerivativeMarketOpr", "icinternalcode", "D5", "UserAction", "A").Value("SetDerivativeMarketOprResult"));
             Assert.Equal(75L, Rows(Call("SearchDerivativeMarket", "lcSearchstring", "fut5", "lcSubString", "FUTIDX"))[0]["tradeablelot"]);
             Call("getDerivativeDosFile", "ctxtFilename", "deriv5.csv", "lcMainString", "D5");
             Assert.Contains("D5,FUT5", File.ReadAllText(Site.DownloadFile("deriv5.csv")));

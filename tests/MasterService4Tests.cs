@@ -94,6 +94,8 @@ namespace Tests
             Assert.Equal("1 of 2 variation(s) saved", Call("SaveBrokVariatn", "fileName", Site.Upload("h4b.txt", "H4CL|1|H4B1", "H4CL|2|H4E1")).Value("SaveBrokVariatnResult"));
             Call("SaveExtraVariatn", "fileName", Site.Upload("h4e.txt", "H4CL|1|H4E1"));
             Assert.Equal("H4B1 H4E1", Rows("chargecode", "getClientBrokDetails", "param", new modBrokerageVariation { ClientCode = "H4CL" }));
+            Site.Sql("insert into productmaster values (4041, 'H4V', 'H4V'), (4042, 'H4W', 'H4W') on conflict do nothing");
+            Assert.Equal("H4V", string.Join(" ", Rows("productname", "getpoductCode", "tcOptionType", "H4V").Split(' ').Where(n => n.StartsWith("H4"))));
         }
 
         [Fact]

@@ -39,8 +39,8 @@ namespace Tests
             Assert.Equal(-700m, Row("GetNBFCtoSecurity", "nbfc", new ModNBFCtoSecurities { SecuritiesFirm = "E6S", AsOnDate = Day })["nbfcbalance"]);
             Put("e6n.txt", "E6C|650");
             Call("insertNBFCtoSecurity", "icimportfile", "e6n.txt", "idnbfcvoucherdate", Day, "icnbfccashbank", "E6B", "icsecuritiesfirmnumber", "E6S",
-                "idsecuritiesvoucherdate", Day, "icsecuritiescashbank", "E6B", "NNbfcBreakupValue", 400, "NNbfcMinimumBalance", 100);
-            Assert.Equal("01 E6C 400,01 E6C 200,01 E6B -600,E6S E6C -400,E6S E6C -200,E6S E6B 600", Sql("select firmnumber, clientcode, amount from ledger where vouchertype like 'B_' and clientcode like 'E6%' order by entryid"));
+                "idsecuritiesvoucherdate", Day, "icsecuritiescashbank", "E6B", "NNbfcBreakupValue", 400, "NNbfcMinimumBalance", 100, "icnbfcexchange", "NSE", "icsecuritiesexchange", "BSE");
+            Assert.Equal("01 E6C 400 NSE,01 E6C 200 NSE,01 E6B -600 NSE,E6S E6C -400 BSE,E6S E6C -200 BSE,E6S E6B 600 BSE", Sql("select firmnumber, clientcode, amount, exchangecode from ledger where vouchertype like 'B_' and clientcode like 'E6%' order by entryid"));
             Assert.Equal("-600", Call("GetChequeDD", "tcAccounttype", "B", "tcCashbankcode", "E6B").Value("cashamount"));
         }
 
@@ -52,10 +52,14 @@ namespace Tests
             Put("e6p.txt", "E6C|E6X|4");
             Call("SaveNBFCtoPOA", "fileName", "e6p.txt");
             Assert.Equal(6m, Row("getNBFCtoPOAdetails", "param", param)["quantity"]);
-            Assert.Equal(10m, Row("getBentoBendetails", "filterBranchcode", new[] { new BranchHoldDetails { BranchCode = "E6R" } }.ToList(), "param", param)["netqty"]);
+            var branches = new[] { new BranchHoldDetails { BranchCode = "E6R" } }.ToList();
+            Assert.Equal(10m, Row("getBentoBendetails", "filterBranchcode", branches, "param", param)["netqty"]);
             Put("e6b.txt", "E6C|E6D|E6X|3|MTF");
             Call("SaveBentoBen", "fileName", "e6b.txt", "tlProductwiseentry", true);
             Assert.Equal("E6C 3 MTF", Sql("select fromclient, quantity, productcode from bentransfer where clientcode = 'E6D'"));
+            Site.Sql("insert into clientmaster values ('01', 'E6D', 'D6', 'E6R') on conflict do nothing; insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'NSE', '2026-05-01', 'E6C', 'E6Y', 2, 1)");
+            Assert.Equal("E6C 7,E6D 3", string.Join(",", Call("getBentoBendetails", "filterBranchcode", branches, "param", new modNBFCtoPOAparam { AsOnDate = Day, ScripCode = "E6X" })
+                .Unzip<DataTable>("getBentoBendetailsResult").Rows.Cast<DataRow>().Select(r => r["clientcode"] + " " + ((decimal)r["netqty"]).ToString("0"))));
         }
 
         [Fact]

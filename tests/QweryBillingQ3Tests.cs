@@ -20,7 +20,7 @@ namespace Tests
         /// <summary>Client Q3C (MTF) with trades of scrip Q3S in NSE N settlement 301 on Day: the quantities at rates "qty@rate".</summary>
         static void Trades(params string[] trades)
         {
-            Site.Sql("delete from trades where clientcode = 'Q3C'; delete from ledger where clientcode in ('Q3C', 'Q3O'); delete from settlementmaster where settlementno = 301;" +
+            Site.Sql("delete from trades where clientcode in ('Q3C', 'Q3O'); delete from ledger where clientcode in ('Q3C', 'Q3O'); delete from settlementmaster where settlementno = 301;" +
                 "delete from stocklimit; insert into scripmaster values ('Q3S', 'S3') on conflict do nothing; insert into clientmaster (firmnumber, clientcode, clientname, sebimtf) " +
                 "values ('01', 'Q3C', 'C3', true) on conflict do nothing; insert into settlementmaster values ('01', 'NSE', 'N', 301, :d, :d)", ":d", Day);
             foreach (string trade in trades)
@@ -48,9 +48,9 @@ namespace Tests
         public void BillSummary()
         {
             Trades();
-            Site.Sql("insert into ledger (firmnumber, voucherdate, clientcode, amount, vouchertype) values ('01', :d, 'Q3C', 1000, 'BL'), ('01', :d, 'Q3C', -400, 'BR')", ":d", Day);
+            Site.Sql("insert into ledger (firmnumber, voucherdate, clientcode, amount, vouchertype) values ('01', :d, 'Q3C', 1000, 'BL'), ('01', :d, 'Q3C', -400, 'BR'), ('01', '2026-06-30', 'Q3C', 100, 'BL')", ":d", Day);
             var response = Call("BillSummary", "tcLedgersumfilter", "Q3C", "tdLedgerdate", Day, "tdTransactiondate", Day);
-            Assert.Equal(600m, response.Unzip<DataTable>("BillSummaryResult").Rows[0]["net"]);
+            Assert.Equal(700m, response.Unzip<DataTable>("BillSummaryResult").Rows[0]["net"]);
             Call("DosBillSumFileCreation", "cZipFileName", response.Element("BillSummaryResult").Value, "calledFor", "q3bill.csv").Value("DosBillSumFileCreationResult");
             Assert.Contains("Q3C,C3,1000", File.ReadAllText(Site.DownloadFile("q3bill.csv")));
         }
@@ -62,9 +62,9 @@ namespace Tests
             Site.Sql("insert into productmaster values (93, 'M3', 'MTF') on conflict do nothing");
             Assert.Equal(1000m, Table("SebimtfSaudatransfer", "tnProductcode", 93, "tcExchangecode", "NSE", "tcBooktypecode", "N", "tnSettlement", 301).Rows[0]["value"]);
             DataTable moved = Call("SaveSebimtfSaudaothertransfer", "tnProductcode", 93, "tcExchangecode", "NSE", "tcBooktypecode", "N", "tnSettlement", 301, "tcSqbooktypcode", "M",
-                "tdVoucherdate", Day, "tcOffsettaccount", "Q3O").Unzip<DataTable>("SaveSebimtfSaudaothertransferResult");
+                "tdVoucherdate", Day, "tcOffsettaccount", "Q3O", "tcVoucherseries", "Q3V").Unzip<DataTable>("SaveSebimtfSaudaothertransferResult");
             Assert.StartsWith("Voucher", (string)moved.Rows[0]["voucher"]);
-            Assert.Equal("93 M -1000", string.Join(" ", Site.Sql("select productcode, booktypecode, (select amount::int from ledger where clientcode = 'Q3C') from trades where clientcode = 'Q3C'").Rows[0].ItemArray));
+            Assert.Equal("93 M -1000 Q3V", string.Join(" ", Site.Sql("select productcode, booktypecode, (select amount::int || ' ' || seriescode from ledger where clientcode = 'Q3C') from trades where clientcode = 'Q3C'").Rows[0].ItemArray));
             Assert.Null(Table("SebimtfSaudaOthtransfer", "tnProductcode", 93, "tcExchangecode", "NSE", "tcBooktypecode", "N", "tnSettlement", 301));
             Assert.Equal(-1000m, Table("Sebimtfclientreport", "_Param", new ModTurnoverSC { ClientFilter = "Q3C", EndDate = Day }).Rows[0]["ledgerbalance"]);
             Assert.Equal("Q3C", Table("getSEBIMTFClientlist", "_Client", new ModClientlist { MainFilter = "Q3" }).Rows[0]["clientcode"]);
@@ -74,7 +74,7 @@ namespace Tests
         public void StockLimits()
         {
             Trades("100@10");
-            Site.Sql("insert into stocklimit values ('01', 'Q3S', '2026-06-01', 60)");
+            Site.Sql("insert into stocklimit values ('01', 'Q3S', '2026-06-01', 60); insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'NSE', :d, 'Q3O', 'Q3S', -50, 10)", ":d", Day);
             Assert.Equal(40m, Table("getStockLimitViolation", "tcfirmnumber", "01", "tdPOAdate", Day).Rows[0]["excess"]);
             Assert.Contains("Q3S,S3,60", File.ReadAllText(Site.DownloadFile(Call("getStockLimitVioDosFile", "tcfirmnumber", "01", "tdPOAdate", Day, "txtfilename", "q3vio.csv")
                 .Element("getStockLimitVioDosFileResult").Value)));

@@ -44,6 +44,16 @@ namespace Tests
         }
 
         [Fact]
+        public void NbfcControlAtFinanceAndPoaDates()
+        {
+            Client();
+            Site.Sql("delete from ledger where clientcode = 'Q8C'; insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', '2026-05-10', 'Q8C', 1000), ('01', '2026-05-30', 'Q8C', -300); " +
+                "insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'Q8X', '2026-05-10', 'Q8C', 'Q8S', 6, 100), ('01', 'Q8X', '2026-05-30', 'Q8C', 'Q8S', 4, 110)");
+            DataRow row = Call("Nbfcctrl", "tdPoadate", Day.AddDays(-20), "tdFinancedate", Day.AddDays(-20), "tdMarketdate", Day, "tcClientcode", "Q8C").Unzip<DataTable>("NbfcctrlResult").Rows[0];
+            Assert.Equal(new object[] { 1000m, 660m }, new[] { row["ledgerbalance"], row["stockvalue"] });
+        }
+
+        [Fact]
         public void DpHoldingByEachFlag()
         {
             Client();
@@ -55,6 +65,15 @@ namespace Tests
                     "p_Ledgerbal", false, "p_NoHolding", false, "IsNSDL", flag.Item1, "vFirmNumber", 1, "vDp_ID", "", "p_cBoidMultiple", "");
                 Assert.Equal(flag.Item2, reply.Unzip<DataTable>("DPClientWiseHoldingResult").Rows[0]["holding"]);
             }
+        }
+
+        [Fact]
+        public void DpLedgerBalanceRunsOn()
+        {
+            Site.Sql("delete from dpledger where clientcode = 'Q8C'; insert into dpledger (firmnumber, depository, clientcode, voucherdate, amount) values " +
+                "('01', 'CDSL', 'Q8C', '2026-05-31', 75), ('01', 'CDSL', 'Q8C', '2026-06-01', 25)");
+            Assert.Equal(100m, Call("DPClientWiseLedger", "p_FromTransactionDate", Day, "p_ToTransactionDate", Day, "p_FromClientCode", "Q8C", "vFirmNumber", 1)
+                .Unzip<DataTable>("DPClientWiseLedgerResult").Rows[0]["balance"]);
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace Tests
         {
             Site.Sql("delete from trades where clientcode like 'Q6%'; delete from ledger where clientcode like 'Q6%' or narration like 'Sub-brokerage%'; " +
                 "delete from settlementmaster where exchangecode = 'Q6X'; delete from clientmaster where clientcode like 'Q6%'; delete from dematinout where clientcode like 'Q6%'; " +
-                "delete from clientmargin where clientcode like 'Q6%'; delete from subbrokvariation where subbrokercode = 'Q6SB'; " +
+                "delete from clientmargin where clientcode like 'Q6%'; delete from subbrokvariation where subbrokercode like 'Q6S%'; " +
                 "insert into clientmaster (firmnumber, clientcode, clientname, branchcode) values ('01', 'Q6C1', 'Q6 One', 'Q6B'), ('01', 'Q6C2', 'Q6 Two', 'Q6B'); " +
                 "insert into settlementmaster (firmnumber, exchangecode, booktypecode, settlementno, startdate, enddate, payindate) values " +
                 "('01', 'Q6X', 'N', :s, :d, :d, :d), ('01', 'Q6X', 'D', :s + 1, :d, :d, :d); " +
@@ -87,10 +87,11 @@ namespace Tests
         public void SubBrokeragePosting()
         {
             Reset(611);
-            Site.Sql("insert into subbrokvariation values ('01', 'Q6SB', 'Q6C1', 'Q6X', 10)");
+            Site.Sql("insert into subbrokvariation values ('01', 'Q6SB', 'Q6C1', 'Q6X', 10), ('01', 'Q6SU', 'Q6C1', 'Q6X', 10); delete from remissiermaster where remissiercode like 'Q6%'; " +
+                "insert into remissiermaster values ('01', 'Q6SB', '', '', 'INZ6')");
             string file = Site.Upload("q6brok.txt", "Q6C1|Q6X|1000");
-            Assert.Equal("1 sub-brokers, share 100.00", Call("getSubBrokerage", "FileName", file, "tnEntirebranch", 1, "mResult", "").Value("mResult"));
-            Call("UpdateSubBrokPosting", "tcSubBrokFile", file, "tcBrokPostingFile", "q6post.csv", "tnEntirebranch", 1, "tnTdspercentage", 5, "tcTdsperaccount", "Q6TDS", "tdStartdate", Day, "tdEnddate", Day);
+            Assert.Equal("1 sub-brokers, share 100.00", Call("getSubBrokerage", "FileName", file, "tnEntirebranch", 1, "tnRegisteredsubroker", 1, "mResult", "").Value("mResult"));
+            Call("UpdateSubBrokPosting", "tcSubBrokFile", file, "tcBrokPostingFile", "q6post.csv", "tnEntirebranch", 1, "tnRegisteredsubroker", 1, "tnTdspercentage", 5, "tcTdsperaccount", "Q6TDS", "tdStartdate", Day, "tdEnddate", Day);
             Assert.Equal(-95m, Convert.ToDecimal(Site.Sql("select sum(amount) from ledger where clientcode = 'Q6SB'").Rows[0][0]));
             Assert.Equal(-5m, Convert.ToDecimal(Site.Sql("select sum(amount) from ledger where clientcode = 'Q6TDS'").Rows[0][0]));
         }

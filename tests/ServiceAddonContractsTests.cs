@@ -42,6 +42,7 @@ namespace Tests
                 "FamilyWise", false, "OptOutlag", false), "string");
             var chosen = (List<Contract>)Serialization.Server.Deserialize(File.ReadAllBytes(files[0]));
             Assert.Equal(new[] { "9300150", "9300220" }, chosen.Select(c => c.ContractNumber + (int)c.ContractAmount));
+            Assert.Equal(File.ReadAllBytes(files[0]), File.ReadAllBytes(files[1]));
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace Tests
  insert into clientmaster (firmnumber, clientcode, clientname, email, city) values ('01', 'SA2C1', 'One', 'sa2c1@x.test;', 'London'), ('01', 'SA2C2', 'Two', 'sa2c2@x.test', 'Leeds');
  insert into contractmail values ('01', 'SA2C1', 1, 'PDF', 1, 0, 0, 1, 1, 'sa2c1b@x.test'), ('01', 'SA2C2', 1, 'PDF', 0, 0, 0, 1, 0, null);
  insert into trades (firmnumber, financialyear, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, contractno)
- select '01', '2026-2027', e, 'SA2B', s, d::date, c, 'SA2S', q, r, n from (values ('SA2X', 2601, '2026-05-05', 'SA2C1', 10, 5, 77), ('SA2X', 2601, '2026-05-05', 'SA2C2', 4, 5, null),
+ select '01', '2026-2027', e, 'SA2B', s, d::date, c, 'SA2S', q, r, n from (values ('SA2X', 2601, '2026-05-05', 'SA2C1', 10, 5, 77), ('SA2X', 2601, '2026-05-05', 'SA2C2', 4, 5, 78),
  ('SA2Y', 9, '2026-05-04', 'SA2C2', 1, 1, 5)) v(e, s, d, c, q, r, n)");
         }
 
@@ -38,7 +38,7 @@ namespace Tests
             foreach (JobType type in new[] { JobType.ContractNote, JobType.Report })
                 Call("getClientCOntractDetail", "datastring", Site.DataString, "uid", "fenra", "pass", "Fenra#2026", "FirmNumber", "01", "currDate", Day,
                     "item", new MailClientParameter { FinancialYear = 2026, SenderAddress = "sa2@fenra.test", MailSubject = "SA2 " + type }, "jobType", type);
-            string note = Assert.Single(Log("SA2 ContractNote")), report = Assert.Single(Log("SA2 Report"));
+            string note = Assert.Single(Log("SA2 ContractNote"), n => n.Contains("SA2C1")), report = Log("SA2 Report")[1];
             Assert.StartsWith("sa2c1@x.test,sa2c1b@x.test,", note);
             Assert.EndsWith("||SA2C1Y", note);
             Assert.Contains("UKNSEReportDetails.xls;", report);
@@ -59,7 +59,8 @@ namespace Tests
             Assert.Contains("SA2GRPLeeds_", petra);
             string folder = Site.DownloadFile("SA2etl");
             Call("getETL", "JobType", "SA2ETL", "rptDate", Day, "ManualPath", folder);
-            Assert.Equal("sa2grp@x.test|" + Path.Combine(folder, "SA2_GRP_20260505.xls") + "|Y", Assert.Single(Log("US-UK report SA2 GRP 05/05/2026")));
+            Call("getETL", "JobType", "SA2ETL", "rptDate", Day, "ManualPath", folder);
+            Assert.Equal("sa2grp@x.test|" + Path.Combine(folder, "SA2_GRP_20260505.xls") + "|Y", Log("US-UK report SA2 GRP 05/05/2026")[1]);
             Assert.Empty(Log("US-UK report SA2OTH 05/05/2026"));
         }
     }

@@ -32,9 +32,10 @@ namespace Tests
         public void MarketRatesAndTradeFilesAreFetched()
         {
             Setup("('01','M2M','SF5X','SF5B','SF5r.txt',1,''),('01','M2M','SF5X','SF5C','SF5n.txt',0,'')");
-            OnSite("SIFM/SF5r.txt", "SF5X|2026-08-04|SF5S|12.5", "SF5X|2026-08-04|SF5T|3");
-            Assert.Equal("Path:2 rate(s) imported SF5B", Op("Auto_ImportMarketRate", "tcExchange", "SF5X"));
+            OnSite("SIFM/SF5r.txt", "SF5X|2026-08-04|SF5S|12.5", "SF5X|2026-08-04|SF5T|3", "SF5U|7");
+            Assert.Equal("Path:3 rate(s) imported SF5B", Op("Auto_ImportMarketRate", "tcExchange", "SF5X"));
             Assert.Equal("12.5000", Site.Sql("select rate from marketrate where kind = 'M2M' and scripcode = 'SF5S'").Rows[0][0].ToString());
+            Assert.Equal("2026-08-04 7.0000", Site.Sql("select ratedate || ' ' || rate from marketrate where scripcode = 'SF5U'").Rows[0][0]);
             Assert.Equal("SF5r.txt", Op("Auto_ImportCommon", "FileType", 2, "tcExchange", "SF5X"));
             string trades = "Trades_SF5X_SF5B_2_20260804.txt";
             Site.Upload(trades, "old");

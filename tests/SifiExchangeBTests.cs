@@ -36,8 +36,8 @@ namespace Tests
             Directory.CreateDirectory(Path.GetDirectoryName(z));
             F("SF3h0", "SF3S|1.5", "SF3T|7");
             new FastZip().CreateZip(z, Site.DownloadFile(""), false, "SF3h0");
-            Equal("Success.", V("ImportHavalaRates", "tEXCHCODE", "1", "tGROUPNAME", "", "tdTransactiondate", D, "tfilename", "SF3h.zip", "tOrignalfilename", H));
-            Equal("SF3S1.5000,SF3T7.0000", Q("scripcode || rate", "marketrate where scripcode like 'SF3%'"));
+            Equal("Success.", V("ImportHavalaRates", "tEXCHCODE", "1", "tGROUPCODE", "SF3", "tGROUPNAME", "", "tVALLAN", "951", "tdTransactiondate", D, "tfilename", "SF3h.zip", "tOrignalfilename", H));
+            Equal("SF3S1.5000SF3951,SF3T7.0000SF3951", Q("scripcode || rate || booktypecode || settlementno", "marketrate where scripcode like 'SF3%'"));
             Equal("Success.", V("ImportNoDeliveryFiles", "tExchCode", "NSE", "tGROUPCODE", "SF3", "tVALLAN", "8", "tdTransactiondate", D, "tfilename", "SF3n", "tOrignalfilename", F("SF3n0", "SF3S")));
             Equal("SF3S8", Q("scripcode || settlementno", "trades where clientcode = 'SF3A' and nodelivery"));
         }

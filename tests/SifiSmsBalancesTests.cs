@@ -23,14 +23,15 @@ namespace Tests
         {
             foreach (string t in "settlementmaster trades ledger clientmaster".Split())
                 Site.Sql("delete from " + t + " where " + (t[0] == 's' ? "exchangecode" : "clientcode") + " like 'SF6%'");
-            Site.Sql(@"insert into clientmaster (firmnumber, clientcode, clientname) values ('01', 'SF6A', 'SF6 A');
+            Site.Sql(@"delete from subbrokvariation where clientcode = 'SF6A';
+insert into clientmaster (firmnumber, clientcode, clientname) values ('01', 'SF6A', 'SF6 A'), ('01', 'SF6B', 'SF6 B');
 insert into settlementmaster values ('01', 'SF6X', 'NSECD', 61, '2026-11-17', '2026-11-19'), ('01', 'SF6X', 'NSECD', 62, '2026-11-20', '2026-11-21');
 insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) values
  ('01', 'SF6X', 'NSECD', 61, '2026-11-18', 'SF6A', 'SF6S', 10, 100), ('01', 'SF6X', 'NSECD', 61, '2026-11-18', 'SF6A', 'SF6S', -4, 110),
  ('01', 'SF6X', 'NSECD', 61, '2026-11-18', 'SF6A', 'SF6U', -5, 50), ('01', 'SF6X', 'NSECD', 62, '2026-11-20', 'SF6A', 'SF6T', -3, 20);
 insert into ledger (firmnumber, vouchertype, voucherdate, clientcode, exchangecode, booktypecode, settlementno, amount) values
  ('01', 'BL', '2026-11-18', 'SF6A', 'SF6X', 'NSECD', 61, 100), ('01', 'RC', '2026-11-17', 'SF6A', 'SF6X', null, null, -30),
- ('01', 'BL', '2026-11-18', 'SF6A', 'SF6Z', 'NSECD', 62, 50), ('01', 'RC', '2026-11-25', 'SF6A', 'SF6X', null, null, 999)");
+ ('01', 'BL', '2026-11-18', 'SF6A', 'SF6Z', 'NSECD', 62, 50), ('01', 'RC', '2026-11-17', 'SF6B', 'SF6X', null, null, 1), ('01', 'RC', '2026-11-25', 'SF6A', 'SF6X', null, null, 999)");
         }
 
         [Fact]
@@ -43,6 +44,8 @@ insert into ledger (firmnumber, vouchertype, voucherdate, clientcode, exchangeco
             Assert.Equal(120m, control["ledgerbalance"]);
             var ex = List("SMS_ExLedBal", "tdFinStartDt", "2026-04-01", "tdFinEndDt", D, "tcFirstexchange", "SF6X").Single();
             Assert.Equal(new object[] { 70m, 70m }, new[] { ex["SF6X"], ex["balance"] });
+            Site.Sql("insert into subbrokvariation values ('01', 'SF6K', 'SF6A', 'SF6X', 0)");
+            Assert.Empty(List("SMS_ClientControlStatement", "tdEnddate", D, "tnIgnoresubbroker", 1));
         }
 
         [Fact]

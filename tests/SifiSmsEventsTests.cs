@@ -38,6 +38,7 @@ namespace Tests
             var b = Row("SMS_BirthDate", "tdTransactiondate", day);
             Assert.Equal("SF7B 50", b[1] + " " + decimal.Parse(b[4]).ToString("0"));
             Assert.Equal("SF7A", Row("SMS_AccountsOpening", "tdAcOpeningdate", day)[0]);
+            Assert.Equal("SF7B", Row("SMS_AccountsOpening", "tdAcOpeningdate", D.AddDays(-1).ToString("yyyy-MM-dd"))[0]);
             var d = Row("SMS_DormantAccounts", "tdTransactiondate", day, "tnTotaldays", 30, "tnIncludepreviousyear", 1, "tnoption", 0, "tnIncludeInstclient", 1);
             Assert.Equal("SF7A 60", d[0] + " " + d[3]);
             var r = Row("SMS_ReceiptPayment", "tdTransactiondate", day);

@@ -52,6 +52,7 @@ insert into trades (firmnumber, exchangecode, booktypecode, settlementno, traded
             var r = Call("getCloseOutTranDate", "tdTransactiondate", D);
             Assert.Equal(7m, r.Unzip<DataTable>("getCloseOutTranDateResult").Select("clientcode like 'Z4%'").Single()["netqty"]);
             Assert.Contains(">7<", r.ToString());
+            Site.Sql("insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) values ('02','Z4X','Z4G',7,'2026-06-05','Z4C9','Z4S',1,555), ('01','Z4Y','Z4G',7,'2026-06-05','Z4C9','Z4S',1,555)");
             Call("focloseout", "_listFoclose", F("x"), "Dtransaction", D);
             Assert.Equal("Z4C1|Z4S|-7.0000|125.0000", Read("CloseOut_Z4X_Z4G_7.txt"));
         }

@@ -92,6 +92,8 @@ insert into dematinout (firmnumber, booktypecode, transdate, scripcode, exchange
         public void TradeTally()
         {
             Assert.Equal("Z7C1|Z7S1|20.00", V("getDematBal", "Exch", "Z7X", "grCode", "Z7B", "startDate", E));
+            Site.Sql("insert into derivativemaster (internalcode, scripcode) values ('Z7I1', 'Z7S1') on conflict do nothing");
+            Assert.Equal("Z7C1|Z7I1|20.00", V("getDematBal", "Exch", "Z7X", "grCode", "Z7B", "startDate", E, "UseIntCode", 1));
             Assert.Equal("Z7C1|700.00", V("getFinBal", "AccCode", "Z7C1", "startDate", E));
             Assert.Equal("Z7V1|01/06/2026|Z7C1|1000.00", V("UnRecoEntries", "VoucherSer", "Z7V"));
             Assert.Single(V("CollateralDet").Split('\n'), l => l.StartsWith("Z7"));

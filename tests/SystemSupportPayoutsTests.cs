@@ -90,8 +90,9 @@ insert into dpmaster values ('01', 'B', 'Z6D', 'Z6 D'), ('Z6', 'B', 'Z6E', 'e');
             Equal("Z6B,Z6T,-3.0000", Line("ExportNotionalDemat", "param", p));
             Equal("A,T1,ID1,Z6A,", Line("CtclExport", "tcExchange", "Z6X", "tcOperation", "A", "tnchkSuccessflag", 1));
             Equal("Z6 X", Single(T("getExchangeSecurityCode").Select("exchangecode = 'Z6X'"))["exchangename"]);
+            Site.Sql("insert into openingstock values ('01', 'P', 'Z6A', 'Z6S', 3, 10)");
             Equal("Z6A,Z6S,7.0000,2.4286", Line("Myportfoliotransfer", "tnTrfsettlement", 61, "tnOnlyPortclient", 1, "tcExchangecode", "NSE", "tlOnlyFile", false));
-            Eq(Site.Sql("select quantity q from openingstock where scripcode = 'Z6S'"), "q", 7m);
+            Eq(Site.Sql("select quantity || '@' || rate q from openingstock where scripcode = 'Z6S'"), "q", "10.0000@4.7000");
         }
     }
 }

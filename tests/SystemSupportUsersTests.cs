@@ -54,6 +54,7 @@ namespace Tests
         {
             try { User("Delete", "", "N"); } catch (SoapFault) { }
             Site.Sql("delete from auditdatabase where accountcode = 'z2u1'; insert into passwordprofile (profileid, minpswlength) values ('Z2P9', 8) on conflict do nothing");
+            Assert.Throws<SoapFault>(() => User("Add", "short", "N"));
             Assert.Equal("User z2u1 added", User("Add", Pw, "N"));
             Assert.Equal("z2u1|Z2||Z2G1|Z2P9|||Y|N", Z2("GetUserLoginDetails", Pw));
             Assert.Contains("z2u1", Rows("getUserAprrovDetails", "username").Intersect(Rows("UserReportDeatails", "username", Today)).Intersect(Rows("getUserGroupRoleDetails", "username")));

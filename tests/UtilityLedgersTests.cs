@@ -43,7 +43,7 @@ ageviolation select * from ageviolation limit 0".Split(';').Select(x => string.F
             Equal("UW4A;1 100,2 -30;77", T("Getcllist", "clientcode") + ";" + T("Productwiseledbal", "productcode balance", "tdstartdate", D.AddDays(-50), "tdEnddate", D, "tcClientcode", "UW4A") + ";" + S(Site.Sql("select * from ageviolation"), "amount"));
         }
 
-        [Fact] public void BankFile() => Equal("BANK UW4K,FORMAT UW4F;UW4K|01/01/2000|1|500|UW4A;UW4K|01/01/2000|2|-20|", T("GetDetailsforBankRecFile", "kind code") + ";" + F(C("GetBankReceiptData", "tcFileName", Site.Upload("uw4b", "01/01/2000|1|500|UW4A", "01/01/2000|2|-20|", "01/01/2099|3|9|"), "obj", new BankRecFileSC { BankCode = "UW4K", FileType = "UW4F", ToDate = D }),
+        [Fact] public void BankFile() => Equal("BANK UW4K,FORMAT UW4F;UW4K|01/01/2000|1|500|UW4A;UW4K|01/01/2000|4|600|;UW4K|01/01/2000|2|-20|", T("GetDetailsforBankRecFile", "kind code") + ";" + F(C("GetBankReceiptData", "tcFileName", Site.Upload("uw4b", "01/01/2000|1|500|UW4A", "01/01/2000|4|600|UW4A1", "01/01/2000|2|-20|", "01/01/2099|3|9|"), "obj", new BankRecFileSC { BankCode = "UW4K", FileType = "UW4F", ToDate = D }),
             "tcFiletoimport", "loReversalfile"));
         [Fact] public void BankReco() => Equal("UW4K;1 deleted", T("getBankmaster", "bankcode") + ";" + C("DeleteBankReco", "FirmNumber", "01", "Oowncode", "UW4K", "TransactionType", "BR", "StartDate", D.AddDays(-9), "EndDate", D)
             .Value("DeleteBankRecoResult"));

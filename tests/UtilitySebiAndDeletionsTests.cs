@@ -49,8 +49,8 @@ insert into trades (firmnumber,exchangecode,tradedate,clientcode,scripcode,quant
             Upload();
             Equal("UW8P", T("getSeriesMaster", "bankcode"));
             Equal("P/4,/5", T("GetFundsTransferDet", "voucherno", "tcFiletouse", X, "tcPySeriescode", "P", "dtTransactiondate", D, "tcExchange", X));
-            Equal("/5", T("getDelBill", "voucherno", "tdStartdate", D, "tdEnddate", D, "Option", "RE"));
-            Equal("P/4,01/06/2026,UW8A,UW8X,100.0000", System.IO.File.ReadAllLines(Site.DownloadFile(V("ExpDelDetails", "lstExch", new[] { new ExchSpanMarginSC { Nselect = true, EXCHCODE = X } }.ToList(), "OptionName", "PY", "tdStartdate", D, "tdEnddate", D)))[1]);
+            Equal("/5", T("getDelBill", "voucherno", "tdStartdate", D, "tdEnddate", D, "Option", "BR"));
+            Equal("P/4,01/06/2026,UW8A,UW8X,100.0000", System.IO.File.ReadAllLines(Site.DownloadFile(V("ExpDelDetails", "lstExch", new[] { new ExchSpanMarginSC { Nselect = true, EXCHCODE = X } }.ToList(), "OptionName", "BP", "tdStartdate", D, "tdEnddate", D)))[1]);
             Equal("1.0000", T("GetGstDetails", "gst", "tcExchange", X, "tdTransDate", D));
         }
 

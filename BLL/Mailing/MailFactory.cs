@@ -55,6 +55,10 @@ namespace BLL.Mailing
                     {
                         WriteErrorLog(error, to, "MailFactory", "SendEmail");
                     }
+                    finally
+                    {
+                        mail.Attachments.Dispose();
+                    }
                 }
             var logs = emailLogs ?? ContractNos?.Select(no => new EmailLog(emailLog) { ContractNo = no, FormatNo = FormatNo }).ToList() ?? new List<EmailLog> { emailLog };
             foreach (EmailLog log in logs.Where(l => l != null))

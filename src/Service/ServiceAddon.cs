@@ -235,7 +235,7 @@ namespace FenraTo.Web.Service
 
                 List<Model.Contract> LstCompany = new List<Model.Contract>();
                 LstCompany = (from r in RptInboxlst
-                              where r.FirmNumber == "1"
+                              where BLL.bllBase.Int32(r.FirmNumber) == 1
                               select r).ToList();
 
                 string CompRptFileName = string.Empty;

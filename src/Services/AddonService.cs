@@ -49,7 +49,7 @@ namespace FenraTo.Web.Services
             string aspUniqueId = "";
             BritevanApiService BritevanApigetService = new BritevanApiService();
             Model.modUser ModUser = BritevanApigetService.BuildModUser(p_UserName, p_Password, p_DataString, p_FirmNumber, p_FinancialYear);
-            return new bllPaymentRequest(ModUser).LD_Britevan_PayReq_Save(_XmlDocument, tnDatasessionid, lcOptionName, aspUniqueId);
+            return new bllPaymentRequest(ModUser).LD_Britevan_PayReq_Save(_XmlDocument, tnDatasessionid, aspUniqueId, lcOptionName);
         }
 
         #endregion

@@ -233,6 +233,7 @@ namespace FenraTo.Web.Services
                                 item.CFILETYPE = item.CFILETYPE.Trim();
                                 item.CNEWFILENAME = Path.GetFileName(sCopyConfirmTargetPath);
                                 item.NSelect = true;
+                                item.DTRANDATE = Convert.ToDateTime(dTransactionDate);
                                 // Only the value 1 turns on the hawala or obligation flag; any
                                 // other number leaves it off.
                                 item.NAddToHavala = (NAddToHavala == 1 ? true : false);

@@ -372,7 +372,7 @@ namespace FenraTo.Web.Services
                 string lcBalanceCsegmentfilter = "COS.CSEGMENT='ACCOPN'";
                 Model.clsZipFile loclsZipFile  = new Model.clsZipFile();
  
-                loclsZipFile = new BLL.bllClientOpeningDate(loUser).GetClientOpeningDate(Convert.ToDateTime(tdAcOpeningdate), Convert.ToDateTime(tdAcOpeningdate).AddDays(1), lcBalanceCsegmentfilter, true);
+                loclsZipFile = new BLL.bllClientOpeningDate(loUser).GetClientOpeningDate(Convert.ToDateTime(tdAcOpeningdate), Convert.ToDateTime(tdAcOpeningdate), lcBalanceCsegmentfilter, true);
 
                 if (loclsZipFile == null) return "No Records Found"; 
                 string lcError = loclsZipFile.ZipName;

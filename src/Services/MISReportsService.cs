@@ -150,7 +150,7 @@ namespace FenraTo.Web.Services
         {
             double lnProgress = 0.00;
             TotalRecords = new BLL.BLLClientLedger(Session2).FinDemExportProgress(ref lnProgress);
-            return TotalRecords;
+            return lnProgress;
         }
 
         [OperationContract]
