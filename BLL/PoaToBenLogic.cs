@@ -62,7 +62,7 @@ namespace BLL
 
         public clsZipFile getDospoatobeninstruction(string tcdwFilename, DateTime tdPoadate, string tcDpid, string tcDepository, DateTime tdExecutiondate, string tcBendpcode, int tnFileType, int tncopies, string tcfilename, int tnExtraLine, out string p_OutputType)
         {
-            return Payin.Slip("B", tdPoadate, tcDpid, tcfilename, tnFileType, "PoaToBenSlip", out p_OutputType);
+            return Payin.Slip("B", tdPoadate, tcDpid, tcfilename, tnFileType, "PoaToBenSlip", out p_OutputType, tncopies);
         }
 
         public clsZipFile poatobenSms(string tcPoabenXmlfile)
@@ -96,7 +96,7 @@ namespace BLL
         {
             var binds = new List<OracleParameter> { Param(":firm", User.FirmNumber), Param(":d", tdPoadate.Date) };
             return ToZipFile(GetDataTable("SELECT *, GREATEST(margin - stockvalue, 0) AS shortfall FROM (SELECT clientcode, " + string.Format(bllPOAPayin.Margin, "f", ":d") + " AS margin, SUM(quantity::numeric * COALESCE((SELECT rate FROM trades " +
-                "WHERE scripcode = f.scripcode AND tradedate <= :d ORDER BY tradedate DESC, tradeid DESC LIMIT 1), 0)) AS stockvalue FROM " + bllPOAPayin.FileSql(tcPoaxmlfile, binds) + " GROUP BY 1) x ORDER BY 1",
+                "WHERE scripcode = f.scripcode AND segment = 'CM' AND tradedate <= :d ORDER BY tradedate DESC, tradeid DESC LIMIT 1), 0)) AS stockvalue FROM " + bllPOAPayin.FileSql(tcPoaxmlfile, binds) + " GROUP BY 1) x ORDER BY 1",
                 binds.ToArray()));
         }
 

@@ -28,12 +28,12 @@ namespace BLL
         }
 
         /// <summary>Per client (angle selection 1: per branch) the trades' buys, sales and profit (sales less buys, open quantity at the last rate
-        /// on the market date) for the period and for the profit period.</summary>
+        /// of its segment on the market date) for the period and for the profit period.</summary>
         DataTable Summary(DateTime start, DateTime end, DateTime market, DateTime profitStart, DateTime profitEnd, DateTime profitMarket, int angle)
         {
             string key = angle == 1 ? "c.branchcode" : "t.clientcode";
-            return GetDataTable(@"with p as (select t.*, (select rate from trades x where x.scripcode = t.scripcode and x.tradedate <= :mkt order by x.tradedate desc, x.tradeid desc limit 1) as mrate,
-             (select rate from trades x where x.scripcode = t.scripcode and x.tradedate <= :pmkt order by x.tradedate desc, x.tradeid desc limit 1) as pmrate
+            return GetDataTable(@"with p as (select t.*, (select rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.tradedate <= :mkt order by x.tradedate desc, x.tradeid desc limit 1) as mrate,
+             (select rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.tradedate <= :pmkt order by x.tradedate desc, x.tradeid desc limit 1) as pmrate
         from trades t where t.firmnumber = :firm)
 select " + key + @" as code, max(c.clientname) as clientname,
        sum(case when t.quantity > 0 and t.tradedate between :sd and :ed then t.quantity * t.rate else 0 end) as buyvalue,

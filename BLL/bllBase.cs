@@ -379,7 +379,7 @@ namespace BLL
             return Convert.ToDouble(ExecuteScalar("select coalesce(max(maxbrokallowed), 0) from softwarebehaviour where firmnumber = :firm", Param(":firm", User?.FirmNumber)));
         }
 
-        /// <summary>Each client's net quantity per scrip from trades up to :asof (pos), and each scrip's last traded rate up to then (px).
+        /// <summary>Each client's net quantity per scrip from trades up to :asof (pos), and each scrip's last cash-segment rate up to then (px).
         /// Binds :asof and the comma-separated lists :firms, :exchanges, :clients (empty = all).</summary>
         protected const string HoldingsSql = @"WITH pos AS (
     SELECT t.firmnumber, t.clientcode, t.scripcode, SUM(t.quantity) AS netqty
@@ -392,8 +392,8 @@ namespace BLL
     HAVING SUM(t.quantity) <> 0),
 px AS (
     SELECT DISTINCT ON (scripcode) scripcode, rate AS lastrate
-      FROM trades
-     WHERE tradedate <= :asof
+      FROM trades t
+     WHERE tradedate <= :asof AND t.segment = 'CM'
      ORDER BY scripcode, tradedate DESC, tradeid DESC)
 ";
 

@@ -39,11 +39,11 @@ select m.dpcode, x.exchangecode, x.transferdate, x.clientcode, x.scripcode, 'To 
 " + select, binds.Concat(more).ToArray());
         }
 
-        /// <summary>The rows of inner (beneficiaryid, scripcode, ..., quantity) with the scrip's last traded rate up to :mkt and the value at it.</summary>
+        /// <summary>The rows of inner (beneficiaryid, scripcode, ..., quantity) with the scrip's last cash (CM) traded rate up to :mkt and the value at it.</summary>
         static string Valued(string inner)
         {
             return "select h.*, s.scripname, r.rate, round(h.quantity * coalesce(r.rate, 0), 2) as value from (" + inner + ") h left join scripmaster s on s.scripcode = h.scripcode " +
-                "left join lateral (select rate from trades t where t.scripcode = h.scripcode and t.tradedate <= :mkt order by t.tradedate desc, t.tradeid desc limit 1) r on true order by 1, 2";
+                "left join lateral (select rate from trades t where t.scripcode = h.scripcode and t.segment = 'CM' and t.tradedate <= :mkt order by t.tradedate desc, t.tradeid desc limit 1) r on true order by 1, 2";
         }
 
         DataTable Holding(int allExch, string exch, DateTime asOf, string bens, int allBranch, string branches, int allRegion, string regions, int allZone, string zones, DateTime market)

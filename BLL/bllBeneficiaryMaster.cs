@@ -6,7 +6,7 @@ namespace BLL
 {
     public class bllBeneficiaryMaster : bllBase
     {
-        const string Columns = "select dpid, dpcode, beneficiaryname, clientcode from beneficiarymaster b";
+        const string Columns = "select b.dpid, b.dpcode, beneficiaryname, clientcode from beneficiarymaster b";
 
         public bllBeneficiaryMaster(modUser user) : base(user)
         {

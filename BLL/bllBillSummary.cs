@@ -15,14 +15,14 @@ namespace BLL
         {
         }
 
-        /// <summary>Per client: the bills ('BL') of the transaction date of the settlements in tcBillsumfilter (blank: all), the other postings to the ledger date
+        /// <summary>Per client: the bills ('BL') of the transaction date of the settlements in tcBillsumfilter (blank: all), the other postings (other settlements' bills too) to the ledger date
         /// (JVs when asked; cheques once cleared with tnClearbalance 1), their net, the margin when asked. Web-service form: tcLedgersumfilter names the JVs' settlements, not clients.</summary>
         public clsZipFile Billsummary(string tcBackend, int tnDatasessionid, string tcDbfalias, int tnIncludejv, int tnAngleselection, string tcBillsumfilter, string tcLedgersumfilter, DateTime tdLedgerdate, int tnClearbalance, DateTime tdTransactiondate, int tnIncludefinancialbalance, int tnIncludeMargin, out int nCclposting, int tnIncludefomarginaccount, bool tlWebService = false)
         {
             nCclposting = Convert.ToInt32(ExecuteScalar("select coalesce(max(ncclposting), 0) from softwarebehaviour where firmnumber = :firm", Param(":firm", User.FirmNumber)));
             DataTable rows = GetDataTable(@"select clientcode, clientname, bill, ledger, bill + ledger net, margin from (select c.clientcode, c.clientname,
     coalesce(sum(l.amount) filter (where l.vouchertype = 'BL' and l.voucherdate = :tdate and (:setts = '' or string_to_array(:setts, ',') && array[l.settlementno::text, concat_ws('|', l.exchangecode, l.booktypecode, l.settlementno)])), 0) bill,
-    coalesce(sum(l.amount) filter (where (l.vouchertype <> 'BL' or l.voucherdate <> :tdate) and l.voucherdate <= :ldate and (l.vouchertype <> 'JV' or :jv = 1 and (:swap = '' or concat_ws('|', l.exchangecode, l.booktypecode, l.settlementno) = any(string_to_array(:swap, ',')))) and (:clear = 0 or l.chequeno is null or l.clearancedate is not null)), 0) ledger,
+    coalesce(sum(l.amount) filter (where (l.vouchertype <> 'BL' or l.voucherdate <> :tdate or not (:setts = '' or string_to_array(:setts, ',') && array[l.settlementno::text, concat_ws('|', l.exchangecode, l.booktypecode, l.settlementno)])) and l.voucherdate <= :ldate and (l.vouchertype <> 'JV' or :jv = 1 and (:swap = '' or concat_ws('|', l.exchangecode, l.booktypecode, l.settlementno) = any(string_to_array(:swap, ',')))) and (:clear = 0 or l.chequeno is null or l.clearancedate is not null)), 0) ledger,
     case when :margin = 1 then (select marginamount from clientmargin m where m.firmnumber = c.firmnumber and m.clientcode = c.clientcode and margindate <= :ldate order by margindate desc limit 1) end margin
   from clientmaster c join ledger l on l.firmnumber = c.firmnumber and l.clientcode = c.clientcode
  where c.firmnumber = :firm and (:clients = '' or c.clientcode = any(string_to_array(:clients, ','))) group by c.firmnumber, c.clientcode, c.clientname) b

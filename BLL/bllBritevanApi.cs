@@ -42,14 +42,14 @@ namespace BLL
                 Param(":sd", tdStartdate.Date), Param(":ed", tdEnddate.Date), Param(":firm", User.FirmNumber), Param(":client", tcClientcode))));
         }
 
-        /// <summary>Writes a contract file for each exchange and settlement of the client's trades of the day; their paths, the client's mail address in toEmailid.</summary>
+        /// <summary>Writes a contract file for each settlement (exchange, book type, number) of the client's trades of the day; their paths, the client's mail address in toEmailid.</summary>
         public List<String> BritevanDigtalContract(String tcClientcode, DateTime tdTrandate, ref DataTable toEmailid)
         {
             toEmailid = GetDataTable("select email from clientmaster where firmnumber = :firm and clientcode = :client", Param(":firm", User.FirmNumber), Param(":client", tcClientcode));
-            DataTable trades = GetDataTable(@"select exchangecode, settlementno, tradeid, scripcode, quantity, rate, brokerage from trades
- where firmnumber = :firm and clientcode = :client and tradedate = :d order by 1, 2, 3", Param(":firm", User.FirmNumber), Param(":client", tcClientcode), Param(":d", tdTrandate.Date));
+            DataTable trades = GetDataTable(@"select exchangecode, booktypecode, settlementno, tradeid, scripcode, quantity, rate, brokerage from trades
+ where firmnumber = :firm and clientcode = :client and tradedate = :d order by 1, 2, 3, 4", Param(":firm", User.FirmNumber), Param(":client", tcClientcode), Param(":d", tdTrandate.Date));
             var files = new List<string>();
-            foreach (var contract in trades.Rows.Cast<DataRow>().GroupBy(r => r["exchangecode"] + "_" + r["settlementno"]))
+            foreach (var contract in trades.Rows.Cast<DataRow>().GroupBy(r => r["exchangecode"] + "_" + r["booktypecode"] + "_" + r["settlementno"]))
             {
                 DataTable rows = trades.Clone();
                 foreach (DataRow row in contract)

@@ -68,7 +68,7 @@ namespace BLL
         }
 
         /// <summary>Per branch on the date: the brokerage billed on trades of the cash and F&amp;O exchanges listed, against the credits to the
-        /// brokerage accounts (tcLedgerfilter) in vouchers of the types in tcBillfilter; custodian clients only with tnIncludecustodian 1.</summary>
+        /// brokerage accounts (tcLedgerfilter) in vouchers of the types in tcBillfilter on those exchanges; custodian clients only with tnIncludecustodian 1.</summary>
         public DataTable getBrokTallydt(DateTime tdTransactiondate, string tcBillfilter, string tcLedgerfilter, string tcBranchfilter, int tnAngleselection, string tcCashfilter, string tcFofilter, int tnIncludecustodian)
         {
             string exchanges = List(new[] { tcCashfilter, tcFofilter });
@@ -76,7 +76,7 @@ namespace BLL
                 "where t.firmnumber = :firm and t.tradedate = :tdate and (:exch = '' or t.exchangecode = any(string_to_array(:exch, ','))) " +
                 "and (:cust = 1 or c.custodiancode is null) group by c.branchcode), " +
                 "l as (select branchcode, -sum(amount) as posted from ledger where firmnumber = :firm and voucherdate = :tdate and clientcode = any(string_to_array(:acc, ',')) " +
-                "and (:bill = '' or vouchertype = any(string_to_array(:bill, ','))) group by branchcode) " +
+                "and (:bill = '' or vouchertype = any(string_to_array(:bill, ','))) and (:exch = '' or exchangecode = any(string_to_array(:exch, ','))) group by branchcode) " +
                 "select coalesce(b.branchcode, l.branchcode) as branchcode, m.branchname, coalesce(b.billed, 0) as billedbrokerage, coalesce(l.posted, 0) as ledgerbrokerage, " +
                 "coalesce(b.billed, 0) - coalesce(l.posted, 0) as difference from b full join l on l.branchcode = b.branchcode " +
                 "left join branchmaster m on m.firmnumber = :firm and m.branchcode = coalesce(b.branchcode, l.branchcode) " +

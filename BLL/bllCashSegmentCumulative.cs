@@ -40,7 +40,8 @@ namespace BLL
 
         DataTable CumulativeRows(string segment, CashSegmentClientEntitySC f, string client)
         {
-            return Trades(Cumulative + Charges, "t.clientcode, c.clientname, t.scripcode", segment, 0, f.ExchangeCode, 0, f.BookTypeCode, f.StartSettlement, f.EndSettlement,
+            string seg = segment == "" ? "t.segment, " : "";
+            return Trades(seg + Cumulative + Charges, seg + "t.clientcode, c.clientname, t.scripcode", segment, 0, f.ExchangeCode, 0, f.BookTypeCode, f.StartSettlement, f.EndSettlement,
                 f.StartDate, f.EndDate, client, f.FirmFilter, f.ProductFilter, f.ScripFilter);
         }
 

@@ -29,11 +29,11 @@ select :firm, :sr || '-' || s.clientcode, case when :sj = 'Y' then 'SJ' else 'JV
                 Param(":n", string.Join(" ", new[] { tcNarrationline1, tcNarrationline2, tcNarrationline3, tcNarrationline4 }.Where(t => !string.IsNullOrWhiteSpace(t))))));
         }
 
-        /// <summary>Pledges up to tdTransdate to pledgees of the exchange flag, at the last trade rate up to tdMarketdate; also as XML.</summary>
+        /// <summary>Pledges up to tdTransdate to pledgees of the exchange flag, at the last cash (CM) trade rate up to tdMarketdate; also as XML.</summary>
         public clsZipFile GetClientPldgeDetails(DateTime tdTransdate, DateTime tdMarketdate, int tnExchangepledge, out string lcXmlFileName)
         {
             DataTable rows = GetDataTable(@"select p.clientcode, s.isin, s.exchangecode, p.quantity, p.quantity * coalesce((select rate from trades t where t.scripcode = p.scripcode
- and t.tradedate <= :md order by t.tradedate desc, t.tradeid desc limit 1), 0) value from pledgestock p join bankpledgemaster b on b.firmnumber = p.firmnumber and b.pledgecode = p.pledgecode
+ and t.segment = 'CM' and t.tradedate <= :md order by t.tradedate desc, t.tradeid desc limit 1), 0) value from pledgestock p join bankpledgemaster b on b.firmnumber = p.firmnumber and b.pledgecode = p.pledgecode
  left join scripmaster s using (scripcode) where p.firmnumber = :firm and b.exchange = :xp and p.pledgedate <= :td and not p.unmarked order by 1, 2",
                 Param(":md", tdMarketdate.Date), Param(":firm", User.FirmNumber), Param(":xp", tnExchangepledge), Param(":td", tdTransdate.Date));
             lcXmlFileName = "pledge_" + Guid.NewGuid().ToString("N") + ".xml";

@@ -80,7 +80,7 @@ SELECT c.firmnumber, c.clientcode, c.clientname, c.branchcode, c.familycode, COA
 
         public EmailParameter GetClientEmailDetails(string cClientCode)
         {
-            return GetList<EmailParameter>("select email as toaddress from clientmaster where firmnumber = :firm and clientcode = :code", Param(":firm", User.FirmNumber), Param(":code", cClientCode ?? "")).FirstOrDefault();
+            return GetList<EmailParameter>("select email as toaddress, ccemail as ccaddress, bccemail as bccaddress from clientmaster where firmnumber = :firm and clientcode = :code", Param(":firm", User.FirmNumber), Param(":code", cClientCode ?? "")).FirstOrDefault();
         }
 
         /// <summary>The exchanges' balances as columns named by them; debits (filter D) or credits (C) only when asked.</summary>

@@ -12,7 +12,7 @@ namespace BLL
         {
         }
 
-        const string Any = " = ANY(string_to_array(", Last = "(SELECT t.rate FROM trades t WHERE t.scripcode = x.scripcode AND t.tradedate <= :md ORDER BY t.tradedate DESC, t.tradeid DESC LIMIT 1)";
+        const string Any = " = ANY(string_to_array(", Last = "(SELECT t.rate FROM trades t WHERE t.scripcode = x.scripcode AND t.segment = 'CM' AND t.tradedate <= :md ORDER BY t.tradedate DESC, t.tradeid DESC LIMIT 1)";
         DataTable compared;
         string order = "1";
 
@@ -74,7 +74,7 @@ namespace BLL
         {
             firms = string.IsNullOrEmpty(firms) ? User.FirmNumber : firms;
             return GetDataTable(@"WITH b AS (SELECT firmnumber, clientcode, sum(amount) AS balance FROM ledger JOIN clientmaster USING (firmnumber, clientcode) WHERE voucherdate <= :fd AND firmnumber" + Any + @":firms, ',')) GROUP BY 1, 2),
-s AS (SELECT clientcode, scripcode, sum(quantity) AS qty FROM trades WHERE tradedate <= :pd AND firmnumber" + Any + @":pf, ',')) GROUP BY 1, 2 HAVING sum(quantity) > 0),
+s AS (SELECT clientcode, scripcode, sum(quantity) AS qty FROM trades WHERE tradedate <= :pd AND segment = 'CM' AND firmnumber" + Any + @":pf, ',')) GROUP BY 1, 2 HAVING sum(quantity) > 0),
 x AS (SELECT x.*, x.qty * " + Last + @" AS v FROM s x)
 SELECT b.firmnumber, b.clientcode, b.balance, coalesce(sum(x.v), 0) AS stockvalue FROM b LEFT JOIN x ON x.clientcode = b.clientcode
 WHERE (:cb = 0 OR b.balance > 0) GROUP BY 1, 2, 3 HAVING (:cs = 0 OR sum(x.v) > 0) ORDER BY " + (order == 1 ? "3 DESC" : "1, 2"),
@@ -100,8 +100,8 @@ WHERE (:cb = 0 OR b.balance > 0) GROUP BY 1, 2, 3 HAVING (:cs = 0 OR sum(x.v) > 
 
         public string SaveDematreversal(string tcXmlFilename, DateTime tdTransactiondate, string tcInternalcode, string tcRevExchange, string tcReverseBooktype, string tnRevSettlement)
         {
-            return ReadUpload(tcXmlFilename).Sum(f => ExecuteNonQuery("INSERT INTO dematinout (firmnumber, exchangecode, booktypecode, settlementno, transdate, clientcode, scripcode, trantype, quantity) " +
-                "SELECT firmnumber, :ex, :bt, CAST(nullif(:st, '') AS integer), :d, coalesce(nullif(:cl, ''), clientcode), scripcode, 'O', quantity FROM dematinout WHERE firmnumber = :firm AND transid = CAST(:id AS integer) AND trantype = 'I'",
+            return ReadUpload(tcXmlFilename).Sum(f => ExecuteNonQuery("INSERT INTO dematinout (firmnumber, exchangecode, booktypecode, settlementno, transdate, clientcode, scripcode, trantype, quantity, depository, dpid, beneficiaryid) " +
+                "SELECT firmnumber, :ex, :bt, CAST(nullif(:st, '') AS integer), :d, coalesce(nullif(:cl, ''), clientcode), scripcode, 'O', quantity, depository, dpid, beneficiaryid FROM dematinout WHERE firmnumber = :firm AND transid = CAST(:id AS integer) AND trantype = 'I'",
                 Param(":ex", tcRevExchange), Param(":bt", tcReverseBooktype), Param(":st", tnRevSettlement ?? ""), Param(":d", tdTransactiondate.Date), Param(":cl", tcInternalcode ?? ""),
                 Firm, Param(":id", f[0].Trim()))) + " demat reversal(s) saved";
         }

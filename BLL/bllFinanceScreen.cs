@@ -176,9 +176,9 @@ select clientcode, clientname, voucherdate, voucherno, narration, greatest(amoun
             string codes = tnImportedfile != 1 ? tcClientcodefilter : lstCliImp?.Count > 0 ? string.Join(",", lstCliImp.Select(c => c.ClientCode)) : string.Join(",", ReadUpload(tcImportedfile).Select(f => f[0]));
             DataTable rows = GetDataTable(@"select clientcode, clientname, email, sum(greatest(amount, 0)) as debit, sum(greatest(-amount, 0)) as credit, sum(amount) as net
  from ledger l join clientmaster c using (firmnumber, clientcode) where firmnumber = :firm and voucherdate between :sd and :ed and :fy in ('', l.financialyear) and :code in ('', clientcode)
- and (:codes = '' or clientcode = any(string_to_array(:codes, ','))) and (:bounced <> 1 or bounced) and (:ie = 1 or contractmode = 'E') and (:inst = 1 or not isinstitution) group by 1, 2, 3 order by 1",
+ and (:codes = '' or clientcode = any(string_to_array(:codes, ','))) and (:bounced <> 1 or bounced) and (:ie = 1 or contractmode = 'E') and (:inst = 1 or not isinstitution) and (:prod = '' or l.productcode::text = any(string_to_array(:prod, ','))) group by 1, 2, 3 order by 1",
                 Param(":firm", User.FirmNumber), Param(":sd", tdStartDate.Date), Param(":ed", tdEndDate.Date), Param(":fy", PreFinancialYear ?? ""), Param(":code", tcClientCode ?? ""),
-                Param(":codes", bllTransactionDeletion.Keys(codes)), Param(":bounced", tnPrintonlybounced), Param(":ie", tnIgnoreeconfirm), Param(":inst", tnIncludeinstitution));
+                Param(":codes", bllTransactionDeletion.Keys(codes)), Param(":bounced", tnPrintonlybounced), Param(":ie", tnIgnoreeconfirm), Param(":inst", tnIncludeinstitution), Param(":prod", bllRelRiskFact.Codes(tcProductfilter)));
             p_SEBINo = Convert.ToString(ExecuteScalar("select min(csebiregistrationnumber) from exchangesetup where firmnumber = :firm", Param(":firm", User.FirmNumber)));
             PrintFile(rows.Copy(), "", 1, "SubFinClients", "", out p_OutputType);
             return ToZipFile(rows);

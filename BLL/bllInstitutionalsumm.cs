@@ -207,9 +207,10 @@ namespace BLL
                     Param(":fam", tnOnlyFamily == 1 ? tcStartfamily ?? "" : ""))) + " trades' brokerage recomputed";
         }
 
-        int Restore(string exch, string book, int settl, string client, string scrip, string bs, string ids = "")
+        int Restore(string exch, string book, int settl, string client, string scrip, string bs, string ids = "", double strike = 0)
         {
-            return ExecuteNonQuery("update trades t set rate = t.marketrate where t.marketrate is not null and" + TradeFilter, Filter(exch, book, settl, client, scrip, bs, ids));
+            return ExecuteNonQuery("update trades t set rate = t.marketrate where t.marketrate is not null and (:strike = 0 or t.strikeprice = :strike) and" + TradeFilter,
+                Filter(exch, book, settl, client, scrip, bs, ids, Param(":strike", (decimal)strike)));
         }
 
         public string ExProcCashRestoremarket(string tcExchcode, string tcBooktype, string tcBooktypecode, int tnVallan, string tcClientcode, string tcScripcode, string tcBuySell, int tninstitutionlot, int tninstitutionmarker, int tnBlockdeal, string tcOptionType, int tnSourceFlag, string tcSourceTable, int tnTargetFlag, string tcTargetTable, int tnClearingmethod)
@@ -219,7 +220,7 @@ namespace BLL
 
         public string ExecuteProcFoRestoremarket(string tcExchcode, string tcBooktypecode, int tnSettlement, string tcClientcode, string tcScripcode, string tcBuySell, int tninstitutionmarker, Double tnStrikePrice, string tcOptiontype, int tnSourceFlag, string tcSourceTable, int tnTargetFlag, string tcTargetTable, int tnFlag)
         {
-            return Restore(tcExchcode, tcBooktypecode, tnSettlement, tcClientcode ?? "-", tcScripcode ?? "-", tcBuySell) + " trades restored to market rate";
+            return Restore(tcExchcode, tcBooktypecode, tnSettlement, tcClientcode ?? "-", tcScripcode ?? "-", tcBuySell, "", tnStrikePrice) + " trades restored to market rate";
         }
 
         /// <summary>Restores the trades of the file (a trade id a line) of the date (institutional ones, no custodial ones, when asked) to the market rate; the lot variation is what their value changes by.</summary>

@@ -43,7 +43,7 @@ namespace BLL
             return true;
         }
 
-        const string PledgeSql = "select clientcode, scripcode, quantity, quantity * coalesce((select rate from trades where scripcode = p.scripcode and tradedate <= :mkt order by tradedate desc, " +
+        const string PledgeSql = "select clientcode, scripcode, quantity, quantity * coalesce((select rate from trades where scripcode = p.scripcode and segment = 'CM' and tradedate <= :mkt order by tradedate desc, " +
             "tradeid desc limit 1), 0) stockvalue from pledgestock p where firmnumber = :firm and ";
 
         DataTable Pledges(string where, DateTime market)

@@ -29,7 +29,7 @@ namespace BLL
  -coalesce((select sum(amount) from ledger l where l.firmnumber = c.firmnumber and l.clientcode = c.clientcode and :ex in ('', l.exchangecode)
    and (l.voucherdate <= :d or l.amount < 0 and l.voucherdate <= :t1) and (:s0 = 0 or l.amount > 0 or l.reconciled)), 0) credit,
  coalesce((select round(sum(value * (1 - haircut / 100)), 2) from cashequivalent q where q.firmnumber = c.firmnumber and q.clientcode = c.clientcode and q.approved and :ex in ('', q.exchangecode)), 0) collateral,
- coalesce((select round(sum(k.quantity * coalesce((select rate from trades t where t.scripcode = k.scripcode and t.tradedate <= :mkt order by t.tradedate desc, t.tradeid desc limit 1), 0)
+ coalesce((select round(sum(k.quantity * coalesce((select rate from trades t where t.scripcode = k.scripcode and t.segment = 'CM' and t.tradedate <= :mkt order by t.tradedate desc, t.tradeid desc limit 1), 0)
    * case when :s3 = 1 then coalesce((select valuation from scripvaluation v where v.firmnumber = c.firmnumber and v.clientcode = c.clientcode and v.scripcode = k.scripcode), 100) / 100 else 1 end), 2)
    from (select scripcode, quantity from pledgestock p where p.firmnumber = c.firmnumber and p.clientcode = c.clientcode and p.marginaccount and not p.unmarked
    union all select scripcode, quantity from poatransfer p where :s1 = 1 and p.firmnumber = c.firmnumber and p.clientcode = c.clientcode and p.kind = 'B' and p.poadate <= :pool

@@ -16,7 +16,7 @@ namespace BLL
 
         internal const string MtfSql = @"with pos as (select clientcode, scripcode, sum(quantity) netqty from trades where firmnumber = :firm and productcode = :product and tradedate <= :asof
     group by 1, 2 having sum(quantity) > 0),
-px as (select distinct on (scripcode) scripcode, rate from trades where tradedate <= :asof order by scripcode, tradedate desc, tradeid desc) ";
+px as (select distinct on (scripcode) scripcode, rate from trades where tradedate <= :asof and segment = 'CM' order by scripcode, tradedate desc, tradeid desc) ";
 
         OracleParameter Firm => Param(":firm", User.FirmNumber);
 
@@ -69,10 +69,10 @@ px as (select distinct on (scripcode) scripcode, rate from trades where tradedat
                 Param(":ctype", Side(tcCashTransactiontype)), Param(":ftype", Side(tcFoTransactiontype))));
         }
 
-        /// <summary>Saves the file's "scrip|price".</summary>
+        /// <summary>Saves the file's "scrip|price", replacing the scrip's price of the date.</summary>
         public string SaveStrikePrice(DateTime tdTransactiondate, string tXmlFilename, double tnBonusmultiplier, double tnReductionvalue, string tcExchangeOperation, double tnHavalarate)
         {
-            return ReadUpload(tXmlFilename).Sum(f => ExecuteNonQuery("insert into strikeprice values (:firm, :tdate, :scrip, :price)", Firm, Param(":tdate", tdTransactiondate.Date),
+            return ReadUpload(tXmlFilename).Sum(f => ExecuteNonQuery("with d as (delete from strikeprice where firmnumber = :firm and transdate = :tdate and scripcode = :scrip) insert into strikeprice values (:firm, :tdate, :scrip, :price)", Firm, Param(":tdate", tdTransactiondate.Date),
                 Param(":scrip", f[0]), Param(":price", (N(f[1]) * (decimal)(tnBonusmultiplier == 0 ? 1 : tnBonusmultiplier) - (decimal)tnReductionvalue) * (1 + (decimal)tnHavalarate / 100)))) + " strike price(s) saved";
         }
 
@@ -138,7 +138,7 @@ select clientcode, scripcode, case when :full = 1 then netqty else least(netqty,
 
         DataTable MtfRows(int product, string type, DateTime asOf, string settlements, string segment, int ignorePrevious, DateTime previous, DateTime market, DateTime finance)
         {
-            return GetDataTable("select t.clientcode, t.scripcode, sum(t.quantity) netqty, sum(t.quantity) * coalesce((select rate from trades where scripcode = t.scripcode and tradedate <= :mkt " +
+            return GetDataTable("select t.clientcode, t.scripcode, sum(t.quantity) netqty, sum(t.quantity) * coalesce((select rate from trades where scripcode = t.scripcode and segment = 'CM' and tradedate <= :mkt " +
                 "order by tradedate desc, tradeid desc limit 1), 0) value, (select coalesce(sum(amount), 0) from ledger where firmnumber = :firm and clientcode = t.clientcode and voucherdate <= :fin) ledger " +
                 "from trades t join productmaster p on p.productcode || '' = t.productcode where t.firmnumber = :firm and t.productcode = :product and :ptype in ('', p.optiontype) and t.tradedate <= :asof " +
                 "and (:ign = 0 or t.tradedate > :prev) and :seg in ('', t.segment) and " + bllTransactionDeletion.SettlementIn + " group by 1, 2 having sum(t.quantity) <> 0 order by 1, 2",

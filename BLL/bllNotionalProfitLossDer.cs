@@ -15,7 +15,7 @@ namespace BLL
 
         public clsZipFile getClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname, string tcClientfilter, int tnPrintbouncedContract, int tnOnlyFailure, int tnMergedContract, DateTime tdTransDate, out string tcFileName)
         {
-            DataTable rows = TradedClients(tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tdTransDate, bllTransactionDeletion.Keys(_Cashstring, _Fostring), _Angleselection, _Ordercriteria);
+            DataTable rows = TradedClients(tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tdTransDate, bllTransactionDeletion.Keys(_Cashstring, _Fostring), _Angleselection, _Ordercriteria, tnPrintbouncedContract | tnOnlyFailure);
             clsZipFile file = WriteReportFile(rows.Copy(), "ContractClients.csv", "ContractClients.csv", "");
             tcFileName = file == null ? "" : file.ZipName;
             return ToZipFile(rows);
@@ -23,19 +23,20 @@ namespace BLL
 
         public clsZipFile getContConfPDFClientList(int _Angleselection, string _Ordercriteria, string _Cashstring, string _Fostring, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname, string tcClientfilter, int tnPrintbouncedContract, int tnOnlyFailure, int tnMergedContract, DateTime tdTransDate)
         {
-            return ToZipFile(TradedClients(tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tdTransDate, bllTransactionDeletion.Keys(_Cashstring, _Fostring), _Angleselection, _Ordercriteria));
+            return ToZipFile(TradedClients(tcStartclientcode, tcEndclientcode, tcStartclientname, tcEndclientname, tcClientfilter, tdTransDate, bllTransactionDeletion.Keys(_Cashstring, _Fostring), _Angleselection, _Ordercriteria, tnPrintbouncedContract | tnOnlyFailure));
         }
 
-        /// <summary>The clients traded on the date in the settlements listed, sorted by the column order names (else by name with angle 1, or code).</summary>
-        DataTable TradedClients(string codeFrom, string codeTo, string nameFrom, string nameTo, string clients, DateTime date, string settlements, int angle, string order)
+        /// <summary>The clients traded on the date in the settlements listed (with bounced, only those whose mail failed that day), sorted by the column order names (else by name with angle 1, or code).</summary>
+        DataTable TradedClients(string codeFrom, string codeTo, string nameFrom, string nameTo, string clients, DateTime date, string settlements, int angle, string order, int bounced)
         {
             DataTable rows = GetDataTable(@"select c.clientcode, c.clientname, c.email, c.contractmode, count(*) as trades from trades t
   join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
  where t.firmnumber = :firm and t.tradedate = :dt and " + bllTransactionDeletion.SettlementIn + @" and (:clients = '' or c.clientcode = any(string_to_array(:clients, ',')))
    and (:cfrom = '' or c.clientcode >= :cfrom) and (:cto = '' or c.clientcode <= :cto) and (:nfrom = '' or upper(c.clientname) >= upper(:nfrom)) and (:nto = '' or upper(c.clientname) <= upper(:nto))
+   and (:bo = 0 or exists (select 1 from emaillog e where e.firmnumber = t.firmnumber and e.sendstatus = 'N' and e.sentat::date = :dt and e.toaddress = c.email))
  group by c.clientcode, c.clientname, c.email, c.contractmode order by " + (angle == 1 ? "2" : "1"),
                 Param(":firm", User.FirmNumber), Param(":dt", date.Date), Param(":clients", clients ?? ""), Param(":cfrom", codeFrom ?? ""), Param(":cto", codeTo ?? ""),
-                Param(":nfrom", nameFrom ?? ""), Param(":nto", nameTo ?? ""), Param(":setl", settlements));
+                Param(":nfrom", nameFrom ?? ""), Param(":nto", nameTo ?? ""), Param(":setl", settlements), Param(":bo", bounced));
             if (rows.Columns.Contains(order ?? ""))
                 rows.DefaultView.Sort = order;
             return rows.DefaultView.ToTable();
@@ -121,15 +122,14 @@ HAVING SUM(h.freeqty + h.pledgeqty) <> 0
         public clsZipFile getNotionalProfitLossDosFile(string Clientcodes, NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria)
         {
             var c = objNotionalPrfLossFilterCriteria ?? new NotionalPrfLossFilterCriteria();
-            return WriteReportFile(Notional("clientcode", Clientcodes, "", string.Join(",", new[] { c.CashString, c.FoString }.Where(s => !string.IsNullOrEmpty(s)))), "", "NotionalProfitLoss.csv", "");
+            return WriteReportFile(Notional("clientcode", Clientcodes, "", "", bllTransactionDeletion.Keys(c.CashString, c.FoString)), "", "NotionalProfitLoss.csv", "");
         }
 
         /// <summary>tnParameter 2 or 5 takes the code as a group code, else as a client code; no code or entire accounts takes all.</summary>
         public DataTable getNotionalProfitLoss(int tnParameter, string tcOwncode, string tcOwncodeTo, string tcCashhavingfilter, string tcFohavingfilter, string tcCashTransactiontype, string tcFoTransactiontype, string tcCashString, string tcFoString, int tnEntireAccounts, bool tlIncludebf, bool tlOptionsatprevclose)
         {
             string code = tnEntireAccounts == 1 ? "" : string.IsNullOrEmpty(tcOwncode) ? tcOwncodeTo ?? "" : tcOwncode;
-            return Notional(tnParameter == 2 || tnParameter == 5 ? "groupcode" : "clientcode", code, "",
-                string.Join(",", new[] { tcCashString, tcFoString }.Where(s => !string.IsNullOrEmpty(s))));
+            return Notional(tnParameter == 2 || tnParameter == 5 ? "groupcode" : "clientcode", code, "", "", bllTransactionDeletion.Keys(tcCashString, tcFoString));
         }
 
         /// <summary>Per client and scrip the open quantity, its cost (at the average rate of the trades on its side, as the cost basis), the last traded rate and notional = value at that rate less cost;

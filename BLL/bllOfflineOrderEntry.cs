@@ -30,7 +30,7 @@ namespace BLL
         public clsZipFile getBenHolding(int tnEntireexchange, string tcExchange, DateTime tdTransactiondate, string tcBeneficiaryfilter, DateTime tdMarketdate)
         {
             return ToZipFile(GetDataTable(@"select d.beneficiaryid, d.scripcode, sum(case when d.trantype = 'I' then d.quantity else -d.quantity end) as quantity,
-  (select t.rate from trades t where t.scripcode = d.scripcode and t.tradedate <= :md order by t.tradedate desc limit 1) as marketrate
+  (select t.rate from trades t where t.scripcode = d.scripcode and t.segment = 'CM' and t.tradedate <= :md order by t.tradedate desc limit 1) as marketrate
   from dematinout d where d.firmnumber = :firm and d.transdate <= :td and (:all = 1 or d.exchangecode = :ex) and (:ben = '' or d.beneficiaryid = :ben)
  group by 1, 2 order by 1, 2",
                 Param(":firm", User?.FirmNumber), Param(":td", tdTransactiondate.Date), Param(":md", tdMarketdate.Date), Param(":all", tnEntireexchange),

@@ -17,7 +17,7 @@ namespace BLL
         }
 
         /// <summary>The net positions of the exchange's settlement (only portfolio clients, those with opening portfolio rows, when asked), written to a file;
-        /// unless only the file is asked, added to the clients' opening portfolio at their average rate.</summary>
+        /// unless only the file is asked, added to the clients' opening portfolio: an addition blended into its rate, a reduction keeping it.</summary>
         public clsZipFile Myportfoliotransfer(int tnTrfsettlement, int tnOnlyPortclient, string tcExportcriteria, string tcExchangecode, string tcMethod, int tnInternalcodecompare, bool tlOnlyFile)
         {
             const string positions = @"select t.clientcode, t.scripcode, sum(t.quantity) quantity, round(sum(t.quantity * t.rate) / sum(t.quantity), 4) rate from trades t
@@ -29,7 +29,8 @@ namespace BLL
             if (!tlOnlyFile)
                 ExecuteNonQuery(@"insert into openingstock (firmnumber, kind, clientcode, scripcode, quantity, rate) select :firm, 'P', x.* from (" + positions + @") x
  on conflict (firmnumber, kind, clientcode, scripcode) do update set quantity = openingstock.quantity + excluded.quantity,
- rate = coalesce(round((openingstock.quantity * openingstock.rate + excluded.quantity * excluded.rate) / nullif(openingstock.quantity + excluded.quantity, 0), 4), openingstock.rate)", binds());
+ rate = case when openingstock.quantity * excluded.quantity >= 0 then coalesce(round((openingstock.quantity * openingstock.rate + excluded.quantity * excluded.rate) / nullif(openingstock.quantity + excluded.quantity, 0), 4), openingstock.rate)
+ when abs(excluded.quantity) <= abs(openingstock.quantity) then openingstock.rate else excluded.rate end", binds());
             return WriteReportFile(rows, "portfolio_" + tcExchangecode + "_" + tnTrfsettlement + ".csv", "portfolio.csv", null);
         }
     }

@@ -18,7 +18,7 @@ namespace BLL
         /// the ledger up to :asof (this year's unless :prev 1) less funds in transit; remaining: the debit the scrips before it leave.</summary>
         const string Positions = @"with pos as (select clientcode, scripcode, sum(quantity) netqty from trades where firmnumber = :firm and tradedate <= :posdate
   and (:ignoremtf = 0 or coalesce(productcode, '') <> :mtf) and (:onlymtf = 0 or productcode = :mtf) group by 1, 2 having sum(quantity) > 0),
-px as (select distinct on (scripcode) scripcode, rate from trades where tradedate <= :mkt and scripcode in (select scripcode from trades where tradedate between :illiq and :mkt)
+px as (select distinct on (scripcode) scripcode, rate from trades where segment = 'CM' and tradedate <= :mkt and scripcode in (select scripcode from trades where tradedate between :illiq and :mkt)
   order by scripcode, tradedate desc, tradeid desc),
 bal as (select clientcode, sum(amount) - coalesce((select sum(amount) from transitfund f where f.firmnumber = :firm and f.clientcode = l.clientcode and f.funddate = :asof), 0) debit
   from ledger l where firmnumber = :firm and voucherdate <= :asof and (:prev = 1 or coalesce(financialyear, :year) = :year) group by clientcode),

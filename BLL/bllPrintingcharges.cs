@@ -57,7 +57,7 @@ namespace BLL
                 return null;
             string voucherNo = PostJournal(rows, codes, tcDebitac, tdJvdate, tcJvseriescode, tcExchcode, tcBooktype, tcNarration1, tcNarration2, tcNarration3, tcNarration4);
             ExecuteNonQuery("update printingcharge set voucherno = :no where firmnumber = :firm and voucherno is null and printdate <= :d and clientcode = any(string_to_array(:clients, ','))",
-                Param(":no", voucherNo), Param(":firm", User.FirmNumber), Param(":d", tdJvdate.Date), Param(":clients", clients));
+                Param(":no", voucherNo), Param(":firm", User.FirmNumber), Param(":d", tdJvdate.Date), Param(":clients", string.Join(",", rows.Rows.Cast<DataRow>().Select(r => r["clientcode"]))));
             return ToZipFile(GetDataTable("select voucherno, voucherdate, clientcode, amount, narration from ledger where firmnumber = :firm and voucherno = :no order by entryid",
                 Param(":firm", User.FirmNumber), Param(":no", voucherNo)));
         }

@@ -529,7 +529,7 @@ ON CONFLICT (firmnumber, fundingdate, productgroup, clientcode, scripcode) DO UP
         }
 
         /// <summary>Margin funding risk factor per client as on tdStartdate (else tdTransactiondate): ledger balance against the value of
-        /// the net stock (last traded rate) after tnHaircut %, riskfactor = debit balance as % of that value; firms tcFirmFilter, exchanges
+        /// the net stock (held on tdPoadate, if given; last traded rate) after tnHaircut %, riskfactor = debit balance as % of that value; firms tcFirmFilter, exchanges
         /// tcExchangeFilter (empty = all). Returns the rows; ExpFileDet = the same written as a CSV file.</summary>
         public clsZipFile LD_MarginFundingriskfactor(string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, String tcMainstring, String tcSubstring, Boolean tlCategoryclient, Int32 tnIgnorespan, Int32 tnClearbalance, double tnOssalesper, int tnClearStocks, String tcFirmFilter, String tcExchangeFilter, String tcDatastring, String tcUserid, String tcUserpass, string tcDatacriteria, String tcFirmnumber, Int32 tnBalancemargin, Int32 tnProductgroup, Int32 tnLoginFirmSetting, String lcXmlFileName, String tcFinancialyear, string OptionType, int tnFuturereceipt, ref string p_Error, out clsZipFile ExpFileDet, String tcFormulatype, Int32 tnExcludeSuspendedscrip, DateTime tdSpandate, Int32 tnIgnorePoabenefitflag, Int32 tnChargeInterest, Int32 tnCreditInterest, DateTime tdIntstartdate, DateTime tdIntenddate, Int32 tnExcludefo,
             Int32 tnSetoff, string tcExchangecode, double tnChargeabove, Int32 tnIncludemargin, Int32 tnTransfermodeclearance, DateTime tdTransactiondate, Int32 tnIgnoreAdhoc, Int32 tnIgnorecusaaccount, Int32 tnage, Int32 tnIgnorePOAValuation, Int32 tnDeducttodayqty, DateTime tdPoadate, double tnOssalespercent, string tcOption, int tnIgnoreCashVarmargin, int tnFastmethod, int tnIgnoreFundedstocks, double tnRepledgevar, int tnIntradaymargin, int tnUserdefined1, int tnUserdefined2, int tnUserdefined3, int tnUserdefined4, int tninterestnetmethod, string tcComDerivativesdepositfile, int tnInterest5050mtf)
@@ -539,7 +539,7 @@ ON CONFLICT (firmnumber, fundingdate, productgroup, clientcode, scripcode) DO UP
             {
                 UseLogin(tcUserid, tcUserpass, tcDatastring);
                 DateTime asOf = FirstDate(tdStartdate, tdTransactiondate);
-                DataTable rows = RiskFactorRows(ListValue(tcFirmFilter), ListValue(tcExchangeFilter), asOf, tnHaircut);
+                DataTable rows = RiskFactorRows(ListValue(tcFirmFilter), ListValue(tcExchangeFilter), asOf, tnHaircut, null, FirstDate(tdPoadate, asOf));
                 if (rows.Rows.Count == 0)
                     return null;
                 ExpFileDet = WriteExportFile("MarginFundingRiskFactor_" + asOf.ToString("yyyyMMdd") + ".csv", rows, ",", true);
@@ -563,14 +563,14 @@ ON CONFLICT (firmnumber, fundingdate, productgroup, clientcode, scripcode) DO UP
             return WriteExportFile(SafeFileName(FileName, "MarginFundingRiskFactor_" + asOf.ToString("yyyyMMdd") + ".csv"), rows, ",", true);
         }
 
-        /// <summary>The per-scrip breakup of the margin funding stock as on tdStartdate for the client tcClientcode (or the branches in
+        /// <summary>The per-scrip breakup of the margin funding stock (held on tdPoadate, if given) as on tdStartdate for the client tcClientcode (or the branches in
         /// tcBranchcode when no client is given): net quantity, last traded rate, value and value after tnHaircut %.</summary>
         public clsZipFile LD_MarginFundingBreakup(string tcBackend, int tnDatasessionid, string tcDbfalias, double tnHaircut, DateTime tdStartdate, double tnlosspercentage, double tnProfitpercentage, int tnExcludevb, int tnAngleselection, DateTime tdCashpayindate, DateTime tdFopayindate, String tcMainstring, String tcSubstring, Boolean tlCategoryclient, Int32 tnIgnorespan, Int32 tnClearbalance, int tnOssalesper, int tnClearStocks, String tcFirmFilter, String tcExchangeFilter, String tcDatastring, String tcUserid, String tcUserpass, String tcFinancialyear, string tcDatacriteria, String tcFirmnumber, Int32 tnBalancemargin, Int32 tnProductgroup, Int32 tnLoginFirmSetting, String tcClientcode, String tcBranchcode, String lcXmlFileName, DateTime tdSpandate, int tnTransfermodeclearance, int tnIgnorecusaaccount, int tnAboveage, int tnIgnorePoabenefitflag, DateTime tdPoadate, int tnFastmethod, ref string p_Error)
         {
             try
             {
                 UseLogin(tcUserid, tcUserpass, tcDatastring);
-                return ToZipFile(GetDataTable(HoldingsSql + @"SELECT p.firmnumber, p.clientcode, c.clientname, c.branchcode, p.scripcode, p.netqty,
+                return ToZipFile(GetDataTable(HoldingsSql.Replace("t.tradedate <= :asof", "t.tradedate <= :poa") + @"SELECT p.firmnumber, p.clientcode, c.clientname, c.branchcode, p.scripcode, p.netqty,
        COALESCE(px.lastrate, 0) AS lastrate,
        ROUND(p.netqty * COALESCE(px.lastrate, 0), 2) AS stockvalue,
        ROUND(p.netqty * COALESCE(px.lastrate, 0) * (1 - CAST(:haircut AS numeric) / 100), 2) AS stockafterhaircut
@@ -579,7 +579,7 @@ ON CONFLICT (firmnumber, fundingdate, productgroup, clientcode, scripcode) DO UP
   LEFT JOIN px ON px.scripcode = p.scripcode
  WHERE (:branches = '' OR c.branchcode = ANY(string_to_array(:branches, ',')))
  ORDER BY p.firmnumber, p.clientcode, p.scripcode",
-                    Param(":asof", FirstDate(tdStartdate)), Param(":firms", ListValue(tcFirmFilter)), Param(":exchanges", ListValue(tcExchangeFilter)),
+                    Param(":asof", FirstDate(tdStartdate)), Param(":poa", FirstDate(tdPoadate, tdStartdate)), Param(":firms", ListValue(tcFirmFilter)), Param(":exchanges", ListValue(tcExchangeFilter)),
                     Param(":clients", ListValue(tcClientcode)), Param(":branches", string.IsNullOrWhiteSpace(tcClientcode) ? ListValue(tcBranchcode) : ""),
                     Param(":haircut", tnHaircut)));
             }
@@ -1148,15 +1148,15 @@ ON CONFLICT (firmnumber, transactiondate, clientcode) DO UPDATE
             return flag.Length > 0 && flag != "0" && flag != "N" && flag != "NO" && flag != "F" && flag != "FALSE" && flag != ".F.";
         }
 
-        /// <summary>Each client's holding per scrip on tdPoadate (that day's own trades counted only with tnDeducttodayqty 1; buys only with tnIgnoresales 1) of the firms
-        /// (the login's with tnLoginFirm 1), exchanges and book types listed ('' for all), valued at the last rate less tnCreditforsalehaircut %, written to
+        /// <summary>Each client's cash holding per scrip on tdPoadate (that day's own trades counted only with tnDeducttodayqty 1; buys only with tnIgnoresales 1) of the firms
+        /// (the login's with tnLoginFirm 1), exchanges and book types listed ('' for all), valued at the cash segment's last rate less tnCreditforsalehaircut %, written to
         /// tcFirstexfile; active clients only, and SEBI MTF, NRI or (tnClearstocksfornonpoa 1) non-POA clients left out, as their flags ask.</summary>
         public clsZipFile Manualposition(string tcDatacriteria, string tcFirmfilter, DateTime tdPoadate, string tcFirstexfile, string tcSecondexfile, string tcExportdatafor, Int32 tnIgnoresales, Int32 tnVarmargin, double tnCreditforsalehaircut, string tcVersioncontrol, Int32 tnDeducttodayqty, Int32 tnStocklogic, Int32 tnCfshaircut, Int32 tnIpaddress, Int32 tnLoginFirm, Int32 tnSoftwareprovider, Int32 tnActiveclients, Int32 tnNricfs, Int32 tnNriclearstocks, Int32 tnIgnorePoabenefitflag, Int32 tnIgnoreprovider, Int32 tnPersonalhaircut, Int32 tnIncludemarginstock, Int32 tnIgnoreSebimtfmarginstock, Int32 tnClearstocksfornonpoa, Int32 tnAboveage, string tcExchangecode, string tcBooktypecode, string tcExchangeoperation, Int32 tnDealermaster, Int32 tnDealerfrontcode, Int32 tnIgnoreofferforbuy, out clsZipFile toGridVal, Int32 tnIgnoreSebimtf)
         {
             DataTable rows = GetDataTable(@"select t.firmnumber, t.clientcode, c.clientname, t.scripcode, sum(t.quantity) quantity, round(sum(t.quantity) * (select rate from trades p
- where p.scripcode = t.scripcode and p.tradedate <= :d order by p.tradedate desc, p.tradeid desc limit 1) * (100 - cast(:hc as numeric)) / 100, 2) creditvalue
+ where p.scripcode = t.scripcode and p.segment = 'CM' and p.tradedate <= :d order by p.tradedate desc, p.tradeid desc limit 1) * (100 - cast(:hc as numeric)) / 100, 2) creditvalue
  from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
- where (t.tradedate < :d or :today = 1 and t.tradedate = :d) and (:nosale = 0 or t.quantity > 0) and (:firms = '' or t.firmnumber = any(string_to_array(:firms, ',')))
+ where t.segment = 'CM' and (t.tradedate < :d or :today = 1 and t.tradedate = :d) and (:nosale = 0 or t.quantity > 0) and (:firms = '' or t.firmnumber = any(string_to_array(:firms, ',')))
  and (:ex = '' or t.exchangecode = any(string_to_array(:ex, ','))) and (:bt = '' or t.booktypecode = any(string_to_array(:bt, ','))) and (:act = 0 or c.active)
  and (:nomtf = 0 or not c.sebimtf) and (:nri = 0 or not c.isnri) and (:poa = 0 or c.poa) group by 1, 2, 3, 4 having sum(t.quantity) > 0 order by 1, 2, 4",
                 Param(":d", tdPoadate.Date), Param(":hc", tnCreditforsalehaircut), Param(":today", tnDeducttodayqty), Param(":nosale", tnIgnoresales),

@@ -66,7 +66,7 @@ namespace BLL
  sum(abs(netqty)) over (partition by scripcode, netqty < 0 order by clientcode) as upto from pos where clientcode <> :internal)
 select s.scripcode, s.clientcode as shortclient, r.clientcode as receiveclient, least(s.upto, r.upto) - greatest(s.upto - s.qty, r.upto - r.qty) as quantity, px.rate
   from p s join p r on r.scripcode = s.scripcode and not r.short and least(s.upto, r.upto) > greatest(s.upto - s.qty, r.upto - r.qty)
-  left join lateral (select rate from trades where firmnumber = :firm and scripcode = s.scripcode and tradedate <= :md order by tradedate desc, tradeid desc limit 1) px on true
+  left join lateral (select rate from trades where firmnumber = :firm and scripcode = s.scripcode and segment = 'CM' and tradedate <= :md order by tradedate desc, tradeid desc limit 1) px on true
  where s.short order by 1, 2, 3", Param(":firm", User.FirmNumber), Param(":setl", Key(SettlementFilter, Exchange, BookType, Settlement)), Param(":internal", InternalCode ?? ""),
                 Param(":md", tdMarketdate.Date), Param(":prod", (tcProductfilter ?? "").Replace(" ", ""))));
         }

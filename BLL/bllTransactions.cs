@@ -15,7 +15,7 @@ namespace BLL
         public clsZipFile getTransactionDosFile(string ClientCode, NotionalPrfLossFilterCriteria objNotionalPrfLossFilterCriteria)
         {
             var c = objNotionalPrfLossFilterCriteria ?? new NotionalPrfLossFilterCriteria();
-            return WriteReportFile(Trades(ClientCode, "", c.StockExchangeCode, c.tcStartclientcode, c.tcEndclientcode, c.tcStartclientname, c.tcEndclientname), "", "Transactions.csv", "");
+            return WriteReportFile(Trades(ClientCode, "", c.StockExchangeCode, c.tcStartclientcode, c.tcEndclientcode, c.tcStartclientname, c.tcEndclientname, bllTransactionDeletion.Keys(c.CashString, c.FoString)), "", "Transactions.csv", "");
         }
 
         public clsZipFile getTransactions(int tnAngleselection, string tcClientfilter, string tcScripfilter, string tcCashhavingfilter, string tcFohavingfilter, string tcCashTransactiontype, string tcFoTransactiontype, string tcCashsettlementfilter, string tcFosettlementfilter, int tnStockExchangeCode, string tcStartclientcode, string tcEndclientcode, string tcStartclientname, string tcEndclientname)

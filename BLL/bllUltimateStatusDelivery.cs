@@ -19,15 +19,15 @@ namespace BLL
         /// received and payout given (dematinout I and O) and the net still to move; filters are comma-separated lists, empty for all.</summary>
         DataTable NetRows(string firms, DateTime payinDate, string clients, string scrips, string products, bool onlyMismatch)
         {
-            return GetDataTable("with d as (select t.firmnumber, t.exchangecode, t.settlementno, t.clientcode, t.scripcode, sum(t.quantity) as dueqty from trades t " +
+            return GetDataTable("with d as (select t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, sum(t.quantity) as dueqty from trades t " +
                 "join settlementmaster s on s.firmnumber = t.firmnumber and s.exchangecode = t.exchangecode and s.booktypecode = t.booktypecode and s.settlementno = t.settlementno " +
                 "where s.payindate = :pdate and t.firmnumber = any(string_to_array(:firms, ',')) and (:clients = '' or t.clientcode = any(string_to_array(:clients, ','))) " +
-                "and (:scrips = '' or t.scripcode = any(string_to_array(:scrips, ','))) and (:prods = '' or t.productcode = any(string_to_array(:prods, ','))) group by 1, 2, 3, 4, 5), " +
+                "and (:scrips = '' or t.scripcode = any(string_to_array(:scrips, ','))) and (:prods = '' or t.productcode = any(string_to_array(:prods, ','))) group by 1, 2, 3, 4, 5, 6), " +
                 "m as (select d.*, coalesce(sum(x.quantity) filter (where x.trantype = 'I'), 0) as payinqty, coalesce(sum(x.quantity) filter (where x.trantype = 'O'), 0) as payoutqty " +
-                "from d left join dematinout x on x.firmnumber = d.firmnumber and x.exchangecode = d.exchangecode and x.settlementno = d.settlementno " +
-                "and x.clientcode = d.clientcode and x.scripcode = d.scripcode group by 1, 2, 3, 4, 5, 6) " +
+                "from d left join dematinout x on x.firmnumber = d.firmnumber and x.exchangecode = d.exchangecode and x.booktypecode = d.booktypecode and x.settlementno = d.settlementno " +
+                "and x.clientcode = d.clientcode and x.scripcode = d.scripcode group by 1, 2, 3, 4, 5, 6, 7) " +
                 "select m.*, c.clientname, m.dueqty + m.payinqty - m.payoutqty as netqty from m left join clientmaster c on c.firmnumber = m.firmnumber and c.clientcode = m.clientcode " +
-                "where not :mismatch or m.dueqty + m.payinqty - m.payoutqty <> 0 order by 1, 4, 5",
+                "where not :mismatch or m.dueqty + m.payinqty - m.payoutqty <> 0 order by 1, 5, 6",
                 Param(":pdate", payinDate.Date), Param(":firms", Csv(firms)), Param(":clients", Csv(clients)), Param(":scrips", Csv(scrips)), Param(":prods", Csv(products)), Param(":mismatch", onlyMismatch));
         }
 

@@ -11,9 +11,9 @@ namespace BLL
         {
         }
 
-        /// <summary>Per client, sub-broker and exchange, the brokerage and the share of sub-brokers with no registration.</summary>
+        /// <summary>Per client, sub-broker and exchange, the brokerage and the share of sub-brokers with no registration in the firm.</summary>
         const string Shares = "select clientcode, subbrokercode, exchangecode, sum(brokerage) as brokerage, round(sum(brokerage) * sharepercent / 100, 2) as share from trades join subbrokvariation " +
-            "using (firmnumber, clientcode) where exchange = exchangecode and firmnumber = :firm and subbrokercode not in (select remissiercode from remissiermaster where sebiregno > '') and " +
+            "using (firmnumber, clientcode) where exchange = exchangecode and firmnumber = :firm and subbrokercode not in (select remissiercode from remissiermaster where firmnumber = :firm and sebiregno > '') and " +
             "clientcode = any(string_to_array(:cl, ',')) and tradedate between :d1 and :d2 and :ex in ('', exchangecode) and (:prod = 0 or productcode = :prod || '') group by 1, 2, 3, " +
             "sharepercent";
 

@@ -41,6 +41,7 @@ namespace Tests
         public void BeneficiaryHoldingValued()
         {
             Setup();
+            Site.Sql("insert into trades (firmnumber, exchangecode, segment, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'Q7X', 'FO', '2026-05-06', 'Q7A', 'Q7S', 1, 7)");
             DataRow row = Rows("getBenholdingsum", Filters.Concat(new object[] { "tdTransactiondate", May10 }).ToArray()).Single(r => (string)r["scripcode"] == "Q7S");
             Assert.Equal(6m, row["quantity"]);
             Assert.Equal(150m, row["value"]);

@@ -47,6 +47,14 @@ namespace Tests
         }
 
         [Fact]
+        public void GlobalNetPosition()
+        {
+            Trades("Q2J", "CM,100,50", "FO,2,7");
+            Call("getGlobalNetPostionDosReport", "ClientCode", "Q2J", "objCashPlusFilterCriteria", new CashSegmentClientEntitySC { StartDate = Day, EndDate = Day }, "_listParam", new CashSegListParam { FileName = "q2net.csv" });
+            Assert.Contains("FO,Q2J,Name Q2J,Q2S,2", File.ReadAllText(Site.DownloadFile("q2net.csv")));
+        }
+
+        [Fact]
         public void CostBasis()
         {
             Trades("Q2B", "CM,10,10", "CM,10,20");

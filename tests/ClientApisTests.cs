@@ -17,8 +17,8 @@ namespace Tests
                 Site.Sql("delete from " + t + " where clientcode like 'TW8%'");
             Site.Sql(@"
  insert into clientmaster (firmnumber, clientcode, clientname, email) values ('01', 'TW8A', 'Tw8', 'tw8a@client.test');
- insert into trades (firmnumber, exchangecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, brokerage, productcode)
- select '01', 'NSE', s, d::date, 'TW8A', 'TW8S', q, r, b, 'P1' from (values (1, '2026-03-10', 10, 100, 5), (1, '2026-03-10', -4, 110, 2), (2, '2026-04-20', 7, 120, 0)) v(s, d, q, r, b);
+ insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, brokerage, productcode)
+ select '01', 'NSE', 'N', s, d::date, 'TW8A', 'TW8S', q, r, b, 'P1' from (values (1, '2026-03-10', 10, 100, 5), (1, '2026-03-10', -4, 110, 2), (2, '2026-04-20', 7, 120, 0)) v(s, d, q, r, b);
  insert into ledger (firmnumber, voucherno, voucherdate, clientcode, amount) values ('01', 'TW8V1', '2026-03-05', 'TW8A', -500), ('01', 'TW8V2', current_date, 'TW8A', -100)");
         }
 
@@ -76,12 +76,14 @@ namespace Tests
         public void ContractMail()
         {
             Rows();
+            Site.Sql("insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'NSE', 'W', 1, '2026-03-10', 'TW8A', 'TW8S', 1, 1)");
             string subject = "TW8 " + Guid.NewGuid();
             Call(Britevan, "getDigContractSendEmail", "tcClientcode", "TW8A", "tdTrandate", new DateTime(2026, 3, 10), "FromEmailId", "bo@fenra.test",
                 "Subject", subject, "BodyMessage", "-");
             string mail = Directory.GetFiles(Site.DownloadFile("../../../.run/mail")).Select(File.ReadAllText).Single(m => m.Contains(subject));
             Assert.Contains("tw8a@client.test", mail);
-            Assert.Contains("Contract_TW8A_NSE_1_20260310.csv", mail);
+            Assert.Contains("Contract_TW8A_NSE_N_1_20260310.csv", mail);
+            Assert.Contains("Contract_TW8A_NSE_W_1_20260310.csv", mail);
         }
     }
 }

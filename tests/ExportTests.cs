@@ -95,6 +95,9 @@ namespace Tests
 
             var breakup = Site.Call(Svc, "LD_MarginFundingBreakup", Site.Login(), "tnHaircut", 50, "tdStartdate", Day, "tcClientcode", "X1");
             Assert.Equal(45300m, Convert.ToDecimal(breakup.Unzip<DataTable>("LD_MarginFundingBreakupResult").Rows[0]["stockafterhaircut"]));
+            Assert.Null(Site.Call(Svc, "LD_MarginFundingBreakup", Site.Login(), "tdPoadate", Day.AddDays(-1), "tcClientcode", "X1").Unzip<DataTable>("LD_MarginFundingBreakupResult"));
+            Assert.Equal(0m, Site.Call(Svc, "LD_MarginFundingriskfactor", Site.Login(), "tdPoadate", Day.AddDays(-1))
+                .Unzip<DataTable>("LD_MarginFundingriskfactorResult").Select("clientcode = 'X1'")[0]["stockvalue"]);
         }
 
         [Fact]

@@ -84,6 +84,10 @@ namespace Tests
             Assert.Equal(55m, Column(trade, "brokerage"));
             Assert.Equal("1 trades restored to market rate", Call("ExecuteProcCashRestoremarket", "tcExchcode", "D5X", "tcBooktypecode", "N", "tnVallan", 5, "tcClientcode", "D5I", "tcScripcode", "D5S").Value("ExecuteProcCashRestoremarketResult"));
             Assert.Equal(100m, Column(trade, "rate"));
+            int other = Trade(1, 110);
+            Site.Sql("update trades set rate = 110, strikeprice = case when tradeid = :t then 500 else 600 end where clientcode = 'D5I'", ":t", trade);
+            Assert.StartsWith("1 ", Call("ExecuteProcFoRestoremarket", "tcExchcode", "D5X", "tcBooktypecode", "N", "tnSettlement", 5, "tcClientcode", "D5I", "tcScripcode", "D5S", "tnStrikePrice", 500).Value("ExecuteProcFoRestoremarketResult"));
+            Assert.Equal(110m, Column(other, "rate"));
             File.WriteAllText(Site.DownloadFile("d5-lot.txt"), trade + "|7\n");
             Assert.Equal(20m, Call("getLotbrok", "tcXmlfile", "d5-lot.txt", "tnBrokerageamount", 20).Unzip<DataTable>("getLotbrokResult").Rows[0]["brokerage"]);
             Call("setLotbrok", "tcXmlfile", "d5-lot.txt");

@@ -35,7 +35,7 @@ namespace Tests
         [Fact]
         public void CreditIsReleasedWhole()
         {
-            Clients("M2F1", "M2F2");
+            Clients("M2F1", "M2F2", "M2F3", "M2F4");
             Post("M2F1", 5, -5000);
             Post("M2F2", 5, -700);
             DataTable all = Call("fundsecflushout", "tdTodaydate", Day, "tcClientFilter", "M2F1", "tnEntireexchange", 1)
@@ -45,6 +45,9 @@ namespace Tests
             DataTable one = Call("clifundsecflushout", "tdTodaydate", Day, "tnEntireexchange", 1, "tcClientcode", "M2F1")
                 .Unzip<DataTable>("clifundsecflushoutResult");
             Assert.Equal(5000m, Convert.ToDecimal(Row(one, "M2F1")["fundrelease"]));
+            Site.Sql("update clientmaster set proaccount = clientcode = 'M2F1', isinstitution = clientcode = 'M2F2', sebimtf = clientcode = 'M2F3' where clientcode like 'M2F%'");
+            Assert.Equal("M2F4", Call("fundsecflushout", "tdTodaydate", Day, "tcMainstring", "M2F", "tnZeroAccount", 1, "tnIgnoreProaccounts", 1, "tnIgnoreInstitution", 1,
+                "tnIgnoresebimtfclient", 1).Unzip<DataTable>("fundsecflushoutResult").Rows[0]["clientcode"]);
         }
 
         [Fact]

@@ -68,9 +68,19 @@ namespace Tests
         [Fact]
         public void NbfcControlListsOnlyClients()
         {
-            Trades("('M2A', '2020-05-11', 9, 'CM', 10, 50, 0)");
+            Trades("('M2A', '2020-05-11', 9, 'CM', 10, 50, 0), ('M2A', '2020-05-11', 9, 'FO', 2, 520, 0)");
             Site.Sql("delete from ledger where clientcode like 'M2%'; insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', '2020-05-11', 'M2A', 100), ('01', '2020-05-11', 'M2K', 1000)");
-            Assert.Equal(new[] { "M2A" }, Rows(C("Nbfcctrl", "tdPoadate", D, "tdFinancedate", D, "tdMarketdate", D)).Select(x => x["clientcode"]));
+            Assert.Equal(new object[] { "M2A", 500m }, Rows(C("Nbfcctrl", "tdPoadate", D, "tdFinancedate", D, "tdMarketdate", D)).SelectMany(x => new[] { x["clientcode"], x["stockvalue"] }));
+        }
+
+        [Fact]
+        public void NcdHoldingAfterReversal()
+        {
+            Trades("('M2A', '2020-05-11', 9, 'CM', 1, 1, 0)");
+            Site.Sql("insert into isinmaster values ('M2I', 'M2', 'NCD') on conflict do nothing; insert into scripmaster values ('M2N', 'M2', 'M2I') on conflict do nothing; insert into dematinout " +
+                "(firmnumber, transdate, clientcode, scripcode, trantype, quantity, dpid, beneficiaryid) values ('01', now(), 'M2A', 'M2N', 'I', 25, 'IN1', 'M2B1'), ('01', now(), 'M2A', 'M2N', 'I', 10, 'IN1', 'M2B1')");
+            C("SaveDematreversal", "tcXmlFilename", Site.Upload("m2rev", Site.Sql("select max(transid) from dematinout").Rows[0][0] + ""), "tdTransactiondate", D);
+            Assert.Equal(25m, Rows(C("getNCDClientBen")).Single()["quantity"]);
         }
 
         [Fact]

@@ -50,17 +50,19 @@ namespace Tests
         [Fact]
         public void PrintingChargesOfBothPrintsWithGstThenPosted()
         {
-            Site.Sql("delete from printingcharge where clientcode = 'G7P1'; delete from ledger where clientcode = 'G7P1'; delete from globalcharges where clientcode = 'G7P1'; " +
-                "insert into clientmaster (firmnumber, clientcode, clientname) values ('01', 'G7P1', 'G7P1') on conflict do nothing; insert into globalcharges values ('01', 'G7P1', 'G7CG', 9), ('01', 'G7P1', 'G7SG', 9); " +
+            Site.Sql("delete from printingcharge where clientcode like 'G7P%'; delete from ledger where clientcode = 'G7P1'; delete from globalcharges where clientcode = 'G7P1'; " +
+                "insert into clientmaster (firmnumber, clientcode, clientname, segments) values ('01', 'G7P1', 'G7P1', null), ('01', 'G7P2', 'G7P2', 'BSE') on conflict do nothing; " +
+                "insert into printingcharge (firmnumber, clientcode, reportcode, printdate, copies, charge) values ('01', 'G7P2', 'G7BILL', '2026-05-02', 6, 30); insert into globalcharges values ('01', 'G7P1', 'G7CG', 9), ('01', 'G7P1', 'G7SG', 9); " +
                 "insert into printingchargemaster values ('01', 'G7BILL', 'bill', 5) on conflict do nothing");
             foreach (var print in new[] { Tuple.Create(10, 2), Tuple.Create(12, 1), Tuple.Create(40, 4) })
                 Site.Call(Svc, "InsertPrintingCharges", Site.Login(), "tcClientCode", "G7P1", "tcReportCode", "G7BILL", "tdDateofPrint", new DateTime(2026, 5, 1).AddDays(print.Item1), "tnNoofCopies", print.Item2);
             DataRow row = Mine(Site.Call(Svc, "getprintingchrgdet", Site.Login(), "tdStartdate", new DateTime(2026, 5, 1), "tdEnddate", new DateTime(2026, 5, 31), "tcCgstchargecode", "G7CG",
-                "tcSgstchargecode", "G7SG", "tcIgstchargecode", "", "tcUgstchargecode", "", "tcExchangecode", "", "tcBooktypecode", "").Unzip<DataTable>("getprintingchrgdetResult"), "G7P").Single();
+                "tcSgstchargecode", "G7SG", "tcIgstchargecode", "", "tcUgstchargecode", "", "tcExchangecode", "", "tcBooktypecode", "").Unzip<DataTable>("getprintingchrgdetResult"), "G7P1").Single();
             Assert.Equal(new object[] { 3L, 15m, 1.35m, 1.35m }, new[] { row["copies"], row["charge"], row["cgst"], row["sgst"] });
-            Site.Call(Svc, "updateprintingchqdet", Site.Login(), "tcxmlfilename", Site.Upload("g7print.txt", "G7P1|15"), "tcJvseriescode", "JV", "tcDebitac", "G7INC", "tdJvdate", new DateTime(2026, 5, 31),
-                "tcExchcode", "", "tcBooktype", "", "tcCgstchargecode", "G7CG", "tcSgstchargecode", "G7SG", "tcIgstchargecode", "", "tcUgstchargecode", "");
+            Site.Call(Svc, "updateprintingchqdet", Site.Login(), "tcxmlfilename", Site.Upload("g7print.txt", "G7P1|15", "G7P2|30"), "tcJvseriescode", "JV", "tcDebitac", "G7INC", "tdJvdate", new DateTime(2026, 5, 31),
+                "tcExchcode", "NSE", "tcBooktype", "", "tcCgstchargecode", "G7CG", "tcSgstchargecode", "G7SG", "tcIgstchargecode", "", "tcUgstchargecode", "");
             Assert.Equal(17.7m, Site.Sql("select sum(amount) from ledger where clientcode = 'G7P1'").Rows[0][0]);
+            Assert.Equal(DBNull.Value, Site.Sql("select voucherno from printingcharge where clientcode = 'G7P2'").Rows[0][0]);
         }
 
         [Fact]

@@ -60,6 +60,17 @@ namespace Tests
         }
 
         [Fact]
+        public void SubFinClientsOfProduct()
+        {
+            Clients("MR1P1");
+            Post("MR1P1", 4, 1200, 5, 50, 6, -300);
+            Site.Sql("update ledger set productcode = 918001 where clientcode = 'MR1P1' and amount = 1200");
+            var rows = Rows(Site.Call(Svc, "getSubFinClientlisttable", Site.Login(), "tdStartDate", new DateTime(2026, 4, 1), "tdEndDate", new DateTime(2026, 4, 30), "tcClientCode", "MR1P1",
+                "tcProductfilter", "918001", "tnIgnoreeconfirm", 1));
+            Assert.Equal(1200m, rows.Single()["net"]);
+        }
+
+        [Fact]
         public void EmailConfirmationsOnlyForClientsWithAddress()
         {
             Clients("MR1C1", "MR1C2");

@@ -29,6 +29,8 @@ namespace Tests
             Assert.EndsWith(" added", Save("GetBeneficiaryDetails", "vBeneficiaryMasterParam", new BeneficiaryMasterParam { DpId = "G3D", DpCode = "G3B", BeneficiaryName = "Ben3" }, "UserAction", "A"));
             Assert.Equal("Ben3", First("GetBeneficiaryMaster", "beneficiaryname", "SearchRecord", true, "lcBendpid", "G3D", "lcBendpcode", "G3B"));
             Assert.Equal("G3B", First("SearchBeneficiaryMaster", "dpcode", "lcSearchstring", "ben3"));
+            Site.Sql("insert into dpmaster (firmnumber, kind, dpcode, dpname, dpid) values ('01', 'D', 'G3P', 'Dp3', 'G3D') on conflict do nothing");
+            Assert.Equal("Dp3", Call("BeneficiaryMasterDetails").Unzip<DataTable>("BeneficiaryMasterDetailsResult").Select("dpid = 'G3D'")[0]["dpname"]);
         }
 
         [Fact]

@@ -72,12 +72,15 @@ namespace Tests
             Put("e6sp.txt", "E6X|40");
             Call("SaveStrikePrice", "tdTransactiondate", Day, "tXmlFilename", "e6sp.txt", "tnBonusmultiplier", 2, "tnReductionvalue", 5);
             Assert.Equal(75m, Row("RefreshStrikePrice", "tcClientfilter", "E6C", "tlIncludebf", true)["strikeprice"]);
+            Put("e6sp.txt", "E6X|20");
+            Call("SaveStrikePrice", "tdTransactiondate", Day, "tXmlFilename", "e6sp.txt", "tnBonusmultiplier", 2, "tnReductionvalue", 5);
+            Assert.Equal("35", Sql("select strikeprice from strikeprice where scripcode = 'E6X'"));
         }
 
         [Fact]
         public void SebiMtfSquareOff()
         {
-            Holding("400)");
+            Holding("400); insert into trades (firmnumber, exchangecode, segment, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'NSE', 'FO', '2026-05-02', 'E6C', 'E6X', 1, 7)");
             var found = Call("getSebiMtfSqrOff", "tnProductcode", 96, "tdTransactiondate", Day, "tdLedgerdate", Day, "tnManualvalfactor", 50, "tcSebimtfsqoff", "e6sq.txt");
             Assert.Equal(3m, found.Unzip<DataTable>("getSebiMtfSqrOffResult").Rows[0]["sqoffqty"]);
             Assert.Equal(-3m, Row("setSebiMtfSqrOff", "tcFileName", found.Value("tcResult"), "tcExchangecode", "NSE", "tdTransactiondate", Day, "tnProductcode", 96)["quantity"]);

@@ -40,8 +40,11 @@ namespace Tests
             DataRow row = Table("getNotionalProfitLoss", "tcClientfilter", "Q5N1", "IsSMS", true).Rows[0];
             Assert.Equal(new object[] { 5m, 50m, 10m }, new[] { row["netqty"], row["cost"], row["notional"] });
             Assert.Contains("is 10", (string)row["smsmessage"]);
-            string name = Call("GetNotionalReportName", "objNotionalProfitLoss", new NotionalPrfLossFilterCriteria { OOWNCODE = "Q5N1" }).Value("GetNotionalReportNameResult");
-            Assert.Contains("<notional>10", File.ReadAllText(Path.Combine(Reports, name + "Output.txt")));
+            Site.Sql("update trades set booktypecode = 'N', settlementno = 801 where clientcode = 'Q5N1' and quantity = 10");
+            var only = new NotionalPrfLossFilterCriteria { OOWNCODE = "Q5N1", CashString = "NSE|N|801" };
+            string name = Call("GetNotionalReportName", "objNotionalProfitLoss", only).Value("GetNotionalReportNameResult");
+            Assert.Contains("<notional>20", File.ReadAllText(Path.Combine(Reports, name + "Output.txt")));
+            Assert.Contains(",20", File.ReadAllText(Site.DownloadFile(Call("getNotionalProfitLossDosFile", "Clientcodes", "Q5N1", "objNotionalPrfLossFilterCriteria", only).Descendants().Last().Value)));
         }
 
         [Fact]
@@ -119,14 +122,26 @@ namespace Tests
         {
             Trades("Q5T", "Q5T1,Q5TS,10,10,01", "Q5T1,Q5TS,-4,11,02");
             Assert.Equal(new object[] { 100m, -44m }, Table("getTransactions", "tcClientfilter", "Q5T1").Rows.Cast<DataRow>().Select(r => r["amount"]));
+            Site.Sql("update trades set booktypecode = 'N', settlementno = 801 where clientcode = 'Q5T1' and quantity = 10");
+            var file = Call("getTransactionDosFile", "ClientCode", "Q5T1", "objNotionalPrfLossFilterCriteria", new NotionalPrfLossFilterCriteria { CashString = "NSE|N|801" }).Descendants().Last().Value;
+            Assert.DoesNotContain("-44", File.ReadAllText(Site.DownloadFile(file)));
+        }
+
+        [Fact]
+        public void ContractClientsOfFailedMail()
+        {
+            Trades("Q5B", "Q5B1,Q5BS,1,10,01", "Q5B2,Q5BS,1,10,01");
+            Site.Sql("delete from emaillog where toaddress = 'Q5B2'; update clientmaster set email = clientcode where clientcode like 'Q5B%'; insert into emaillog (firmnumber, toaddress, sendstatus, sentat) values ('01', 'Q5B2', 'N', '2026-12-01')");
+            Assert.Equal("Q5B2", Table("getContConfPDFClientList", "tcClientfilter", "Q5B1,Q5B2", "tnPrintbouncedContract", 1, "tnOnlyFailure", 1, "tdTransDate", D1).Rows.Cast<DataRow>().Single()["clientcode"]);
         }
 
         [Fact]
         public void ArbitrageSummary()
         {
-            Trades("Q5A", "Q5A1,Q5AS,10,100,03", "Q5A1,Q5AS,-10,102,03,BSE");
+            Trades("Q5A", "Q5A1,Q5AS,10,100,03", "Q5A1,Q5AS,-5,102,03,BSE");
+            Site.Sql("insert into trades (firmnumber, exchangecode, segment, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'NSE', 'FO', '2026-12-04', 'Q5A1', 'Q5AS', 1, 7)");
             DataRow row = Table("getArbitrageSummary", "tdStartdate", D1, "tdEnddate", D5, "tdMarketdate", D5).Select("code = 'Q5A1'")[0];
-            Assert.Equal(new object[] { 1020m, 20m }, new[] { row["sellvalue"], row["profit"] });
+            Assert.Equal(new object[] { 510m, 20m }, new[] { row["sellvalue"], row["profit"] });
         }
 
         [Fact]

@@ -56,6 +56,8 @@ namespace Tests
             string file = Call("poatobeninstruction", "tdPoadate", Day).Value("XmlFileName");
             Assert.Contains("|||E4B|E4S|5", File.ReadAllText(Site.DownloadFile(file)));
             Call("PoatoBenSave", "tcPoaxmlfile", file, "tdPoadate", Day, "tcMachineIP", "10.0.0.4");
+            string slip = File.ReadAllText(Site.DownloadFile(Call("getDospoatobeninstruction", "tdPoadate", Day, "tncopies", 2, "tcfilename", "E4Slip.csv").Element("getDospoatobeninstructionResult").Elements().First().Value));
+            Assert.Equal(2, slip.Split('\n').Count(l => l.Contains("E4BENB")));
             Assert.Equal(0m, E4B(Get("Poabenformula", "tdFinupto", Day))["transferqty"]);
             Assert.Equal("5 10.0.0.4", Site.Sql("select round(quantity) || ' ' || machineip from poatransfer where clientcode = 'E4B' and kind = 'B'").Rows[0][0]);
             Assert.Contains("5 E4S moved", (string)E4B(Get("poatobenSms", "tcPoabenXmlfile", file))["message"]);

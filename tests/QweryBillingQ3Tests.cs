@@ -53,6 +53,7 @@ namespace Tests
             Assert.Equal(700m, response.Unzip<DataTable>("BillSummaryResult").Rows[0]["net"]);
             Call("DosBillSumFileCreation", "cZipFileName", response.Element("BillSummaryResult").Value, "calledFor", "q3bill.csv").Value("DosBillSumFileCreationResult");
             Assert.Contains("Q3C,C3,1000", File.ReadAllText(Site.DownloadFile("q3bill.csv")));
+            Assert.Equal(700m, Table("BillSummary", "tcBillsumfilter", "901", "tcLedgersumfilter", "Q3C", "tdLedgerdate", Day, "tdTransactiondate", Day).Rows[0]["net"]);
         }
 
         [Fact]

@@ -104,12 +104,12 @@ namespace Tests
         public void EarlyPayinFileWritten()
         {
             Client();
-            Site.Sql("insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'Q8X', 'N', 82, '2026-06-01', 'Q8C', 'Q8S', -4, 5)");
+            Site.Sql("insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'Q8X', 'N', 82, '2026-06-01', 'Q8C', 'Q8S', -4, 5), ('01', 'Q8X', 'W', 82, '2026-06-01', 'Q8C', 'Q8S', 4, 5)");
             XElement files = Call("ExportEarlyPayin", "tcXmlfile", "q8early", "tcDpCode", "12Q8", "tnSpeedeformat", 0, "tnActualpayin", 0, "tnDirectexport", 0, "tdExecutiondate", Day,
                 "tnNsdledpm", 0, "tcDepository", "CDSL", "tnTransnet", 0, "tdPreviousexecutiondate", Day, "tlPrincipaltoearlypayin", false, "tnPrefixformat", 0, "tnPhysicaltransfer", 0,
-                "tnEasiformat", 0, "tnDailyscripmaster", 0, "tdTransactiondate", Day, "tnSLBMrevpaying", 0, "tcDematsettlementfilter", "", "tcExchange", "Q8X");
-            Assert.Equal("q8early_82.txt", ZipName(files));
-            Assert.Equal("01062026,12Q8,12Q8,C1,,4.0000,82", Call("GetNotionalfile", "filename", "q8early_82.txt").Value("GetNotionalfileResult").Trim());
+                "tnEasiformat", 0, "tnDailyscripmaster", 0, "tdTransactiondate", Day, "tnSLBMrevpaying", 0, "tcDematsettlementfilter", "Q8X|N|82,Q8X|W|82", "tcExchange", "Q8X");
+            Assert.Equal("q8early_N_82.txt", ZipName(files));
+            Assert.Equal("01062026,12Q8,12Q8,C1,,4.0000,82", Call("GetNotionalfile", "filename", "q8early_N_82.txt").Value("GetNotionalfileResult").Trim());
         }
     }
 }

@@ -28,7 +28,8 @@ namespace Tests
         [Fact]
         public void SoldTenHoldingSixIsFourShort()
         {
-            Setup("insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'Q4X', 'N', 3, '2026-06-03', 'Q4A', 'Q4S', -6, 100)");
+            Setup("insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'Q4X', 'N', 3, '2026-06-03', 'Q4A', 'Q4S', -6, 100), " +
+                "('01', 'Q4X', 'N', 4, '2026-06-03', 'Q4A', 'Q4S', 4, 500); update trades set segment = 'FO' where clientcode = 'Q4A' and settlementno = 4");
             DataRow row = Get("getShortageDelivery", "tcMainstring", "Q4", "tcSettlementfilter", "Q4X|N|2", "tdMarketdate", Day.AddDays(1)).Single();
             Assert.Equal("Q4A 10 6 4", row["clientcode"] + " " + string.Join(" ", new[] { "soldqty", "holding", "shortqty" }.Select(c => ((decimal)row[c]).ToString("0"))));
             string file = Call("GetShortageReportName", "objShortageDeliveryEntity", new ShortageDeliveryEntity { ExchangeCode = "Q4X", BookType = "N", Settlement = 2, tdMarketdate = Day })
@@ -50,7 +51,7 @@ namespace Tests
         {
             Setup("insert into ledger (firmnumber, voucherdate, clientcode, exchangecode, amount) values ('01', '2026-06-01', 'Q4B', 'Q4X', 500); " +
                 "insert into clientmargin (firmnumber, clientcode, margindate, marginamount) values ('01', 'Q4B', '2026-06-01', 150); " +
-                "update clientmaster set subgroupcode = 'Q4G' where clientcode = 'Q4B'");
+                "update clientmaster set subgroupcode = 'Q4G', ccemail = 'c@q4.in', bccemail = 'd@q4.in' where clientcode = 'Q4B'");
             XElement result = Call("ClientControl", "tdEnddate", Day, "tdSpandate", Day, "tdMarketdate", Day, "tnUptodate", 1, "tnEntireZone", 1, "tnEntireRegion", 1, "tnEntirebranch", 1, "tcMainstring", "Q4B");
             DataRow row = result.Unzip<DataTable>("ClientControlResult").Rows.Cast<DataRow>().Single();
             Assert.Equal("500 150 1000", string.Join(" ", new[] { "ledgerbalance", "margin", "stockvalue" }.Select(c => ((decimal)row[c]).ToString("0"))));
@@ -58,7 +59,8 @@ namespace Tests
             Call("GetDosClientControl", "tdEnddate", Day, "tdMarketdate", Day, "tnUptodate", 1, "tnEntireZone", 1, "tnEntireRegion", 1, "tnEntirebranch", 1, "tcFirstExch", "Q4X",
                 "tcFilterBy", "D", "tcfilename", "q4control.csv");
             Assert.Contains("Q4X", File.ReadLines(Site.DownloadFile("q4control.csv")).First());
-            Assert.Equal("b@q4.in", Call("GetClientEmailDetails", "cClientCode", "Q4B").Element("GetClientEmailDetailsResult").Elements().Single(e => e.Name.LocalName == "ToAddress").Value);
+            XElement mail = Call("GetClientEmailDetails", "cClientCode", "Q4B").Element("GetClientEmailDetailsResult");
+            Assert.Equal("b@q4.in c@q4.in d@q4.in", string.Join(" ", new[] { "ToAddress", "CcAddress", "BccAddress" }.Select(n => mail.Elements().Single(e => e.Name.LocalName == n).Value)));
         }
 
         [Fact]

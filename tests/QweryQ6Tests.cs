@@ -58,7 +58,7 @@ namespace Tests
         public void BrokerTally()
         {
             Reset(605, 10, 25);
-            Site.Sql("insert into ledger (firmnumber, voucherdate, clientcode, amount, vouchertype, branchcode) values ('01', :d, 'Q6BRK', -25, 'BL', 'Q6B')", ":d", Day);
+            Site.Sql("insert into ledger (firmnumber, voucherdate, clientcode, amount, vouchertype, branchcode, exchangecode) values ('01', :d, 'Q6BRK', -25, 'BL', 'Q6B', 'Q6X'), ('01', :d, 'Q6BRK', -4, 'BL', 'Q6B', 'Q6Y')", ":d", Day);
             DataRow row = Table("getBrokTally", "tdTransactiondate", Day, "tcBillfilter", "BL", "tcLedgerfilter", "Q6BRK", "tcBranchfilter", "Q6B", "tcCashfilter", "Q6X", "tnIncludecustodian", 1).Rows[0];
             Assert.Equal(25m, Convert.ToDecimal(row["billedbrokerage"]));
             Assert.Equal(0m, Convert.ToDecimal(row["difference"]));
@@ -68,8 +68,11 @@ namespace Tests
         public void UltimateDelivery()
         {
             Reset(607);
-            Site.Sql("insert into dematinout (firmnumber, exchangecode, settlementno, transdate, clientcode, scripcode, trantype, quantity) values ('01', 'Q6X', 607, :d, 'Q6C1', 'Q6S', 'O', 6)", ":d", Day);
+            Site.Sql("insert into settlementmaster values ('01', 'Q6X', 'W', 607, :d, :d, :d); insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) " +
+                "values ('01', 'Q6X', 'W', 607, :d, 'Q6C1', 'Q6S', -4, 100); insert into dematinout (firmnumber, exchangecode, booktypecode, settlementno, transdate, clientcode, scripcode, trantype, quantity) " +
+                "values ('01', 'Q6X', 'N', 607, :d, 'Q6C1', 'Q6S', 'O', 6), ('01', 'Q6X', 'W', 607, :d, 'Q6C1', 'Q6S', 'I', 4)", ":d", Day);
             DataTable rows = Table("getNetFinalDelivery", "tcFirmFilter", "01", "tdStartdate", Day, "tcClientfilter", "Q6C1", "tnOnlymismatch", 1, "IsDashBoad", false);
+            Assert.Equal(10m, Convert.ToDecimal(rows.Rows[0]["dueqty"]));
             Assert.Equal(4m, Convert.ToDecimal(rows.Rows[0]["netqty"]));
         }
 

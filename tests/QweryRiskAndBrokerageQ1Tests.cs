@@ -106,10 +106,11 @@ namespace Tests
         {
             Client("Q1N", 0, "Q1SN", 10, 30, 0);
             Client("Q1M", 0, "Q1SN", -8, 30, 0);
-            Site.Sql("insert into trades (firmnumber, exchangecode, segment, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'Q1X', 'FO', '2026-05-31', 'Q1N', 'Q1FN', 2, 510)");
+            Site.Sql("insert into trades (firmnumber, exchangecode, segment, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'Q1X', 'FO', '2026-05-31', 'Q1N', 'Q1FN', 2, 510), ('01', 'Q1X', 'FO', '2026-05-31', 'Q1N', 'Q1SN', 2, 510)");
             var rows = Rows("getNbfcExpo", "tdStartdate", Day.AddDays(-1), "tdEnddate", Day, "tdMarketdate", Day);
             Assert.Equal(300m, Of(rows, "Q1SN", "scripcode")["exposure"]);
             Assert.Empty(rows.Select("scripcode = 'Q1FN'"));
+            Assert.Equal(300m, Of(Rows("getStockValuation", "tdHoldingupto", Day), "Q1N")["stockvalue"]);
         }
 
         [Fact]

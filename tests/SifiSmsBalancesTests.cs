@@ -39,7 +39,7 @@ insert into ledger (firmnumber, vouchertype, voucherdate, clientcode, exchangeco
         {
             Rows();
             var bill = List("SMS_BillSummary", "tdTransactiondate", D).Single();
-            Assert.Equal(new object[] { 100m, -30m, 70m }, new[] { bill["bill"], bill["ledger"], bill["net"] });
+            Assert.Equal(new object[] { 100m, 20m, 120m }, new[] { bill["bill"], bill["ledger"], bill["net"] });
             var control = List("SMS_ClientControlStatement", "tdStartdate", "2026-04-01", "tdEnddate", D, "tdSpandate", D, "tdPoadate", D, "tdMarketdate", D, "tnUptodate", 1).Single();
             Assert.Equal(120m, control["ledgerbalance"]);
             var ex = List("SMS_ExLedBal", "tdFinStartDt", "2026-04-01", "tdFinEndDt", D, "tcFirstexchange", "SF6X").Single();

@@ -93,6 +93,9 @@ insert into dpmaster values ('01', 'B', 'Z6D', 'Z6 D'), ('Z6', 'B', 'Z6E', 'e');
             Site.Sql("insert into openingstock values ('01', 'P', 'Z6A', 'Z6S', 3, 10)");
             Equal("Z6A,Z6S,7.0000,2.4286", Line("Myportfoliotransfer", "tnTrfsettlement", 61, "tnOnlyPortclient", 1, "tcExchangecode", "NSE", "tlOnlyFile", false));
             Eq(Site.Sql("select quantity || '@' || rate q from openingstock where scripcode = 'Z6S'"), "q", "10.0000@4.7000");
+            Site.Sql("update trades set quantity = -4 where clientcode = 'Z6A' and settlementno = 62");
+            V("Myportfoliotransfer", "tnTrfsettlement", 62, "tcExchangecode", "NSE", "tlOnlyFile", false);
+            Eq(Site.Sql("select rate from openingstock where scripcode = 'Z6S'"), "rate", 4.7m);
         }
     }
 }

@@ -65,6 +65,7 @@ insert into adhocamount values($'',:d,#A',false,12.5);insert into subbrokvariati
             Equal("UW5A", Single(T("getClientlisttable", "clientcode", "tcMainstring", "UW5", "tcSubstring", "A")));
             Site.Sql("update clientmaster set branchcode = 'UW5Z' where clientcode = 'UW5A'");
             Equal(new object[] { "UW5B", "UW5A" }, T("getClientlisttable", "clientcode", "tcMainstring", "UW5", "OrderCriteria", "branchcode"));
+            Site.Sql("insert into remissiermaster (firmnumber, remissiercode, sebiregno) values ('02', 'UW5Q', 'R') on conflict do nothing");
             Equal(.5m, Single(T("getUnregisteredSubBrokDetails", "share", "Clientcode", "UW5A", "ldStartDate", D, "ldEndDate", E)));
             Equal(new object[] { -.5m, .5m }, T("SaveUnRegiSubBrok", "amount", "tdStartdate", D, "tdEndDate", E, "tcExchcode", "UW5C", "tcOffsetaccount", "UW5O", "tcXmlFilename", Site.Upload("uw5u", "UW5A")));
         }
