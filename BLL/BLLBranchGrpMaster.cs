@@ -26,7 +26,7 @@ namespace BLL
         /// <summary>The firm's branch groups, with the branch names; lcResult says how many.</summary>
         public clsZipFile getBranchGrpMaster(string OptionName, out string[] RoleButton, out string lcResult)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(OptionName) ? "Branch Group Master" : OptionName);
+            RoleButton = RoleButtons(OptionName, "Branch Group Master");
             DataTable rows = GetDataTable("select g.ctclbranchcode, b.branchname, g.admingroupcode from branchgroup g left join branchmaster b on b.firmnumber = g.firmnumber " +
                 "and b.branchcode = g.ctclbranchcode where g.firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber));
             lcResult = rows.Rows.Count + " branch group(s)";

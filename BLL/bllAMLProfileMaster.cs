@@ -12,7 +12,7 @@ namespace BLL
 
         public clsZipFile GetbllAMLLoad(int? RecordNum, bool AllRecords, string tcCalledFor, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcCalledFor) ? "AML Profile" : tcCalledFor);
+            RoleButton = RoleButtons(tcCalledFor, "AML Profile");
             return PagedLoad(GetDataTable(Rows + "order by profilecode"), RecordNum, AllRecords, out count);
         }
 

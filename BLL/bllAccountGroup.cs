@@ -22,7 +22,7 @@ namespace BLL
         /// <summary>The groups with their parent's name; AccountGroup holds the primary groups to choose a parent from.</summary>
         public clsZipFile GetAccountGroupDetail(int? RecordNum, bool AllRecords, string OptionType, out int count, out string[] RoleButton, out clsZipFile AccountGroup)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(OptionType) ? "Account Group Master" : OptionType);
+            RoleButton = RoleButtons(OptionType, "Account Group Master");
             AccountGroup = GetGroupComboDetails();
             return PagedLoad(GetDataTable("select g.groupcode, g.groupname, g.parentgroup, p.groupname parentname from accountgroup g " +
                 "left join accountgroup p on p.firmnumber = g.firmnumber and p.groupcode = g.parentgroup where g.firmnumber = :firm order by 1", Param(":firm", User?.FirmNumber)),

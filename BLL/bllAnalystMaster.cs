@@ -13,7 +13,7 @@ namespace BLL
         /// <summary>The analysts (with vAnalystCode, that one's row).</summary>
         public clsZipFile GetAnalystMaster(int? vRecordnumber, bool AllRecords, string vAnalystCode, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Analyst Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Analyst Master");
             return ViewLoad(GetDataTable("select analystcode, min(analystname) as analystname, count(*) as scrips from analystmaster where firmnumber = :firm group by 1 order by 1",
                 Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vAnalystCode), vAnalystCode, out vCount, out int _);
         }
@@ -21,7 +21,7 @@ namespace BLL
         /// <summary>The analysts' scrips with their names and calls (with vAnalystCode, that analyst's).</summary>
         public clsZipFile GetScripAnalystMaster(int? vRecordnumber, bool AllRecords, string vAnalystCode, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Analyst Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Analyst Master");
             return ViewLoad(GetDataTable("select a.analystcode, a.scripcode, s.scripname, a.calltype, a.buysell, a.stoploss, a.targetprice, a.starttime, a.endtime from analystmaster a " +
                 "left join scripmaster s on s.scripcode = a.scripcode where a.firmnumber = :firm order by 1, 2",
                 Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vAnalystCode), vAnalystCode, out vCount, out int _);

@@ -313,6 +313,9 @@ namespace BLL
             return buttons.ToArray();
         }
 
+        /// <summary>RoleButtons of the screen named, or of ownScreen when none is named.</summary>
+        protected string[] RoleButtons(string screen, string ownScreen) => RoleButtons(string.IsNullOrEmpty(screen) ? ownScreen : screen);
+
         /// <summary>Settlements whose period meets from..to ('' or 0: all).</summary>
         protected DataTable SettlementRows(string firm, string exchange, string booktype, int settlement, DateTime from, DateTime to)
         {

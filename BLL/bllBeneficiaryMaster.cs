@@ -32,7 +32,7 @@ namespace BLL
         /// <summary>The accounts, or with SearchRecord the one of the DP id and code, paged.</summary>
         public clsZipFile GetBeneficiaryMaster(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcBendpid, string lcBendpcode, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Beneficiary Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Beneficiary Master");
             return PagedLoad(GetDataTable(Columns + " where firmnumber = :firm and (not :search or dpid = :id and dpcode = :code) order by dpid, dpcode",
                 Param(":firm", User.FirmNumber), Param(":search", SearchRecord), Param(":id", lcBendpid), Param(":code", lcBendpcode)), vRecordnumber, AllRecords, out vCount);
         }

@@ -16,7 +16,7 @@ namespace BLL
 
         public clsZipFile GetBranchMasterDetails(string OptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(OptionType) ? "Branch Master" : OptionType);
+            RoleButton = RoleButtons(OptionType, "Branch Master");
             return ToZipFile(Branches());
         }
 

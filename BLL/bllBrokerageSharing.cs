@@ -41,7 +41,7 @@ namespace BLL
 
         public clsZipFile GetBrokerageSharingView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Brokerage Sharing" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Brokerage Sharing");
             return ViewLoad(Shares(""), vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out _);
         }
 

@@ -59,7 +59,7 @@ namespace BLL
 
         public clsZipFile getproductCode(string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Brokerage Variation" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Brokerage Variation");
             return ToZipFile(GetDataTable("select productcode, productname from productmaster where optiontype is null or optiontype = :opt order by 1", Param(":opt", tcOptionType ?? "")));
         }
     }

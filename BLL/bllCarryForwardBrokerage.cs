@@ -24,7 +24,7 @@ namespace BLL
 
         public clsZipFile GetCarryForwardBrokerageView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Carry Forward Brokerage" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Carry Forward Brokerage");
             return Rates.View("C", vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out double _);
         }
 

@@ -44,7 +44,7 @@ namespace BLL
         public clsZipFile GetClientScripView(int? vRecordnumber, bool AllRecords, bool SearchRecord, string lcOownCode, string lcScripCode, string lcDevice, string tcOptionType, out int vCount, out double vMaxBrok, out string[] RoleButton)
         {
             vMaxBrok = MaxBrokerage();
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Client Scrip Brokerage" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Client Scrip Brokerage");
             DataTable rows = Rates(tcOptionType, " and (:v1 = '' or scripcode = :v1) and (:v2 = '' or exchangecode = :v2)", lcScripCode, lcDevice);
             return ViewLoad(rows, vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out _);
         }

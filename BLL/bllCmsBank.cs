@@ -25,14 +25,14 @@ namespace BLL
 
         public clsZipFile GetCMSBank(int? vRecordnumber, bool AllRecords, string tcOptionName, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionName) ? "CMS Bank Master" : tcOptionName);
+            RoleButton = RoleButtons(tcOptionName, "CMS Bank Master");
             return PagedLoad(CmsBanks(), vRecordnumber, AllRecords, out vCount);
         }
 
         /// <summary>The rows for the client's export: all of them, or the one at vRecordnumber when it is given.</summary>
         public clsZipFile GetCMSBankExcel(int? vRecordnumber, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "CMS Bank Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "CMS Bank Master");
             return PagedLoad(CmsBanks(), vRecordnumber, vRecordnumber == null, out int count);
         }
 

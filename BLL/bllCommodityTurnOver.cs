@@ -40,7 +40,7 @@ namespace BLL
 
         public clsZipFile GetCommodityTurnOverView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Commodity TurnOver" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Commodity TurnOver");
             int searchRecNo;
             return ViewLoad(GetDataTable(Columns + " order by chargecode", Param(":firm", User.FirmNumber), Param(":opt", tcOptionType ?? "")),
                 vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out searchRecNo);

@@ -56,7 +56,7 @@ namespace BLL
         /// <summary>The scrips that have book types, each with them as exchange:book type, comma-separated.</summary>
         public clsZipFile getScripCodedetails(int? vRecordnumber, bool AllRecords, string tcOptionType, out int Count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Scrip Exchange Book Type" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Scrip Exchange Book Type");
             return PagedLoad(GetDataTable("select b.scripcode, s.scripname, string_agg(b.exchangecode || ':' || b.booktype, ',' order by b.exchangecode, b.booktype) booktypes " +
                 "from scripbooktype b left join scripmaster s using (scripcode) group by 1, 2 order by 1"), vRecordnumber, AllRecords, out Count);
         }

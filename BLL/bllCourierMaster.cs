@@ -11,7 +11,7 @@ namespace BLL
         /// <summary>The couriers (only vCourierCode's when given), paged; RoleButton from the option type's rights.</summary>
         public clsZipFile GetCourierMaster(int? vRecordnumber, bool AllRecords, string vCourierCode, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Courier Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Courier Master");
             return PagedLoad(GetDataTable("select couriercode, couriername from couriermaster where coalesce(:code, '') in ('', couriercode) order by couriercode",
                 Param(":code", vCourierCode)), vRecordnumber, AllRecords, out vCount);
         }

@@ -36,7 +36,7 @@ namespace BLL
 
         public clsZipFile GetbllCtclTerminalLoad(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "CTCL Terminal Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "CTCL Terminal Master");
             return PagedLoad(Terminals(), RecordNum, AllRecords, out count);
         }
 

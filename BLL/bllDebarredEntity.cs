@@ -24,7 +24,7 @@ namespace BLL
 
         public clsZipFile GetDebarredDetails(int? vRecordnumber, bool AllRecords, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Debarred Entity" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Debarred Entity");
             return PagedLoad(Rows(""), vRecordnumber, AllRecords, out vCount);
         }
 

@@ -24,7 +24,7 @@ namespace BLL
 
         public clsZipFile GetDeliveryBrokerageView(int? vRecordnumber, bool AllRecords, bool SearchRecord, string lcOownCode, string lcDevice, string lcOptionType, string lcCalledFor, out int vCount, out double vMaxBrok, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(lcOptionType) ? "Delivery Brokerage" : lcOptionType);
+            RoleButton = RoleButtons(lcOptionType, "Delivery Brokerage");
             return Rates.View("D", vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out vMaxBrok);
         }
 

@@ -15,7 +15,7 @@ namespace BLL
         /// <summary>The margins of the exchanges of the segment tcOptionType names (all when empty).</summary>
         public clsZipFile GetbllDerivativeMVMLoad(int? RecordNum, bool AllRecords, string OptionName, string tcOptionType, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(OptionName) ? "Derivative MVM" : OptionName);
+            RoleButton = RoleButtons(OptionName, "Derivative MVM");
             return PagedLoad(GetDataTable(Rows + "where :type = '' or m.exchangecode in (select exchangecode from exchangemaster where segment = :type) order by 1, 2, 4",
                 Param(":type", tcOptionType ?? "")), RecordNum, AllRecords, out count);
         }

@@ -17,7 +17,7 @@ namespace BLL
 
         public clsZipFile GetExchangeBooktype(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Exchange Book Type Group" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Exchange Book Type Group");
             return PagedLoad(GetDataTable("select groupcode, groupname, exchangecode, booktype from exchbookgroup where firmnumber = :firm order by 1, 3, 4",
                 Param(":firm", User?.FirmNumber)), RecordNum, AllRecords, out count);
         }

@@ -11,7 +11,7 @@ namespace BLL
         /// <summary>The employees' targets for the login's financial year.</summary>
         public clsZipFile GetEmployeeMaster(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Employee Target Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Employee Target Master");
             return PagedLoad(GetDataTable("select employeecode, employeename, targetamount from employeetarget where firmnumber = :firm and financialyear = :year order by 1",
                 Param(":firm", User?.FirmNumber), Param(":year", User?.FinancialYear)), RecordNum, AllRecords, out count);
         }
@@ -27,7 +27,7 @@ namespace BLL
 
         public clsZipFile GetExchangeMaster(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Exchange Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Exchange Master");
             return PagedLoad(GetDataTable("select exchangecode, exchangename, segment from exchangemaster order by 1"), RecordNum, AllRecords, out count);
         }
 

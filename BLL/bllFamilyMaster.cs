@@ -20,7 +20,7 @@ namespace BLL
         /// <summary>The families (with vFamilyCode, that family's row); IsLoadCountry has no country list to load.</summary>
         public clsZipFile GetFamilyDetails(int? vRecordnumber, bool AllRecords, string vFamilyCode, bool IsLoadCountry, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Family Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Family Master");
             return ViewLoad(GetDataTable(Columns + "order by 1", Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vFamilyCode), vFamilyCode, out vCount, out int _);
         }
 

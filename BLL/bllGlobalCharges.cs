@@ -11,7 +11,7 @@ namespace BLL
         /// <summary>The charges of lcClientCode (of every client when it is empty), with the charges' names.</summary>
         public clsZipFile GetGlobalChargesDetails(int? RecordNum, bool AllRecords, string lcClientCode, string tcOptionType, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Global Charges" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Global Charges");
             return PagedLoad(GetDataTable("select g.clientcode, g.chargecode, c.chargename, g.rate from globalcharges g left join chargemaster c on c.chargecode = g.chargecode " +
                 "where g.firmnumber = :firm and coalesce(:client, '') in ('', g.clientcode) order by 1, 2", Param(":firm", User?.FirmNumber), Param(":client", lcClientCode)),
                 RecordNum, AllRecords, out count);

@@ -13,7 +13,7 @@ namespace BLL
 
         public clsZipFile GetStateAccDetails(int? RecordNum, bool AllRecords, string tcOptionType, string tcOptionName, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionName ?? tcOptionType) ? "State GST Account" : tcOptionName ?? tcOptionType);
+            RoleButton = RoleButtons(tcOptionName ?? tcOptionType, "State GST Account");
             return PagedLoad(GetDataTable(StateAccounts + "order by 1", Param(":firm", User?.FirmNumber)), RecordNum, AllRecords, out count);
         }
 
@@ -52,7 +52,7 @@ namespace BLL
 
         public clsZipFile GetHierarchyDetails(int? vRecordnumber, bool AllRecords, string OptionType, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(OptionType) ? "Hierarchy Master" : OptionType);
+            RoleButton = RoleButtons(OptionType, "Hierarchy Master");
             return PagedLoad(GetDataTable(Levels + "order by 1", Param(":firm", User.FirmNumber)), vRecordnumber, AllRecords, out vCount);
         }
 

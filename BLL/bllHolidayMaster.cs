@@ -17,7 +17,7 @@ namespace BLL
 
         public clsZipFile GetHoliday(int? RecordNum, bool AllRecords, string cALLEDfOR, string OptionName, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(OptionName) ? "Holiday Master" : OptionName);
+            RoleButton = RoleButtons(OptionName, "Holiday Master");
             return PagedLoad(Holidays(), RecordNum, AllRecords, out count);
         }
 

@@ -72,7 +72,7 @@ namespace BLL
 
         string[] Buttons(string optionType)
         {
-            return RoleButtons(string.IsNullOrEmpty(optionType) ? Screen : optionType);
+            return RoleButtons(optionType, Screen);
         }
 
         public clsZipFile GetDosNormalBrokerage(string tcMainstring, string tcfilename, int tncopies, int tnFileType, string tcStartCode, string tcEndCode, string tcOptionType, ref string p_OutputType)

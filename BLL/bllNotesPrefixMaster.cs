@@ -18,7 +18,7 @@ namespace BLL
 
         public clsZipFile GetNotesPrefix(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Notes Prefix Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Notes Prefix Master");
             return PagedLoad(NotesPrefixes(), RecordNum, AllRecords, out count);
         }
 

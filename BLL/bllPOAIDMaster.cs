@@ -28,7 +28,7 @@ namespace BLL
 
         public clsZipFile GetSubProductMaster(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Sub Product Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Sub Product Master");
             return PagedLoad(GetDataTable("select s.productcode, p.productname, s.subproductcode, s.subproductname from subproductmaster s left join productmaster p using (productcode) " +
                 "where s.firmnumber = :firm order by 1, 3", Param(":firm", User?.FirmNumber)), RecordNum, AllRecords, out count);
         }
@@ -52,7 +52,7 @@ namespace BLL
         /// <summary>The POA IDs kept for tcOptionType (all when it is null).</summary>
         public clsZipFile GetPOAIdMaster(int? RecordNum, bool AllRecords, string tcOptionType, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "POA ID Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "POA ID Master");
             return PagedLoad(PoaIds(tcOptionType), RecordNum, AllRecords, out count);
         }
 

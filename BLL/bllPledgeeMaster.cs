@@ -20,7 +20,7 @@ namespace BLL
 
         public clsZipFile GetPledgeeMaster(int? RecordNum, bool AllRecords, string tcCalledFor, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcCalledFor) ? "Pledgee Master" : tcCalledFor);
+            RoleButton = RoleButtons(tcCalledFor, "Pledgee Master");
             return PagedLoad(GetDataTable(Rows), RecordNum, AllRecords, out count);
         }
 

@@ -35,7 +35,7 @@ namespace BLL
         /// <summary>With SearchRecord, the formats of the own code, segment and format number (each: any when empty or 0); else all, as PagedLoad gives them.</summary>
         public clsZipFile GetQueryFIIConfMasterView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string lcSegment, int lnFormatNumber, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "FII Confirmation Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "FII Confirmation Master");
             return PagedLoad(SearchRecord ? Formats(lcOownCode, lcSegment, lnFormatNumber) : Formats("", "", 0), vRecordnumber, AllRecords, out vCount);
         }
 

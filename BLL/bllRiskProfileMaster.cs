@@ -17,7 +17,7 @@ namespace BLL
 
         public clsZipFile GetRiskProfile(int? RecordNum, bool AllRecords, string tcCalledFor, out int count, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcCalledFor) ? "Risk Profile Master" : tcCalledFor);
+            RoleButton = RoleButtons(tcCalledFor, "Risk Profile Master");
             return PagedLoad(Profiles(), RecordNum, AllRecords, out count);
         }
 

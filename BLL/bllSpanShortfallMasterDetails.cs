@@ -18,7 +18,7 @@ namespace BLL
         /// <summary>The shortfall percentage of the charge code (of every code when it is empty); with a record number, only the row at it.</summary>
         public clsZipFile GetDetail(string tcChargeCode, double lnRecNo, string tcCalledFor, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcCalledFor) ? "SPAN Shortfall Master" : tcCalledFor);
+            RoleButton = RoleButtons(tcCalledFor, "SPAN Shortfall Master");
             int count;
             return PagedLoad(GetDataTable("select s.chargecode, c.chargename, s.shortfallpercent from spanshortfall s left join chargemaster c using (chargecode) where :code in ('', s.chargecode) order by 1",
                 Param(":code", tcChargeCode ?? "")), (int)lnRecNo, lnRecNo < 1, out count);

@@ -15,7 +15,7 @@ namespace BLL
         /// <summary>The sub-groups (with vSubGroupCode, that one's row); IsLoadCountry has no country list to load.</summary>
         public clsZipFile GetSubGroupMaster(int? vRecordnumber, bool AllRecords, string vSubGroupCode, bool IsLoadCountry, string tcOptionType, out int vCount, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Sub Group Master" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Sub Group Master");
             return ViewLoad(GetDataTable(Columns + "order by 1", Param(":firm", User?.FirmNumber)), vRecordnumber, AllRecords, !string.IsNullOrEmpty(vSubGroupCode), vSubGroupCode, out vCount, out int _);
         }
 

@@ -99,7 +99,7 @@ namespace BLL
         /// <summary>The terminal of the code (empty: all), with its split and login message; only the one at lnRecNo when that is above 0.</summary>
         public clsZipFile getTerm(string tcterminalcode, double lnRecNo, string tcCalledfor, out string[] RoleButton, string tcoptname)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcoptname) ? Screen : tcoptname);
+            RoleButton = RoleButtons(tcoptname, Screen);
             return PagedLoad(Terminals(tcterminalcode), (int)lnRecNo, lnRecNo <= 0, out _);
         }
 

@@ -29,7 +29,7 @@ namespace BLL
 
         public clsZipFile GetTerminalBrokerageView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Terminal Brokerage" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Terminal Brokerage");
             return Rates.View("T", vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out double _);
         }
     }

@@ -57,7 +57,7 @@ namespace BLL
         /// <summary>The option type's slabs on the exchange lcDevice (all when empty); RoleButton from the option type's screen.</summary>
         public clsZipFile GetTurnoverBrokerageView(int? vRecordnumber, bool AllRecords, out int vCount, bool SearchRecord, string lcOownCode, string lcDevice, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "Turnover Brokerage" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "Turnover Brokerage");
             return ViewLoad(Slabs(tcOptionType, " and (:v1 = '' or exchangecode = :v1)", lcDevice), vRecordnumber, AllRecords, SearchRecord, lcOownCode, out vCount, out _);
         }
     }

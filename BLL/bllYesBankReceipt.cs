@@ -42,7 +42,7 @@ namespace BLL
 
         public clsZipFile GetAccountNumber(string ClientCode, string AccountNumber, string tcOptionType, out string[] RoleButton)
         {
-            RoleButton = RoleButtons(string.IsNullOrEmpty(tcOptionType) ? "YesBankReceipt" : tcOptionType);
+            RoleButton = RoleButtons(tcOptionType, "YesBankReceipt");
             return ToZipFile(GetDataTable("select clientcode, bankcode, accountno, ifsccode, isdefault from clientbankaccount where firmnumber = :firm " +
                 "and (:code = '' or clientcode = :code) and (:acc = '' or accountno = :acc) order by 1, 3",
                 Param(":firm", User.FirmNumber), Param(":code", ClientCode ?? ""), Param(":acc", AccountNumber ?? "")));
