@@ -21,13 +21,13 @@ namespace BLL
                 Param(":cl", bllRelRiskFact.Codes(clients)) }).ToArray());
         }
 
-        /// <summary>Per client and scrip: sales - purchases + open quantity at the last rate up to the market date.</summary>
+        /// <summary>Per client, scrip and segment: sales - purchases + open quantity at the contract's (segment's and strike's) last rate up to the market date.</summary>
         DataTable ProfitLoss(int allExch, string exch, int allBook, string book, int from, int to, DateTime d1, DateTime d2, string clients, int firmSel, string firms, DateTime market)
         {
             string list = bllRelRiskFact.Codes(firms);
-            return Trades("select t.firmnumber, t.clientcode, t.scripcode, sum(greatest(t.quantity, 0) * t.rate) buyvalue, " +
+            return Trades("select t.firmnumber, t.clientcode, t.scripcode, t.segment, sum(greatest(t.quantity, 0) * t.rate) buyvalue, " +
                 "-sum(least(t.quantity, 0) * t.rate) sellvalue, sum(t.quantity) openqty, max(m.rate) marketrate, sum(t.quantity * (coalesce(m.rate, 0) - t.rate)) profitloss from trades t left join lateral " +
-                "(select rate from trades m where m.scripcode = t.scripcode and m.segment = t.segment and m.tradedate <= :mkt order by m.tradedate desc, m.tradeid desc limit 1) m on true", "1, 2, 3",
+                "(select rate from trades m where m.scripcode = t.scripcode and m.segment = t.segment and m.strikeprice is not distinct from t.strikeprice and m.tradedate <= :mkt order by m.tradedate desc, m.tradeid desc limit 1) m on true", "1, 2, 3, 4",
                 firmSel == 1 && list != "" ? list : User.FirmNumber, allExch == 1 ? "" : exch, allBook == 1 ? "" : book, from, to, 0, d1, d2, "", clients, Param(":mkt", market.Date));
         }
 

@@ -36,7 +36,7 @@ select * from r where interest <> 0 order by 1, 2", Param(":firms", BLLDuplicate
         {
             return ToZipFile(GetDataTable(@"select t.firmnumber, t.clientcode, c.clientname, to_char(t.tradedate, 'yyyy-MM') tradingmonth,
        round(sum(abs(t.quantity) * t.rate), 2) turnover, round(sum(t.brokerage), 2) brokerage,
-       round(:stk * sum(t.quantity * (select x.rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.tradedate <= :ed order by x.tradedate desc, x.tradeid desc limit 1)), 2) stockvalue
+       round(:stk * sum(t.quantity * (select x.rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.strikeprice is not distinct from t.strikeprice and x.tradedate <= :ed order by x.tradedate desc, x.tradeid desc limit 1)), 2) stockvalue
   from trades t join clientmaster c on c.firmnumber = t.firmnumber and c.clientcode = t.clientcode
  where c.isinstitution and t.tradedate between :sd and :ed and (:firms = '' or t.firmnumber = any(string_to_array(:firms, ',')))
    and (:br = '' or c.branchcode = any(string_to_array(:br, ','))) and (:pr = '' or t.productcode = any(string_to_array(:pr, ',')))

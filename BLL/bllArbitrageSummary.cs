@@ -32,8 +32,8 @@ namespace BLL
         DataTable Summary(DateTime start, DateTime end, DateTime market, DateTime profitStart, DateTime profitEnd, DateTime profitMarket, int angle)
         {
             string key = angle == 1 ? "c.branchcode" : "t.clientcode";
-            return GetDataTable(@"with p as (select t.*, (select rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.tradedate <= :mkt order by x.tradedate desc, x.tradeid desc limit 1) as mrate,
-             (select rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.tradedate <= :pmkt order by x.tradedate desc, x.tradeid desc limit 1) as pmrate
+            return GetDataTable(@"with p as (select t.*, (select rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.strikeprice is not distinct from t.strikeprice and x.tradedate <= :mkt order by x.tradedate desc, x.tradeid desc limit 1) as mrate,
+             (select rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.strikeprice is not distinct from t.strikeprice and x.tradedate <= :pmkt order by x.tradedate desc, x.tradeid desc limit 1) as pmrate
         from trades t where t.firmnumber = :firm)
 select " + key + @" as code, max(c.clientname) as clientname,
        sum(case when t.quantity > 0 and t.tradedate between :sd and :ed then t.quantity * t.rate else 0 end) as buyvalue,

@@ -19,7 +19,7 @@ namespace BLL
             string column = tnAngleselection == 1 ? "c.clientname" : "v.clientcode";
             return ToZipFile(GetDataTable(@"with r as (
     select t.clientcode, t.segment, t.tradedate, t.quantity, t.rate,
-           (select x.rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.tradedate <= case when t.segment = 'CM' then :poa else :ed end order by x.tradedate desc, x.tradeid desc limit 1) as lastrate
+           (select x.rate from trades x where x.scripcode = t.scripcode and x.segment = t.segment and x.strikeprice is not distinct from t.strikeprice and x.tradedate <= case when t.segment = 'CM' then :poa else :ed end order by x.tradedate desc, x.tradeid desc limit 1) as lastrate
       from trades t where t.firmnumber = :firm),
 v as (
     select clientcode, sum(case when segment = 'CM' and tradedate <= :poa then quantity * lastrate else 0 end) as cashvalue,

@@ -614,7 +614,7 @@ ON CONFLICT (firmnumber, fundingdate, productgroup, clientcode, scripcode) DO UP
                 if (option.Contains("MARGIN"))
                 {
                     DateTime asOf = FirstDate(tdTransactiondate, tdEnddate);
-                    DataTable rows = RiskFactorRows(firms, ListValue(tcExchangeFilter), asOf, tnHaircut);
+                    DataTable rows = RiskFactorRows(firms, ListValue(tcExchangeFilter), asOf, tnHaircut, null, FirstDate(tdPoadate, asOf));
                     return rows.Rows.Count == 0 ? null : WriteExportFile("MarginFundingRiskFactor_" + asOf.ToString("yyyyMMdd") + ".csv", rows, ",", true);
                 }
                 P_Error = "Unknown scheduler option: " + tcOptionName;

@@ -16,7 +16,7 @@ namespace BLL
         }
 
         /// <summary>Per client and scrip of the settlements paying in on the date: the quantity due (positive to the client), the pay-in
-        /// received and payout given (dematinout I and O) and the net still to move; filters are comma-separated lists, empty for all.</summary>
+        /// received and payout given (dematinout I and O; one without a book type counts against the first book type of its number) and the net still to move; filters are comma-separated lists, empty for all.</summary>
         DataTable NetRows(string firms, DateTime payinDate, string clients, string scrips, string products, bool onlyMismatch)
         {
             return GetDataTable("with d as (select t.firmnumber, t.exchangecode, t.booktypecode, t.settlementno, t.clientcode, t.scripcode, sum(t.quantity) as dueqty from trades t " +
@@ -24,7 +24,8 @@ namespace BLL
                 "where s.payindate = :pdate and t.firmnumber = any(string_to_array(:firms, ',')) and (:clients = '' or t.clientcode = any(string_to_array(:clients, ','))) " +
                 "and (:scrips = '' or t.scripcode = any(string_to_array(:scrips, ','))) and (:prods = '' or t.productcode = any(string_to_array(:prods, ','))) group by 1, 2, 3, 4, 5, 6), " +
                 "m as (select d.*, coalesce(sum(x.quantity) filter (where x.trantype = 'I'), 0) as payinqty, coalesce(sum(x.quantity) filter (where x.trantype = 'O'), 0) as payoutqty " +
-                "from d left join dematinout x on x.firmnumber = d.firmnumber and x.exchangecode = d.exchangecode and x.booktypecode = d.booktypecode and x.settlementno = d.settlementno " +
+                "from d left join dematinout x on x.firmnumber = d.firmnumber and x.exchangecode = d.exchangecode and x.settlementno = d.settlementno and coalesce(x.booktypecode, (select min(b.booktypecode) " +
+                "from d b where b.firmnumber = d.firmnumber and b.exchangecode = d.exchangecode and b.settlementno = d.settlementno and b.clientcode = d.clientcode and b.scripcode = d.scripcode)) = d.booktypecode " +
                 "and x.clientcode = d.clientcode and x.scripcode = d.scripcode group by 1, 2, 3, 4, 5, 6, 7) " +
                 "select m.*, c.clientname, m.dueqty + m.payinqty - m.payoutqty as netqty from m left join clientmaster c on c.firmnumber = m.firmnumber and c.clientcode = m.clientcode " +
                 "where not :mismatch or m.dueqty + m.payinqty - m.payoutqty <> 0 order by 1, 5, 6",

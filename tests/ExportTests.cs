@@ -98,6 +98,8 @@ namespace Tests
             Assert.Null(Site.Call(Svc, "LD_MarginFundingBreakup", Site.Login(), "tdPoadate", Day.AddDays(-1), "tcClientcode", "X1").Unzip<DataTable>("LD_MarginFundingBreakupResult"));
             Assert.Equal(0m, Site.Call(Svc, "LD_MarginFundingriskfactor", Site.Login(), "tdPoadate", Day.AddDays(-1))
                 .Unzip<DataTable>("LD_MarginFundingriskfactorResult").Select("clientcode = 'X1'")[0]["stockvalue"]);
+            Site.Call(Svc, "LD_AutoScheduler", Site.Login(), "tdTransactiondate", Day, "tdPoadate", Day.AddDays(-1), "tcFirmFilter", "01", "tcOptionName", "MARGIN", "P_Error", "");
+            Assert.Equal("0.00", Lines("MarginFundingRiskFactor_20260415.csv").Single(l => l.StartsWith("01,X1,")).Split(',')[5]);
         }
 
         [Fact]

@@ -57,9 +57,11 @@ namespace Tests
             T("G6P1", 5, 10, 100);
             T("G6P1", 5, -10, 120);
             T("G6P2", 5, 1, 1);
-            DataRow row = Rows("getActualProfitLoss", C, "tnEntireexchange", 0, "tcExchangecode", "G6X", "tnEntirebooktype", 1,
-                "tdStartdate", D, "tdEnddate", D, "tcClientfilter", "G6P1", "tdMarketdate", D).Single();
-            Assert.Equal(200m, row["profitloss"]);
+            Site.Sql("insert into trades (firmnumber, exchangecode, segment, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, strikeprice) values " +
+                "('01', 'G6X', 'FO', 'N', 5, :d, 'G6P1', 'G6S1', 2, 7, 500), ('01', 'G6X', 'FO', 'N', 5, :d, 'G6P2', 'G6S1', 1, 15, 600)", ":d", D);
+            DataRow[] rows = Rows("getActualProfitLoss", C, "tnEntireexchange", 0, "tcExchangecode", "G6X", "tnEntirebooktype", 1,
+                "tdStartdate", D, "tdEnddate", D, "tcClientfilter", "G6P1", "tdMarketdate", D);
+            Assert.Equal(new object[] { 200m, 0m }, rows.Select(r => r["profitloss"]).ToArray());
         }
 
         [Fact]

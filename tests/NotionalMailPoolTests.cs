@@ -36,8 +36,11 @@ namespace Tests
         public void NotionalProfitLoss()
         {
             Trades("Q5N", "Q5N1,Q5NS,10,10,01", "Q5N2,Q5NS,1,12,02", "Q5N1,Q5NS,-5,12,02");
-            Site.Sql("insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'NSE', '2099-01-01', 'Q5N1', 'Q5NS', 3, 11)");
-            DataRow row = Table("getNotionalProfitLoss", "tcClientfilter", "Q5N1", "IsSMS", true).Rows[0];
+            Site.Sql("insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate, segment) values ('01', 'NSE', '2099-01-01', 'Q5N1', 'Q5NS', 3, 11, 'CM'), " +
+                "('01', 'NFO', '2026-12-03', 'Q5N1', 'Q5NS', 1, 500, 'FO'), ('01', 'NFO', '2026-12-03', 'Q5N2', 'Q5NS', -1, 520, 'FO')");
+            DataTable rows = Table("getNotionalProfitLoss", "tcClientfilter", "Q5N1", "IsSMS", true);
+            Assert.Equal(new object[] { 1m, 500m, 20m }, new[] { rows.Rows[1]["netqty"], rows.Rows[1]["cost"], rows.Rows[1]["notional"] });
+            DataRow row = rows.Rows[0];
             Assert.Equal(new object[] { 5m, 50m, 10m }, new[] { row["netqty"], row["cost"], row["notional"] });
             Assert.Contains("is 10", (string)row["smsmessage"]);
             Site.Sql("update trades set booktypecode = 'N', settlementno = 801 where clientcode = 'Q5N1' and quantity = 10");
@@ -139,7 +142,8 @@ namespace Tests
         public void ArbitrageSummary()
         {
             Trades("Q5A", "Q5A1,Q5AS,10,100,03", "Q5A1,Q5AS,-5,102,03,BSE");
-            Site.Sql("insert into trades (firmnumber, exchangecode, segment, tradedate, clientcode, scripcode, quantity, rate) values ('01', 'NSE', 'FO', '2026-12-04', 'Q5A1', 'Q5AS', 1, 7)");
+            Site.Sql("insert into trades (firmnumber, exchangecode, segment, tradedate, clientcode, scripcode, quantity, rate, strikeprice) values ('01', 'NSE', 'FO', '2026-12-04', 'Q5A1', 'Q5AS', 1, 7, 500), " +
+                "('01', 'NSE', 'FO', '2026-12-05', 'Q5A2', 'Q5AS', 1, 15, 600)");
             DataRow row = Table("getArbitrageSummary", "tdStartdate", D1, "tdEnddate", D5, "tdMarketdate", D5).Select("code = 'Q5A1'")[0];
             Assert.Equal(new object[] { 510m, 20m }, new[] { row["sellvalue"], row["profit"] });
         }
@@ -148,9 +152,10 @@ namespace Tests
         public void CashDerFinPortfolio()
         {
             Trades("Q5C", "Q5C1,Q5CS,10,25,01");
-            Site.Sql("insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', '2026-12-01', 'Q5C1', 500)");
+            Site.Sql("insert into ledger (firmnumber, voucherdate, clientcode, amount) values ('01', '2026-12-01', 'Q5C1', 500); insert into trades (firmnumber, exchangecode, segment, tradedate, " +
+                "clientcode, scripcode, quantity, rate, strikeprice) values ('01', 'NSE', 'FO', '2026-12-02', 'Q5C1', 'Q5CS', 1, 7, 500), ('01', 'NSE', 'FO', '2026-12-03', 'Q5C2', 'Q5CS', 1, 15, 600)");
             DataRow row = Table("GetCashDerFinPortfolio", "tdStartdate", D1, "tdEnddate", D5, "tdPoadate", D5, "tdFinancialstartdate", D1, "tcClientfilter", "Q5C1").Rows[0];
-            Assert.Equal(new object[] { 250m, 500m }, new[] { row["cashvalue"], row["finance"] });
+            Assert.Equal(new object[] { 250m, 0m, 500m }, new[] { row["cashvalue"], row["derivatives"], row["finance"] });
         }
     }
 }

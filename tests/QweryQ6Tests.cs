@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using Model;
 using Xunit;
 
@@ -70,10 +71,10 @@ namespace Tests
             Reset(607);
             Site.Sql("insert into settlementmaster values ('01', 'Q6X', 'W', 607, :d, :d, :d); insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) " +
                 "values ('01', 'Q6X', 'W', 607, :d, 'Q6C1', 'Q6S', -4, 100); insert into dematinout (firmnumber, exchangecode, booktypecode, settlementno, transdate, clientcode, scripcode, trantype, quantity) " +
-                "values ('01', 'Q6X', 'N', 607, :d, 'Q6C1', 'Q6S', 'O', 6), ('01', 'Q6X', 'W', 607, :d, 'Q6C1', 'Q6S', 'I', 4)", ":d", Day);
+                "values ('01', 'Q6X', 'N', 607, :d, 'Q6C1', 'Q6S', 'O', 6), ('01', 'Q6X', 'W', 607, :d, 'Q6C1', 'Q6S', 'I', 4), ('01', 'Q6X', null, 607, :d, 'Q6C1', 'Q6S', 'O', 2)", ":d", Day);
             DataTable rows = Table("getNetFinalDelivery", "tcFirmFilter", "01", "tdStartdate", Day, "tcClientfilter", "Q6C1", "tnOnlymismatch", 1, "IsDashBoad", false);
-            Assert.Equal(10m, Convert.ToDecimal(rows.Rows[0]["dueqty"]));
-            Assert.Equal(4m, Convert.ToDecimal(rows.Rows[0]["netqty"]));
+            Assert.Equal(10m, Convert.ToDecimal(Assert.Single(rows.Rows.Cast<DataRow>())["dueqty"]));
+            Assert.Equal(2m, Convert.ToDecimal(rows.Rows[0]["netqty"]));
         }
 
         [Fact]
