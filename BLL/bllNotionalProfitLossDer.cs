@@ -132,20 +132,21 @@ HAVING SUM(h.freeqty + h.pledgeqty) <> 0
             return Notional(tnParameter == 2 || tnParameter == 5 ? "groupcode" : "clientcode", code, "", "", bllTransactionDeletion.Keys(tcCashString, tcFoString));
         }
 
-        /// <summary>Per client, scrip and segment the open quantity, its cost (at the average rate of the trades on its side, as the cost basis), the segment's last traded rate and notional = value at that rate less cost;
+        /// <summary>Per client, scrip, segment and strike the open quantity, its cost (at the average rate of the trades on its side, as the cost basis), the contract's last traded rate and notional = value at that rate less cost;
         /// of the trades in the settlements listed, by client name with angle 1.</summary>
         DataTable Notional(string clientColumn, string clients, string scrips, string exchanges, string settlements = "", int angle = 0)
         {
-            return GetDataTable(HoldingsSql.Replace("t.scripcode", "t.scripcode, t.segment").Replace("(scripcode) scripcode", "(scripcode, segment) scripcode, segment").Replace("BY scripcode", "BY scripcode, segment")
+            return GetDataTable(HoldingsSql.Replace("t.scripcode", "t.scripcode, t.segment, t.strikeprice").Replace("(scripcode) scripcode", "(scripcode, segment, strikeprice) scripcode, segment, strikeprice").Replace("BY scripcode", "BY scripcode, segment, strikeprice")
                 .Replace("WHERE t.tradedate", "WHERE " + bllTransactionDeletion.SettlementIn + " AND t.tradedate").Replace(" AND t.segment = 'CM'", "") + @", cost AS (
-    SELECT clientcode, scripcode, segment, CASE WHEN SUM(quantity) > 0 THEN SUM(GREATEST(quantity, 0) * rate) / NULLIF(SUM(GREATEST(quantity, 0)), 0)
+    SELECT clientcode, scripcode, segment, strikeprice, CASE WHEN SUM(quantity) > 0 THEN SUM(GREATEST(quantity, 0) * rate) / NULLIF(SUM(GREATEST(quantity, 0)), 0)
            ELSE SUM(LEAST(quantity, 0) * rate) / NULLIF(SUM(LEAST(quantity, 0)), 0) END AS avgrate FROM trades t
-     WHERE " + bllTransactionDeletion.SettlementIn + @" AND firmnumber = :firm AND tradedate <= :asof AND (:exchanges = '' OR exchangecode = ANY(string_to_array(:exchanges, ','))) GROUP BY clientcode, scripcode, segment)
-SELECT p.clientcode, c.clientname, p.scripcode, p.segment, s.scripname, p.netqty, ROUND(p.netqty * k.avgrate, 2) AS cost, px.lastrate, ROUND(p.netqty * (px.lastrate - k.avgrate), 2) AS notional
-  FROM pos p JOIN cost k ON k.clientcode = p.clientcode AND k.scripcode = p.scripcode AND k.segment = p.segment JOIN px ON px.scripcode = p.scripcode AND px.segment = p.segment
+     WHERE " + bllTransactionDeletion.SettlementIn + @" AND firmnumber = :firm AND tradedate <= :asof AND (:exchanges = '' OR exchangecode = ANY(string_to_array(:exchanges, ','))) GROUP BY clientcode, scripcode, segment, strikeprice)
+SELECT p.clientcode, c.clientname, p.scripcode, p.segment, p.strikeprice, s.scripname, p.netqty, ROUND(p.netqty * k.avgrate, 2) AS cost, px.lastrate, ROUND(p.netqty * (px.lastrate - k.avgrate), 2) AS notional
+  FROM pos p JOIN cost k ON k.clientcode = p.clientcode AND k.scripcode = p.scripcode AND k.segment = p.segment AND k.strikeprice IS NOT DISTINCT FROM p.strikeprice
+  JOIN px ON px.scripcode = p.scripcode AND px.segment = p.segment AND px.strikeprice IS NOT DISTINCT FROM p.strikeprice
   JOIN clientmaster c ON c.firmnumber = p.firmnumber AND c.clientcode = p.clientcode LEFT JOIN scripmaster s ON s.scripcode = p.scripcode
  WHERE (:codes = '' OR c." + clientColumn + @" = ANY(string_to_array(:codes, ','))) AND (:scrips = '' OR p.scripcode = ANY(string_to_array(:scrips, ',')))
- ORDER BY " + (angle == 1 ? "c.clientname, " : "") + "p.clientcode, p.scripcode, p.segment",
+ ORDER BY " + (angle == 1 ? "c.clientname, " : "") + "p.clientcode, p.scripcode, p.segment, p.strikeprice",
                 Param(":firm", User.FirmNumber), Param(":asof", DateTime.Today), Param(":firms", User.FirmNumber), Param(":exchanges", exchanges ?? ""),
                 Param(":clients", ""), Param(":codes", clients ?? ""), Param(":scrips", scrips ?? ""), Param(":setl", settlements));
         }

@@ -25,7 +25,7 @@ namespace BLL
                 "and (:scrips = '' or t.scripcode = any(string_to_array(:scrips, ','))) and (:prods = '' or t.productcode = any(string_to_array(:prods, ','))) group by 1, 2, 3, 4, 5, 6), " +
                 "m as (select d.*, coalesce(sum(x.quantity) filter (where x.trantype = 'I'), 0) as payinqty, coalesce(sum(x.quantity) filter (where x.trantype = 'O'), 0) as payoutqty " +
                 "from d left join dematinout x on x.firmnumber = d.firmnumber and x.exchangecode = d.exchangecode and x.settlementno = d.settlementno and coalesce(x.booktypecode, (select min(b.booktypecode) " +
-                "from d b where b.firmnumber = d.firmnumber and b.exchangecode = d.exchangecode and b.settlementno = d.settlementno and b.clientcode = d.clientcode and b.scripcode = d.scripcode)) = d.booktypecode " +
+                "from trades b where b.firmnumber = d.firmnumber and b.exchangecode = d.exchangecode and b.settlementno = d.settlementno and b.clientcode = d.clientcode and b.scripcode = d.scripcode)) = d.booktypecode " +
                 "and x.clientcode = d.clientcode and x.scripcode = d.scripcode group by 1, 2, 3, 4, 5, 6, 7) " +
                 "select m.*, c.clientname, m.dueqty + m.payinqty - m.payoutqty as netqty from m left join clientmaster c on c.firmnumber = m.firmnumber and c.clientcode = m.clientcode " +
                 "where not :mismatch or m.dueqty + m.payinqty - m.payoutqty <> 0 order by 1, 5, 6",

@@ -37,7 +37,8 @@ namespace Tests
         {
             Trades("Q5N", "Q5N1,Q5NS,10,10,01", "Q5N2,Q5NS,1,12,02", "Q5N1,Q5NS,-5,12,02");
             Site.Sql("insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate, segment) values ('01', 'NSE', '2099-01-01', 'Q5N1', 'Q5NS', 3, 11, 'CM'), " +
-                "('01', 'NFO', '2026-12-03', 'Q5N1', 'Q5NS', 1, 500, 'FO'), ('01', 'NFO', '2026-12-03', 'Q5N2', 'Q5NS', -1, 520, 'FO')");
+                "('01', 'NFO', '2026-12-03', 'Q5N1', 'Q5NS', 1, 500, 'FO'), ('01', 'NFO', '2026-12-03', 'Q5N2', 'Q5NS', -1, 520, 'FO'); " +
+                "insert into trades (firmnumber, exchangecode, tradedate, clientcode, scripcode, quantity, rate, segment, strikeprice) values ('01', 'NFO', '2026-12-04', 'Q5N2', 'Q5NS', 1, 8, 'FO', 400)");
             DataTable rows = Table("getNotionalProfitLoss", "tcClientfilter", "Q5N1", "IsSMS", true);
             Assert.Equal(new object[] { 1m, 500m, 20m }, new[] { rows.Rows[1]["netqty"], rows.Rows[1]["cost"], rows.Rows[1]["notional"] });
             DataRow row = rows.Rows[0];

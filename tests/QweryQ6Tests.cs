@@ -69,12 +69,14 @@ namespace Tests
         public void UltimateDelivery()
         {
             Reset(607);
-            Site.Sql("insert into settlementmaster values ('01', 'Q6X', 'W', 607, :d, :d, :d); insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate) " +
-                "values ('01', 'Q6X', 'W', 607, :d, 'Q6C1', 'Q6S', -4, 100); insert into dematinout (firmnumber, exchangecode, booktypecode, settlementno, transdate, clientcode, scripcode, trantype, quantity) " +
+            Site.Sql("insert into settlementmaster values ('01', 'Q6X', 'W', 607, :d, :d, :d); insert into trades (firmnumber, exchangecode, booktypecode, settlementno, tradedate, clientcode, scripcode, quantity, rate, productcode) " +
+                "values ('01', 'Q6X', 'W', 607, :d, 'Q6C1', 'Q6S', -4, 100, 'Q6P'); insert into dematinout (firmnumber, exchangecode, booktypecode, settlementno, transdate, clientcode, scripcode, trantype, quantity) " +
                 "values ('01', 'Q6X', 'N', 607, :d, 'Q6C1', 'Q6S', 'O', 6), ('01', 'Q6X', 'W', 607, :d, 'Q6C1', 'Q6S', 'I', 4), ('01', 'Q6X', null, 607, :d, 'Q6C1', 'Q6S', 'O', 2)", ":d", Day);
             DataTable rows = Table("getNetFinalDelivery", "tcFirmFilter", "01", "tdStartdate", Day, "tcClientfilter", "Q6C1", "tnOnlymismatch", 1, "IsDashBoad", false);
             Assert.Equal(10m, Convert.ToDecimal(Assert.Single(rows.Rows.Cast<DataRow>())["dueqty"]));
             Assert.Equal(2m, Convert.ToDecimal(rows.Rows[0]["netqty"]));
+            rows = Table("getNetFinalDelivery", "tcFirmFilter", "01", "tdStartdate", Day, "tcClientfilter", "Q6C1", "tnProductgroup", 1, "_ProductFilter", "Q6P", "IsDashBoad", false);
+            Assert.Equal(0m, Convert.ToDecimal(Assert.Single(rows.Rows.Cast<DataRow>())["netqty"]));
         }
 
         [Fact]
