@@ -56,7 +56,7 @@ namespace FenraTo.Web.AutoJob
                 objFinish.JobName = FileName;
 
 
-                LogFilename = "Iequate_BeneficaryCharges_" + FileName + ".log";
+                LogFilename = "Iequate_BeneficaryCharges_" + Path.GetFileName(FileName) + ".log";
 
                 WriteLog("Start calling  at  : ");
                 WriteLog(objFinish.StartDate.ToString());
