@@ -143,6 +143,7 @@ namespace FenraTo.Web.AutoJob
                                 InserTJobFinishDetails(objLog);
                                 Response.Write(ex.Message);
                                 iFailureCount++;
+                                return;
                             }
                             objLog.Status = "Success";
                             objLog.JobRemarks = "Mail sent Successfully" + "~SuccessItem:" + Convert.ToString(iSuccessCount) + "~Failed:" + Convert.ToString(iFailureCount) + "~";
