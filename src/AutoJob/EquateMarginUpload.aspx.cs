@@ -62,7 +62,7 @@ namespace FenraTo.Web.AutoJob
 
                 param.JobName = jobName;
 
-                logFileName = "LogScheduler" + jobName + ".txt";
+                logFileName = "LogScheduler" + Path.GetFileName(jobName) + ".txt";
                 LogFunction("#######");
                 LogFunction(param.StartDate.ToString());
                 LogFunction("Start at");
