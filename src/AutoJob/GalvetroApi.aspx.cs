@@ -51,12 +51,12 @@ namespace FenraTo.Web.AutoJob
 
                 string strApiOut = FetchNseShareOutDetails("FRB", "IN4886G01013");
                 ValtetoFinishJobLog.Status = "Completed";
-                ValtetoFinishJobLog.JobRemarks = "FRB API Completed:" + strApiOut;
+                ValtetoFinishJobLog.JobRemarks = "FRB API Completed:" + (string.IsNullOrWhiteSpace(strApiOut) ? "" : "****");
                 BLL.BLLValtetoScheduler BLLValtetoScheduler = new BLL.BLLValtetoScheduler(Session2);
                 string strResult = BLLValtetoScheduler.InsertFinishedJobDetails(ValtetoFinishJobLog);
 
                 string strApiOut1 = FetchNseShareOutDetails("FRB1", "IN4886G01013");
-                ValtetoFinishJobLog.JobRemarks = "FRB1 API Completed:" + strApiOut1;
+                ValtetoFinishJobLog.JobRemarks = "FRB1 API Completed:" + (string.IsNullOrWhiteSpace(strApiOut1) ? "" : "****");
                 string strResult1 = BLLValtetoScheduler.InsertFinishedJobDetails(ValtetoFinishJobLog);
 
                 string strResult2 = BLLValtetoScheduler.InsertFinishedJobDetails(ValtetoFinishJobLog);
@@ -109,7 +109,7 @@ namespace FenraTo.Web.AutoJob
                 {
                     shareholders = File.ReadAllText(BLL.bllBase.getDownloadPath("", false) + "ServiceFile.txt");
                 }
-                if (shareholders.IndexOf("<ArrayOfDetailsNSEShareOut") > 0)
+                if (shareholders.IndexOf("<ArrayOfDetailsNSEShareOut") >= 0)
                     xmlstring = "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + shareholders.Substring(shareholders.IndexOf("<ArrayOfDetailsNSEShareOut"), shareholders.IndexOf("</ArrayOfDetailsNSEShareOut>") - shareholders.IndexOf("<ArrayOfDetailsNSEShareOut")) + "</ArrayOfDetailsNSEShareOut>";
 
                 if (string.IsNullOrWhiteSpace(xmlstring) || !xmlstring.Contains("DetailsNSEShareOut"))
