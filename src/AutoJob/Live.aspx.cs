@@ -74,7 +74,7 @@ namespace FenraTo.Web.AutoJob
                 JobDetail.JobName = ExpeditionModule;
                 JobDetail.jobFor = JobFor;
                 JobDetail.Exchange = "LIVE";
-                _FileName = "<<" + Path.GetFileName(ExpeditionModule) + "  Live.txt";
+                _FileName = Path.GetFileName(ExpeditionModule) + "  Live.txt";
                 WriteToFile("Time: ");
                 WriteToFile(JobDetail.StartDate.ToString());
                 WriteToFile("IP Adress: ");
