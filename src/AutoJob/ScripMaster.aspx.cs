@@ -95,7 +95,8 @@ namespace FenraTo.Web.AutoJob
                         if (fileNo == 1)
                         {
                             saveFilePath = FileDownloader.DownloadFTPFile(fileurl.ToString(), EQfName, ftpUser, Pwd[0], ou, exchange);
-                            saveFilePath = GunZip(saveFilePath, saveFilePath.Replace(".gz", ".csv"));
+                            if (saveFilePath.EndsWith(".gz", StringComparison.OrdinalIgnoreCase))
+                                saveFilePath = GunZip(saveFilePath, saveFilePath.Replace(".gz", ".csv"));
                         }
                         else
                         {
@@ -239,7 +240,7 @@ namespace FenraTo.Web.AutoJob
                         }
                         fjl.FileName = fileName;
                         saveFilePath = FileDownloader.DownloadFTPFile(FTP_Path, fileName, ftpUser, ftpPwd, ou, exchange);
-                        if (!exchange.Equals("BfxSlbsRz")) saveFilePath = GunZip(saveFilePath, saveFilePath.Replace(".gz", ".csv"));
+                        if (!exchange.Equals("BfxSlbsRz") && saveFilePath.EndsWith(".gz", StringComparison.OrdinalIgnoreCase)) saveFilePath = GunZip(saveFilePath, saveFilePath.Replace(".gz", ".csv"));
                     }
                 }
                 if (exchange.Contains(StringTable.ReadString(55648)))
