@@ -131,7 +131,7 @@ namespace FenraTo.Web.AutoJob
                     TransferExchange = InsertFinishedJobDetails(param);
                     JobPerformance(TransferExchange);
                 }
-                Response.Write(exc.Message);
+                Response.Write(Server.HtmlEncode(exc.Message));
             }
         }
 
