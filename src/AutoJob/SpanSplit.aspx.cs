@@ -59,7 +59,7 @@ namespace FenraTo.Web.AutoJob
                 param.Exchange = mailaddrs == StringTable.ReadString(56011)
                     ? StringTable.ReadString(21776) : mailaddrs;
 
-                paraName = StringTable.ReadString(56024) + jobname + StringTable.ReadString(3681);
+                paraName = StringTable.ReadString(56024) + Path.GetFileName(jobname) + StringTable.ReadString(3681);
 
 
                 SFFileLogValid(StringTable.ReadString(6750));
@@ -244,7 +244,7 @@ namespace FenraTo.Web.AutoJob
                     stat = InsertFinishedJobDetails(param);
                     SFFileLogValid(stat);
                 }
-                Response.Write(ex.Message);
+                Response.Write(Server.HtmlEncode(ex.Message));
             }
         }
 
