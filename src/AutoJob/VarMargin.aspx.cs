@@ -72,8 +72,8 @@ namespace FenraTo.Web.AutoJob
                 if (exchange == ExchangeType.BSE)
                 {
                     DateTime currentMarginDate = new BLLIequateScheduler(decriptedData).calculatePreviousDate();
-                    // The file name uses the previous date from calculatePreviousDate, while the
-                    // extracted file is searched for by today's date.
+                    // The file name uses the previous date from calculatePreviousDate, and the
+                    // extracted file is searched for by the same date.
                     string Filename = "MVMMGN.DBF_" + currentMarginDate.ToString("dd-MMM-yyyy");
                     objJobLog.FileName = Filename + ".gz";
                     string Savepath = objJobLog.FileName;
@@ -81,7 +81,7 @@ namespace FenraTo.Web.AutoJob
                     var extractedfiles = Compressor.ExtractZipFile(Filepath, "","");
                     // FirstOrDefault gives null when no extracted file matches, and that null is
                     // passed on to the insert.
-                    DownloadedFtpLocation = extractedfiles.Where(s => s.Contains("MVMMGN.DBF_" + DateTime.Today.ToString("dd-MMM-yyyy") + ".DBF")).FirstOrDefault();
+                    DownloadedFtpLocation = extractedfiles.Where(s => s.Contains("MVMMGN.DBF_" + currentMarginDate.ToString("dd-MMM-yyyy") + ".DBF")).FirstOrDefault();
                     InsertStatus = new BLLIequateScheduler(decriptedData).InsertVarMarginBSE(DownloadedFtpLocation, exchange, DateTime.Now);
                 }
                 else if (exchange == ExchangeType.NSE_EQ)
