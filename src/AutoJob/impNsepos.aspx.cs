@@ -46,7 +46,7 @@ namespace FenraTo.Web.AutoJob
                 objIequateFinishJob.jobFor = LastDate;
                 objIequateFinishJob.Exchange = exchange;
 
-                logFileName = "ExchLogScheduler" + jobName + ".txt";
+                logFileName = "ExchLogScheduler" + Path.GetFileName(jobName) + ".txt";
                 LogFunction("#######");
                 LogFunction(objIequateFinishJob.StartDate.ToString());
                 LogFunction("Start at");
@@ -137,7 +137,7 @@ namespace FenraTo.Web.AutoJob
                     objIequateFinishJob.JobRemarks = "No Records Found";
                     reportStatus = InsertFinishedJobDetails(objIequateFinishJob);
                 }
-                Response.Write(ex.Message);
+                Response.Write(HttpUtility.HtmlEncode(ex.Message));
             }
         }
 
