@@ -2,6 +2,7 @@ using System;
 using System.Web;
 
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Security.AccessControl;
 
 using System.Web.UI;
@@ -23,6 +24,7 @@ namespace FenraTo.Web.Error
         /// </summary>
         /// <param name="objException">Exception to be logged</param>
         /// <returns></returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static bool WriteErrorLog(Exception objException)
         {
             string strPath;
@@ -50,6 +52,13 @@ namespace FenraTo.Web.Error
             catch (Exception)
             {
                 objStateKeeper = false;
+            }
+            finally
+            {
+                if (_streamWriter != null)
+                {
+                    _streamWriter.Close();
+                }
             }
 
             return objStateKeeper;
