@@ -40,8 +40,8 @@ namespace FenraTo.Web
 
                 if (!string.IsNullOrWhiteSpace(FromDate) && !string.IsNullOrWhiteSpace(ToDate))
                 {
-                    FromDate = DateTime.Today.Date.ToString("dd MMM yyyy");
-                    ToDate = DateTime.Today.Date.ToString("dd MMM yyyy");
+                    FromDate = Convert.ToDateTime(FromDate).Date.ToString("dd MMM yyyy");
+                    ToDate = Convert.ToDateTime(ToDate).Date.ToString("dd MMM yyyy");
                     objUser.FirmNumber = BLL.bllBase.WebConfigVal((Model.modUser)null, "FirmNumber");
                     objUser.FinancialYear = BLL.bllBase.getCurFinYear();
                     Response.Write(new BLL.bllCashSegmentCumulative(objUser).SYDALIA_getCashSegmentCumulative(Convert.ToDateTime(FromDate), Convert.ToDateTime(ToDate)));
@@ -531,9 +531,11 @@ namespace FenraTo.Web
                     enableSsl = true;
                 }
                 smtpClient.EnableSsl = enableSsl;
-                Attachment attachment = new Attachment(tcAttachment);
-                message.Attachments.Add(attachment);
-                smtpClient.Send(message);
+                using (Attachment attachment = new Attachment(tcAttachment))
+                {
+                    message.Attachments.Add(attachment);
+                    smtpClient.Send(message);
+                }
                 isSent = true;
                 if (isSent) result = StringTable.ReadString(5209);
             }
