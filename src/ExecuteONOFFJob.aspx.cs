@@ -76,9 +76,9 @@ namespace FenraTo.Web
 
                     string Datastring = BLL.Protector.DeCodeData(UserCode);
                     string[] strdatastring = Datastring.Split('|');
-                    string password = "IEQUATEONLINE";
-                    if (!string.IsNullOrWhiteSpace(BLL.bllBase.WebConfigVal(null, "DefaultUserPassword")))
-                        password = BLL.bllBase.WebConfigVal(null, "DefaultUserPassword");
+                    string password = BLL.bllBase.WebConfigVal(null, "DefaultUserPassword");
+                    if (string.IsNullOrWhiteSpace(password))
+                        throw (new Exception("Default user password not configured"));
                     
                     newUsermodel = new Model.modUser();
                     newUsermodel.UserName = "IEQUATEONLINE";
