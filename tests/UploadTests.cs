@@ -24,7 +24,7 @@ namespace Tests
         [Fact]
         public void HairCutFileNameOutsideTheFolderIsLoggedAndNoPackageNumberFails()
         {
-            Assert.Equal("200 ", Site.Post(HairCut + "..%2Fuphc-out.txt&packageNumber=0", "X"));
+            Assert.StartsWith("500", Site.Post(HairCut + "..%2Fuphc-out.txt&packageNumber=0", "X"));
             Assert.False(File.Exists(Bak("../uphc-out.txt")));
             string log = Path.Combine(Site.DownloadFile(""), "../Log/" + DateTime.Today.ToString("yyyyMMdd") + "_UploadHairCutFile_Error.txt");
             Assert.Contains("File name is not valid: ../uphc-out.txt", File.ReadAllText(log));

@@ -63,6 +63,7 @@ namespace FenraTo.Web.Handler
             catch (Exception ex)
             {
                 XmlFileWriter.FileWrite("UploadHairCutFile_Error", ex.Message + Environment.NewLine + ex.StackTrace);
+                context.Response.StatusCode = 500;
             }
         }
 
