@@ -20,7 +20,8 @@ namespace FenraTo.Web
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            ZipFile.Text = AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + "output" + Path.DirectorySeparatorChar + "CMMbxfs3_" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".zip";
+            if (!IsPostBack)
+                ZipFile.Text = AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + "output" + Path.DirectorySeparatorChar + "CMMbxfs3_" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".zip";
 
         }
 
@@ -39,7 +40,7 @@ namespace FenraTo.Web
                 WebProxy proxy = null;
                 ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(AcceptAllCertifications);
                 ServicePointManager.Expect100Continue = true;
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
                 var devHttpHandler = new System.Net.Http.HttpClientHandler();
                 string url = "http://gateway.example/CloudGeniusWebGIFSAPI/rpt/dept_data.downloadreqlist";
@@ -94,7 +95,7 @@ namespace FenraTo.Web
             {
                 webRequest.Method = "POST";
                 byte[] filez = System.IO.File.ReadAllBytes(ZipFile.Text);
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(AcceptAllCertifications);
                 webRequest.ContentType = "application/text";
                 webRequest.ContentLength = filez.Length;
