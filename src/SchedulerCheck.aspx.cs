@@ -284,7 +284,7 @@ namespace FenraTo.Web
 
                             }
                             line += Environment.NewLine;
-                            Response.Write(line);
+                            Response.Write(HttpUtility.HtmlEncode(line));
                             
                         }
                         break;

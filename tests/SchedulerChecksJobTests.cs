@@ -30,7 +30,7 @@ namespace Tests
         public void ExportTable()
         {
             Ledger();
-            Assert.StartsWith("200 SC3A,\"a,b\"\nSC3B,c\n<", Check("OptName", "Export Table", "CDSLFirmNo",
+            Assert.StartsWith("200 SC3A,&quot;a,b&quot;\nSC3B,c\n<", Check("OptName", "Export Table", "CDSLFirmNo",
                 "select clientcode, narration from ledger where firmnumber = 'SC3' and financialyear = '2026-2027' order by clientcode"));
         }
 
