@@ -377,7 +377,7 @@ namespace FenraTo.Web.Service
                 {
                     if (Regex.Match(ex.StackTrace, @"(?<=\.cs:line)\w+").Index > 0)
                     {
-                        errorline = Convert.ToInt32(ex.StackTrace.Substring(ex.StackTrace.IndexOf(".cs:line", 0) + 6));
+                        int.TryParse(Regex.Match(ex.StackTrace, @"(?<=\.cs:line)\w+").Value, out errorline);
                     }
 
                 }
