@@ -342,7 +342,7 @@ namespace FenraTo.Web.Service
                             List<string> lstClientCode = new List<string>();
                             foreach (var contractNo in ContractNos)
                             {
-                                List<Model.Contract> lstContract = lstFii.Select(T => { T.listOfFamilyMembers = null; return T; }).Where(q => q.ContractNo == contractNo).ToList();
+                                List<Model.Contract> lstContract = lstFii.Select(T => { T.listOfFamilyMembers = null; return T; }).Where(q => q.ContractNo == contractNo && q.FamilyCode == family).ToList();
                                 foreach (var contract in lstContract)
                                 {
                                     lstFiiUpdate.Add(new Model.FiiUpdate() { clientCode = contract.ClientCode, ContractNo = contractNo, Segment = contract.segmentFii });
@@ -699,6 +699,16 @@ namespace FenraTo.Web.Service
                                 {
                                     mEmailLog.Recipient = "Captivefamily";
                                     mMailFactory.SendEmail(mContract.FamilyEmailID.Split(';'), Sender, mContract.FamilyMailSubject, mContract.FamilyMailBody, collFamilywisepath.ToArray(typeof(string)) as string[], mEmailLog, y.ToString(), null, null, false, "", null, "", null);
+                                }
+                                if (collSroc.Count > 0 && !string.IsNullOrWhiteSpace(Cust_uk))
+                                {
+                                    mEmailLog.Recipient = string.Format("Captive client sroc-{0}", "UK");
+                                    mMailFactory.SendEmail(Cust_uk.Split(';'), Sender, ClientSubject, ClientBODY, collSroc.ToArray(typeof(string)) as string[], mEmailLog, y.ToString(), null, null, false, "", null, "", null);
+                                }
+                                if (collTmp.Count > 0 && !string.IsNullOrWhiteSpace(Cust_Us))
+                                {
+                                    mEmailLog.Recipient = string.Format("Captive client sroc-{0}", "US");
+                                    mMailFactory.SendEmail(Cust_Us.Split(';'), Sender, FamilySubject, FamilyBODY, collTmp.ToArray(typeof(string)) as string[], mEmailLog, y.ToString(), null, null, false, "", null, "", null);
                                 }
                             }
                         }
