@@ -41,7 +41,7 @@ namespace Tests
             string note = Assert.Single(Log("SA2 ContractNote"), n => n.Contains("SA2C1")), report = Log("SA2 Report")[1];
             Assert.StartsWith("sa2c1@x.test,sa2c1b@x.test,", note);
             Assert.EndsWith("||SA2C1Y", note);
-            Assert.Contains("UKNSEReportDetails.xls;", report);
+            Assert.Matches("UKNSEReportDetails_[0-9a-f]{32}\\.xls;", report);
             string etl = report.Split('|')[1].Split(';')[1].Replace('\\', '/');
             Assert.Contains("<scripcode>SA2S</scripcode>", File.ReadAllText(etl));
         }

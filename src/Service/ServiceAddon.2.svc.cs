@@ -92,6 +92,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
@@ -120,7 +121,7 @@ namespace FenraTo.Web.Service
             {
                 if (dt.Rows.Count > 0)
                 {
-                    string path = string.Format(@"{0}\UKNSEReportDetails.xls", @getDownloadPath());
+                    string path = string.Format(@"{0}\UKNSEReportDetails_{1}.xls", @getDownloadPath(), Guid.NewGuid().ToString("N"));
                     ExcelFactory e = new ExcelFactory();
                     e.ExportData(dt, path, "", null, null);
                     fileName = path;
@@ -140,7 +141,7 @@ namespace FenraTo.Web.Service
             {
                 if (dt.Rows.Count > 0)
                 {
-                    string path = string.Format(@"{0}\UKNSEReportDetails.xls", @getDownloadPath());
+                    string path = string.Format(@"{0}\UKNSEReportDetails_{1}.xls", @getDownloadPath(), Guid.NewGuid().ToString("N"));
                     BLL.ExportDataGrid ed = new BLL.ExportDataGrid();
                     ed.ExportData(dt, path);
                     fileName = path;
