@@ -63,11 +63,11 @@ namespace FenraTo.Web.Service
                     {
                         System.IO.File.AppendAllText(string.Format(StringTable.ReadString(15692), string.Format(StringTable.ReadString(15619), AppDomain.CurrentDomain.BaseDirectory)), StringTable.ReadString(17198));
 
-                        if (dtTaxingAuthorityDetails.AsEnumerable().Where(x => x.Field<string>("Name").Trim() == char.ConvertFromUtf32(juristrn.Trim().ElementAt(0)).Trim()).Count() > 0)
+                        if (dtTaxingAuthorityDetails.AsEnumerable().Where(x => x.Field<string>("Name").Trim() == juristrn.Trim()).Count() > 0)
                         {
                             System.IO.File.AppendAllText(string.Format(StringTable.ReadString(15692), string.Format(StringTable.ReadString(15619), AppDomain.CurrentDomain.BaseDirectory)), StringTable.ReadString(17227));
 
-                            dtAllTaxingDetails = dtTaxingAuthorityDetails.AsEnumerable().Where(x => x.Field<string>("Name").Trim() == char.ConvertFromUtf32(juristrn.Trim().ElementAt(0)).Trim()).CopyToDataTable();
+                            dtAllTaxingDetails = dtTaxingAuthorityDetails.AsEnumerable().Where(x => x.Field<string>("Name").Trim() == juristrn.Trim()).CopyToDataTable();
                         }
                     }
                     dtTPRDetails.TableName = StringTable.ReadString(17100);
@@ -275,6 +275,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
+                Message = ex.Message;
             }
             return Message;
         }
