@@ -98,18 +98,18 @@ namespace FenraTo.Web.Service
                                 }
                                 // ToList takes a copy first, so the placeholder added above is in
                                 // the snapshot and adding to cnctList does not disturb the
-                                // enumeration. This runs once per family format, so members are
-                                // duplicated when a family has several formats.
-                                foreach (ClientDetail item in result.dtSchedule1Report.Where(e => e.FamilyCode == family && e.CLientCode != FamilyFormat.ClientCode).Select(e => e).ToList())
+                                // enumeration. Rows already added for an earlier family format
+                                // are skipped, so members are not repeated per format.
+                                foreach (ClientDetail item in result.dtSchedule1Report.Where(e => e.FamilyCode == family && e.CLientCode != FamilyFormat.ClientCode && !cnctList.Any(c => c.CLientCode == e.CLientCode && c.ContractNo == e.ContractNo && c.Segment == e.Segment && c.Booktype == e.Booktype && c.Exchange == e.Exchange)).Select(e => e).ToList())
                                 {
                                     cnctList.Add(new ClientDetail { IsFamilyFormat = false, Booktype = item.Booktype, CLientCode = item.CLientCode, ClientCountry = item.ClientCountry, Clientname = item.Clientname, ContractNo = item.ContractNo, FamilyCode = item.FamilyCode, FamilyName = item.FamilyName, FormatNo = "All", IsSent = item.IsSent, toSend = false, Segment = item.Segment, Exchange = item.Exchange });
                                 }
                             }
                         }
-                        // Keeps only rows whose client code and format number match a format set
+                        // Keeps only rows whose client code, format number and segment match a format set
                         // up for the client or family. Rows with no such match are dropped, and a
                         // row matching two entries appears twice.
-                        result = new { dtSchedule1Report = result.dtSchedule1Report.Join(FormatsFii, rd => new { ClientCode = rd.CLientCode, Formats = rd.FormatNo }, fr => new { fr.ClientCode, fr.Formats }, (rd, fr) => new { result = rd }).Select(e => e.result).ToList() };
+                        result = new { dtSchedule1Report = result.dtSchedule1Report.Join(FormatsFii, rd => new { ClientCode = rd.CLientCode, Formats = rd.FormatNo, rd.Segment }, fr => new { fr.ClientCode, fr.Formats, fr.Segment }, (rd, fr) => new { result = rd }).Select(e => e.result).ToList() };
                         // The "All" rows for the other family members are added after the format
                         // join. A format join would drop them, since "All" entries are skipped
                         // when building FormatsFii.
