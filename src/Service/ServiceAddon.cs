@@ -222,7 +222,7 @@ namespace FenraTo.Web.Service
                
                 List<Model.Contract> LstClient = new List<Model.Contract>();
                 LstClient = (from r in RptInboxlst
-                             where clientID.Contains(r.ContractClientCode)
+                             where clientID.Contains(FamilyWise ? r.ContractFamCode : r.ContractClientCode)
                              select r).ToList();
 
                 string CliRptFileName = string.Empty;
@@ -261,8 +261,8 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                File.AppendAllText(string.Format(FlLogGen, AppDomain.CurrentDomain.BaseDirectory), "Exception Details." + ex.InnerException);
-                
+                File.AppendAllText(string.Format(FlLogGen, AppDomain.CurrentDomain.BaseDirectory), "Exception Details." + ex.ToString());
+                throw;
             }
             return PDFPath;
         }
