@@ -29,10 +29,12 @@ namespace FenraTo.Web.Service
         {
             currentUser = AppUser.GetUserObj();
             // branchPrefix is static, so the value set here is shared by every instance and
-            // request in the app domain. It is only assigned when the user has OleClass set.
-            // Otherwise it keeps whatever an earlier instance stored, or "" at start.
+            // request in the app domain. It is set from the branch when the user has OleClass set.
+            // Otherwise it is reset to "".
             if (currentUser.OleClass)
                 branchPrefix = StringTable.ReadString(18360) + currentUser.BranchID;
+            else
+                branchPrefix = "";
         }
         
         static string branchPrefix="";
@@ -410,8 +412,9 @@ namespace FenraTo.Web.Service
                     #endregion
                 }//End Big For loop
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                throw new FaultException(ex.Message.ToString());
             }
             finally{
                 // Runs once per job call, after all settlements have been processed or the loop
