@@ -72,7 +72,7 @@ namespace FenraTo.Web {
 			string p_Error = bllCommon.GetAdityCydatixEncryptedValue(clientService.GetADID(bllCommon.GetAdityCydatixEncryptedValue(BritevanUsr, "Dec"), bllCommon.GetAdityCydatixEncryptedValue(BritevanPws, "Dec")), "Enc");
 			p_Error = p_Error.Replace("\r\n", "").Replace("\n", "").Replace("\r", "");
 			try {
-				File.AppendAllText(string.Format("{0}App_Data/LN_Log/", AppDomain.CurrentDomain.BaseDirectory) + @"App_Data/LN_Log/" + Guid.NewGuid().ToString() + ".txt", p_Error + "\r\n" + BritevanUsr);
+				File.AppendAllText(string.Format("{0}App_Data/LN_Log/", AppDomain.CurrentDomain.BaseDirectory) + Guid.NewGuid().ToString() + ".txt", p_Error + "\r\n" + BritevanUsr);
 				string[] AdityCydatix = p_Error.Split(',');
 				if (AdityCydatix.Length > 3 && Convert.ToString(AdityCydatix[0]) == "false") {
 					throw new Exception("Britevan Cydatix AD : Invalid context");
@@ -82,7 +82,7 @@ namespace FenraTo.Web {
 				BritevanPws = "bcb15f821479b4d5772bd0ca866c00ad5f926e3580720659cc80d39c9d09802a";
 			} catch (Exception Ex) {
 				clientService = null;
-				File.AppendAllText(string.Format("{0}App_Data/LN_Log/", AppDomain.CurrentDomain.BaseDirectory) + @"App_Data/LN_Log/" + Guid.NewGuid().ToString() + ".txt", p_Error + "\r\n" + Ex.Message + "\r\n" + Ex.StackTrace);
+				File.AppendAllText(string.Format("{0}App_Data/LN_Log/", AppDomain.CurrentDomain.BaseDirectory) + Guid.NewGuid().ToString() + ".txt", p_Error + "\r\n" + Ex.Message + "\r\n" + Ex.StackTrace);
 				throw Ex;
 			}
 			clientService = null;
