@@ -139,9 +139,20 @@ namespace FenraTo.Web.Services
                 MethodInfo GetLatestVersionInfo = objectType.GetMethod("GetLatestVersion");
                 object ret = GetLatestVersionInfo.Invoke(objectHandle, new object[] { });
 
-                Assembly asm = null;
+                AssemblyName asm = null;
                 if (returnValueByte != null)
-                    asm = Assembly.Load(returnValueByte);
+                {
+                    string lcTempPath = Path.GetTempFileName();
+                    try
+                    {
+                        File.WriteAllBytes(lcTempPath, returnValueByte);
+                        asm = AssemblyName.GetAssemblyName(lcTempPath);
+                    }
+                    finally
+                    {
+                        File.Delete(lcTempPath);
+                    }
+                }
 
                 if (asm != null)
                 {
