@@ -112,6 +112,7 @@ namespace Tests
             Thread.Sleep(2000);
             string sent = Directory.GetFiles(Site.DownloadFile("../../../.run/mail")).Select(File.ReadAllText).Single(m => m.Contains("filename=" + name));
             Assert.Contains("VFc3IGxvZw==", sent);
+            Assert.Contains("ops@fenra.test", sent);
         }
     }
 }

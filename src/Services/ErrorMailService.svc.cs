@@ -89,8 +89,8 @@ namespace FenraTo.Web.Services
             {
                 if (lcMailReceiver.IndexOf(",") > 0)
                 {
-                    string[] vs = lcMailReceiver.Split(new string[] { "," }, StringSplitOptions.None);
-                    for (int i = 0; i < vs.Length - 1; i++)
+                    string[] vs = lcMailReceiver.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                    for (int i = 0; i < vs.Length; i++)
                         vMailMessage.To.Add(new MailAddress(vs[i].ToString()));
                 }
                 else
@@ -102,8 +102,8 @@ namespace FenraTo.Web.Services
             {
                 if (lcMailReceiverCC.IndexOf(",") > 0)
                 {
-                    string[] vs = lcMailReceiverCC.Split(new string[] { "," }, StringSplitOptions.None);
-                    for (int i = 0; i < vs.Length - 1; i++)
+                    string[] vs = lcMailReceiverCC.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                    for (int i = 0; i < vs.Length; i++)
                         vMailMessage.CC.Add(new MailAddress(vs[i].ToString()));
                 }
                 else
@@ -115,8 +115,8 @@ namespace FenraTo.Web.Services
             {
                 if (lcMailReceiverBCC.IndexOf(",") > 0)
                 {
-                    string[] vs = lcMailReceiverBCC.Split(new string[] { "," }, StringSplitOptions.None);
-                    for (int i = 0; i < vs.Length - 1; i++)
+                    string[] vs = lcMailReceiverBCC.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                    for (int i = 0; i < vs.Length; i++)
                         vMailMessage.Bcc.Add(new MailAddress(vs[i].ToString()));
                 }
                 else
