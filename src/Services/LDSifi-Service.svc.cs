@@ -88,7 +88,7 @@ namespace FenraTo.Web.Services
                     }
 
                     if (lstListContainer.Where(x => x.Nselect == true).Count() <= 0)
-                        return "SUCCESS";
+                        return string.IsNullOrWhiteSpace(tcerrorfiles) ? "SUCCESS" : tcerrorfiles;
 
                     var clsZipFile = new clsZipFile();
                     string tcallerrorfiles = string.Empty;
@@ -172,6 +172,9 @@ namespace FenraTo.Web.Services
 
                     }
                 }
+
+                if (!string.IsNullOrWhiteSpace(tcerrorfiles))
+                    return tcerrorfiles;
 
                 return "SUCCESS";
 
@@ -318,7 +321,7 @@ namespace FenraTo.Web.Services
                     }
 
                     if (lstListContainer.Where(x => x.Nselect == true).Count() <= 0)
-                        return "SUCCESS";
+                        return string.IsNullOrWhiteSpace(tcerrorfiles) ? "SUCCESS" : tcerrorfiles;
 
                     var clsZipFile = new clsZipFile();
                     string tcallerrorfiles = string.Empty;
