@@ -242,6 +242,11 @@ namespace FenraTo.Web.Services
                         AppendLogEntry("In Global Bill Data");
 
                         string Message = new bllValidateBillDataGeneration(_modArgument.Rules.User).GlobalBillDataGeneration(AllData);
+                        if (!string.IsNullOrEmpty(Message))
+                        {
+                            strMessage = Message;
+                            AppendLogEntry("Global Bill Data: " + Message);
+                        }
                     }
 
                     else
@@ -388,6 +393,7 @@ namespace FenraTo.Web.Services
             catch (Exception exp)
             {
                 AppendLogEntry("Exception: " + exp.Message + "(" + exp.StackTrace);
+                strMessage = "Exception: " + exp.Message;
 
                 if (exp.InnerException != null)
                     AppendLogEntry("Exception: " + exp.InnerException.Message + "(" + exp.InnerException.StackTrace);
