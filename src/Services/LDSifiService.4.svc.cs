@@ -127,7 +127,11 @@ namespace FenraTo.Web.Services
                     {
                         sourceFileName = new FileInfo(filePath).Name;
                         System.IO.File.Copy(filePath, bllBase.PathCombine(bllBase.getDownloadPath(), new FileInfo(filePath).Name), true);
+                        if (new bllNSEBooktypetransfer(objuser).GetCitiBankLienDetails(sourceFileName, "DPPledgeReco", Convert.ToDateTime(tdTransactiondate), tDPType, string.Empty, 1, 0) == null)
+                            return "File does not exist to process.";
                     }
+                    if (!string.IsNullOrWhiteSpace(sourceFileName))
+                        return "OK";
                 }
 
                 clsZipFile objZip = new clsZipFile();
@@ -174,7 +178,7 @@ namespace FenraTo.Web.Services
                     List<ModAutoUploadResponse> lstResponse = new List<ModAutoUploadResponse>();
                     foreach (ModSettleExchMast oSettle in lstSettle)
                     {
-                        clsFile = new bllAutoTransUpload(objuser).getAuotTrdUpload(string.Empty, dTransactionDate, ref lstResponse, lstSettle);
+                        clsFile = new bllAutoTransUpload(objuser).getAuotTrdUpload(string.Empty, dTransactionDate, ref lstResponse, new List<ModSettleExchMast> { oSettle });
                         List<ModAutoUploadResponse> prd = Compressor.DecompExecute<List<ModAutoUploadResponse>>(System.IO.File.ReadAllBytes(bllBase.getDownloadPath() + clsFile.ZipName), "");
                     }
                 }
@@ -230,6 +234,8 @@ namespace FenraTo.Web.Services
                             {
                                 if (System.IO.Path.GetExtension(bllBase.PathCombine(bllBase.getDownloadPath(), tcFileName)).ToLower() == ".zip")
                                     tcFileName = DecompressGzip(bllBase.PathCombine(bllBase.getDownloadPath(), tcFileName));
+                                else
+                                    tcFileName = bllBase.PathCombine(bllBase.getDownloadPath(), tcFileName);
 
                                 if (!string.IsNullOrWhiteSpace(tcFileName) && System.IO.File.Exists(tcFileName))
                                 {
@@ -253,6 +259,8 @@ namespace FenraTo.Web.Services
                     clsZipFile clsFile = new clsZipFile();
                     string errordesc = string.Empty;
                     clsFile = new bllImportExchange(objuser).ImportExchange(lstResult.Where(ZZ => ZZ.Nselect == true).ToList(), "ImportExchangeObligation", ref errordesc);
+                    if (!string.IsNullOrWhiteSpace(errordesc))
+                        return strFileTransferErrors + "ERROR:" + errordesc;
                     errordesc = string.Empty;
                     foreach (ExchSpanMarginSC objResult in lstResult.Where(AA => !string.IsNullOrWhiteSpace(AA.ErrorFlag)))
                     {
