@@ -159,6 +159,7 @@ namespace FenraTo.Web.Services
                 {
                     foreach (getSettlementMaster item in lstgsSettlementMaster)
                     {
+                        int nErrorLength = tErrorMessage.Length;
                         string tcSourcepath = string.Empty;
                         string tFilePath = string.Empty;
                         QuerySifiData("", tFirmNumber, tcExchange, item.GROUPCODE, Convert.ToDateTime(dTransactionDate), ref tcSourcepath, ref tFilePath);
@@ -180,7 +181,7 @@ namespace FenraTo.Web.Services
 
                             item.tcFileName = Path.GetFileName(tFilePath);
 
-                            if (string.IsNullOrWhiteSpace(tErrorMessage))
+                            if (tErrorMessage.Length == nErrorLength)
                             {
                                 string tTransfile = string.Empty;
                                 List<BookTypeTransfer> tBookType = null;
@@ -242,6 +243,7 @@ namespace FenraTo.Web.Services
                 {
                     foreach (getSettlementMaster item in lstgsSettlementMaster)
                     {
+                        int nErrorLength = tErrorMessage.Length;
 
                         string tcSourcepath = string.Empty;
                         string tFilePath = string.Empty;
@@ -264,7 +266,7 @@ namespace FenraTo.Web.Services
 
                             item.tcFileName = Path.GetFileName(tFilePath);
 
-                            if (string.IsNullOrWhiteSpace(tErrorMessage))
+                            if (tErrorMessage.Length == nErrorLength)
                             {
                                 string tTransfile = string.Empty;
                                 List<BookTypeTransfer> tBookType = null;
