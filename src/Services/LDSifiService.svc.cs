@@ -376,6 +376,15 @@ namespace FenraTo.Web.Services
 
                     foreach (string file in files)
                     {
+                        if (file != files[0])
+                        {
+                            bllobj.ImportExchange(ObjSC, "FTPGATE", ref tcErrormsg);
+                            if (!string.IsNullOrWhiteSpace(tcErrormsg))
+                            {
+                                return "Error :" + tcErrormsg;
+                            }
+                        }
+
                         System.IO.File.Copy(file, bllBase.PathCombine(bllBase.getDownloadPath("", false), (new System.IO.FileInfo(file)).Name), true);
 
                         ObjSC[0].Nselect = true;
