@@ -49,8 +49,10 @@ namespace Tests
         [Fact]
         public void SubBrokersOfBranch()
         {
-            Site.Sql("delete from remissiermaster where remissiercode like 'K1%'; insert into remissiermaster values ('01', 'K1R', 'Remi', 'K1BR'), ('01', 'K1S', 'Other', 'K1XX')");
+            Site.Sql("delete from remissiermaster where remissiercode like 'K1%'; insert into remissiermaster values ('01', 'K1R', 'Remi', 'K1BR'), ('01', 'K1S', 'Other', 'K1XX');" +
+                "insert into branchmaster values ('01', 'K1BR', 'Branch K1') on conflict do nothing");
             Assert.Equal(new[] { "K1R" }, Column("getSubBrokerDetails", "remissiercode", "cBranchcode", "K1BR"));
+            Assert.Equal(new[] { "5" }, Column("getMasters", "master", "tnClientAngleselection", 5).Distinct().ToArray());
         }
 
         [Fact]

@@ -369,7 +369,7 @@ namespace FenraTo.Web.Services
             // The business object is built with the caller's identity, so the master list it
             // returns is read as the current user; the result is held in a local variable because
             // the object is disposed before returning.
-            clsZipFile m = bll.getMasterDetails(0, "");
+            clsZipFile m = bll.getMasterDetails(tnClientAngleselection, "");
             // Dispose runs only after getMasterDetails has returned its clsZipFile; moving it
             // above that call would release the business object while it is still in use.
             bll.Dispose();
