@@ -1009,7 +1009,8 @@ namespace FenraTo.Web.Services
                         }
                     }
                     else {
-                        objEmail.Bcc.Add(new System.Net.Mail.MailAddress(_EmailParam.BccAddress));
+                        if (!string.IsNullOrWhiteSpace(_EmailParam.BccAddress))
+                            objEmail.Bcc.Add(new System.Net.Mail.MailAddress(_EmailParam.BccAddress));
                     }
                 }
 
@@ -1025,7 +1026,7 @@ namespace FenraTo.Web.Services
                 Boolean enableSSL = false;
                 if (oSMTP.Network.EnableSsl == true)
                 {
-                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
+                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
                     enableSSL = true;
                 }
                 smtp.EnableSsl = enableSSL;
