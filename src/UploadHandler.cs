@@ -72,7 +72,7 @@ namespace FenraTo.Web
                 {
                     ms.Write(buffer, 0, read);
                 }
-                buffer = ms.GetBuffer();
+                buffer = ms.ToArray();
             }
             return buffer;
         }
