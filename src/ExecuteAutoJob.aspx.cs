@@ -527,7 +527,7 @@ namespace FenraTo.Web
                 bool enableSsl = false;
                 if (smtpSection.Network.Port == 465)
                 {
-                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                     enableSsl = true;
                 }
                 smtpClient.EnableSsl = enableSsl;

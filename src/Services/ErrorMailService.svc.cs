@@ -133,7 +133,7 @@ namespace FenraTo.Web.Services
             bool SSLEnable = false;
             if (section.Network.Port == 465)
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 SSLEnable = true;
             }
             client.EnableSsl = SSLEnable;
