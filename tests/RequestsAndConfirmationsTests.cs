@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class RequestsAndConfirmationsE5Tests
+    public class RequestsAndConfirmationsTests
     {
         static readonly DateTime Day = new DateTime(2031, 5, 6);
 

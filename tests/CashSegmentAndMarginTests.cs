@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class CashSegmentAndMarginQ2Tests
+    public class CashSegmentAndMarginTests
     {
         static readonly DateTime Day = new DateTime(2026, 6, 1);
 

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class QweryQ6Tests
+    public class QweryDeliveryAndTallyTests
     {
         static readonly DateTime Day = new DateTime(2026, 7, 6);
 

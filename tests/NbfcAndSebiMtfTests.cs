@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class NbfcAndSebiMtfE6Tests
+    public class NbfcAndSebiMtfTests
     {
         static readonly DateTime Day = new DateTime(2026, 6, 1);
 

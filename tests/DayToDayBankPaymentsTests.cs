@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class DayToDayE2Tests
+    public class DayToDayBankPaymentsTests
     {
         static readonly DateTime Day = new DateTime(2026, 6, 1);
 

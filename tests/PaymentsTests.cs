@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>DayToDayService: payment requests, payouts, payment release, subscription charges.</summary>
-    public class PaymentsD4Tests
+    public class PaymentsTests
     {
         const string Svc = "Service/DayToDayService.svc";
 

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class CorporateActionsE3Tests
+    public class CorporateActionsTests
     {
         static System.Xml.Linq.XElement Call(string op, params object[] args) => Site.Call("Service/DayToDayService.svc", op, Site.Login(), args);
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class QweryRiskAndBrokerageQ1Tests
+    public class QweryRiskAndBrokerageTests
     {
         const string Svc = "Services/QweryDataService.svc";
         static readonly DateTime Day = new DateTime(2026, 6, 1);

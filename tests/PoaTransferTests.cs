@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class PoaTransferE4Tests
+    public class PoaTransferTests
     {
         static XElement Call(string op, params object[] args) => Site.Call("Service/DayToDayService.svc", op, Site.Login(), args);
 

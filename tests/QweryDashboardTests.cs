@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class QweryDashboardQ8Tests
+    public class QweryDashboardTests
     {
         static readonly DateTime Day = new DateTime(2026, 6, 1);
 

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class QweryQ4Tests
+    public class QweryShortagesAndHoldingsTests
     {
         static XElement Call(string op, params object[] args) => Site.Call("Services/QweryDataService.svc", op, Site.Login(), args);
 

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class BeneficiaryHoldingQ7Tests
+    public class BeneficiaryHoldingTests
     {
         static XElement Call(string op, params object[] args) => Site.Call("Services/QweryDataService.svc", op, Site.Login(), args);
 

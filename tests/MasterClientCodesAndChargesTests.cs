@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class MasterPart2G3Tests
+    public class MasterClientCodesAndChargesTests
     {
         static System.Xml.Linq.XElement Call(string operation, params object[] args)
         {

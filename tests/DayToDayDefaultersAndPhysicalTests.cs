@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class DayToDayE7Tests
+    public class DayToDayDefaultersAndPhysicalTests
     {
         static DateTime Day = new DateTime(2017, 7, 7);
 
@@ -20,7 +20,7 @@ namespace Tests
 
         static T Zip<T>(string op, params object[] args) where T : class => Call(op, args).Unzip<T>(op + "Result");
 
-        public DayToDayE7Tests()
+        public DayToDayDefaultersAndPhysicalTests()
         {
             Site.Sql("do $$ declare t text; begin foreach t in array '{clientmaster,ledger,trades,dematinout,closeout,clientmargin,openingstock}'::text[] loop " +
                 "execute format('delete from %I where clientcode like ''E7%%''', t); end loop; end $$; insert into clientmaster (firmnumber, clientcode, clientname, custodiancode) " +

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class MasterPart3Tests
+    public class MasterTerminalsAndPledgesTests
     {
         const string Svc = "Services/MasterService.svc", Branch = "insert into branchmaster values ('01', '3BR', 'Third') on conflict do nothing; ";
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class MasterPart3K4Tests
+    public class MasterAccountsAndChargesTests
     {
         static XElement Call(string op, params object[] args) => Site.Call("Services/MasterService.svc", op, Site.Login(), args);
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class QweryBillingQ3Tests
+    public class QweryBillingTests
     {
         static readonly DateTime Day = new DateTime(2026, 7, 1);
 

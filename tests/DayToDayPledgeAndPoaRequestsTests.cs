@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class DayToDayE8Tests
+    public class DayToDayPledgeAndPoaRequestsTests
     {
         static readonly DateTime Day = new DateTime(2026, 12, 7);
 

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class MasterPart2G4Tests
+    public class MasterBranchesAndBrokerageTests
     {
         static XElement Call(string operation, params object[] args)
         {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class DayToDayE1Tests
+    public class DayToDayShortagesAndIbtTests
     {
         static readonly DateTime Day = new DateTime(2026, 12, 1);
         static XElement Call(string op, params object[] args) => Site.Call("Service/DayToDayService.svc", op, Site.Login(), args);

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class MasterService4Tests
+    public class MasterBouncesAndSpanTests
     {
         static XElement Call(string operation, params object[] args)
         {

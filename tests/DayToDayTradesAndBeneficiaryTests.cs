@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class DayToDayD2Tests
+    public class DayToDayTradesAndBeneficiaryTests
     {
         static XElement Call(string op, params object[] args) => Site.Call("Service/DayToDayService.svc", op, Site.Login(), args);
 

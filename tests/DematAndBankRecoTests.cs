@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class DematAndBankRecoD3Tests
+    public class DematAndBankRecoTests
     {
         static readonly DateTime Day = new DateTime(2026, 12, 5);
 

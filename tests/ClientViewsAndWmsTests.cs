@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class ClientSubMastersK8Tests
+    public class ClientViewsAndWmsTests
     {
         static XElement Call(string operation, params object[] args)
         {
