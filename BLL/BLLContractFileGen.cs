@@ -20,8 +20,8 @@ namespace BLL
 
         public clsZipFile getSettle() => ToZipFile(Settlements(false, DateTime.MinValue, DateTime.MinValue, null));
 
-        public clsZipFile getDerSett(DateTime startDate, DateTime endDate, List<getSettlementMaster> lstFinalSettle, out List<getSettlementMaster> vContToContArmz) =>
-            ToZipFile(vContToContArmz = Settlements(true, startDate, endDate, lstFinalSettle));
+        public clsZipFile getDerSett(DateTime startDate, DateTime endDate, List<getSettlementMaster> lstFinalSettle, out List<getSettlementMaster> derSettlements) =>
+            ToZipFile(derSettlements = Settlements(true, startDate, endDate, lstFinalSettle));
 
         const string Trades = " from trades t join clientmaster c using (firmnumber, clientcode) where firmnumber = :firm and ";
 

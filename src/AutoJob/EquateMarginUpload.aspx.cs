@@ -41,23 +41,23 @@ namespace FenraTo.Web.AutoJob
 
             try
             {
-                string[] jSonDataArray = Request.QueryString["RptParam"].ToString().Split('~');
+                string[] rptParams = Request.QueryString["RptParam"].ToString().Split('~');
                 if (Request.QueryString["key"] == null) throw new Exception("Invalid authentication");
 
                 string sKey = Request.QueryString["key"].ToString();
                 string jobDate = DateTime.Now.ToString("dd-MMM-yyyy");
 
-                if (jSonDataArray.Count() > 3)
+                if (rptParams.Count() > 3)
                 {
-                    jobName = jSonDataArray[1];
-                    porder = jSonDataArray[2];
-                    param.jobFor = Convert.ToInt32(jSonDataArray[3]);
+                    jobName = rptParams[1];
+                    porder = rptParams[2];
+                    param.jobFor = Convert.ToInt32(rptParams[3]);
                 }
                 else
                 {
-                    jobName = jSonDataArray[0];
+                    jobName = rptParams[0];
                     porder = "NA";
-                    param.jobFor = Convert.ToInt32(jSonDataArray[1]);
+                    param.jobFor = Convert.ToInt32(rptParams[1]);
                 }
 
                 param.JobName = jobName;
@@ -67,8 +67,8 @@ namespace FenraTo.Web.AutoJob
                 LogFunction(param.StartDate.ToString());
                 LogFunction("Start at");
 
-                string JSON = Protector.DeCodeData(sKey);
-                string[] split = JSON.Split('|');
+                string userDetails = Protector.DeCodeData(sKey);
+                string[] split = userDetails.Split('|');
                 m_user = new modUser(); //Set The user data
                 m_user.UserName = split[0];
                 m_user.Password = split[1];
@@ -78,7 +78,7 @@ namespace FenraTo.Web.AutoJob
                 m_user.FinancialYear = split[5];
                 
 
-                string[] keyData = jSonDataArray[0].Split('|');
+                string[] keyData = rptParams[0].Split('|');
 
                 DataTable dt = new bllLDClassLibrary(m_user).LD_DataTable("select fn_equate_margin_file('" + keyData[0].Replace("'", "''") + "')  from dual");
                 byte[] download_File_Data = (byte[])dt.Rows[0][0];

@@ -29,18 +29,18 @@ namespace FenraTo.Web.AutoJob
             string reportStatus = string.Empty;
             try
             {
-                string[] JsonDataArray = Request.QueryString["LDParam"].ToString().Split('~');
+                string[] ldParams = Request.QueryString["LDParam"].ToString().Split('~');
                 if (Request.QueryString["key"] == null)
                 {
                     Response.Write("Invalid authentication");
                     return;
                 }
                 string sKey = Request.QueryString["key"].ToString();
-                string exchange = JsonDataArray[0];
-                string jobName = JsonDataArray[1];
+                string exchange = ldParams[0];
+                string jobName = ldParams[1];
                 int LastDate = 0;
-                if (JsonDataArray.Length > 2)
-                    LastDate = Convert.ToInt32(JsonDataArray[2]);
+                if (ldParams.Length > 2)
+                    LastDate = Convert.ToInt32(ldParams[2]);
 
                 objIequateFinishJob.JobName = jobName;
                 objIequateFinishJob.jobFor = LastDate;

@@ -40,7 +40,7 @@ namespace FenraTo.Web.Handler
         {
             try
             {
-                string fileName = GetMelberelFileSavePath(context.Server, this.FilePath, this.FileName);
+                string fileName = GetHairCutFileSavePath(context.Server, this.FilePath, this.FileName);
 
                 FileMode mode = FileMode.Create; //default
                 if (File.Exists(fileName))
@@ -67,7 +67,7 @@ namespace FenraTo.Web.Handler
             }
         }
 
-        string GetMelberelFileSavePath(HttpServerUtility server, string path, string fileName)
+        string GetHairCutFileSavePath(HttpServerUtility server, string path, string fileName)
         {
             string baseFolder = HttpContext.Current.Server.MapPath("~").Replace(@"Process\", @"") +
                             @"DownloadServices\BAK\";

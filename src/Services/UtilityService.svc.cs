@@ -514,8 +514,8 @@ namespace FenraTo.Web.Services
        {
            // This list exists only to receive the business method's out value. It is discarded,
            // and the empty list created here is replaced by that out value.
-           List<getSettlementMaster> vContToContArmz = new List<getSettlementMaster>();
-           return new BLLContractFileGen(Session2).getDerSett(startDate, endDate, lstFinalSettle, out vContToContArmz);
+           List<getSettlementMaster> derSettlements = new List<getSettlementMaster>();
+           return new BLLContractFileGen(Session2).getDerSett(startDate, endDate, lstFinalSettle, out derSettlements);
        }
        #endregion GetSettlement
 
