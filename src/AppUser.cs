@@ -25,7 +25,7 @@ namespace FenraTo.Web
                     MessageHeaders h = OperationContext.Current.IncomingMessageHeaders;
                     if (h.Count > 2)
                     {
-                        Model.ListContainer user = (Model.ListContainer)h.GetHeader<Model.ListContainer>("AppUser", "http://tempuri.org");
+                        Model.ListContainer user = h.GetHeader<Model.ListContainer>("AppUser", "http://tempuri.org");
                         Model.modUser User = (Model.modUser)Server.Deserialize(Compressor.getUncompressByteArray(user.ListItem, ""));
                         return User;
                     }
@@ -47,7 +47,7 @@ namespace FenraTo.Web
         {
             MessageHeaders h = OperationContext.Current.IncomingMessageHeaders;
             Model.ListContainer user = new Model.ListContainer();
-            user = (Model.ListContainer)h.GetHeader<Model.ListContainer>("AppUser", "http://tempuri.org");
+            user = h.GetHeader<Model.ListContainer>("AppUser", "http://tempuri.org");
             Model.modUser User = (Model.modUser)Server.Deserialize(Compressor.getUncompressByteArray(user.ListItem, ""));
             if (User != null) return true;
             else return false;

@@ -31,9 +31,9 @@ namespace FenraTo.Web
                 string pagename = Request.QueryString["pagename"];
                 string ipDtls = Request.QueryString["ipDtls"];
                 objUser = new Model.modUser();
-                objUser.UserName = BLL.bllBase.WebConfigVal((Model.modUser)null, "UserName");
-                objUser.Password = BLL.bllBase.WebConfigVal((Model.modUser)null, "Password");
-                objUser.DataString = BLL.bllBase.WebConfigVal((Model.modUser)null, "DataString");
+                objUser.UserName = BLL.bllBase.WebConfigVal(null, "UserName");
+                objUser.Password = BLL.bllBase.WebConfigVal(null, "Password");
+                objUser.DataString = BLL.bllBase.WebConfigVal(null, "DataString");
                 WriteIntoFile(AppDomain.CurrentDomain.BaseDirectory + StringTable.ReadString(1749) + pagename + StringTable.ReadString(1610));
                 string FromDate = Request.QueryString["FromDate"];
                 string ToDate = Request.QueryString["ToDate"];
@@ -42,14 +42,14 @@ namespace FenraTo.Web
                 {
                     FromDate = Convert.ToDateTime(FromDate).Date.ToString("dd MMM yyyy");
                     ToDate = Convert.ToDateTime(ToDate).Date.ToString("dd MMM yyyy");
-                    objUser.FirmNumber = BLL.bllBase.WebConfigVal((Model.modUser)null, "FirmNumber");
+                    objUser.FirmNumber = BLL.bllBase.WebConfigVal(null, "FirmNumber");
                     objUser.FinancialYear = BLL.bllBase.getCurFinYear();
                     Response.Write(new BLL.bllCashSegmentCumulative(objUser).SYDALIA_getCashSegmentCumulative(Convert.ToDateTime(FromDate), Convert.ToDateTime(ToDate)));
                 }
                 else if (pagename == "OdinProductSave")
                 {
                     objUser.FinancialYear = BLL.bllBase.getCurFinYear();
-                    objUser.FirmNumber = BLL.bllBase.WebConfigVal((Model.modUser)null, "FirmNumber");
+                    objUser.FirmNumber = BLL.bllBase.WebConfigVal(null, "FirmNumber");
                     string[] paramVal1 = result.Split(new string[] { "|" }, StringSplitOptions.None);
                     Response.Write(AutoOdinProductSave(paramVal1[0]));
                 }
@@ -57,7 +57,7 @@ namespace FenraTo.Web
                 {
                     WriteIntoFile(AppDomain.CurrentDomain.BaseDirectory + StringTable.ReadString(1957));
                     objUser.FinancialYear = BLL.bllBase.getCurFinYear();
-                    objUser.FirmNumber = BLL.bllBase.WebConfigVal((Model.modUser)null, "FirmNumber");
+                    objUser.FirmNumber = BLL.bllBase.WebConfigVal(null, "FirmNumber");
                     string[] paramVal1 = result.Split(new string[] { "|" }, StringSplitOptions.None);
                     Response.Write(SubscriberAndUserImportNew(paramVal1[0]));
                 }
@@ -65,7 +65,7 @@ namespace FenraTo.Web
                 {
                     WriteIntoFile(AppDomain.CurrentDomain.BaseDirectory + StringTable.ReadString(2069));
                     objUser.FinancialYear = BLL.bllBase.getCurFinYear();
-                    objUser.FirmNumber = BLL.bllBase.WebConfigVal((Model.modUser)null, "FirmNumber");
+                    objUser.FirmNumber = BLL.bllBase.WebConfigVal(null, "FirmNumber");
                     string[] paramVal1 = result.Split(new string[] { "|" }, StringSplitOptions.None);
                     Response.Write(AbmlProductupdation(paramVal1[0], paramVal1[1]));
                 }
@@ -118,9 +118,9 @@ namespace FenraTo.Web
         private string FunctionGrid(string param, string Pagename, string financialYear, string firmNumber, string fromdate, string todate, string secondFromDate, string secondToDate)
         {
             string jobText = StringTable.ReadString(2459);
-            string datestr = BLL.bllBase.WebConfigVal((Model.modUser)null, "DataString");
-            string uid = BLL.bllBase.WebConfigVal((Model.modUser)null, "UserName");
-            string pwd = BLL.bllBase.WebConfigVal((Model.modUser)null, "Password");
+            string datestr = BLL.bllBase.WebConfigVal(null, "DataString");
+            string uid = BLL.bllBase.WebConfigVal(null, "UserName");
+            string pwd = BLL.bllBase.WebConfigVal(null, "Password");
             int P_UPDATE_TTPOST_BRBRK_SPL = 0;
             objUser.FirmNumber = firmNumber;
             objUser.FinancialYear = financialYear;
@@ -354,9 +354,9 @@ namespace FenraTo.Web
         private string AutoPSGLInterface(string param, string financialYear, string firmNumber, string fromdate, string todate, string ipDtls)
         {
             string parameter = "";
-            string login = BLL.bllBase.WebConfigVal((Model.modUser)null, "UserName");
-            string pwd = BLL.bllBase.WebConfigVal((Model.modUser)null, "Password");
-            string datestr = BLL.bllBase.WebConfigVal((Model.modUser)null, "DataString");
+            string login = BLL.bllBase.WebConfigVal(null, "UserName");
+            string pwd = BLL.bllBase.WebConfigVal(null, "Password");
+            string datestr = BLL.bllBase.WebConfigVal(null, "DataString");
             string option = StringTable.ReadString(3890);
             string firstFile = StringTable.ReadString(3893) + DateTime.Today.ToString(StringTable.ReadString(3902));
             string secondFile = StringTable.ReadString(3931) + DateTime.Today.ToString(StringTable.ReadString(3902));

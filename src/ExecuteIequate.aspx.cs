@@ -36,7 +36,7 @@ namespace FenraTo.Web
 
                 objmodUser = new modUser();
 
-                string sDecriptedData = (string)BLL.Protector.DeCodeData(sUserID);
+                string sDecriptedData = BLL.Protector.DeCodeData(sUserID);
 
                 string[] split = sDecriptedData.Split('|');
                 objmodUser = new modUser();
@@ -56,7 +56,7 @@ namespace FenraTo.Web
                 {
 
                     string[] arg = strData.Split(new string[] { "^" }, StringSplitOptions.None);
-                    iRes.JobName = Convert.ToString(arg[31]);
+                    iRes.JobName = arg[31];
                     if(arg.Length > 32)
                         iRes.jobFor = Convert.ToInt32(arg[32]);
                     DateTime todatetime = DateTime.Now;
@@ -64,11 +64,11 @@ namespace FenraTo.Web
                     DateTime transactiondate = DateTime.Now;
                     DateTime tradingdate = DateTime.ParseExact(new bllLDClassLibrary(objmodUser).LastTradedDate(DateTime.Now, 1), "dd-MMM-yyyy", new System.Globalization.CultureInfo("en-us"));
 
-                    string TenantID = Convert.ToString(arg[2]);
-                    string userid = Convert.ToString(arg[3]);
-                    string RoleID = Convert.ToString(arg[4]);
-                    string FirmNumber = Convert.ToString(arg[5]);
-                    string operation = Convert.ToString(arg[6]);
+                    string TenantID = arg[2];
+                    string userid = arg[3];
+                    string RoleID = arg[4];
+                    string FirmNumber = arg[5];
+                    string operation = arg[6];
                     int iclientTypeid = Convert.ToInt32(arg[7]);
                     int iLongposdays = Convert.ToInt32(arg[8]);
                     int iSipTypeid = Convert.ToInt32(arg[9]);
@@ -81,7 +81,7 @@ namespace FenraTo.Web
                     int iExportPositionfile = Convert.ToInt32(arg[16]);
                     int Status = Convert.ToInt32(arg[17]);
 
-                    string ideltabackbone = Convert.ToString(arg[19]);
+                    string ideltabackbone = arg[19];
                     int istartdate = Convert.ToInt32(arg[20]);
                     DateTime fromdate = DateTime.Now;
                     DateTime todate = DateTime.Now;
@@ -96,9 +96,9 @@ namespace FenraTo.Web
                     if (istartdate == 1)
                     {
 
-                        string TrDate = Convert.ToString(arg[21]);
+                        string TrDate = arg[21];
                         todate = DateTime.ParseExact(TrDate, "dd-MMM-yyyy", new System.Globalization.CultureInfo("en-us"));
-                        string FRDate = Convert.ToString(arg[22]);
+                        string FRDate = arg[22];
                         fromdate = DateTime.ParseExact(FRDate, "dd-MMM-yyyy", new System.Globalization.CultureInfo("en-us"));
                     }
                     int Inlongposdays = Convert.ToInt16(arg[23]);
@@ -108,7 +108,7 @@ namespace FenraTo.Web
                     int InTotalDealerCount = Convert.ToInt16(arg[27]);
                     int Byacosttypeofclientpost = Convert.ToInt16(arg[28]);
                     int Ignoreaccountingtype = Convert.ToInt16(arg[29]);
-                    string[] impExportSelection = arg[30].ToString().Split(',');
+                    string[] impExportSelection = arg[30].Split(',');
                     FTPositionExportParam ObjFTPositionExportParam = new FTPositionExportParam();
                     ObjFTPositionExportParam.tcClientcode = impExportSelection[0];
                     ObjFTPositionExportParam.tcExchangecode = impExportSelection[1];
@@ -128,22 +128,22 @@ namespace FenraTo.Web
                     ObjFTPositionExportParam.tnIgnoreprovider = Convert.ToInt16(impExportSelection[15]);
                     int fillgivenup = 0;
                     if (impExportSelection.Length >= 17 && !string.IsNullOrWhiteSpace(impExportSelection[16]))
-                        int.TryParse(Convert.ToString(impExportSelection[16]), out fillgivenup);
+                        int.TryParse(impExportSelection[16], out fillgivenup);
                     double exposurelmt = 0;
                     if (impExportSelection.Length >= 18 && !string.IsNullOrWhiteSpace(impExportSelection[17]))
-                    { double.TryParse(Convert.ToString(impExportSelection[17]), out exposurelmt); }
+                    { double.TryParse(impExportSelection[17], out exposurelmt); }
                     string marketposition = "";
                     if (impExportSelection.Length >= 19)
-                    { marketposition = Convert.ToString(impExportSelection[18]); }
-                    int IsJustDT = Convert.ToString(arg[30]).Contains("View/DeltaBackbone.aspx") ? 1 : 0;
-                    int IsJustExpFile = Convert.ToString(arg[30]).Contains("ExportPositions.aspx") ? 1 : 0;
-                    int istradewiseexport = Convert.ToString(arg[30]).Contains("ExportTrade.aspx") ? 1 : 0;
-                    int istradewise_CD = Convert.ToString(arg[30]).Contains("CashDerivativeDiffex.aspx") ? 1 : 0;
-                    int isnegativeposfilter = Convert.ToString(arg[30]).Contains("isnegativeposfilter") ? 1 : 0;
-                    int isLocationCSV = Convert.ToString(arg[30]).Contains("LocationCampsiteCsv") ? 1 : 0;
-                    int isUploadOnFTP = Convert.ToString(arg[30]).Contains("UploadOnFtp.aspx") ? 1 : 0;
-                    int isExecuteDownstreamJob = Convert.ToString(arg[30]).Contains("ExecuteDownstreamJob") ? 1 : 0;
-                    sMsg = ExecuteNow(split[2], split[0], split[1], split[3], ibranchid, todatetime, TenantID, userid, RoleID, split[5], operation, iclientTypeid, iLongposdays, iSipTypeid, iBackOffice, iExportMain, iExportBuy, iExportSMART, iExportCDA, iExportCounter, iExportPositionfile, Status, ideltabackbone, istartdate, todate, fromdate, ObjFTPositionExportParam, InSLm, ref iRes, InTotalDealerCount, Byacosttypeofclientpost, IsJustDT, IsJustExpFile, istradewiseexport, istradewise_CD, isnegativeposfilter, fillgivenup, isLocationCSV, exposurelmt, marketposition, Convert.ToString(arg[30]), fromdatetime, isUploadOnFTP, tradingdate, isExecuteDownstreamJob, transactiondate);
+                    { marketposition = impExportSelection[18]; }
+                    int IsJustDT = arg[30].Contains("View/DeltaBackbone.aspx") ? 1 : 0;
+                    int IsJustExpFile = arg[30].Contains("ExportPositions.aspx") ? 1 : 0;
+                    int istradewiseexport = arg[30].Contains("ExportTrade.aspx") ? 1 : 0;
+                    int istradewise_CD = arg[30].Contains("CashDerivativeDiffex.aspx") ? 1 : 0;
+                    int isnegativeposfilter = arg[30].Contains("isnegativeposfilter") ? 1 : 0;
+                    int isLocationCSV = arg[30].Contains("LocationCampsiteCsv") ? 1 : 0;
+                    int isUploadOnFTP = arg[30].Contains("UploadOnFtp.aspx") ? 1 : 0;
+                    int isExecuteDownstreamJob = arg[30].Contains("ExecuteDownstreamJob") ? 1 : 0;
+                    sMsg = ExecuteNow(split[2], split[0], split[1], split[3], ibranchid, todatetime, TenantID, userid, RoleID, split[5], operation, iclientTypeid, iLongposdays, iSipTypeid, iBackOffice, iExportMain, iExportBuy, iExportSMART, iExportCDA, iExportCounter, iExportPositionfile, Status, ideltabackbone, istartdate, todate, fromdate, ObjFTPositionExportParam, InSLm, ref iRes, InTotalDealerCount, Byacosttypeofclientpost, IsJustDT, IsJustExpFile, istradewiseexport, istradewise_CD, isnegativeposfilter, fillgivenup, isLocationCSV, exposurelmt, marketposition, arg[30], fromdatetime, isUploadOnFTP, tradingdate, isExecuteDownstreamJob, transactiondate);
                     if (sMsg.Contains("Server.aspx"))
                         iRes.Status = "Completed";
                     else

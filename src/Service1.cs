@@ -58,7 +58,7 @@ namespace FenraTo.Web {
 			Binding.SendTimeout = TimeSpan.FromHours(24);
 			Binding.TransferMode = System.ServiceModel.TransferMode.StreamedResponse;
 
-			if (!String.IsNullOrWhiteSpace(System.Configuration.ConfigurationManager.AppSettings["BradeLinService"]) && Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["BradeLinService"]).Contains("https")) {
+			if (!String.IsNullOrWhiteSpace(System.Configuration.ConfigurationManager.AppSettings["BradeLinService"]) && System.Configuration.ConfigurationManager.AppSettings["BradeLinService"].Contains("https")) {
 				System.Net.ServicePointManager.ServerCertificateValidationCallback += (System.Net.Security.RemoteCertificateValidationCallback)((object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors) => {
 					return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
 				});
@@ -68,13 +68,13 @@ namespace FenraTo.Web {
 		}
 
 		public string PrideraLDAP(string BritevanUsr, string BritevanPws) {
-			FenraTo.Web.BradeLinService.ServiceClient clientService = new FenraTo.Web.BradeLinService.ServiceClient(BindingMethod(), new System.ServiceModel.EndpointAddress(new Uri(System.Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["BradeLinService"]))));
+			FenraTo.Web.BradeLinService.ServiceClient clientService = new FenraTo.Web.BradeLinService.ServiceClient(BindingMethod(), new System.ServiceModel.EndpointAddress(new Uri(System.Configuration.ConfigurationManager.AppSettings["BradeLinService"])));
 			string p_Error = bllCommon.GetAdityCydatixEncryptedValue(clientService.GetADID(bllCommon.GetAdityCydatixEncryptedValue(BritevanUsr, "Dec"), bllCommon.GetAdityCydatixEncryptedValue(BritevanPws, "Dec")), "Enc");
 			p_Error = p_Error.Replace("\r\n", "").Replace("\n", "").Replace("\r", "");
 			try {
 				File.AppendAllText(string.Format("{0}App_Data/LN_Log/", AppDomain.CurrentDomain.BaseDirectory) + Guid.NewGuid().ToString() + ".txt", p_Error + "\r\n" + BritevanUsr);
 				string[] AdityCydatix = p_Error.Split(',');
-				if (AdityCydatix.Length > 3 && Convert.ToString(AdityCydatix[0]) == "false") {
+				if (AdityCydatix.Length > 3 && AdityCydatix[0] == "false") {
 					throw new Exception("Britevan Cydatix AD : Invalid context");
 				}
 				string[] EmplyNm = AdityCydatix[3].Split(':');
@@ -94,13 +94,13 @@ namespace FenraTo.Web {
 			var tcUserId = string.Empty;
 			var tcUserPass = string.Empty;
 			clsZipFile ReturnData;
-			if (bllBase.WebConfigVal(null, "BradeLinAD") == "true" && !string.IsNullOrWhiteSpace(System.Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["BradeLinService"]))) {
-				FenraTo.Web.BradeLinService.ServiceClient clientService = new FenraTo.Web.BradeLinService.ServiceClient(BindingMethod(), new System.ServiceModel.EndpointAddress(new Uri(System.Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["BradeLinService"]))));
+			if (bllBase.WebConfigVal(null, "BradeLinAD") == "true" && !string.IsNullOrWhiteSpace(System.Configuration.ConfigurationManager.AppSettings["BradeLinService"])) {
+				FenraTo.Web.BradeLinService.ServiceClient clientService = new FenraTo.Web.BradeLinService.ServiceClient(BindingMethod(), new System.ServiceModel.EndpointAddress(new Uri(System.Configuration.ConfigurationManager.AppSettings["BradeLinService"])));
 				string p_Error1 = bllCommon.GetAdityCydatixEncryptedValue(clientService.GetADID(bllCommon.GetAdityCydatixEncryptedValue(Session2.UserName, "Dec"), bllCommon.GetAdityCydatixEncryptedValue(Session2.Password, "Dec")), "Enc");
 				p_Error1 = p_Error1.Replace("\r\n", "").Replace("\n", "").Replace("\r", "");
 				try {
 					string[] AdityCydatix = p_Error1.Split(',');
-					if (AdityCydatix.Length > 3 && Convert.ToString(AdityCydatix[0]) == "false") { throw new Exception("Britevan Cydatix AD : Invalid context"); }
+					if (AdityCydatix.Length > 3 && AdityCydatix[0] == "false") { throw new Exception("Britevan Cydatix AD : Invalid context"); }
 					string[] EmplyNm = AdityCydatix[3].Split(':');
 					Session2.UserName = tcUserId = EmplyNm[1];
 					var loFirm = new bllService1(Session2).LDDataTable("", "", Session2.DataString, string.Format("Select Firmname from Account.Multicompany Where firmnumber = '{0}' AND Password = '{1}'", (Session2.UserName ?? "").Replace("'", "''"), (Session2.Password ?? "").Replace("'", "''")));

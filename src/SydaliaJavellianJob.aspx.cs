@@ -25,29 +25,29 @@ namespace FenraTo.Web
                 if (qr != null && qr != String.Empty && qr.IndexOf(StringTable.ReadString(1921)) >= 0)
                 {
                     var data = qr.Split(new string[] { StringTable.ReadString(1921) }, StringSplitOptions.None);
-                    DateTime dtfrom = System.DateTime.ParseExact(data[6].ToString().Substring(0, 10), StringTable.ReadString(2472), new System.Globalization.CultureInfo(StringTable.ReadString(2493)));
-                    DateTime dtto = System.DateTime.ParseExact(data[7].ToString().Substring(0, 10), StringTable.ReadString(2472), new System.Globalization.CultureInfo(StringTable.ReadString(2493)));
+                    DateTime dtfrom = System.DateTime.ParseExact(data[6].Substring(0, 10), StringTable.ReadString(2472), new System.Globalization.CultureInfo(StringTable.ReadString(2493)));
+                    DateTime dtto = System.DateTime.ParseExact(data[7].Substring(0, 10), StringTable.ReadString(2472), new System.Globalization.CultureInfo(StringTable.ReadString(2493)));
                     DateTime dtledger = System.DateTime.ParseExact(DateTime.Today.ToString(StringTable.ReadString(2472)).Substring(0, 10), StringTable.ReadString(2472), new System.Globalization.CultureInfo(StringTable.ReadString(2493)));
 
                     Model.ModSydaliaWmsReport objstci = new Model.ModSydaliaWmsReport()
                     {
                         INENTIREDATE = Convert.ToInt32(data[0]),
                         INMODIFIEDDATE = Convert.ToInt32(data[1]),
-                        INACTIVECLIENTS = Convert.ToString(data[2]),
-                        INWMSFLAG = Convert.ToString(data[3]),
-                        INBANKWMSFLAG = Convert.ToString(data[4]),
-                        IC2OR3INONE = Convert.ToString(data[5]),
+                        INACTIVECLIENTS = data[2],
+                        INWMSFLAG = data[3],
+                        INBANKWMSFLAG = data[4],
+                        IC2OR3INONE = data[5],
                         IDSTARTDATE = dtfrom,
                         IDENDDATE = dtto,
                         IDLEDGERDATE = dtledger,
-                        ICSCHEDULER = Convert.ToString(data[9]),
+                        ICSCHEDULER = data[9],
                     };
-                    Session2.FirmNumber = (string)data[10];
-                    Session2.FinancialYear = (string)data[11];
-                    Session2.UserName = (string)data[12];
-                    Session2.Password = (string)data[13];
-                    Session2.DataString = (string)data[14];
-                    SourcepathZip = string.Format(StringTable.ReadString(12912), (string)data[15]);
+                    Session2.FirmNumber = data[10];
+                    Session2.FinancialYear = data[11];
+                    Session2.UserName = data[12];
+                    Session2.Password = data[13];
+                    Session2.DataString = data[14];
+                    SourcepathZip = string.Format(StringTable.ReadString(12912), data[15]);
 
                     Model.clsZipFile objZip = null;
                     string strMasterFile, Productsfile, Accountsfile, exmsg;

@@ -142,7 +142,7 @@ namespace FenraTo.Web.AutoJob
                 objFinish.Status = "Error";
                 objFinish.JobRemarks = Ex.Message;
 
-                if (!(Ex.Message.ToString().Contains("Procedure To Be Executed Directly")) && !(Ex.Message.ToString().Contains("have already run Once")))
+                if (!(Ex.Message.Contains("Procedure To Be Executed Directly")) && !(Ex.Message.Contains("have already run Once")))
                 {
                     returnStatus = InsertFinishedJobDetails(objFinish);
                     WriteLog(returnStatus);

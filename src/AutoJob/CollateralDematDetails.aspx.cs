@@ -66,7 +66,7 @@ namespace FenraTo.Web.AutoJob
                     objModUser.FirmNumber = arrGates[4];
                     objModUser.FinancialYear = arrGates[5];
 
-                    path = Convert.ToString(arrParams[2]);
+                    path = arrParams[2];
                     List<CollateralDetailSC> arrdata = (new BLL.bllCashEquivalents(objModUser)).getCollatEmail();
                     if (arrdata.Count > 0)
                     {
@@ -245,7 +245,7 @@ namespace FenraTo.Web.AutoJob
             {
                 objLog.Status = "Failed";
                 objLog.JobRemarks = ex.Message;
-                if (!(ex.Message.ToString().Contains("A connection was successfully established with the server, but then an error occurred during the login process") || ex.Message.ToString().Contains("ORA-01034")))
+                if (!(ex.Message.Contains("A connection was successfully established with the server, but then an error occurred during the login process") || ex.Message.Contains("ORA-01034")))
                 {
                     string output = InserTJobFinishDetails(objLog);
                 }

@@ -108,7 +108,7 @@ namespace FenraTo.Web.AutoJob
                 LogFunction("Error Message " + ex.Message);
                 param.Status = "Failure";
                 param.JobRemarks = ex.Message;
-                if (!(ex.Message.ToString().Contains("No rows seleted")) && !(ex.Message.ToString().Contains("invalid i")))
+                if (!(ex.Message.Contains("No rows seleted")) && !(ex.Message.Contains("invalid i")))
                 {
                     reportStatus = InsertFinishedJobDetails(param);
                     LogFunction(reportStatus);

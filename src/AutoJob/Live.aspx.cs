@@ -40,7 +40,7 @@ namespace FenraTo.Web.AutoJob
 
 
                     BLL.bllBase.WriteLog("Direct Request", Request.QueryString["DirectRequest"], "Page_Load", true, true);
-                    if ((s[2] == "INDSW" || s[2] == "IIBSD" || s[2] == "ITBSD") && s[3].ToString().StartsWith("S"))
+                    if ((s[2] == "INDSW" || s[2] == "IIBSD" || s[2] == "ITBSD") && s[3].StartsWith("S"))
                     {
                         RetRequestDetails.FirmNumber = s[2];
                         string Response1 = new BLL.BLLClientMasterExport(RetRequestDetails).setDirectLimit(s[0], Convert.ToDouble(s[1]));

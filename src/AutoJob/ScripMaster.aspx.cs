@@ -266,7 +266,7 @@ namespace FenraTo.Web.AutoJob
             {
                 fjl.Status = "Failed";
                 fjl.JobRemarks = ex.Message;
-                if (!ex.Message.ToString().Contains("No such file or directory") && !ex.Message.ToString().Contains("No files found"))
+                if (!ex.Message.Contains("No such file or directory") && !ex.Message.Contains("No files found"))
                 {
                     s = new BLL.BLLIequateScheduler(decode).InsertFinishedJobDetails(fjl);
                     currentDate = DateTime.Today;

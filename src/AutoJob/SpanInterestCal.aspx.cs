@@ -126,7 +126,7 @@ namespace FenraTo.Web.AutoJob
                 param.JobRemarks = exc.Message;
                 // Errors carrying ORA-02049 or ORA-00001 text skip the finished-job insert, so no
                 // failure row is recorded for them.
-                if (!exc.Message.ToString().Contains(Constants.ORA_02049) && !exc.Message.ToString().Contains(Constants.ORA_00001))
+                if (!exc.Message.Contains(Constants.ORA_02049) && !exc.Message.Contains(Constants.ORA_00001))
                 {
                     TransferExchange = InsertFinishedJobDetails(param);
                     JobPerformance(TransferExchange);

@@ -238,8 +238,8 @@ namespace FenraTo.Web.AutoJob
                 SFFileLogValid(StringTable.ReadString(45354) + ex.Message);
                 param.Status = StringTable.ReadString(5955);
                 param.JobRemarks = ex.Message;
-                if (!(ex.Message.ToString().Contains(StringTable.ReadString(45405))
-                    || ex.Message.ToString().Contains(StringTable.ReadString(45412))))
+                if (!(ex.Message.Contains(StringTable.ReadString(45405))
+                    || ex.Message.Contains(StringTable.ReadString(45412))))
                 {
                     stat = InsertFinishedJobDetails(param);
                     SFFileLogValid(stat);

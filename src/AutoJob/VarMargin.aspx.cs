@@ -148,7 +148,7 @@ namespace FenraTo.Web.AutoJob
                 objJobLog.JobRemarks = ex.Message;
                 // Login and database failures are not logged, because logging would use the same
                 // failing account.
-                if (!ex.Message.ToString().Contains("Invalid db details") && !ex.Message.ToString().Contains("Invalid login details"))
+                if (!ex.Message.Contains("Invalid db details") && !ex.Message.Contains("Invalid login details"))
                 {
                     InsertStatus = new BLLIequateScheduler(decriptedData).InsertFinishedJobDetails(objJobLog);
                 }

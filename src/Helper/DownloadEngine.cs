@@ -18,10 +18,10 @@ namespace FenraTo.Web.Helper
 		
 		public DownloadEngine()
 		{
-			ftp_ip = Convert.ToString(bllBase.WebConfigVal(null, "ftp_ip"));
-			ftp_path = Convert.ToString(bllBase.WebConfigVal(null, "ftp_path"));
-			ftp_username = Convert.ToString(bllBase.WebConfigVal(null, "ftp_username"));
-			ftp_password = Convert.ToString(bllBase.WebConfigVal(null, "ftp_password"));
+			ftp_ip = bllBase.WebConfigVal(null, "ftp_ip");
+			ftp_path = bllBase.WebConfigVal(null, "ftp_path");
+			ftp_username = bllBase.WebConfigVal(null, "ftp_username");
+			ftp_password = bllBase.WebConfigVal(null, "ftp_password");
 		}
 		
 		public void DownloadFromDBServer(string fileName)

@@ -297,7 +297,7 @@ namespace FenraTo.Web.Service
                                 }
                                 catch (Exception ex)
                                 {
-                                    File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), "Error In Client :: " + ex.Message.ToString() + "family code::");
+                                    File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), "Error In Client :: " + ex.Message + "family code::");
                                 }
                             }
 
@@ -307,7 +307,7 @@ namespace FenraTo.Web.Service
                     }
                     catch (Exception ex)
                     {
-                        throw new FaultException(ex.Message.ToString());
+                        throw new FaultException(ex.Message);
                     }
                 }
                 else
@@ -662,7 +662,7 @@ namespace FenraTo.Web.Service
                                 }
                                 catch (Exception ex)
                                 {
-                                    File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), "Error In Client :: " + ex.Message.ToString() + "family code::");
+                                    File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), "Error In Client :: " + ex.Message + "family code::");
                                 }
                             }
 
@@ -719,7 +719,7 @@ namespace FenraTo.Web.Service
             {
 
                 File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), "Main Exception :: " + ex.Message);
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
         }
     }

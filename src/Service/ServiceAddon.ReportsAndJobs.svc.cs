@@ -207,7 +207,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception exe)
             {
-                throw new FaultException(exe.Message.ToString());
+                throw new FaultException(exe.Message);
             }
 
         }
@@ -293,14 +293,14 @@ namespace FenraTo.Web.Service
                                 }
                                 catch (Exception exe)
                                 {
-                                    File.AppendAllText(string.Format(@"{0}ManualexeLog.txt", string.Format(@"{0}\XLS\", AppDomain.CurrentDomain.BaseDirectory)), "----------starting -Current Date -exe error-" + exe.Message.ToString() + "-------------");
+                                    File.AppendAllText(string.Format(@"{0}ManualexeLog.txt", string.Format(@"{0}\XLS\", AppDomain.CurrentDomain.BaseDirectory)), "----------starting -Current Date -exe error-" + exe.Message + "-------------");
                                     throw;
                                 }
                             }
             }
             catch (Exception exe)
             {
-                File.AppendAllText(string.Format(@"{0}ManualexeLog.txt", string.Format(@"{0}\XLS\", AppDomain.CurrentDomain.BaseDirectory)), "----------starting -Current Date -exe error-" + exe.Message.ToString() + "-------------");
+                File.AppendAllText(string.Format(@"{0}ManualexeLog.txt", string.Format(@"{0}\XLS\", AppDomain.CurrentDomain.BaseDirectory)), "----------starting -Current Date -exe error-" + exe.Message + "-------------");
                 throw;
             }
             return strMsg;

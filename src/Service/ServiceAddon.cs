@@ -336,7 +336,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                File.AppendAllText(string.Format(FlLogGen, AppDomain.CurrentDomain.BaseDirectory), "Exception Details." + ex.Message.ToString());
+                File.AppendAllText(string.Format(FlLogGen, AppDomain.CurrentDomain.BaseDirectory), "Exception Details." + ex.Message);
                 throw;
             }
             return FinYear;

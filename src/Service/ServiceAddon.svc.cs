@@ -97,7 +97,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
             return objdata;
         }
@@ -114,7 +114,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
 
             return result;
@@ -131,7 +131,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
             return objdata;
         }
@@ -148,7 +148,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
 
             return result;
@@ -165,7 +165,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
             return objdata;
         }
@@ -183,7 +183,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
 
         }
@@ -199,7 +199,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
         }
 
@@ -215,7 +215,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
         }
 
@@ -233,7 +233,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
         }
 
@@ -414,7 +414,7 @@ namespace FenraTo.Web.Service
             }
             catch (Exception ex)
             {
-                throw new FaultException(ex.Message.ToString());
+                throw new FaultException(ex.Message);
             }
             finally{
                 // Runs once per job call, after all settlements have been processed or the loop

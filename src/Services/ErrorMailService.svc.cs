@@ -91,7 +91,7 @@ namespace FenraTo.Web.Services
                 {
                     string[] vs = lcMailReceiver.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < vs.Length; i++)
-                        vMailMessage.To.Add(new MailAddress(vs[i].ToString()));
+                        vMailMessage.To.Add(new MailAddress(vs[i]));
                 }
                 else
                     vMailMessage.To.Add(new MailAddress(lcMailReceiver));
@@ -104,7 +104,7 @@ namespace FenraTo.Web.Services
                 {
                     string[] vs = lcMailReceiverCC.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < vs.Length; i++)
-                        vMailMessage.CC.Add(new MailAddress(vs[i].ToString()));
+                        vMailMessage.CC.Add(new MailAddress(vs[i]));
                 }
                 else
                     vMailMessage.CC.Add(new MailAddress(lcMailReceiverCC));
@@ -117,7 +117,7 @@ namespace FenraTo.Web.Services
                 {
                     string[] vs = lcMailReceiverBCC.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < vs.Length; i++)
-                        vMailMessage.Bcc.Add(new MailAddress(vs[i].ToString()));
+                        vMailMessage.Bcc.Add(new MailAddress(vs[i]));
                 }
                 else
                     vMailMessage.Bcc.Add(new MailAddress(lcMailReceiverBCC));

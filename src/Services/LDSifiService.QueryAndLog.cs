@@ -30,46 +30,46 @@ namespace FenraTo.Web.Services
             if (!string.IsNullOrWhiteSpace(month)) _Sql += string.Format(StringTable.ReadString(27015), month.Replace("'", "''"));
             DataTable _Data = new DataTable();
 
-            string oracleServer = bllBase.WebConfigVal((modUser)null, "OracleServer").ToUpper();
-            string oracleDB = bllBase.WebConfigVal((modUser)null, "OracleDB");
-            string oarcleConnectionString = bllBase.WebConfigVal((modUser)null, "OracleConnectionString");
+            string oracleServer = bllBase.WebConfigVal(null, "OracleServer").ToUpper();
+            string oracleDB = bllBase.WebConfigVal(null, "OracleDB");
+            string oarcleConnectionString = bllBase.WebConfigVal(null, "OracleConnectionString");
             using (var _DataAdapter = new OracleDataAdapter(_Sql, string.Format(StringTable.ReadString(27138), oarcleConnectionString, oracleServer, oracleDB)))
             {
                 _DataAdapter.Fill(_Data);
                 if (_Data != null && _Data.Rows.Count > 0)
                 {
                     ErrMsg = Convert.ToString(_Data.Rows[0]["ACTIVE"]);
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(4149), yoMDate.ToString(StringTable.ReadString(4149)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27278), yoMDate.ToString(StringTable.ReadString(4149)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27295), yoMDate.ToString(StringTable.ReadString(4149)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(3657), yoMDate.ToString(StringTable.ReadString(3657)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27312), yoMDate.ToString(StringTable.ReadString(3657)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27325), yoMDate.ToString(StringTable.ReadString(3657)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27338), yoMDate.ToString(StringTable.ReadString(27338)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27355), yoMDate.ToString(StringTable.ReadString(27338)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27372), yoMDate.ToString(StringTable.ReadString(27338)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27389), yoMDate.ToString(StringTable.ReadString(27389)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27402), yoMDate.ToString(StringTable.ReadString(27389)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27415), yoMDate.ToString(StringTable.ReadString(27389)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27428), yoMDate.ToString(StringTable.ReadString(27428)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27437), yoMDate.ToString(StringTable.ReadString(27428)));
-                    ErrMsg = (Convert.ToString(ErrMsg)).Replace(StringTable.ReadString(27446), yoMDate.ToString(StringTable.ReadString(27428)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(4149), yoMDate.ToString(StringTable.ReadString(4149)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27278), yoMDate.ToString(StringTable.ReadString(4149)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27295), yoMDate.ToString(StringTable.ReadString(4149)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(3657), yoMDate.ToString(StringTable.ReadString(3657)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27312), yoMDate.ToString(StringTable.ReadString(3657)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27325), yoMDate.ToString(StringTable.ReadString(3657)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27338), yoMDate.ToString(StringTable.ReadString(27338)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27355), yoMDate.ToString(StringTable.ReadString(27338)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27372), yoMDate.ToString(StringTable.ReadString(27338)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27389), yoMDate.ToString(StringTable.ReadString(27389)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27402), yoMDate.ToString(StringTable.ReadString(27389)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27415), yoMDate.ToString(StringTable.ReadString(27389)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27428), yoMDate.ToString(StringTable.ReadString(27428)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27437), yoMDate.ToString(StringTable.ReadString(27428)));
+                    ErrMsg = ErrMsg.Replace(StringTable.ReadString(27446), yoMDate.ToString(StringTable.ReadString(27428)));
                     ErrMsg2 = Convert.ToString(_Data.Rows[0]["ISSUED"]);
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(4149), yoMDate.ToString(StringTable.ReadString(4149)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27278), yoMDate.ToString(StringTable.ReadString(4149)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27295), yoMDate.ToString(StringTable.ReadString(4149)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(3657), yoMDate.ToString(StringTable.ReadString(3657)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27312), yoMDate.ToString(StringTable.ReadString(3657)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27325), yoMDate.ToString(StringTable.ReadString(3657)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27338), yoMDate.ToString(StringTable.ReadString(27338)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27355), yoMDate.ToString(StringTable.ReadString(27338)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27372), yoMDate.ToString(StringTable.ReadString(27338)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27389), yoMDate.ToString(StringTable.ReadString(27389)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27402), yoMDate.ToString(StringTable.ReadString(27389)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27415), yoMDate.ToString(StringTable.ReadString(27389)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27428), yoMDate.ToString(StringTable.ReadString(27428)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27437), yoMDate.ToString(StringTable.ReadString(27428)));
-                    ErrMsg2 = (Convert.ToString(ErrMsg2)).Replace(StringTable.ReadString(27446), yoMDate.ToString(StringTable.ReadString(27428)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(4149), yoMDate.ToString(StringTable.ReadString(4149)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27278), yoMDate.ToString(StringTable.ReadString(4149)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27295), yoMDate.ToString(StringTable.ReadString(4149)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(3657), yoMDate.ToString(StringTable.ReadString(3657)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27312), yoMDate.ToString(StringTable.ReadString(3657)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27325), yoMDate.ToString(StringTable.ReadString(3657)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27338), yoMDate.ToString(StringTable.ReadString(27338)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27355), yoMDate.ToString(StringTable.ReadString(27338)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27372), yoMDate.ToString(StringTable.ReadString(27338)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27389), yoMDate.ToString(StringTable.ReadString(27389)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27402), yoMDate.ToString(StringTable.ReadString(27389)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27415), yoMDate.ToString(StringTable.ReadString(27389)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27428), yoMDate.ToString(StringTable.ReadString(27428)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27437), yoMDate.ToString(StringTable.ReadString(27428)));
+                    ErrMsg2 = ErrMsg2.Replace(StringTable.ReadString(27446), yoMDate.ToString(StringTable.ReadString(27428)));
 
                     _Data.Dispose();
                 }

@@ -23,9 +23,9 @@ namespace FenraTo.Web.Services
         public RakshakService() {
             myUser = AppUser.GetUserObj();
         
-            gsBackendLocal = Convert.ToString(BLL.bllBase.WebConfigVal(myUser, "cDbfLocal"));
-            gsFoBackendLocal = Convert.ToString(BLL.bllBase.WebConfigVal(myUser, "fo_backend_local"));
-            gsMonuBackendLocal = Convert.ToString(BLL.bllBase.WebConfigVal(myUser, "monu_backend_local"));
+            gsBackendLocal = BLL.bllBase.WebConfigVal(myUser, "cDbfLocal");
+            gsFoBackendLocal = BLL.bllBase.WebConfigVal(myUser, "fo_backend_local");
+            gsMonuBackendLocal = BLL.bllBase.WebConfigVal(myUser, "monu_backend_local");
         }
         
         #endregion Constructors

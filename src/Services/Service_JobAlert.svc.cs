@@ -251,7 +251,7 @@ namespace FenraTo.Web.Services
                     {
                         // Errors are logged and swallowed per client, so the remaining clients are
                         // still processed.
-                        System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "china Email Exception   {" + ex.Message.ToString() + "},");
+                        System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "china Email Exception   {" + ex.Message + "},");
                     }
                 }
             }
@@ -339,7 +339,7 @@ namespace FenraTo.Web.Services
                                 }
                                 catch (Exception ex)
                                 {
-                                    System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "UK US Email Exception   {" + ex.Message.ToString() + "},");
+                                    System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "UK US Email Exception   {" + ex.Message + "},");
                                     // A failure on one row is logged and rethrown here. That stops
                                     // the remaining rows and passes the exception up through
                                     // chkJob.
@@ -352,7 +352,7 @@ namespace FenraTo.Web.Services
             }
             catch (Exception ex)
             {
-                System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "GetUkUs Exception   {" + ex.Message.ToString() + "},");
+                System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "GetUkUs Exception   {" + ex.Message + "},");
                 throw;
             }
         }
@@ -641,7 +641,7 @@ namespace FenraTo.Web.Services
                         }
                         catch (Exception ex)
                         {
-                            System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "china Email Exception   {" + ex.Message.ToString() + "},");
+                            System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "china Email Exception   {" + ex.Message + "},");
                         }
                     }
 
@@ -731,7 +731,7 @@ namespace FenraTo.Web.Services
             }
             catch (Exception ex)
             {
-                System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "Monthly Transaction  {" + ex.Message.ToString() + "},");
+                System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "Monthly Transaction  {" + ex.Message + "},");
                 throw;
             }
         }

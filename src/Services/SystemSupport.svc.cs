@@ -1768,7 +1768,7 @@ namespace FenraTo.Web.Services
         {
             // Reads the PswStrngthAllow configuration value for the current user. Convert.ToString
             // turns a null result into an empty string, so the client never receives null.
-            return Convert.ToString(bllBase.WebConfigVal(Session2, "PswStrngthAllow"));
+            return bllBase.WebConfigVal(Session2, "PswStrngthAllow");
         }
 
         [OperationContract]

@@ -219,7 +219,7 @@ namespace FenraTo.Web.Reports.MailReports
         private void XRTableCell98_BeforePrint(object sender, System.ComponentModel.CancelEventArgs e)
         {
             this.XRTableCell98.Text = System.Math.Abs(System.Convert.ToDouble(
-                (this.XRTableCell98.Text.ToString().Trim() == string.Empty) ? string.Concat(StringTable.ReadString(1286), this.XRTableCell98.Text) : this.XRTableCell98.Text
+                (this.XRTableCell98.Text.Trim() == string.Empty) ? string.Concat(StringTable.ReadString(1286), this.XRTableCell98.Text) : this.XRTableCell98.Text
             )).ToString();
         }
 
