@@ -46,8 +46,7 @@ namespace FenraTo.Web
         public static bool IsValidToken()
         {
             MessageHeaders h = OperationContext.Current.IncomingMessageHeaders;
-            Model.ListContainer user = new Model.ListContainer();
-            user = h.GetHeader<Model.ListContainer>("AppUser", "http://tempuri.org");
+            Model.ListContainer user = h.GetHeader<Model.ListContainer>("AppUser", "http://tempuri.org");
             Model.modUser User = (Model.modUser)Server.Deserialize(Compressor.getUncompressByteArray(user.ListItem, ""));
             if (User != null) return true;
             else return false;

@@ -46,13 +46,10 @@ namespace FenraTo.Web
                     string vUser = vSplit[1];
                     string vPass = vSplit[2];
 
-                    string vConnectionString = null;
-
-                    vConnectionString = "DATA SOURCE=" + vfileName + @";User Id=" + vUser + @";PASSWORD=" + vPass + ";";
+                    string vConnectionString = "DATA SOURCE=" + vfileName + @";User Id=" + vUser + @";PASSWORD=" + vPass + ";";
                     vConnectionString += "Pooling=false";
                     
-                    OracleConnection vConnection = new OracleConnection();
-                    vConnection = new OracleConnection(vConnectionString);
+                    OracleConnection vConnection = new OracleConnection(vConnectionString);
 
                     vConnection.Open();
                     

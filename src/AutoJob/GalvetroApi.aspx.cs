@@ -81,8 +81,7 @@ namespace FenraTo.Web.AutoJob
             {
                 BLL.bllBase.WriteLog(StringTable.ReadString(49604), StringTable.ReadString(49621), "CompanyList", true, true);
                 byte[] byteArray = Encoding.ASCII.GetBytes(PostData);
-                string shareholders = string.Empty;
-                shareholders = new BLL.bllBeneficiaryHolding(Session2).getNSEHoldStatApi(byteArray, complete_path, sToken, StringTable.ReadString(49604), "", "");
+                string shareholders = new BLL.bllBeneficiaryHolding(Session2).getNSEHoldStatApi(byteArray, complete_path, sToken, StringTable.ReadString(49604), "", "");
                 BLL.bllBase.WriteLog(StringTable.ReadString(49604), StringTable.ReadString(49644), "CompanyList", true, true);
 
                 DataTable dtToken = new BLL.bllBeneficiaryHolding(Session2).JsonStringToDataTable(shareholders);

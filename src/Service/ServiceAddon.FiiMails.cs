@@ -25,9 +25,7 @@ namespace FenraTo.Web.Service
             try
             {
                 File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), "Before Opt In");
-                List<Model.Contract> lstFii = new List<Model.Contract>();
-
-                lstFii = Server.Deserialize(File.ReadAllBytes(Path)) as List<Model.Contract>;
+                List<Model.Contract> lstFii = Server.Deserialize(File.ReadAllBytes(Path)) as List<Model.Contract>;
 
 
                 List<Model.Contract> tmp;
@@ -58,8 +56,7 @@ namespace FenraTo.Web.Service
                             {
                                 try
                                 {
-                                    List<Model.Contract> FUpdate = new List<Model.Contract>();
-                                    FUpdate = lstFii.Select(T => { T.listOfFamilyMembers = null; return T; }).Where(q => q.ClientCode == family).ToList();
+                                    List<Model.Contract> FUpdate = lstFii.Select(T => { T.listOfFamilyMembers = null; return T; }).Where(q => q.ClientCode == family).ToList();
 
                                     if (FUpdate.Count > 0)
                                     {
@@ -107,8 +104,7 @@ namespace FenraTo.Web.Service
                                             File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), string.Format("{0}", FUpdate[0].cFamilydomicilecountry));
                                             if (FUpdate[0].cFamilydomicilecountry == "UK" || FUpdate[0].cClientdomicilecountry == "UK")
                                             {
-                                                List<string> lstuniqueFamilies = new List<string>();
-                                                lstuniqueFamilies = FUpdate.Select(T => T.Exchange).Distinct().ToList();
+                                                List<string> lstuniqueFamilies = FUpdate.Select(T => T.Exchange).Distinct().ToList();
                                                 File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), "Client Daily");
                                                 collClient_pdfFiles = GenerateReports(FUpdate[0].ClientCode, rptDate, lstuniqueFamilies);
                                             }
@@ -354,8 +350,7 @@ namespace FenraTo.Web.Service
                             {
                                 try
                                 {
-                                    List<Model.Contract> FUpdate = new List<Model.Contract>();
-                                    FUpdate = lstFii.Select(T => { T.listOfFamilyMembers = null; return T; }).Where(x => x.ClientCode == clientCode).ToList();
+                                    List<Model.Contract> FUpdate = lstFii.Select(T => { T.listOfFamilyMembers = null; return T; }).Where(x => x.ClientCode == clientCode).ToList();
                                     if (FUpdate.Count > 0)
                                     {
                                         ArrayList collClientwisePath = new ArrayList();
@@ -408,8 +403,7 @@ namespace FenraTo.Web.Service
                                             File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), string.Format("{0}", FUpdate[0].cFamilydomicilecountry));
                                             if (FUpdate[0].cFamilydomicilecountry == "UK" || FUpdate[0].cClientdomicilecountry == "UK")
                                             {
-                                                List<string> lstuniqueFamilies = new List<string>();
-                                                lstuniqueFamilies = FUpdate.Select(T => T.Exchange.Trim()).Distinct().ToList();
+                                                List<string> lstuniqueFamilies = FUpdate.Select(T => T.Exchange.Trim()).Distinct().ToList();
                                                 File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), "Client Daily");
                                                 family_pdfFiles = GenerateReports(FUpdate[0].ClientCode, rptDate, lstuniqueFamilies);
                                             }

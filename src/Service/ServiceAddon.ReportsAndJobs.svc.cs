@@ -250,15 +250,13 @@ namespace FenraTo.Web.Service
                                     ArrayList Files = new ArrayList();
                                     string Exch = bllBase.String(dr["ExchangeGrpCode"], true);
                                     string settno = string.Empty;
-                                    DataTable ds = new DataTable();
-                                    ds = bllUsUkReport.getUkUsReport(currentUser.UserName, currentUser.Password, currentUser.DataString, currentUser.FirmNumber, Exch, settno, rptDate);
+                                    DataTable ds = bllUsUkReport.getUkUsReport(currentUser.UserName, currentUser.Password, currentUser.DataString, currentUser.FirmNumber, Exch, settno, rptDate);
 
                                     if (ds != null)
                                     {
                                         if (ds.Rows.Count > 0)
                                         {
-                                            List<string> locationlst = new List<string>();
-                                            locationlst = ds.AsEnumerable().Select(r => r.Field<string>("location")).Distinct().ToList();
+                                            List<string> locationlst = ds.AsEnumerable().Select(r => r.Field<string>("location")).Distinct().ToList();
                                             string fileName = "";
                                             Exch.Split(' ').ToList().ForEach(delegate (String name)
                                             {
@@ -267,8 +265,7 @@ namespace FenraTo.Web.Service
                                             foreach (string location in locationlst)
                                             {
                                                 var apples = location;
-                                                DataTable dtLocData = new DataTable();
-                                                dtLocData = ds.Clone();
+                                                DataTable dtLocData = ds.Clone();
                                                 ds.AsEnumerable().Where(r => r.Field<string>("location") == apples).CopyToDataTable(dtLocData, LoadOption.OverwriteChanges);
 
                                                 string FilePath = string.Format(@"{0}\Addon\XLS\{1}_{2}.xls", getDownloadPath(), fileName + location, DateTime.Now.ToUniversalTime().Ticks);

@@ -35,8 +35,7 @@ namespace FenraTo.Web.Service
                          .ToList();
                     lstCompanyDetails.ForEach(x => lstJurisdicitons.Add(x));
                 }
-                List<string> lstTempJuris = new List<string>();
-                lstTempJuris = lstJurisdicitons.Select(a => a.Trim()).ToList();
+                List<string> lstTempJuris = lstJurisdicitons.Select(a => a.Trim()).ToList();
                 lstJurisdicitons = lstTempJuris;
                 lstJurisdicitons = lstJurisdicitons.Distinct().ToList();
                 lstJurisdicitons = lstJurisdicitons.Select(x => x.Trim()).Where(x => lstJurisdiciton.Contains(x)).ToList();
@@ -116,8 +115,7 @@ namespace FenraTo.Web.Service
             string uploadPath = string.Empty;
             try
             {
-                List<Model.MonthlyTransectionDetail> lstMonthlyTransectionDetail = new List<Model.MonthlyTransectionDetail>();
-                lstMonthlyTransectionDetail = Serialization.Server.Deserialize(File.ReadAllBytes(DataPath)) as List<Model.MonthlyTransectionDetail>;
+                List<Model.MonthlyTransectionDetail> lstMonthlyTransectionDetail = Serialization.Server.Deserialize(File.ReadAllBytes(DataPath)) as List<Model.MonthlyTransectionDetail>;
                 lstMonthlyTransectionDetail = lstMonthlyTransectionDetail.Select(x => x).Where(x => clientID.Contains(x.KeyClientId)).ToList();
 
                 uploadPath = BLL.Helpers.FileUpoad.UploadFile(Serialization.Server.Serialize(lstMonthlyTransectionDetail), "1.zip");
@@ -155,8 +153,7 @@ namespace FenraTo.Web.Service
                 System.IO.File.AppendAllText(string.Format(StringTable.ReadString(15692), string.Format(StringTable.ReadString(15619), AppDomain.CurrentDomain.BaseDirectory)), "InnerException");
 
                 var JobsLiabilitySummaryBll = new BLL.JobReportBll();
-                var ObjJobsLiability = new List<Model.MonthlyTransectionDetail>();
-                ObjJobsLiability = JobsLiabilitySummaryBll.getStatement(currentUser, ToDate, string.Empty, int.Parse(currentUser.FinancialYear.Split('-')[0]), Fromdate);
+                var ObjJobsLiability = JobsLiabilitySummaryBll.getStatement(currentUser, ToDate, string.Empty, int.Parse(currentUser.FinancialYear.Split('-')[0]), Fromdate);
                 if (ObjJobsLiability.Count > 0)
                 {
                     DataPath = BLL.Helpers.FileUpoad.UploadFile(Serialization.Server.Serialize(ObjJobsLiability), "1.zip");
@@ -253,8 +250,7 @@ namespace FenraTo.Web.Service
                 maillbl.ReadEmail(MailUserName, MailPassword, ref Message);
                 if (!string.IsNullOrEmpty(Message))
                     return null;
-                List<Model.BounceEmailData> lstBounceEmailData = new List<Model.BounceEmailData>();
-                lstBounceEmailData = maillbl.FillBounceEmailData();
+                List<Model.BounceEmailData> lstBounceEmailData = maillbl.FillBounceEmailData();
                 ByteLogData = Serialization.Server.Serialize(lstBounceEmailData);
                 return ByteLogData;
             }

@@ -23,8 +23,7 @@ namespace FenraTo.Web.Service
             try
             {{
                     BLL.JobReportBll objJobReport = new BLL.JobReportBll();
-                    List<Model.Contract> item = new List<Model.Contract>();
-                    item = objJobReport.getContract(currentUser.UserName, currentUser.Password, currentUser.DataString, currentUser.FirmNumber, rptDate.Date,FinancialYear);
+                    List<Model.Contract> item = objJobReport.getContract(currentUser.UserName, currentUser.Password, currentUser.DataString, currentUser.FirmNumber, rptDate.Date,FinancialYear);
 
                     if (item.Count > 0)
                     {
@@ -78,8 +77,7 @@ namespace FenraTo.Web.Service
             {
 
                 File.AppendAllText(string.Format(FlLogGen, AppDomain.CurrentDomain.BaseDirectory), " CR : List<Model.ClientReport> CR = new List<Model.ClientReport>();" );
-                List<Model.Contract> RptInboxlst = new List<Model.Contract>();
-                RptInboxlst = Server.Deserialize(File.ReadAllBytes(Path)) as List<Model.Contract>;
+                List<Model.Contract> RptInboxlst = Server.Deserialize(File.ReadAllBytes(Path)) as List<Model.Contract>;
 
                 if (FamilyWise && OptOutlag)
                     RptInboxlst = (from r in RptInboxlst
@@ -220,8 +218,7 @@ namespace FenraTo.Web.Service
                                    }).Where(x => x.Opt_Out == false && clientID.Contains(x.ContractClientCode)).ToList();
 
                
-                List<Model.Contract> LstClient = new List<Model.Contract>();
-                LstClient = (from r in RptInboxlst
+                List<Model.Contract> LstClient = (from r in RptInboxlst
                              where clientID.Contains(FamilyWise ? r.ContractFamCode : r.ContractClientCode)
                              select r).ToList();
 
@@ -233,8 +230,7 @@ namespace FenraTo.Web.Service
                 PDFPath.Add(CliRptFileName);
 
 
-                List<Model.Contract> LstCompany = new List<Model.Contract>();
-                LstCompany = (from r in RptInboxlst
+                List<Model.Contract> LstCompany = (from r in RptInboxlst
                               where BLL.bllBase.Int32(r.FirmNumber) == 1
                               select r).ToList();
 
@@ -246,8 +242,7 @@ namespace FenraTo.Web.Service
 
                 string AllRptFileName = string.Empty;
 
-                List<Model.Contract> AllClt = new List<Model.Contract>();
-                AllClt = RptInboxlst;
+                List<Model.Contract> AllClt = RptInboxlst;
 
                 if (AllClt.Count > 0)
                     AllRptFileName = BLL.Helpers.FileUpoad.UploadFile(Server.Serialize(AllClt), ".txt");

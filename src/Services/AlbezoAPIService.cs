@@ -48,8 +48,7 @@ namespace FenraTo.Web.Services
             string lcPassword = BLL.bllBase.WebConfigVal(null, "tc0015");
             string lcDataModule = BLL.bllBase.WebConfigVal(null, "tc0016");
             string lcFinancialYear = BLL.bllBase.WebConfigVal(null, "masterfinancialyear");
-            string lcFirmNumber = String.Empty;
-            lcFirmNumber = p_FirmNumber;
+            string lcFirmNumber = p_FirmNumber;
             Model.modUser uc = getuserparam(lcUserid, lcPassword, lcDataModule, lcFirmNumber, lcFinancialYear);
             string TCTaxadvice = string.Empty; string TCCashmemo = string.Empty; string TCTransactionnote = string.Empty; string TCExceptionnote = string.Empty;
             new BLL.bllAlbeZoTradefile(uc).MasterTradefileexport(tcStartdate, tcEnddate, out TCTaxadvice, out TCCashmemo, out TCTransactionnote, out TCExceptionnote);

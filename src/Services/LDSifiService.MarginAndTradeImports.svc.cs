@@ -134,8 +134,7 @@ namespace FenraTo.Web.Services
                         return "OK";
                 }
 
-                clsZipFile objZip = new clsZipFile();
-                objZip = new bllNSEBooktypetransfer(objuser).GetCitiBankLienDetails(sourceFileName, "DPPledgeReco", Convert.ToDateTime(tdTransactiondate), tDPType, string.Empty, 1, 0);
+                clsZipFile objZip = new bllNSEBooktypetransfer(objuser).GetCitiBankLienDetails(sourceFileName, "DPPledgeReco", Convert.ToDateTime(tdTransactiondate), tDPType, string.Empty, 1, 0);
                 if (objZip == null)
                     return "File does not exist to process.";
 

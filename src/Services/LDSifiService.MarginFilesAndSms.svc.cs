@@ -24,8 +24,7 @@ namespace FenraTo.Web.Services
                 modUser loUser = new modUser{UserName= bllBase.WebConfigVal(null, "UserName").ToUpper(), Password = bllBase.WebConfigVal(null, "Password"), DataString = bllBase.WebConfigVal(null, "DataString"), FinancialYear = tFinancialYear, FirmNumber = tFirmNumber };
                 List<getExchangemaster> getExchangemasterlist;
 
-                clsZipFile loclsZipFile = new clsZipFile();
-                loclsZipFile = new bllImportHairCut(loUser).getExchangeMaster();
+                clsZipFile loclsZipFile = new bllImportHairCut(loUser).getExchangeMaster();
                 if (loclsZipFile != null)
                 {
                     getExchangemasterlist = Compressor.DecompExecute<List<getExchangemaster>>(File.ReadAllBytes(bllBase.getDownloadPath("",false) + loclsZipFile.ZipName), "");
@@ -261,8 +260,7 @@ namespace FenraTo.Web.Services
             {
                 modUser loUser = new modUser { UserName = bllBase.WebConfigVal(null, "UserName").ToUpper(), Password = bllBase.WebConfigVal(null, "Password"), DataString = bllBase.WebConfigVal(null, "DataString"), FinancialYear = tFinancialYear, FirmNumber = tFirmNumber };
 
-                Model.clsZipFile loclsZipFile = new Model.clsZipFile();
-                loclsZipFile = new BLL.BLLTrialBalance(loUser).getExchangewisedrcr(Convert.ToDateTime(tdFinStartDt), Convert.ToDateTime(tdFinEndDt), 0, 1, 0, "N", "", "", "", tcFirstexchange, tcSecondexchange, tcThirdexchange, tcFourthexchange,
+                Model.clsZipFile loclsZipFile = new BLL.BLLTrialBalance(loUser).getExchangewisedrcr(Convert.ToDateTime(tdFinStartDt), Convert.ToDateTime(tdFinEndDt), 0, 1, 0, "N", "", "", "", tcFirstexchange, tcSecondexchange, tcThirdexchange, tcFourthexchange,
                     tcFifthexchange, tcSixthexchange, 1, "", 1, "", 1, "", 1, "", "", true);
                 if (loclsZipFile == null) return "No Records Found";
                 string lcError = loclsZipFile.ZipName;
@@ -317,9 +315,7 @@ namespace FenraTo.Web.Services
             {
                 modUser loUser = new modUser { UserName = bllBase.WebConfigVal(null, "UserName").ToUpper(), Password = bllBase.WebConfigVal(null, "Password"), DataString = bllBase.WebConfigVal(null, "DataString"), FinancialYear = tFinancialYear, FirmNumber = tFirmNumber };
 
-                Model.clsZipFile loclsZipFile = new Model.clsZipFile();
-               
-                loclsZipFile = new BLL.bllChequeDishonour(loUser).GetChequesDishonour(Convert.ToDateTime(tdTransactiondate),
+                Model.clsZipFile loclsZipFile = new BLL.bllChequeDishonour(loUser).GetChequesDishonour(Convert.ToDateTime(tdTransactiondate),
                     Convert.ToDateTime(tdTransactiondate), string.Empty, true);
 
                 if (loclsZipFile == null) return "No Records Found"; 

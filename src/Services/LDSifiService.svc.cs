@@ -25,8 +25,7 @@ namespace FenraTo.Web.Services
 
         public string GetDatabase()
         {
-            String result = "";
-            result = "{\"OrgDBString\":\"" + BLL.bllBase.WebConfigVal(null, "SifiDbUserName").ToUpper() + "\"," +
+            String result = "{\"OrgDBString\":\"" + BLL.bllBase.WebConfigVal(null, "SifiDbUserName").ToUpper() + "\"," +
                 "\"Password\":\"" + BLL.bllBase.WebConfigVal(null, "SifiUserName") + "\"," +
                 "\"DataString\" : \"" + BLL.bllBase.WebConfigVal(null, "SifiUserPassword") + "\"}";
 

@@ -1292,8 +1292,7 @@ namespace FenraTo.Web.Services
         public string GetBrokTallyReportName(BrokTallyCriteria objBrokTallyCriteria)
         {
             String lcReportName = string.Format("Broker_tally_{0}_{1}_{2}", DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
-            DataTable dtNotional = new DataTable();
-            dtNotional = new bllBrokTally(Session2).getBrokTallydt(objBrokTallyCriteria.TransactionDate, objBrokTallyCriteria.BillFilter, objBrokTallyCriteria.LedgerFilter, objBrokTallyCriteria.BranchFilter, objBrokTallyCriteria.tnAngleselection, objBrokTallyCriteria.tcCashfilter, objBrokTallyCriteria.tcFofilter, objBrokTallyCriteria.tnIncludecustodian);
+            DataTable dtNotional = new bllBrokTally(Session2).getBrokTallydt(objBrokTallyCriteria.TransactionDate, objBrokTallyCriteria.BillFilter, objBrokTallyCriteria.LedgerFilter, objBrokTallyCriteria.BranchFilter, objBrokTallyCriteria.tnAngleselection, objBrokTallyCriteria.tcCashfilter, objBrokTallyCriteria.tcFofilter, objBrokTallyCriteria.tnIncludecustodian);
             dtNotional.TableName = "Notional";
 
             String filePath = string.Format("{0}Reports/", AppDomain.CurrentDomain.BaseDirectory);

@@ -33,9 +33,7 @@ namespace FenraTo.Web.Services
             try
             {
                 BLL.JobReportBll jobbll = new BLL.JobReportBll();
-                List<Model.MailClientParameter> List = new List<Model.MailClientParameter>();
-
-                List = jobbll.chkJob(UserName, Password, DataString, jobName, jobtype, FirmNumber, FinancialYear);
+                List<Model.MailClientParameter> List = jobbll.chkJob(UserName, Password, DataString, jobName, jobtype, FirmNumber, FinancialYear);
 
                 if (List.Count > 0)
                 {
@@ -119,8 +117,7 @@ namespace FenraTo.Web.Services
             System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), @"china client list");
 
             BLL.JobReportBll jobbll = new BLL.JobReportBll();
-            List<Model.Contract> orderSummaey = new List<Model.Contract>();
-            orderSummaey = jobbll.getContract(UserName, Password, DataString, item.FirmName, System.DateTime.Now.Date, item.FinancialYear);
+            List<Model.Contract> orderSummaey = jobbll.getContract(UserName, Password, DataString, item.FirmName, System.DateTime.Now.Date, item.FinancialYear);
             if (orderSummaey.Count > 0)
             {
                 System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), "Send Email From Job");
@@ -132,15 +129,13 @@ namespace FenraTo.Web.Services
                 {
                     try
                     {
-                        List<Model.Contract> clientOrder = new List<Model.Contract>();
-                        clientOrder = orderSummaey.Select(e => e).Where(e => e.ClientCode == client).ToList();
+                        List<Model.Contract> clientOrder = orderSummaey.Select(e => e).Where(e => e.ClientCode == client).ToList();
                         if (clientOrder.Count > 0)
                         {
                             System.Collections.ArrayList AttachFileList = new System.Collections.ArrayList();
                             System.Collections.ArrayList chAttachFileList = new System.Collections.ArrayList(), ScbAttachFileList = new System.Collections.ArrayList(), familyAttachFile = new System.Collections.ArrayList();
 
-                            Model.Contract cont = new Model.Contract();
-                            cont = clientOrder[0];
+                            Model.Contract cont = clientOrder[0];
 
                             System.IO.File.AppendAllText(string.Format(@"{0}\Reports\JobLog.txt", @AppDomain.CurrentDomain.BaseDirectory), string.Format("Client Residence Country  {0} ", cont.cClientdomicilecountry));
                             FenraTo.Web.Reports.MailReports.XtraReport1 rpt = new FenraTo.Web.Reports.MailReports.XtraReport1();
@@ -283,16 +278,14 @@ namespace FenraTo.Web.Services
                                     string Exchanges = BLL.bllBase.String(row["EXCHANGE_P"], true);
                                     string Country = string.Empty;
 
-                                    System.Data.DataTable dtData = new System.Data.DataTable();
-                                    dtData = jobbll.getUkUsReport(UserName, Password, DataString, FirmNumber, Exchanges, Country);
+                                    System.Data.DataTable dtData = jobbll.getUkUsReport(UserName, Password, DataString, FirmNumber, Exchanges, Country);
 
                                     if (dtData != null)
                                     {
                                         if (dtData.Rows.Count > 0)
                                         {
                                             string UkUsfileName = string.Empty;
-                                            List<string> BranchCodeList = new List<string>();
-                                            BranchCodeList = dtData.AsEnumerable().Select(e => e[StringTable.ReadString(32758)].ToString()).Distinct().ToList();
+                                            List<string> BranchCodeList = dtData.AsEnumerable().Select(e => e[StringTable.ReadString(32758)].ToString()).Distinct().ToList();
                                             // The file name prefix is the first character of each
                                             // space-separated word. For example, "NSE BSE" gives
                                             // "NB".
@@ -512,8 +505,7 @@ namespace FenraTo.Web.Services
 
             BLL.JobReportBll jobbll = new BLL.JobReportBll();
             BLL.Mailing.MailFactory mFactory = new BLL.Mailing.MailFactory();
-            List<Model.Contract> orderSummaey = new List<Model.Contract>();
-            orderSummaey = jobbll.getContract(UserName, Password, DataString, item.FirmName, System.DateTime.Now.Date, item.FinancialYear);
+            List<Model.Contract> orderSummaey = jobbll.getContract(UserName, Password, DataString, item.FirmName, System.DateTime.Now.Date, item.FinancialYear);
             List<string> family = orderSummaey.Select(e => e.FamilyName).Distinct().ToList();
 
             if (orderSummaey.Count > 0)
@@ -539,8 +531,7 @@ namespace FenraTo.Web.Services
                         System.Collections.ArrayList AttachFileList = new System.Collections.ArrayList();
                         try
                         {
-                            List<Model.Contract> clientOrder = new List<Model.Contract>();
-                            clientOrder = orderSummaey.Select(e => e).Where(e => e.ClientCode == client).ToList();
+                            List<Model.Contract> clientOrder = orderSummaey.Select(e => e).Where(e => e.ClientCode == client).ToList();
 
                             if (clientOrder.Count > 0)
                             {
