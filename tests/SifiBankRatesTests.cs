@@ -17,7 +17,7 @@ namespace Tests
 
         static string ServerFile(string name, params string[] lines)
         {
-            string path = Path.Combine(Directory.CreateDirectory(Site.DownloadFile("../" + name + ".d")).FullName, name);
+            string path = Path.Combine(Directory.CreateDirectory(Site.DownloadFile(name + ".d")).FullName, name);
             File.WriteAllLines(path, lines);
             return path;
         }
@@ -49,6 +49,9 @@ namespace Tests
             Site.Sql("insert into bankrecoformat values ('SF1F', 'SF1', '', ',', 1, 2, 3, 4)");
             string file = ServerFile("SF1s.csv", "04/08/2026,11,100.25,NEFT", "05/08/2026,12,50,RTGS");
             Assert.Equal("{}", Bank("SF1s.csv", file));
+            string elsewhere = Site.DownloadFile("../SF1o.csv");
+            File.WriteAllLines(elsewhere, new[] { "06/08/2026,13,9,NEFT" });
+            Assert.StartsWith("Error : Invalid file name.", Bank("SF1o.csv", elsewhere));
             Assert.Equal("11 100.2500 SF1A SF1O,12 50.0000 SF1A SF1O", Agg("chequeno, amount, accountno, owncode", "bankstatement where bankcode = 'SF1K'"));
             Assert.Equal("Latest file not available", Bank("", Path.GetDirectoryName(file)));
             Assert.Equal("File path doesn't exist in server.", Bank("SF1s.csv", file + "x"));

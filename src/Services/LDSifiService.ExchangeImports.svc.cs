@@ -59,7 +59,7 @@ namespace FenraTo.Web.Services
 		            }
 		            else
 		            {
-		            	File.Copy(tOrignalfilename, DownloadFilePath(tfilename), true);
+		            	File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tfilename), true);
 			       		tcFilenameSC[0].NEWFILENAME = tfilename;
 	                    tcFilenameSC[0].tcMainFilename = tOrignalfilename;
                         tcFilenameSC[0].Nselect=true;
@@ -70,7 +70,7 @@ namespace FenraTo.Web.Services
 		        }
                 else
                 {
-                     string tzipFile = tOrignalfilename;
+                     string tzipFile = DownloadSource(tOrignalfilename);
                     
                     foreach (var item in Directory.GetFiles(tzipFile))
 		            {
@@ -115,14 +115,14 @@ namespace FenraTo.Web.Services
 		            }
 		            else
 		            {
-		            	File.Copy(tOrignalfilename, DownloadFilePath(tcFilename), true);
+		            	File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tcFilename), true);
 			       
                     	ls_Msg1 = new bllImportMarginStatement(user).GetImportMarginStatement(tcFilename, StringTable.ReadString(22146), Convert.ToDateTime(tdTransactiondate), MarginListSC, string.Empty,string.Empty,string.Empty,0, tOrignalfilename);
                     }
                 }
                 else
                 {
-                      string tzipFile = tOrignalfilename;
+                      string tzipFile = DownloadSource(tOrignalfilename);
                       
                       foreach (var item in Directory.GetFiles(tzipFile))
 		              {
@@ -163,14 +163,14 @@ namespace FenraTo.Web.Services
 		            }
 		            else
 		            {
-		            	File.Copy(tOrignalfilename, DownloadFilePath(tcFilename), true);
+		            	File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tcFilename), true);
 			       
                 	   MarketBookTypeCodeList.Add(new ModClMktBkpTyp() { CNEWFILENAME = tcFilename, CEXCHANGE = tCEXCHANGE, COPERATION = tCOPERATION, DTRANDATE = Convert.ToDateTime(tdTransactiondate), CBOOKTYPECODE = tCBOOKTYPECODE, NSettlement = Convert.ToInt32(tNSettlement), CSEGMENTPERMITTED = string.Empty, DENDDATE = Convert.ToDateTime(tdTransactiondate), CFILETYPE = string.Empty, tcMainFilename = tOrignalfilename });
                     }
 		        }
 		        else
 		        {
-		            string tzipFile = tOrignalfilename;
+		            string tzipFile = DownloadSource(tOrignalfilename);
 		            
 		            foreach (var item in Directory.GetFiles(tzipFile))
 		            {
@@ -210,14 +210,14 @@ namespace FenraTo.Web.Services
 		            }
 		            else
 		            {
-		            	File.Copy(tOrignalfilename, DownloadFilePath(tcFilename), true);
+		            	File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tcFilename), true);
 			       
                     	MarketBookTypeCodeList.Add(new ModClMktBkpTyp() { CNEWFILENAME = tcFilename, CEXCHANGE = tCEXCHANGE, COPERATION = tCOPERATION, DTRANDATE = Convert.ToDateTime(tdTransactiondate), CBOOKTYPECODE = tCBOOKTYPECODE, NSettlement = Convert.ToInt32(tNSettlement), CSEGMENTPERMITTED = string.Empty, DENDDATE = Convert.ToDateTime(tdTransactiondate), CFILETYPE = string.Empty, tcMainFilename = tOrignalfilename  });
                     }
                 }
                 else
                 {
-                     string tzipFile = tOrignalfilename;
+                     string tzipFile = DownloadSource(tOrignalfilename);
                      
                      foreach (var item in Directory.GetFiles(tzipFile))
 		             {
@@ -279,7 +279,7 @@ namespace FenraTo.Web.Services
 		        }
 		        else
 		        {
-		            File.Copy(tOrignalfilename, DownloadFilePath(tfilename), true);
+		            File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tfilename), true);
                     new bllNSEBooktypetransfer(user).TransferNSEbooktype(tfilename, tExchCode, tOperation, tnCorporateaction, OptionName, string.Empty, DateTime.Now, ref ls_Msg);
                 }
                 return ls_Msg;
@@ -322,7 +322,7 @@ namespace FenraTo.Web.Services
 		            }
 		            else
 		            {
-		            	File.Copy(tOrignalfilename, DownloadFilePath(tfilename), true);
+		            	File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tfilename), true);
 			       
 	                    tcFilenameSC[0].NEWFILENAME = tfilename;
 	                    tcFilenameSC[0].tcMainFilename = tOrignalfilename;
@@ -337,7 +337,7 @@ namespace FenraTo.Web.Services
 		        }
                 else
                 {
-                     string tzipFile = tOrignalfilename;
+                     string tzipFile = DownloadSource(tOrignalfilename);
                     
                     foreach (var item in Directory.GetFiles(tzipFile))
 		            {
@@ -389,7 +389,7 @@ namespace FenraTo.Web.Services
 		            }
 		            else
 		            {
-		            	File.Copy(tOrignalfilename, DownloadFilePath(tfilename), true);
+		            	File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tfilename), true);
 			       
 	                    tcMainFilename = tOrignalfilename;
                         tcNEWFILENAME = tfilename;
@@ -397,7 +397,7 @@ namespace FenraTo.Web.Services
 		        }
                 else
                 {
-                     string tzipFile = tOrignalfilename;
+                     string tzipFile = DownloadSource(tOrignalfilename);
                     
                     foreach (var item in Directory.GetFiles(tzipFile))
 		            {
@@ -436,7 +436,7 @@ namespace FenraTo.Web.Services
 		            }
 		            else
 		            {
-		            	File.Copy(tOrignalfilename, DownloadFilePath(tfilename), true);
+		            	File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tfilename), true);
 
                         tcMainFilename = tOrignalfilename;
                         tcNEWFILENAME = tfilename;
@@ -444,7 +444,7 @@ namespace FenraTo.Web.Services
 		        }
                 else
                 {
-                     string tzipFile = tOrignalfilename;
+                     string tzipFile = DownloadSource(tOrignalfilename);
                      
                      foreach (var item in Directory.GetFiles(tzipFile))
 		             {

@@ -40,7 +40,7 @@ namespace FenraTo.Web.Services
                     if (string.IsNullOrWhiteSpace(tDestFileName))
                         return "File does not exists.";
 
-                    System.IO.File.Copy(tOrignalfilename, bllBase.PathCombine(bllBase.getDownloadPath(), tDestFileName), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), bllBase.PathCombine(bllBase.getDownloadPath(), tDestFileName), true);
 
                     lstloadPaths.Add(new ExchSpanMarginSC()
                     {
@@ -59,7 +59,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    foreach (string filePath in System.IO.Directory.GetFiles(tOrignalfilename))
+                    foreach (string filePath in System.IO.Directory.GetFiles(DownloadSource(tOrignalfilename)))
                     {
                         System.IO.File.Copy(filePath, bllBase.PathCombine(bllBase.getDownloadPath(), new FileInfo(filePath).Name), true);
                         lstloadPaths.Add(new ExchSpanMarginSC()

@@ -245,6 +245,14 @@ namespace FenraTo.Web.Services
             return lcTarget.StartsWith(lcBase, StringComparison.OrdinalIgnoreCase) && lcTarget.Length > lcBase.Length;
         }
 
+        /// <summary>The file or folder a caller names to import from, refused unless it lies under the download folder.</summary>
+        private static string DownloadSource(string tcPath)
+        {
+            if (!IsUnderDownloadFolder(tcPath))
+                throw new UnauthorizedAccessException("Invalid file name.");
+            return tcPath;
+        }
+
         [System.ServiceModel.Web.WebGet(ResponseFormat = System.ServiceModel.Web.WebMessageFormat.Json)]
         public string ImportRE(string Firmnumber, string Financialyear, string Datastring, string tcVoucherData)
         {

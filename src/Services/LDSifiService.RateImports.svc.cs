@@ -43,7 +43,7 @@ namespace FenraTo.Web.Services
                     {
                         if (!System.IO.File.Exists(tOrignalfilename))
                             return "File not Found.";
-                        System.IO.File.Copy(tOrignalfilename, ResolveDownloadTarget(tfilename), true);
+                        System.IO.File.Copy(DownloadSource(tOrignalfilename), ResolveDownloadTarget(tfilename), true);
                     }
                     BLL.bllBase.WriteLog("ImportHavalaRates", tcFilepath, "Important: send file to LD FAO", true, true);
                     objExchSpanMarginSCs.Add(new ExchSpanMarginSC
@@ -65,7 +65,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    var tcFilepath = Directory.GetFiles(tOrignalfilename);
+                    var tcFilepath = Directory.GetFiles(DownloadSource(tOrignalfilename));
                     foreach (var i in tcFilepath)
                     {
                         System.IO.File.Copy(i, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), new FileInfo(i).Name), true);
@@ -118,7 +118,7 @@ namespace FenraTo.Web.Services
                 {
                     if (!System.IO.File.Exists(tOrignalfilename))
                         return "File not Found.";
-                    System.IO.File.Copy(tOrignalfilename, ResolveDownloadTarget(tfilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), ResolveDownloadTarget(tfilename), true);
                     objExchSpanMarginSCs.Add(new ExchSpanMarginSC
                     {
                         Nselect = true,
@@ -133,7 +133,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    var tcFilepath = Directory.GetFiles(tOrignalfilename);
+                    var tcFilepath = Directory.GetFiles(DownloadSource(tOrignalfilename));
                     foreach (var i in tcFilepath)
                     {
                         System.IO.File.Copy(i, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), new FileInfo(i).Name), true);
@@ -180,7 +180,7 @@ namespace FenraTo.Web.Services
                 {
                     if (!System.IO.File.Exists(tOrignalfilename))
                         return "File not Found.";
-                    System.IO.File.Copy(tOrignalfilename, ResolveDownloadTarget(tfilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), ResolveDownloadTarget(tfilename), true);
                     objExchSpanMarginSCs.Add(new ExchSpanMarginSC
                     {
                         Nselect = true,
@@ -194,7 +194,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    var tcFilepath = Directory.GetFiles(tOrignalfilename);
+                    var tcFilepath = Directory.GetFiles(DownloadSource(tOrignalfilename));
                     foreach (var i in tcFilepath)
                     {
                         System.IO.File.Copy(i, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), new FileInfo(i).Name), true);
@@ -239,13 +239,13 @@ namespace FenraTo.Web.Services
                 {
                     if (!System.IO.File.Exists(tOrignalfilename))
                         return "File not Found.";
-                    System.IO.File.Copy(tOrignalfilename, ResolveDownloadTarget(tfilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), ResolveDownloadTarget(tfilename), true);
                     string Msg = new BLLAdhocAmtImp(objLogin).ImportAdhocFile(tfilename, "Sp_ImportAdhocData", tOrignalfilename, Convert.ToBoolean(Convert.ToInt32(Stockhold)), ref rMsg);
                   
                 }
                 else
                 {
-                    var tcFilepath = Directory.GetFiles(tOrignalfilename);
+                    var tcFilepath = Directory.GetFiles(DownloadSource(tOrignalfilename));
                     foreach (var i in tcFilepath)
                     {
                         System.IO.File.Copy(i, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), new FileInfo(i).Name), true);
@@ -283,7 +283,7 @@ namespace FenraTo.Web.Services
                 {
                     if (!System.IO.File.Exists(tOrignalfilename))
                         return "File not Found.";
-                    System.IO.File.Copy(tOrignalfilename, ResolveDownloadTarget(tfilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), ResolveDownloadTarget(tfilename), true);
                     objExchSpanMarginSCs.Add(new ExchSpanMarginSC
                     {
                         Nselect = true,
@@ -298,7 +298,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    var tcFilepath = Directory.GetFiles(tOrignalfilename);
+                    var tcFilepath = Directory.GetFiles(DownloadSource(tOrignalfilename));
                     foreach (var i in tcFilepath)
                     {
                         System.IO.File.Copy(i, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), new FileInfo(i).Name), true);
@@ -344,13 +344,13 @@ namespace FenraTo.Web.Services
                 {
                     if (!System.IO.File.Exists(tOrignalfilename))
                         return "File not Found.";
-                    System.IO.File.Copy(tOrignalfilename, ResolveDownloadTarget(tfilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), ResolveDownloadTarget(tfilename), true);
                     var u = new bllDelSebiPayout(objLogin).GetSebiMtfdata(tExchCode, tfilename, tOperation,ref rMsg);
 
                 }
                 else
                 {
-                    var tcFilepath = Directory.GetFiles(tOrignalfilename);
+                    var tcFilepath = Directory.GetFiles(DownloadSource(tOrignalfilename));
                     foreach (var i in tcFilepath)
                     {
                         System.IO.File.Copy(i, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), new FileInfo(i).Name), true);
@@ -388,7 +388,7 @@ namespace FenraTo.Web.Services
 
                     if (!System.IO.File.Exists(tOrignalfilename))
                         return "File not Found.";
-                    System.IO.File.Copy(tOrignalfilename, ResolveDownloadTarget(tfilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), ResolveDownloadTarget(tfilename), true);
                     objExchSpanMarginSCs.Add(new ExchSpanMarginSC
                     {
                         Nselect = true,
@@ -405,7 +405,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    var tcFilepath = Directory.GetFiles(tOrignalfilename);
+                    var tcFilepath = Directory.GetFiles(DownloadSource(tOrignalfilename));
                     foreach (var i in tcFilepath)
                     {
                         System.IO.File.Copy(i, BLL.bllBase.PathCombine(BLL.bllBase.getDownloadPath("", false), new FileInfo(i).Name), true);

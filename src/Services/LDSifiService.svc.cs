@@ -61,7 +61,7 @@ namespace FenraTo.Web.Services
                         return "File path doesn't exist in server.";
                     }
 
-                    System.IO.File.Copy(tOrignalfilename, DownloadFilePath(tCFILENAME), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tCFILENAME), true);
 
                     lcac.Add(new Model.BankRecoImportSC()
                     {
@@ -79,7 +79,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    string[] files = System.IO.Directory.GetFiles(tOrignalfilename);
+                    string[] files = System.IO.Directory.GetFiles(DownloadSource(tOrignalfilename));
 
                     foreach (string file in files)
                     {
@@ -153,7 +153,7 @@ namespace FenraTo.Web.Services
                         return "File path doesn't exist in server.";
                     }
 
-                    System.IO.File.Copy(tOrignalfilename, DownloadFilePath(tcFilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tcFilename), true);
 
                     tlcMktRate.Add(new Model.ModClMktBkpTyp()
                     {
@@ -174,7 +174,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    string[] files = System.IO.Directory.GetFiles(tOrignalfilename);
+                    string[] files = System.IO.Directory.GetFiles(DownloadSource(tOrignalfilename));
 
                     foreach (string file in files)
                     {
@@ -250,7 +250,7 @@ namespace FenraTo.Web.Services
                         return "File path doesn't exist in server.";
                     }
 
-                    System.IO.File.Copy(tOrignalfilename, DownloadFilePath(tfilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tfilename), true);
                     ObjSC.Add(new Model.ExchSpanMarginSC()
                     {
                         Nselect = true,
@@ -269,7 +269,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    string[] files = System.IO.Directory.GetFiles(tOrignalfilename);
+                    string[] files = System.IO.Directory.GetFiles(DownloadSource(tOrignalfilename));
 
                     foreach (string file in files)
                     {
@@ -361,7 +361,7 @@ namespace FenraTo.Web.Services
                         return "File path doesn't exist in server.";
                     }
 
-                    System.IO.File.Copy(tOrignalfilename, DownloadFilePath(tfilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tfilename), true);
                     ObjSC[0].Nselect = true;
                     ObjSC[0].NEWFILENAME = tfilename;
                     ObjSC[0].tcMainFilename = tOrignalfilename;
@@ -371,7 +371,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    string[] files = System.IO.Directory.GetFiles(tOrignalfilename);
+                    string[] files = System.IO.Directory.GetFiles(DownloadSource(tOrignalfilename));
 
                     foreach (string file in files)
                     {
@@ -454,10 +454,10 @@ namespace FenraTo.Web.Services
                     }
 
                     if (System.IO.File.Exists(tOrignalfilename) == true)
-                        System.IO.File.Copy(tOrignalfilename, DownloadFilePath(tcFilename), true);
+                        System.IO.File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tcFilename), true);
 
                     if (System.IO.File.Exists(tMargPledgeOrignalfilename) == true)
-                        System.IO.File.Copy(tMargPledgeOrignalfilename, DownloadFilePath(tcMargPledgeFilename), true);
+                        System.IO.File.Copy(DownloadSource(tMargPledgeOrignalfilename), DownloadFilePath(tcMargPledgeFilename), true);
 
                     bllPOABeneficiaryStock bllobj = new bllPOABeneficiaryStock(ObjWebMenu);
 
@@ -472,7 +472,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    string[] files = System.IO.Directory.GetFiles(tOrignalfilename);
+                    string[] files = System.IO.Directory.GetFiles(DownloadSource(tOrignalfilename));
 
                     foreach (string file in files)
                     {
@@ -537,7 +537,7 @@ namespace FenraTo.Web.Services
                         return "File path doesn't exist in server.";
                     }
 
-                    System.IO.File.Copy(tOrignalfilename, DownloadFilePath(tfilename), true);
+                    System.IO.File.Copy(DownloadSource(tOrignalfilename), DownloadFilePath(tfilename), true);
                     ObjSC.Add(new Model.ExchSpanMarginSC()
                     {
                         Nselect = true,
@@ -559,7 +559,7 @@ namespace FenraTo.Web.Services
                 }
                 else
                 {
-                    string[] files = System.IO.Directory.GetFiles(tOrignalfilename);
+                    string[] files = System.IO.Directory.GetFiles(DownloadSource(tOrignalfilename));
 
                     foreach (string file in files)
                     {
