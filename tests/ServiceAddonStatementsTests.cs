@@ -29,6 +29,8 @@ namespace Tests
             string path = C("generateStatement", "clientID", new[] { "SA4C2" }, "DataPath", Site.DownloadFile("SA4.dat")).Value("generateStatementResult");
             C("getStatement", "mailsubject", s, "Sender", "a@t", "DataPath", path, "Clients", new[] { "SA4C1", "SA4C2" });
             Assert.Equal("X-Rcpt-To: F@t X-Rcpt-To: SA4C2@t,CC@t", To(s));
+            File.Copy(path, Site.DownloadFile("../SA4.dat"), true);
+            Assert.Contains("Invalid file name", Assert.ThrowsAny<Exception>(() => C("getStatement", "DataPath", Site.DownloadFile("../SA4.dat"), "Clients", new[] { "SA4C2" })).Message);
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace FenraTo.Web.Service
             try
             {
                 File.AppendAllText(string.Format(@"{0}Captive.txt", AppDomain.CurrentDomain.BaseDirectory), "Before Opt In");
-                List<Model.Contract> lstFii = Server.Deserialize(File.ReadAllBytes(Path)) as List<Model.Contract>;
+                List<Model.Contract> lstFii = Server.Deserialize(File.ReadAllBytes(DataFile(Path))) as List<Model.Contract>;
 
 
                 List<Model.Contract> tmp;

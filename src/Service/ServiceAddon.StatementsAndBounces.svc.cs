@@ -115,7 +115,7 @@ namespace FenraTo.Web.Service
             string uploadPath = string.Empty;
             try
             {
-                List<Model.MonthlyTransectionDetail> lstMonthlyTransectionDetail = Serialization.Server.Deserialize(File.ReadAllBytes(DataPath)) as List<Model.MonthlyTransectionDetail>;
+                List<Model.MonthlyTransectionDetail> lstMonthlyTransectionDetail = Serialization.Server.Deserialize(File.ReadAllBytes(DataFile(DataPath))) as List<Model.MonthlyTransectionDetail>;
                 lstMonthlyTransectionDetail = lstMonthlyTransectionDetail.Select(x => x).Where(x => clientID.Contains(x.KeyClientId)).ToList();
 
                 uploadPath = BLL.Helpers.FileUpoad.UploadFile(Serialization.Server.Serialize(lstMonthlyTransectionDetail), "1.zip");

@@ -77,7 +77,7 @@ namespace FenraTo.Web.Service
             {
 
                 File.AppendAllText(string.Format(FlLogGen, AppDomain.CurrentDomain.BaseDirectory), " CR : List<Model.ClientReport> CR = new List<Model.ClientReport>();" );
-                List<Model.Contract> RptInboxlst = Server.Deserialize(File.ReadAllBytes(Path)) as List<Model.Contract>;
+                List<Model.Contract> RptInboxlst = Server.Deserialize(File.ReadAllBytes(DataFile(Path))) as List<Model.Contract>;
 
                 if (FamilyWise && OptOutlag)
                     RptInboxlst = (from r in RptInboxlst
@@ -274,7 +274,7 @@ namespace FenraTo.Web.Service
             try
             {
                 
-                CR = Server.Deserialize(File.ReadAllBytes(DataPath)) as List<MonthlyTransectionDetail>;
+                CR = Server.Deserialize(File.ReadAllBytes(DataFile(DataPath))) as List<MonthlyTransectionDetail>;
                 CR = CR.Where(x => Clients.Contains(x.ClientCode)).ToList();
                 MailFileName=string.Format("({0}) To ({1})", from_Date.ToString("dd/MM/yyyy"), to_Date.ToString("dd/MM/yyyy"));
                 if (CR.Count > 0)
@@ -337,6 +337,12 @@ namespace FenraTo.Web.Service
             return FinYear;
         }
 
-        
+        /// <summary>A data file the client hands back, refused unless it lies in the download folder, where FileUpoad writes them.</summary>
+        private static string DataFile(string tcPath)
+        {
+            if (!Path.GetFullPath(tcPath).StartsWith(Path.GetFullPath(BLL.bllBase.getDownloadPath("", false)), StringComparison.OrdinalIgnoreCase))
+                throw new UnauthorizedAccessException("Invalid file name: " + tcPath);
+            return tcPath;
+        }
     }
 }
