@@ -72,9 +72,9 @@ namespace FenraTo.Web
 
                     string Datastring = BLL.Protector.DeCodeData(UserCode);
                     string[] strdatastring = Datastring.Split('|');
-                    string password = "IEQUATEONLINE";
-                    if (!string.IsNullOrWhiteSpace(BLL.bllBase.WebConfigVal(null, "DefaultUserPassword")))
-                        password = BLL.bllBase.WebConfigVal(null, "DefaultUserPassword");
+                    string password = BLL.bllBase.WebConfigVal(null, "DefaultUserPassword");
+                    if (string.IsNullOrWhiteSpace(password))
+                        throw (new Exception("Default user password not configured"));
 
                     newUsermodel = new Model.modUser();
                     newUsermodel.UserName = "IEQUATEONLINE";
@@ -159,6 +159,8 @@ namespace FenraTo.Web
             string fileName = string.Empty;
             Service1 obj = new Service1();
             string status = obj.LD_AutoPASMfile(sUsercode, ref fileName, vstrSettlementType);
+            if (!string.IsNullOrEmpty(fileName))
+                throw (new Exception(fileName));
         
             return status + "   " + vstrSettlementType;
            

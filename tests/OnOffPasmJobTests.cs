@@ -40,6 +40,8 @@ namespace Tests
             Assert.Equal("200 Job " + job + " recorded Success", Site.Get("ExecutePASMfile.aspx?p1=x|x|x|" + job + "|x|92|op2pasm@fenra.test&header=" + Tok).Trim());
             Assert.Contains("01|OP2C|OP2PAN|OP2S|10.0000|1000.00", File.ReadAllLines(Site.DownloadFile(file)));
             Assert.Equal("Success " + file + "   Non Custodial Settlement" + "Email status: success", Remarks(job));
+            Site.Get("ExecutePASMfile.aspx?p1=x|x|x|" + job + "|x|92|op2pasm@fenra.test&header=" + Uri.EscapeDataString(Site.Token("fenra|x|" + Site.DataString + "|HO|01|2026-2027")));
+            Assert.StartsWith("Failure ", Remarks(job));
         }
 
         [Fact]
