@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Serialization
@@ -19,6 +21,30 @@ namespace Serialization
         {
             using (var stream = new MemoryStream(data))
                 return new BinaryFormatter().Deserialize(stream);
+        }
+
+        /// <summary>Reads bytes that hold an object of the given type alone; a stream that names any other type is refused.</summary>
+        public static object Deserialize(byte[] data, Type only)
+        {
+            using (var stream = new MemoryStream(data))
+                return new BinaryFormatter { Binder = new OnlyBinder(only) }.Deserialize(stream);
+        }
+
+        sealed class OnlyBinder : SerializationBinder
+        {
+            readonly Type only;
+
+            public OnlyBinder(Type only)
+            {
+                this.only = only;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName != only.FullName)
+                    throw new SerializationException("Type not allowed: " + typeName);
+                return only;
+            }
         }
     }
 }

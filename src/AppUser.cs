@@ -26,7 +26,7 @@ namespace FenraTo.Web
                     if (h.Count > 2)
                     {
                         Model.ListContainer user = h.GetHeader<Model.ListContainer>("AppUser", "http://tempuri.org");
-                        Model.modUser User = (Model.modUser)Server.Deserialize(Compressor.getUncompressByteArray(user.ListItem, ""));
+                        Model.modUser User = (Model.modUser)Server.Deserialize(Compressor.getUncompressByteArray(user.ListItem, ""), typeof(Model.modUser));
                         return User;
                     }
                     return null;
@@ -47,7 +47,7 @@ namespace FenraTo.Web
         {
             MessageHeaders h = OperationContext.Current.IncomingMessageHeaders;
             Model.ListContainer user = h.GetHeader<Model.ListContainer>("AppUser", "http://tempuri.org");
-            Model.modUser User = (Model.modUser)Server.Deserialize(Compressor.getUncompressByteArray(user.ListItem, ""));
+            Model.modUser User = (Model.modUser)Server.Deserialize(Compressor.getUncompressByteArray(user.ListItem, ""), typeof(Model.modUser));
             if (User != null) return true;
             else return false;
         }
