@@ -79,7 +79,7 @@ namespace FenraTo.Web {
 				}
 				string[] EmplyNm = AdityCydatix[3].Split(':');
 				BritevanUsr = EmplyNm[1];
-				BritevanPws = "bcb15f821479b4d5772bd0ca866c00ad5f926e3580720659cc80d39c9d09802a";
+				BritevanPws = bllBase.WebConfigVal(null, "BradeLinADPassword");
 			} catch (Exception Ex) {
 				clientService = null;
 				File.AppendAllText(string.Format("{0}App_Data/LN_Log/", AppDomain.CurrentDomain.BaseDirectory) + Guid.NewGuid().ToString() + ".txt", p_Error + "\r\n" + Ex.Message + "\r\n" + Ex.StackTrace);
