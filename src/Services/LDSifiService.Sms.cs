@@ -144,7 +144,7 @@ namespace FenraTo.Web.Services
                     else
                         tcFuture = lc.GROUPCODE;
 
-                    tcResSelClientcode += string.Format("And (Exchcode ='{0}' And Groupcode ='{1}' And wsmargin = {2}) Or ", lc.EXCHCODE, tcFuture, lc.VALLAN);
+                    tcResSelClientcode += string.Format("(Exchcode ='{0}' And Groupcode ='{1}' And wsmargin = {2}) Or ", lc.EXCHCODE, tcFuture, lc.VALLAN);
                 }
 
 
