@@ -395,7 +395,7 @@ namespace FenraTo.Web
                     if (i == 0) filePath = param.Replace(StringTable.ReadString(4226), StringTable.ReadString(4235));
                     if (i == 1) filePath = param.Replace(StringTable.ReadString(4226), StringTable.ReadString(4244));
                     if (i == 2) filePath = param.Replace(StringTable.ReadString(4226), StringTable.ReadString(4253));
-                    if (!File.Exists(filePath))
+                    if (!File.Exists(filePath) || !Path.GetFullPath(filePath).StartsWith(Path.GetFullPath(BLL.bllBase.getDownloadPath("", false)), StringComparison.OrdinalIgnoreCase))
                     {
                         WriteIntoFile(filePath + StringTable.ReadString(4262));
                         fileStatus = fileStatus + filePath + StringTable.ReadString(4305);
