@@ -57,10 +57,10 @@ select :firm, :year, no, 'JV', :vd, clientcode, -a, :nar from n union all select
                     VoucherDate = p.VoucherDate, Narration = p.Narration, VoucherNo = r[0] + "", Amount = -(decimal)r[2] })).ToList();
         }
 
-        /// <summary>Deletes the year's vouchers (of type Option; '' any) from tcStarVou to tcEndVou, compared right-aligned (OF99 before OF100).</summary>
+        /// <summary>Deletes the year's vouchers (of type Option; '' any) of tcStarVou's series from tcStarVou to tcEndVou, compared right-aligned (OF99 before OF100).</summary>
         public String SPBulkVouchDel(string tcStarVou, string tcEndVou, string Option)
         {
-            return ExecuteNonQuery("delete from ledger where firmnumber = :firm and financialyear = :year and :opt in ('', vouchertype) and lpad(voucherno, 30) between lpad(:s, 30) and lpad(:e, 30)",
+            return ExecuteNonQuery("delete from ledger where firmnumber = :firm and financialyear = :year and :opt in ('', vouchertype) and rtrim(voucherno, '0123456789') = rtrim(:s, '0123456789') and lpad(voucherno, 30) between lpad(:s, 30) and lpad(:e, 30)",
                 Param(":firm", User?.FirmNumber), Param(":year", User?.FinancialYear), Param(":opt", Option ?? ""), Param(":s", tcStarVou), Param(":e", tcEndVou)) + " voucher row(s) deleted";
         }
 

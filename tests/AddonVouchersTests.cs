@@ -30,6 +30,8 @@ namespace Tests
             string[] Of(string n) => done.Descendants().Where(e => e.Name.LocalName == n).Select(e => e.Value).ToArray();
             Assert.Equal(new[] { 40m, -15m }, Of("Amount").Select(decimal.Parse));
             Assert.Equal("4 voucher row(s) deleted", Said("SPBulkVouchDel", "tcStarVou", Of("VoucherNo")[0], "tcEndVou", Of("VoucherNo")[1]));
+            Make("('AD5A',1,'PAD')");
+            Assert.Equal("0 voucher row(s) deleted", Said("SPBulkVouchDel", "tcStarVou", "OF9", "tcEndVou", "OF10"));
         }
 
         [Fact]
