@@ -344,5 +344,6 @@ namespace FenraTo.Web.Service
                 throw new UnauthorizedAccessException("Invalid file name: " + tcPath);
             return tcPath;
         }
+        
     }
 }
