@@ -14,7 +14,7 @@ namespace FenraTo.Web
     [SilverlightFaultBehavior]
     [ServiceContract(Namespace = "")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
-    public class LdUploadService
+    public class LdUploadService : IDisposable
     {
         MemoryStream memoryStream = new MemoryStream();
         Wrapper wrapper = new Wrapper();
@@ -29,6 +29,8 @@ namespace FenraTo.Web
             UploadFile result = null;
 
             string mResult = "";
+
+            OracleConnection vConnection = null;
 
             try
             {
@@ -49,7 +51,7 @@ namespace FenraTo.Web
                     string vConnectionString = "DATA SOURCE=" + vfileName + @";User Id=" + vUser + @";PASSWORD=" + vPass + ";";
                     vConnectionString += "Pooling=false";
                     
-                    OracleConnection vConnection = new OracleConnection(vConnectionString);
+                    vConnection = new OracleConnection(vConnectionString);
 
                     vConnection.Open();
                     
@@ -92,7 +94,7 @@ namespace FenraTo.Web
                         command.Parameters.Add(vOrCo);
 
                         vOrCo = new OracleParameter();
-                        vOrCo.OracleDbType = OracleDbType.Double;
+                        vOrCo.OracleDbType = OracleDbType.Varchar2;
                         vOrCo.ParameterName = "FILE_EXT";
                         vOrCo.Value = vMime;
                         command.Parameters.Add(vOrCo);
@@ -193,6 +195,10 @@ namespace FenraTo.Web
             {
                 vErrorSC = "Không thể upload file ! Lỗi : " + Environment.NewLine + ex.Message;
             }
+            finally
+            {
+                if (vConnection != null) vConnection.Close();
+            }
 
             return uploadFile;
         }
@@ -220,6 +226,7 @@ namespace FenraTo.Web
             {
                 mConn = "DATA SOURCE=" + p_DataString + @";User Id=" + p_UserName + @";PASSWORD=" + p_Password + ";";
                 mConn += "Pooling=false";
+                if (connection != null) connection.Close();
                 connection = new OracleConnection(mConn);
                 connection.Open();
 
@@ -291,6 +298,11 @@ namespace FenraTo.Web
                 p_ErrorMessage = "Kết nối DATABASE thất bại ! Lỗi : " + ex.Message + " " + "at " + System.Reflection.MethodBase.GetCurrentMethod().Name;
                 return false;
             }
+        }
+
+        public void Dispose()
+        {
+            if (connection != null) connection.Close();
         }
 
         [DataContract]

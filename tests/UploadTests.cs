@@ -37,5 +37,18 @@ namespace Tests
             var reply = Site.Call("LdUploadService.svc", "DoUpload", null, "vFilename", "up.txt", "vContent", new byte[] { 1 }, "vAppend", false);
             Assert.StartsWith("Không thể upload file ! Lỗi : ", reply.Value("vErrorSC"));
         }
+
+        [Fact]
+        public void DoUploadToATableTakesATextTypeAndReleasesItsConnection()
+        {
+            // "localhost" gives these calls a connection pool of their own: a connection given back is taken by the next call.
+            string mark = "up" + Guid.NewGuid().ToString("N");
+            Func<string, string> upload = mode => Site.Call("LdUploadService.svc", "DoUpload", null, "vFilename",
+                "x~||~fenra~||~Fenra#2026~||~localhost:5432/fenrato~||~pdf~||~" + mark + "~||~MOD~||~" + mode, "vContent", new byte[] { 1 }, "vAppend", false).Value("vErrorSC");
+            Assert.Equal("Upload file thành công !", upload("InsertOverwrite"));
+            upload("Append");
+            upload("Append");
+            Assert.Equal(1, Site.Sql("select pid from pg_stat_activity where pid <> pg_backend_pid() and query like :m", "m", "%" + mark + "%").Rows.Count);
+        }
     }
 }
