@@ -534,7 +534,7 @@ namespace FenraTo.Web
                 using (Attachment attachment = new Attachment(tcAttachment))
                 {
                     message.Attachments.Add(attachment);
-                    smtpClient.Send(message);
+                    if (enableSsl) Wrapper.SendSslOnConnect(message, smtpSection.Network); else smtpClient.Send(message);
                 }
                 isSent = true;
                 if (isSent) result = StringTable.ReadString(5209);

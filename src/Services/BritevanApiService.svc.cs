@@ -214,7 +214,7 @@ namespace FenraTo.Web.Services
                     message.Attachments.Add(attach);
                 }
 
-                smtpClient.Send(message);
+                if (SSLEnable) Wrapper.SendSslOnConnect(message, section.Network); else smtpClient.Send(message);
                 message.Dispose();
 
                 var successout = new jsonoutput() { Status = "Success", result =  "Sucessfully send the mail to "  + tcClientcode  };

@@ -138,7 +138,7 @@ namespace FenraTo.Web.Services
             }
             client.EnableSsl = SSLEnable;
 
-            client.SendAsync(vMailMessage, lcSessionErrorFile);
+            if (SSLEnable) System.Threading.Tasks.Task.Run(() => Wrapper.SendSslOnConnect(vMailMessage, section.Network)); else client.SendAsync(vMailMessage, lcSessionErrorFile);
 
             LdUploadService.UploadFile vUploadfile = new LdUploadService.UploadFile();
             vUploadfile.Name = vFilename;
